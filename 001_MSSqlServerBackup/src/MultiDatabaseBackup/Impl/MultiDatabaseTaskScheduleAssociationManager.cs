@@ -1,0 +1,78 @@
+using CoreStructure;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
+using CoreStructure.MultiTaskTransferInformation.Interface;
+using CoreStructure.TaskScheduler;
+using SynchDb.DomainReposities.DatabaseBackup;
+using SynchDb.DomainReposities.Schedules;
+using SynchDb.Models.NewSchedules;
+using Unity;
+
+namespace MSSqlServerBackup.MultiDatabaseBackup.Impl;
+
+/// <summary>
+/// Starts every multi-database task bound to a schedule, choosing the backup type from the trigger
+/// that fired.
+/// </summary>
+public class MultiDatabaseTaskScheduleAssociationManager : IMultiDatabaseTaskScheduleAssociationManager
+{
+    private readonly IMultiDbTaskService _multiDbTaskService;
+    private readonly IMultiDbTaskReadonlyRepository _readonlyRepo;
+    private readonly ISchedulesRepositoryFacade _schedulesFacade;
+    private readonly IDbOptionsProvider _netNtOp;
+
+    public MultiDatabaseTaskScheduleAssociationManager(IMultiDbTaskService multiDbTaskService,
+        IMultiDbTaskReadonlyRepository readonlyRepo,
+        ISchedulesRepositoryFacade schedulesFacade,
+        [Dependency("NewEachTimeNoTransaction")] IDbOptionsProvider netDp)
+    {
+        _multiDbTaskService = multiDbTaskService;
+        _readonlyRepo = readonlyRepo;
+        _schedulesFacade = schedulesFacade;
+        _netNtOp = netDp;
+    }
+
+    /// <summary>
+    /// All tasks are loaded and filtered in memory. If no task uses the schedule, an empty id list
+    /// is still passed on.
+    /// </summary>
+    public async Task RunMultiTasksFroScheduleId(long scheduleId, long triggerId)
+    {
+        var allTasks = await _readonlyRepo.GetTasks(_netNtOp.CreateOptions());
+        var tasksIds = allTasks.Where(m => m.SchedulesId == scheduleId).Select(m => m.Id).ToList();
+        // The type is resolved before the schedule is read, so an unknown trigger throws before
+        // anything starts.
+        var backupType = GetBackupType(triggerId);
+        
+        var schedule = _schedulesFacade.GetDbScheduleApiModel(scheduleId);
+
+        DBBackupOptions backupOptions = new DBBackupOptions()
+        {
+            Type = backupType,
+            DifferentialBackupsCount = schedule.AlternatingBackupDifferentialCopies,
+            DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.FallbackToFull
+        };
+        
+        await _multiDbTaskService.RunMultiDbBackup(tasksIds, backupOptions);
+    }
+
+    /// <summary>
+    /// Maps each trigger type to a backup type; any other trigger type throws ArgumentException.
+    /// </summary>
+    private DBBackupOptions.DBBackupType GetBackupType(long triggerId)
+    {
+        var triggerType = _schedulesFacade.GetTriggerTypeByLocalId(triggerId, _netNtOp.CreateOptions());
+        switch (triggerType)
+        {
+            case TriggerType.NoTrigger:
+                return DBBackupOptions.DBBackupType.TransactionLogBackup;
+            case TriggerType.OnceDaily:
+                return DBBackupOptions.DBBackupType.FullDatabaseBackup;
+            case TriggerType.MultipleDaily:
+                return DBBackupOptions.DBBackupType.DifferentialBackup;
+            case TriggerType.AfterCompletionOfAnotherTask:
+                return DBBackupOptions.DBBackupType.ForeignTaskFullDatabaseBackup;
+            default:
+                throw new ArgumentException(nameof(triggerId));
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using CoreStructure.MultiDatabaseBackup;
+using CoreStructure.MultiDatabaseBackup.Workflow.State;
+
+namespace MSSqlServerBackup.Workflow.State
+{
+    /// <summary>
+    /// Gives each caller a writer that records into the state object it passes in.
+    /// </summary>
+    public class BackupInformationWriterFactory : IBackupInformationWriterFactory
+    {
+        public IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> GetWriter(IBackupProcessInformationState internalInformationState)
+        {
+            return new BackupStateWriter(internalInformationState);
+        }
+    }
+}

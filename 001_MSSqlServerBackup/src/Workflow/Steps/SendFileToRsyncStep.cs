@@ -1,0 +1,314 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using CoreStructure.FunctionalSubsystems;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup;
+using CoreStructure.MultiDatabaseBackup;
+using CoreStructure.MultiDatabaseBackup.Models;
+using CoreStructure.MultiDatabaseBackup.Workflow.State;
+using CoreStructure.MultiTaskTransferInformation.Interface;
+using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using CoreStructure.RemoteCommunication.Rsync;
+using CoreStructure.TransferTasksManagement;
+using CoreStructure.TransferTasksManagement.Exceptions;
+using GarraNia.Paths;
+using MSSqlServerBackup.BackupConfiguration;
+using MSSqlServerBackup.Exceptions;
+using MSSqlServerBackup.Services.Interfaces;
+using MSSqlServerBackup.Workflow.Services.Impl;
+using MSSqlServerBackup.Workflow.Services.Interfaces;
+using MiddleLayer.Crypt.Exceptions;
+using NLog;
+using RsyncCommunication;
+using WorkflowCore.Interface;
+using WorkflowCore.Models;
+using SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupServices;
+using DatabaseBackupException = MSSqlServerBackup.Exceptions.DatabaseBackupException;
+using MSSqlServerBackup.Remote.Tasks;
+
+namespace MSSqlServerBackup.Workflow.Steps
+{
+    /// <summary>
+    /// Workflow step that uploads the dump over rsync, renames the remote synchronization file and
+    /// registers the uploaded file on the task. Some failures are only recorded as warnings or
+    /// events and let the workflow continue; others are rethrown as DatabaseBackupException.
+    /// </summary>
+    public class SendFileToRsyncStep : IStepBody
+    {
+        private readonly IDatabaseBackupTransferTasksFactory _tasksFactory;
+        private readonly ISourceAccessManager _accessManager;
+        private readonly ITransferTasksManager _tasksManager;
+        private readonly IRSyncConnector _rsync;
+        private readonly ITransferGroupInformationProvider _transferGroupInformationProvider;
+        private readonly ISynchronizationProvider<SendFileToRsyncStep> _synchro;
+        private readonly Helpers.ILoggedUserContext _userContext;
+        private readonly IWorkflowCancellation _workflowCancellation;
+        private readonly IBackupInformationWriterFactory _backupInformationWriterFactory;
+        private readonly IRemoteFileNameProvider _remoteFileNameProvider;
+        private readonly ILogger _logger;
+        private readonly IMultiDbRunnerProvider _multiDbRunnerProvider;
+        private readonly IDatabaseBackupService _backupDatabase;
+        public DatabaseBackupTask IbardBackupTask { get; set; }
+        public string FileToSendPath { get; set; }
+        public Guid TransferGroupId { get; set; }
+        public long RemoteUploadFolderId { get; set; }
+        public BackupInformationData DumpFileData { get; set; }
+        public string ProfileTemporaryPath { get; set; }
+        public string BackupBusinessProcessKey { get; set; }
+        public bool WasTransferGroupClosed { get; set; }
+        public long RemoteDumpFileId { get; set; }
+        public IBackupProcessInformationState BackupInformation { get; set; }
+        public string ProcessId { get; set; }
+        public string RemoteFileName { get; set; }
+
+        public SendFileToRsyncStep(IDatabaseBackupTransferTasksFactory taskFactory,
+            ISourceAccessManager accessManager,
+            ITransferTasksManager taskManager,
+            IRSyncConnector rsync, ITransferGroupInformationProvider transferGroupInformationProvider,
+            ILogger logger,
+            ISynchronizationProvider<SendFileToRsyncStep> synchro, Helpers.ILoggedUserContext userContext,
+            IWorkflowCancellation workflowCancellation,
+            IBackupInformationWriterFactory backupInformationWriterFactory,
+            IRemoteFileNameProvider remoteFileNameProvider,
+            IMultiDbRunnerProvider multiDbRunnerProvider, IDatabaseBackupService backupDatabase)
+        {
+            _accessManager = accessManager;
+            _tasksManager = taskManager;
+            _tasksFactory = taskFactory;
+            _rsync = rsync;
+            _transferGroupInformationProvider = transferGroupInformationProvider;
+            _logger = logger;
+            _synchro = synchro;
+            _userContext = userContext;
+            _workflowCancellation = workflowCancellation;
+            _backupInformationWriterFactory = backupInformationWriterFactory;
+            _remoteFileNameProvider = remoteFileNameProvider;
+            // Starts false. This step itself never changes it.
+            WasTransferGroupClosed = false;
+            _multiDbRunnerProvider = multiDbRunnerProvider;
+            _backupDatabase = backupDatabase;
+        }
+
+        public async Task<ExecutionResult> RunAsync(IStepExecutionContext context)
+        {
+            IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter = _backupInformationWriterFactory.GetWriter(BackupInformation);
+            ITransferGroup transferGroup = null;
+            try
+            {
+                _logger.Debug("{message} {processId}", "Rsync: Sending file started", ProcessId);
+                // Only the business-process token is checked here. The user-auth token checked by
+                // the dump step is not consulted.
+                if (_workflowCancellation.GetCancellationToken(BackupBusinessProcessKey).IsCancellationRequested)
+                {
+                    _logger.Debug("{message} {processId}", "Cancellation requested - not done", ProcessId);
+                    throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Cancelled);
+                }
+                _workflowCancellation.PerformBackupTaskActionIfNeeded(BackupBusinessProcessKey);
+                // Acquired inside the try, so the finally block releases it on every path.
+                await _synchro.Acquire();
+
+                IDatabaseBackupUploadTransferTask task = null;
+                // The `as` cast yields null when the information is not an ITransferGroup.
+                // MarkTransferAsError tolerates null; the lambda body does not.
+                transferGroup = _transferGroupInformationProvider.GetTransferInformation(TransferGroupId) as ITransferGroup;
+                // A null MainSourceId throws here and is handled by the generic catch as a send
+                // failure.
+                await _accessManager.WithAccessToAsync(IbardBackupTask.MainSourceId.Value, async (source, sourceConnection) =>
+                {
+                    _logger.Trace("{message} {processId}", "Rsync: Sending file synchro acquired - started", ProcessId);
+                    var backupUploadTask = _tasksFactory.SpawnBackupDatabaseUploadTransferTask(
+                        source.SourceId, TransferGroupId, IbardBackupTask.DatabaseBackupTaskId, FileToSendPath);
+                    IBardLocalPath fileName = new LocalBackupDbStepBackupFileNameBuilder(IbardBackupTask.RemoteBackupFolderId.Value,
+                        _tasksManager.IdentifyCurrentMachine(),
+                        DumpFileData?.Name).Build();
+                    _tasksManager.ConfigurePathsForUploadTransferTask(backupUploadTask, fileName.FullPath);
+                    // The group's state is cleared before the task is added, so progress reflects
+                    // only this upload.
+                    transferGroup.ClearTransferState();
+                    transferGroup.AddTransferTask(backupUploadTask);
+                    try
+                    {
+                // Item2 of the result is the synchronization file name that is logged and renamed
+                // below.
+                var synchroAndSigFileName = await BackupFileUploader.UploadFile(
+                    _rsync, _transferGroupInformationProvider, this, backupUploadTask.LocalPath,
+                    backupUploadTask.SubPath, RemoteFileName, backupUploadTask.BackupDate,
+                    ProfileTemporaryPath, sourceConnection, transferGroup, 
+                    _remoteFileNameProvider.GetSynchronizationFileName(backupUploadTask.BackupDate),
+                    BackupBusinessProcessKey);
+                
+                // Assigned only after the upload returns. The code after the lambda reads task, so
+                // it depends on the lambda completing without throwing.
+                task = backupUploadTask;
+                _logger.Debug("{message} {processId} {synchroFileName}", "Rsync: Renaming synchro file on remote started",
+                    ProcessId, synchroAndSigFileName.Item2);
+                // The rename runs only after the upload completed. It uses the older naming scheme
+                // for the given backup date.
+                await BackupFileUploader.RenameSignatureFile(_rsync, synchroAndSigFileName,
+                    transferGroup, _remoteFileNameProvider.GetSynchronizationFileNameOld(backupUploadTask.BackupDate),
+                    BackupBusinessProcessKey, this);
+                _logger.Debug("{message} {processId}", "Rsync: Renaming synchro file on remote finished", ProcessId);
+                ITransferInformation tinfo = _transferGroupInformationProvider.GetTransferInformation(TransferGroupId);
+                // Reports the end of sending at 100 percent before the file is registered on the
+                // task.
+                tinfo.SendTransferInfo(
+                    new CoreStructure.MultiBackupTask.State.Model.TransferInfo.ProgressInfo(TransferGroupId, ApiControllers.Status.StatusOutcome.End,
+                        CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.BackupDbStepSendingFileToRsyncFinished
+                    , 100));
+                _logger.Debug("{message} {processId}", "Rsync: Sending file finished", ProcessId);
+                CoreStructure.FunctionalSubsystems.IFSInfo dumpFileInfo = task;
+                // Path is built from the remote folder's TempPath and AbsolutePath from its
+                // ActivePath. Both values are copied into DumpFileData after the lambda.
+                dumpFileInfo.Path = task.GetFilePath(new PathBuilder(IbardBackupTask.RemoteBackupFolder.TempPath));
+                task.AbsolutePath = task.GetFilePath(new PathBuilder(IbardBackupTask.RemoteBackupFolder.ActivePath));
+                dumpFileInfo.RemoteLocationId = IbardBackupTask.RemoteBackupFolderId;
+                this.IbardBackupTask.RegisterFileinfo(dumpFileInfo);
+                await this._backupDatabase.UpdateTaskData(this.IbardBackupTask);
+            }
+            catch (RsyncCancelledByUserException )
+            {
+                _logger.Error("{message} {processId}", "Rsync has been stopped by user", ProcessId);                
+                RemoveTransferTaskFromTransferGroup(transferGroup, backupUploadTask.Id);
+                throw;
+            } catch(MSSqlServerBackup.RSyncException ex) {
+                _logger.Error("{message} {processId}", "Rsync has been stopped due to an inner error", ProcessId);                
+                RemoveTransferTaskFromTransferGroup(transferGroup, backupUploadTask.Id);
+                MarkTransferAsError(transferGroup, ex.ReasonType);
+                throw;
+            }
+                });
+                // Value throws if the upload left no remote file id. That exception falls to the
+                // generic catch.
+                RemoteDumpFileId = task.RemoteFileId.Value;
+                DumpFileData.Path = task.Path;
+                DumpFileData.AbsolutePath = task.AbsolutePath;
+
+                informationWriter.AddInformation(BackupEvent.BackupStepFinished_RsyncSendingStepOk);
+                return ExecutionResult.Next();
+            }
+            catch (TransferGroupNotFoundException ex)
+            {
+                // do not rethrow to the task - next workflow steps may need to be run
+                informationWriter.AddWarning(BackupEvent.BackupStepStopped_SendingToRsyncFailed);
+                _logger.Error(ex, "{message} {processId}", "Rsync: Transfer group removed in the middle of process: {message}", ProcessId);                
+                return ExecutionResult.Next();
+            }
+            catch (RsyncCommunication.UploadCancelledByUserException ex)
+            {
+                _logger.Error("{message} {processId}", "Rsync has been stopped due to upload cancellation", ProcessId);                
+                informationWriter.AddFinalEvent(BackupEvent.BackupStepFinished_Cancelled);
+                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Cancelled, ex);
+            }
+            catch (MSSqlServerBackup.Exceptions.UploadCancelledByNetworkErrorsException  ex)
+            {
+                
+                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureNetworkError);
+                _logger.Error("{message} {processId}", "Rsync has been stopped due to network error", ProcessId);                
+                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_RsyncSendingStepFailed_NetworkError, ex);
+            } 
+            catch (DatabaseBackupException ex)
+            {
+                await ReassertFullBackupIfFullUploadFailed();
+                throw;
+            }
+            catch (EncryptionKeyNotFound ex)
+            {
+                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureEncryptionKeyAssigmentFail);
+                _logger.Info("{message} {processId}", "Rsync: encryption key not found: {@message}", ProcessId);                
+                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Failed, ex);
+            }
+            catch (FileNotFoundException ex)
+            {
+                informationWriter.AddEvent(BackupEvent.BackupStepStopped_SendingToRsyncFailed, ex);
+                await ReassertFullBackupIfFullUploadFailed();
+                _logger.Error(ex, "{message} {processId}", "Rsync: File to sent not found: {message}", ProcessId);                
+                return ExecutionResult.Next();
+            }
+            catch (IOException ex) when (IsFileLockException(ex))
+            {
+                // can't rename source file on local backup subsystem, probably because backup is running for this database
+                informationWriter.AddFinalEvent(BackupEvent.BackupStepFinished_SourceFileAlreadyLocked, ex);
+                _logger.Error(ex,
+                    "{message} {processId}", "Rsync: Path to file {path} already being used, is this backup already running", ProcessId,
+                    DumpFileData);   
+                    
+                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureFileChangedOrOccupied);
+                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_SourceFileAlreadyLocked, ex);
+            }
+            catch (Exception ex)
+            {
+                informationWriter.AddEvent(BackupEvent.BackupStepStopped_SendingToRsyncFailed, ex);
+                _logger.Error(ex, "{message} {processId}", "Rsync: Failed to send file to remote server", ProcessId);
+                await ReassertFullBackupIfFullUploadFailed();
+                MarkTransferAsError(transferGroup, BackupExceptionHandler.DecideIssueReasonForException(ex));
+                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_RsyncSendingStepFailed, ex);
+            }
+            finally
+            {
+                await _synchro.Release();
+                _logger.Trace("{message} {processId}", "Rsync: Sending file synchro released", ProcessId);
+            }
+        }
+
+        /// Reasserts IbardBackupTask.ForceFullBackup when the failed upload was a full backup.
+        private async Task ReassertFullBackupIfFullUploadFailed()
+        {
+            // Errors are logged and swallowed so that the caller's original exception still
+            // propagates.
+            try
+            {
+                // A null DumpFileData, or any type other than Full, leaves the task unchanged.
+                if (DumpFileData?.Type != DBBackupType.Full)
+                    return;
+
+                IbardBackupTask.ForceFullBackup = true;
+                await _backupDatabase.UpdateTaskData(IbardBackupTask);
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "{message} {processId}",
+                    "Failed to re-assert ForceFullBackup after out-of-account-space full failure", ProcessId);
+            }
+        }
+
+        private static bool IsFileLockException(IOException ex) =>
+            Marshal.GetHRForException(ex) == -2147024864;
+
+        /// <summary>
+        /// Removal errors are logged and never thrown, so the caller's rethrow keeps the original
+        /// exception.
+        /// </summary>
+        private void RemoveTransferTaskFromTransferGroup(ITransferGroup transferGroup, Guid backupUploadTaskId)
+        {
+            try
+            {
+                transferGroup.DeleteTransferTask(backupUploadTaskId);
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "{message}", "Error removing transfer task from transfer group");
+            }
+        }
+
+        private void MarkTransferAsError(ITransferGroup transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason reason)
+        {
+            // The group can be null when the failure happened before it was looked up, or when the
+            // cast above failed.
+            if(transferGroup == null)
+            {
+                _logger.Warn("{message} {transferGroupId} {processId}", "Cannot send message about backup error - transferGroup is not set", TransferGroupId, ProcessId);
+                return;
+            }
+            var trinfo = new CoreStructure.MultiBackupTask.State.Model.TransferInfo.ErrorOrWarningInfo(
+            transferGroup.TransferGroupId, 
+            ApiControllers.Status.StatusOutcome.Error, 
+            reason,
+            CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.BackupDbStepFailedSendingToRsync);
+            transferGroup.SendTransferInfo(
+                trinfo);
+        }
+
+        private string GetUploadedFileSize() => $"{new FileInfo(FileToSendPath).Length}";
+    }
+}

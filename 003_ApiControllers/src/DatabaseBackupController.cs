@@ -1,0 +1,59 @@
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using AuthServices.UserFacadeInterfaces;
+using CoreStructure;
+using CoreStructure.ApiContracts.ApiRequests;
+using CoreStructure.ApiContracts.ApiResponses;
+using CoreStructure.HighLevelLogic;
+
+namespace ApiControllers
+{
+    [Route("api/backup/database")]
+    public class DatabaseBackupController : ApiController
+    {
+        private readonly IUserFacade _userFacade;
+        private readonly IDatabaseBackupManager _databaseBackupManager;
+
+        public DatabaseBackupController(IHttpContextAccessor htpContextAccessor)
+        {
+            _userFacade = GetUserFacade(htpContextAccessor.HttpContext);
+            _databaseBackupManager = _userFacade.DatabaseBackupManager;
+        }
+
+        [HttpGet("all")]
+        public IActionResult GetBackupTasks()
+        {
+            // The manager's result is serialized directly, with no API model in between.
+            return new JsonResult(_databaseBackupManager.GetBackupTasks());
+        }
+
+        [HttpPost("add")]
+        public IActionResult AddBackupTask([FromBody] DbBackupRequest backupRequest)
+        {
+            // The request is validated before the manager sees it, so the manager is never given a
+            // request that failed validation.
+            backupRequest.Validate();
+            return new JsonResult(_databaseBackupManager.AddBackupTask(backupRequest));
+        }
+
+        [HttpPut("update")]
+        public IActionResult UpdateBackupTask([FromBody] DbBackupRequest backupRequest)
+        {
+            // Validation runs before the update, in the same way as for add.
+            backupRequest.Validate();
+            _databaseBackupManager.UpdateBackupTask(backupRequest);
+            return Ok();
+        }
+
+        /// <summary>
+        /// The route value is the task's remote id.
+        /// </summary>
+        [HttpDelete("{backupTaskRemoteId}")]
+        public IActionResult RemoveBackupTask(long backupTaskRemoteId)
+        {
+            _databaseBackupManager.RemoveBackupTask(backupTaskRemoteId);
+            return Ok();
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace RemoteCommands
+{
+    /// <summary>
+    /// First element of the transferWebIssueLogs payload array.
+    /// </summary>
+    internal class TransferWebIssueLogsRequest
+    {
+        public string Message { get; set; }
+    }
+}

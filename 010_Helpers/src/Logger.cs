@@ -1,0 +1,25 @@
+using Helpers.Logging;
+using System;
+
+namespace Helpers
+{
+	/// <summary>
+	/// Forwards to the application-wide or per-user logger.
+	/// </summary>
+	[Obsolete]
+	public static class Logger
+	{
+		[Obsolete]
+		public static void Warn(string message)
+		{
+			CymevelLogManager.ApplicationWideLogger.Warn("{message}", message);
+		}
+
+		[Obsolete]
+		public static void WriteException(ILoggedUserContext loggedUserContext, Exception ex)
+		{
+			var logger = CymevelLogManager.GetLoggerForUser(loggedUserContext);
+			logger.Error(ex);
+		}
+	}
+}

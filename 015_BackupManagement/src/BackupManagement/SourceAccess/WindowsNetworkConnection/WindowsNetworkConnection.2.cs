@@ -1,0 +1,567 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Principal;
+using System.Threading;
+using System.IO;
+using Helpers;
+using CoreStructure.Configuration;
+using CoreStructure.FunctionalSubsystems;
+using CoreStructure.FunctionalSubsystems.CredentialsStore;
+using Helpers.Functional;
+using GarraNia.Paths.LocalPaths;
+using NLog;
+using GarraNia.Paths;
+
+namespace BackupManagement.SourceAccess.WindowsNetworkConnection
+{
+    /// <summary>
+    /// Serializes share access on one worker thread, which impersonates the configured SMB account
+    /// while it runs queued tasks. The worker starts with the first connection and stops when the
+    /// last one is disposed.
+    /// </summary>
+    public class WindowsNetworkQueue
+    {
+        private readonly List<ISourceConnection> _connections = new List<ISourceConnection>();
+        private readonly object _connectionsLock = new object();
+        private readonly Queue<WindowsNetworkQueueTask> _tasks = new Queue<WindowsNetworkQueueTask>();
+        private readonly object _queueLock = new object();
+        private Thread _workerThread;
+        private ManualResetEvent _workerStopEvent;
+        private readonly ICredentialsStore _credentialsStore;
+        public readonly ProfileConfiguration configuration;
+        private readonly ILoggedUserContext _userContext;
+        private OrdinaryCredentials _lastImpresonationCredentials = null;
+        private bool _lastImpersonationResult = false;
+        private IntPtr _impersonationToken = IntPtr.Zero;
+        protected readonly ILogger _logger;
+        
+        private void DisconnectAnotherConnection(SmbLocalPath serverName)
+        {
+            foreach (SmbLocalPath connection in NativeMethods.GetConnections(serverName))
+            {
+                _logger.Info("{Disconnecting to}", connection.FullPath);
+                NativeMethods.DisconnectRemote(connection, true);
+            }
+        }
+        
+        public void EstabilishConnection(bool firstAttempt, SmbLocalPath share, OrdinaryCredentials credentials)
+        {
+            // A share that is already reachable, and whose LastWriteTime can be read, needs no new
+            // connection, so the method returns early.
+            IFSInfo info = WindowsNetworkConnection.GetInfoInternal(share, configuration);
+
+            if (info != null)
+            {
+                try
+                {
+                    DateTime tdcr = info.LastWriteTime;
+                    return;
+                }
+                catch { }
+            }
+
+            // On a retry, every connection to the same server is dropped first. A connection held
+            // under other credentials would otherwise make the new connect fail again.
+            if (!firstAttempt)
+                DisconnectAnotherConnection((SmbLocalPath)share.GetRoot());
+
+            int resConnect;
+            if (credentials != null)
+            {
+                resConnect = NativeMethods.ConnectToRemote(share, credentials.User, credentials.Password);
+            }
+            else
+            {
+                resConnect = NativeMethods.ConnectToRemote(share, string.Empty, string.Empty);
+            }
+
+            // 1219 means a connection to the server already exists under other credentials. The
+            // share may still be usable, so it is probed before treating this as a failure.
+            if (resConnect == 0 || resConnect == 1219) //connected or another connection
+            {
+                var newInfo = WindowsNetworkConnection.GetInfoInternal(share.GetShareName(), configuration);
+                if (newInfo == null)
+                {
+                    // An existing conflicting connection gets one retry, which disconnects the
+                    // others first. On the second attempt the conflict is reported instead.
+                    if (resConnect == 1219)
+                        if (firstAttempt)
+                            EstabilishConnection(false, share, credentials);
+                        else
+                            throw new IOException(String.Format("AnotherConnectionsConflict", share.GetShareName()));
+                    else
+                        throw new IOException(String.Format("UnknownProblem", share.GetShareName()));
+                }
+                else
+                {
+                    // Reading LastWriteTime is the real access test. A share can answer the info
+                    // lookup and still throw on this read.
+                    try
+                    {
+                        var tdcr = newInfo.LastWriteTime;
+                    }
+                    catch(Exception)
+                    {
+                        if (firstAttempt)
+                            EstabilishConnection(false, share, credentials);
+                        else
+                            throw;
+                    }
+                }
+            }
+            else if (resConnect == 0x43 || resConnect == 53) //net name not found
+            {
+                throw new FileNotFoundException(String.Format("NotFoundPath", share.GetShareName()));
+            }
+            else if (resConnect == 0x05 || resConnect == 1326) //username or password is incorrect
+            {
+                // The retry runs first, but the exception below is thrown afterwards anyway. A
+                // successful retry therefore still ends in UnauthorizedAccessException.
+                if (firstAttempt)
+                {
+                    EstabilishConnection(false, share, credentials);
+                }
+                throw new UnauthorizedAccessException(String.Format("AccessDenied", share.GetShareName(), resConnect));
+            }
+
+            else if (resConnect == 487)
+            {
+                // A successful retry returns here, so only a second failure reaches the throw
+                // below.
+                if (firstAttempt)
+                {
+                    EstabilishConnection(false, share, credentials);
+                    return;
+                }
+                else
+                {
+                    throw new FileNotFoundException(String.Format("InvalidPath", share.GetShareName()));
+                }
+            }
+            else if (resConnect == 1312)
+            {
+                {
+                    // 1312 is only reported when impersonation failed. If the last impersonation
+                    // succeeded, the method returns without throwing.
+                    if (!_lastImpersonationResult)
+                    {
+                        if (_lastImpresonationCredentials == null)
+                            throw new UnauthorizedAccessException(String.Format("ImpersonationErrorNoCredentials", share.GetShareName()));
+
+                        if (string.IsNullOrEmpty(_lastImpresonationCredentials.Password))
+                            throw new UnauthorizedAccessException(String.Format("ImpersonationErrorEmptyPassword", _lastImpresonationCredentials.User, share.GetShareName()));
+                        else
+                            throw new UnauthorizedAccessException(String.Format("ImpersonationError", _lastImpresonationCredentials.User, share.GetShareName())); 
+                    }
+                }
+            }
+            else if (resConnect == 0x47 || resConnect == 69) //to many connections
+            {
+                // Retrying disconnects other connections to the server, which can free a
+                // connection slot.
+                if (firstAttempt)
+                {
+                    EstabilishConnection(false, share, credentials);
+                    return;
+                }
+                else
+                    throw new IOException(String.Format("TooManyConnections", share.GetShareName()));
+            }
+            else if (resConnect == 1385)
+            {
+                throw new UnauthorizedAccessException(String.Format("AccessDenied", share.GetShareName(), resConnect));
+            }
+            else
+            {
+                throw new IOException(String.Format("ConnectionProblem", share.GetShareName(), resConnect));
+            }
+        }
+
+        public WindowsNetworkQueue(ILoggedUserContext userContext, ICredentialsStore credentialsStore, ProfileConfiguration configuration, ILogger logger)
+        {
+            _credentialsStore = credentialsStore;
+            this.configuration = configuration;
+            _logger = logger;
+            _userContext = userContext;
+        }
+
+        public ISourceConnection CreateConnection(LocalPaths.SmbLocalPath localPath, Credentials credentials)
+        {
+            lock(_connectionsLock)
+            {
+                var conn = new WindowsNetworkConnection(this, credentials);
+                _connections.Add(conn);
+                // The worker is created lazily and only once while connections exist. StartWorker
+                // takes the same lock again, which works because Monitor locks are reentrant.
+                if (_workerThread == null)
+                {
+                    StartWorker();
+                }
+                return conn;
+            }
+        }
+
+        public WindowsNetworkQueueTask EnqueueTask(SmbLocalPath networkPath, Func<WindowsNetworkQueueTask, object> task, bool retry, OrdinaryCredentials credentials)
+        {
+            WindowsNetworkQueueTask queueTask = new WindowsNetworkQueueTask(_userContext, networkPath, task, this, retry, credentials, _userContext.GetLogger());
+            lock (_queueLock)
+            {
+                _tasks.Enqueue(queueTask);
+                // Wakes the worker if it is blocked in Monitor.Wait.
+                Monitor.Pulse(_queueLock);
+            }
+            return queueTask;
+        }
+
+        public void DisposeConnection(ISourceConnection connection)
+        {
+            lock(_connectionsLock)
+            {
+                _connections.Remove(connection);
+                // Stopping the worker joins the thread while _connectionsLock is held. Work never
+                // takes that lock, so the join cannot deadlock on it.
+                if (_connections.Count == 0)
+                    StopWorker();
+            }
+        }
+
+        private void StartWorker()
+        {
+            lock(_connectionsLock)
+            {
+                _workerStopEvent = new ManualResetEvent(false);
+                _workerThread = new Thread(Work);
+                _workerThread.Start();
+            }
+        }
+
+        public void Stop()
+        {
+            StopWorker();
+        }
+
+        private void StopWorker()
+        {
+            lock (_connectionsLock)
+            {
+                // The event is set before the pulse, so the woken worker sees the stop request at
+                // its loop check and exits.
+                _workerStopEvent.Set();
+                lock(_queueLock)
+                {
+                    // PulseAll is issued under _queueLock because Monitor.Pulse requires the lock
+                    // to be owned.
+                    Monitor.PulseAll(_queueLock);
+                }
+                _workerThread.Join();
+                _workerThread = null;
+                _workerStopEvent = null;
+            }
+        }
+
+        private void AssertImpersonation()
+        {
+            // An index of -1 means no SMB account is configured, so the worker runs under its own
+            // identity.
+            if (configuration.SmbCredentialsIdx == -1)
+            {
+                CleanLastImpersonation();
+                return;
+            }
+            else
+            {
+                OrdinaryCredentials credentials = _credentialsStore.TryFindCredentials(configuration.SmbCredentialsIdx) as OrdinaryCredentials;
+                if (credentials == null)
+                {
+                    CleanLastImpersonation();
+                    return;
+                }
+                else
+                {
+                    // Changed credentials first revert the previous impersonation and close its
+                    // token before logging on again.
+                    if (_lastImpresonationCredentials != null &&
+                        !_lastImpresonationCredentials.Equals(credentials))
+                    {
+                        CleanLastImpersonation();
+                    }
+                    _lastImpresonationCredentials = credentials;
+
+                    IntPtr securityToken;
+                    // Logon type 8 is network-cleartext and provider 0 is the default. A logon
+                    // failure leaves _lastImpersonationResult false for the 1312 error text in
+                    // EstabilishConnection.
+                    _lastImpersonationResult = NativeMethods.LogonUser(_lastImpresonationCredentials.User, ".", _lastImpresonationCredentials.Password, 8, 0, out securityToken);
+                    if (!_lastImpersonationResult)
+                        return;
+
+                    _lastImpersonationResult = NativeMethods.ImpersonateLoggedOnUser(securityToken);
+                    if (!_lastImpersonationResult)
+                    {
+                        // The token is stored even after a failed impersonation, so a later
+                        // CleanLastImpersonation still closes it.
+                        CleanLastImpersonation();
+                    }
+                    _impersonationToken = securityToken;
+                }
+            }
+        }
+
+        private void CleanLastImpersonation()
+        {
+            if (_impersonationToken != IntPtr.Zero)
+            {
+                // The revert happens before the handle is closed, so the thread never impersonates
+                // with a closed token.
+                NativeMethods.RevertToSelf();
+                NativeMethods.CloseHandle(_impersonationToken);
+                _impersonationToken = IntPtr.Zero;
+            }
+            _lastImpersonationResult = false;
+        }
+
+        private void Work()
+        {
+            // Impersonation is set up once before the loop and checked again on each wake-up, so
+            // credential changes in the store take effect between batches.
+            AssertImpersonation();
+            try
+            {
+                while (!_workerStopEvent.WaitOne(0))
+                {
+                    lock (_queueLock)
+                    {
+                        // Everything in this block runs while _queueLock is held, so EnqueueTask
+                        // callers block until the whole batch has executed.
+                        AssertImpersonation();
+                        while (_tasks.Count != 0)
+                        {
+                            var task = _tasks.Dequeue();
+                            task.Execute();
+                        }
+                        // Wait releases _queueLock until a pulse arrives. A pulse sent before the
+                        // worker reaches Wait is lost, but those tasks were already drained by the
+                        // loop above.
+                        Monitor.Wait(_queueLock);
+                    }
+                }
+            }
+            finally
+            {
+                // The worker thread always reverts to its own identity and releases the token on
+                // exit, even if a task throws.
+                CleanLastImpersonation();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Read-only seekable stream over a share file. Every read reopens the file through the queue,
+    /// so all access runs on the impersonating worker thread.
+    /// </summary>
+    class WindowsNetworkStream : Stream
+    {
+        WindowsNetworkQueue _queue;
+        WindowsNetworkConnection _connection;
+        SmbLocalPath _path;
+        FileMode _mode;
+        FileShare _share;
+        FileAccess _access;
+        DateTime _initialWriteTime;
+        long _position;
+        long _lenght;
+
+        public WindowsNetworkStream(WindowsNetworkConnection connection, WindowsNetworkQueue queue, SmbLocalPath path, FileMode fileMode, FileAccess access, FileShare fileShare)
+        {
+            _queue = queue;
+            _path = path;
+            _mode = fileMode;
+            _share = fileShare;
+            _access = access;
+            _connection = connection;
+            // The write time and length are captured once. Later reads compare against this write
+            // time to detect changes.
+            _initialWriteTime = File.GetLastWriteTime(path.FullPath);
+            using (var stream = File.Open(path.FullPath, fileMode, access, fileShare))
+            {
+                _lenght = stream.Length;
+            }
+        }
+
+        public override IAsyncResult BeginRead(byte[] buffer, int offset, int count, AsyncCallback callback, object state)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override IAsyncResult BeginWrite(byte[] buffer, int offset, int count, AsyncCallback callback, object state)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override bool CanRead
+        {
+            get { return true; }
+        }
+
+        public override bool CanSeek
+        {
+            get { return true; }
+        }
+
+        public override bool CanTimeout
+        {
+            get { return false; }
+        }
+
+        public override bool CanWrite
+        {
+            get { return false; }
+        }
+
+        public override void SetLength(long value)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override int WriteTimeout
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+            set
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        public override void Write(byte[] buffer, int offset, int count)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void WriteByte(byte value)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override int ReadTimeout
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+            set
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        public override int EndRead(IAsyncResult asyncResult)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void EndWrite(IAsyncResult asyncResult)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void Flush()
+        {
+            throw new NotSupportedException();
+        }
+
+        public override long Position
+        {
+            get
+            {
+                return _position;
+            }
+            set
+            {
+                Seek(value, SeekOrigin.Begin);
+            }
+        }
+
+        public override long Seek(long offset, SeekOrigin origin)
+        {
+            if (origin == SeekOrigin.Begin)
+            {
+                if (offset < 0)
+                    throw new IOException("Seeking before stream origin");
+                _position = offset;
+            }
+            else if (origin == SeekOrigin.Current)
+            {
+                var tempPosition = _position + offset;
+                if (tempPosition < 0)
+                    throw new IOException("Seeking before stream origin");
+                _position = tempPosition;
+            }
+            else if (origin == SeekOrigin.End)
+            {
+                // Seeking past the end is allowed. A later read then returns 0 or -1, because the
+                // underlying FileStream is past its end.
+                var tempPosition = _lenght + offset;
+                if (tempPosition < 0)
+                    throw new IOException("Seeking before stream origin");
+                _position = tempPosition;
+            }
+            return _position;
+        }
+
+        public override long Length
+        {
+            get { return _lenght; }
+        }
+
+        public override int ReadByte()
+        {
+
+
+            return WindowsNetworkConnection.DoWindowsNetworkTyped<int>((SmbLocalPath path) => 
+            {
+                // Each read fails if the file was modified after the stream opened, so a backup
+                // never mixes old and new content.
+                if (File.GetLastWriteTime(_path.FullPath) != _initialWriteTime)
+                    throw new IOException("File has changed during transfer.");
+                using (var stream = File.Open(_path.FullPath, _mode, _access, _share))
+                {
+                        // The file is reopened for every call, so the position has to be restored
+                        // explicitly before reading.
+                        stream.Seek(_position, SeekOrigin.Begin);
+                        int result = stream.ReadByte();
+                        if (result != -1)
+                            _position++;
+                        return result;
+                }
+            }, _path, _queue, _connection.ConnectionCredentials, true);
+        }
+
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            return WindowsNetworkConnection.DoWindowsNetworkTyped<int>((SmbLocalPath path) => 
+            {
+                if(File.GetLastWriteTime(_path.FullPath) != _initialWriteTime)
+                    throw new IOException("File has changed during transfer.");
+                using (var stream = File.Open(_path.FullPath, _mode, _access, _share))
+                {
+                    stream.Seek(_position, SeekOrigin.Begin);
+                    int result = stream.Read(buffer, offset, count);
+                    if (result > 0)
+                        _position += result;
+                    return result;
+                }
+            }, _path, _queue, _connection.ConnectionCredentials, true);
+        }
+
+        /// <summary>
+        /// Close is a no-op because no handle is held between reads.
+        /// </summary>
+        public override void Close()
+        {
+        }
+       
+    }
+}

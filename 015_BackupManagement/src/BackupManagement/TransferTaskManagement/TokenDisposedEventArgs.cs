@@ -1,0 +1,13 @@
+using System;
+namespace BackupManagement.TransferTaskManagement
+{
+    /// <summary>
+    /// Carries no data.
+    /// </summary>
+    class TokenDisposedEventArgs : EventArgs
+    {
+        public TokenDisposedEventArgs()
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace CoreStructure.ApiContracts.ApiResponses
+{
+    public class BackupTypeInformation
+    {
+        public readonly BackupTypeEnum Type;
+        public readonly BackupSubtypeEnum Subtype;
+
+        /// <summary>
+        /// Subtype is always Unknown here.
+        /// </summary>
+        public BackupTypeInformation(BackupTypeEnum type)
+        {
+            Type = type;
+            Subtype = BackupSubtypeEnum.Unknown;
+        }
+    }
+}

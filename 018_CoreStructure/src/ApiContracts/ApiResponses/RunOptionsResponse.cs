@@ -1,0 +1,7 @@
+namespace CoreStructure.ApiContracts.ApiResponses
+{
+    public class RunOptionsResponse
+    {
+        public bool RunAsStartup { get; set; }
+    }
+}

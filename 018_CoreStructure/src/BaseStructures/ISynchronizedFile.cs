@@ -1,0 +1,14 @@
+using GarraNia.Paths.LocalPaths;
+using GarraNia.Paths.VirtualPaths;
+
+namespace BaseStructures
+{
+    /// <summary>
+    /// Adds a hash sum and an encryption nonce.
+    /// </summary>
+    public interface ISynchronizedFile : ISynchronizedElement, IRemoteElement
+    {
+        string HashSum { get; }
+        byte[] EncryptionNonce { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace CoreStructure.Communication
+{
+    /// <summary>
+    /// Thrown for a backend reply of type featureRestricted.
+    /// </summary>
+    public class FeatureRestrictedException : Exception
+    {
+    }
+}

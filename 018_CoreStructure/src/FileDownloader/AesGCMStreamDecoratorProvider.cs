@@ -1,0 +1,7 @@
+namespace CoreStructure.FileDownloader
+{
+    /// <summary>
+    /// Handler for download progress events.
+    /// </summary>
+    public delegate void PercentCompleteEventHandler(object sender, ProgressCompleteEventArgs e);
+}

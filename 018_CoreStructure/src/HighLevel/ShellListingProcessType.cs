@@ -1,0 +1,8 @@
+namespace CoreStructure.HighLevel
+{
+    public enum ShellListingProcessType
+    {
+        ListingFiles,
+        ListingSubdirectories
+    }
+}

@@ -1,0 +1,28 @@
+using Schedules.Contracts;
+using Schedules.Statuses;
+using Schedules.Triggers;
+using CoreStructure.Common.Helpers;
+using CoreStructure.TaskScheduler;
+using Schedules.Entities;
+using S = Schedules;
+using Schedules.Schedules;
+using CoreStructure.TasksHelpers;
+using CoreStructure.FunctionalSubsystems.TasksHelpers;
+using CoreStructure.MSSqlServerBackup.Interfaces;
+using CoreStructure.MultiDatabaseBackup;
+
+namespace CoreStructure.HighLevelLogic.Schedules
+{
+	/// <summary>
+	/// Builds the name, launcher path and arguments of the system task for one trigger.
+	/// </summary>
+	public interface IScheduleNamingService
+	{
+		string GetScheduleName(long triggerId);
+		string GetLauncherPath();
+		/// <summary>
+		/// The result must parse back in the schedule actions manager.
+		/// </summary>
+		string GetScheduleParameters(long triggerId);
+	}
+}

@@ -1,0 +1,17 @@
+using CoreStructure.ApiContracts.InteractionWitnLocalSystem;
+using CoreStructure.HighLevelLogic.Settings;
+using CoreStructure.ApiContracts;
+using CoreStructure.Helpers;
+using CoreStructure.RemoteCommunication;
+
+namespace CoreStructure.HighLevelLogic.Settings
+{
+	/// <summary>
+	/// User settings that are mirrored with the server.
+	/// </summary>
+	public interface IRemoteUserSettings
+	{
+		string ComputerName { get; set; }
+		bool AllowRemoteLogout { get; set; }
+	}
+}

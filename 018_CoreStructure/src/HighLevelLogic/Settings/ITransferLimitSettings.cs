@@ -1,0 +1,26 @@
+using System;
+using CoreStructure.ApiContracts.ApiRequests.Settings;
+using CoreStructure.FunctionalSubsystems.IBardSettings;
+using CoreStructure.FunctionalSubsystems.ObjectPool;
+using RSyncLib.ObjectPool;
+
+namespace CoreStructure.HighLevelLogic.Settings
+{
+	/// <summary>
+	/// Upload and download speed limits; subscribers are told on each change.
+	/// </summary>
+	public interface ITransferLimitSettings
+	{
+		event EventHandler<EventArgs> TransferLimitChanged;
+		void SetDownloadLimit(int limit);
+		void SetUploadLimit(int limit);
+		LimitInfoRequest GetAllLimitInfo();
+		/// <summary>
+		/// Tells whether a download limit is in force, separately from its value.
+		/// </summary>
+		bool IsDownloadLimitSet();
+		bool IsUploadLimitSet();
+		int GetDownloadLimit();
+		int GetUploadLimit();
+	}
+}

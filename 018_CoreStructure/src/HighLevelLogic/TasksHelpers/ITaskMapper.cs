@@ -1,0 +1,25 @@
+using ApiControllers.Requests;
+using Ibms.Entity.Multi_Db_Task;
+using CoreStructure.Common.Helpers;
+using CoreStructure.FunctionalSubsystems.CredentialsStore;
+using CoreStructure.FunctionalSubsystems.TasksHelpers;
+using CoreStructure.ProtocolndependentControllers;
+using SynchDb.Entity.Multi_Db_Task;
+using System;
+using System.Threading.Tasks;
+using CoreStructure.ApiContracts.ApiRequests.FileBackup;
+
+namespace CoreStructure.HighLevelLogic.TasksHelpers
+{
+	/// <summary>
+	/// Fills connection requests with the credentials stored for an existing task.
+	/// </summary>
+	public interface ITaskMapper
+	{
+		/// <summary>
+		/// Returns the request with the credentials of the given database task added.
+		/// </summary>
+		Task<DatabaseListRequest> GetCredentialFromDbTaskId(Guid taskId, DatabaseListRequest databaseListRequest);
+		Task<VerifyConnectionRequest> GetCredentialFromFileTaskId(Guid multiFileTaskId, VerifyConnectionRequest verifyRequest);
+	}
+}

@@ -1,0 +1,16 @@
+using CoreStructure.MultiTaskTransferInformation.Model;
+using SynchDb.Entity.Multi_Db_Task;
+using System;
+using System.Threading.Tasks;
+
+namespace CoreStructure.MultiDatabaseBackup
+{
+	/// <summary>
+	/// Converts between a multi-database task's Guid and its local id.
+	/// </summary>
+	public interface IMultiDbTaskGuidMapper
+	{
+		Task<long> GetTaskLocalId(Guid taskGuid);
+		Task<Guid> GetTaskApiId(long localId);
+	}
+}

@@ -1,0 +1,11 @@
+namespace CoreStructure.NetworkBackupErrorLimiter
+{
+	/// <summary>
+	/// Why a backup was cancelled.
+	/// </summary>
+	public enum CancelBackupReason
+	{
+		UserCancellation,
+		NetworkLimitExceeded
+	}
+}

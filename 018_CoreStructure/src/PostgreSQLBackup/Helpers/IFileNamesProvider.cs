@@ -1,0 +1,17 @@
+using CoreStructure.Common.Helpers;
+using CoreStructure.MultiDatabaseBackup;
+using CoreStructure.MultiDatabaseBackup.Models;
+using GarraNiaTasksManagement.UploadAfterModification;
+
+namespace CoreStructure.PostgreSQLBackup.Helpers
+{
+	/// <summary>
+	/// Builds temporary and remote names for dump files.
+	/// </summary>
+	public interface IFileNamesProvider
+	{
+		string CreateTmpFileName(string server, string database);
+		string CreateRemoteName(BackupInformationData backupResult);
+		string ChangeNameFromTmp(BackupInformationData data);
+	}
+}

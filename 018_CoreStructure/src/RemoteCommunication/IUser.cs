@@ -1,0 +1,9 @@
+namespace CoreStructure.RemoteCommunication
+{
+	public interface IUser
+	{
+		string Name { get; }
+		string Login { get; }
+		string City { get; }
+	}
+}

@@ -1,0 +1,12 @@
+namespace CoreStructure.RestoreServices.Enums
+{
+    /// <summary>
+    /// Kinds of messages a restore reports.
+    /// </summary>
+    public enum MessageType
+    {
+        Progress,
+        Error,
+        OperationCanceled
+    }
+}

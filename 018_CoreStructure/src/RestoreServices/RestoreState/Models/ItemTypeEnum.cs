@@ -1,0 +1,11 @@
+namespace CoreStructure.RestoreServices.RestoreState.Models
+{
+    /// <summary>
+    /// Kind of item being restored.
+    /// </summary>
+    public enum ItemTypeEnum
+    {
+        Database,
+        File
+    }
+}

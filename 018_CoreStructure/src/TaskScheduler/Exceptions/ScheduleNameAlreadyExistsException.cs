@@ -1,0 +1,11 @@
+using System;
+
+namespace CoreStructure.TaskScheduler.Exceptions
+{
+    /// <summary>
+    /// Raised when a schedule name is already taken.
+    /// </summary>
+    public class ScheduleNameAlreadyExistsException:Exception
+    {
+    }
+}

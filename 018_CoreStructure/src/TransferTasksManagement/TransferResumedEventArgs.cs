@@ -1,0 +1,30 @@
+using System;
+
+namespace CoreStructure.TransferTasksManagement
+{
+    /// <summary>
+    /// Raised when a transfer task is resumed. The task is never null.
+    /// </summary>
+    public class TransferResumedEventArgs : EventArgs
+    {
+        private ITransferTask _task;
+
+        public ITransferTask Task
+        {
+            get { return _task;}
+        }
+
+        /// <summary>
+        /// Throws ArgumentNullException when task is null.
+        /// </summary>
+        public TransferResumedEventArgs(ITransferTask task)
+        {
+            if (task == null)
+            {
+                throw new ArgumentNullException("task");
+            }
+
+            _task = task;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+
+namespace CoreStructure.TransferTasksManagement
+{
+    /// <summary>
+    /// Raised when a transfer task is stopped. The task is never null.
+    /// </summary>
+    public class TransferStoppedEventArgs : EventArgs
+    {
+        private ITransferTask _task;
+
+        public ITransferTask Task
+        {
+            get {return _task;}
+        }
+
+        /// <summary>
+        /// Throws ArgumentNullException when task is null.
+        /// </summary>
+        public TransferStoppedEventArgs(ITransferTask task)
+        {
+            if (task == null)
+            {
+                throw new ArgumentNullException("task");
+            }
+
+            _task = task;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using GarraNia.Paths;
+using CoreStructure.CrashRecovery;
+
+namespace CoreStructure.TransferTasksManagement.TransferTaskRestore
+{
+	/// <summary>
+	/// Recovery info for a conflicted upload commit, carrying both a temp file and a new target
+	/// path.
+	/// </summary>
+	public interface ICommitConflictedTransferTaskRecoveryInfo : IUploadTransferTaskRecoveryInfo, ITempFileRecoveryInfo
+	{
+		CymeVelLocalPath NewPath { get; }
+
+		/// <summary>
+		/// Completes recovery of the interrupted transfer using the crash record handle.
+		/// </summary>
+		void RecoverFinally(ICrashRecoveryInfoHandle crashHandle);
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using GarraNia.Paths;
+using CoreStructure.CrashRecovery;
+
+namespace CoreStructure.TransferTasksManagement.TransferTaskRestore
+{
+	/// <summary>
+	/// Base recovery info for an interrupted transfer: local and remote paths plus the transfer
+	/// action.
+	/// </summary>
+	public interface ITransferTaskRecoveryInfo : ICrashRecoveryInfo
+	{
+		CymeVelLocalPath LocalPath { get; }
+		CymeVelVisualRemotePath RemotePath { get; }
+
+		TransferAction Action { get; }
+	}
+}

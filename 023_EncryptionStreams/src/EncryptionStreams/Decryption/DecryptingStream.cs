@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using MiddleLayer.Crypt;
+using EncryptionStreams.Messages;
+
+namespace EncryptionStreams.Decryption
+{
+	internal class DecryptingStream : BlockCryptoStream
+	{
+		public DecryptingStream(System.IO.Stream stream, SymmetricAlgorithm algorithm) : base(stream, algorithm, new TriggeringFunction())
+		{
+		}
+
+		protected override System.IO.Stream ReadDecryptedStream()
+		{
+			var sizeHeaderBuffer = new byte[4];
+			var totalBytesReadForBlockHeader = InnerStream.Read(sizeHeaderBuffer, 0, 4);
+
+			if (totalBytesReadForBlockHeader == 0) return new MemoryStream(0);
+
+			var blockLength = BitConverter.ToInt32(sizeHeaderBuffer, 0);
+			var blockBytes = new byte[blockLength];
+			totalBytesReadForBlockHeader = 0;
+			while (totalBytesReadForBlockHeader != blockLength)
+			{
+				var iterateTotalBytesRead = InnerStream.Read(blockBytes, totalBytesReadForBlockHeader, blockLength - totalBytesReadForBlockHeader);
+				if (iterateTotalBytesRead == 0)
+				{
+					break;
+				}
+				totalBytesReadForBlockHeader += iterateTotalBytesRead;
+			}
+
+			if (totalBytesReadForBlockHeader != blockLength)
+			{
+				throw new Exception(MessageStrings.GetText29());
+			}
+
+			var memoryStreamContainingBlock = new MemoryStream(blockBytes);
+			var cryptoStreamDecryption = Algorithm.CreateDecryptor(AlgorithmKey, AlgorithmIV);
+			var returnStreamWithDecodedData = new CryptoStream(memoryStreamContainingBlock, cryptoStreamDecryption, CryptoStreamMode.Read);
+
+			return returnStreamWithDecodedData;
+		}
+	}
+}

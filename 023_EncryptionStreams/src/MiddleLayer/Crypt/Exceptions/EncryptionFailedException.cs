@@ -1,0 +1,8 @@
+using System;
+
+namespace MiddleLayer.Crypt.Exceptions {
+    public class EncryptionFailedException : Exception {
+        public EncryptionFailedException() {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace HighLevel.Managers.FilesBackupsServices.Exceptions
+{
+	/// <summary>
+	/// Carries no message or inner exception, only its type.
+	/// </summary>
+	public class SmbConnectionException : Exception
+	{
+		public SmbConnectionException() : base() { }
+	}
+}

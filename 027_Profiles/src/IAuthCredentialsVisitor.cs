@@ -1,0 +1,13 @@
+namespace Profiles
+{
+    /// <summary>
+    /// Double dispatch over credential kinds; each Accept override calls the method for its own
+    /// concrete type.
+    /// </summary>
+    public interface IAuthCredentialsVisitor
+    {
+        void VisitPlainAuthCredentials(IPlainAuthCredentials aac);
+        void VisitAutoAuthCredentials(IAutoAuthCredentials aac);
+        void VisitAuthCredentials(IAuthCredentials aac);
+    }
+}

@@ -1,0 +1,54 @@
+using Profiles.Models;
+using System.Collections.Generic;
+
+namespace Profiles
+{
+    /// <summary>
+    /// Store for saved profiles, groups, tokens, client tokens and settings in the local profile
+    /// database.
+    /// </summary>
+    public interface IIB24Profiles
+    {
+        IList<IAuthCredentials> GetProfiles(string guiSid);
+        void SetAutoLoginService( string userLogin, string groupHash, bool autoLogin );
+        IAuthCredentials[] GetDefaultUsers();
+        IAuthCredentials GetDefaultUser(string userSid);
+        bool AutoLogService(string userHash);
+        /// <summary>
+        /// alternativeLogin is optional and defaults to null.
+        /// </summary>
+        void AddOrUpdateCredentials(IAuthCredentials credentials, string profileHash, long userId, string userHash, long accountId, string userSid, string alternativeLogin = null);
+        /// <summary>
+        /// removeDir defaults to false, so profile folders are kept unless asked for.
+        /// </summary>
+        void RemoveCredentialsByLogin(string login, string sid, bool removeDir = false );
+        void SaveAlt(string login, string ssoUserHash, string alt, string oldAlt, long accountId);
+        void AddGroup(IAuthCredentials credentialsUsedForLogin);
+        string GetAlt(string credentialsLogin);
+        string GetOldAlt(string login);
+        void MigrateUserProfileHash(string profileHash, string oldProfileHash, IAuthCredentials credentials, string alternativeLogin);
+        void AddToken(string groupHash, string token, string device);
+        IAuthCredentials FindCredentials(string token);
+        bool VerifyRemoteApiAccess(string login);
+        void SetRemoteApiAccessForGroup(string groupHash, bool remoteAccess);
+        /// <summary>
+        /// Exposes the shared context; callers are expected to hold ProfilesEntitiesLock while
+        /// using it.
+        /// </summary>
+        ProfContext ProfilesEntities { get; }
+        object ProfilesEntitiesLock { get; }
+        /// <summary>
+        /// Saves pending changes on the shared context, which the name ties to tolerating a locked
+        /// SQLite file.
+        /// </summary>
+        void DbLockedResistantSaveAction();
+        void SaveClientToken(string clientToken, string accountHash, string SSOUserHash);
+        bool FindClientToken(string clientToken, string accountHash);
+        string FindAccountHashByClientToken(string clientToken);
+        IAuthCredentials FindCredentialsByClientToken(string clientToken);
+        void RemoveUserProfile(string token);
+        UserProfileInfo GetProfileInfo(string clientToken);
+        Settings GetSettings();
+        void SetAutoUpdateOption(bool autoUpdate);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace VersionMigration.Exceptions;
+
+/// <summary>
+/// Exception type with no members; only its type carries meaning.
+/// </summary>
+public class LackOfScheduleIdException : Exception;

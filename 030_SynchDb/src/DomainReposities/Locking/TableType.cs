@@ -1,0 +1,30 @@
+namespace SynchDb.DomainReposities.Locking
+{
+    public enum TableType
+    {
+        MultiDbTask,
+        MultiDbTaskOccurrecne,
+        BackupTask,
+        BackupTaskOccurrence,
+        Credentials,
+        RootNodes,
+        Schedules,
+        Files,
+        Directories,
+        Filters,
+        Triggers,
+        UsnTrackingData,
+        WorkingCopies,
+        Snapshots,
+        SnapshotUsages,
+        DeferredSynchronizations,
+        FileBackupFilter,
+        DatabaseBackupFilter,
+        ServerInfoPostgres,
+        ServerInfoSqlServer,
+        PostgresConfig,
+        MultiFileTask,
+        MultiFileTaskOccurrecnes,
+        ExcludedFromBackupDatabases,
+    }
+}

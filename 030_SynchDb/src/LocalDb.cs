@@ -1,0 +1,448 @@
+#region Using Directives
+
+using BaseStructures;
+using CoreStructure;
+using CoreStructure.FunctionalSubsystems;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup;
+using CoreStructure.FunctionalSubsystems.LocalDBManagement;
+using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
+using CoreStructure.FunctionalSubsystems.SettingsManagement;
+using CoreStructure.RemoteCommunication;
+using CoreStructure.TaskScheduler;
+using CoreStructure.TransferTasksManagement;
+using Helpers;
+using GarraNia.Logging;
+using GarraNia.Paths;
+using Schedules.Schedules;
+using SynchDb.Models;
+using SynchDb.Models.NewSchedules;
+using SynchDb.MultiDatabaseBackup.Impl;
+using SynchDb.NewSchedulesRepositories;
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using System.ComponentModel.DataAnnotations;
+using System.Threading.Tasks;
+using Schedule = CoreStructure.TaskScheduler.Schedule;
+using Trigger = CoreStructure.TaskScheduler.Trigger;
+
+#endregion
+
+namespace SynchDb
+{
+    /// <summary>
+    /// Contract for the local store: every read and write of synchronized elements, roots,
+    /// schedules, filters, credentials, snapshots, change-journal data and database tasks goes
+    /// through this interface.
+    /// </summary>
+    public interface IEntityActionsPerformer
+    {
+        long AddFilter(FilterData filterData);
+
+        long AddSchedule(Schedule schedule);
+
+        void AddSnapshot(SnapshotData snapshotData);
+
+        void AddSnapshotUsage(SnapshotUsageData snapshotUsage);
+
+        /// <summary>
+        /// Adds one element below an existing root; the local status, transfer status and
+        /// modification time are stored as given.
+        /// </summary>
+        void AddToSynchronizationAsNonRoot(CymeVelLocalPath path, LocalElementStatus localStatus, LastTransferStatus transferStatus, DateTime modificationTime, long? databaseId);
+
+        /// <summary>
+        /// Batch form of the single non-root add; the second collection holds directories already
+        /// in the database.
+        /// </summary>
+        void AddToSynchronizationAsNonRoot(ICollection<NonRootElement> elements, ICollection<ISynchronizedElement> directoriesInDatabase);
+        /// <summary>
+        /// Registers a backup root that ties a local path to its remote path, with its own
+        /// filter-independent settings: VSS, schedule, credentials, database and two-way flag.
+        /// </summary>
+        void AddToSynchronizationAsRoot(CymeVelLocalPath path, CymeVelVisualRemotePath remotePath, LocalElementStatus localStatus, RemoteFileDescription remoteFileDescription, bool forceVSS,
+                                                LastTransferStatus transferStatus, DateTime modificationTime, long? databaseId, long? scheduleId,
+                                                int? credentialsId, bool twoWaySync);
+
+        void AddUSNTrackingData(USNJournalTrackingData trackingData);
+
+        bool CheckIfScheduleExists(string scheduleName);
+
+        bool DbTaskExist(long remoteBackupTaskId);
+
+        bool DefferedSynchronizationsExists(CymeVelVisualRemotePath remotePath);
+
+        void DeleteCredentials(CredentialsData credentialsData);
+
+        void DeleteDeferredSynchronization(DeferredSynchronizationData deferredData);
+
+        void DeleteElement(CymeVelPath path);
+
+        void DeleteMultiDbTask(long multiDbTaskId);
+
+        void DeleteSchedule(long scheduleId);
+
+        void DeleteSingleFilter(long profileId);
+
+        void DeleteSingleSchedule(ScheduleData scheduleData);
+
+        void DeleteSingleSnapshot(SnapshotData snapshot);
+
+        void DeleteSingleWorkingCopy(WorkingCopyData workingCopy);
+
+        void DeleteSnapshotUsage(SnapshotUsageData snapshotUsage);
+
+        void DeleteTrigger(long triggerId);
+
+        /// <summary>
+        /// Declared here as well as through any disposable base, so callers holding only this
+        /// interface can release the store.
+        /// </summary>
+        void Dispose();
+
+        long EditSchedule(Schedule schedule);
+
+        /// <summary>
+        /// Local and remote overloads look up the same element by either side of its path pair.
+        /// </summary>
+        bool FileExistsInDatabase(CymeVelLocalPath path);
+
+        bool FileExistsInDatabase(CymeVelVisualRemotePath path);
+
+        /// <summary>
+        /// Repairs schedules that should be flagged as special but are stored as ordinary ones.
+        /// </summary>
+        void FindAndFixSpecialSchedulesAmongNormal();
+
+        /// <summary>
+        /// Returns the root whose subtree contains the given path, not just an exact match.
+        /// </summary>
+        ISynchronizationRoot FindParentRootNodeByLocalPath(CymeVelLocalPath localPath);
+
+        ISynchronizationRoot FindParentRootNodeByRemotePath(CymeVelVisualRemotePath remotePath);
+
+        bool FolderExistsInDatabase(CymeVelLocalPath path);
+
+        bool FolderExistsInDatabase(CymeVelVisualRemotePath path);
+
+        ICollection<CredentialsData> GetAllCredentials();
+
+        ICollection<DeferredSynchronizationData> GetAllDeferredSynchronizations();
+
+        ICollection<ISynchronizedElement> GetAllElementBelow(CymeVelLocalPath localPath);
+
+        ICollection<ISynchronizedElement> GetAllElementBelow(CymeVelVisualRemotePath remotePath);
+
+        ICollection<ISynchronizedFile> GetAllFilesDataByLocalPath(CymeVelLocalPath pathToParentDirectory);
+
+        ICollection<ISynchronizedFile> GetAllFilesDataByRemotePath(CymeVelVisualRemotePath remotePathToParentDirectory);
+
+        ProfiledItemsCollection<FilterData> GetAllFilters();
+
+        ICollection<ISynchronizedFolder> GetAllFoldersBelow(CymeVelLocalPath localPath);
+
+        ICollection<ISynchronizedFolder> GetAllFoldersByStatus(SynchronizationStatus status);
+
+        ICollection<ISynchronizedFolder> GetAllFoldersDataByLocalPath(CymeVelLocalPath pathToParentDirectory);
+
+        List<BackupTasks> GetAllLocalTasks();
+
+        IEnumerable<IBackupOccurence> GetAllNewestBackupOccurences();
+
+        ProfiledItemsCollection<ScheduleData> GetAllSchedules();
+
+        ICollection<SnapshotData> GetAllSnapshots();
+
+        ICollection<SnapshotUsageData> GetAllSnapshotUsages();
+
+        ICollection<USNJournalTrackingData> GetAllUSNTrackingData();
+
+        ICollection<WorkingCopyData> GetAllWorkingCopies();
+
+        IEnumerable<IBackupOccurence> GetBackupHistoryByBackupId(long backupId);
+
+        /// <summary>
+        ///     Gets backup occurence by transfer group guid
+        /// </summary>
+        IBackupOccurence GetBackupOccurenceByTransferGroupGuid(Guid guid);
+
+        IEnumerable<IBackupOccurence> GetBackupOccurencesByBackupId(long backupId);
+
+        BackupTasks GetBackupTask(long localBackupId);
+
+        IList<long> GetDatabasesBackupIds();
+
+        List<long> GetDatabaseBackupsIds(long scheduleId);
+
+        /// <summary>
+        /// Nullable because no default may be stored.
+        /// </summary>
+        long? GetDefaultIdForFilters();
+
+        long? GetDefaultScheduleDatabasesId();
+
+        long? GetDefaultScheduleFilesId();
+
+        long? GetDefaultScheduleWeeklyId();
+
+        long? GetElementByLocalPath(CymeVelLocalPath localPath);
+
+        /// <summary>
+        /// Returns a mutable view, unlike the read-only Try variants below.
+        /// </summary>
+        IMutableSynchronizedElement GetElementDataByLocalPath(CymeVelLocalPath localPath);
+
+        IMutableSynchronizedElement GetElementDataByRemotePath(CymeVelVisualRemotePath remotePath);
+
+        ISynchronizedFile GetFileDataByLocalPath(CymeVelLocalPath pathToElement);
+
+        ISynchronizedFile GetFileDataByRemotePath(CymeVelVisualRemotePath remotePath);
+
+        ISynchronizationRoot GetFilesBackup(long backupId);
+
+        ICollection<ISynchronizationRoot> GetFilesBackups();
+
+        ICollection<ISynchronizationRoot> GetFilesBackups(IEnumerable<long> ids);
+
+        /// <summary>
+        /// Three lookups by root, by database task, by id and by name return the same filter type.
+        /// </summary>
+        FilterData GetFilter(IDatabaseServerTask rootNode);
+
+        FilterData GetFilter(ISynchronizationRoot rootNode);
+
+        FilterData GetFilter(long filterId);
+
+        FilterData GetFilter(string filterName);
+
+        ISynchronizedFolder GetFolderByRemoteId(long remoteId);
+
+        ISynchronizedFolder GetFolderDataByLocalPath(CymeVelLocalPath pathToElement);
+
+        ISynchronizedFolder GetFolderDataByRemotePath(CymeVelVisualRemotePath remotePath);
+
+        ICollection<ISynchronizedElement> GetModifiedElementBelow(CymeVelLocalPath localPath);
+
+        ICollection<ISynchronizedElement> GetModifiedElementBelow(CymeVelVisualRemotePath remotePath);
+
+        MultiDbTask GetMultiDbTaskBybackupTaskRemoteId(long backupTaskRemoteId);
+
+        MultiDbTask GetMultiDbTaskByLocalId(long localId);
+
+        IList<MultiDbTask> GetMultiDbTaskForScheduleId(long scheduleId);
+
+        /// <summary>
+        /// Maps an external Guid to the local numeric id used by every other call here.
+        /// </summary>
+        long GetLocalIdByApiId(Guid apiId);
+
+        IBackupOccurence GetNewestBackupOccurenceByTransferGroupId(long backupId);
+
+        /// <summary>
+        /// Records one run of a multi-database task and returns the identity later passed to
+        /// InsertOrUpdateBackupOccurence.
+        /// </summary>
+        MultiDbTaskOccurrenceIdentity AddMultiDbTaskOcurrence(MultiDbTask multiDbTask);
+
+        IEnumerable<IBackupOccurence> GetNotCompletedBackupOccurences();
+
+        long? GetPort(string rootNodePath);
+
+        IList<MultiDbTask> GetAllMultiDbTasks(IList<long> filteredTasks);
+
+        ISynchronizationRoot GetRootNode(long rootNodeId);
+
+        ISynchronizationRoot GetRootNode(string localPath);
+
+        List<long> GetRootNodeIdsByScheduleId(long scheduleId);
+
+        /// <summary>
+        /// Unlike TryToGetRootNode, these overloads throw when no root covers the path.
+        /// </summary>
+        ISynchronizationRoot GetRootNodeWithExceptionThrowing(CymeVelLocalPath localPath);
+
+        ISynchronizationRoot GetRootNodeWithExceptionThrowing(CymeVelVisualRemotePath remotePath);
+
+        Schedule GetSchedule(long scheduleId);
+
+
+        IScheduleDescriptor GetScheduleDescriptor(long scheduleId);
+
+        long GetScheduleIdByTriggerId(long triggerId);
+
+        string GetScheduleName(long scheduleId);
+
+        /// <summary>
+        /// Passing true restricts the result to predefined schedules.
+        /// </summary>
+        List<Schedule> GetSchedules(bool onlyPreDefinedSchedules);
+
+        IScheduleDescriptor[] GetSchedulesDescriptors();
+
+        ICollection<ISynchronizationRoot> GetSynchronizationRootChildren(CymeVelVisualRemotePath root);
+
+        ICollection<ISynchronizationRoot> GetSynchronizationRootElements();
+
+        Trigger GetTriggerById(long triggerId);
+
+        long[] GetTriggerIdsForSchedule(long scheduleId);
+
+        List<TriggerWrapper> GetAllTriggersByScheduleId(long scheduleId);
+
+        ICollection<ISynchronizationRoot> GetTwoWaySynchronizationRootElements();
+
+        CredentialsData InsertCredentials(CredentialsData data);
+
+        /// <summary>
+        ///     Inserts a MultiDbTask
+        /// </summary>
+        MultiDbTask InsertMultiDbTask(MultiDbTaskCRUDModel model);
+
+        /// <summary>
+        /// The guid identifies the transfer group, so repeated calls with the same guid update one
+        /// occurrence instead of adding another.
+        /// </summary>
+        void InsertOrUpdateBackupOccurence(TransferGroupStatus status, TransferGroupOutcome outcome, string guid, long backupId, TransferGroupType type, TransferGroupDetailedStatus detailedStatus, MultiDbTaskOccurrenceIdentity remoteMultiDbTaskId);
+
+        /// <summary>
+        ///     Inserts provided schedule or updates it
+        /// </summary>
+        long InsertOrUpdateSchedule(Schedule schedule);
+
+        bool IsIgnored(CymeVelLocalPath localPath);
+
+        bool IsSynchronized(CymeVelLocalPath localPath);
+
+        bool IsSynchronized(CymeVelVisualRemotePath remotePath);
+
+        void RemoveBackupOccurences(long backupId);
+
+        void RemoveDbBackup(long id);
+
+        void RemoveFromSynchronization(CymeVelLocalPath localPath);
+
+        void RemoveFromSynchronization(CymeVelVisualRemotePath remotePath);
+
+        /// <summary>
+        /// Clears occurrences by age, as opposed to RemoveBackupOccurences, which clears by backup
+        /// id.
+        /// </summary>
+        void RemoveOldBackupOccurences();
+
+        /// <summary>
+        /// Changes both remote and local paths of a tracked element; RenameUnsynchronizedElement
+        /// changes only the remote side.
+        /// </summary>
+        void RenameSynchronizedElement(CymeVelVisualRemotePath oldRemotePath, CymeVelVisualRemotePath newRemotePath,
+                                       CymeVelLocalPath oldLocalPath, CymeVelLocalPath newLocalPath);
+
+        void RenameUnsynchronizedElement(CymeVelVisualRemotePath oldRemotePath, CymeVelVisualRemotePath newRemotePath);
+
+        void SetCompression(ISynchronizationRoot root, bool compression);
+
+        void SetFilter(ISynchronizationRoot root, long filterID);
+
+        /// <summary>
+        /// Applies to the element and its whole subtree so their contents are treated as changed on
+        /// the next pass.
+        /// </summary>
+        void SetMinimalModificationDateForElementAndChildren(CymeVelVisualRemotePath remotePath);
+
+        void SetSchedule(ISynchronizationRoot root, long scheduleId);
+
+        void SetScheduleToNonDefault(string type);
+
+        bool TriggerExists(long triggerId);
+
+        bool TryGetElementDataByLocalPath(CymeVelLocalPath localPath, out ISynchronizedElement element);
+
+        bool TryGetElementDataByRemotePath(CymeVelVisualRemotePath remotePath, out ISynchronizedElement element);
+
+        bool TryToGetRootNode(CymeVelLocalPath localPath, out ISynchronizationRoot rootNode);
+
+        bool TryToGetRootNode(CymeVelVisualRemotePath remotePath, out ISynchronizationRoot rootNode);
+
+        /// <summary>
+        /// Brings a previously ignored path back into synchronization without adding a new root.
+        /// </summary>
+        void TurnOnSynchronizationOnIgnoredElement(CymeVelLocalPath path, LastTransferStatus transferStatus, DateTime modificationTime);
+
+        void UpdateActiveSyncFlag(CymeVelLocalPath localPath, bool activeSyncFlag);
+
+        void UpdateBackupCounter(CymeVelVisualRemotePath targetRemotePath, long backupCounter);
+
+        void UpdateBackupOccurence(string guid, IBackupOccurence backupOccurence);
+
+        void UpdateCredentials(CredentialsData data);
+
+        void UpdateCredentialsId(ISynchronizationRoot root, int? credentialsID);
+
+        void UpdateDatabaseId(CymeVelLocalPath localPath, long? dbId);
+
+        void UpdateDatabaseId(CymeVelVisualRemotePath remotePath, long? dbId);
+
+        void UpdateDatabaseTaskSchedule(IList<long> taskRemoteId, long scheduleId);
+
+        void UpdateFileTasksSchedule(IList<long> taskRemoteId, long scheduleId);
+
+        void UpdateFilter(FilterData filterToSave);
+
+        void UpdateForceHashsum(ISynchronizationRoot root, bool forceHashsum);
+
+        void UpdateForceVSS(ISynchronizationRoot root, bool forceVSS);
+
+        void UpdateHashsum(CymeVelPath path, string hashsum);
+
+        void UpdateModificationDateByLocalPath(CymeVelLocalPath localPath, DateTime date);
+
+        void UpdateModificationDateByRemotePath(CymeVelVisualRemotePath remotePath, DateTime date);
+
+        void UpdateMultiDbTask(MultiDbTask multiDbTask);
+
+        void UpdateRevision(CymeVelPath path, long revision);
+
+        /// <summary>
+        /// Rewrites the remote path prefix of every element below the old path, used after a folder
+        /// move.
+        /// </summary>
+        void UpdateSubtreeRemotePaths(CymeVelVisualRemotePath oldRemotePath, CymeVelVisualRemotePath newRemotePath);
+
+        void UpdateTaskDatabaseId(ISynchronizationRoot root, long? databaseID);
+
+        /// <summary>
+        /// Despite the name, this overload selects the element by its local path.
+        /// </summary>
+        void UpdateTransferStatusByRemotePath(CymeVelLocalPath localPath, LastTransferStatus transferStatus);
+
+        void UpdateTransferStatusByRemotePath(CymeVelVisualRemotePath remotePath, LastTransferStatus transferStatus);
+
+        void UpdateTransferStatusByRemotePath(List<NonRootElement> elementsToUpdate);
+
+        void UpdateUSNTrackingData(USNJournalTrackingData trackingData);
+
+        void UpdateWorkingCopy(WorkingCopyData workingCopy);
+
+        /// <summary>
+        /// File and database schedules of the newer model are kept separately from the older
+        /// Schedule type above.
+        /// </summary>
+        long AddFileSchedule(FileSchedule schedule);
+        long UpdateFileSchedule(FileSchedule schedule);
+        void DeleteFileSchedule(long scheduleId);
+        FileSchedule GetFileSchedule(long scheduleId);
+        List<FileSchedule> GetFileSchedules();
+        long AddDbSchedule(DatabaseSchedule schedule);
+        long UpdateDbSchedule(DatabaseSchedule schedule);
+        void DeleteDbSchedule(long scheduleId);
+        DatabaseSchedule GetDbSchedule(long scheduleId);
+        List<DatabaseSchedule> GetDbSchedules();
+    }
+
+    /// <summary>
+    /// Adds Refresh for stores that can reload their state.
+    /// </summary>
+    public interface IRefreshableEap : IEntityActionsPerformer
+    {
+        void Refresh();
+    }
+}

@@ -1,0 +1,1057 @@
+using System;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+namespace SynchDb.Migrations
+{
+    [DbContext(typeof(SynchEntitiesDbContext))]
+    [Migration("20201214130059_MultiDbTaskExtraColumns")]
+    public class MultiDbTaskExtraColumns : Migration
+    {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AddColumn<string>(
+                name: "Authentication_Login",
+                table: "MultiDbTasks",
+                nullable: true);
+
+            migrationBuilder.AddColumn<string>(
+                name: "Authentication_Password",
+                table: "MultiDbTasks",
+                nullable: true);
+
+            migrationBuilder.AddColumn<int>(
+                name: "Authentication_Type",
+                table: "MultiDbTasks",
+                nullable: true);
+
+            migrationBuilder.AddColumn<Guid>(
+                name: "ApiID",
+                table: "MultiDbTasks",
+                nullable: false,
+                defaultValue: new Guid("00000000-0000-0000-0000-000000000000"));
+
+            migrationBuilder.AddColumn<bool>(
+                name: "Encryption",
+                table: "MultiDbTasks",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AddColumn<uint>(
+                name: "MaxIncrementalBackups",
+                table: "MultiDbTasks",
+                nullable: false,
+                defaultValue: 0u);
+
+            migrationBuilder.AddColumn<bool>(
+                name: "PackagesCompression",
+                table: "MultiDbTasks",
+                nullable: false,
+                defaultValue: false);
+
+            migrationBuilder.AddColumn<string>(
+                name: "Server_Name",
+                table: "MultiDbTasks",
+                nullable: true);
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "Authentication_Login",
+                table: "MultiDbTasks");
+
+            migrationBuilder.DropColumn(
+                name: "Authentication_Password",
+                table: "MultiDbTasks");
+
+            migrationBuilder.DropColumn(
+                name: "Authentication_Type",
+                table: "MultiDbTasks");
+
+            migrationBuilder.DropColumn(
+                name: "ApiID",
+                table: "MultiDbTasks");
+
+            migrationBuilder.DropColumn(
+                name: "Encryption",
+                table: "MultiDbTasks");
+
+            migrationBuilder.DropColumn(
+                name: "MaxIncrementalBackups",
+                table: "MultiDbTasks");
+
+            migrationBuilder.DropColumn(
+                name: "PackagesCompression",
+                table: "MultiDbTasks");
+
+            migrationBuilder.DropColumn(
+                name: "Server_Name",
+                table: "MultiDbTasks");
+
+            migrationBuilder.AlterColumn<long>(
+                name: "Id",
+                table: "MultiDbTasks",
+                type: "INTEGER",
+                nullable: false,
+                oldClrType: typeof(long))
+                .Annotation("Sqlite:Autoincrement", true);
+        }
+
+        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        {
+            modelBuilder
+                .HasAnnotation("ProductVersion", "2.2.6-servicing-10079");
+
+            modelBuilder.Entity("SynchDb.Models.BackupHistoryEvent", b =>
+                {
+                    b.Property<long>("BackupHistoryId")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long?>("BackupTaskOccurrenceId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Details")
+                        .HasColumnType("TEXT");
+
+                    b.Property<DateTime>("EventDate")
+                        .HasColumnType("TEXT");
+
+                    b.Property<int>("EventType")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<int>("Severity")
+                        .HasColumnType("INTEGER");
+
+                    b.HasKey("BackupHistoryId");
+
+                    b.HasIndex("BackupTaskOccurrenceId");
+
+                    b.ToTable("DatabaseBackupHistoryEvents");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.BackupTaskOccurences", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("BackupGuid")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(36)");
+
+                    b.Property<long>("BackupId")
+                        .HasColumnName("BackupID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("BackupType")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(1)");
+
+                    b.Property<long>("DetailedStatus")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<DateTime>("EndTime")
+                        .HasColumnType("DATETIME");
+
+                    b.Property<long?>("MultiDbTaskOccurrenceId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Outcome")
+                        .HasColumnType("VARCHAR(1)");
+
+                    b.Property<DateTime>("StartTime")
+                        .HasColumnType("DATETIME");
+
+                    b.Property<string>("Status")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(1)");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("MultiDbTaskOccurrenceId");
+
+                    b.ToTable("BackupTaskOccurences");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.BackupTasks", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long>("BackupInfoIdOnServer")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long?>("Compression")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER")
+                        .HasDefaultValueSql("0");
+
+                    b.Property<int?>("CredentialsId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("DatabaseName")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<long>("Encrypt")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("ForceFullBackup")
+                        .IsRequired()
+                        .HasColumnType("BOOL");
+
+                    b.Property<string>("CymevelPath")
+                        .IsRequired()
+                        .HasColumnName("CymeVelPath")
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<long>("IncrementalBackups")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("LastBackupStartTime")
+                        .HasColumnType("DATETIME");
+
+                    b.Property<string>("LastBackupTime")
+                        .HasColumnType("DATETIME");
+
+                    b.Property<string>("LastCheckpointLsn")
+                        .HasColumnName("LastCheckpointLSN")
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<long?>("LastFullBackupFileId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Login")
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<string>("LoginAuthorization")
+                        .IsRequired()
+                        .HasColumnType("BOOL");
+
+                    b.Property<long>("MaxIncrementalBackups")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long?>("MultiDbTaskId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Password")
+                        .HasColumnType("VARCHAR(1024)");
+
+                    b.Property<long>("ScheduleId")
+                        .HasColumnName("ScheduleID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Server")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<string>("TempPath")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<string>("UseServerSchedule")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("BOOL")
+                        .HasDefaultValueSql("0");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("CredentialsId");
+
+                    b.HasIndex("MultiDbTaskId");
+
+                    b.HasIndex("ScheduleId");
+
+                    b.HasIndex("Server", "DatabaseName")
+                        .IsUnique();
+
+                    b.ToTable("BackupTasks");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.Credentials", b =>
+                {
+                    b.Property<int>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<byte[]>("Credentials1")
+                        .IsRequired()
+                        .HasColumnName("Credentials")
+                        .HasColumnType("BLOB");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("Credentials");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.DeferredSynchronizations", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("RemotePath")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("DeferredSynchronizations");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.Filter", b =>
+                {
+                    b.Property<long?>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("ExtensionFilter")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(255)");
+
+                    b.Property<long>("FilterType")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<bool>("HiddenDeny")
+                        .HasColumnType("BOOL");
+
+                    b.Property<bool>("IetempDeny")
+                        .HasColumnName("IETempDeny")
+                        .HasColumnType("BOOL");
+
+                    b.Property<bool>("IsNamed")
+                        .HasColumnType("BOOL");
+
+                    b.Property<bool>("IsOwn")
+                        .HasColumnType("BOOL");
+
+                    b.Property<string>("Name")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<string>("SqlserverExtensionFilter")
+                        .HasColumnName("SQLServerExtensionFilter")
+                        .HasColumnType("VARCHAR(255)");
+
+                    b.Property<long>("SqlserverFilterType")
+                        .HasColumnName("SQLServerFilterType")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<bool>("SystemDeny")
+                        .HasColumnType("BOOL");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("Filters");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.CymevelDirectory", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long?>("DatabaseId")
+                        .HasColumnName("DatabaseID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<DateTime?>("LastChildRemovalDate")
+                        .HasColumnType("DATETIME");
+
+                    b.Property<long?>("LastTransferStatus")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER")
+                        .HasDefaultValueSql("0");
+
+                    b.Property<string>("LocalPath")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<DateTime>("ModificationDate")
+                        .HasColumnType("DATETIME");
+
+                    b.Property<long?>("ParentId")
+                        .HasColumnName("ParentID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("RemotePath")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<long>("Revision")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Status")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(1)");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("LocalPath")
+                        .HasName("DirectoriesLocalPathIndex");
+
+                    b.HasIndex("ParentId");
+
+                    b.HasIndex("RemotePath")
+                        .HasName("DriectoriesRemotePathIndex");
+
+                    b.ToTable("Directories");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.CymevelFile", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long?>("DatabaseId")
+                        .HasColumnName("DatabaseID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("HashSum")
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<long?>("LastTransferStatus")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER")
+                        .HasDefaultValueSql("0");
+
+                    b.Property<string>("LocalPath")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<DateTime>("ModificationDate")
+                        .HasColumnType("DATETIME");
+
+                    b.Property<long?>("ParentId")
+                        .HasColumnName("ParentID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("RemotePath")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<long>("Revision")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Status")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(1)");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("LocalPath")
+                        .HasName("FilesLocalPathIndex");
+
+                    b.HasIndex("ParentId");
+
+                    b.HasIndex("RemotePath")
+                        .HasName("FilesRemotePathIndex");
+
+                    b.ToTable("Files");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.MultiDbTask", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER");
+
+                    b.Property<bool>("Active")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<Guid>("ApiID")
+                        .HasColumnType("TEXT");
+
+                    b.Property<bool>("Encryption")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long?>("FilterId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<uint>("MaxIncrementalBackups")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Name")
+                        .HasColumnType("TEXT");
+
+                    b.Property<bool>("PackagesCompression")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long>("RemoteId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long?>("SchedulesId")
+                        .HasColumnType("INTEGER");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("FilterId");
+
+                    b.HasIndex("SchedulesId");
+
+                    b.ToTable("MultiDbTasks");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.MultiDbTaskOccurrence", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long?>("MultiDbTaskId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long>("RemoteId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<DateTime>("StartTime")
+                        .HasColumnType("TEXT");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("MultiDbTaskId");
+
+                    b.ToTable("MultiDbTaskOccurrences");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.NewSchedules.NewSchedule", b =>
+                {
+                    b.Property<long>("NewScheduleId")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("Id")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("JsonSchedule")
+                        .IsRequired()
+                        .HasColumnType("TEXT");
+
+                    b.Property<string>("Name")
+                        .IsRequired()
+                        .HasColumnType("TEXT");
+
+                    b.Property<int>("Type")
+                        .HasColumnType("INTEGER");
+
+                    b.HasKey("NewScheduleId");
+
+                    b.ToTable("NewSchedule");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.NewSchedules.NewTrigger", b =>
+                {
+                    b.Property<long>("NewTriggerId")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("Id")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("JsonTrigger")
+                        .IsRequired()
+                        .HasColumnType("TEXT");
+
+                    b.Property<long>("NewScheduleId")
+                        .HasColumnType("INTEGER");
+
+                    b.HasKey("NewTriggerId");
+
+                    b.HasIndex("NewScheduleId");
+
+                    b.ToTable("NewTrigger");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.RootNode", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<bool>("ActiveSyncNeeded")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("BOOL")
+                        .HasDefaultValueSql("0");
+
+                    b.Property<long>("BackupCounter")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER")
+                        .HasDefaultValueSql("50");
+
+                    b.Property<bool>("Compress")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER")
+                        .HasDefaultValueSql("0");
+
+                    b.Property<int?>("CredentialsId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long?>("DatabaseID")
+                        .HasColumnName("DatabaseID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long>("Encrypt")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<bool>("ForceHashsumRecalculation")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("BOOL")
+                        .HasDefaultValueSql("0");
+
+                    b.Property<bool>("ForceVss")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ForceVSS")
+                        .HasColumnType("INTEGER")
+                        .HasDefaultValueSql("1");
+
+                    b.Property<long>("IdFilter")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long?>("IdSchedule")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("LocalPath")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<long?>("Port")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("RemotePath")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<bool>("TwoWaySync")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("BOOL")
+                        .HasDefaultValueSql("0");
+
+                    b.Property<string>("UserSid")
+                        .HasColumnType("TEXT");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("CredentialsId");
+
+                    b.ToTable("RootNodes");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.ScheduleName", b =>
+                {
+                    b.Property<long>("ScheduleId")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Default")
+                        .HasColumnType("CHAR");
+
+                    b.Property<string>("Name")
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<byte[]>("SerializedSchedule")
+                        .IsRequired()
+                        .HasColumnType("BLOB");
+
+                    b.HasKey("ScheduleId");
+
+                    b.HasIndex("Name")
+                        .IsUnique();
+
+                    b.ToTable("ScheduleNames");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.ScheduleTriggers", b =>
+                {
+                    b.Property<long>("TriggerId")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long>("ScheduleId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<byte[]>("SerializedTrigger")
+                        .IsRequired()
+                        .HasColumnType("BLOB");
+
+                    b.HasKey("TriggerId");
+
+                    b.HasIndex("ScheduleId");
+
+                    b.ToTable("ScheduleTriggers");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.Schedules", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<bool>("IsNamed")
+                        .HasColumnType("BOOL");
+
+                    b.Property<string>("IsOwn")
+                        .IsRequired()
+                        .HasColumnType("BOOL");
+
+                    b.Property<string>("Name")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<byte[]>("ScheduleTable")
+                        .IsRequired()
+                        .HasColumnType("BLOB");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("Schedules");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.SnapshotUsages", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long>("SnapshotId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<byte[]>("TransferGroupGuid")
+                        .IsRequired()
+                        .HasColumnType("BLOB");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("SnapshotId");
+
+                    b.ToTable("SnapshotUsages");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.Snapshots", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<DateTime>("CreationTime")
+                        .HasColumnType("DATETIME");
+
+                    b.Property<byte[]>("SnapshotGuid")
+                        .IsRequired()
+                        .HasColumnType("BLOB");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("Snapshots");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.SqlserverBackups", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("AutoAddDbs")
+                        .IsRequired()
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("AutoAddDBs")
+                        .HasColumnType("BOOL")
+                        .HasDefaultValueSql("0");
+
+                    b.Property<long?>("Compression")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER")
+                        .HasDefaultValueSql("0");
+
+                    b.Property<int?>("CredentialsId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long>("Encrypt")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("CymevelPath")
+                        .IsRequired()
+                        .HasColumnName("CymeVelPath")
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<string>("Login")
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<string>("LoginAuthorization")
+                        .IsRequired()
+                        .HasColumnType("BOOL");
+
+                    b.Property<long>("MaxBackupsOnServer")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER")
+                        .HasDefaultValueSql("1");
+
+                    b.Property<long>("MaxIncrementalBackups")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Password")
+                        .HasColumnType("VARCHAR(1024)");
+
+                    b.Property<long>("ScheduleId")
+                        .HasColumnName("ScheduleID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("Server")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<long>("UpdateFilterId")
+                        .HasColumnName("UpdateFilterID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long>("UpdateScheduleId")
+                        .HasColumnName("UpdateScheduleID")
+                        .HasColumnType("INTEGER");
+
+                    b.HasKey("Id");
+
+                    b.HasIndex("CredentialsId");
+
+                    b.HasIndex("ScheduleId");
+
+                    b.HasIndex("Server")
+                        .IsUnique();
+
+                    b.HasIndex("UpdateScheduleId");
+
+                    b.ToTable("SQLServerBackups");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.TrackedUsnjournals", b =>
+                {
+                    b.Property<long>("ID")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long>("JournalId")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<long>("NextUsnrecord")
+                        .HasColumnName("NextUSNRecord")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<string>("SynchronizationRoot")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.HasKey("ID");
+
+                    b.ToTable("TrackedUSNJournals");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.WorkingCopies", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnName("ID")
+                        .HasColumnType("INTEGER");
+
+                    b.Property<byte[]>("CopyGuid")
+                        .IsRequired()
+                        .HasColumnType("BLOB");
+
+                    b.Property<byte[]>("CopyHashsum")
+                        .IsRequired()
+                        .HasColumnType("BLOB");
+
+                    b.Property<DateTime>("CreationTime")
+                        .HasColumnType("DATETIME");
+
+                    b.Property<string>("OriginalPath")
+                        .IsRequired()
+                        .HasColumnType("VARCHAR(250)");
+
+                    b.Property<byte[]>("TransferGroup")
+                        .IsRequired()
+                        .HasColumnType("BLOB");
+
+                    b.Property<byte[]>("UnderlyingSnapshot")
+                        .IsRequired()
+                        .HasColumnType("BLOB");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("WorkingCopies");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.BackupHistoryEvent", b =>
+                {
+                    b.HasOne("SynchDb.Models.BackupTaskOccurences", "BackupTaskOccurrence")
+                        .WithMany()
+                        .HasForeignKey("BackupTaskOccurrenceId");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.BackupTaskOccurences", b =>
+                {
+                    b.HasOne("SynchDb.Models.MultiDbTaskOccurrence", "MultiDbTaskOccurrence")
+                        .WithMany()
+                        .HasForeignKey("MultiDbTaskOccurrenceId");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.BackupTasks", b =>
+                {
+                    b.HasOne("SynchDb.Models.Credentials", "Credentials")
+                        .WithMany("BackupTasks")
+                        .HasForeignKey("CredentialsId")
+                        .OnDelete(DeleteBehavior.Cascade);
+
+                    b.HasOne("SynchDb.Models.MultiDbTask", "MultiDbTask")
+                        .WithMany("BackupTasks")
+                        .HasForeignKey("MultiDbTaskId");
+
+                    b.HasOne("SynchDb.Models.NewSchedules.NewSchedule", "Schedule")
+                        .WithMany("BackupTasks")
+                        .HasForeignKey("ScheduleId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+                });
+
+            modelBuilder.Entity("SynchDb.Models.CymevelDirectory", b =>
+                {
+                    b.HasOne("SynchDb.Models.CymevelDirectory", "Parent")
+                        .WithMany("InverseParent")
+                        .HasForeignKey("ParentId")
+                        .OnDelete(DeleteBehavior.Cascade);
+                });
+
+            modelBuilder.Entity("SynchDb.Models.CymevelFile", b =>
+                {
+                    b.HasOne("SynchDb.Models.CymevelDirectory", "Parent")
+                        .WithMany("Files")
+                        .HasForeignKey("ParentId")
+                        .OnDelete(DeleteBehavior.Cascade);
+                });
+
+            modelBuilder.Entity("SynchDb.Models.MultiDbTask", b =>
+                {
+                    b.HasOne("SynchDb.Models.Filter", "Filter")
+                        .WithMany()
+                        .HasForeignKey("FilterId");
+
+                    b.HasOne("SynchDb.Models.NewSchedules.NewSchedule", "Schedules")
+                        .WithMany("MultiDbTasks")
+                        .HasForeignKey("SchedulesId");
+
+                    b.OwnsOne("SynchDb.Models.Auth", "Authentication", b1 =>
+                        {
+                            b1.Property<long>("MultiDbTaskId")
+                                .HasColumnType("INTEGER");
+
+                            b1.Property<string>("Login")
+                                .HasColumnType("TEXT");
+
+                            b1.Property<string>("Password")
+                                .HasColumnType("TEXT");
+
+                            b1.Property<int>("Type")
+                                .HasColumnType("INTEGER");
+
+                            b1.HasKey("MultiDbTaskId");
+
+                            b1.ToTable("MultiDbTasks");
+
+                            b1.WithOwner()
+                                .HasForeignKey("MultiDbTaskId");
+                        });
+
+                    b.OwnsOne("SynchDb.Models.Server", "Server", b1 =>
+                        {
+                            b1.Property<long>("MultiDbTaskId")
+                                .HasColumnType("INTEGER");
+
+                            b1.Property<string>("Name")
+                                .HasColumnType("TEXT");
+
+                            b1.HasKey("MultiDbTaskId");
+
+                            b1.ToTable("MultiDbTasks");
+
+                            b1.WithOwner()
+                                .HasForeignKey("MultiDbTaskId");
+                        });
+                });
+
+            modelBuilder.Entity("SynchDb.Models.MultiDbTaskOccurrence", b =>
+                {
+                    b.HasOne("SynchDb.Models.MultiDbTask", "MultiDbTask")
+                        .WithMany()
+                        .HasForeignKey("MultiDbTaskId");
+                });
+
+            modelBuilder.Entity("SynchDb.Models.NewSchedules.NewTrigger", b =>
+                {
+                    b.HasOne("SynchDb.Models.NewSchedules.NewSchedule", "NewSchedule")
+                        .WithMany("NewTriggers")
+                        .HasForeignKey("NewScheduleId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+                });
+
+            modelBuilder.Entity("SynchDb.Models.RootNode", b =>
+                {
+                    b.HasOne("SynchDb.Models.Credentials", "Credentials")
+                        .WithMany("RootNodes")
+                        .HasForeignKey("CredentialsId")
+                        .OnDelete(DeleteBehavior.Cascade);
+                });
+
+            modelBuilder.Entity("SynchDb.Models.ScheduleTriggers", b =>
+                {
+                    b.HasOne("SynchDb.Models.ScheduleName", "Schedule")
+                        .WithMany("ScheduleTriggers")
+                        .HasForeignKey("ScheduleId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+                });
+
+            modelBuilder.Entity("SynchDb.Models.SnapshotUsages", b =>
+                {
+                    b.HasOne("SynchDb.Models.Snapshots", "Snapshot")
+                        .WithMany("SnapshotUsages")
+                        .HasForeignKey("SnapshotId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+                });
+
+            modelBuilder.Entity("SynchDb.Models.SqlserverBackups", b =>
+                {
+                    b.HasOne("SynchDb.Models.Credentials", "Credentials")
+                        .WithMany("SqlserverBackups")
+                        .HasForeignKey("CredentialsId")
+                        .OnDelete(DeleteBehavior.Cascade);
+
+                    b.HasOne("SynchDb.Models.NewSchedules.NewSchedule", "Schedule")
+                        .WithMany("SqlserverBackupsSchedule")
+                        .HasForeignKey("ScheduleId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+
+                    b.HasOne("SynchDb.Models.NewSchedules.NewSchedule", "UpdateSchedule")
+                        .WithMany("SqlserverBackupsUpdateSchedule")
+                        .HasForeignKey("UpdateScheduleId")
+                        .OnDelete(DeleteBehavior.Cascade)
+                        .IsRequired();
+                });
+#pragma warning restore 612, 618
+        }
+    }
+}

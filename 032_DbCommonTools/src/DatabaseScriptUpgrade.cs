@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.Data.SQLite;
+
+namespace DbCommonTools
+{
+    public class DatabaseScriptUpgrade : IDatabaseUpgradeModule
+    {
+        private readonly string _scriptPath;
+
+        /// <summary>
+        /// scriptPath is passed to GetCommands as the script text itself, not read as a file.
+        /// </summary>
+        public DatabaseScriptUpgrade(string scriptPath)
+        {
+            _scriptPath = scriptPath;
+        }
+
+        public void RunUpgrade(SQLiteConnection connection)
+        {
+            using (var command = connection.CreateCommand())
+            {
+                var commands = GetCommands(_scriptPath);
+                foreach (var cmd in commands)
+                {
+                    command.CommandText = cmd;
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The whole script runs as one command, so multiple statements in it run together in a
+        /// single ExecuteNonQuery.
+        /// </summary>
+        private IEnumerable<string> GetCommands(string script)
+        {
+            string[] commands = new string[] { script };
+            return commands;
+        }
+    }
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using InactivityTracker.Interfaces;
+using WebSocketCommunication.Dispatchers;
+using WebSocketCommunication.Messages;
+using WebSocketCommunication.Messages.OutgoingMessages;
+using WebSocketCommunication.Services;
+using ILogger = NLog.ILogger;
+using Timer = System.Timers.Timer;
+
+namespace UpdaterClient.UpdateSources
+{
+    /// <summary>
+    /// Reports client inactivity from socket results: each tick asks clients to start monitoring,
+    /// and the answer arrives through the inactivity event.
+    /// </summary>
+    public class ClientsUpdateSource : IInactivitySource
+    {
+        private readonly IMessageDispatcher _messageDispatcher;
+        private readonly WebSocketService _webSocketService;
+        private readonly ILogger _logger;
+        private const int TimeInterval = 180_000;
+        private readonly Timer _timer;
+        private bool _eventConnected;
+        private EventHandler<bool> _handler;
+        /// <summary>
+        /// Up to 30 send cycles may overlap; ticks beyond that are skipped.
+        /// </summary>
+        private readonly SemaphoreSlim _semaphore = new SemaphoreSlim(30);
+
+        public bool IsInactive { get; private set; }
+        
+        public Action NotifyAction { get; set; }
+
+        public ClientsUpdateSource(IMessageDispatcher messageDispatcher, WebSocketService webSocketService,
+            ILogger logger)
+        {
+            _messageDispatcher = messageDispatcher;
+            _webSocketService = webSocketService;
+            _logger = logger;
+            _timer = new Timer(TimeInterval);
+        }
+
+        public Task StartMonitoringInactivity(CancellationToken token)
+        {
+            _logger.Info("{message}", "Starting inactivity monitoring - client");
+
+            if (!_eventConnected)
+            {
+                _timer.Elapsed += async (_, __) =>
+                {
+                    if (token.IsCancellationRequested)
+                        return;
+
+                    if (!await _semaphore.WaitAsync(0, token))
+                    {
+                        _logger.Warn("{message}", "Max concurrent monitoring cycles reached; skipping this interval");
+                        return;
+                    }
+
+                    try
+                    {
+                        // The tick only sends the request; inactivity is decided later in
+                        // CheckInactivitySource when the socket service raises its event.
+                        await SendMessages("startMonitoring");
+                    }
+                    catch (Exception e)
+                    {
+                        _logger.Error(e, "{message}", "Error during monitoring cycle");
+                    }
+                    finally
+                    {
+                        _semaphore.Release();
+                    }
+                };
+
+                // The handler is stored so Stop can detach this exact delegate; it captures the
+                // first start's token.
+                _handler = (object s, bool allInactive) => CheckInactivitySource(token, allInactive);
+                
+                _webSocketService.AllClientsInactivityDetected += _handler;
+
+                _eventConnected = true;
+            }
+
+            _timer.Start();
+
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The stop message is sent before unsubscribing, so replies arriving meanwhile are still
+        /// handled.
+        /// </summary>
+        public async Task StopMonitoringInactivity()
+        {
+            _logger.Info("{message}", "Stopping inactivity monitoring - client");
+            _timer.Stop();
+            await SendMessages("stopMonitoring");
+            // After this, _eventConnected stays true, so a later Start neither reattaches this
+            // handler nor adds a second timer handler.
+            _webSocketService.AllClientsInactivityDetected -= _handler;
+            await Task.CompletedTask;
+        }
+
+        private async Task SendMessages(string eventName)
+        {
+            var messageContent = new MonitoringInactivityContent();
+            var message = new WebSocketMessage<MonitoringInactivityContent>(eventName, messageContent);
+            await _messageDispatcher.Dispatch(message);
+        }
+
+        private void CheckInactivitySource(CancellationToken token, bool allClientsInactive)
+        {
+            token.ThrowIfCancellationRequested();
+            // Overwritten by every report, so one active report clears an earlier inactive state.
+            IsInactive = allClientsInactive;
+
+            if (IsInactive)
+            {
+                _logger.Debug("{message}", "INACTIVE: clients");
+                // Throws if NotifyAction is unset; the exception is raised on the socket service's
+                // event path.
+                NotifyAction.Invoke();
+            }
+            else
+            {
+                _logger.Debug("{message}", "ACTIVE: clients");
+            }
+        }
+    }
+}

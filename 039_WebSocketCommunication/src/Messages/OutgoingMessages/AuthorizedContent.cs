@@ -1,0 +1,9 @@
+namespace WebSocketCommunication.Messages.OutgoingMessages
+{
+    /// <summary>
+    /// Empty content for the "authorized" event.
+    /// </summary>
+    public class AuthorizedContent:IContentMessage
+    {
+    }
+}

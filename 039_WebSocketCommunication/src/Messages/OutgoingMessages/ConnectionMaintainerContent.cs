@@ -1,0 +1,9 @@
+namespace WebSocketCommunication.Messages.OutgoingMessages
+{
+    /// <summary>
+    /// Empty content; the event name alone carries the meaning.
+    /// </summary>
+    public class ConnectionMaintainerContent:IContentMessage
+    {
+    }
+}

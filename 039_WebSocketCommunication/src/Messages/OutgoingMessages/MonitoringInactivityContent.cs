@@ -1,0 +1,9 @@
+namespace WebSocketCommunication.Messages.OutgoingMessages
+{
+    /// <summary>
+    /// Empty content sent with "startMonitoring" after authentication.
+    /// </summary>
+    public class MonitoringInactivityContent:IContentMessage
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using System.Net.Sockets;
+
+namespace RsyncCommunication {
+    public class TcpClientFactory : ITcpClientFactory {
+        /// <summary>
+        /// Always connects directly; the connection is made in the TcpClient constructor, so it can
+        /// throw on failure.
+        /// </summary>
+        public TcpClient CreateTcpClient(string destAddress, int destPort) {
+            TcpClient client = NoProxyConnection(destAddress, destPort);
+            return client;
+        }
+
+        TcpClient NoProxyConnection(string destAddress, int destPort) {
+            return new TcpClient(destAddress, destPort);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using CoreStructure.ApiContracts.ApiRequests;
+using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
+using CoreStructure.ApiContracts.BackupSchedule;
+using Schedules;
+using Schedules.Models;
+using System;
+using CoreStructure.ApiContracts.ApiRequests.BackupSchedule;
+
+namespace galraRix.Api.ModelMapping
+{
+    public interface IMultiDbTaskMapper
+    {
+        /// <summary>
+        /// Builds the API request that creates a multi-database task from a backup task and the API
+        /// id of its schedule.
+        /// </summary>
+        AddMultiDbTaskAPIModel BuildMultiDbTaskCreationRequest(DatabaseBackupTask erpModel,
+                                                               Guid scheduleApiId); 
+    }
+}

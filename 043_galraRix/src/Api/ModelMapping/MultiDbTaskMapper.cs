@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Linq;
+using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
+using galraRix.Api.ApiControllers;
+using galraRix.Api.ApiControllers.Requests;
+using galraRix.Api.ApiControllers.Responses;
+using Exceptions = CoreStructure.FunctionalSubsystems.DatabaseBackup.Exceptions;
+
+namespace galraRix.Api.ModelMapping
+{
+    [System.Serializable]
+    public class MultiDbTaskMapper : IMultiDbTaskMapper
+    {
+        public AddMultiDbTaskAPIModel BuildMultiDbTaskCreationRequest(DatabaseBackupTask erpModel, System.Guid scheduleApiId)
+        {
+            return new AddMultiDbTaskAPIModel
+            {
+                Name = erpModel.InstanceName + " " + erpModel.DatabaseName,
+                Server = new ServerInfo { Name = erpModel.InstanceName },
+                Authentication = new AuthAPIModel
+                {
+                    Login = erpModel.User,
+                    Password = erpModel.Password == null ? null : string.Join(string.Empty, erpModel.Password),
+                    Type = erpModel.AuthenticationType == AuthenticationType.Sql
+                        ? CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.Sql
+                        : CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.Windows
+                },
+                Scope = new ScopeAPIModel
+                {
+                    DatabaseNames = new List<string>
+                    {
+                        erpModel.DatabaseName
+                    },
+                    Type = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.ScopeType.Custom,
+                    AutomaticallyAddNewDatabases = false
+                },
+                Retention = new RetentionApiModel
+                {
+                    Type = RetentionType.Counter,
+                    NumberOfBackups = (uint)erpModel.MaxFiles
+                },
+                Encrypted = erpModel.Encrypted,
+                ScheduleSettings = new ScheduleAPIModel(scheduleApiId),
+                TaskSource = CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums.TaskSource.API
+            };
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using System;
+
+namespace galraRix
+{
+    class BrandingGuids
+    {
+        public const string ApiInterfaceStr = "E3C5CB32-8712-4606-8153-8F1454CC097D";
+        public const string ApiInterface2Str = "E3C5CB32-8712-4606-8153-8F1454CC097E";
+        public const string ApiInterface3Str = "E3C5CB32-8712-4606-8153-8F1454CC097F";
+        public const string ApiInterface4Str = "01123ED0-A470-4FC7-B5E3-EA943DA225E6";
+
+        public const string ApiFactoryInterfaceStr = "19C12725-06CC-4DD7-8626-DBC8B6B6A49D";
+        public const string ApiFactoryInterface2Str = "CD6C30D8-A69F-4D38-B9A4-94F080B30614";
+        public const string ApiFactoryInterface3Str = "CD6C30D8-A69F-4D38-B9A4-94F080B30615";
+        public const string ApiFactoryInterface4Str = "7E8C6720-FAD0-4046-AE0F-A6A35D9F40BC";
+
+        public const string ApiFactoryStr = "49BF02D1-93FE-4704-9CDF-EDCFB7AE6500";
+        public const string ApiFactory2Str = "49BF02D1-93FE-4704-9CDF-EDCFB7AE6501";
+        public const string ApiFactory3Str = "49BF02D1-93FE-4704-9CDF-EDCFB7AE6502";
+        public const string ApiFactory4Str = "5B7FAF73-651A-46B6-BF1E-101688F298AE";
+
+        public const string ApiSecuredInterfaceStr = "81266F96-51AB-4918-982B-72CBF6EFCC08";
+
+        public const string INetItemInfoStr = "6A448E26-2F50-4E35-AEE6-E7DDE41CF2F1";
+        public const string NetFolderInfoStr = "F2D70059-C1FA-4A01-B5E9-7803A169F22D";
+        public const string NetFileInfoStr = "AF6BC04C-F781-4EFE-A3B5-A06365632C3F";
+        public const string IFileVersionStr = "7C981E31-D6F4-4166-B36A-C512D6805718";
+        public const string FileVersionStr = "A75DD4A5-5738-4CAD-B077-5F39BFAA0E9C";
+
+        public const string ApiWrapperStr = "DEEC6440-C867-474E-A1F8-A6F6AFA130C3";
+        public const string Api2WrapperStr = "355C904E-16C5-4C94-890D-389EAFF6E8B0";
+        public const string Api3WrapperStr = "7BD514C2-17FD-47E5-B3B6-8393102C770C";
+        public const string Api4WrapperStr = "3AC1CCC4-529C-483F-B8F2-D9AFEBADB1ED";
+
+        public const string ApplicationRegistryStr = "16ACB7CC-CD46-4A62-AD3A-833C940CE807";
+
+        public static string ToVerboseForm(Guid g)
+        {
+            var d = g.ToString("N");
+            
+            return String.Format("{{ 0x{0}, 0x{1}, 0x{2}, {{ 0x{3}, 0x{4}, 0x{5}, 0x{6}, 0x{7}, 0x{8}, 0x{9}, 0x{10} }} }}",
+                                 d.Substring(0, 8),
+                                 d.Substring(8, 4),
+                                 d.Substring(12, 4),
+                                 d.Substring(16, 2), d.Substring(18, 2), d.Substring(20, 2), d.Substring(22, 2), d.Substring(24, 2), d.Substring(26, 2), d.Substring(28, 2), d.Substring(30, 2)
+                );
+        }
+
+        public static Guid VirtualDrive = new Guid("D1AE4496-FC86-4584-B156-5C018D217F92");
+        public static Guid ContextMenu = new Guid("5E2121EE-0300-11D4-8D3B-444553540000");
+
+        public static string SynchronizedOverlayStr = "08AD9864-E486-4cdb-8781-D507026CF5D7";
+        public static Guid SynchronizedOverlay = new Guid(SynchronizedOverlayStr);
+
+        public static string SynchronizationPendingOverlayStr = "08AD9864-E486-4cdb-8781-D507026CF5D6";
+        public static Guid SynchronizationPendingOverlay = new Guid(SynchronizationPendingOverlayStr);
+
+        public static Guid IB24Marker = new Guid("31143382-DE51-4c8d-A002-7E8EAF40A690"); // marker
+        public static Guid IB24ColumnProvider = new Guid("063378B8-B253-4194-AB8D-588D0D4BF269"); // column provider
+        public static Guid IB24ShellView = new Guid("6AE3313F-F08A-4137-9D4C-608595F66C94"); // shell view
+        public static Guid QuickLaunchShortcut = new Guid("6E052E2A-2FDA-4ab1-87CD-5630E13720FC"); // quick launch shortcut
+        public static Guid AppDataInfra24 = new Guid("B83C4996-31FD-43F7-95F4-6DFEDD578766"); // %APPDATA%\iDalnerix24
+        public static Guid AppDataInfra24Other = new Guid("B83C4996-31FD-43F7-95F4-6DFEDD578767"); // %APPDATA%\iDalnerix24
+        public static Guid PendingTransfers = new Guid("C8F46241-AEF9-4482-BC98-C9B2977D60A0"); // %APPDATA%\iDalnerix24 (Pending transfers record)
+        public static Guid ExecuteLocally = new Guid("F4D08822-AFE9-4e40-B4E2-911672B7CDA3"); // executeLocally.exe
+        public static Guid ProgramFilesInfra24 = new Guid("7ACBBC4D-30DF-4C98-BF4D-0EFAEF853BCB"); // %PROGRAMFILES%\iDalnerix24
+        public static Guid ProgramFilesInfra24Product = new Guid("7ACBBC4D-30DF-4C98-BF4D-0EFAEF853BCC"); // %PROGRAMFILES%\iDalnerix24
+        public static Guid ExecAndDlls = new Guid("719DDD0B-F677-43e4-83E8-189CC4086D23"); // %PROGRAMFILES%\iDalnerix24\Products\galraRix\{guid64}
+        public static Guid Dlls32 = new Guid("A9AEB2A7-AA1F-4EF7-866C-F4E6F033B5CD"); // %PROGRAMFILES%\iDalnerix24\Products\galraRix\{guid32}
+        public static Guid Dlls64 = new Guid("4B29C53E-CD62-42EC-ACD9-7751E563E0AF"); // %PROGRAMFILES%\iDalnerix24\Products\galraRix\{guid64}
+        public static Guid Service = new Guid("C1D0913A-4D68-41c1-A436-0847F5E9FF5A"); // service + starter (both)
+        public static Guid AutoUpdater = new Guid("8E036D52-FB5C-4EBC-98F0-034F7BE91417"); // auto updater
+        public static Guid Shell64 = new Guid("E2B7976F-6FCF-4889-8956-87FD9824E3EC"); // %PROGRAMFILES%\iDalnerix24\Products\galraRix\{guid64}
+        public static Guid Shell32 = new Guid("B082C401-14EF-4963-A524-861828F310E8"); // %PROGRAMFILES%\iDalnerix24\Products\galraRix\{guid32}
+        public static Guid Starters = new Guid("925890CE-8531-4723-B63F-8DC2F63C2A5E"); // %PROGRAMFILES%\iDalnerix24\Products\galraRix
+        public static Guid GacProgramFiles = new Guid("17784B7A-8CF9-4C02-BFCD-FC4B23B0A35F"); // Api gac program files (galraRix.Api + SQLite + ICSharpCode) in program files dir
+        public static Guid ApiComTlb = new Guid("8A258914-C771-421E-AB2B-B0A126E11929"); // Api com tlb (galraRixComApi.tlb)
+        public static Guid ApiComRegasm = new Guid("17784B7A-8CF9-4D02-BFCD-FC4B23B0A35E"); // Api com regasm (galraRixComApi.dll registry setup)
+        public static Guid ApiGac = new Guid("17784B7A-8CF9-4C02-BFCD-FC4B23B0A35E"); // Api gac (galraRix.Api + SQLite + CommonMark + ICSharpCode in GAC64/GAC32)
+        public static Guid DesktopAppShortcut = new Guid("6E052E2A-2FDA-4ab1-87CD-5630E13720FB"); // desktop shortcut
+        public static Guid DesktopVDShortcut = new Guid("19F8D708-4BD9-4e62-9B0D-14E580E48D13"); // virtual drive desktop shortcut
+        public static Guid MenuStartShortcut = new Guid("53233172-7C2E-4876-ADDE-85DDB9B0CF18"); // desktop shortcut
+        public static Guid OverlayEntries = new Guid("647891C6-6F19-463b-907B-2FE88E1FE0DB");
+        public static Guid AppId = new Guid("46C391A9-3EFE-491E-A1C5-559E0777AD06");
+        public static Guid RegistryApplicationSettings = new Guid("48586120-D3EF-4cf8-83EA-E4FFEEDCF335");
+        public static Guid Autorun = new Guid("48940A90-2A2A-01CA-BAAB-E8624094A560");
+
+        public static Guid UpgradeCode = new Guid("ca07bd56-d2e1-4809-a46e-3e5ddee84e93");
+
+        public static Guid ApiInterface = new Guid(ApiInterfaceStr);
+        public static Guid ApiInterface2 = new Guid(ApiInterface2Str);
+        public static Guid ApiInterface3 = new Guid(ApiInterface3Str);
+        public static Guid ApiInterface4 = new Guid(ApiInterface4Str);
+
+        public static Guid ApiFactoryInterface = new Guid(ApiFactoryInterfaceStr);
+        public static Guid ApiFactoryInterface2 = new Guid(ApiFactoryInterface2Str);
+        public static Guid ApiFactoryInterface3 = new Guid(ApiFactoryInterface3Str);
+        public static Guid ApiFactoryInterface4 = new Guid(ApiFactoryInterface4Str);
+
+        public static Guid ApiFactory = new Guid(ApiFactoryStr);
+        public static Guid ApiFactory2 = new Guid(ApiFactory2Str);
+        public static Guid ApiFactory3 = new Guid(ApiFactory3Str);
+        public static Guid ApiFactory4 = new Guid(ApiFactory4Str);
+
+        public static Guid ApiSecuredInterfaceFactory = new Guid(ApiSecuredInterfaceStr);
+
+        public static Guid INetItemInfo = new Guid(INetItemInfoStr);
+
+        public static Guid NetFolderInfo = new Guid(NetFolderInfoStr);
+        public static Guid NetFileInfo = new Guid(NetFileInfoStr);
+        public static Guid IFileVersion = new Guid(IFileVersionStr);
+        public static Guid FileVersion = new Guid(FileVersionStr);
+
+        public static Guid ApiWrapper = new Guid(ApiWrapperStr);
+        public static Guid Api2Wrapper = new Guid(Api2WrapperStr);
+        public static Guid Api3Wrapper = new Guid(Api3WrapperStr);
+        public static Guid Api4Wrapper = new Guid(Api4WrapperStr);
+    }
+}

@@ -1,0 +1,51 @@
+namespace RSyncLib.DataPackages.InitTaskPackages
+{
+    /// <summary>
+    /// Version 1 of the privilege change. Its wire format has no recursive flag, so it always
+    /// applies to the single file only.
+    /// </summary>
+    public class AlterFilePrivilegesPackageV1 : AlterFilePrivilegesPackage
+    {
+        public AlterFilePrivilegesPackageV1(RawPackage package) : base(PackageTypes.AlterFilePrivilegesPackageV1, package)
+        {
+            // V1 packages never carry the flag, so a received V1 request is treated as
+            // non-recursive.
+            Recursive = false;
+        }
+        /// <summary>
+        /// The recursive argument is fixed to false so that a V1 package built locally matches what
+        /// a V1 reader would get.
+        /// </summary>
+        public AlterFilePrivilegesPackageV1(long fileId, string groupName, bool groupRead, bool groupWrite, bool othersRead, bool othersWrite)
+            : base(PackageTypes.AlterFilePrivilegesPackageV1, fileId, groupName, groupRead, groupWrite, othersRead, othersWrite, false)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Version 2 adds a trailing recursive flag after the fields written by the base class.
+    /// </summary>
+    public class AlterFilePrivilegesPackageV2 : AlterFilePrivilegesPackage
+    {
+        public AlterFilePrivilegesPackageV2(RawPackage package)
+            : base(PackageTypes.AlterFilePrivilegesPackageV2, package)
+        {
+            // This must run after the base constructor, because the flag follows every base field
+            // on the wire.
+            Recursive = package.ReadBool();
+        }
+
+        public AlterFilePrivilegesPackageV2(long fileId, string groupName, bool groupRead, bool groupWrite, bool othersRead, bool othersWrite, bool recursive)
+            : base(PackageTypes.AlterFilePrivilegesPackageV2, fileId, groupName, groupRead, groupWrite, othersRead, othersWrite, recursive)
+        {
+        }
+
+        internal override RawPackage GetRawPackage()
+        {
+            RawPackage rp = base.GetRawPackage();
+            // Appended last to mirror the read order in the raw-package constructor.
+            rp.WriteBool(Recursive);
+            return rp;
+        }
+    }
+}

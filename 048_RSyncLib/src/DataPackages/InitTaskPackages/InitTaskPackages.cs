@@ -1,0 +1,32 @@
+using System.Runtime.Serialization.Formatters.Binary;
+using RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed;
+
+namespace RSyncLib.DataPackages.InitTaskPackages
+{
+    public enum CompressionType : byte
+    {
+        Uncompressed = 0,
+        Deflect = 1
+    }
+}
+
+namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
+{
+    public enum SSNOutcome : ushort
+    {
+        Success = (ushort)'S',
+        Warning = (ushort)'W',
+        Error = (ushort)'E',
+        None = (ushort)'N'
+    }
+    public enum DetailedBackupState : byte
+    {
+        None,
+        Analyzing,
+        ConnectingToSQLServer,
+        MakingDump,
+        Compresion,
+        WaitingForTransfer,
+        Transfering
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
+{
+    /// <summary>
+    /// Version 2 sends no detailed state; it is fixed at 0.
+    /// </summary>
+    public class DbSSActPackageV2 : DbSSActPackage
+    {
+        public DbSSActPackageV2(RawPackage package) :
+            base(PackageTypes.DbSSNActPackageV2, package)
+        { }
+
+        public DbSSActPackageV2(Guid ssnGuid, long backupId) :
+            base(PackageTypes.DbSSNActPackageV2, ssnGuid, backupId, 0, null)
+        { }
+    }
+}

@@ -1,0 +1,23 @@
+namespace RSyncLib.DataPackages.InitTaskPackages.VersionControlPackages
+{
+    /// <summary>
+    /// Turns off version control for a file. Only the single-file fields are sent.
+    /// </summary>
+    public class TurnOffVersionControlPackage : SingleFileOperationPackage
+    {
+        public TurnOffVersionControlPackage(RawPackage package) 
+            : base(PackageTypes.TurnOffVersionControlPackage, package)
+        {
+        }
+
+        public TurnOffVersionControlPackage(long fileId) 
+            : base(PackageTypes.TurnOffVersionControlPackage, fileId)
+        {
+        }
+
+        internal override RawPackage GetRawPackage()
+        {
+            return base.GetRawPackage();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using Dalnerix.SSO.Client.Communication.Requests.SSO;
+using Newtonsoft.Json;
+using RestSharp;
+
+namespace Dalnerix.SSO.Client.Communication
+{
+    internal abstract class RequestsFactoryBase
+    {
+        /// <summary>
+        /// The path must be relative, because RestClient resolves it against its BaseUrl. An
+        /// absolute path makes the Uri constructor throw.
+        /// </summary>
+        protected IRestRequest CreateRequest(string path, Method method = Method.GET)
+        {
+            return new RestRequest(new Uri(path, UriKind.Relative), method);
+        }
+    }
+}
