@@ -5,7 +5,7 @@ using GarraNia.Paths.LocalPaths;
 namespace GarraNia.Paths
 {
 	[Serializable]
-	public abstract class CymeVelLocalPath : CymeVelPath, IEquatable<CymeVelLocalPath>
+	public abstract class IBardLocalPath : IBardPath, IEquatable<IBardLocalPath>
 	{
 		/// <summary>
 		/// Fills the table shared by all local path types: control characters 0 to 31 plus the
@@ -34,23 +34,23 @@ namespace GarraNia.Paths
 		/// <summary>
 		/// Get the parent path of this path.
 		/// </summary>
-		public abstract CymeVelLocalPath GetParent();
+		public abstract IBardLocalPath GetParent();
 
 		/// <summary>
 		/// Combine this path with a relative path.
 		/// </summary>
-		public abstract CymeVelLocalPath Combine(string childRelativePath);
+		public abstract IBardLocalPath Combine(string childRelativePath);
 
 		/// <summary>
 		/// Get the root part of this local path.
 		/// </summary>
-		public abstract CymeVelLocalPath GetRoot();
+		public abstract IBardLocalPath GetRoot();
 
-		internal CymeVelLocalPath()
+		internal IBardLocalPath()
 		{
 		}
 
-		internal CymeVelLocalPath(string[] pathElements, string pathRoot)
+		internal IBardLocalPath(string[] pathElements, string pathRoot)
 		{
 			_pathRoot = pathRoot;
 			_pathElements = pathElements;
@@ -58,7 +58,7 @@ namespace GarraNia.Paths
 
 		protected string _pathRoot;
 
-		internal CymeVelLocalPath(string pathRoot, string[] existingElements, string restOfPath)
+		internal IBardLocalPath(string pathRoot, string[] existingElements, string restOfPath)
 		{
 			if (pathRoot == null)
 			{
@@ -73,7 +73,7 @@ namespace GarraNia.Paths
 			_pathElements = ValidatePathElements(elements, InvalidChars);
 		}
 
-		public static CymeVelLocalPath Wrap(string localPath, NLog.ILogger logger)
+		public static IBardLocalPath Wrap(string localPath, NLog.ILogger logger)
 		{
 			try
 			{
@@ -126,7 +126,7 @@ namespace GarraNia.Paths
 		/// </summary>
 		/// <param name="supposedChildPath"></param>
 		/// <returns></returns>
-		public bool IsAncestorOf(CymeVelLocalPath supposedChildPath)
+		public bool IsAncestorOf(IBardLocalPath supposedChildPath)
 		{
 			// Roots are compared case sensitively while the hash ignores case, so paths on "C:\"
 			// and "c:\" are never related here.
@@ -143,7 +143,7 @@ namespace GarraNia.Paths
 			return PathElementsEquals(supposedChildElements, _pathElements.Length, canHaveMore: true);
 		}
 
-		public string[] GetSegmentsBelowAncestor(CymeVelLocalPath ancestorPath)
+		public string[] GetSegmentsBelowAncestor(IBardLocalPath ancestorPath)
 		{
 			if (ancestorPath == null)
 			{
@@ -162,7 +162,7 @@ namespace GarraNia.Paths
 			return result;
 		}
 
-		public bool Equals(CymeVelLocalPath other)
+		public bool Equals(IBardLocalPath other)
 		{
 			if (other is null)
 			{
@@ -232,7 +232,7 @@ namespace GarraNia.Paths
 
 		public override bool Equals(object obj)
 		{
-			return Equals(obj as CymeVelLocalPath);
+			return Equals(obj as IBardLocalPath);
 		}
 
 		public override string ToString()
@@ -240,7 +240,7 @@ namespace GarraNia.Paths
 			return FullPath;
 		}
 
-		public static bool operator==(CymeVelLocalPath p1, CymeVelLocalPath p2)
+		public static bool operator==(IBardLocalPath p1, IBardLocalPath p2)
 		{
 			if (((object)p1) == null)
 			{
@@ -254,7 +254,7 @@ namespace GarraNia.Paths
 			return p1.Equals(p2);
 		}
 
-		public static bool operator!=(CymeVelLocalPath p1, CymeVelLocalPath p2)
+		public static bool operator!=(IBardLocalPath p1, IBardLocalPath p2)
 		{
 			return !(p1 == p2);
 		}

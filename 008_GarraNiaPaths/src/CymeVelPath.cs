@@ -5,9 +5,9 @@ using System.Linq;
 namespace GarraNia.Paths
 {
 	[Serializable]
-	public abstract class CymeVelPath
+	public abstract class IBardPath
 	{
-		protected CymeVelPath()
+		protected IBardPath()
 		{
 		}
 

@@ -11,7 +11,7 @@ namespace GarraNia.Paths
 	/// UNIX-style directory separators (forward slash).
 	/// </summary>
 	[Serializable]
-	public class CymeVelVisualRemotePath : CymeVelPath, IEquatable<CymeVelVisualRemotePath>
+	public class IBardVisualRemotePath : IBardPath, IEquatable<IBardVisualRemotePath>
 	{
 		public const char DirectorySeparatorChar = '/';
 
@@ -41,7 +41,7 @@ namespace GarraNia.Paths
 		private const string SpecialAppDataDir = "AppData";
 		public const int MaxPathLength = 256;
 
-		public CymeVelVisualRemotePath() : this(FullPrefix)
+		public IBardVisualRemotePath() : this(FullPrefix)
 		{
 		}
 
@@ -123,14 +123,14 @@ namespace GarraNia.Paths
 			pathElements = ValidatePathElements(requestedPathArr, InvalidChars);
 		}
 
-		protected CymeVelVisualRemotePath(string path)
+		protected IBardVisualRemotePath(string path)
 		{
 			// Use Init instead of base class:
 			Init(path, out _pathElements);
 			MigrateSpecialSegments();
 		}
 
-		private CymeVelVisualRemotePath(string pathElements, bool isShared)
+		private IBardVisualRemotePath(string pathElements, bool isShared)
 		{
 			Init(pathElements, out _pathElements);
 			if (_pathElements.Length != 0 && !_pathElements[0].StartsWith(SpecialDirectoryPrefix.ToString()) && _pathElements[0] != SpecialAppDataDir)
@@ -140,7 +140,7 @@ namespace GarraNia.Paths
 			}
 		}
 
-		public CymeVelVisualRemotePath(string[] pathElements)
+		public IBardVisualRemotePath(string[] pathElements)
 		{
 			_pathElements = ValidatePathElements(pathElements, InvalidChars);
 			MigrateSpecialSegments();
@@ -159,48 +159,48 @@ namespace GarraNia.Paths
 			return CombineElements(_pathElements, restOfPath, DirectorySeparatorChar);
 		}
 
-		public static CymeVelVisualRemotePath Wrap(string remotePath)
+		public static IBardVisualRemotePath Wrap(string remotePath)
 		{
-			return new CymeVelVisualRemotePath(remotePath);
+			return new IBardVisualRemotePath(remotePath);
 		}
 
-		public static CymeVelVisualRemotePath Wrap(string remotePath, bool isShared)
+		public static IBardVisualRemotePath Wrap(string remotePath, bool isShared)
 		{
-			return new CymeVelVisualRemotePath(remotePath, isShared);
+			return new IBardVisualRemotePath(remotePath, isShared);
 		}
 
-		public CymeVelVisualRemotePath GetParent()
+		public IBardVisualRemotePath GetParent()
 		{
 			string[] parentElements = GetParentPathElements();
 			if (parentElements == null)
 			{
 				return null;
 			}
-			return new CymeVelVisualRemotePath(parentElements);
+			return new IBardVisualRemotePath(parentElements);
 		}
 
-		public CymeVelVisualRemotePath Combine(string childRelativePath)
+		public IBardVisualRemotePath Combine(string childRelativePath)
 		{
-			return new CymeVelVisualRemotePath(RawCombine(childRelativePath));
+			return new IBardVisualRemotePath(RawCombine(childRelativePath));
 		}
 
-		public CymeVelVisualRemotePath CombineSpecial(ulong specialId)
+		public IBardVisualRemotePath CombineSpecial(ulong specialId)
 		{
 			// Adds one element of the form "?" followed by the id; for example 42 gives "?42".
-			return new CymeVelVisualRemotePath(RawCombine(string.Format("{0}{1}", SpecialDirectoryPrefix, specialId)));
+			return new IBardVisualRemotePath(RawCombine(string.Format("{0}{1}", SpecialDirectoryPrefix, specialId)));
 		}
 
-		public CymeVelVisualRemotePath CombineSpecial(string specialString)
+		public IBardVisualRemotePath CombineSpecial(string specialString)
 		{
-			return new CymeVelVisualRemotePath(RawCombine(string.Format("{0}{1}", SpecialDirectoryPrefix, specialString)));
+			return new IBardVisualRemotePath(RawCombine(string.Format("{0}{1}", SpecialDirectoryPrefix, specialString)));
 		}
 
-		public bool IsAncestorOf(CymeVelVisualRemotePath supposedChildPath)
+		public bool IsAncestorOf(IBardVisualRemotePath supposedChildPath)
 		{
 			return GetRelationTo(supposedChildPath) == Ancestry.Ancestor;
 		}
 
-		public Ancestry GetRelationTo(CymeVelVisualRemotePath other)
+		public Ancestry GetRelationTo(IBardVisualRemotePath other)
 		{
 			if (other == null)
 			{
@@ -232,7 +232,7 @@ namespace GarraNia.Paths
 			return Ancestry.Descendant;
 		}
 
-		public bool IsInRelationTo(CymeVelVisualRemotePath other, Ancestry relation)
+		public bool IsInRelationTo(IBardVisualRemotePath other, Ancestry relation)
 		{
 			// Ancestry is used as flags here, so a combined relation such as Equal with Ancestor
 			// can be tested in one call.
@@ -243,7 +243,7 @@ namespace GarraNia.Paths
 		/// Compare paths
 		/// </summary>
 		/// <param name="other">otherpath</param>
-		public bool Equals(CymeVelVisualRemotePath other)
+		public bool Equals(IBardVisualRemotePath other)
 		{
 			if (other is null)
 			{
@@ -296,10 +296,10 @@ namespace GarraNia.Paths
 
 		public override bool Equals(object obj)
 		{
-			return Equals(obj as CymeVelVisualRemotePath);
+			return Equals(obj as IBardVisualRemotePath);
 		}
 
-		public static bool operator==(CymeVelVisualRemotePath p1, CymeVelVisualRemotePath p2)
+		public static bool operator==(IBardVisualRemotePath p1, IBardVisualRemotePath p2)
 		{
 			if (((object)p1) == null)
 			{
@@ -313,29 +313,29 @@ namespace GarraNia.Paths
 			return p1.Equals(p2);
 		}
 
-		public static bool operator!=(CymeVelVisualRemotePath p1, CymeVelVisualRemotePath p2)
+		public static bool operator!=(IBardVisualRemotePath p1, IBardVisualRemotePath p2)
 		{
 			return !(p1 == p2);
 		}
 
-		public static bool operator>(CymeVelVisualRemotePath p1, CymeVelVisualRemotePath p2)
+		public static bool operator>(IBardVisualRemotePath p1, IBardVisualRemotePath p2)
 		{
 			// Greater means strictly deeper than p2 on the same branch. Since unrelated paths are
 			// neither greater nor equal, < and <= here do not give a total order.
 			return p1 != p2 && p2.IsAncestorOf(p1);
 		}
 
-		public static bool operator>=(CymeVelVisualRemotePath p1, CymeVelVisualRemotePath p2)
+		public static bool operator>=(IBardVisualRemotePath p1, IBardVisualRemotePath p2)
 		{
 			return p1 == p2 || p2.IsAncestorOf(p1);
 		}
 
-		public static bool operator<(CymeVelVisualRemotePath p1, CymeVelVisualRemotePath p2)
+		public static bool operator<(IBardVisualRemotePath p1, IBardVisualRemotePath p2)
 		{
 			return !(p1 >= p2);
 		}
 
-		public static bool operator<=(CymeVelVisualRemotePath p1, CymeVelVisualRemotePath p2)
+		public static bool operator<=(IBardVisualRemotePath p1, IBardVisualRemotePath p2)
 		{
 			return !(p1 > p2);
 		}

@@ -6,18 +6,18 @@ namespace GarraNia.Paths
 {
 	public static class PathUtils
 	{
-		public static CymeVelVisualRemotePath TransformDescendants(CymeVelVisualRemotePath remoteRoot, CymeVelLocalPath localRoot, CymeVelLocalPath localDescendant)
+		public static IBardVisualRemotePath TransformDescendants(IBardVisualRemotePath remoteRoot, IBardLocalPath localRoot, IBardLocalPath localDescendant)
 		{
-			CymeVelVisualRemotePath seed = remoteRoot;
+			IBardVisualRemotePath seed = remoteRoot;
 			// Throws when localDescendant is not localRoot or below it. Each step below it becomes
 			// one remote element, so an equal path gives remoteRoot back.
 			var pathElementsUnderLocalRoot = localDescendant.GetSegmentsBelowAncestor(localRoot);
 			return pathElementsUnderLocalRoot.Aggregate(seed, (current, t) => current.Combine(t));
 		}
 
-		public static CymeVelLocalPath TransformDescendants(CymeVelLocalPath localRoot, CymeVelVisualRemotePath remoteRoot, CymeVelVisualRemotePath remoteDescendant)
+		public static IBardLocalPath TransformDescendants(IBardLocalPath localRoot, IBardVisualRemotePath remoteRoot, IBardVisualRemotePath remoteDescendant)
 		{
-			CymeVelLocalPath seed = localRoot;
+			IBardLocalPath seed = localRoot;
 			// Elements are compared case sensitively, unlike the remote equality. A descendant
 			// shorter than the root throws an index error instead of "Not related".
 			for (int i = 0; i < remoteRoot.Elements.Length; ++i)

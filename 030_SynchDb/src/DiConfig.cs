@@ -69,12 +69,12 @@ internal class ElementsCache : IElementsCache {
     /// <summary>
     /// Nothing in this class fills this map, so remote-path lookups with caching on always miss.
     /// </summary>
-    private readonly IDictionary<CymeVelVisualRemotePath, ISynchronizedElement> _cacheByRemote =
-        new Dictionary<CymeVelVisualRemotePath, ISynchronizedElement>(); //file, folder, shortcut elements
-    private readonly IDictionary<CymeVelLocalPath, CymeVelVisualRemotePath> _cacheBylocal = new Dictionary<CymeVelLocalPath, CymeVelVisualRemotePath>();//file, folder, shortcut elements
-    private readonly IDictionary<CymeVelLocalPath, IEnumerable<ISynchronizedElement>> _cacheByRemoteDirectChildren = new Dictionary<CymeVelLocalPath, IEnumerable<ISynchronizedElement>>();//file, folder, shortcut elements
-    private readonly IDictionary<CymeVelLocalPath, ISynchronizedElement> _cacheByPath = new Dictionary<CymeVelLocalPath, ISynchronizedElement>();//file, folder, shortcut elements
-    public ElementsCache(ISynchronizationDatabase database, CymeVelLocalPath localPath, bool dontCacheElements = false, bool getModifiedElementsOnly = false) {
+    private readonly IDictionary<IBardVisualRemotePath, ISynchronizedElement> _cacheByRemote =
+        new Dictionary<IBardVisualRemotePath, ISynchronizedElement>(); //file, folder, shortcut elements
+    private readonly IDictionary<IBardLocalPath, IBardVisualRemotePath> _cacheBylocal = new Dictionary<IBardLocalPath, IBardVisualRemotePath>();//file, folder, shortcut elements
+    private readonly IDictionary<IBardLocalPath, IEnumerable<ISynchronizedElement>> _cacheByRemoteDirectChildren = new Dictionary<IBardLocalPath, IEnumerable<ISynchronizedElement>>();//file, folder, shortcut elements
+    private readonly IDictionary<IBardLocalPath, ISynchronizedElement> _cacheByPath = new Dictionary<IBardLocalPath, ISynchronizedElement>();//file, folder, shortcut elements
+    public ElementsCache(ISynchronizationDatabase database, IBardLocalPath localPath, bool dontCacheElements = false, bool getModifiedElementsOnly = false) {
         _database = database;
         _dontCacheElements = dontCacheElements;
         // With caching off the maps stay empty and lookups fall through to the database.
@@ -95,7 +95,7 @@ internal class ElementsCache : IElementsCache {
             }
         }
 
-        foreach (KeyValuePair<CymeVelLocalPath, ISynchronizedElement> pair in _cacheByPath) {
+        foreach (KeyValuePair<IBardLocalPath, ISynchronizedElement> pair in _cacheByPath) {
             try {
                 HashSet<ISynchronizedElement> children = new HashSet<ISynchronizedElement>();
                 // Only directories get children; files get an empty set, so children are always
@@ -118,7 +118,7 @@ internal class ElementsCache : IElementsCache {
     /// <summary>
     /// With caching on, a cache miss returns false and does not fall back to the database.
     /// </summary>
-    public bool TryGetElementData(CymeVelVisualRemotePath remotePathToElement,
+    public bool TryGetElementData(IBardVisualRemotePath remotePathToElement,
         out ISynchronizedElement elementInDB) {
         if (!_dontCacheElements) {
             if (_cacheByRemote.ContainsKey(remotePathToElement)) {
@@ -132,7 +132,7 @@ internal class ElementsCache : IElementsCache {
         return _database.TryGetElementData(remotePathToElement, out elementInDB);
     }
 
-    public bool TryGetElementData(CymeVelLocalPath localPathToElement, out ISynchronizedElement elementInDB) {
+    public bool TryGetElementData(IBardLocalPath localPathToElement, out ISynchronizedElement elementInDB) {
         if (!_dontCacheElements) {
             if (_cacheByPath.ContainsKey(localPathToElement)) {
                 elementInDB   = _cacheByPath[localPathToElement];
@@ -148,7 +148,7 @@ internal class ElementsCache : IElementsCache {
     /// <summary>
     /// An unknown path, or caching turned off, yields an empty list, never null.
     /// </summary>
-    public IEnumerable<ISynchronizedElement> TryGetChildElements(CymeVelLocalPath localPath) {
+    public IEnumerable<ISynchronizedElement> TryGetChildElements(IBardLocalPath localPath) {
         if (!_dontCacheElements && _cacheByRemoteDirectChildren.ContainsKey(localPath)) {
             return _cacheByRemoteDirectChildren[localPath];
         } else {
@@ -156,13 +156,13 @@ internal class ElementsCache : IElementsCache {
         }
     }
 
-    public IEnumerable<CymeVelVisualRemotePath> GetRemotePaths() {
-        foreach (CymeVelVisualRemotePath synchronizedElement in _cacheByRemote.Keys) {
+    public IEnumerable<IBardVisualRemotePath> GetRemotePaths() {
+        foreach (IBardVisualRemotePath synchronizedElement in _cacheByRemote.Keys) {
             yield return synchronizedElement;
         }
     }
 
-    public IEnumerable<CymeVelLocalPath> GetLocalPaths() {
+    public IEnumerable<IBardLocalPath> GetLocalPaths() {
         return _cacheByPath.Keys;
     }
 }

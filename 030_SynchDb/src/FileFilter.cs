@@ -38,7 +38,7 @@ public class FileFilter : BackupFilterBase, IFileFilter {
         _filter = filter;
     }
 
-    public bool Allow(CymeVelLocalPath localPath, IFSInfo info) {
+    public bool Allow(IBardLocalPath localPath, IFSInfo info) {
         if (_filter == null) {
             return true;
         }

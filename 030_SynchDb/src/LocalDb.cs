@@ -49,7 +49,7 @@ namespace SynchDb
         /// Adds one element below an existing root; the local status, transfer status and
         /// modification time are stored as given.
         /// </summary>
-        void AddToSynchronizationAsNonRoot(CymeVelLocalPath path, LocalElementStatus localStatus, LastTransferStatus transferStatus, DateTime modificationTime, long? databaseId);
+        void AddToSynchronizationAsNonRoot(IBardLocalPath path, LocalElementStatus localStatus, LastTransferStatus transferStatus, DateTime modificationTime, long? databaseId);
 
         /// <summary>
         /// Batch form of the single non-root add; the second collection holds directories already
@@ -60,7 +60,7 @@ namespace SynchDb
         /// Registers a backup root that ties a local path to its remote path, with its own
         /// filter-independent settings: VSS, schedule, credentials, database and two-way flag.
         /// </summary>
-        void AddToSynchronizationAsRoot(CymeVelLocalPath path, CymeVelVisualRemotePath remotePath, LocalElementStatus localStatus, RemoteFileDescription remoteFileDescription, bool forceVSS,
+        void AddToSynchronizationAsRoot(IBardLocalPath path, IBardVisualRemotePath remotePath, LocalElementStatus localStatus, RemoteFileDescription remoteFileDescription, bool forceVSS,
                                                 LastTransferStatus transferStatus, DateTime modificationTime, long? databaseId, long? scheduleId,
                                                 int? credentialsId, bool twoWaySync);
 
@@ -70,13 +70,13 @@ namespace SynchDb
 
         bool DbTaskExist(long remoteBackupTaskId);
 
-        bool DefferedSynchronizationsExists(CymeVelVisualRemotePath remotePath);
+        bool DefferedSynchronizationsExists(IBardVisualRemotePath remotePath);
 
         void DeleteCredentials(CredentialsData credentialsData);
 
         void DeleteDeferredSynchronization(DeferredSynchronizationData deferredData);
 
-        void DeleteElement(CymeVelPath path);
+        void DeleteElement(IBardPath path);
 
         void DeleteMultiDbTask(long multiDbTaskId);
 
@@ -105,9 +105,9 @@ namespace SynchDb
         /// <summary>
         /// Local and remote overloads look up the same element by either side of its path pair.
         /// </summary>
-        bool FileExistsInDatabase(CymeVelLocalPath path);
+        bool FileExistsInDatabase(IBardLocalPath path);
 
-        bool FileExistsInDatabase(CymeVelVisualRemotePath path);
+        bool FileExistsInDatabase(IBardVisualRemotePath path);
 
         /// <summary>
         /// Repairs schedules that should be flagged as special but are stored as ordinary ones.
@@ -117,33 +117,33 @@ namespace SynchDb
         /// <summary>
         /// Returns the root whose subtree contains the given path, not just an exact match.
         /// </summary>
-        ISynchronizationRoot FindParentRootNodeByLocalPath(CymeVelLocalPath localPath);
+        ISynchronizationRoot FindParentRootNodeByLocalPath(IBardLocalPath localPath);
 
-        ISynchronizationRoot FindParentRootNodeByRemotePath(CymeVelVisualRemotePath remotePath);
+        ISynchronizationRoot FindParentRootNodeByRemotePath(IBardVisualRemotePath remotePath);
 
-        bool FolderExistsInDatabase(CymeVelLocalPath path);
+        bool FolderExistsInDatabase(IBardLocalPath path);
 
-        bool FolderExistsInDatabase(CymeVelVisualRemotePath path);
+        bool FolderExistsInDatabase(IBardVisualRemotePath path);
 
         ICollection<CredentialsData> GetAllCredentials();
 
         ICollection<DeferredSynchronizationData> GetAllDeferredSynchronizations();
 
-        ICollection<ISynchronizedElement> GetAllElementBelow(CymeVelLocalPath localPath);
+        ICollection<ISynchronizedElement> GetAllElementBelow(IBardLocalPath localPath);
 
-        ICollection<ISynchronizedElement> GetAllElementBelow(CymeVelVisualRemotePath remotePath);
+        ICollection<ISynchronizedElement> GetAllElementBelow(IBardVisualRemotePath remotePath);
 
-        ICollection<ISynchronizedFile> GetAllFilesDataByLocalPath(CymeVelLocalPath pathToParentDirectory);
+        ICollection<ISynchronizedFile> GetAllFilesDataByLocalPath(IBardLocalPath pathToParentDirectory);
 
-        ICollection<ISynchronizedFile> GetAllFilesDataByRemotePath(CymeVelVisualRemotePath remotePathToParentDirectory);
+        ICollection<ISynchronizedFile> GetAllFilesDataByRemotePath(IBardVisualRemotePath remotePathToParentDirectory);
 
         ProfiledItemsCollection<FilterData> GetAllFilters();
 
-        ICollection<ISynchronizedFolder> GetAllFoldersBelow(CymeVelLocalPath localPath);
+        ICollection<ISynchronizedFolder> GetAllFoldersBelow(IBardLocalPath localPath);
 
         ICollection<ISynchronizedFolder> GetAllFoldersByStatus(SynchronizationStatus status);
 
-        ICollection<ISynchronizedFolder> GetAllFoldersDataByLocalPath(CymeVelLocalPath pathToParentDirectory);
+        ICollection<ISynchronizedFolder> GetAllFoldersDataByLocalPath(IBardLocalPath pathToParentDirectory);
 
         List<BackupTasks> GetAllLocalTasks();
 
@@ -185,18 +185,18 @@ namespace SynchDb
 
         long? GetDefaultScheduleWeeklyId();
 
-        long? GetElementByLocalPath(CymeVelLocalPath localPath);
+        long? GetElementByLocalPath(IBardLocalPath localPath);
 
         /// <summary>
         /// Returns a mutable view, unlike the read-only Try variants below.
         /// </summary>
-        IMutableSynchronizedElement GetElementDataByLocalPath(CymeVelLocalPath localPath);
+        IMutableSynchronizedElement GetElementDataByLocalPath(IBardLocalPath localPath);
 
-        IMutableSynchronizedElement GetElementDataByRemotePath(CymeVelVisualRemotePath remotePath);
+        IMutableSynchronizedElement GetElementDataByRemotePath(IBardVisualRemotePath remotePath);
 
-        ISynchronizedFile GetFileDataByLocalPath(CymeVelLocalPath pathToElement);
+        ISynchronizedFile GetFileDataByLocalPath(IBardLocalPath pathToElement);
 
-        ISynchronizedFile GetFileDataByRemotePath(CymeVelVisualRemotePath remotePath);
+        ISynchronizedFile GetFileDataByRemotePath(IBardVisualRemotePath remotePath);
 
         ISynchronizationRoot GetFilesBackup(long backupId);
 
@@ -217,13 +217,13 @@ namespace SynchDb
 
         ISynchronizedFolder GetFolderByRemoteId(long remoteId);
 
-        ISynchronizedFolder GetFolderDataByLocalPath(CymeVelLocalPath pathToElement);
+        ISynchronizedFolder GetFolderDataByLocalPath(IBardLocalPath pathToElement);
 
-        ISynchronizedFolder GetFolderDataByRemotePath(CymeVelVisualRemotePath remotePath);
+        ISynchronizedFolder GetFolderDataByRemotePath(IBardVisualRemotePath remotePath);
 
-        ICollection<ISynchronizedElement> GetModifiedElementBelow(CymeVelLocalPath localPath);
+        ICollection<ISynchronizedElement> GetModifiedElementBelow(IBardLocalPath localPath);
 
-        ICollection<ISynchronizedElement> GetModifiedElementBelow(CymeVelVisualRemotePath remotePath);
+        ICollection<ISynchronizedElement> GetModifiedElementBelow(IBardVisualRemotePath remotePath);
 
         MultiDbTask GetMultiDbTaskBybackupTaskRemoteId(long backupTaskRemoteId);
 
@@ -259,9 +259,9 @@ namespace SynchDb
         /// <summary>
         /// Unlike TryToGetRootNode, these overloads throw when no root covers the path.
         /// </summary>
-        ISynchronizationRoot GetRootNodeWithExceptionThrowing(CymeVelLocalPath localPath);
+        ISynchronizationRoot GetRootNodeWithExceptionThrowing(IBardLocalPath localPath);
 
-        ISynchronizationRoot GetRootNodeWithExceptionThrowing(CymeVelVisualRemotePath remotePath);
+        ISynchronizationRoot GetRootNodeWithExceptionThrowing(IBardVisualRemotePath remotePath);
 
         Schedule GetSchedule(long scheduleId);
 
@@ -279,7 +279,7 @@ namespace SynchDb
 
         IScheduleDescriptor[] GetSchedulesDescriptors();
 
-        ICollection<ISynchronizationRoot> GetSynchronizationRootChildren(CymeVelVisualRemotePath root);
+        ICollection<ISynchronizationRoot> GetSynchronizationRootChildren(IBardVisualRemotePath root);
 
         ICollection<ISynchronizationRoot> GetSynchronizationRootElements();
 
@@ -309,19 +309,19 @@ namespace SynchDb
         /// </summary>
         long InsertOrUpdateSchedule(Schedule schedule);
 
-        bool IsIgnored(CymeVelLocalPath localPath);
+        bool IsIgnored(IBardLocalPath localPath);
 
-        bool IsSynchronized(CymeVelLocalPath localPath);
+        bool IsSynchronized(IBardLocalPath localPath);
 
-        bool IsSynchronized(CymeVelVisualRemotePath remotePath);
+        bool IsSynchronized(IBardVisualRemotePath remotePath);
 
         void RemoveBackupOccurences(long backupId);
 
         void RemoveDbBackup(long id);
 
-        void RemoveFromSynchronization(CymeVelLocalPath localPath);
+        void RemoveFromSynchronization(IBardLocalPath localPath);
 
-        void RemoveFromSynchronization(CymeVelVisualRemotePath remotePath);
+        void RemoveFromSynchronization(IBardVisualRemotePath remotePath);
 
         /// <summary>
         /// Clears occurrences by age, as opposed to RemoveBackupOccurences, which clears by backup
@@ -333,10 +333,10 @@ namespace SynchDb
         /// Changes both remote and local paths of a tracked element; RenameUnsynchronizedElement
         /// changes only the remote side.
         /// </summary>
-        void RenameSynchronizedElement(CymeVelVisualRemotePath oldRemotePath, CymeVelVisualRemotePath newRemotePath,
-                                       CymeVelLocalPath oldLocalPath, CymeVelLocalPath newLocalPath);
+        void RenameSynchronizedElement(IBardVisualRemotePath oldRemotePath, IBardVisualRemotePath newRemotePath,
+                                       IBardLocalPath oldLocalPath, IBardLocalPath newLocalPath);
 
-        void RenameUnsynchronizedElement(CymeVelVisualRemotePath oldRemotePath, CymeVelVisualRemotePath newRemotePath);
+        void RenameUnsynchronizedElement(IBardVisualRemotePath oldRemotePath, IBardVisualRemotePath newRemotePath);
 
         void SetCompression(ISynchronizationRoot root, bool compression);
 
@@ -346,7 +346,7 @@ namespace SynchDb
         /// Applies to the element and its whole subtree so their contents are treated as changed on
         /// the next pass.
         /// </summary>
-        void SetMinimalModificationDateForElementAndChildren(CymeVelVisualRemotePath remotePath);
+        void SetMinimalModificationDateForElementAndChildren(IBardVisualRemotePath remotePath);
 
         void SetSchedule(ISynchronizationRoot root, long scheduleId);
 
@@ -354,22 +354,22 @@ namespace SynchDb
 
         bool TriggerExists(long triggerId);
 
-        bool TryGetElementDataByLocalPath(CymeVelLocalPath localPath, out ISynchronizedElement element);
+        bool TryGetElementDataByLocalPath(IBardLocalPath localPath, out ISynchronizedElement element);
 
-        bool TryGetElementDataByRemotePath(CymeVelVisualRemotePath remotePath, out ISynchronizedElement element);
+        bool TryGetElementDataByRemotePath(IBardVisualRemotePath remotePath, out ISynchronizedElement element);
 
-        bool TryToGetRootNode(CymeVelLocalPath localPath, out ISynchronizationRoot rootNode);
+        bool TryToGetRootNode(IBardLocalPath localPath, out ISynchronizationRoot rootNode);
 
-        bool TryToGetRootNode(CymeVelVisualRemotePath remotePath, out ISynchronizationRoot rootNode);
+        bool TryToGetRootNode(IBardVisualRemotePath remotePath, out ISynchronizationRoot rootNode);
 
         /// <summary>
         /// Brings a previously ignored path back into synchronization without adding a new root.
         /// </summary>
-        void TurnOnSynchronizationOnIgnoredElement(CymeVelLocalPath path, LastTransferStatus transferStatus, DateTime modificationTime);
+        void TurnOnSynchronizationOnIgnoredElement(IBardLocalPath path, LastTransferStatus transferStatus, DateTime modificationTime);
 
-        void UpdateActiveSyncFlag(CymeVelLocalPath localPath, bool activeSyncFlag);
+        void UpdateActiveSyncFlag(IBardLocalPath localPath, bool activeSyncFlag);
 
-        void UpdateBackupCounter(CymeVelVisualRemotePath targetRemotePath, long backupCounter);
+        void UpdateBackupCounter(IBardVisualRemotePath targetRemotePath, long backupCounter);
 
         void UpdateBackupOccurence(string guid, IBackupOccurence backupOccurence);
 
@@ -377,9 +377,9 @@ namespace SynchDb
 
         void UpdateCredentialsId(ISynchronizationRoot root, int? credentialsID);
 
-        void UpdateDatabaseId(CymeVelLocalPath localPath, long? dbId);
+        void UpdateDatabaseId(IBardLocalPath localPath, long? dbId);
 
-        void UpdateDatabaseId(CymeVelVisualRemotePath remotePath, long? dbId);
+        void UpdateDatabaseId(IBardVisualRemotePath remotePath, long? dbId);
 
         void UpdateDatabaseTaskSchedule(IList<long> taskRemoteId, long scheduleId);
 
@@ -391,30 +391,30 @@ namespace SynchDb
 
         void UpdateForceVSS(ISynchronizationRoot root, bool forceVSS);
 
-        void UpdateHashsum(CymeVelPath path, string hashsum);
+        void UpdateHashsum(IBardPath path, string hashsum);
 
-        void UpdateModificationDateByLocalPath(CymeVelLocalPath localPath, DateTime date);
+        void UpdateModificationDateByLocalPath(IBardLocalPath localPath, DateTime date);
 
-        void UpdateModificationDateByRemotePath(CymeVelVisualRemotePath remotePath, DateTime date);
+        void UpdateModificationDateByRemotePath(IBardVisualRemotePath remotePath, DateTime date);
 
         void UpdateMultiDbTask(MultiDbTask multiDbTask);
 
-        void UpdateRevision(CymeVelPath path, long revision);
+        void UpdateRevision(IBardPath path, long revision);
 
         /// <summary>
         /// Rewrites the remote path prefix of every element below the old path, used after a folder
         /// move.
         /// </summary>
-        void UpdateSubtreeRemotePaths(CymeVelVisualRemotePath oldRemotePath, CymeVelVisualRemotePath newRemotePath);
+        void UpdateSubtreeRemotePaths(IBardVisualRemotePath oldRemotePath, IBardVisualRemotePath newRemotePath);
 
         void UpdateTaskDatabaseId(ISynchronizationRoot root, long? databaseID);
 
         /// <summary>
         /// Despite the name, this overload selects the element by its local path.
         /// </summary>
-        void UpdateTransferStatusByRemotePath(CymeVelLocalPath localPath, LastTransferStatus transferStatus);
+        void UpdateTransferStatusByRemotePath(IBardLocalPath localPath, LastTransferStatus transferStatus);
 
-        void UpdateTransferStatusByRemotePath(CymeVelVisualRemotePath remotePath, LastTransferStatus transferStatus);
+        void UpdateTransferStatusByRemotePath(IBardVisualRemotePath remotePath, LastTransferStatus transferStatus);
 
         void UpdateTransferStatusByRemotePath(List<NonRootElement> elementsToUpdate);
 

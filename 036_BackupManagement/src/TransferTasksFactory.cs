@@ -57,9 +57,9 @@ namespace BackupManagement
         /// localPath and addItemEffect are accepted but not passed to the task.
         /// </summary>
         public IUploadTransferTask CreateCommitTask(
-            CymeVelLocalPath localPath,
+            IBardLocalPath localPath,
             IFSInfo localElement,
-            CymeVelVisualRemotePath targetRemotePathBase,
+            IBardVisualRemotePath targetRemotePathBase,
             string remoteName,
             TransferAction transferAction,
             AddItemEffect addItemEffect,
@@ -80,7 +80,7 @@ namespace BackupManagement
         }
 
         public IUploadTransferTask CreateUploadTask(
-            CymeVelLocalPath localPath,
+            IBardLocalPath localPath,
             IFSInfo localElement,
             string remoteName,
             TransferAction transferAction,
@@ -126,7 +126,7 @@ namespace BackupManagement
         /// </summary>
         public IDownloadTransferTask CreateDownloadPreviousVersionTask(IRemoteFileVersionData versionData,
                                                                        RemoteElementInformation remoteElement,
-                                                                       CymeVelLocalPath localTargetPath,
+                                                                       IBardLocalPath localTargetPath,
                                                                        IDownloadOverwriteDecisionProvider downloadOverwriteDecisionProvider,
                                                                        int trialNumber)
         {
@@ -137,7 +137,7 @@ namespace BackupManagement
 
         public IDownloadTransferTask CreateDownloadTask(
             RemoteElementInformation remoteElement, 
-            CymeVelLocalPath localTargetPath, 
+            IBardLocalPath localTargetPath, 
             IDownloadOverwriteDecisionProvider downloadOverwriteDecisionProvider,
             TransferAction action,
             int trialNumber)
@@ -151,7 +151,7 @@ namespace BackupManagement
         /// or invalidation.
         /// </summary>
         public IDownloadTransferTask CreateUpdateTask(
-            CymeVelLocalPath localTargetPath, 
+            IBardLocalPath localTargetPath, 
             RemoteElementInformation remoteElement, 
             ISynchronizationRoot synchronizationRoot,ITransferGroup transferGroup,
             IDownloadOverwriteDecisionProvider downloadOverwriteDecisionProvider, 

@@ -6,7 +6,7 @@ using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using CoreStructure.MultiDatabaseBackup;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.RemoteCommunication.Actions;
 using CoreStructure.RemoteCommunication.Rsync;
 using CoreStructure.TransferTasksManagement;

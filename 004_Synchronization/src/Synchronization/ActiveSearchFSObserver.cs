@@ -73,7 +73,7 @@ namespace Synchronization
 
         }
 
-        public override void EnqueueRequests(CymeVelLocalPath localPath, SyncNowMode mode)
+        public override void EnqueueRequests(IBardLocalPath localPath, SyncNowMode mode)
         {
             OnAllObservedRoots(observedRoot =>
             {
@@ -87,7 +87,7 @@ namespace Synchronization
         /// <summary>
         /// Builds quick tree using active search and enqueues new request for it
         /// </summary>
-        public void EnqueueActiveSynchronizations(CymeVelLocalPath localPath)
+        public void EnqueueActiveSynchronizations(IBardLocalPath localPath)
         {
             ObservedRoot observedRoot = _allRoots.GetRootForPath(localPath);
             CoreStructure.FunctionalSubsystems.CredentialsStore.Credentials credentials = null;

@@ -8,16 +8,16 @@ namespace Synchronization
 {
 	public class RemoteActionsStub
 	{
-		private readonly Func<CymeVelVisualRemotePath, IFileSystemHandle> _fileSystemHandleProvider;
+		private readonly Func<IBardVisualRemotePath, IFileSystemHandle> _fileSystemHandleProvider;
 		private readonly Func<IFileRevision[], IFileRevision[]> _fileRevisionDifferenceProvider;
-		private readonly Action<CymeVelVisualRemotePath, long> _fileDeletionProvider;
-        private readonly Func<CymeVelVisualRemotePath, string> _fileHashProvider;
+		private readonly Action<IBardVisualRemotePath, long> _fileDeletionProvider;
+        private readonly Func<IBardVisualRemotePath, string> _fileHashProvider;
 
 		public RemoteActionsStub(
-			Func<CymeVelVisualRemotePath, IFileSystemHandle> fileSystemHandleProvider,
+			Func<IBardVisualRemotePath, IFileSystemHandle> fileSystemHandleProvider,
 			Func<IFileRevision[], IFileRevision[]> fileRevisionDifferenceProvider,
-            Action<CymeVelVisualRemotePath, long> fileDeletionProvider,
-            Func<CymeVelVisualRemotePath, string> fileHashProvider
+            Action<IBardVisualRemotePath, long> fileDeletionProvider,
+            Func<IBardVisualRemotePath, string> fileHashProvider
 			)
 		{
 			this._fileSystemHandleProvider = fileSystemHandleProvider;
@@ -30,7 +30,7 @@ namespace Synchronization
 		{
 		}
 
-	    internal IFileSystemHandle ObtainFileSystemHandle( CymeVelVisualRemotePath remotePath)
+	    internal IFileSystemHandle ObtainFileSystemHandle( IBardVisualRemotePath remotePath)
 		{
 			return _fileSystemHandleProvider(remotePath);
 		}
@@ -42,12 +42,12 @@ namespace Synchronization
                             new FileRevision(pair.FileId, pair.Revision));
 		}
 
-		internal void DeleteRemotelly(CymeVelVisualRemotePath remotePath, long revision)
+		internal void DeleteRemotelly(IBardVisualRemotePath remotePath, long revision)
 		{
 			_fileDeletionProvider(remotePath, revision);
 		}
 
-        internal string GetFileHash(CymeVelVisualRemotePath remotePath)
+        internal string GetFileHash(IBardVisualRemotePath remotePath)
         {
             return _fileHashProvider(remotePath);
         }

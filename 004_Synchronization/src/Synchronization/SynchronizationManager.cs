@@ -209,7 +209,7 @@ namespace Synchronization
 			};
 		}
 
-		public void AddSynchronizationRoot(CymeVelLocalPath localPathToElement, bool userNewRoot, SynchronizationType synchronizationType)
+		public void AddSynchronizationRoot(IBardLocalPath localPathToElement, bool userNewRoot, SynchronizationType synchronizationType)
 		{
 			var newObservedRoot = _globalFactory.CreateObservedRoot(localPathToElement, synchronizationType);
 			_observedRootsCollection.DoExclusiveAction(collection =>
@@ -236,7 +236,7 @@ namespace Synchronization
 				newObservedRoot.AddSynchronizationRequest(_globalFactory.CreateActiveSynchronizationRequest(localPathToElement));
 		}
 
-		public void RemoveSynchronizationRoot(CymeVelLocalPath localPathToElement, bool onlyFromThisObserver = false)
+		public void RemoveSynchronizationRoot(IBardLocalPath localPathToElement, bool onlyFromThisObserver = false)
 		{
 			_observedRootsCollection.DoExclusiveAction(collection =>
 			{
@@ -246,7 +246,7 @@ namespace Synchronization
 			_observerChain.RemoveSynchronizationRoot(localPathToElement, ActionChainPolicy.ContinueAction);
 		}
 
-		void SynchronizeNow(CymeVelLocalPath localPath, ITransferGroup transferGroup, SyncNowMode mode, FileStateMonitor monitor, BackupDiffsWithUploadTasks backupDiffsWithUploadTasks = null)
+		void SynchronizeNow(IBardLocalPath localPath, ITransferGroup transferGroup, SyncNowMode mode, FileStateMonitor monitor, BackupDiffsWithUploadTasks backupDiffsWithUploadTasks = null)
 		{
 			ValidateParameters(localPath, transferGroup, monitor);
 
@@ -280,7 +280,7 @@ namespace Synchronization
 			}
 		}
 
-		void ValidateParameters(CymeVelLocalPath localPath, ITransferGroup transferGroup, FileStateMonitor monitor)
+		void ValidateParameters(IBardLocalPath localPath, ITransferGroup transferGroup, FileStateMonitor monitor)
 		{
 			if (localPath == null) { throw new ArgumentNullException(nameof(localPath)); }
 			if (transferGroup == null) { throw new ArgumentNullException(nameof(transferGroup)); }
@@ -289,13 +289,13 @@ namespace Synchronization
 			if (monitor.IsCanceled) { throw new UserCanceledException(); }
 		}
 
-		void DisableSynchronizationProtection(CymeVelLocalPath localPath)
+		void DisableSynchronizationProtection(IBardLocalPath localPath)
 		{
 			_synchronizationDatabase.UpdateActiveSyncFlag(localPath, false);
 		}
 
 		// Handles direct user request to sync now.
-		public void SynchronizeNow(CymeVelLocalPath localPath, SyncNowMode mode = SyncNowMode.Standard)
+		public void SynchronizeNow(IBardLocalPath localPath, SyncNowMode mode = SyncNowMode.Standard)
 		{
 			// If the user session is already cancelled, the request is dropped silently and no
 			// exception is thrown.
@@ -549,7 +549,7 @@ namespace Synchronization
 			_profileConfiguration.SynchronizationVersion = 2;
 		}
 
-		public void StartIgnoringFile(CymeVelLocalPath localPath)
+		public void StartIgnoringFile(IBardLocalPath localPath)
 		{
 
 			lock (_observedRootsCollection.SynchronizationObject)
@@ -567,7 +567,7 @@ namespace Synchronization
 			}
 		}
 
-		public void StopIgnoringFile(CymeVelLocalPath localPath)
+		public void StopIgnoringFile(IBardLocalPath localPath)
 		{
 			lock (_observedRootsCollection.SynchronizationObject)
 			{

@@ -54,7 +54,7 @@ namespace Synchronization
             return localPath.SynchronizationType == SynchronizationType.TwoWay;
         }
 
-        protected override ActionChainPolicy OnElementAdded(CymeVelLocalPath localPathToElement, bool userNewRoot)
+        protected override ActionChainPolicy OnElementAdded(IBardLocalPath localPathToElement, bool userNewRoot)
         {
             return ActionChainPolicy.ContinueAction;
         }
@@ -75,7 +75,7 @@ namespace Synchronization
         {
         }
 
-        public override void EnqueueRequests(CymeVelLocalPath localPath, SyncNowMode mode)
+        public override void EnqueueRequests(IBardLocalPath localPath, SyncNowMode mode)
         {
             if (mode == SyncNowMode.PassiveOnly)
             {
@@ -90,7 +90,7 @@ namespace Synchronization
 
             ICollection<ISynchronizedFolder> allFolders = SynchronizationDatabase.GetAllFoldersBelow(localPath);
             FilesRevisionsRequest request = new FilesRevisionsRequest();
-            Dictionary<int, CymeVelLocalPath> pathById = new Dictionary<int, CymeVelLocalPath>();
+            Dictionary<int, IBardLocalPath> pathById = new Dictionary<int, IBardLocalPath>();
             foreach (ISynchronizedFolder folder in allFolders)
             {
                 if (folder.DatabaseId.HasValue && request.FilesRevisions.All(x => x.FileId != folder.DatabaseId.Value))
@@ -131,7 +131,7 @@ namespace Synchronization
                     continue;
                 }
 
-                CymeVelLocalPath curLocalPath = pathById[(int)revision.FileId.Value];
+                IBardLocalPath curLocalPath = pathById[(int)revision.FileId.Value];
                 resultTree.AddRootedPath(curLocalPath, QuickTreeAction.AddFolderOrUpdateChildren,null);
 
                 try
@@ -146,7 +146,7 @@ namespace Synchronization
                     {
                         try
                         {
-                            CymeVelLocalPath subFileLocalPath = curLocalPath.Combine(file.Name);
+                            IBardLocalPath subFileLocalPath = curLocalPath.Combine(file.Name);
                             if (file.IsDamaged) continue;
                             ISynchronizedElement synchronizedElement;
 
@@ -173,7 +173,7 @@ namespace Synchronization
                     {
                         try
                         {
-                            CymeVelLocalPath subDirLocalPath = curLocalPath.Combine(directory.Name);
+                            IBardLocalPath subDirLocalPath = curLocalPath.Combine(directory.Name);
                             ISynchronizedElement synchronizedElement;
 
                             //сабдиректории нет в базе - ее нужно докачать
@@ -203,7 +203,7 @@ namespace Synchronization
                             ISynchronizedFile dbSubFile = fileEnumerator.Current;
                             try
                             {
-                                CymeVelLocalPath subFileLocalPath = curLocalPath.Combine(dbSubFile.Name);
+                                IBardLocalPath subFileLocalPath = curLocalPath.Combine(dbSubFile.Name);
                                 if (curRemoteDir.Files.All(f => f.Name != dbSubFile.Name))
                                 {
                                     resultTree.AddRootedPath(subFileLocalPath, QuickTreeAction.RemoveThisFolderRecursivelly, null);
@@ -226,7 +226,7 @@ namespace Synchronization
                             ISynchronizedFolder dbSubFolder = dirEnumerator.Current;
                             try
                             {
-                                CymeVelLocalPath subDirLocalPath = curLocalPath.Combine(dbSubFolder.Name);
+                                IBardLocalPath subDirLocalPath = curLocalPath.Combine(dbSubFolder.Name);
                                 if (curRemoteDir.SubDirectories.All(f => f.Name != dbSubFolder.Name))
                                 {
                                     resultTree.AddRootedPath(subDirLocalPath, QuickTreeAction.RemoveThisFolderRecursivelly, null);

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 namespace GarraNia.Paths.LocalPaths
 {
     [Serializable]
-	public class FtpLocalPath : CymeVelLocalPath
+	public class FtpLocalPath : IBardLocalPath
 	{
 		public const string FtpPrefix = "ftp://";
 		public const string FtpPrefixWithBackslashes = @"ftp:\";
@@ -63,7 +63,7 @@ namespace GarraNia.Paths.LocalPaths
 			return path.StartsWith(FtpPrefix);
 		}
 
-		public override CymeVelLocalPath GetParent()
+		public override IBardLocalPath GetParent()
 		{
 			string[] parentElements = GetParentPathElements();
 			if (parentElements != null)
@@ -71,7 +71,7 @@ namespace GarraNia.Paths.LocalPaths
 			return null;
 		}
 
-		public override CymeVelLocalPath Combine(string childRelativePath)
+		public override IBardLocalPath Combine(string childRelativePath)
 		{
 			return new FtpLocalPath(_pathRoot, _pathElements, childRelativePath);
 		}
@@ -86,7 +86,7 @@ namespace GarraNia.Paths.LocalPaths
 			return builder.ToString();
 		}
 
-		public override CymeVelLocalPath GetRoot()
+		public override IBardLocalPath GetRoot()
 		{
 			return new FtpLocalPath(_pathRoot, new string[0]);
 		}

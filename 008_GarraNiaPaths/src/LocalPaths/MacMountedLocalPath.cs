@@ -5,7 +5,7 @@ using System.Linq;
 namespace GarraNia.Paths.LocalPaths
 {
     [Serializable]
-    public class MacMountedLocalPath : CymeVelLocalPath, IDriveName
+    public class MacMountedLocalPath : IBardLocalPath, IDriveName
 	{
 		private string _path;
 
@@ -57,18 +57,18 @@ namespace GarraNia.Paths.LocalPaths
 		}
 
 
-		public override CymeVelLocalPath GetParent()
+		public override IBardLocalPath GetParent()
 		{
 			var parentElements = GetParentPathElements();
 			return parentElements == null ? null : new MacMountedLocalPath(parentElements, _pathRoot);
 		}
 
-		public override CymeVelLocalPath Combine(string childRelativePath)
+		public override IBardLocalPath Combine(string childRelativePath)
 		{
 			return new MacMountedLocalPath(_pathRoot, _pathElements, childRelativePath);
 		}
 
-		public override CymeVelLocalPath GetRoot()
+		public override IBardLocalPath GetRoot()
 		{
 			return new MacMountedLocalPath(_pathRoot, new string[0], string.Empty);
 		}

@@ -4,7 +4,7 @@ using System.IO;
 namespace GarraNia.Paths.LocalPaths
 {
 	[Serializable]
-	public class MountedLocalPath : CymeVelLocalPath, IDriveName
+	public class MountedLocalPath : IBardLocalPath, IDriveName
 	{
 		internal MountedLocalPath()
 		{
@@ -64,7 +64,7 @@ namespace GarraNia.Paths.LocalPaths
 		}
 
 
-		public override CymeVelLocalPath GetParent()
+		public override IBardLocalPath GetParent()
 		{
 			var parentElements = GetParentPathElements();
 			if (parentElements != null)
@@ -72,7 +72,7 @@ namespace GarraNia.Paths.LocalPaths
 			return null;
 		}
 
-		public override CymeVelLocalPath Combine(string childRelativePath)
+		public override IBardLocalPath Combine(string childRelativePath)
 		{
 			return new MountedLocalPath(_pathRoot, _pathElements, childRelativePath);
 		}
@@ -82,7 +82,7 @@ namespace GarraNia.Paths.LocalPaths
 			return new MountedLocalPath(filePath);
 		}
 
-		public override CymeVelLocalPath GetRoot()
+		public override IBardLocalPath GetRoot()
 		{
 			var mlp = new MountedLocalPath(_pathRoot, new string[0], string.Empty);
 			return mlp;

@@ -3,7 +3,7 @@ using System;
 namespace GarraNia.Paths.LocalPaths
 {
 	[Serializable]
-    public class SmbLocalPath : CymeVelLocalPath
+    public class SmbLocalPath : IBardLocalPath
     {
 		static SmbLocalPath()
 		{
@@ -61,7 +61,7 @@ namespace GarraNia.Paths.LocalPaths
 			return false;
 		}
 
-		public override CymeVelLocalPath GetParent()
+		public override IBardLocalPath GetParent()
 		{
 			var parentElements = GetParentPathElements();
 			if(parentElements != null)
@@ -69,7 +69,7 @@ namespace GarraNia.Paths.LocalPaths
 			return null;
 		}
 
-		public override CymeVelLocalPath Combine(string childRelativePath)
+		public override IBardLocalPath Combine(string childRelativePath)
 		{
 			return new SmbLocalPath(_pathRoot, _pathElements, childRelativePath);
 		}
@@ -89,7 +89,7 @@ namespace GarraNia.Paths.LocalPaths
             return new SmbLocalPath(path);
         }
 
-		public override CymeVelLocalPath GetRoot()
+		public override IBardLocalPath GetRoot()
 		{
 			// Passes the server root back through the parsing constructor, which needs at least a
 			// server element after two separators.

@@ -62,7 +62,7 @@ namespace BackupManagement
         /// localPath, targetRemotePathBase, remoteName and addItemEffect are accepted but not
         /// passed to the task.
         /// </summary>
-        public CoreStructure.TransferTasksManagement.IUploadTransferTask CreateCommitTask(CymeVelLocalPath localPath, IFSInfo localElement, CymeVelVisualRemotePath targetRemotePathBase, string remoteName, TransferAction transferAction, AddItemEffect addItemEffect, IUploadOverwriteDecisionProvider uploadOverwriteDecisionProvider, RemoteFileDescription remoteFileDescription, bool forceVSS, ITransferToken token, int trialNumber, ITransferGroup transferGroup, TransferType transferType)
+        public CoreStructure.TransferTasksManagement.IUploadTransferTask CreateCommitTask(IBardLocalPath localPath, IFSInfo localElement, IBardVisualRemotePath targetRemotePathBase, string remoteName, TransferAction transferAction, AddItemEffect addItemEffect, IUploadOverwriteDecisionProvider uploadOverwriteDecisionProvider, RemoteFileDescription remoteFileDescription, bool forceVSS, ITransferToken token, int trialNumber, ITransferGroup transferGroup, TransferType transferType)
         {
             CommitTransferTask task = new CommitTransferTask(localElement, transferAction, uploadOverwriteDecisionProvider, _retryManager,
                             _fileSystem, _database, _handles, token, trialNumber, remoteFileDescription, forceVSS, transferGroup,
@@ -77,7 +77,7 @@ namespace BackupManagement
         /// Unlike commit and update tasks, the upload task is not hooked to the group here; callers
         /// use HookUpTransferGroupToUploadTask for that.
         /// </summary>
-        public IUploadTransferTask CreateUploadTask(CymeVelLocalPath localPath, IFSInfo localElement, string remoteName, TransferAction transferAction, AddItemEffect addItemEffect, IUploadOverwriteDecisionProvider uploadOverwriteDecisionProvider, RemoteFileDescription remoteFileDescription, bool forceVSS, ITransferToken token, int trialNumber, ITransferGroup transferGroup, DateTime originalCreationTime, TransferType transferType)
+        public IUploadTransferTask CreateUploadTask(IBardLocalPath localPath, IFSInfo localElement, string remoteName, TransferAction transferAction, AddItemEffect addItemEffect, IUploadOverwriteDecisionProvider uploadOverwriteDecisionProvider, RemoteFileDescription remoteFileDescription, bool forceVSS, ITransferToken token, int trialNumber, ITransferGroup transferGroup, DateTime originalCreationTime, TransferType transferType)
         {
             // transferGroup is dereferenced for SourceConnection, so a null group throws here.
             UploadTransferTask task = new OverwriteOnSecondUploadTryWhenFileHasNoRemoteIdUploadTransferTask(localElement, transferAction, uploadOverwriteDecisionProvider, _retryManager, _fileSystem, _database, _handles,
@@ -115,7 +115,7 @@ namespace BackupManagement
 
 
 
-        public IDownloadTransferTask CreateUpdateTask(CymeVelLocalPath localTargetPath, RemoteElementInformation remoteElement, ISynchronizationRoot synchronizationRoot, ITransferGroup transferGroup, 
+        public IDownloadTransferTask CreateUpdateTask(IBardLocalPath localTargetPath, RemoteElementInformation remoteElement, ISynchronizationRoot synchronizationRoot, ITransferGroup transferGroup, 
             IDownloadOverwriteDecisionProvider downloadOverwriteDecisionProvider, TransferAction action, int trialNumber)
         {
             UpdateTransferTask task = new UpdateTransferTask(localTargetPath, remoteElement, synchronizationRoot, downloadOverwriteDecisionProvider, _fileSystem,

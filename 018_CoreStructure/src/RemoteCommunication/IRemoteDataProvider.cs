@@ -20,7 +20,7 @@ namespace CoreStructure.RemoteCommunication
 		DateTime GetDirectoryLastChildRemovalDate(long dirId);
 		
 		IRemoteFileData GetFile(long fileId);
-		CymeVelVisualRemotePath GetFileRemotePath(long fileId);
+		IBardVisualRemotePath GetFileRemotePath(long fileId);
 
 		bool IsSynchronizationRoot(long fileId);
 		bool IsSharedWithWritePrivilege(long fileId);
@@ -65,12 +65,12 @@ namespace CoreStructure.RemoteCommunication
 		bool IsDatabaseFile(long fileId);
 
 		event EventHandler<RemoteConnectionStateChangedEventArgs> RemoteConnectionStateChanged;
-		bool HasSynchronizedDescendant(CymeVelVisualRemotePath remotePath);
+		bool HasSynchronizedDescendant(IBardVisualRemotePath remotePath);
 		/// <summary>
 		/// The parameter names the remote path being overwritten; the result lists the
 		/// synchronization roots beneath it.
 		/// </summary>
-		IEnumerable<CymeVelVisualRemotePath> GetDescendantSynchronizationRoots(CymeVelVisualRemotePath overwrittenElementRemotePath);
+		IEnumerable<IBardVisualRemotePath> GetDescendantSynchronizationRoots(IBardVisualRemotePath overwrittenElementRemotePath);
 		void Logout();
 		bool IsTwoWaySynchronizationRoot(long fileId);
 		/// <summary>

@@ -28,7 +28,7 @@ namespace CoreStructure.RemoteCommunication
         public string[] WSAddresses;
         public string[] QSAddresses;
 
-        public CymeVelVisualRemotePath homeDirPath;
+        public IBardVisualRemotePath homeDirPath;
         public bool EncryptionAvailable;
         public bool TwowaySyncAvailable;
         public bool BackupAvailable;

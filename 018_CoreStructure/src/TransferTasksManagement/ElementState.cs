@@ -12,8 +12,8 @@ namespace CoreStructure.TransferTasksManagement
         /// </summary>
         public ElementState(ITransferTask iTransferTask, TaskStatus status)
         {
-            // Throws if LocalPath is not a CymeVelPath.
-            Name = ((CymeVelPath)iTransferTask.LocalPath).GetFileName();
+            // Throws if LocalPath is not a IBardPath.
+            Name = ((IBardPath)iTransferTask.LocalPath).GetFileName();
 
             if (status == TaskStatus.Sending)
             {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using CoreStructure.MultiDatabaseBackup;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using GarraNia.Paths;
 using RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed;
 

@@ -25,7 +25,7 @@ namespace SynchDb.Helpers
         /// <returns>Returns a root node if a given path is the root path itself,
         /// a direct child or indirect child of a known tree, null if
         /// there is no parent for a given path.</returns>
-        ISynchronizationRoot FindParentRootNodeByLocalPath(CymeVelLocalPath localPath, IDbAccessOptions dbOptions = null);
+        ISynchronizationRoot FindParentRootNodeByLocalPath(IBardLocalPath localPath, IDbAccessOptions dbOptions = null);
 
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace SynchDb.Helpers
         /// a direct child or indirect child of a known tree, null if
         /// there is no parent for a given path.</returns>
         /// <param name="dbOptions">Options of database access.</param>
-        ISynchronizationRoot FindParentRootNodeByRemotePath(CymeVelVisualRemotePath remotePath, IDbAccessOptions dbOptions = null);
+        ISynchronizationRoot FindParentRootNodeByRemotePath(IBardVisualRemotePath remotePath, IDbAccessOptions dbOptions = null);
 
         /// <summary>
         /// Creates a new synchronization tree in a database and adds it to the internal root node list.
@@ -67,8 +67,8 @@ namespace SynchDb.Helpers
         /// creating an ordinary synchronization tree.</param>
         /// <param name="dbOptions">Options of database access.</param>
         void AddToSynchronizationAsRoot(
-            CymeVelLocalPath path,
-            CymeVelVisualRemotePath remotePath,
+            IBardLocalPath path,
+            IBardVisualRemotePath remotePath,
             LocalElementStatus localStatus,
             RemoteFileDescription remoteFileDescription,
             bool forceVSS,
@@ -96,7 +96,7 @@ namespace SynchDb.Helpers
         /// <param name="databaseId">Id of a database record added for this non-root node.</param>
         /// <param name="dbOptions">Options of database access.</param>
         void AddToSynchronizationAsNonRoot(
-            CymeVelLocalPath path,
+            IBardLocalPath path,
             LocalElementStatus localStatus,
             LastTransferStatus transferStatus,
             DateTime modificationTime,
@@ -125,7 +125,7 @@ namespace SynchDb.Helpers
         /// <param name="localPath">Path to remove from synchronization.</param>
         /// <param name="dbOptions">Options of database access.</param>
 
-        void RemoveFromSynchronization(CymeVelLocalPath localPath, IDbAccessOptions dbOptions = null);
+        void RemoveFromSynchronization(IBardLocalPath localPath, IDbAccessOptions dbOptions = null);
 
     }
 }

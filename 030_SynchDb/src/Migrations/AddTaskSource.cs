@@ -174,7 +174,7 @@ namespace SynchDb.Migrations
                         .HasColumnType("BOOL");
 
                     // The property name and column name differ in case. The column name is what
-                    // the database uses, so queries written in raw SQL must use CymeVelPath.
+                    // the database uses, so queries written in raw SQL must use IBardPath.
                     b.Property<string>("CymevelPath")
                         .IsRequired()
                         .HasColumnName("CymeVelPath")

@@ -1,6 +1,6 @@
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.RestoreServices;
 using CoreStructure.RestoreServices.RestoreState;
 using CoreStructure.RestoreServices.RestoreState.Enums;

@@ -6,7 +6,7 @@ using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.ApiContracts.SharedModels;
 using CoreStructure.FileDownloader;
 using CoreStructure.MSSqlServerBackup.DbFacadeInterfaces;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.PostgreSQLBackup.Backup;
 using CoreStructure.PostgreSQLBackup.Exceptions;
 using CoreStructure.RestoreServices.RestoreState;

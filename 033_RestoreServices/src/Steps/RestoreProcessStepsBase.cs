@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.Communication;
 using CoreStructure.FileDownloader;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.RestoreServices;
 using CoreStructure.RestoreServices.RestoreState;
 using CoreStructure.RestoreServices.RestoreState.Enums;

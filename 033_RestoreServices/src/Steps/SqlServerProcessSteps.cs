@@ -14,7 +14,7 @@ using MSSqlServerBackup.Workflow.Services.Impl;
 using NLog;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.RestoreServices.RestoreState.Enums;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using System.Linq;
 using System.IO;
 using System.Collections.Generic;

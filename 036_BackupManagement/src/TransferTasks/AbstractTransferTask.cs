@@ -35,7 +35,7 @@ namespace BackupManagement.TransferTasks
         protected readonly ILogger _logger;
 
         protected AbstractTransferTask(
-            CymeVelLocalPath localPath,
+            IBardLocalPath localPath,
             RemoteElementInformation remoteElement,
             TransferAction action,
             int trialNumber,
@@ -79,7 +79,7 @@ namespace BackupManagement.TransferTasks
             }
         }
 
-        public CymeVelLocalPath LocalPath { get; private set; }
+        public IBardLocalPath LocalPath { get; private set; }
 
         public RemoteElementInformation RemoteElement { get; private set; }
 

@@ -24,7 +24,7 @@ namespace BackupManagement.TransferTasks
         private ApproachToLocalFileOnDownload? _lastChosenApproachToFile;
 
         public BaseDownloadTransferTask(
-            CymeVelLocalPath localTargetPath, 
+            IBardLocalPath localTargetPath, 
             RemoteElementInformation remoteElement, 
             IDownloadOverwriteDecisionProvider downloadOverwriteDecisionProvider,
             ISimplifiedUserQueriesFacade fileSystem,

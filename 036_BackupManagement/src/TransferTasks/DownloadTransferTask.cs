@@ -30,7 +30,7 @@ namespace BackupManagement.TransferTasks {
         public override long Size => RemoteElement.Size;
         public override long SizeOnCreation => Size;
 
-        public DownloadTransferTask(RemoteElementInformation remoteElement, CymeVelLocalPath localTargetPath, IDownloadOverwriteDecisionProvider downloadOverwriteDecisionProvider,
+        public DownloadTransferTask(RemoteElementInformation remoteElement, IBardLocalPath localTargetPath, IDownloadOverwriteDecisionProvider downloadOverwriteDecisionProvider,
             ISimplifiedUserQueriesFacade fileSystem, IInternetConnectionChronServant retryManager, ISynchronizationDatabaseHandlesManager dbManager, TransferAction action, int trialNumber,
             IActionsAbstractFactory actionsFactory, IUploadTasksStatistics statistics, ILoggedUserContext context, NLog.ILogger logger)
                 : base(localTargetPath, remoteElement, downloadOverwriteDecisionProvider, fileSystem, retryManager, dbManager, action, trialNumber, statistics, context, logger) {

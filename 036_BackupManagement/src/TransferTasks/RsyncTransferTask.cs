@@ -93,7 +93,7 @@ namespace BackupManagement.TransferTasks {
         private TransferStatus _status;
         private ITransferRate _transferRate;
 
-        internal RsyncTransferTask(CymeVelLocalPath localPath, RemoteElementInformation remoteElement, TransferAction action, IInternetConnectionChronServant retryManager,
+        internal RsyncTransferTask(IBardLocalPath localPath, RemoteElementInformation remoteElement, TransferAction action, IInternetConnectionChronServant retryManager,
             ISynchronizationDatabaseHandlesManager dbHandles, IUploadTasksStatistics statistics, ILoggedUserContext context, int trialNumber, ITransferRate transferRate, ILogger logger)
                 : base(localPath, remoteElement, action, trialNumber, DateTime.Now, statistics, context, logger) {
             LastException = null;

@@ -39,14 +39,14 @@ namespace BackupManagement.TransferTasks {
         private ITwoWaySynchronizationAction _action;
         private readonly ITransferGroup _transferGroup;
         private readonly ISynchronizationRoot _synchronizationRoot;
-        private CymeVelLocalPath _tmpPath;
+        private IBardLocalPath _tmpPath;
         private readonly ISynchronizationManager _synchronizationManager;
 
         public override long Size => RemoteElement.Size;
 
         public override long SizeOnCreation => Size;
 
-        public UpdateTransferTask(CymeVelLocalPath localTargetPath, RemoteElementInformation remoteElement, ISynchronizationRoot synchronizationRoot,
+        public UpdateTransferTask(IBardLocalPath localTargetPath, RemoteElementInformation remoteElement, ISynchronizationRoot synchronizationRoot,
                                     IDownloadOverwriteDecisionProvider downloadOverwriteDecisionProvider,
                                     ISimplifiedUserQueriesFacade fileSystem, IInternetConnectionChronServant retryManager,
                                     ISynchronizationDatabaseHandlesManager dbManager, ITransferGroup transferGroup,
@@ -60,7 +60,7 @@ namespace BackupManagement.TransferTasks {
             _synchronizationManager = synchronizationManager;
             // For example, a target of a/b.txt uses a/b.txt plus TemporaryFileExtension, in the
             // same folder.
-            _tmpPath = localTargetPath.GetParent().Combine(localTargetPath.GetFileName() + CymeVelLocalPath.TemporaryFileExtension);
+            _tmpPath = localTargetPath.GetParent().Combine(localTargetPath.GetFileName() + IBardLocalPath.TemporaryFileExtension);
         }
 
         protected override void TrySingleTransfer() {

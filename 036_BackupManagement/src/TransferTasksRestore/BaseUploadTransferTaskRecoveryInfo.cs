@@ -56,7 +56,7 @@ namespace BackupManagement.TransferTasksRestore
         }
 
         public BaseUploadTransferTaskRecoveryInfo(IUploadTransferTask task) : 
-            base(task.LocalPath, new CymeVelVisualRemotePath(), task.Action, task.TrialNumber)
+            base(task.LocalPath, new IBardVisualRemotePath(), task.Action, task.TrialNumber)
         {
             _encryptionType = task.RemoteFileDescription.Encryption;
             _compressPackages = task.RemoteFileDescription.CompressPackages;

@@ -15,11 +15,11 @@ namespace BackupManagement.TransferTasksRestore
     public class UpdateTransferTaskRecoveryInfo :
         IUpdateTransferTaskRecoveryInfo
     {
-        public CymeVelLocalPath TmpPath { get; private set; }
-        public CymeVelLocalPath LocalPath { get; private set; }
+        public IBardLocalPath TmpPath { get; private set; }
+        public IBardLocalPath LocalPath { get; private set; }
         public bool IsFirstUpdate { get; private set; }
 
-        public UpdateTransferTaskRecoveryInfo(bool isFirstUpdate, CymeVelLocalPath localPath, CymeVelLocalPath tmpPath)
+        public UpdateTransferTaskRecoveryInfo(bool isFirstUpdate, IBardLocalPath localPath, IBardLocalPath tmpPath)
         {
             IsFirstUpdate = isFirstUpdate;
             this.LocalPath = localPath;
@@ -36,7 +36,7 @@ namespace BackupManagement.TransferTasksRestore
             return BehaviourAfterRecovery.NotifyUsage;
         }
 
-        public void Delete(CymeVelLocalPath path)
+        public void Delete(IBardLocalPath path)
         {
             // A missing file is skipped, so running Recover more than once does not throw for
             // files that are already gone.

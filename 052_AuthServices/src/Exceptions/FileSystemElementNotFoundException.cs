@@ -29,11 +29,11 @@ namespace AuthServices.Exceptions
         {
         }
 
-        public FileSystemElementNotFoundException(CymeVelVisualRemotePath remotePath) : base($"Nie znaleziono elementu {remotePath} na dysku galraRix")
+        public FileSystemElementNotFoundException(IBardVisualRemotePath remotePath) : base($"Nie znaleziono elementu {remotePath} na dysku galraRix")
         {
         }
 
-        public FileSystemElementNotFoundException(CymeVelVisualRemotePath remotePath, Exception innerException) : base($"Nie znaleziono elementu {remotePath} na dysku galraRix", innerException)
+        public FileSystemElementNotFoundException(IBardVisualRemotePath remotePath, Exception innerException) : base($"Nie znaleziono elementu {remotePath} na dysku galraRix", innerException)
         {
         }
 

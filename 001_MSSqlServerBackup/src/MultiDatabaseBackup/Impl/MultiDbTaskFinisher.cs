@@ -8,7 +8,7 @@ using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiTaskTransferInformation.Interface;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using MSSqlServerBackup.Services.Interfaces;
 using MSSqlServerBackup.TransactionLogServices;
 using MSSqlServerBackup.Workflow.Services.Interfaces;

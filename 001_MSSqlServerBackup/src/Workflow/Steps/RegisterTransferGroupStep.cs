@@ -7,7 +7,7 @@ using CoreStructure.FunctionalSubsystems;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.MultiTaskTransferInformation.Interface;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.ServiceModels.FileBackup;
 using CoreStructure.TransferTasksManagement;
 using GarraNia.Paths;

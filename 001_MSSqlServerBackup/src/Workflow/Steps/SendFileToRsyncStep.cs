@@ -8,7 +8,7 @@ using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Models;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.MultiTaskTransferInformation.Interface;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.RemoteCommunication.Rsync;
 using CoreStructure.TransferTasksManagement;
 using CoreStructure.TransferTasksManagement.Exceptions;

@@ -12,7 +12,7 @@ using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.MultiTaskTransferInformation.Interface;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.PostgreSQLBackup.Backup;
 using CoreStructure.RestoreServices.Exceptions;
 using Microsoft.SqlServer.Management.Common;

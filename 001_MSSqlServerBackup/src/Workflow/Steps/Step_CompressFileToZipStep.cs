@@ -14,7 +14,7 @@ using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.MultiDatabaseBacup;
 using CoreStructure.MultiTaskTransferInformation.Interface;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
 using MSSqlServerBackup.Exceptions;
 using NLog;

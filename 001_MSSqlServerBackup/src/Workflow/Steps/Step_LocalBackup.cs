@@ -16,7 +16,7 @@ using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Models;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.MultiDatabaseBacup;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.TransferTasksManagement;
 using Helpers;
 using CoreStructure.MultiTaskTransferInformation.Interface;

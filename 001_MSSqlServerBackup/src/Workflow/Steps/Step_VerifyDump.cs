@@ -14,7 +14,7 @@ using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.MultiDatabaseBacup;
 using CoreStructure.MultiTaskTransferInformation.Interface;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using Microsoft.SqlServer.Management.Smo;
 
 namespace MSSqlServerBackup.Workflow.Steps

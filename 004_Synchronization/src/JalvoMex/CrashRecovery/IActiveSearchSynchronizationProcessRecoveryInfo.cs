@@ -9,7 +9,7 @@ namespace JalvoMex.CrashRecovery
     /// </summary>
     internal interface IActiveSearchSynchronizationProcessRecoveryInfo : ISynchronizationProcessRecoveryInfo
     {
-        CymeVelLocalPath LocalPath { get; }
+        IBardLocalPath LocalPath { get; }
         Guid TransferGroupGuid { get; }
     }
 }

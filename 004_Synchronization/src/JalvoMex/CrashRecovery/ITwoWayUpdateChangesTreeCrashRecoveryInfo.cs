@@ -16,7 +16,7 @@ namespace JalvoMex.CrashRecovery
         DateTime SynchronizationTime { get; }
         IQuickFSTree QuickTree { get; }
         Guid TransferGroupGuid { get; }
-        CymeVelLocalPath LocalPath { get; }
+        IBardLocalPath LocalPath { get; }
         IDictionary<long, FileRevision> Revisions { get; }
     }
 }

@@ -83,10 +83,10 @@ namespace JalvoMex.CrashRecovery
     [Serializable]
     internal class SynchronizationProcessRecoveryInfo : AbstractSynchronizationProcessRecoveryInfo, IActiveSearchSynchronizationProcessRecoveryInfo
     {
-        private CymeVelLocalPath _localPath;
+        private IBardLocalPath _localPath;
         private Guid _transferGroupGuid;
 
-        public CymeVelLocalPath LocalPath
+        public IBardLocalPath LocalPath
         {
             get { return _localPath; }
             set { _localPath = value; }
@@ -100,7 +100,7 @@ namespace JalvoMex.CrashRecovery
 
         #region Public Methods
 
-        public SynchronizationProcessRecoveryInfo(CymeVelLocalPath localPath, Guid transferGroup)
+        public SynchronizationProcessRecoveryInfo(IBardLocalPath localPath, Guid transferGroup)
         {
             if (localPath == null)
                 throw new ArgumentNullException("localPath");
@@ -143,7 +143,7 @@ namespace JalvoMex.CrashRecovery
     {
         private readonly IQuickFSTree _fsTree;
         private readonly DateTime _synchronizationTime;
-        private readonly CymeVelLocalPath _localPath;
+        private readonly IBardLocalPath _localPath;
         private readonly Guid _transferGroupGuid;
         private readonly System.Collections.Generic.IDictionary<long, FileRevision> _revisions;
 
@@ -159,7 +159,7 @@ namespace JalvoMex.CrashRecovery
             get { return _synchronizationTime; }
         }
 
-        public CymeVelLocalPath LocalPath
+        public IBardLocalPath LocalPath
         {
             get
             {
@@ -178,7 +178,7 @@ namespace JalvoMex.CrashRecovery
         }
         #endregion
 
-        public TwoWayUpdateChangesTreeCrashRecoveryInfo(IQuickFSTree fsTree, CymeVelLocalPath localPath, Guid transferGroupGuid,
+        public TwoWayUpdateChangesTreeCrashRecoveryInfo(IQuickFSTree fsTree, IBardLocalPath localPath, Guid transferGroupGuid,
             DateTime synchronizationTime, System.Collections.Generic.IDictionary<long, FileRevision> revisions)
         {
             this._fsTree = fsTree;

@@ -8,9 +8,9 @@ namespace JalvoMex.ObserversCommon
     class SynchronizationAttemptForRecovery : ISynchronizationAttemptRequestForRecovery
     {
         private readonly Guid _transferGroupGuid;
-        private readonly CymeVelLocalPath _localPath;
+        private readonly IBardLocalPath _localPath;
 
-        public CymeVelLocalPath LocalPath
+        public IBardLocalPath LocalPath
         {
             get { return _localPath; }
         }
@@ -20,7 +20,7 @@ namespace JalvoMex.ObserversCommon
             get { return _transferGroupGuid; }
         }
 
-        public SynchronizationAttemptForRecovery(Guid transferGroupGuid, CymeVelLocalPath localPath)
+        public SynchronizationAttemptForRecovery(Guid transferGroupGuid, IBardLocalPath localPath)
         {
             if (localPath == null) throw new ArgumentNullException("localPath");
             this._transferGroupGuid = transferGroupGuid;

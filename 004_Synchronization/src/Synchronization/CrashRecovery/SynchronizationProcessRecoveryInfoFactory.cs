@@ -19,12 +19,12 @@ namespace Synchronization.CrashRecovery
         /// </summary>
         public ISynchronizationManager SynchronizationManager { private get; set; }
 
-        internal IActiveSearchSynchronizationProcessRecoveryInfo CreateActiveSearchRecoveryInfo(CymeVelLocalPath localPath, Guid transferGroup)
+        internal IActiveSearchSynchronizationProcessRecoveryInfo CreateActiveSearchRecoveryInfo(IBardLocalPath localPath, Guid transferGroup)
         {
             return new SynchronizationProcessRecoveryInfo(localPath, transferGroup);
         }
 
-        internal IChangesTreeRecoveryInfo CreateChangesTreeRecoveryInfo(CymeVelLocalPath localPath, Guid transferGuid, IQuickFSTree fsTree, DateTime synchronizationTime)
+        internal IChangesTreeRecoveryInfo CreateChangesTreeRecoveryInfo(IBardLocalPath localPath, Guid transferGuid, IQuickFSTree fsTree, DateTime synchronizationTime)
         {
             // A changes-tree record starts with exactly one attempt request, built from the given
             // transfer group and path.
@@ -33,7 +33,7 @@ namespace Synchronization.CrashRecovery
             return new ChangesTreeRecoveryInfo(fsTree, requests, synchronizationTime);
         }
 
-        internal ITwoWayUpdateChangesTreeCrashRecoveryInfo CreateTwoWayUpdateChangesTreeRecoveryInfo(CymeVelLocalPath localPath, Guid transferGuid, IQuickFSTree fsTree, DateTime synchronizationTime, IDictionary<long, FileRevision> revisions)
+        internal ITwoWayUpdateChangesTreeCrashRecoveryInfo CreateTwoWayUpdateChangesTreeRecoveryInfo(IBardLocalPath localPath, Guid transferGuid, IQuickFSTree fsTree, DateTime synchronizationTime, IDictionary<long, FileRevision> revisions)
         {
             return new TwoWayUpdateChangesTreeCrashRecoveryInfo(fsTree, localPath, transferGuid, synchronizationTime, revisions);
         }

@@ -12,7 +12,7 @@ namespace Synchronization.ObserversCommon
     /// </summary>
     interface IObservedRoot
     {
-        CymeVelLocalPath LocalPath { get; set; }
+        IBardLocalPath LocalPath { get; set; }
         ISynchronizationRoot RootNode { get; }
         IFileFilter FileFilter { get; }
         IElementsCache ElementsCache { get; }
@@ -45,6 +45,6 @@ namespace Synchronization.ObserversCommon
         /// <summary>
         /// Returns the actions recorded for the path; a set because several may apply.
         /// </summary>
-        HashSet<QuickTreeAction> EnumActions(CymeVelLocalPath localPath);
+        HashSet<QuickTreeAction> EnumActions(IBardLocalPath localPath);
     }
 }

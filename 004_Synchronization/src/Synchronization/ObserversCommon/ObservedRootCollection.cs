@@ -11,20 +11,20 @@ namespace Synchronization.ObserversCommon
     public class ObservedRootCollection<T>
         where T : class, IObservedRoot
     {
-        private readonly Dictionary<CymeVelLocalPath, T> _collection;
+        private readonly Dictionary<IBardLocalPath, T> _collection;
         private readonly object _collectionLock = new object();
 
         public ObservedRootCollection()
         {
-            _collection = new Dictionary<CymeVelLocalPath, T>();
+            _collection = new Dictionary<IBardLocalPath, T>();
         }
 
-        public ObservedRootCollection(Dictionary<CymeVelLocalPath, T> collection)
+        public ObservedRootCollection(Dictionary<IBardLocalPath, T> collection)
         {
             _collection = collection;
         }
 
-        public Dictionary<CymeVelLocalPath, T> Values => _collection;
+        public Dictionary<IBardLocalPath, T> Values => _collection;
 
         public object SynchronizationObject => _collectionLock;
 
@@ -36,7 +36,7 @@ namespace Synchronization.ObserversCommon
             }
         }
 
-        public T GetRootForPath(CymeVelLocalPath localPath)
+        public T GetRootForPath(IBardLocalPath localPath)
         {
             // This locks the dictionary itself, not _collectionLock, so it does not exclude
             // callers running inside DoExclusiveAction.
@@ -61,6 +61,6 @@ namespace Synchronization.ObserversCommon
             }
         }
 
-        public delegate void CollectionAction(Dictionary<CymeVelLocalPath, T> collection);
+        public delegate void CollectionAction(Dictionary<IBardLocalPath, T> collection);
     }
 }

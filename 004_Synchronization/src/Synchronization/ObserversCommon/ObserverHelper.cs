@@ -203,7 +203,7 @@ namespace Synchronization.ObserversCommon
         /// <param name="transferGroup"> Group of upload tasks to which the upload must belong to.</param>
         public void TransferElement(IObservedRoot synchronizationRoot,
             IFSInfo info,
-            CymeVelLocalPath localPath,
+            IBardLocalPath localPath,
             ITransferToken token,
             ITransferGroup transferGroup)
         {
@@ -283,7 +283,7 @@ namespace Synchronization.ObserversCommon
         /// <returns>The created upload task.</returns>
         private IUploadTransferTask CreateUploadTask(IObservedRoot synchronizationRoot,
             IFSInfo info,
-            CymeVelLocalPath localPath,
+            IBardLocalPath localPath,
             ITransferToken token,
             ITransferGroup transferGroup)
         {
@@ -323,7 +323,7 @@ namespace Synchronization.ObserversCommon
         /// <param name="transferGroup"> Group of tasks to which the download must belong to.</param>
         public void UpdateElement(IObservedRoot synchronizationRoot,
             IFSInfo info,
-            CymeVelLocalPath localPath,
+            IBardLocalPath localPath,
             RemoteElementInformation remoteElement,
             ITransferToken token,
             ITransferGroup transferGroup)
@@ -342,7 +342,7 @@ namespace Synchronization.ObserversCommon
         /// <param name="lpLocalPath">Local path that corresponds to the remote folder.</param>
         /// <param name="sourceConnection">Source connection of the local path.</param>
         /// <param name="synchronizationRoot">Synchronization root that founds the path.</param>
-        public void CreateStructureLocally(long remoteId, CymeVelLocalPath lpLocalPath, ISourceConnection sourceConnection, ISynchronizationRoot synchronizationRoot)
+        public void CreateStructureLocally(long remoteId, IBardLocalPath lpLocalPath, ISourceConnection sourceConnection, ISynchronizationRoot synchronizationRoot)
         {
             try
             {
@@ -384,7 +384,7 @@ namespace Synchronization.ObserversCommon
         /// </summary>
         /// <param name="localPath">Path to be synchronized.</param>
         /// <param name="transferGroup">the transfer group object.</param>
-        internal void ScheduleActiveWhenStopped(CymeVelLocalPath localPath, ITransferGroup transferGroup)
+        internal void ScheduleActiveWhenStopped(IBardLocalPath localPath, ITransferGroup transferGroup)
         {
             // The handler is declared as null first so the lambda can refer to itself and
             // unsubscribe after its first call. This makes it one-shot: only the first
@@ -430,7 +430,7 @@ namespace Synchronization.ObserversCommon
         /// </summary>
         /// <param name="localPath">Local path of element to get.</param>
         /// <returns>Requested information.</returns>
-        private ElementResponse GetRemoteElement(CymeVelLocalPath localPath)
+        private ElementResponse GetRemoteElement(IBardLocalPath localPath)
         {
             //get the local element
             long? id = SynchronizationDatabase.GetElementIdByLocalPath(localPath);
@@ -490,7 +490,7 @@ namespace Synchronization.ObserversCommon
             }
         }
         
-        public void SynchronizeNow(IQuickFSTree changesTree, CymeVelLocalPath lpDiscPath, ObservedRoot observedRoot,
+        public void SynchronizeNow(IQuickFSTree changesTree, IBardLocalPath lpDiscPath, ObservedRoot observedRoot,
             ITransferGroup transferGroup, ITransferToken transferToken, BackupDiffsWithUploadTasks backupDiffsWithUploadTasks,
             long multiFileTaskId, IFileBackupStateMonitor monitor)
         {
@@ -509,7 +509,7 @@ namespace Synchronization.ObserversCommon
             }
         }
 
-        internal void SynchronizeFromChangesTree(ObservedRoot synchronizationRoot, CymeVelLocalPath diskPath, IQuickFSTree qtDiskTree, 
+        internal void SynchronizeFromChangesTree(ObservedRoot synchronizationRoot, IBardLocalPath diskPath, IQuickFSTree qtDiskTree, 
             ITransferGroup transferGroup, ITransferToken transferToken, IFileBackupStateMonitor monitor)
         {
             try
@@ -553,7 +553,7 @@ namespace Synchronization.ObserversCommon
         /// </param>
         /// <param name="lockIsAvailable">if the databave write lock is available</param>
         /// <returns>Return object that indicates if iteration should continue.</returns>
-        private IterationResult<bool> SynchronizeFromChangesTreeRec(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, CymeVelLocalPath lpCurrentPath, bool isRoot, 
+        private IterationResult<bool> SynchronizeFromChangesTreeRec(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, IBardLocalPath lpCurrentPath, bool isRoot, 
             IFSInfo fCurrentPath, ISynchronizedElement ldbCurrentPath, object parameter, bool lockIsAvailable)
         {
             object[] parameters = (object[])parameter;
@@ -651,7 +651,7 @@ namespace Synchronization.ObserversCommon
         /// </param>
         /// <param name="lockIsAvailable">if the databave write lock is available</param>
         /// <returns>Return object that indicates if iteration should continue.</returns>
-        public IterationResult<bool> SynchronizeNowRec(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, CymeVelLocalPath lpCurrentPath, bool isRoot,
+        public IterationResult<bool> SynchronizeNowRec(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, IBardLocalPath lpCurrentPath, bool isRoot,
             IFSInfo fCurrentPath, ISynchronizedElement ldbCurrentPath, object parameter, bool lockIsAvailable)
         {
             object[] parameters = (object[])parameter;
@@ -705,7 +705,7 @@ namespace Synchronization.ObserversCommon
                 }
 
                 // Check Parent Folder
-                bool tempFile = CymeVelLocalPath.Wrap(lpCurrentPath.FullPath, _logger) is FtpLocalPath || CymeVelLocalPath.Wrap(lpCurrentPath.FullPath, _logger) is SmbLocalPath;
+                bool tempFile = IBardLocalPath.Wrap(lpCurrentPath.FullPath, _logger) is FtpLocalPath || IBardLocalPath.Wrap(lpCurrentPath.FullPath, _logger) is SmbLocalPath;
                 if (tempFile)
                 {
                     SynchronizationDatabase.TryGetElementData(lpCurrentPath.GetParent(), out ISynchronizedElement parentDir);
@@ -811,7 +811,7 @@ namespace Synchronization.ObserversCommon
             }
         }
 
-        private void HandleDeletedLocallyStatus(ISynchronizedElement ldbCurrentPath, CymeVelLocalPath lpCurrentPath, bool isDirectory, BackupDiffsWithUploadTasks backupDiffsWithUploadTasks)
+        private void HandleDeletedLocallyStatus(ISynchronizedElement ldbCurrentPath, IBardLocalPath lpCurrentPath, bool isDirectory, BackupDiffsWithUploadTasks backupDiffsWithUploadTasks)
         {
             backupDiffsWithUploadTasks.BackupDiffs?.AddPathToActionsDiffs(lpCurrentPath.ToString(), ActionDiffsType.Deleted);
 
@@ -828,7 +828,7 @@ namespace Synchronization.ObserversCommon
             }
         }
 
-        private void AddBackupDiffAndUploadTask(BackupDiffsWithUploadTasks backupDiffsWithUploadTasks, CymeVelLocalPath lpCurrentPath, ActionDiffsType actionType, IObservedRoot synchronizationRoot, IFSInfo fCurrentPath, ITransferToken transferToken, ITransferGroup transferGroup)
+        private void AddBackupDiffAndUploadTask(BackupDiffsWithUploadTasks backupDiffsWithUploadTasks, IBardLocalPath lpCurrentPath, ActionDiffsType actionType, IObservedRoot synchronizationRoot, IFSInfo fCurrentPath, ITransferToken transferToken, ITransferGroup transferGroup)
         {
             backupDiffsWithUploadTasks.BackupDiffs?.AddPathToActionsDiffs(lpCurrentPath.ToString(), actionType);
             // The task is created but not queued. The caller collects the tasks from
@@ -849,7 +849,7 @@ namespace Synchronization.ObserversCommon
         /// <param name="parameter">Additional parameters</param>
         /// <param name="lockIsAvailable">if the databave write lock is available</param>
         /// <returns>Return object that indicates if iteration should continue.</returns>
-        public IterationResult<bool> BuildActiveChangesTreeRecTWS(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, CymeVelLocalPath lpCurrentPath, bool isRoot,
+        public IterationResult<bool> BuildActiveChangesTreeRecTWS(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, IBardLocalPath lpCurrentPath, bool isRoot,
             IFSInfo fCurrentPath, ISynchronizedElement ldbCurrentPath, object parameter, bool lockIsAvailable)
         {
             object[] parameters = (object[])parameter;
@@ -866,7 +866,7 @@ namespace Synchronization.ObserversCommon
             }
 
             // Temporary transfer files are skipped together with their subtree.
-            if (lpCurrentPath.GetExtension().EndsWith(CymeVelLocalPath.TemporaryFileExtension)) return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
+            if (lpCurrentPath.GetExtension().EndsWith(IBardLocalPath.TemporaryFileExtension)) return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
             // New paths on disk are registered as WaitingToUpload. Existing ones get the flag only
             // when their dates differ from the database.
             if (fCurrentPath != null)
@@ -910,7 +910,7 @@ namespace Synchronization.ObserversCommon
 
                 foreach (RemoteFile remoteFile in cloudFolder.Files)
                 {
-                    CymeVelLocalPath subfPath = lpCurrentPath.Combine(remoteFile.Name);
+                    IBardLocalPath subfPath = lpCurrentPath.Combine(remoteFile.Name);
 
                     // Damaged remote files are neither added nor flagged. They still count as
                     // present in the name check below, so a local file with the same name is not
@@ -938,7 +938,7 @@ namespace Synchronization.ObserversCommon
                 // Check SubDirectories --------------------------------------
                 foreach (RemoteDirectory remoteDirectory in cloudFolder.SubDirectories)
                 {
-                    CymeVelLocalPath subDPath = lpCurrentPath.Combine(remoteDirectory.Name);
+                    IBardLocalPath subDPath = lpCurrentPath.Combine(remoteDirectory.Name);
                     if (!SynchronizationDatabase.TryGetElementData(subDPath, out ISynchronizedElement subDirectoryInfo))
                     {
                         // Only missing subfolders are added. Existing ones keep their flags.
@@ -951,7 +951,7 @@ namespace Synchronization.ObserversCommon
 
                 foreach (ISynchronizedFile ldbSubFile in localFilesInfo)
                 {
-                    CymeVelLocalPath ldbSubFilePath = lpCurrentPath.Combine(ldbSubFile.Name);
+                    IBardLocalPath ldbSubFilePath = lpCurrentPath.Combine(ldbSubFile.Name);
 
                     // Names are compared exactly. A local file whose name differs only by case
                     // from the remote one is marked for deletion.
@@ -979,7 +979,7 @@ namespace Synchronization.ObserversCommon
             return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueChildren | ContinueInstruction.ContinueAncestor);
         }
 
-        internal void SynchronizeFromChangesTreeTWS(ObservedRoot synchronizationRoot, CymeVelLocalPath diskPath, IQuickFSTree qtDiskTree,
+        internal void SynchronizeFromChangesTreeTWS(ObservedRoot synchronizationRoot, IBardLocalPath diskPath, IQuickFSTree qtDiskTree,
             ITransferGroup transferGroup, ITransferToken transferToken, IFileBackupStateMonitor monitor)
         {
             try
@@ -1016,7 +1016,7 @@ namespace Synchronization.ObserversCommon
         /// </param>
         /// <param name="lockIsAvailable">if the databave write lock is available</param>
         /// <returns>Return object that indicates if iteration should continue.</returns>
-        private IterationResult<bool> SynchronizeFromChangesTreeRecTWS(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, CymeVelLocalPath lpCurrentPath, bool isRoot,
+        private IterationResult<bool> SynchronizeFromChangesTreeRecTWS(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, IBardLocalPath lpCurrentPath, bool isRoot,
             IFSInfo fCurrentPath, ISynchronizedElement ldbCurrentPath, object parameter, bool lockIsAvailable)
         {
             object[] parameters = (object[])parameter;
@@ -1094,7 +1094,7 @@ namespace Synchronization.ObserversCommon
         /// </param>
         /// <param name="lockIsAvailable">if the databave write lock is available</param>
         /// <returns>Return object that indicates if iteration should continue.</returns>
-        public IterationResult<bool> SynchronizeNowRecTWS(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, CymeVelLocalPath lpCurrentPath, bool isRoot,
+        public IterationResult<bool> SynchronizeNowRecTWS(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, IBardLocalPath lpCurrentPath, bool isRoot,
             IFSInfo fCurrentPath, ISynchronizedElement ldbCurrentPath, object parameter, bool lockIsAvailable)
         {
             object[] parameters = (object[])parameter;
@@ -1354,7 +1354,7 @@ namespace Synchronization.ObserversCommon
         /// Runs after a folder's children, so deletions decide on the folder only once its contents
         /// are settled.
         /// </summary>
-        public IterationResult<bool> SynchronizeNowPostRecTWS(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, CymeVelLocalPath lpCurrentPath, bool isRoot,
+        public IterationResult<bool> SynchronizeNowPostRecTWS(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, IBardLocalPath lpCurrentPath, bool isRoot,
             IFSInfo fCurrentPath, ISynchronizedElement ldbCurrentPath, object parameter, IterationResult<bool> childResult)
         {
             object[] parameters = (object[])parameter;
@@ -1497,7 +1497,7 @@ namespace Synchronization.ObserversCommon
         /// <param name="transferToken">Token to eventually cancel the operation.</param>
         /// <param name="revisions">Revisions calculated from the disk to the root folder.</param>
         /// <param name="monitor">Monitor of the backup state.</param>
-        public void SynchronizeFromUpdateChangesTree(IQuickFSTree changesTree, CymeVelLocalPath lpDiscPath, ObservedRoot observedRoot,
+        public void SynchronizeFromUpdateChangesTree(IQuickFSTree changesTree, IBardLocalPath lpDiscPath, ObservedRoot observedRoot,
             ITransferGroup transferGroup, ITransferToken transferToken, IDictionary<long, FileRevision> revisions,
             IFileBackupStateMonitor monitor)
         {
@@ -1519,7 +1519,7 @@ namespace Synchronization.ObserversCommon
 
         }
 
-        public IterationResult<bool> SynchronizeFromUpdateChangesTreeRec(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, CymeVelLocalPath lpCurrentPath, bool isRoot,
+        public IterationResult<bool> SynchronizeFromUpdateChangesTreeRec(IObservedRoot synchronizationRoot, IQuickFSTree qtCurrentPath, IBardLocalPath lpCurrentPath, bool isRoot,
             IFSInfo fCurrentPath, ISynchronizedElement ldbCurrentPath, object parameter, bool lockIsAvaialable)
         {
             // Get path parameters.
@@ -1550,7 +1550,7 @@ namespace Synchronization.ObserversCommon
                 {
                     // Without a remote id for a changed path, the profile sync path is flagged for
                     // an active synchronization.
-                    SynchronizationDatabase.UpdateActiveSyncFlag(CymeVelLocalPath.Wrap(LoggedUserContext.ProfileSyncPath, LoggedUserContext.GetLogger()), true);
+                    SynchronizationDatabase.UpdateActiveSyncFlag(IBardLocalPath.Wrap(LoggedUserContext.ProfileSyncPath, LoggedUserContext.GetLogger()), true);
                     return new IterationResult<bool>(ContinueInstruction.ContinueSiblings |
                                             ContinueInstruction.ContinueChildren |
                                             ContinueInstruction.ContinueAncestor);

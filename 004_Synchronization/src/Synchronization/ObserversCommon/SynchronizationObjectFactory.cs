@@ -45,7 +45,7 @@ namespace Synchronization.ObserversCommon
         /// The active-sync flag is written to the database before the request exists, so the path
         /// stays marked while the request waits in a queue.
         /// </summary>
-        public ActiveSynchronizationRequest CreateActiveSynchronizationRequest(CymeVelLocalPath localPath)
+        public ActiveSynchronizationRequest CreateActiveSynchronizationRequest(IBardLocalPath localPath)
         {
             EnableSynchronizationProtection(localPath);
             return new ActiveSynchronizationRequest(localPath, _observerHelper, _currentGlobalCollection,
@@ -56,7 +56,7 @@ namespace Synchronization.ObserversCommon
         /// Also marks the path as actively synchronizing. synchronizationTime is accepted but never
         /// used.
         /// </summary>
-        public ChangesTreeAdditionalRequest CreateChangesTreeRequest(CymeVelLocalPath localPath, IQuickFSTree fsTree,
+        public ChangesTreeAdditionalRequest CreateChangesTreeRequest(IBardLocalPath localPath, IQuickFSTree fsTree,
             DateTime synchronizationTime)
         {
             EnableSynchronizationProtection(localPath);
@@ -66,7 +66,7 @@ namespace Synchronization.ObserversCommon
         /// <summary>
         /// Unlike the other factory methods, this one does not set the active-sync flag.
         /// </summary>
-        public TwoWayUpdateRequest CreateTwoWayUpdateRequest(CymeVelLocalPath localPath, IQuickFSTree changesTree,
+        public TwoWayUpdateRequest CreateTwoWayUpdateRequest(IBardLocalPath localPath, IQuickFSTree changesTree,
             DateTime synchronizationTime, System.Collections.Generic.IDictionary<long, FileRevision> revisions)
         {
             return new TwoWayUpdateRequest(localPath, _observerHelper, changesTree, revisions,
@@ -74,12 +74,12 @@ namespace Synchronization.ObserversCommon
         }
 
         /// <summary>The method creates workable root object</summary>
-        public ObservedRoot CreateObservedRoot(CymeVelLocalPath localPath, SynchronizationType synchronizationType)
+        public ObservedRoot CreateObservedRoot(IBardLocalPath localPath, SynchronizationType synchronizationType)
         {
             return new ObservedRoot(_localDatabase, localPath, synchronizationType, _dbOptionsProvider);
         }
 
-        private void EnableSynchronizationProtection(CymeVelLocalPath localPath)
+        private void EnableSynchronizationProtection(IBardLocalPath localPath)
         {
             _localDatabase.UpdateActiveSyncFlag(localPath, true);
         }

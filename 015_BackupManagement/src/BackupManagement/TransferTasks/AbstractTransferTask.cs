@@ -24,7 +24,7 @@ namespace BackupManagement.TransferTasks
         private StreamWriter _streamWriter;
         protected readonly NLog.ILogger _logger;
 
-        protected AbstractTransferTask(CymeVelLocalPath localPath, RemoteElementInformation remoteElement, TransferAction action, int trialNumber, DateTime creationDate, IUploadTasksStatistics statistics, ILoggedUserContext userContext, NLog.ILogger logger)
+        protected AbstractTransferTask(IBardLocalPath localPath, RemoteElementInformation remoteElement, TransferAction action, int trialNumber, DateTime creationDate, IUploadTasksStatistics statistics, ILoggedUserContext userContext, NLog.ILogger logger)
         {
             LocalPath = localPath;
             RemoteElement = remoteElement;
@@ -41,7 +41,7 @@ namespace BackupManagement.TransferTasks
             Paused = false;
         }
 
-        public CymeVelLocalPath LocalPath { get; }
+        public IBardLocalPath LocalPath { get; }
 
         public abstract long Size { get; }
         public bool Paused { get; set; }

@@ -149,7 +149,7 @@ namespace BackupManagement.TransferTasks
 
         #region Public Members
 
-        public BaseDownloadTransferTask(CymeVelLocalPath localTargetPath, RemoteElementInformation remoteElement,
+        public BaseDownloadTransferTask(IBardLocalPath localTargetPath, RemoteElementInformation remoteElement,
             IDownloadOverwriteDecisionProvider downloadOverwriteDecisionProvider,
             ISimplifiedUserQueriesFacade fileSystem, IInternetConnectionChronServant retryManager, ISynchronizationDatabaseHandlesManager dbManager, 
             TransferAction action, int trialNumber, TransferGroupsComponents.IUploadTasksStatistics statistics, ILoggedUserContext context, ILogger logger)

@@ -97,7 +97,7 @@ namespace BackupManagement.TransferTasks
         /// proceeds from Waiting, so a task that was stopped or hibernated before it started never
         /// transfers.
         /// </summary>
-        internal RsyncTransferTask(CymeVelLocalPath localPath, RemoteElementInformation remoteElement, TransferAction action, IInternetConnectionChronServant retryManager,
+        internal RsyncTransferTask(IBardLocalPath localPath, RemoteElementInformation remoteElement, TransferAction action, IInternetConnectionChronServant retryManager,
             ISynchronizationDatabaseHandlesManager dbHandles, IUploadTasksStatistics statistics, Helpers.ILoggedUserContext context,
             int trialNumber, ITransferRate transferRate, NLog.ILogger logger, ITransferGroup transferGroup, 
             ISimplifiedUserQueriesFacade simplifiedUserQueriesFacade

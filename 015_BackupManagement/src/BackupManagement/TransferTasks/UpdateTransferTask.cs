@@ -32,11 +32,11 @@ namespace BackupManagement.TransferTasks
         ITwoWaySynchronizationAction _action;
         private readonly ITransferGroup _transferGroup;
         private readonly ISynchronizationRoot _synchronizationRoot;
-        private CymeVelLocalPath _tmpPath;
+        private IBardLocalPath _tmpPath;
         private readonly ISynchronizationManager _synchronizationManager;
 
         #region Constructor
-        public UpdateTransferTask(CymeVelLocalPath localTargetPath, RemoteElementInformation remoteElement, ISynchronizationRoot synchronizationRoot,
+        public UpdateTransferTask(IBardLocalPath localTargetPath, RemoteElementInformation remoteElement, ISynchronizationRoot synchronizationRoot,
                                     IDownloadOverwriteDecisionProvider downloadOverwriteDecisionProvider, ISimplifiedUserQueriesFacade fileSystem, IInternetConnectionChronServant retryManager,
                                     ISynchronizationDatabaseHandlesManager dbManager, ITransferGroup transferGroup,
                                     TransferAction action, int trialNumber,
@@ -53,7 +53,7 @@ namespace BackupManagement.TransferTasks
             _synchronizationManager = synchronizationManager;
             // For example, the target "a/b.txt" gets "a/b.txt" plus TemporaryFileExtension in the
             // same folder.
-            _tmpPath = localTargetPath.GetParent().Combine(localTargetPath.GetFileName() + CymeVelLocalPath.TemporaryFileExtension);
+            _tmpPath = localTargetPath.GetParent().Combine(localTargetPath.GetFileName() + IBardLocalPath.TemporaryFileExtension);
         }
         #endregion
 

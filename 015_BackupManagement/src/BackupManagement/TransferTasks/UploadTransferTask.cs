@@ -125,8 +125,8 @@ namespace BackupManagement.TransferTasks
 
             // Folders and files resolve their remote parent through different database queries.
             long? remoteParentId = isFolder
-                                       ? SynchronizationDatabase.GetDirectoryRemoteParentIdByLocalPath(CymeVelLocalPath.Wrap(LocalPath.FullPath, _logger), null)
-                                       : SynchronizationDatabase.GetRemoteParentIdByLocalPath(CymeVelLocalPath.Wrap(LocalPath.FullPath, _logger), null);
+                                       ? SynchronizationDatabase.GetDirectoryRemoteParentIdByLocalPath(IBardLocalPath.Wrap(LocalPath.FullPath, _logger), null)
+                                       : SynchronizationDatabase.GetRemoteParentIdByLocalPath(IBardLocalPath.Wrap(LocalPath.FullPath, _logger), null);
 
             // Blocks on the async call. A missing remote parent id throws here instead of falling
             // back to a plain upload.

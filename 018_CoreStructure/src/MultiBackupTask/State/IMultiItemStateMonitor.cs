@@ -1,5 +1,5 @@
 using CoreStructure.MultiBackupTask.State;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using System;
 using System.Collections.Generic;
 

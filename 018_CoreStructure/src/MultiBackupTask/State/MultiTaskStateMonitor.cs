@@ -5,7 +5,7 @@ using System.Collections.Immutable;
 using System.Linq;
 using ApiControllers;
 using CoreStructure.MultiBackupTask.State.Model;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.TransferTasksManagement;
 using NLog;
 

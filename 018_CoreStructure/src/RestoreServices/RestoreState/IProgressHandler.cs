@@ -1,7 +1,7 @@
 using System;
 using CoreStructure.FileDownloader;
 using CoreStructure.MSSqlServerBackup.DbFacadeInterfaces;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.RestoreServices.RestoreState.Enums;
 
 namespace CoreStructure.RestoreServices.RestoreState

@@ -9,7 +9,7 @@ namespace CoreStructure.TransferTasksManagement.TransferTaskRestore
 	/// </summary>
 	public interface ICommitConflictedTransferTaskRecoveryInfo : IUploadTransferTaskRecoveryInfo, ITempFileRecoveryInfo
 	{
-		CymeVelLocalPath NewPath { get; }
+		IBardLocalPath NewPath { get; }
 
 		/// <summary>
 		/// Completes recovery of the interrupted transfer using the crash record handle.

@@ -8,6 +8,6 @@ namespace CoreStructure.TransferTasksManagement.TransferTaskRestore
 	/// </summary>
 	public interface ITempFileRecoveryInfo : ICrashRecoveryInfo
 	{
-		CymeVelLocalPath TmpPath { get; }
+		IBardLocalPath TmpPath { get; }
 	}
 }

@@ -10,8 +10,8 @@ namespace CoreStructure.TransferTasksManagement.TransferTaskRestore
 	/// </summary>
 	public interface ITransferTaskRecoveryInfo : ICrashRecoveryInfo
 	{
-		CymeVelLocalPath LocalPath { get; }
-		CymeVelVisualRemotePath RemotePath { get; }
+		IBardLocalPath LocalPath { get; }
+		IBardVisualRemotePath RemotePath { get; }
 
 		TransferAction Action { get; }
 	}

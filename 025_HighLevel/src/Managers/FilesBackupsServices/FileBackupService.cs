@@ -37,7 +37,7 @@ using CoreStructure.MultiBackupTask.State.Model;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiTaskTransferInformation.Exceptions;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.NetworkBackupErrorLimiter;
 using CoreStructure.ServiceModels.FileBackup;
 using CoreStructure.TransferTasksManagement;
@@ -456,7 +456,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                 LogInfoMessage("Start uploading files", multiFileTaskId);
                 foreach (var backupTask in startFileTasksResponse.Tasks)
                 {
-                    Dictionary<long, List<CymeVelLocalPath>> rootIdsWithUploadPaths = new Dictionary<long, List<CymeVelLocalPath>>();
+                    Dictionary<long, List<IBardLocalPath>> rootIdsWithUploadPaths = new Dictionary<long, List<IBardLocalPath>>();
 
                     // Single assumes that exactly one entry carries this backup task's API id. The
                     // structure step adds one entry per call.
@@ -746,7 +746,7 @@ namespace HighLevel.Managers.FilesBackupsServices
 
         private async Task RegisterUploadTasksAndSendFiles(StartFileTaskInfo backupTask,
             MultiFileTaskWithSynchronizationRoots multiFileTaskWithSynchronizationRoots,
-            Dictionary<long, List<CymeVelLocalPath>> rootIdsWithUploadPaths)
+            Dictionary<long, List<IBardLocalPath>> rootIdsWithUploadPaths)
         {
             var tasksToUpload = new List<IUploadTransferTask>();
             
@@ -798,7 +798,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                         diffUploadTask.AbsolutePath, diffUploadTask.LocalPath);
 
                     var rootNode = _synchronizationDatabase.GetRootNode(
-                        CymeVelLocalPath.Wrap(diffUploadTask.AbsolutePath, _logger));
+                        IBardLocalPath.Wrap(diffUploadTask.AbsolutePath, _logger));
 
                     if (rootNode?.RemoteId != null)
                         await SetPerformFileBackupWithErrors(multiFileTaskWithSynchronizationRoots.Id,
@@ -922,7 +922,7 @@ namespace HighLevel.Managers.FilesBackupsServices
         {
             try
             {
-                var rootBardLocalPath = CymeVelLocalPath.Wrap(rootFullPath, _logger);
+                var rootBardLocalPath = IBardLocalPath.Wrap(rootFullPath, _logger);
                 // Each deletion is isolated, so one bad path does not stop the rest from being
                 // removed.
                 removedPaths.ForEach(removedPath =>
@@ -951,7 +951,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                 try
                 {
                     // A failed mapping is logged and skipped. The other roots still get their ids.
-                    _synchronizationDatabase.UpdateTaskDatabaseID(CymeVelLocalPath.Wrap(syncFile.Value, _logger), syncFile.Key);
+                    _synchronizationDatabase.UpdateTaskDatabaseID(IBardLocalPath.Wrap(syncFile.Value, _logger), syncFile.Key);
                 }
                 catch (Exception e)
                 {
@@ -997,7 +997,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                     apiRequest,
                     scheduleId,
                     request.FilterId,
-                    CymeVelLocalPath.Wrap(apiRequest.Scope.NetworkAddress, _logger).Port,
+                    IBardLocalPath.Wrap(apiRequest.Scope.NetworkAddress, _logger).Port,
                     credentialId));
                 
                 _fileBackupsDirector.AddNetworkLocationBackupTask(request, multiFileTask.Id, filesBackupParams);
@@ -1072,7 +1072,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                 apiRequest,
                 scheduleId,
                 request.FilterId,
-                CymeVelLocalPath.Wrap(apiRequest.Scope.NetworkAddress, _logger).Port,
+                IBardLocalPath.Wrap(apiRequest.Scope.NetworkAddress, _logger).Port,
                 credentialId));
             
             await _fileBackupsDirector.UpdateNetworkLocationBackupTask(request, multiFileTask.Id, backupParams);
@@ -1217,7 +1217,7 @@ namespace HighLevel.Managers.FilesBackupsServices
         #endregion
 
         public void CheckConnection(VerifyConnectionRequest request) =>
-            _fileBackupsDirector.CheckConnection(CymeVelLocalPath.Wrap(request.Address, _logger),
+            _fileBackupsDirector.CheckConnection(IBardLocalPath.Wrap(request.Address, _logger),
                 request.Authentication);
 
         private async Task ValidateTaskNameUniqueAsync(string taskName, Guid? currentTaskId = null)

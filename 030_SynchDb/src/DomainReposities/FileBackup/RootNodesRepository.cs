@@ -33,8 +33,8 @@ namespace SynchDb.DomainReposities.FileBackup
         /// Caller-owned context variant: the node is only added to the change tracker, with no lock
         /// and no SaveChanges, so nothing is persisted until the caller saves its context.
         /// </summary>
-        public void AddRoot(CymeVelLocalPath localPath,
-                                   CymeVelVisualRemotePath remotePath,
+        public void AddRoot(IBardLocalPath localPath,
+                                   IBardVisualRemotePath remotePath,
                                    RemoteFileDescription remoteFileDescription,
                                    bool forceVSS,
                                    long? databaseId,
@@ -77,8 +77,8 @@ namespace SynchDb.DomainReposities.FileBackup
         /// context and saves immediately. The Credentials table itself is not locked here, unlike
         /// UpdateCredentialsId.
         /// </summary>
-        public void AddRoot(CymeVelLocalPath localPath,
-                                   CymeVelVisualRemotePath remotePath,
+        public void AddRoot(IBardLocalPath localPath,
+                                   IBardVisualRemotePath remotePath,
                                    RemoteFileDescription remoteFileDescription,
                                    bool forceVSS,
                                    long? databaseId,
@@ -181,17 +181,17 @@ namespace SynchDb.DomainReposities.FileBackup
         /// No lock is taken; the caller owns the context and any locking. Returns the first match
         /// when several roots share a remote path.
         /// </summary>
-        public ISynchronizationRoot GetRootNodeByRemotePath(CymeVelVisualRemotePath remotePath, SynchEntitiesDbContext dbContext)
+        public ISynchronizationRoot GetRootNodeByRemotePath(IBardVisualRemotePath remotePath, SynchEntitiesDbContext dbContext)
         {
             return dbContext.RootNodes.FirstOrDefault(x => x.RemotePath == remotePath.FullPath);
         }
 
-        public ISynchronizationRoot GetRootNodeByLocalPath(CymeVelLocalPath localPath, SynchEntitiesDbContext dbContext)
+        public ISynchronizationRoot GetRootNodeByLocalPath(IBardLocalPath localPath, SynchEntitiesDbContext dbContext)
         {
             return dbContext.RootNodes.FirstOrDefault(x => x.LocalPath == localPath.FullPath);
         }
 
-        public ISynchronizationRoot GetRootNodeByLocalPath(CymeVelLocalPath localPath, IDbAccessOptions dbOptions = null)
+        public ISynchronizationRoot GetRootNodeByLocalPath(IBardLocalPath localPath, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.RootNodes)))
             {
@@ -249,7 +249,7 @@ namespace SynchDb.DomainReposities.FileBackup
         /// <summary>
         /// Reads without the table lock, unlike the lock-taking GetRootNodeByLocalPath overload.
         /// </summary>
-        public bool TryToGetRootNode(CymeVelLocalPath localPath, out ISynchronizationRoot rootNode, IDbAccessOptions dbOptions = null)
+        public bool TryToGetRootNode(IBardLocalPath localPath, out ISynchronizationRoot rootNode, IDbAccessOptions dbOptions = null)
         {
             var dbContext = GetContext(dbOptions);
             rootNode = GetRootNodeByLocalPath(localPath, dbContext);
@@ -301,7 +301,7 @@ namespace SynchDb.DomainReposities.FileBackup
         /// Runs without a lock. A null databaseID throws InvalidOperationException from .Value
         /// before anything is saved.
         /// </summary>
-        public void UpdateTaskDatabaseId(CymeVelLocalPath localPath, long? databaseID, IDbAccessOptions dbOptions = null)
+        public void UpdateTaskDatabaseId(IBardLocalPath localPath, long? databaseID, IDbAccessOptions dbOptions = null)
         {
             var dbContext = GetContext(dbOptions);
             var rootNode = GetRootNodeByLocalPath(localPath, dbContext);
@@ -309,7 +309,7 @@ namespace SynchDb.DomainReposities.FileBackup
             dbContext.SaveChanges();
         }
 
-        public void UpdateBackupCounter(CymeVelVisualRemotePath targetRemotePath, long backupCounter, IDbAccessOptions dbOptions = null)
+        public void UpdateBackupCounter(IBardVisualRemotePath targetRemotePath, long backupCounter, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterWriteLock(new LockOptions(TableType.RootNodes)))
             {
@@ -326,7 +326,7 @@ namespace SynchDb.DomainReposities.FileBackup
             }
         }
 
-        public void UpdateActiveSyncFlag(CymeVelLocalPath localPath, bool activeSyncFlag, IDbAccessOptions dbOptions = null)
+        public void UpdateActiveSyncFlag(IBardLocalPath localPath, bool activeSyncFlag, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterWriteLock(new LockOptions(TableType.RootNodes)))
             {

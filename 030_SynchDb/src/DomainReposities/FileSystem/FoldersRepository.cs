@@ -39,7 +39,7 @@ namespace SynchDb.DomainReposities.FileSystem
         /// Only adds the folder to the context, without saving, so several adds can share one
         /// SaveChanges.
         /// </summary>
-        public CymevelDirectory AddFolder(CymevelDirectory parent, CymeVelLocalPath localPath, CymeVelVisualRemotePath remotePath, DateTime modificationDate, LastTransferStatus lastTransferStatus,
+        public CymevelDirectory AddFolder(CymevelDirectory parent, IBardLocalPath localPath, IBardVisualRemotePath remotePath, DateTime modificationDate, LastTransferStatus lastTransferStatus,
             SynchronizationStatus status, long revision, long? databaseID, SynchEntitiesDbContext context)
         {
             IMutableSynchronizedElement elem = new CymevelDirectory();
@@ -56,7 +56,7 @@ namespace SynchDb.DomainReposities.FileSystem
             return (CymevelDirectory)elem;
         }
 
-        public CymevelDirectory AddFolders(CymevelDirectory firstParent, LinkedList<CymeVelLocalPath> foldersBetweenRootNode, IDbAccessOptions dbOptions = null)
+        public CymevelDirectory AddFolders(CymevelDirectory firstParent, LinkedList<IBardLocalPath> foldersBetweenRootNode, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {
@@ -75,7 +75,7 @@ namespace SynchDb.DomainReposities.FileSystem
         /// A/B/C] where only A is stored, it creates A/B under A and A/B/C under A/B, both with A's
         /// status, and returns A/B/C. Nothing is saved here; the caller must call SaveChanges.
         /// </summary>
-        public CymevelDirectory AddFolders(CymevelDirectory firstParent, LinkedList<CymeVelLocalPath> foldersBetweenRootNode, SynchEntitiesDbContext context)
+        public CymevelDirectory AddFolders(CymevelDirectory firstParent, LinkedList<IBardLocalPath> foldersBetweenRootNode, SynchEntitiesDbContext context)
         {
             // Used only when no folder in the chain is stored yet. New folders then start as
             // Synchronized and hang off firstParent.
@@ -84,7 +84,7 @@ namespace SynchDb.DomainReposities.FileSystem
 
             // Walks backwards from the deepest path so the first hit is the deepest stored folder,
             // which becomes the parent of everything after it.
-            LinkedListNode<CymeVelLocalPath> nextToCreate = foldersBetweenRootNode.Last;
+            LinkedListNode<IBardLocalPath> nextToCreate = foldersBetweenRootNode.Last;
             //find last folder existing in db 
             while (nextToCreate != null)
             {
@@ -134,7 +134,7 @@ namespace SynchDb.DomainReposities.FileSystem
             return parentToUse;
         }
 
-        public CymevelDirectory GetFolder(CymeVelPath path, SynchEntitiesDbContext dbContext)
+        public CymevelDirectory GetFolder(IBardPath path, SynchEntitiesDbContext dbContext)
         {
             return dbContext.Directories.
                 Include(d => d.Files).
@@ -142,7 +142,7 @@ namespace SynchDb.DomainReposities.FileSystem
                 Include(d => d.InverseParent).
                 FirstOrDefault(PathsHelper.Directory(path));
         }
-        public CymevelDirectory GetFolder(CymeVelPath path, IDbAccessOptions dbOptions = null)
+        public CymevelDirectory GetFolder(IBardPath path, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {
@@ -168,7 +168,7 @@ namespace SynchDb.DomainReposities.FileSystem
         /// <summary>
         /// Returns the database id for the parent directory of a directory at a given path.
         /// </summary>
-        public long? GetDirectoryRemoteParentIdByLocalPath(CymeVelLocalPath path, IDbAccessOptions context = null)
+        public long? GetDirectoryRemoteParentIdByLocalPath(IBardLocalPath path, IDbAccessOptions context = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {
@@ -180,7 +180,7 @@ namespace SynchDb.DomainReposities.FileSystem
             }
         }
 
-        public ICollection<ISynchronizedFolder> GetAllFoldersDataByLocalPath(CymeVelLocalPath pathToParentDirectory, IDbAccessOptions dbOptions = null)
+        public ICollection<ISynchronizedFolder> GetAllFoldersDataByLocalPath(IBardLocalPath pathToParentDirectory, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {
@@ -192,7 +192,7 @@ namespace SynchDb.DomainReposities.FileSystem
         /// Finds a folder at a given path without loading its FileData objects in memory.
         /// </summary>
         /// <param name="path">path of the directory we need to return</param>
-        public CymevelDirectory GetFolderWithoutFiles(CymeVelPath path, IDbAccessOptions dbOptions = null)
+        public CymevelDirectory GetFolderWithoutFiles(IBardPath path, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {
@@ -251,7 +251,7 @@ namespace SynchDb.DomainReposities.FileSystem
             }
         }
 
-        public bool FolderExistsInDatabase(CymeVelVisualRemotePath path, IDbAccessOptions dbOptions = null)
+        public bool FolderExistsInDatabase(IBardVisualRemotePath path, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {
@@ -260,7 +260,7 @@ namespace SynchDb.DomainReposities.FileSystem
             }
         }
 
-        public bool FolderExistsInDatabase(CymeVelLocalPath path, IDbAccessOptions dbOptions = null)
+        public bool FolderExistsInDatabase(IBardLocalPath path, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {

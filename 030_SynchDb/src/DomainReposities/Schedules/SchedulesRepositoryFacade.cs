@@ -165,8 +165,8 @@ namespace SynchDb.DomainReposities.Schedules
                     Name = y.LocalPath,
                     Id = $"files-{y.DatabaseID}",
                     Type = TaskTypeEnum.FileBackup,
-                    SpecificType = CymeVelLocalPath.Wrap(y.LocalPath, _logger) is SmbLocalPath ||
-                        CymeVelLocalPath.Wrap(y.LocalPath, _logger) is FtpLocalPath ?
+                    SpecificType = IBardLocalPath.Wrap(y.LocalPath, _logger) is SmbLocalPath ||
+                        IBardLocalPath.Wrap(y.LocalPath, _logger) is FtpLocalPath ?
                             BackupSubtypeEnum.CloudSmb :
                             BackupSubtypeEnum.CloudGeneral
                 }).ToList();

@@ -26,7 +26,7 @@ namespace LorvaRex.TransferTasksResore
         ICommitConflictedTransferTaskRecoveryInfo, 
         IUploadTransferTaskRecoveryInfo
     {
-        CymeVelVisualRemotePath _newRemotePath;
+        IBardVisualRemotePath _newRemotePath;
         bool _encryption;
         bool _forceVSS;
         bool _compressPackages;
@@ -43,19 +43,19 @@ namespace LorvaRex.TransferTasksResore
         CymeVelRecoveryConfiguration _configuration;
 
         public Guid TransferGroup { get; set; }
-        public CymeVelLocalPath LocalPath { get; private set; }
-        public CymeVelVisualRemotePath RemotePath { get; private set; }
+        public IBardLocalPath LocalPath { get; private set; }
+        public IBardVisualRemotePath RemotePath { get; private set; }
         public TransferAction Action { get; private set; }
 
-        public CymeVelLocalPath NewPath { get; private set; }
-        public CymeVelLocalPath TmpPath { get; private set; }
+        public IBardLocalPath NewPath { get; private set; }
+        public IBardLocalPath TmpPath { get; private set; }
 
         
         /// <summary>
         /// Captures the encryption and compression flags from the task's remote description, so
         /// recovery can run without the original task object.
         /// </summary>
-        public CommitConflictRecoveryInfo(IUploadTransferTask task, CymeVelLocalPath newPath, CymeVelLocalPath tmpPath, CymeVelVisualRemotePath newRemotePath,
+        public CommitConflictRecoveryInfo(IUploadTransferTask task, IBardLocalPath newPath, IBardLocalPath tmpPath, IBardVisualRemotePath newRemotePath,
                                           DateTime originalModificationTime, bool forceVSS)
         {
             LocalPath = task.LocalPath;

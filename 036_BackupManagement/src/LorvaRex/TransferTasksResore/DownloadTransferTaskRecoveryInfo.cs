@@ -31,7 +31,7 @@ namespace LorvaRex.TransferTasksResore
         private ThreadSafeEventWrapper<TaskCreatedEventArgs> _taskCreated = new ThreadSafeEventWrapper<TaskCreatedEventArgs>();
 
         public DownloadTransferTaskRecoveryInfo(IDownloadTransferTask task)
-            : base(task.LocalPath, new CymeVelVisualRemotePath(), task.Action, task.TrialNumber) {}
+            : base(task.LocalPath, new IBardVisualRemotePath(), task.Action, task.TrialNumber) {}
 
         [OnDeserializing]
         private void DeserializationSanitize(StreamingContext context)

@@ -14,8 +14,8 @@ namespace LorvaRex.TransferTasksResore
     [Serializable]
     public abstract class TransferTaskRecoveryInfo : ITransferTaskRecoveryInfo
     {
-        private readonly CymeVelLocalPath _localPath;
-        private readonly CymeVelVisualRemotePath _remotePath;
+        private readonly IBardLocalPath _localPath;
+        private readonly IBardVisualRemotePath _remotePath;
         private readonly TransferAction _action;
 
         [NonSerialized]
@@ -27,8 +27,8 @@ namespace LorvaRex.TransferTasksResore
         [OptionalField]
         private readonly int _trialNumber;
 
-        public CymeVelLocalPath LocalPath { get { return _localPath; } }
-        public CymeVelVisualRemotePath RemotePath { get { return _remotePath; } }
+        public IBardLocalPath LocalPath { get { return _localPath; } }
+        public IBardVisualRemotePath RemotePath { get { return _remotePath; } }
         public TransferAction Action { get { return _action; } }
         protected ITransferTasksManager TasksManager { get { return _tasksManager; } }
 
@@ -38,8 +38,8 @@ namespace LorvaRex.TransferTasksResore
         /// Null paths are rejected here so the getters never return null.
         /// </summary>
         protected TransferTaskRecoveryInfo(
-            CymeVelLocalPath localPath,
-            CymeVelVisualRemotePath remotePath, 
+            IBardLocalPath localPath,
+            IBardVisualRemotePath remotePath, 
             TransferAction action,
             int trialNumber)
         {

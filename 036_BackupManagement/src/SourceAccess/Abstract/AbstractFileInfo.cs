@@ -24,7 +24,7 @@ namespace BackupManagement.SourceAccess.Abstract
 
         public DateTime CreationTime => _creationTime;
 
-        public CymeVelLocalPath LocalPath => _localPath;
+        public IBardLocalPath LocalPath => _localPath;
 
         public long Length => _length;
         public abstract void Refresh();
@@ -37,7 +37,7 @@ namespace BackupManagement.SourceAccess.Abstract
         protected System.IO.FileAttributes _attrs;
         protected LocalElementStatus _status;
         protected long _length;
-        protected CymeVelLocalPath _localPath;
+        protected IBardLocalPath _localPath;
 
         /// <summary>
         /// Copies details from a live System.IO entry, including the full path, which

@@ -16,24 +16,24 @@ namespace BackupManagement.SourceAccess.Exceptions
         /// </summary>
         private const string SourceConnectionLostExceptionMessage = @"Wystąpił problem z dostępem do zdalnej lokalizacji.";
 
-        public SourceConnectionLostException(CymeVelLocalPath path)
+        public SourceConnectionLostException(IBardLocalPath path)
             : base(path, SourceConnectionLostExceptionMessage)
         {
         }
 
-        public SourceConnectionLostException(CymeVelLocalPath path, string message) : base(path, message)
+        public SourceConnectionLostException(IBardLocalPath path, string message) : base(path, message)
         {
         }
 
         /// <summary>
         /// Keeps the default message and wraps the underlying cause as the inner exception.
         /// </summary>
-        public SourceConnectionLostException(CymeVelLocalPath path, Exception innerException)
+        public SourceConnectionLostException(IBardLocalPath path, Exception innerException)
             : base(path, SourceConnectionLostExceptionMessage, innerException)
         {
         }
 
-        public SourceConnectionLostException(CymeVelLocalPath path, string message, Exception innerException) : base(path, message, innerException)
+        public SourceConnectionLostException(IBardLocalPath path, string message, Exception innerException) : base(path, message, innerException)
         {
         }
 

@@ -29,7 +29,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 		/// Runs the passage on the queue and blocks until it completes; any error captured by the
 		/// task is rethrown as SourceAccessException carrying the original as inner exception.
 		/// </summary>
-		internal static T DoWindowsNetworkTyped<T>(Func<SmbLocalPath, T> passage, GarraNia.Paths.CymeVelLocalPath localPath, WindowsNetworkQueue queue, Credentials credentials, bool retry = false)
+		internal static T DoWindowsNetworkTyped<T>(Func<SmbLocalPath, T> passage, GarraNia.Paths.IBardLocalPath localPath, WindowsNetworkQueue queue, Credentials credentials, bool retry = false)
 		{
 			// Throws InvalidCastException for any path that is not an SmbLocalPath.
 			var castedPath = (SmbLocalPath) localPath;
@@ -51,22 +51,22 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			return (T)task.AsyncState;
 		}
 
-		public string GetMimeType(GarraNia.Paths.CymeVelLocalPath element)
+		public string GetMimeType(GarraNia.Paths.IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a => global::Helpers.Extensions.GetMimeType(element.FullPath), element, _queue, _credentials);
 		}
 
-		public FileAttributes GetAttributes(GarraNia.Paths.CymeVelLocalPath element)
+		public FileAttributes GetAttributes(GarraNia.Paths.IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a => File.GetAttributes(element.FullPath), element, _queue, _credentials);
 		}
 
-		public string GetName(GarraNia.Paths.CymeVelLocalPath element)
+		public string GetName(GarraNia.Paths.IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a => new FileInfo(element.FullPath).Name, element, _queue, _credentials);
 		}
 
-		internal static LocalElementStatus GetStatusInternal(GarraNia.Paths.CymeVelLocalPath element)
+		internal static LocalElementStatus GetStatusInternal(GarraNia.Paths.IBardLocalPath element)
 		{
 			if (File.Exists(element.FullPath))
 			{
@@ -79,12 +79,12 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			return LocalElementStatus.Deleted;
 		}
 
-		public LocalElementStatus GetStatus(GarraNia.Paths.CymeVelLocalPath element)
+		public LocalElementStatus GetStatus(GarraNia.Paths.IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a => GetStatusInternal(element), element, _queue, _credentials);
 		}
 
-		public void Delete(GarraNia.Paths.CymeVelLocalPath element)
+		public void Delete(GarraNia.Paths.IBardLocalPath element)
 		{
 			DoWindowsNetworkTyped(a =>
 			{
@@ -104,22 +104,22 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 				}, element, _queue, _credentials);
 		}
 
-		public bool IsFile(GarraNia.Paths.CymeVelLocalPath element)
+		public bool IsFile(GarraNia.Paths.IBardLocalPath element)
 		{
 			return GetStatus(element) == LocalElementStatus.File;
 		}
 
-		public bool IsDirectory(GarraNia.Paths.CymeVelLocalPath element)
+		public bool IsDirectory(GarraNia.Paths.IBardLocalPath element)
 		{
 			return GetStatus(element) == LocalElementStatus.Folder;
 		}
 
-		public bool Exists(GarraNia.Paths.CymeVelLocalPath element)
+		public bool Exists(GarraNia.Paths.IBardLocalPath element)
 		{
 			return GetStatus(element) != LocalElementStatus.Deleted;
 		}
 
-		public DateTime GetLastWriteTime(GarraNia.Paths.CymeVelLocalPath element)
+		public DateTime GetLastWriteTime(GarraNia.Paths.IBardLocalPath element)
 		{
 			return GetInfo(element).LastWriteTime;
 		}
@@ -139,7 +139,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			return null;
 		}
 
-		public IFSInfo GetInfo(GarraNia.Paths.CymeVelLocalPath element)
+		public IFSInfo GetInfo(GarraNia.Paths.IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a =>
 			{
@@ -171,12 +171,12 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			}, element, _queue, _credentials);
 		}
 
-		public void CreateFolder(GarraNia.Paths.CymeVelLocalPath localPath)
+		public void CreateFolder(GarraNia.Paths.IBardLocalPath localPath)
 		{
 			throw new NotSupportedException();
 		}
 
-		public WorkingCopyHandle GetFileStream(GarraNia.Paths.CymeVelLocalPath filePath, VssUsageMode forceVSS, Guid transferId, ITransferGroup transferGroup, ITransferToken token)
+		public WorkingCopyHandle GetFileStream(GarraNia.Paths.IBardLocalPath filePath, VssUsageMode forceVSS, Guid transferId, ITransferGroup transferGroup, ITransferToken token)
 		{
 			return DoWindowsNetworkTyped(path =>
 			{
@@ -194,7 +194,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			_queue.DisposeConnection(this);
 		}
 
-		public IFSInfo[] GetFiles(GarraNia.Paths.CymeVelLocalPath element)
+		public IFSInfo[] GetFiles(GarraNia.Paths.IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a =>
 			{
@@ -214,7 +214,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			}, element, _queue, _credentials, true);
 		}
 
-		public IFSDirectoryInfo[] GetDirectories(GarraNia.Paths.CymeVelLocalPath element)
+		public IFSDirectoryInfo[] GetDirectories(GarraNia.Paths.IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a =>
 			{
@@ -232,7 +232,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			}, element, _queue, _credentials, true);
 		}
 
-		public void Move(GarraNia.Paths.CymeVelLocalPath oldElement, GarraNia.Paths.CymeVelLocalPath newElement)
+		public void Move(GarraNia.Paths.IBardLocalPath oldElement, GarraNia.Paths.IBardLocalPath newElement)
 		{
 			DoWindowsNetworkTyped(a =>
 			{
@@ -251,7 +251,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			}, oldElement, _queue, _credentials);
 		}
 
-		public bool IsEmpty(GarraNia.Paths.CymeVelLocalPath localPath)
+		public bool IsEmpty(GarraNia.Paths.IBardLocalPath localPath)
 		{
 			// The lambda parameter is the cast SmbLocalPath, not localPath itself.
 			return DoWindowsNetworkTyped(path => NativeMethods.PathIsDirectoryEmpty(path.FullPath), localPath, _queue, _credentials);

@@ -5,7 +5,7 @@ using Communication.BackupTasks.Models;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 
 namespace Communication.Helper;
 

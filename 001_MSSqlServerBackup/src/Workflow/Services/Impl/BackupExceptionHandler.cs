@@ -1,4 +1,4 @@
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.PostgreSQLBackup.Exceptions;
 using CoreStructure.RestoreServices.Exceptions;
 using MSSqlServerBackup.Exceptions;

@@ -9,7 +9,7 @@ public class DBNameProvider : IDBNameProvider
     /// <summary>
     /// Always returns null.
     /// </summary>
-    public CymeVelVisualRemotePath GetDatabaseRemotePath(BackupInformationData backupData)
+    public IBardVisualRemotePath GetDatabaseRemotePath(BackupInformationData backupData)
     {
         return null;
     }

@@ -3,7 +3,7 @@ using ApiControllers.Status;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
 
 namespace MSSqlServerBackup.Workflow.Services.Impl;

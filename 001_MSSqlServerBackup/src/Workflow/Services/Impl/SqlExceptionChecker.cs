@@ -1,7 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using CoreStructure.MultiDatabaseBackup.Models;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using Microsoft.Data.SqlClient;
 using MSSqlServerBackup.Exceptions;
 

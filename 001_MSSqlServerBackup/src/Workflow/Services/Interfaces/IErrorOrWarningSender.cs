@@ -1,6 +1,6 @@
 using System;
 using CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 
 namespace MSSqlServerBackup.Workflow.Services.Interfaces;
 

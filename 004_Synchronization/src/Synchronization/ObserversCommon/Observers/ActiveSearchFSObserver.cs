@@ -68,7 +68,7 @@ namespace Synchronization.ObserversCommon.Observers
             }
         }
 
-        public override void EnqueueRequests(CymeVelLocalPath localPath, SyncNowMode mode, IFileBackupStateMonitor monitor,
+        public override void EnqueueRequests(IBardLocalPath localPath, SyncNowMode mode, IFileBackupStateMonitor monitor,
             PathExistenceCheckCache pathExistenceCheckCache = null)
         {
             OnAllObservedRoots(delegate (ObservedRoot observedRoot)
@@ -81,7 +81,7 @@ namespace Synchronization.ObserversCommon.Observers
             });
         }
 
-        public void EnqueueActiveSynchronizations(CymeVelLocalPath localPath, IFileBackupStateMonitor monitor,
+        public void EnqueueActiveSynchronizations(IBardLocalPath localPath, IFileBackupStateMonitor monitor,
             PathExistenceCheckCache pathExistenceCheckCache = null)
         {
             // The root lookup is by path, and its result is used without a null check.

@@ -46,8 +46,8 @@ namespace Synchronization.ObserversCommon.Observers
         /// </summary>
         public FSObserver Next { get; set; }
 
-        private readonly Dictionary<CymeVelLocalPath, ObservedRoot> _observedPaths =
-            new Dictionary<CymeVelLocalPath, ObservedRoot>();
+        private readonly Dictionary<IBardLocalPath, ObservedRoot> _observedPaths =
+            new Dictionary<IBardLocalPath, ObservedRoot>();
 
         protected object observedPathsLock = new object();
 
@@ -71,7 +71,7 @@ namespace Synchronization.ObserversCommon.Observers
         /// <summary>
         /// Read-only view to the cached observed paths. It should never be modified from the outside.
         /// </summary>
-        public IDictionary<CymeVelLocalPath, ObservedRoot> ObservedPaths => _observedPaths;
+        public IDictionary<IBardLocalPath, ObservedRoot> ObservedPaths => _observedPaths;
 
         public ObserverHelper ObserverHelper { get; }
 
@@ -112,7 +112,7 @@ namespace Synchronization.ObserversCommon.Observers
             }
         }
 
-        public void RemoveSynchronizationRoot(CymeVelLocalPath localPathToElement,
+        public void RemoveSynchronizationRoot(IBardLocalPath localPathToElement,
             ActionChainPolicy actionChainPolicy = ActionChainPolicy.ContinueAction)
         {
             bool removed = false;
@@ -138,19 +138,19 @@ namespace Synchronization.ObserversCommon.Observers
             }
         }
 
-        public virtual void EnqueueRequests(CymeVelLocalPath localPath, SyncNowMode mode, IFileBackupStateMonitor monitor,
+        public virtual void EnqueueRequests(IBardLocalPath localPath, SyncNowMode mode, IFileBackupStateMonitor monitor,
             PathExistenceCheckCache pathExistenceCheckCache = null)
         {
         }
 
         public virtual bool ShouldBeStarted => true;
 
-        protected virtual ActionChainPolicy OnElementAdded(CymeVelLocalPath localPathToElement, bool userNewRoot)
+        protected virtual ActionChainPolicy OnElementAdded(IBardLocalPath localPathToElement, bool userNewRoot)
         {
             return ActionChainPolicy.ContinueAction;
         }
 
-        protected virtual  void OnElementRemoved(CymeVelLocalPath localPathToElement)
+        protected virtual  void OnElementRemoved(IBardLocalPath localPathToElement)
         {
         }
 

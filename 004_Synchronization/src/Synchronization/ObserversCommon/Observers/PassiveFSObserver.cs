@@ -14,13 +14,13 @@ namespace Synchronization.ObserversCommon.Observers
     /// </summary>
     internal class LocalPathEventArgs : EventArgs
     {
-        public CymeVelLocalPath LocalPath
+        public IBardLocalPath LocalPath
         {
             get;
             private set;
         }
 
-        public LocalPathEventArgs(CymeVelLocalPath localPath)
+        public LocalPathEventArgs(IBardLocalPath localPath)
         {
             LocalPath = localPath;
         }

@@ -21,8 +21,8 @@ namespace Synchronization.ObserversCommon.Strategies
     {
         private bool _folderAccessIssueReported;
 
-        public BuildActiveChangesStrategy(IObservedRoot observedRoot, CymeVelLocalPath lpCurrentPath,
-            CymeVelVisualRemotePath rpCurrentPath,
+        public BuildActiveChangesStrategy(IObservedRoot observedRoot, IBardLocalPath lpCurrentPath,
+            IBardVisualRemotePath rpCurrentPath,
             IQuickFSTree qtCurrentPath, ISourceConnection sourceConnection, ObserverHelper observerHelper,
             ILogger logger, ITransferTasksManager tasksManager)
             : base(observedRoot, lpCurrentPath, rpCurrentPath, qtCurrentPath, sourceConnection, observerHelper, logger,
@@ -32,8 +32,8 @@ namespace Synchronization.ObserversCommon.Strategies
         }
 
         public override IterationInstruction OnProblemWithMe(IterateProblemWithMe problem, IQuickFSTree qtCurrentPath,
-            CymeVelLocalPath lpCurrentPath,
-            CymeVelVisualRemotePath rpCurrentPath, Exception ex)
+            IBardLocalPath lpCurrentPath,
+            IBardVisualRemotePath rpCurrentPath, Exception ex)
         {
             switch (problem)
             {
@@ -53,8 +53,8 @@ namespace Synchronization.ObserversCommon.Strategies
         }
 
         public override IterationInstruction OnProblemWithMyChildren(IQuickFSTree qtCurrentPath,
-            CymeVelLocalPath lpCurrentPath,
-            CymeVelVisualRemotePath rpCurrentPath, Exception ex,
+            IBardLocalPath lpCurrentPath,
+            IBardVisualRemotePath rpCurrentPath, Exception ex,
             CoreStructure.MultiBackupTask.State.IFileBackupStateMonitor monitor)
         {
             // Access denials, direct or wrapped, and source access errors let the walk go on past
@@ -71,7 +71,7 @@ namespace Synchronization.ObserversCommon.Strategies
             }
         }
 
-        private void TryReportFolderAccessIssue(CoreStructure.MultiBackupTask.State.IFileBackupStateMonitor monitor, CymeVelLocalPath lpCurrentPath)
+        private void TryReportFolderAccessIssue(CoreStructure.MultiBackupTask.State.IFileBackupStateMonitor monitor, IBardLocalPath lpCurrentPath)
         {
             // Reports at most one issue per strategy instance. The flag is set only after a
             // successful report, so a failed or skipped attempt can be tried again.
@@ -107,12 +107,12 @@ namespace Synchronization.ObserversCommon.Strategies
             }
         }
 
-        public override IterationInstruction Visit(IQuickFSTree qtCurrentFolder, CymeVelLocalPath lpCurrentPath,
-            CymeVelVisualRemotePath rpCurrentPath,
+        public override IterationInstruction Visit(IQuickFSTree qtCurrentFolder, IBardLocalPath lpCurrentPath,
+            IBardVisualRemotePath rpCurrentPath,
             IFSInfo fCurrentPath, BaseStructures.ISynchronizedElement ldbCurrentPath)
         {
             // Temporary files and their subtrees are skipped.
-            if (lpCurrentPath.GetExtension().EndsWith(CymeVelLocalPath.TemporaryFileExtension))
+            if (lpCurrentPath.GetExtension().EndsWith(IBardLocalPath.TemporaryFileExtension))
                 return IterationInstruction.VisitOutsideMyFamily;
             HashSumConsistency hashConsistency;
             // Hash checking runs only when ForceHashsum is set. An element with no

@@ -24,11 +24,11 @@ namespace Synchronization.ObserversCommon.Strategies
         /// <summary>
         /// The iteration starts at this local path
         /// </summary>
-        private readonly CymeVelLocalPath _lpCurrentPath;
+        private readonly IBardLocalPath _lpCurrentPath;
         /// <summary>
         /// The iteration starts at this remote path
         /// </summary>
-        private readonly CymeVelVisualRemotePath _rpCurrentPath;
+        private readonly IBardVisualRemotePath _rpCurrentPath;
         /// <summary>
         /// The iteration starts at this tree node
         /// </summary>
@@ -39,7 +39,7 @@ namespace Synchronization.ObserversCommon.Strategies
 
         protected readonly ObserverHelper _observerHelper;
 
-        protected IterationStrategy(IObservedRoot observedRoot, CymeVelLocalPath lpCurrentPath, CymeVelVisualRemotePath rpCurrentPath, IQuickFSTree qtCurrentPath,ISourceConnection sourceConnection, ObserverHelper observerHelper, ILogger logger, ITransferTasksManager tasksManager)
+        protected IterationStrategy(IObservedRoot observedRoot, IBardLocalPath lpCurrentPath, IBardVisualRemotePath rpCurrentPath, IQuickFSTree qtCurrentPath,ISourceConnection sourceConnection, ObserverHelper observerHelper, ILogger logger, ITransferTasksManager tasksManager)
         {
             _observedRoot = observedRoot;
             _lpCurrentPath = lpCurrentPath;
@@ -55,12 +55,12 @@ namespace Synchronization.ObserversCommon.Strategies
         /// Called just before the current element children are enumarted, can e.g. build the tree of changes
         /// </summary>
         /// <returns>IterationInstruction</returns>
-        public abstract IterationInstruction Visit(IQuickFSTree qtCurrentFolder, CymeVelLocalPath lpCurrentParent, CymeVelVisualRemotePath rpCurrentParent, IFSInfo fCurrentParent, ISynchronizedElement seCurrentPath);
+        public abstract IterationInstruction Visit(IQuickFSTree qtCurrentFolder, IBardLocalPath lpCurrentParent, IBardVisualRemotePath rpCurrentParent, IFSInfo fCurrentParent, ISynchronizedElement seCurrentPath);
 
         /// <summary>
         /// Called after the current element children were enumerated
         /// </summary>
-        public virtual IterationInstruction PostVisit(IQuickFSTree qtCurrentFolder, CymeVelLocalPath lpCurrentParent, CymeVelVisualRemotePath rpCurrentParent, IFSInfo fCurrentParent, ISynchronizedElement seCurrentPath)
+        public virtual IterationInstruction PostVisit(IQuickFSTree qtCurrentFolder, IBardLocalPath lpCurrentParent, IBardVisualRemotePath rpCurrentParent, IFSInfo fCurrentParent, ISynchronizedElement seCurrentPath)
         {
             return IterationInstruction.VisitMe | IterationInstruction.VisitMyChildren | IterationInstruction.VisitOutsideMyFamily;
         }
@@ -68,7 +68,7 @@ namespace Synchronization.ObserversCommon.Strategies
         /// <summary>
         /// Called when an error occurs in element, not children
         /// </summary>
-        public virtual IterationInstruction OnProblemWithMe(IterateProblemWithMe problem, IQuickFSTree qtCurrentPath, CymeVelLocalPath lpCurrentPath, CymeVelVisualRemotePath rpCurrentPath, Exception ex)
+        public virtual IterationInstruction OnProblemWithMe(IterateProblemWithMe problem, IQuickFSTree qtCurrentPath, IBardLocalPath lpCurrentPath, IBardVisualRemotePath rpCurrentPath, Exception ex)
         {
             return IterationInstruction.VisitMe | IterationInstruction.VisitMyChildren | IterationInstruction.VisitOutsideMyFamily;
         }
@@ -77,7 +77,7 @@ namespace Synchronization.ObserversCommon.Strategies
         /// <summary>
         /// Called when an error occurs while enumerating children
         /// </summary>
-        public virtual IterationInstruction OnProblemWithMyChildren(IQuickFSTree qtCurrentPath, CymeVelLocalPath lpCurrentPath, CymeVelVisualRemotePath rpCurrentPath, 
+        public virtual IterationInstruction OnProblemWithMyChildren(IQuickFSTree qtCurrentPath, IBardLocalPath lpCurrentPath, IBardVisualRemotePath rpCurrentPath, 
             Exception ex, IFileBackupStateMonitor monitor)
         {
             return IterationInstruction.VisitMe | IterationInstruction.VisitMyChildren | IterationInstruction.VisitOutsideMyFamily;
@@ -88,7 +88,7 @@ namespace Synchronization.ObserversCommon.Strategies
         /// three flags set, and each check can only clear flags through the handlers, so any single
         /// problem can stop later steps.
         /// </summary>
-        private IterationInstruction IterateInternal(IQuickFSTree qtCurrentPath, CymeVelLocalPath lpCurrentPath, CymeVelVisualRemotePath rpCurrentPath, IFileBackupStateMonitor monitor)
+        private IterationInstruction IterateInternal(IQuickFSTree qtCurrentPath, IBardLocalPath lpCurrentPath, IBardVisualRemotePath rpCurrentPath, IFileBackupStateMonitor monitor)
         {
             // Cancellation is checked on entry to every element, so a cancel stops the walk at the
             // next element visited, not in the middle of one.

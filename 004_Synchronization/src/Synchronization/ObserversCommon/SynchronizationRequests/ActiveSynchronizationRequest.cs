@@ -21,7 +21,7 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
     {
         private readonly ActiveSearchFSObserver _activeObserver;
 
-        public ActiveSynchronizationRequest(CymeVelLocalPath localPath, ObserverHelper helper,
+        public ActiveSynchronizationRequest(IBardLocalPath localPath, ObserverHelper helper,
             ObservedRootCollection<ObservedRoot> currentGlobalCollection, ActiveSearchFSObserver activeObserver) :
             base(localPath, currentGlobalCollection, helper)
         {

@@ -99,7 +99,7 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
             ReleasePreparingHandle();
         }
 
-        protected BaseSynchronizationRequest(CymeVelLocalPath localPath,
+        protected BaseSynchronizationRequest(IBardLocalPath localPath,
             ObservedRootCollection<ObservedRoot> currentGlobalCollection, ObserverHelper observerHelper)
         {
             _currentGlobalCollection = currentGlobalCollection ??
@@ -126,7 +126,7 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
         public abstract AfterSatisfactionTrying TrySatisfyRequestInternal(ITransferToken token,
             IFileBackupStateMonitor monitor, PathExistenceCheckCache pathExistenceCheckCache = null);
 
-        public CymeVelLocalPath LocalPath { get; }
+        public IBardLocalPath LocalPath { get; }
 
         public virtual bool IsRedundantTo(ISynchronizationRequest request)
         {

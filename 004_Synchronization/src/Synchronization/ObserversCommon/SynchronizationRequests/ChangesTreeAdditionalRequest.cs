@@ -18,7 +18,7 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
     {
         private bool _completed;
 
-        public ChangesTreeAdditionalRequest(CymeVelLocalPath localPath, IQuickFSTree fsTree, ObserverHelper helper,
+        public ChangesTreeAdditionalRequest(IBardLocalPath localPath, IQuickFSTree fsTree, ObserverHelper helper,
             ObservedRootCollection<Models.ObservedRoot> currentGlobalCollection) :
             base(localPath, currentGlobalCollection, helper)
         {

@@ -22,8 +22,8 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
         public override void ProtectRequest()
         {
         }
-        private readonly CymeVelVisualRemotePath _remotePath;
-        public LastFileSynchronizationRequest(CymeVelLocalPath localPath, CymeVelVisualRemotePath remotePath, IUploadTransferTaskRecoveryInfo recoveryInfo, ICrashRecoveryInfoHandle crashHandle, ObservedRootCollection<ObservedRoot> observedRootCollection, ICrashRecoveryManager crashManager, IUploadTasksStatistics statistics, ISynchronizationDatabase db, ObserverHelper helper) :
+        private readonly IBardVisualRemotePath _remotePath;
+        public LastFileSynchronizationRequest(IBardLocalPath localPath, IBardVisualRemotePath remotePath, IUploadTransferTaskRecoveryInfo recoveryInfo, ICrashRecoveryInfoHandle crashHandle, ObservedRootCollection<ObservedRoot> observedRootCollection, ICrashRecoveryManager crashManager, IUploadTasksStatistics statistics, ISynchronizationDatabase db, ObserverHelper helper) :
             base(observedRootCollection, recoveryInfo, crashHandle, crashManager, statistics, helper)
         {
             _remotePath = remotePath;
@@ -50,7 +50,7 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
             }
             
         }
-        readonly private CymeVelLocalPath _localPath;
+        readonly private IBardLocalPath _localPath;
 
         /// <summary>
         /// Stamps the recovery record with the bound transfer group, or Guid.Empty when the request
@@ -68,8 +68,8 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
             }
             return _crashRecoveryInfo;
         }
-        readonly private CymeVelLocalPath _temporaryFile;
-        readonly private CymeVelLocalPath _auxiliaryFile;
+        readonly private IBardLocalPath _temporaryFile;
+        readonly private IBardLocalPath _auxiliaryFile;
         /// <summary>
         /// A conflicted-commit record is finished through its own recovery with the crash handle;
         /// any other record uploads the path through the observer helper. Both branches report the

@@ -21,7 +21,7 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
         private readonly IDictionary<long, FileRevision> _revisions;
         private bool _completed;
 
-        public TwoWayUpdateRequest(CymeVelLocalPath localPath, ObserverHelper observerHelper, IQuickFSTree changesTree,
+        public TwoWayUpdateRequest(IBardLocalPath localPath, ObserverHelper observerHelper, IQuickFSTree changesTree,
             IDictionary<long, FileRevision> revisions, ObservedRootCollection<ObservedRoot> currentGlobalCollection) :
             base(localPath, currentGlobalCollection, observerHelper)
         {

@@ -39,7 +39,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 		/// Throws InvalidCastException if the path is not an SmbLocalPath. Any error recorded by
 		/// the task is rethrown as SourceAccessException wrapping the original error.
 		/// </summary>
-		internal static T DoWindowsNetworkTyped<T>(Func<SmbLocalPath, T> passage, CymeVelLocalPath localPath, WindowsNetworkQueue queue, Credentials credentials, bool retry = false)
+		internal static T DoWindowsNetworkTyped<T>(Func<SmbLocalPath, T> passage, IBardLocalPath localPath, WindowsNetworkQueue queue, Credentials credentials, bool retry = false)
 		{
 			var castedPath = (SmbLocalPath) localPath;
 
@@ -68,12 +68,12 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			return (T) t.AsyncState;
 		}
 
-		public string GetMimeType(CymeVelLocalPath element)
+		public string GetMimeType(IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a => element.FullPath.GetMimeType(), element, _queue, _credentials);
 		}
 
-		internal static LocalElementStatus GetStatusInternal(CymeVelLocalPath element, ProfileConfiguration profileConfiguration)
+		internal static LocalElementStatus GetStatusInternal(IBardLocalPath element, ProfileConfiguration profileConfiguration)
 		{
 			
 
@@ -117,7 +117,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			return LocalElementStatus.Unspecified;
 		}
 
-		public LocalElementStatus GetStatus(CymeVelLocalPath element)
+		public LocalElementStatus GetStatus(IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a =>
 			{
@@ -125,7 +125,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			}, element, _queue, _credentials);
 		}
 
-		public void Delete(CymeVelLocalPath element)
+		public void Delete(IBardLocalPath element)
 		{
 			DoWindowsNetworkTyped(a =>
 			{
@@ -145,17 +145,17 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			}, element, _queue, _credentials);
 		}
 
-		public bool IsDirectory(CymeVelLocalPath element)
+		public bool IsDirectory(IBardLocalPath element)
 		{
 			return GetStatus(element) == LocalElementStatus.DirectoryExists;
 		}
 
-		public bool Exists(CymeVelLocalPath element)
+		public bool Exists(IBardLocalPath element)
 		{
 			return GetStatus(element) != LocalElementStatus.Unspecified;
 		}
 
-		public DateTime GetLastWriteTime(CymeVelLocalPath element)
+		public DateTime GetLastWriteTime(IBardLocalPath element)
 		{
 			return GetInfo(element).LastWriteTime;
 		}
@@ -176,7 +176,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			return null;
 		}
 
-		public IFSInfo GetInfo(CymeVelLocalPath element)
+		public IFSInfo GetInfo(IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a =>
 			{
@@ -190,12 +190,12 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 		}
 
 
-		public void CreateFolder(CymeVelLocalPath localPath)
+		public void CreateFolder(IBardLocalPath localPath)
 		{
 			throw new NotImplementedException();
 		}
 
-		public WorkingCopyHandle GetFileStream(CymeVelLocalPath filePath, VssUsageMode forceVSS, Guid transferId, ITransferGroup transferGroup, ITransferToken token)
+		public WorkingCopyHandle GetFileStream(IBardLocalPath filePath, VssUsageMode forceVSS, Guid transferId, ITransferGroup transferGroup, ITransferToken token)
 		{
 			return DoWindowsNetworkTyped(path =>
 			{
@@ -212,7 +212,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 		}
 
 
-		public IFSInfo[] GetFiles(CymeVelLocalPath element)
+		public IFSInfo[] GetFiles(IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a =>
 			{
@@ -233,7 +233,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			}, element, _queue, _credentials, true);
 		}
 
-		public IFSDirectoryInfo[] GetDirectories(CymeVelLocalPath element)
+		public IFSDirectoryInfo[] GetDirectories(IBardLocalPath element)
 		{
 			return DoWindowsNetworkTyped(a =>
 			{
@@ -252,7 +252,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			}, element, _queue, _credentials, true);
 		}
 
-		public void Move(CymeVelLocalPath oldElement, CymeVelLocalPath newElement)
+		public void Move(IBardLocalPath oldElement, IBardLocalPath newElement)
 		{
 			DoWindowsNetworkTyped(a =>
 			{
@@ -267,7 +267,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			}, oldElement, _queue, _credentials);
 		}
 
-		public bool IsEmpty(CymeVelLocalPath localPath)
+		public bool IsEmpty(IBardLocalPath localPath)
 		{
 			// The path is already known to be an SmbLocalPath here.
 			return DoWindowsNetworkTyped(path => NativeMethods.PathIsDirectoryEmpty(path.FullPath), localPath, _queue, _credentials);

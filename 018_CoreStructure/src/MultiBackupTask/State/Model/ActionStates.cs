@@ -1,5 +1,5 @@
 using ApiControllers;
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using System.Collections.Generic;
 
 namespace CoreStructure.MultiBackupTask.State.Model

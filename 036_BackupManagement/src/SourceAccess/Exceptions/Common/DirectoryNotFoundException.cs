@@ -11,19 +11,19 @@ namespace BackupManagement.SourceAccess.Exceptions.Common
     [Serializable]
     class DirectoryNotFoundException : SourceAccessException
     {
-        public DirectoryNotFoundException(CymeVelLocalPath localPath) : base(localPath)
+        public DirectoryNotFoundException(IBardLocalPath localPath) : base(localPath)
         {
         }
 
-        public DirectoryNotFoundException(CymeVelLocalPath localPath, string message) : base(localPath, message)
+        public DirectoryNotFoundException(IBardLocalPath localPath, string message) : base(localPath, message)
         {
         }
 
-        public DirectoryNotFoundException(CymeVelLocalPath localPath, Exception innerException) : base(localPath, innerException)
+        public DirectoryNotFoundException(IBardLocalPath localPath, Exception innerException) : base(localPath, innerException)
         {
         }
 
-        public DirectoryNotFoundException(CymeVelLocalPath localPath, string message, Exception innerException) : base(localPath, message, innerException)
+        public DirectoryNotFoundException(IBardLocalPath localPath, string message, Exception innerException) : base(localPath, message, innerException)
         {
         }
 

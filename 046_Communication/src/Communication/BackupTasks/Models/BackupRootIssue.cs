@@ -1,4 +1,4 @@
-using CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using System.Collections.Generic;
 
 namespace Communication.BackupTasks.Models

@@ -9,7 +9,7 @@ namespace JalraNia.HighLevelLogic.ErrorHandling.SynchronizationErrors
     /// </summary>
     class ElementOnLocalDriveHasDiffrentType : BackgroundError
     {
-        public ElementOnLocalDriveHasDiffrentType(CymeVelLocalPath localPath, ISynchronizedElement elementInDatabase)
+        public ElementOnLocalDriveHasDiffrentType(IBardLocalPath localPath, ISynchronizedElement elementInDatabase)
             : base(ErrorLevelFilter.Information, $"Element previously synchronized: {elementInDatabase.LocalPath.FullPath}. Element on local drive {localPath.FullPath}.")
         {
         }

@@ -10,7 +10,7 @@ namespace JalraNia.HighLevelLogic.ErrorHandling.SynchronizationErrors
     /// </summary>
     class RootNodeNotFoundError : BackgroundExceptionError
     {
-        public RootNodeNotFoundError(ElementNotFoundException dbException, CymeVelLocalPath pathToElement)
+        public RootNodeNotFoundError(ElementNotFoundException dbException, IBardLocalPath pathToElement)
             : base(ErrorLevelFilter.Failure, dbException, $"Nie mozna odnalezc korzenia synchronizacji dla elementu znajdujacego sie pod sciezka {pathToElement.FullPath}. Wyjatek z bazy danych: {dbException.Message}")
         {
         }
