@@ -11,31 +11,31 @@ namespace MSSqlServerBackup
         /// </summary>
         static MultiDbBackupOptions()
         {
-            CymevelLogManager.ApplicationWideLogger.Info(
+            IbardLogManager.ApplicationWideLogger.Info(
                 "{message} {name} {value}",
                 "Multi db backup option value logs",
                 nameof(USER_WIDE_MAX_CONCURRENT_DB_DUMPS),
                 USER_WIDE_MAX_CONCURRENT_DB_DUMPS);
 
-            CymevelLogManager.ApplicationWideLogger.Info(
+            IbardLogManager.ApplicationWideLogger.Info(
                 "{message} {name} {value}",
                 "Multi db backup option value logs",
                 nameof(USER_WIDE_MAX_CONCURRENT_DB_BACKUP_SENDINGS),
                 USER_WIDE_MAX_CONCURRENT_DB_BACKUP_SENDINGS);
 
-            CymevelLogManager.ApplicationWideLogger.Info(
+            IbardLogManager.ApplicationWideLogger.Info(
                 "{message} {name} {value}",
                 "Multi db backup option value logs",
                 nameof(MULTI_DB_TASK_MAX_CONCURRENT_DB_BACKUP_TASKS),
                 MULTI_DB_TASK_MAX_CONCURRENT_DB_BACKUP_TASKS);
 
-            CymevelLogManager.ApplicationWideLogger.Info(
+            IbardLogManager.ApplicationWideLogger.Info(
                 "{message} {name} {value}",
                 "Multi db backup option value logs",
                 nameof(WORKFLOW_SERVER_MAX_WORKFLOWS),
                 WORKFLOW_SERVER_MAX_WORKFLOWS);
 
-            CymevelLogManager.ApplicationWideLogger.Info(
+            IbardLogManager.ApplicationWideLogger.Info(
                 "{message} {name} {value}",
                 "Multi db backup option value logs",
                 nameof(RUN_USING_SYNC_RUNNER),

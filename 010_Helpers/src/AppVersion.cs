@@ -20,7 +20,7 @@ namespace Helpers
 
 		public int RevisionNumber { get; private set; }
 
-		private readonly ILogger _logger = CymevelLogManager.ApplicationWideLogger;
+		private readonly ILogger _logger = IbardLogManager.ApplicationWideLogger;
 
 		/// <summary>
 		/// The installation folder is taken as two levels above the base directory.

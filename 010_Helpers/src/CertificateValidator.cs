@@ -17,7 +17,7 @@ namespace Helpers
 			}
 			else if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateChainErrors) != 0)
 			{
-				CymevelLogManager.ApplicationWideLogger.Info("Certificate validation error" + sslPolicyErrors.ToString());
+				IbardLogManager.ApplicationWideLogger.Info("Certificate validation error" + sslPolicyErrors.ToString());
 				return ValidateChainCertificate(certificate, chain);
 			}
 			else if (sslPolicyErrors == SslPolicyErrors.RemoteCertificateNameMismatch)

@@ -91,7 +91,7 @@ namespace Helpers
 		/// Breaks a list of items into chunks of a specific size
 		/// <see cref="http://stackoverflow.com/questions/438188/split-a-collection-into-n-parts-with-linq"/>
 		/// </summary>
-		public static IEnumerable<List<T>> SplitList<T>(List<T> sourceList, int groupSize)
+		public static IEnumerable<List<T>> SplitList<T>(this List<T> sourceList, int groupSize)
 		{
 			List<T> list = new List<T>(groupSize);
 			foreach (T item in sourceList)

@@ -92,7 +92,7 @@ namespace Helpers
 			}
 			catch (Exception ex)
 			{
-				CymevelLogManager.ApplicationWideLogger.Error(ex, "{message}", "Create or update sync shortcut failed");
+				IbardLogManager.ApplicationWideLogger.Error(ex, "{message}", "Create or update sync shortcut failed");
 				return false;
 			}
 		}

@@ -12,13 +12,13 @@ namespace Helpers
 		[Obsolete]
 		public static void Warn(string message)
 		{
-			CymevelLogManager.ApplicationWideLogger.Warn("{message}", message);
+			IbardLogManager.ApplicationWideLogger.Warn("{message}", message);
 		}
 
 		[Obsolete]
 		public static void WriteException(ILoggedUserContext loggedUserContext, Exception ex)
 		{
-			var logger = CymevelLogManager.GetLoggerForUser(loggedUserContext);
+			var logger = IbardLogManager.GetLoggerForUser(loggedUserContext);
 			logger.Error(ex);
 		}
 	}

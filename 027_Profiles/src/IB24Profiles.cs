@@ -507,7 +507,7 @@ namespace Profiles
           }
           catch (Exception ex)
           {
-            CymevelLogManager.ApplicationWideLogger.Info(ex);
+            IbardLogManager.ApplicationWideLogger.Info(ex);
             if (i >= 0 && ex.Message.Contains("Unable to open the physical file"))
             {
               --i;

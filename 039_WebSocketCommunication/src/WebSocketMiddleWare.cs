@@ -16,7 +16,7 @@ namespace WebSocketCommunication
     {
         private readonly RequestDelegate _next;
         private readonly WebSocketService _webSocketService;
-        private Lazy<ILogger> _logger = new(() => CymevelLogManager.ApplicationWideLogger);
+        private Lazy<ILogger> _logger = new(() => IbardLogManager.ApplicationWideLogger);
         private readonly object _lockObject = new();
 
         public WebSocketMiddleWare(RequestDelegate next, WebSocketService webSocketService)

@@ -76,7 +76,7 @@ namespace CoreLayer.UserContextDI
 	public class WindowsUserFacade : IUserFacade, IDisposable
 	{
 		private readonly IUnityContainer _container;
-		private readonly CymevelLogManager _cymevelLogManager;
+		private readonly IbardLogManager _cymevelLogManager;
 
 		private readonly CancellationTokenSource LogoutCTS = new CancellationTokenSource();
 
@@ -100,7 +100,7 @@ namespace CoreLayer.UserContextDI
 		public UserLogSender UserLogSender { get; private set; }
 		public ISqlServerInformationService SqlServerInformationService { get; private set; }
 
-		public WindowsUserFacade(IUnityContainer unityContainer, CymevelLogManager cymevelLogManager)
+		public WindowsUserFacade(IUnityContainer unityContainer, IbardLogManager cymevelLogManager)
 		{
 			_container = unityContainer;
 			_cymevelLogManager = cymevelLogManager;

@@ -151,7 +151,7 @@ namespace AuthServices
             }
             catch (Exception e)
             {
-                CymevelLogManager.ApplicationWideLogger.Error(e, "{message} {exception}", "Could not authorize user", e);
+                IbardLogManager.ApplicationWideLogger.Error(e, "{message} {exception}", "Could not authorize user", e);
                 throw;
             }
             finally

@@ -83,7 +83,7 @@ namespace ApiControllers.ExceptionFilterStuff
             }
             catch
             {
-                CymevelLogManager.ApplicationWideLogger.Error(ex ?? context.Exception, "{message} {exception}", messageText, ex ?? context.Exception);
+                IbardLogManager.ApplicationWideLogger.Error(ex ?? context.Exception, "{message} {exception}", messageText, ex ?? context.Exception);
             }
         }
 

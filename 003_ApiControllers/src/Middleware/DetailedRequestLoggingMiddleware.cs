@@ -35,7 +35,7 @@ namespace ApiControllers.Middleware
             }
             catch (Exception ex)
             {
-                logger = global::Helpers.Logging.CymevelLogManager.ApplicationWideLogger;
+                logger = global::Helpers.Logging.IbardLogManager.ApplicationWideLogger;
                 logger.Warn("{message} {exception}", "An error occurred during the request logging", ex);
             }
             await _next(httpContext);

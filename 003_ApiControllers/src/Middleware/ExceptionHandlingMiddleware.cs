@@ -81,7 +81,7 @@ namespace ApiControllers.Middleware
                 }
                 catch { }
             }
-            return global::Helpers.Logging.CymevelLogManager.ApplicationWideLogger;
+            return global::Helpers.Logging.IbardLogManager.ApplicationWideLogger;
         }
     }
 }

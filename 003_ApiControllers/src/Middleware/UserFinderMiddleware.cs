@@ -63,7 +63,7 @@ namespace ApiControllers.Middleware
                 }
                 catch (Exception ex)
                 {
-                    CymevelLogManager.ApplicationWideLogger?.Error("{message}{exception}",$"Error reading stream. Time(ms) elapsed: {stopWatch.ElapsedMilliseconds}", ex);
+                    IbardLogManager.ApplicationWideLogger?.Error("{message}{exception}",$"Error reading stream. Time(ms) elapsed: {stopWatch.ElapsedMilliseconds}", ex);
                     throw;
                 }
                 finally

@@ -108,7 +108,7 @@ namespace ApiControllers.SqlServerInformation
             {
                 // If the request logger cannot be used, the application-wide logger is used, so
                 // the entry is still written.
-                CymevelLogManager.ApplicationWideLogger.Error(ex ?? context.Exception, "{message} {exception}", messageText, (ex ?? context.Exception));
+                IbardLogManager.ApplicationWideLogger.Error(ex ?? context.Exception, "{message} {exception}", messageText, (ex ?? context.Exception));
             }
         }
 

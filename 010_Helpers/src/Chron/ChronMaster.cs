@@ -232,7 +232,7 @@ namespace Helpers.Chron
         public void RespondToConnectionChanged(bool connected)
         {
             // Maps connected to Online and otherwise to Offline.
-            CurrentConnectionType = connected ? ChronType.Online : ChronType.Offline;
+            CurrentConnectionType = connected ? ChronType.Connected : ChronType.Disconnected;
         }
 
         #endregion

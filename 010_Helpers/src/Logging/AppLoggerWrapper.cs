@@ -12,27 +12,27 @@ namespace Helpers.Logging
         {
             // The message is passed as a structured property instead of a format string, so braces
             // in it are never parsed.
-            CymevelLogManager.ApplicationWideLogger.Info("{message}", message);
+            IbardLogManager.ApplicationWideLogger.Info("{message}", message);
         }
 
         public static void Warn(string message)
         {
-            CymevelLogManager.ApplicationWideLogger.Warn("{message}", message);
+            IbardLogManager.ApplicationWideLogger.Warn("{message}", message);
         }
 
         public static void Warn(string message, Exception ex)
         {
-            CymevelLogManager.ApplicationWideLogger.Warn(ex, "{message}", message);
+            IbardLogManager.ApplicationWideLogger.Warn(ex, "{message}", message);
         }
 
         public static void Error(string message)
         {
-            CymevelLogManager.ApplicationWideLogger.Error("{message}", message);
+            IbardLogManager.ApplicationWideLogger.Error("{message}", message);
         }
 
         public static void Error(string message, Exception ex)
         {
-            CymevelLogManager.ApplicationWideLogger.Error(ex, "{message}", message);
+            IbardLogManager.ApplicationWideLogger.Error(ex, "{message}", message);
         }
     }
 }

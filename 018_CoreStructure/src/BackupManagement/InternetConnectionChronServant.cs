@@ -24,7 +24,7 @@ namespace BackupManagement
         public InternetConnectionChronServant(IRSyncConnector rsyncConnector, ILogger logger)
             : base(DateTime.UtcNow,
                  RETRY_INTERVAL,
-                 ChronType.INTERVAL,
+                 ChronType.All,
                  ServantRestDelayStrategy.NO_DELAY_IF_SERVING_LATE,
                  "InternetConnectionChronServant",
                  logger) {

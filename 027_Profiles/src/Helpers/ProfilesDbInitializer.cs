@@ -49,7 +49,7 @@ namespace Profiles.Helpers
             }
             catch (Exception ex)
             {
-                CymevelLogManager.ApplicationWideLogger.Fatal(ex);
+                IbardLogManager.ApplicationWideLogger.Fatal(ex);
                 // Logged as fatal and rethrown, so startup does not continue with a
                 // half-initialized database.
                 throw;

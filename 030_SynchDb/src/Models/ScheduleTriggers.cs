@@ -63,7 +63,7 @@ namespace SynchDb.Models
             }
             if (junk == null)
             {
-                CymevelLogManager.ApplicationWideLogger.Warn("{message} {scheduleName} {scheduleId}",
+                IbardLogManager.ApplicationWideLogger.Warn("{message} {scheduleName} {scheduleId}",
                                                             "Did not deserialize schedule",
                                                             TriggerId,
                                                             ScheduleId);

@@ -19,7 +19,7 @@ namespace WebSocketCommunication.Services
     {
         private readonly IServiceAdministrator _serviceAdministrator;
         private readonly IWebSocketSender _webSocketSender;
-        private readonly ILogger _logger = CymevelLogManager.ApplicationWideLogger;
+        private readonly ILogger _logger = IbardLogManager.ApplicationWideLogger;
 
         public WebSocketAuthenticateService(IServiceAdministrator serviceAdministrator, IWebSocketSender webSocketSender)
         {

@@ -50,7 +50,7 @@ namespace WebSocketCommunication.Services
         public WebSocketService(IWebSocketSender webSocketSender, WebSocketAuthenticateService authService,
             MessagesReceiverHelper clientReceiverHelper)
         {
-            _logger = CymevelLogManager.ApplicationWideLogger;
+            _logger = IbardLogManager.ApplicationWideLogger;
             _webSocketSender = webSocketSender;
             _authService = authService;
             _clientReceiverHelper = clientReceiverHelper;

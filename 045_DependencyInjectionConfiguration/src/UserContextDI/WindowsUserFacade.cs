@@ -73,7 +73,7 @@ namespace DependencyInjectionConfiguration.UserContextDI;
 public class WindowsUserFacade : IUserFacade, IDisposable
 {
     private readonly IUnityContainer _container;
-    private readonly CymevelLogManager _cymevelLogManager;
+    private readonly IbardLogManager _cymevelLogManager;
     private bool _disposedValue;
     private ILogger? _logger;
     /// <summary>
@@ -133,12 +133,12 @@ public class WindowsUserFacade : IUserFacade, IDisposable
             if (_logger != null)
                 return _logger;
 
-            CymevelLogManager.ApplicationWideLogger.Warn("{message}", "Using application logger inside user facade");
-            return CymevelLogManager.ApplicationWideLogger;
+            IbardLogManager.ApplicationWideLogger.Warn("{message}", "Using application logger inside user facade");
+            return IbardLogManager.ApplicationWideLogger;
         }
     }
 
-    public WindowsUserFacade(IUnityContainer unityContainer, CymevelLogManager cymevelLogManager)
+    public WindowsUserFacade(IUnityContainer unityContainer, IbardLogManager cymevelLogManager)
     {
         _container = unityContainer;
         _cymevelLogManager = cymevelLogManager;

@@ -203,7 +203,7 @@ namespace AuthServices.Services
 
       Policy.Handle<Exceptions.AuthorizationPendingException>().WaitAndRetry(waitTimes, (ex, ts, rn, c) =>
       {
-        CymevelLogManager.ApplicationWideLogger.Info("{message} {retryNumber} {delay}", "Waiting for authorization finish", rn, ts);
+        IbardLogManager.ApplicationWideLogger.Info("{message} {retryNumber} {delay}", "Waiting for authorization finish", rn, ts);
       }).Execute(() =>
       {
         // Throwing is how the policy is told to wait again; once no sign-in is pending for this

@@ -30,7 +30,7 @@ namespace AuthServices.Services
     private readonly SemaphoreSlim _authorizationPendingLock = new SemaphoreSlim(1, 1);
 
     private readonly ConcurrentMultiValueStore<string> _authorizationPendingClientTokens =
-      new ConcurrentMultiValueStore<string>(CymevelLogManager.ApplicationWideLogger);
+      new ConcurrentMultiValueStore<string>(IbardLogManager.ApplicationWideLogger);
 
     /// <summary>
     /// The HashSet values are not thread-safe, so every read and write of them happens under

@@ -132,7 +132,7 @@ namespace MSSqlServerBackup.MSSqlServerDbFacade.Providers
             }
             catch(Exception ex)
             {
-                CymevelLogManager.ApplicationWideLogger.Error(ex);
+                IbardLogManager.ApplicationWideLogger.Error(ex);
             }
 
             return new List<string>();

@@ -32,7 +32,7 @@ namespace ApiControllers.Middleware.Helpers
                 }
                 catch { }
             }
-            return CymevelLogManager.ApplicationWideLogger;
+            return IbardLogManager.ApplicationWideLogger;
         }
     }
 }

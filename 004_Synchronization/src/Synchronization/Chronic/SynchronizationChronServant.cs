@@ -23,7 +23,7 @@ public class SynchronizationChronServant : ChronServant
     /// </summary>
     public SynchronizationChronServant(SynchronizationManager synchronizationManager, ILogger logger) : base(
         DateTime.UtcNow + TimeSpan.FromSeconds(SynchronizationConstants.TwoWayLocalSynchroIntervalSec),
-        TimeSpan.FromSeconds(SynchronizationConstants.TwoWayLocalSynchroIntervalSec), ChronType.DifferentProcess,
+        TimeSpan.FromSeconds(SynchronizationConstants.TwoWayLocalSynchroIntervalSec), ChronType.All,
         ServantRestDelayStrategy.ResetToEnd,
         "TwoWaySynchronizationChronMaster",
         logger)

@@ -12,25 +12,25 @@ namespace AuthServices.Services.Helpers
   {
     public static void LogMessage(string message, string clientToken)
     {
-      if (CymevelLogManager.ApplicationWideLogger.IsTraceEnabled)
+      if (IbardLogManager.ApplicationWideLogger.IsTraceEnabled)
       {
-        CymevelLogManager.ApplicationWideLogger.Trace("{message} {clientToken}", message, clientToken);
+        IbardLogManager.ApplicationWideLogger.Trace("{message} {clientToken}", message, clientToken);
       }
       else
       {
-        CymevelLogManager.ApplicationWideLogger.Info("{message}", message);
+        IbardLogManager.ApplicationWideLogger.Info("{message}", message);
       }
     }
 
     public static void LogAuthorization(IAuthCredentials user, string message)
     {
-      if (CymevelLogManager.ApplicationWideLogger.IsTraceEnabled)
+      if (IbardLogManager.ApplicationWideLogger.IsTraceEnabled)
       {
-        CymevelLogManager.ApplicationWideLogger.Trace("{message} {login} {accountHash} {accountId}", message, user.Login, user.AccountHash, user.AccountId);
+        IbardLogManager.ApplicationWideLogger.Trace("{message} {login} {accountHash} {accountId}", message, user.Login, user.AccountHash, user.AccountId);
       }
       else
       {
-        CymevelLogManager.ApplicationWideLogger.Info("{message} {login}", message, user.Login);
+        IbardLogManager.ApplicationWideLogger.Info("{message} {login}", message, user.Login);
       }
     }
   }

@@ -16,7 +16,7 @@ namespace Helpers.Logging
     /// Holds the application-wide logger and one logger per user, each writing its own JSON log
     /// file.
     /// </summary>
-    public class CymevelLogManager
+    public class IbardLogManager
     {
         /// <summary>
         /// GUID-prefixed names keep these loggers from clashing with per-user loggers, which are
@@ -74,7 +74,7 @@ namespace Helpers.Logging
         /// Replaces any NLog configuration with an empty one before any rule is added, so only
         /// rules added here take effect.
         /// </summary>
-        static CymevelLogManager()
+        static IbardLogManager()
         {
             Loggers = new Dictionary<string, ILogger>();
             Lock = new object();
