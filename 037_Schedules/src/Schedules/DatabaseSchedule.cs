@@ -24,7 +24,7 @@ namespace Schedules.Schedules
             get => base.Type;
             // Any type other than Postgres is stored as MSSQL, so this type is always one of those
             // two.
-            set => base.Type = value == ScheduleType.PostgresSchedule ? value : ScheduleType.MssqlSchedule;
+            set => base.Type = value == ScheduleType.PostgresSchedule ? value : ScheduleType.DatabaseSchedule;
         }
 
         public DatabaseSchedule()

@@ -5,6 +5,9 @@ using Microsoft.Win32.TaskScheduler;
 using Schedules.AppTriggers;
 using Schedules.Converters.WindowsTriggersConverters;
 using Trigger = Schedules.AppTriggers.Trigger;
+using DailyTrigger = Microsoft.Win32.TaskScheduler.DailyTrigger;
+using WeeklyTrigger = Microsoft.Win32.TaskScheduler.WeeklyTrigger;
+using MonthlyTrigger = Microsoft.Win32.TaskScheduler.MonthlyTrigger;
 
 namespace Schedules.WindowsSchedules
 {
