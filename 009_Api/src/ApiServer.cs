@@ -26,7 +26,7 @@ namespace Api
         public static IWebHostBuilder CreateWebHostBuilder(IUnityContainer unityContainer) =>
             WebHost.CreateDefaultBuilder()
                 .UseUrls($"http://*:{8248}")
-                .ConfigureKestrel(config =>
+                .UseKestrel(config =>
                 {
                     config.AddServerHeader = false;
                 })

@@ -41,7 +41,7 @@ namespace Api
             var controllerAssembly = Assembly.Load("ApiControllers");
 
             services.AddMvc()
-                .SetCompatibilityVersion(CompatibilityVersion.Version_2_2)
+                .SetCompatibilityVersion(CompatibilityVersion.Version_2_1)
                 .AddApplicationPart(controllerAssembly)
                 .AddControllersAsServices()
                 .AddJsonOptions(options =>

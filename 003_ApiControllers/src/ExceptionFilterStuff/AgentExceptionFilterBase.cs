@@ -1,6 +1,5 @@
 using ApiControllers.SqlServerInformation;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
-using CoreStructure.MultiDatabaseBackup.MultiDbTaskHistory;
 using CoreStructure.Serialization;
 using Helpers.Logging;
 using Microsoft.AspNetCore.Mvc;

@@ -3,7 +3,6 @@ using ApiControllers.ExceptionFilterStuff.ExceptionTypes;
 using ApiControllers.Responses;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
-using CoreStructure.MultiDatabaseBackup.MultiDbTaskHistory;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using ApiControllers.ExceptionFilterStuff;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
-using CoreStructure.MultiDatabaseBackup.MultiDbTaskHistory;
 using CoreStructure.Serialization;
 using Helpers.Logging;
 using Microsoft.AspNetCore.Mvc;
