@@ -90,7 +90,7 @@ namespace ApiControllers.ExceptionFilterStuff
         {
             switch (context.Exception)
             {
-                case ValidationException invalidValidation:
+                case CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling.ValidationException invalidValidation:
                     return new ErrorResponseInformation(400, SpecificErrorResponse.InvalidRequestData(invalidValidation._validationErrors));
             }
             return new ErrorResponseInformation(500, SpecificErrorResponse.InternalError);
