@@ -201,8 +201,8 @@ namespace ApiControllers
         {
             // The type is forced from the route, overriding whatever Type the request body
             // carried.
-            schedule.Type = ScheduleType.SqlServerBackup;
-            var responseSchedule = await AddDatabaseScheduleInternal(schedule, NewScheduleType.SqlServerDb);
+            schedule.Type = ScheduleType.DatabaseSchedule;
+            var responseSchedule = await AddDatabaseScheduleInternal(schedule, NewScheduleType.DbSchedule);
             return new JsonResult(responseSchedule);
         }
         
@@ -210,8 +210,8 @@ namespace ApiControllers
         [Route("database-backup/postgres/schedules")]
         public async Task<IActionResult> AddPostgresSchedule([FromBody]DatabaseSchedule schedule)
         {
-            schedule.Type = ScheduleType.PostgreSqlBackup;
-            var responseSchedule = await AddDatabaseScheduleInternal(schedule, NewScheduleType.PostgreSqlDb);
+            schedule.Type = ScheduleType.PostgresSchedule;
+            var responseSchedule = await AddDatabaseScheduleInternal(schedule, NewScheduleType.PostgresSchedule);
             return new JsonResult(responseSchedule);
         }
 
@@ -219,7 +219,7 @@ namespace ApiControllers
         [Route("database-backup/sql-server/schedules/{id}")]
         public async Task<IActionResult> EditSqlServerSchedule([FromBody]DatabaseScheduleRequest scheduleRequest, Guid id)
         {
-            var responseSchedule = await EditDbScheduleInternal(scheduleRequest, id, NewScheduleType.SqlServerDb);
+            var responseSchedule = await EditDbScheduleInternal(scheduleRequest, id, NewScheduleType.DbSchedule);
             return new JsonResult(responseSchedule);
         }
 
@@ -229,7 +229,7 @@ namespace ApiControllers
         {
             // Despite the generic name, this action edits PostgreSQL schedules only; SQL Server
             // edits go through EditSqlServerSchedule.
-            var responseSchedule = await EditDbScheduleInternal(scheduleRequest, id, NewScheduleType.PostgreSqlDb);
+            var responseSchedule = await EditDbScheduleInternal(scheduleRequest, id, NewScheduleType.PostgresSchedule);
             return new JsonResult(responseSchedule);
         }
 
@@ -295,7 +295,7 @@ namespace ApiControllers
         {
             var schedule = new DatabaseSchedule
             {
-                Type = newScheduleType == NewScheduleType.PostgreSqlDb ? ScheduleType.PostgreSqlBackup : ScheduleType.SqlServerBackup,
+                Type = newScheduleType == NewScheduleType.PostgresSchedule ? ScheduleType.PostgresSchedule : ScheduleType.DatabaseSchedule,
                 AlternatingBackupDifferentialCopies = scheduleRequest.AlternatingBackupDifferentialCopies,
                 AlternatingBackupTriggers = scheduleRequest.AlternatingBackupTriggers,
                 DifferentialBackupTriggers = scheduleRequest.DifferentialBackupTriggers,
