@@ -1,6 +1,5 @@
 using ApiControllers.SqlServerInformation;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
-using CoreStructure.MultiDatabaseBackup.MultiDbTaskHistory;
 using CoreStructure.Serialization;
 using Helpers.Logging;
 using Microsoft.AspNetCore.Mvc;
@@ -91,7 +90,7 @@ namespace ApiControllers.ExceptionFilterStuff
         {
             switch (context.Exception)
             {
-                case ValidationException invalidValidation:
+                case CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling.ValidationException invalidValidation:
                     return new ErrorResponseInformation(400, SpecificErrorResponse.InvalidRequestData(invalidValidation._validationErrors));
             }
             return new ErrorResponseInformation(500, SpecificErrorResponse.InternalError);
