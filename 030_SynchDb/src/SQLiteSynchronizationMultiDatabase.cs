@@ -1,7 +1,5 @@
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
-using CoreStructure.LogicalProgramCore;
 using Helpers;
-using Helpers.Extensions;
 using NLog;
 using Schedules;
 using SynchDb.MultiDatabaseBackup.Impl;

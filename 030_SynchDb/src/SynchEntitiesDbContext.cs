@@ -5,12 +5,10 @@ using System.Threading.Tasks;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
-using Helpers.Asynchrony;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
-using SynchDb.Configuration;
 using SynchDb.Models;
 using SynchDb.Models.NewSchedules;
 
@@ -57,7 +55,7 @@ namespace SynchDb
         public virtual DbSet<RootNode> RootNodes { get; set; }
         public virtual DbSet<ScheduleName> ScheduleNames { get; set; }
         public virtual DbSet<ScheduleTriggers> ScheduleTriggers { get; set; }
-        public virtual DbSet<Schedules> Schedules { get; set; }
+        public virtual DbSet<Models.Schedules> Schedules { get; set; }
         public virtual DbSet<SnapshotUsages> SnapshotUsages { get; set; }
         public virtual DbSet<Snapshots> Snapshots { get; set; }
         public virtual DbSet<SqlserverBackups> SqlserverBackups { get; set; }
@@ -598,7 +596,7 @@ namespace SynchDb
                     .HasForeignKey(d => d.ScheduleId);
             });
 
-            modelBuilder.Entity<Schedules>(entity =>
+            modelBuilder.Entity<Models.Schedules>(entity =>
             {
                 entity.Property(e => e.Id)
                     .HasColumnName("ID")

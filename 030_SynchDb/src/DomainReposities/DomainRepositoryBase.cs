@@ -1,6 +1,5 @@
 using CoreStructure;
 using NLog;
-using SynchDb.Contexts;
 using SynchDb.DomainReposities.Locking;
 using System.Linq.Expressions;
 using SynchDb.Helpers;

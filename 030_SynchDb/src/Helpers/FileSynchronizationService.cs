@@ -1,6 +1,5 @@
 using BaseStructures;
 using CoreStructure;
-using CoreStructure.ApiContracts.ApiRequests.RootNodes;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
@@ -10,7 +9,6 @@ using Helpers;
 using GarraNia.Paths;
 using Microsoft.EntityFrameworkCore;
 using NLog;
-using SynchDb.Contexts;
 using SynchDb.DomainReposities;
 using SynchDb.DomainReposities.FileBackup;
 using SynchDb.DomainReposities.FileSystem;

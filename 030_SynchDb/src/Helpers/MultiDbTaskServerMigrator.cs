@@ -1,7 +1,6 @@
 using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using Microsoft.EntityFrameworkCore;
-using SynchDb.Contexts;
 using SynchDb.DomainReposities.DatabaseBackup;
 using SynchDb.Models;
 using System;

@@ -6,7 +6,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using NLog;
-using SynchDb.Migrations.Scripts;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using CoreStructure.FunctionalSubsystems.Communication.BackupTasks.Enums;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 
 namespace SynchDb.Models {

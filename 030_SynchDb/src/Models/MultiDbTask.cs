@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CoreStructure.FunctionalSubsystems.Communication.BackupTasks.Enums;
 using Communication.BackupTasks.Models;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
 using SynchDb.Models.NewSchedules;

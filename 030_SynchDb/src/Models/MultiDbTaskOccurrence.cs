@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
-using ApiControllers.Status;
+using static ApiControllers.Status;
 using CoreStructure.TransferTasksManagement;
 using NLog;
 

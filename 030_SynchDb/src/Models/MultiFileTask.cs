@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ApiControllers.Enums;
 using Communication.BackupTasks.Models;
 using CoreStructure.ApiContracts.ApiRequests;
-using CoreStructure.ApiContracts.ApiRequests.ModelValidators.Commons;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.ApiContracts.ApiResponses;
 using Helpers.Enums;

@@ -14,9 +14,6 @@ using NLog;
 using SynchDb.MultiDatabaseBackup.Impl;
 using ApiControllers;
 using System.ComponentModel.DataAnnotations;
-using CoreStructure.FunctionalSubsystems.DatabaseBackup.Dto;
-using ApiControllers.FunctionalSubsystems.Schedules;
-using SynchDb.FileSharing.Model;
 
 namespace SynchDb.DomainReposities.DatabaseBackup
 {

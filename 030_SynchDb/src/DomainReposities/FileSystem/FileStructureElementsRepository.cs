@@ -9,14 +9,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using DatabaseCommon.DbStructures;
 using GarraNia.Paths;
 using SynchDb.DomainReposities.Locking;
-using SynchDb.FilesystemStructure;
 using SynchDb.Helpers;
-using SynchDb.Interfaces;
 using SynchDb.Models;
-using SynchDb.SynchDbStructures;
 
 namespace SynchDb.DomainReposities.FileSystem
 {

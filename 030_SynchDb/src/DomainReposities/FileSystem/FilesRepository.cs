@@ -5,14 +5,10 @@ using NLog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DatabaseCommon.DbStructures;
 using GarraNia.Paths;
 using SynchDb.DomainReposities.Locking;
-using SynchDb.FilesystemStructure;
 using SynchDb.Helpers;
-using SynchDb.Interfaces;
 using SynchDb.Models;
-using SynchDb.SynchDbStructures;
 using Microsoft.EntityFrameworkCore;
 
 namespace SynchDb.DomainReposities.FileSystem

@@ -1,7 +1,6 @@
 using ApiControllers;
 using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests;
-using CoreStructure.Database.Enums;
 using NLog;
 using SynchDb.DomainReposities.Locking;
 using SynchDb.Models;

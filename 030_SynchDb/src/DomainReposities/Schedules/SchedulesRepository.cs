@@ -6,7 +6,6 @@ using CoreStructure.FunctionalSubsystems.LocalDBManagement.Exceptions;
 using CoreStructure.HighLevelLogic.Schedules;
 using CoreStructure.TaskScheduler;
 using CoreStructure.TaskScheduler.Exceptions;
-using GarraNia.Implementations;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using NLog;

@@ -2,7 +2,6 @@ using CoreStructure;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using GarraNia.Paths;
 using NLog;
-using SynchDb.Contexts;
 using SynchDb.DomainReposities.Locking;
 using SynchDb.Models;
 using System.Collections.Generic;

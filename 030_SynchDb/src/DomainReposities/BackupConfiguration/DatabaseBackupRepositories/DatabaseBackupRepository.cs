@@ -1,4 +1,3 @@
-using BackupServer.EntityDBClassesAndConfig;
 using System;
 using System.Collections.Generic;
 using System.Linq;

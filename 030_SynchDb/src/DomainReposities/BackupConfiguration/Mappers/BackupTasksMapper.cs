@@ -1,5 +1,4 @@
 using System;
-using CoreStructure.BaseStructures;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using GarraNia.Paths;
