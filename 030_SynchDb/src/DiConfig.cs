@@ -100,8 +100,8 @@ internal class ElementsCache : IElementsCache {
                 HashSet<ISynchronizedElement> children = new HashSet<ISynchronizedElement>();
                 // Only directories get children; files get an empty set, so children are always
                 // found for a cached path.
-                if (pair.Value is CymevelDirectory dir) {
-                    ICollection<CymevelDirectory> childFolders = dir.InverseParent;
+                if (pair.Value is IbardDirectory dir) {
+                    ICollection<IbardDirectory> childFolders = dir.InverseParent;
                     ICollection<CymevelFile> childFiles = dir.Files;
                     //not making databaound collection for performance reasons but union
                     children.UnionWith(childFolders);

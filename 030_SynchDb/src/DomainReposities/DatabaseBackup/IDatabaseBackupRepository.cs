@@ -4,7 +4,6 @@ using ApiControllers;
 using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using SynchDb.Models;
-using static DomainHelpers.ModelEnumMappingHelper;
 
 namespace SynchDb.DomainReposities.DatabaseBackup
 {

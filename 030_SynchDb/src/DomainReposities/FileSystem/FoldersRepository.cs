@@ -23,7 +23,7 @@ namespace SynchDb.DomainReposities.FileSystem
         /// Saves the new folder immediately. The context overload below leaves saving to the
         /// caller.
         /// </summary>
-        public void AddFolder(IMutableSynchronizedFolder elem, CymevelDirectory parent, IDbAccessOptions dbOptions = null)
+        public void AddFolder(IMutableSynchronizedFolder elem, IbardDirectory parent, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {
@@ -39,10 +39,10 @@ namespace SynchDb.DomainReposities.FileSystem
         /// Only adds the folder to the context, without saving, so several adds can share one
         /// SaveChanges.
         /// </summary>
-        public CymevelDirectory AddFolder(CymevelDirectory parent, IBardLocalPath localPath, IBardVisualRemotePath remotePath, DateTime modificationDate, LastTransferStatus lastTransferStatus,
+        public IbardDirectory AddFolder(IbardDirectory parent, IBardLocalPath localPath, IBardVisualRemotePath remotePath, DateTime modificationDate, LastTransferStatus lastTransferStatus,
             SynchronizationStatus status, long revision, long? databaseID, SynchEntitiesDbContext context)
         {
-            IMutableSynchronizedElement elem = new CymevelDirectory();
+            IMutableSynchronizedElement elem = new IbardDirectory();
             elem.LocalPath = localPath;
             elem.RemotePath = remotePath;
             elem.ModificationDate = modificationDate;
@@ -52,11 +52,11 @@ namespace SynchDb.DomainReposities.FileSystem
             elem.Parent = parent;
             elem.DatabaseId = databaseID;
 
-            context.Directories.Add((CymevelDirectory)elem);
-            return (CymevelDirectory)elem;
+            context.Directories.Add((IbardDirectory)elem);
+            return (IbardDirectory)elem;
         }
 
-        public CymevelDirectory AddFolders(CymevelDirectory firstParent, LinkedList<IBardLocalPath> foldersBetweenRootNode, IDbAccessOptions dbOptions = null)
+        public IbardDirectory AddFolders(IbardDirectory firstParent, LinkedList<IBardLocalPath> foldersBetweenRootNode, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {
@@ -75,12 +75,12 @@ namespace SynchDb.DomainReposities.FileSystem
         /// A/B/C] where only A is stored, it creates A/B under A and A/B/C under A/B, both with A's
         /// status, and returns A/B/C. Nothing is saved here; the caller must call SaveChanges.
         /// </summary>
-        public CymevelDirectory AddFolders(CymevelDirectory firstParent, LinkedList<IBardLocalPath> foldersBetweenRootNode, SynchEntitiesDbContext context)
+        public IbardDirectory AddFolders(IbardDirectory firstParent, LinkedList<IBardLocalPath> foldersBetweenRootNode, SynchEntitiesDbContext context)
         {
             // Used only when no folder in the chain is stored yet. New folders then start as
             // Synchronized and hang off firstParent.
             SynchronizationStatus status = SynchronizationStatus.Synchronized; //will be overwriten in almost every cases except for the very first one. but this way we don't have to nullable it...
-            CymevelDirectory lastFoundValidParent = null;
+            IbardDirectory lastFoundValidParent = null;
 
             // Walks backwards from the deepest path so the first hit is the deepest stored folder,
             // which becomes the parent of everything after it.
@@ -99,7 +99,7 @@ namespace SynchDb.DomainReposities.FileSystem
                 nextToCreate = nextToCreate.Previous;
             }
 
-            CymevelDirectory parentToUse;
+            IbardDirectory parentToUse;
 
             // A non-null node here means the loop stopped on a stored folder, so
             // lastFoundValidParent is set.
@@ -134,7 +134,7 @@ namespace SynchDb.DomainReposities.FileSystem
             return parentToUse;
         }
 
-        public CymevelDirectory GetFolder(IBardPath path, SynchEntitiesDbContext dbContext)
+        public IbardDirectory GetFolder(IBardPath path, SynchEntitiesDbContext dbContext)
         {
             return dbContext.Directories.
                 Include(d => d.Files).
@@ -142,7 +142,7 @@ namespace SynchDb.DomainReposities.FileSystem
                 Include(d => d.InverseParent).
                 FirstOrDefault(PathsHelper.Directory(path));
         }
-        public CymevelDirectory GetFolder(IBardPath path, IDbAccessOptions dbOptions = null)
+        public IbardDirectory GetFolder(IBardPath path, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {
@@ -192,7 +192,7 @@ namespace SynchDb.DomainReposities.FileSystem
         /// Finds a folder at a given path without loading its FileData objects in memory.
         /// </summary>
         /// <param name="path">path of the directory we need to return</param>
-        public CymevelDirectory GetFolderWithoutFiles(IBardPath path, IDbAccessOptions dbOptions = null)
+        public IbardDirectory GetFolderWithoutFiles(IBardPath path, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
             {
@@ -206,7 +206,7 @@ namespace SynchDb.DomainReposities.FileSystem
         /// Unlike the Add methods, this saves immediately, which also commits any other pending
         /// changes on the same context.
         /// </summary>
-        public void RemoveDirectory(CymevelDirectory dirToRemove, SynchEntitiesDbContext dbContext)
+        public void RemoveDirectory(IbardDirectory dirToRemove, SynchEntitiesDbContext dbContext)
         {
             dbContext.Directories.Remove(dirToRemove);
             dbContext.SaveChanges();
@@ -229,7 +229,7 @@ namespace SynchDb.DomainReposities.FileSystem
                 {
                     // The parent is read before removal so the walk can continue upward.
                     var parent = dir.Parent;
-                    db.Directories.Remove(dir as CymevelDirectory);
+                    db.Directories.Remove(dir as IbardDirectory);
                     dir = parent;
                     toReturn++;
                 }
@@ -283,7 +283,7 @@ namespace SynchDb.DomainReposities.FileSystem
         /// expr is a Func rather than an expression, so Where is applied in memory. Every
         /// directory, with its files and children, is loaded from the database before filtering.
         /// </summary>
-        private IEnumerable<CymevelDirectory> LoadFoldersRaw(Func<CymevelDirectory, bool> expr, IDbAccessOptions dbOptions)
+        private IEnumerable<IbardDirectory> LoadFoldersRaw(Func<IbardDirectory, bool> expr, IDbAccessOptions dbOptions)
         {
             return GetContext(dbOptions).
                     Directories.

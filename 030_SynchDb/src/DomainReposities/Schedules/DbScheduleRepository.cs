@@ -11,6 +11,8 @@ using SynchDb.Models.NewSchedules;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TriggerType = SynchDb.Models.NewSchedules.TriggerType;
+using NewScheduleType = CoreStructure.TaskScheduler.Enums.NewScheduleType;
 
 namespace SynchDb.DomainReposities.Schedules
 {

@@ -13,6 +13,7 @@ using CoreStructure.TaskScheduler.Exceptions;
 using CoreStructure.TaskScheduler.Enums;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
+using NewScheduleType = CoreStructure.TaskScheduler.Enums.NewScheduleType;
 
 namespace SynchDb.DomainReposities.Schedules
 {

@@ -3,6 +3,7 @@ using CoreStructure;
 using CoreStructure.TaskScheduler;
 using SynchDb.Models.NewSchedules;
 using Schedule = CoreStructure.TaskScheduler.Schedule;
+using TriggerType = SynchDb.Models.NewSchedules.TriggerType;
 
 namespace SynchDb.DomainReposities.Schedules
 {

@@ -7,6 +7,8 @@ using CoreStructure.TaskScheduler;
 using CoreStructure.TaskScheduler.Enums;
 using SynchDb.Models.NewSchedules;
 using Schedule = CoreStructure.TaskScheduler.Schedule;
+using TriggerType = SynchDb.Models.NewSchedules.TriggerType;
+using NewScheduleType = CoreStructure.TaskScheduler.Enums.NewScheduleType;
 
 namespace SynchDb.DomainReposities.Schedules
 {

@@ -16,6 +16,7 @@ using Schedules.WindowsSchedules;
 using SynchDb.DomainReposities.Locking;
 using SynchDb.Models;
 using SynchDb.Models.NewSchedules;
+using TriggerType = SynchDb.Models.NewSchedules.TriggerType;
 
 namespace SynchDb.DomainReposities.Schedules
 {

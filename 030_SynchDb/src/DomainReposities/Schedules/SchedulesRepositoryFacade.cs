@@ -15,6 +15,8 @@ using Schedules.Schedules;
 using SynchDb.DomainReposities.Locking;
 using SynchDb.Models;
 using SynchDb.Models.NewSchedules;
+using TriggerType = SynchDb.Models.NewSchedules.TriggerType;
+using NewScheduleType = CoreStructure.TaskScheduler.Enums.NewScheduleType;
 
 namespace SynchDb.DomainReposities.Schedules
 {

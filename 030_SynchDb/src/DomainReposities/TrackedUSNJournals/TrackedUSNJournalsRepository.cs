@@ -66,7 +66,7 @@ namespace SynchDb.DomainReposities.TrackedUSNJournals
         /// <summary>
         /// Loads every tracked journal, keyed by ID, each time it is called.
         /// </summary>
-        public Dictionary<long, TrackedUsnjournals> TrackedUsnJournalDict(Contexts.SynchEntitiesDbContext dbContext)
+        public Dictionary<long, TrackedUsnjournals> TrackedUsnJournalDict(SynchEntitiesDbContext dbContext)
         {
 
             return dbContext.TrackedUSNJournals.ToDictionary(x => x.ID);
