@@ -2,7 +2,6 @@ using CoreStructure;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using GarraNia.Paths;
 using NLog;
-using SynchDb.Contexts;
 using SynchDb.DomainReposities.Locking;
 using SynchDb.Models;
 using System.Collections.Generic;
@@ -67,7 +66,7 @@ namespace SynchDb.DomainReposities.TrackedUSNJournals
         /// <summary>
         /// Loads every tracked journal, keyed by ID, each time it is called.
         /// </summary>
-        public Dictionary<long, TrackedUsnjournals> TrackedUsnJournalDict(Contexts.SynchEntitiesDbContext dbContext)
+        public Dictionary<long, TrackedUsnjournals> TrackedUsnJournalDict(SynchEntitiesDbContext dbContext)
         {
 
             return dbContext.TrackedUSNJournals.ToDictionary(x => x.ID);
