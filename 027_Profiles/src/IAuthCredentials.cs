@@ -1,4 +1,4 @@
-namespace Profiles
+namespace Profiles.Interfaces
 {
     /// <summary>
     /// Common view of a saved login; Sid is read-only, while login, account hash and account id can

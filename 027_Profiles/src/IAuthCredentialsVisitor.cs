@@ -1,4 +1,4 @@
-namespace Profiles
+namespace Profiles.Interfaces
 {
     /// <summary>
     /// Double dispatch over credential kinds; each Accept override calls the method for its own

@@ -1,4 +1,4 @@
-namespace Profiles
+namespace Profiles.Interfaces
 {
     /// <summary>
     /// Credentials for single-sign-on logins, carrying the current and previous alternative value.

@@ -1,7 +1,10 @@
+using CoreStructure.ApiContracts.ApiRequests.Settings;
+using CoreStructure.ApiContracts.ApiResponses.Settings;
+using Profiles.DTOs;
 using Profiles.Models;
 using System.Collections.Generic;
 
-namespace Profiles
+namespace Profiles.Interfaces
 {
     /// <summary>
     /// Store for saved profiles, groups, tokens, client tokens and settings in the local profile
@@ -12,8 +15,6 @@ namespace Profiles
         IList<IAuthCredentials> GetProfiles(string guiSid);
         void SetAutoLoginService( string userLogin, string groupHash, bool autoLogin );
         IAuthCredentials[] GetDefaultUsers();
-        IAuthCredentials GetDefaultUser(string userSid);
-        bool AutoLogService(string userHash);
         /// <summary>
         /// alternativeLogin is optional and defaults to null.
         /// </summary>
@@ -23,14 +24,13 @@ namespace Profiles
         /// </summary>
         void RemoveCredentialsByLogin(string login, string sid, bool removeDir = false );
         void SaveAlt(string login, string ssoUserHash, string alt, string oldAlt, long accountId);
-        void AddGroup(IAuthCredentials credentialsUsedForLogin);
+        void RemoveCredentialsByUserHash(string userHash);
         string GetAlt(string credentialsLogin);
         string GetOldAlt(string login);
-        void MigrateUserProfileHash(string profileHash, string oldProfileHash, IAuthCredentials credentials, string alternativeLogin);
-        void AddToken(string groupHash, string token, string device);
+        void AddToken(string groupHash, string ssoUserHash, string token, string device);
         IAuthCredentials FindCredentials(string token);
         bool VerifyRemoteApiAccess(string login);
-        void SetRemoteApiAccessForGroup(string groupHash, bool remoteAccess);
+        void SetRemoteApiAccessForGroup(string groupHash, string ssoUserHash, bool remoteAccess);
         /// <summary>
         /// Exposes the shared context; callers are expected to hold ProfilesEntitiesLock while
         /// using it.
@@ -43,12 +43,17 @@ namespace Profiles
         /// </summary>
         void DbLockedResistantSaveAction();
         void SaveClientToken(string clientToken, string accountHash, string SSOUserHash);
-        bool FindClientToken(string clientToken, string accountHash);
-        string FindAccountHashByClientToken(string clientToken);
+        bool FindClientToken(string clientToken, UserIdentity user);
         IAuthCredentials FindCredentialsByClientToken(string clientToken);
         void RemoveUserProfile(string token);
         UserProfileInfo GetProfileInfo(string clientToken);
         Settings GetSettings();
         void SetAutoUpdateOption(bool autoUpdate);
+        string GetIsPinSetFlag(long userId);
+        AppLockSettings GetAppLockSettings(long userId);
+        void DecreaseRemainingAttempts(long userId);
+        void ResetRemainingAttempts(long userId);
+        string GetPin(long userId);
+        void SetPin(long userId, string userHash, SetPinRequest setPinRequest);
     }
 }

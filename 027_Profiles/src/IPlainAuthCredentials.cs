@@ -1,4 +1,4 @@
-namespace Profiles
+namespace Profiles.Interfaces
 {
     /// <summary>
     /// Password is kept as a char array rather than a string so its characters can be overwritten

@@ -2,7 +2,7 @@ using Communication;
 using Communication.SpringApi;
 using Communication.SpringApi.Responses;
 using Helpers;
-using Profiles;
+using Profiles.Interfaces;
 using System;
 using System.Threading.Tasks;
 

@@ -14,7 +14,7 @@ namespace Dalnerix.SSO.Client.Communication
         /// <returns></returns>
         public IRestRequest CreateRidRequest()
         {
-            return CreateRequest("/authenticate/rid", Method.GET);
+            return CreateRequest("/authenticate/rid", RestSharp.Method.GET);
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace Dalnerix.SSO.Client.Communication
         public IRestRequest CreateGetProfileRequest(string tgt, string rid)
         {
             // Passes tgt and rid as query parameters on every authenticated call.
-            return CreateRequest("/profile/", Method.GET)
+            return CreateRequest("/profile/", RestSharp.Method.GET)
                 .AddQueryParameter("tgt", tgt)
                 .AddQueryParameter("rid", rid);
         }
@@ -39,7 +39,7 @@ namespace Dalnerix.SSO.Client.Communication
         /// <returns></returns>
         public IRestRequest CreateGetAvatarRequest(string ssoHash, int avatarSize)
         {
-            return CreateRequest("/avatar/{ssoHash}/{size}/", Method.GET)
+            return CreateRequest("/avatar/{ssoHash}/{size}/", RestSharp.Method.GET)
                 .AddUrlSegment("ssoHash", ssoHash)
                 .AddUrlSegment("size", avatarSize.ToString());
         }
@@ -50,7 +50,7 @@ namespace Dalnerix.SSO.Client.Communication
         /// </summary>
         public IRestRequest CreateGetAvatarRequest(string userHash, int avatarSize, DateTime lastModified)
         {
-            return CreateRequest("/avatar/{ssoHash}/{size}/", Method.GET)
+            return CreateRequest("/avatar/{ssoHash}/{size}/", RestSharp.Method.GET)
                 .AddUrlSegment("ssoHash", userHash)
                 .AddUrlSegment("size", avatarSize.ToString())
                 .AddHeader("If-Modified-Since", lastModified.ToUniversalTime().ToString("r"));
@@ -60,7 +60,7 @@ namespace Dalnerix.SSO.Client.Communication
         {
             // Adds the multipart Content-Type header explicitly, and AlwaysMultipartFormData
             // forces a multipart body even when there is only one file.
-            var request = CreateRequest("/avatar/", Method.POST)
+            var request = CreateRequest("/avatar/", RestSharp.Method.POST)
                 .AddQueryParameter("tgt", tgt)
                 .AddQueryParameter("rid", rid)
                 .AddHeader("Content-Type", "multipart/form-data");
@@ -73,7 +73,7 @@ namespace Dalnerix.SSO.Client.Communication
 
         public IRestRequest CreateDeleteAvatarRequest(string tgt, string rid)
         {
-            var request = CreateRequest("/avatar/", Method.DELETE)
+            var request = CreateRequest("/avatar/", RestSharp.Method.DELETE)
                 .AddQueryParameter("tgt", tgt)
                 .AddQueryParameter("rid", rid);
 

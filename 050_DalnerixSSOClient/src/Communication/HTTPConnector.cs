@@ -30,7 +30,7 @@ namespace Dalnerix.SSO.Client.Communication
             // Each call opens its own connection, so no pooled connection is shared between calls.
             request.KeepAlive = false;
             _connectorLog.DebugFormat("REQ [KeepAlive = {0}]", request.KeepAlive);
-            request.Method = invocationSignature.Method == HTTPCallType.HTTPCallTypePOST ? "POST" : "GET";
+            request.Method = invocationSignature.Method == Method.Post ? "POST" : "GET";
             // When the signature gives no content type, the body is sent as UTF-8 form data.
             request.ContentType = !string.IsNullOrEmpty(invocationSignature.ContentType) ? invocationSignature.ContentType : "application/x-www-form-urlencoded;charset=utf-8";
             _connectorLog.DebugFormat("REQ [ContentType = {0}]", request.ContentType);

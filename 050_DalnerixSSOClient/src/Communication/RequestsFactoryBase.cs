@@ -11,7 +11,7 @@ namespace Dalnerix.SSO.Client.Communication
         /// The path must be relative, because RestClient resolves it against its BaseUrl. An
         /// absolute path makes the Uri constructor throw.
         /// </summary>
-        protected IRestRequest CreateRequest(string path, Method method = Method.GET)
+        protected IRestRequest CreateRequest(string path, RestSharp.Method method = RestSharp.Method.GET)
         {
             return new RestRequest(new Uri(path, UriKind.Relative), method);
         }

@@ -22,7 +22,7 @@ namespace Dalnerix.SSO.Client.Communication
                 },
             });
 
-            return CreateRequest("pre-login-alt", Method.POST)
+            return CreateRequest("pre-login-alt", RestSharp.Method.POST)
                 .AddParameter("application/json", json, ParameterType.RequestBody);
         }
 
@@ -47,7 +47,7 @@ namespace Dalnerix.SSO.Client.Communication
                 }
             });
 
-            return CreateRequest("login-alt", Method.POST)
+            return CreateRequest("login-alt", RestSharp.Method.POST)
                 .AddParameter("application/json", json, ParameterType.RequestBody);
         }
         
@@ -55,7 +55,7 @@ namespace Dalnerix.SSO.Client.Communication
         {
             // Builds the relative path ga/{serviceName}. serviceName is inserted without URL
             // escaping.
-            return CreateRequest($"{"ga"}/{serviceName}", Method.GET);
+            return CreateRequest($"{"ga"}/{serviceName}", RestSharp.Method.GET);
         }
     }
 }
