@@ -4,6 +4,7 @@ using CoreStructure.Serialization;
 using NLog;
 using System;
 using System.Net.Http;
+using IHttpClientFactory = System.Net.Http.IHttpClientFactory;
 using Communication.Communication;
 
 namespace Communication

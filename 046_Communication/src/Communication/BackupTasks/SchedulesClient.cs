@@ -9,6 +9,7 @@ using Schedules.Enums;
 using Schedules.Schedules;
 using System;
 using System.Net.Http;
+using IHttpClientFactory = System.Net.Http.IHttpClientFactory;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
 

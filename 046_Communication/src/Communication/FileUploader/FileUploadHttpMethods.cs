@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using IHttpClientFactory = System.Net.Http.IHttpClientFactory;
 using System.Threading;
 using System.Threading.Tasks;
 using Communication.Communication;

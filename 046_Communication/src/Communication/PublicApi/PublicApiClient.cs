@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using IHttpClientFactory = System.Net.Http.IHttpClientFactory;
 using System.Threading.Tasks;
 using Communication.Communication;
 using Communication.Exceptions;

@@ -1,5 +1,6 @@
 using System;
 using System.Net.Http;
+using IHttpClientFactory = System.Net.Http.IHttpClientFactory;
 using System.Threading.Tasks;
 using Communication.Communication;
 using Communication.SpringApi.Responses;

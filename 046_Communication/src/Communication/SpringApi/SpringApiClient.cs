@@ -1,4 +1,5 @@
 using System.Net.Http;
+using IHttpClientFactory = System.Net.Http.IHttpClientFactory;
 using System.Threading.Tasks;
 using Communication.Communication;
 using Communication.SpringApi.Responses;
