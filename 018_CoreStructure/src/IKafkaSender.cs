@@ -1,4 +1,3 @@
-using CoreStructure.FunctionalSubsystems.OutgoingPacketQueue;
 using System.Threading;
 
 namespace CoreStructure

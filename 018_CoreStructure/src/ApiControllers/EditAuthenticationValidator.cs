@@ -1,8 +1,6 @@
 using ApiControllers.Requests;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
-using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling.StringLookup;
-using Helpers.Resources;
 
 namespace ApiControllers
 {

@@ -2,18 +2,13 @@ using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using System;
 using System.ComponentModel.DataAnnotations;
 
-using static Helpers.ArrayHelpers;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
-using Backup_Manager.ApiController.ProvideBackupTaskCommands;
-using CoreStructure.MultiDatabaseBackup.Source.BackupTask.Schedule;
 using GarraNia.Paths;
-using static Errors.ErrorMessageFactory;
 using ApiControllers.Requests;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
 using Newtonsoft.Json;
 using CoreStructure.ApiContracts.ApiResponses;
 using CoreStructure;
-using MultiBackupTask.NotifyServices;
 using System.Collections.Immutable;
 using CoreStructure.MultiTaskTransferInformation.Model;
 using CoreStructure.TransferTasksManagement;

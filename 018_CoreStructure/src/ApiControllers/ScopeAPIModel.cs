@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 
-using static Helpers.EnumHelper;
 using ApiControllers.Requests;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
 using CoreStructure.ApiContracts.ApiResponses;
@@ -11,7 +10,6 @@ using CoreStructure.TransferTasksManagement;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using Newtonsoft.Json;
 using CoreStructure;
-using static Helpers.ArrayHelpers;
 
 namespace ApiControllers
 {

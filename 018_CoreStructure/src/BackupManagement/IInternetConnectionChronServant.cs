@@ -1,7 +1,6 @@
 using CoreStructure;
 using NLog;
 using NLog.LayoutRenderers.Wrappers;
-using CoreStructure.ApplicationProfileManagement.ProfileScopeSubsystem;
 
 namespace BackupManagement
 {

@@ -1,5 +1,4 @@
 using GarraNia.Paths.LocalPaths;
-using GarraNia.Paths.VirtualPaths;
 
 namespace BaseStructures
 {

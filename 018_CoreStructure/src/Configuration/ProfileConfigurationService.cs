@@ -1,4 +1,3 @@
-using ProfileConfigurationInterfaces;
 
 namespace CoreStructure.Configuration
 {

@@ -1,9 +1,7 @@
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.CachedFileSystem;
 using Helpers;
-using Helpers.Settings;
 using GarraNia.Paths;
-using CoreStructure.ApiControllers;
 
 namespace CoreStructure.HighLevelLogic
 {

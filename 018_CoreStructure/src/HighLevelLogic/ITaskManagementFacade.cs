@@ -4,16 +4,10 @@ using CoreStructure;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
-using BaseStructures.Env;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
-using CoreStructure.FunctionalSubsystems.LocalLogging;
-using CoreStructure.FunctionalSubsystems.ServiceClients;
 using CoreStructure.HighLevel;
-using HelperClasses;
-using CoreStructure.HighLevelLogic.BackgroundSynchronization;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
 using CoreStructure.ServiceModels.FileBackup;
-using CoreStructure.Shared;
 using CoreStructure.TaskScheduler;
 
 namespace CoreStructure.HighLevelLogic

@@ -1,6 +1,5 @@
 using CoreStructure.MultiDatabaseBackup.Models;
 using CoreStructure.FunctionalSubsystems.Crypt;
-using CoreStructure.FunctionalSubsystems.IBardFS.Location;
 using System.Threading.Tasks;
 using MSSqlServerBackup;
 using System.Threading;

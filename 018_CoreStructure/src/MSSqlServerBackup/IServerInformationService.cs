@@ -1,17 +1,11 @@
 using ApiControllers.Requests;
 using CoreStructure.ApiContracts.ApiRequests;
-using CoreStructure.ApiContracts.ApiRequests.Task.Database;
-using CoreStructure.ApiContracts.Common;
 using CoreStructure.FunctionalSubsystems.Crypt;
-using CoreStructure.FunctionalSubsystems.IBardFS.HelperClasses.IoFilters;
-using CoreStructure.FunctionalSubsystems.SmoServerFactory;
-using CoreStructure.SqlRepository;
 using GarraNia.Models;
 using GarraNia.Paths;
 using Microsoft.SqlServer.Management.Smo;
 using NLog;
 using System;
-using ZstdNetCompressor;
 using CoreStructure.MultiDatabaseBackup;
 using System.Threading.Tasks;
 using ApiControllers.Responses;

@@ -1,5 +1,4 @@
 using CoreStructure.MultiTaskTransferInformation.Model;
-using SynchDb.Entity.Multi_Db_Task;
 using System;
 using System.Threading.Tasks;
 

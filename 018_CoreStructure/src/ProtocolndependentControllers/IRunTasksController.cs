@@ -1,5 +1,4 @@
 using CoreStructure.ProtocolndependentControllers.Models;
-using CoreStructure.ProtocolndependentControllers.Responses;
 using CoreStructure.TaskScheduler;
 using MSSqlServerBackup;
 using RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed;

@@ -1,6 +1,4 @@
 using System.IO;
-using RsyncWrapper;
-using RsyncWrapper.RsyncOperation;
 
 namespace CoreStructure.TransferTasksManagement
 {

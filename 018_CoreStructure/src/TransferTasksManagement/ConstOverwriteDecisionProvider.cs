@@ -1,4 +1,3 @@
-using RsyncWrapper;
 
 namespace CoreStructure.TransferTasksManagement
 {

@@ -1,10 +1,7 @@
 using System;
 using System.Net.NetworkInformation;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
-using CoreStructure.FunctionalSubsystems.FileBackup.Managers.CreatedNodeStructure.NodeProccesingActions;
-using CoreStructure.FunctionalSubsystems.FileBackup.Managers.CreatedNodeStructure.NodeProccesingActions.RelativePathBasedProcessing.RelativePathStreamingRsync;
 using CoreStructure.MultiTaskTransferInformation;
-using RsyncWrapper;
 
 namespace CoreStructure.TransferTasksManagement
 {

@@ -1,9 +1,4 @@
 using System;
-using CoreStructure.DownloadVerification.Exceptions;
-using CoreStructure.MultiDatabaseBackup.Exceptions;
-using CoreStructure.Repositories.TransferLogRepositories;
-using CoreStructure.RSyncLibTranslations;
-using CoreStructure.SafeProcess;
 using GarraNia.Paths;
 
 namespace CoreStructure.TransferTasksManagement

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BaseStructures;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
-using CoreStructure.ProgressBar;
 using CoreStructure.RemoteCommunication;
 
 namespace CoreStructure.TransferTasksManagement

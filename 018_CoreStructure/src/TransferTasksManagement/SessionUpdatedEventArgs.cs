@@ -1,6 +1,3 @@
-using CoreStructure.FunctionalSubsystems.FileBackup.Managers.CreatedNodeStructure.CreationRelatedStructure;
-using CoreStructure.FunctionalSubsystems.FileBackup.Managers.CreatedNodeStructure.NodeProccesingActions;
-using CoreStructure.FunctionalSubsystems.FileBackup.Managers.CreatedNodeStructure.NodeProccesingActions.Interfaces;
 using CoreStructure.MultiTaskTransferInformation;
 using Helpers;
 using System;

@@ -1,4 +1,3 @@
-using CoreStructure.FunctionalSubsystems.WindowsUserInpersonationRunner;
 using Helpers;
 using Microsoft.Win32.SafeHandles;
 using System;

@@ -1,5 +1,4 @@
 using CoreStructure.ApiContracts.ApiResponses;
-using CoreStructure.MultiDatabaseBackup.DatabaseStuff.Entities;
 
 namespace CoreStructure.ApiContracts.ApiRequests
 {

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ApiControllers.Requests;
-using CoreStructure.Database.MsSql;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
 

@@ -1,6 +1,6 @@
 namespace CoreStructure.ApiContracts.ApiResponses
 {
-    public class BackupTypeInformation
+    public partial class BackupTypeInformation
     {
         public readonly BackupTypeEnum Type;
         public readonly BackupSubtypeEnum Subtype;

@@ -1,6 +1,5 @@
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.MultiBackupTask.State.Model;
-using CoreStructure.MultiDatabaseBackup.DatabaseStuff.Entities;
 using System;
 
 namespace CoreStructure.ApiContracts.ApiResponses

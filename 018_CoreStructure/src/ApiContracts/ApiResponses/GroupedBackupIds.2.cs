@@ -7,17 +7,9 @@ namespace CoreStructure.ApiContracts.ApiResponses
     /// <summary>
     /// Database and file backup ids split into two groups.
     /// </summary>
-    public class GroupedBackupIds
+    public partial class GroupedBackupIds
     {
-        /// <summary>
-        /// Keeps the given lists without copying them, so later changes by the caller show through.
-        /// </summary>
-        public GroupedBackupIds(List<Guid> databaseBackupIds, List<Guid> fileBackupIds)
-        {
-            DatabaseBackupIds = databaseBackupIds;
-            FileBackupIds = fileBackupIds;
-        }
-        public IList<Guid> DatabaseBackupIds { get; }
-        public IList<Guid> FileBackupIds { get; }
+        public IList<Guid> DatabaseBackupIds => MultiDbBackupApiIds;
+        public IList<Guid> FileBackupIds => RemoteFileBackupIds;
     }
 }

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace CoreStructure.ApiContracts.ApiResponses
 {
-    public class GroupedBackupIds
+    public partial class GroupedBackupIds
     {
         public readonly List<Guid> MultiDbBackupApiIds;
         public readonly List<Guid> RemoteFileBackupIds;

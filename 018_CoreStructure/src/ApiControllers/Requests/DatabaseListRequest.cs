@@ -1,4 +1,3 @@
-using ApiControllers.Requests.Validators.EditTask;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 
 namespace ApiControllers.Requests

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using CoreStructure.ApiContracts.ApiRequests;
-using CoreStructure.ApiControllers;
 
 namespace CoreStructure.HighLevelLogic.RestoreFiles
 {

@@ -1,7 +1,5 @@
 using System.Threading.Tasks;
 using CoreStructure.ApiContracts.ApiRequests;
-using CoreStructure.ApiContracts.ApiResponses.SubTree;
-using CoreStructure.Shared;
 
 namespace CoreStructure.HighLevelLogic.RestoreFiles
 {

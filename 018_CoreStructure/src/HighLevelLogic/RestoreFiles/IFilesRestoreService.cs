@@ -3,21 +3,13 @@ using System;
 using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
-using HelperStructures;
 using NLog;
-using CoreStructure.EncryptionUtils;
 using CoreStructure.ProtocolndependentControllers;
 using CoreStructure.HighLevelLogic.RestoreFiles.Enums;
 using GarraNia.Models;
 using GarraNia.Paths;
-using CoreStructure.Helpers;
-using static CoreStructure.HighLevelLogic.RestoreFiles.FilesRestoreEnumerationsObserver;
 using CoreStructure.RemoteCommunication;
-using GarraNia.GetData;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
-using CoreStructure.FunctionalSubsystems.DatabaseBackup.Restore;
-using CoreStructure.PostgreSQLBackup.Restore;
-using CoreStructure.FunctionalSubsystems.IBardFS;
 using CoreStructure.FunctionalSubsystems.Crypt;
 
 namespace CoreStructure.HighLevelLogic.RestoreFiles

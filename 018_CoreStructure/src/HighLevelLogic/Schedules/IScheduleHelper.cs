@@ -1,15 +1,11 @@
 using BaseStructures;
-using CoreStructure.Common.Helpers;
 using CoreStructure.TaskScheduler;
-using CoreStructure.FunctionalSubsystems.IBardFS.Location;
 using System;
 using System.Threading.Tasks;
 using CoreStructure.ApiContracts;
 using CoreStructure.HighLevelLogic.TasksHelpers;
 using S = Schedules;
-using CoreStructure.RemoteCommunication.Dto;
 using CoreStructure.RemoteCommunication;
-using CoreStructure.SqlRepository;
 using Schedules.Enums;
 
 namespace CoreStructure.HighLevelLogic.Schedules

@@ -1,14 +1,6 @@
-using Schedules.Contracts;
-using Schedules.Statuses;
-using Schedules.Triggers;
-using CoreStructure.Common.Helpers;
 using CoreStructure.TaskScheduler;
-using Schedules.Entities;
 using S = Schedules;
 using Schedules.Schedules;
-using CoreStructure.TasksHelpers;
-using CoreStructure.FunctionalSubsystems.TasksHelpers;
-using CoreStructure.MSSqlServerBackup.Interfaces;
 using CoreStructure.MultiDatabaseBackup;
 
 namespace CoreStructure.HighLevelLogic.Schedules

@@ -1,35 +1,17 @@
 using CoreStructure.ApiContracts;
-using CoreStructure.FunctionalSubsystems.TasksHelpers;
 using CoreStructure.TaskScheduler;
-using Ibms.Entity.Schedules;
-using Schedules.Entities;
 using Schedules.Schedules;
-using Schedules.Statuses;
 using S = Schedules;
 using System;
 using System.Collections.Generic;
-using CoreStructure.ApiControllers;
 using System.Threading.Tasks;
 using CoreStructure.MultiTaskTransferInformation.Model;
-using CoreStructure.SYNCHDB;
-using HelperStructures;
-using CoreStructure.TaskScheduler.SchedulesManagement;
 using CoreStructure.TaskScheduler.Enums;
-using static CoreStructure.HighLevelLogic.Schedules.ScheduleService;
-using CoreStructure.FunctionalSubsystems.IBardFS.Triggers;
 using CoreStructure.ProtocolndependentControllers;
-using CoreStructure.Helpers;
-using CoreStructure.FunctionalSubsystems.IBardFS.HelperClasses.AtTime;
-using RSyncLib.DataPackages.StartTask;
-using CoreStructure.FunctionalSubsystems.IBardFS.ReadWrite;
-using CoreStructure.FunctionalSubsystems.IBardFS.Location;
 using CoreStructure.RemoteCommunication;
 using CoreStructure.HighLevelLogic.TasksHelpers;
-using CoreStructure.RemoteCommunication.Dto;
 using BaseStructures;
-using Ibms.Entity.Schedules.Enums;
 using CoreStructure.HighLevelLogic.Schedules;
-using CoreStructure.SqlRepository;
 
 namespace CoreStructure.HighLevelLogic.Schedules
 {

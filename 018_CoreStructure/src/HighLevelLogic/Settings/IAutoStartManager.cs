@@ -1,11 +1,5 @@
-using CoreStructure.Common.Helpers;
-using CoreStructure.ApiContracts.InteractionWitnLocalSystem;
-using IBardUtils;
 using CoreStructure.ApiContracts;
-using CoreStructure.Helpers;
-using CoreStructure.FunctionalSubsystems.IBardSettings;
 using Microsoft.Win32.TaskScheduler;
-using CoreStructure.FunctionalSubsystems.IBardFS.ReadWrite;
 
 namespace CoreStructure.HighLevelLogic.Settings
 {

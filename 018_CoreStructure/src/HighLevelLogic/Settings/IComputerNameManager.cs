@@ -1,14 +1,8 @@
-using CoreStructure.ApiContracts.InteractionWitnLocalSystem;
 using CoreStructure.HighLevelLogic.Settings;
 using CoreStructure.ApiContracts;
-using CoreStructure.Helpers;
-using CoreStructure.HighLevelLogic.RemoteCommunication;
-using CoreStructure.FunctionalSubsystems.IBardSettings;
 using Microsoft.Win32.TaskScheduler;
-using GarraNia.Authorization;
 using CoreStructure.RemoteCommunication;
 using CoreStructure.RemoteCommunication.Actions;
-using CoreStructure.SqlRepository;
 
 namespace CoreStructure.HighLevelLogic.Settings
 {

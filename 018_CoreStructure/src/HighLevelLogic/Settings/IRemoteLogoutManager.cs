@@ -1,7 +1,4 @@
-using CoreStructure.ApiContracts.InteractionWitnLocalSystem;
 using CoreStructure.ApiContracts;
-using CoreStructure.Helpers;
-using CoreStructure.FunctionalSubsystems.IBardSettings;
 using Microsoft.Win32.TaskScheduler;
 using CoreStructure.RemoteCommunication;
 using CoreStructure.RemoteCommunication.Actions;

@@ -1,7 +1,5 @@
-using CoreStructure.ApiContracts.InteractionWitnLocalSystem;
 using CoreStructure.HighLevelLogic.Settings;
 using CoreStructure.ApiContracts;
-using CoreStructure.Helpers;
 using CoreStructure.RemoteCommunication;
 
 namespace CoreStructure.HighLevelLogic.Settings

@@ -1,8 +1,5 @@
 using System;
 using CoreStructure.ApiContracts.ApiRequests.Settings;
-using CoreStructure.FunctionalSubsystems.IBardSettings;
-using CoreStructure.FunctionalSubsystems.ObjectPool;
-using RSyncLib.ObjectPool;
 
 namespace CoreStructure.HighLevelLogic.Settings
 {

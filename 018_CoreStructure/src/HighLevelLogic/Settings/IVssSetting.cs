@@ -1,8 +1,4 @@
 using CoreStructure.ApiContracts;
-using CoreStructure.FunctionalSubsystems.Settings;
-using CoreStructure.ApiContracts.InteractionWitnLocalSystem;
-using CoreStructure.FunctionalSubsystems.IBardSettings;
-using CoreStructure.SqlRepository;
 
 namespace CoreStructure.HighLevelLogic.Settings
 {

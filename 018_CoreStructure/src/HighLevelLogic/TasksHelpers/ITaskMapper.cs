@@ -1,10 +1,6 @@
 using ApiControllers.Requests;
-using Ibms.Entity.Multi_Db_Task;
-using CoreStructure.Common.Helpers;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
-using CoreStructure.FunctionalSubsystems.TasksHelpers;
 using CoreStructure.ProtocolndependentControllers;
-using SynchDb.Entity.Multi_Db_Task;
 using System;
 using System.Threading.Tasks;
 using CoreStructure.ApiContracts.ApiRequests.FileBackup;

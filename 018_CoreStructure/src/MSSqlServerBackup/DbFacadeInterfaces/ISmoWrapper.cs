@@ -1,18 +1,12 @@
 using CoreStructure.MultiDatabaseBackup.Models;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
-using CoreStructure.FunctionalSubsystems.ObjectPool;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
-using CoreStructure.SqlRepository;
-using Ibms.Entity.Multi_Db_Task;
 using Microsoft.SqlServer.Management.Smo;
-using SynchDb.Entity.Multi_Db_Task;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using CoreStructure.CompressionArchiving.Zstd;
 using CoreStructure.ApiContracts.ApiRequests;
-using static MSSqlServerBackup.SmoWrapper;
 
 namespace CoreStructure.MSSqlServerBackup.DbFacadeInterfaces
 {

@@ -1,5 +1,4 @@
 using CoreStructure.TaskScheduler;
-using CoreStructure.FunctionalSubsystems.IBardFS.ReadWrite;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using System;

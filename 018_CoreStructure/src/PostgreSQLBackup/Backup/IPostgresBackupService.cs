@@ -1,15 +1,12 @@
-using ConsoleApp.Helpers;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Models;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using CoreStructure.PostgreSQLBackup.Helpers;
-using static CoreStructure.PostgreSQLBackup.Backup.PostgresErrorHandler;
 using CoreStructure.ProtocolndependentControllers;
 using CoreStructure.HighLevelLogic.Settings;
 using NLog;
 using System;
 using System.Threading.Tasks;
-using SystemAdapters;
 using CoreStructure.ApiContracts;
 using System.Threading;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;

@@ -1,7 +1,5 @@
-using CoreStructure.Common.Helpers;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Models;
-using GarraNiaTasksManagement.UploadAfterModification;
 
 namespace CoreStructure.PostgreSQLBackup.Helpers
 {

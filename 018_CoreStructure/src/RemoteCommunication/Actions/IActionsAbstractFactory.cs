@@ -1,21 +1,14 @@
 using System;
 using System.IO;
-using CoreStructure.FunctionalSubsystems.Downloader;
-using CoreStructure.FunctionalSubsystems.IBardFS;
-using CoreStructure.FunctionalSubsystems.IBardFS.Location;
-using CoreStructure.FunctionalSubsystems.IBardFS.ReadWrite;
 using CoreStructure.RemoteCommunication;
 using CoreStructure.RemoteCommunication.Actions;
 using CoreStructure.TransferTasksManagement;
-using RSyncLib.DataPackages.AddNewVersion;
 using CoreStructure.RemoteCommunication.Actions.Synchronize;
 using CoreStructure.RemoteCommunication.Actions.Upload;
-using GarraNia.Paths.Synchronization;
 using CoreStructure.RemoteCommunication.Actions.Modify;
 using CoreStructure.RemoteCommunication.Rsync;
 using GarraNia.Paths;
 using CoreStructure.RemoteCommunication.Actions.Remove;
-using CoreStructure.RemoteCommunication.Actions.TransferProgress;
 using CoreStructure.FunctionalSubsystems.Crypt;
 using GarraNia.Models;
 

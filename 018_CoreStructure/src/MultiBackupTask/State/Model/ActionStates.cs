@@ -1,5 +1,6 @@
 using ApiControllers;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
+using CoreStructure.MultiTaskTransferInformation.Model;
 using System.Collections.Generic;
 
 namespace CoreStructure.MultiBackupTask.State.Model

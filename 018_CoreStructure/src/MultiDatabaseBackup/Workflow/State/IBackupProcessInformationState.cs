@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.HighLevelLogic.TasksHelpers;
-using CoreStructure.MSSqlServerBackup.Interfaces;
 using RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed;
 using CoreStructure.TransferTasksManagement;
 using SynchDb;

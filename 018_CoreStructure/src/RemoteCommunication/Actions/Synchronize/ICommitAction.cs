@@ -1,9 +1,7 @@
 using System;
-using CoreStructure.FunctionalSubsystems.Downloader;
 using GarraNia.Paths;
 using CoreStructure.RemoteCommunication.Actions.Upload;
 using CoreStructure.RemoteCommunication.Rsync;
-using GarraNia.Paths.Synchronization;
 
 namespace CoreStructure.RemoteCommunication.Actions.Synchronize
 {

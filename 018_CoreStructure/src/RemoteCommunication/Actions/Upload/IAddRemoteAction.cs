@@ -1,4 +1,3 @@
-using RSyncLib.Crypto;
 using System;
 
 namespace CoreStructure.RemoteCommunication.Actions.Upload

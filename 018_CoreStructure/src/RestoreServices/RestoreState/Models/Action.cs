@@ -1,4 +1,3 @@
-using CoreStructure.Exceptions;
 using CoreStructure.MultiTaskTransferInformation.Model;
 using CoreStructure.RestoreServices.RestoreState.Enums;
 using Newtonsoft.Json;
