@@ -1,7 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Ionic.Zip;
-using MSSqlServerBackup.CoreStructure.FunctionalSubsystems.Compression;
 using NLog;
 using CompressionLevel = Ionic.Zlib.CompressionLevel;
 

@@ -2,7 +2,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Threading;
 using System.Threading.Tasks;
-using MSSqlServerBackup.CoreStructure.FunctionalSubsystems.Compression;
 using NLog;
 
 namespace MSSqlServerBackup.FileCompression

@@ -36,7 +36,7 @@ namespace MSSqlServerBackup.Services
         {
             var backup = new Backup();
             
-            backup.Action = data.Type == DBBackupType.Log ? BackupActionType.Log : BackupActionType.Database;
+            backup.Action = data.Type == DBBackupType.TransactionLog ? BackupActionType.Log : BackupActionType.Database;
             backup.Database = database.Name;
             backup.BackupSetDescription = data.BackupComment;
             // The set name and the file name in PathToFile come from the same filter call, so they

@@ -32,7 +32,7 @@ public class BackupLSNManager : IBackupLSNManager
             case DBBackupType.Differential:
                 HandleDifferentialBackup(taskConfiguration, backupExecutionOption, data, server);
                 break;
-            case DBBackupType.Log:
+            case DBBackupType.TransactionLog:
                 HandleTransactionLogBackup(taskConfiguration, data, server);
                 break;
             default:

@@ -1,7 +1,6 @@
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Models;
 using Microsoft.SqlServer.Management.Smo;
-using MSSqlServerBackup.Helpers;
 using MSSqlServerBackup.Workflow.Services.Impl;
 
 namespace MSSqlServerBackup.Services;

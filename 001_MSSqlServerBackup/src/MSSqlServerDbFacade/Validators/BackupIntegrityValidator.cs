@@ -1,6 +1,6 @@
 using System;
 using System.Data.SqlClient;
-using MSSqlServerBackup.CoreStructure.MSSqlServerBackup;
+using CoreStructure.MSSqlServerBackup;
 using MSSqlServerBackup.Exceptions;
 using MSSqlServerBackup.MSSqlServerDbFacade.Interfaces;
 using MSSqlServerBackup.TransactionLogServices;

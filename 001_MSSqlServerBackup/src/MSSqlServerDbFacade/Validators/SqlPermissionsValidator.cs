@@ -3,7 +3,7 @@ using System.Security.Principal;
 using Microsoft.Data.SqlClient;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
-using MSSqlServerBackup.CoreStructure.FunctionalSubsystems.DatabaseBackup;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using MSSqlServerBackup.Exceptions;
 using MSSqlServerBackup.Workflow.Services.Impl;
 using NLog;
