@@ -135,18 +135,19 @@ namespace PostgreSQLBackup.Services
 
         private static void TranslateAndThrowConnectionFailure(Exception ex)
         {
-            // An unreachable host surfaces as a NpgsqlException with ErrorCode -2147467259
-            // (0x80004005), an authentication failure as a message starting with SQLSTATE 28P01.
-            // Translate both into the CoreStructure exceptions; rethrow anything else untouched.
-            if (ex is NpgsqlException npgsqlException && npgsqlException.ErrorCode == -2147467259)
-            {
-                throw new PostgresServerConnectionException(ex.Message);
-            }
-
+            // An authentication failure is a message starting with SQLSTATE 28P01, an unreachable
+            // host a NpgsqlException with ErrorCode -2147467259 (0x80004005). Every NpgsqlException
+            // carries that ErrorCode, so the credentials check comes first. Translate both into the
+            // CoreStructure exceptions; rethrow anything else untouched.
             // Matches only when the message begins with the SQLSTATE code itself.
             if (ex.Message.StartsWith("28P01"))
             {
                 throw new InvalidCredentialException();
+            }
+
+            if (ex is NpgsqlException npgsqlException && npgsqlException.ErrorCode == -2147467259)
+            {
+                throw new PostgresServerConnectionException(ex.Message);
             }
 
             ExceptionDispatchInfo.Capture(ex).Throw();

@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup;
+using CoreStructure.MultiDatabaseBackup.Models;
+using Microsoft.SqlServer.Management.Smo;
+using MSSqlServerBackup;
+using MSSqlServerBackup.BackupConfiguration;
+using MSSqlServerBackup.Exceptions;
+using MSSqlServerBackup.FileCompression;
+using MSSqlServerBackup.Services;
+using MSSqlServerBackup.Workflow.Steps;
+using NLog;
+using Xunit;
+
+namespace Tests.DbBackup
+{
+    public class SqlServerBackupRulesTests
+    {
+        /// <summary>LSNs as SQL Server would read them from the backup file's header.</summary>
+        private class HeaderLsns : ILSNProvider
+        {
+            public decimal CheckpointLsn, DatabaseBackupLsn, LastLsn;
+            public decimal GetCheckpointLsn(string filePath, Server server) => CheckpointLsn;
+            public decimal GetDatabaseBackupLsn(string filePath, Server server) => DatabaseBackupLsn;
+            public decimal GetLastLsn(string dataPathToFile, Server server) => LastLsn;
+        }
+
+        private static DatabaseBackupTask Task(uint sinceLastFull = 3) => new DatabaseBackupTask
+        {
+            LastCheckpointLSN = 100, CheckpointLsnForDifferentialBackup = 150, LastLsnForTransactionLogBackup = 170,
+            IncrementalBackupsAmountSinceLastFull = sinceLastFull
+        };
+
+        [Fact]
+        public void LSN_FullBackupStartsANewChain()
+        {
+            var task = Task();
+            var data = new BackupInformationData { PathToFile = "full.bak" };
+
+            new BackupLSNManager(new HeaderLsns { CheckpointLsn = 200 })
+                .SaveLSNToBackupInformationData(task, new BackupExecutionOption(DBBackupType.Full, true), data, null);
+
+            Assert.Equal(200m, data.LastCheckpointLsn);
+            Assert.Null(data.CheckpointLsnForDifferentialBackup);
+            Assert.Null(data.LastLsnForTransactionLogBackup);
+            Assert.Equal(1u, task.IncrementalBackupsAmountSinceLastFull);
+        }
+
+        [Fact]
+        public void LSN_DifferentialMustRestOnTheLastFullBackup()
+        {
+            var task = Task();
+            var data = new BackupInformationData { PathToFile = "diff.bak" };
+            var lsns = new HeaderLsns { DatabaseBackupLsn = 100, CheckpointLsn = 180 };
+
+            new BackupLSNManager(lsns).SaveLSNToBackupInformationData(task, new BackupExecutionOption(DBBackupType.Differential, true), data, null);
+
+            Assert.Equal(100m, data.LastCheckpointLsn);
+            Assert.Equal(180m, data.CheckpointLsnForDifferentialBackup);
+            Assert.Equal(170m, data.LastLsnForTransactionLogBackup);
+            Assert.Equal(4u, task.IncrementalBackupsAmountSinceLastFull);
+
+            lsns.DatabaseBackupLsn = 99;
+            var other = new BackupInformationData { PathToFile = "diff2.bak" };
+            Assert.Throws<DifferentialBackupFailedException>(() => new BackupLSNManager(lsns)
+                .SaveLSNToBackupInformationData(task, new BackupExecutionOption(DBBackupType.Differential, false), other, null));
+            Assert.Null(other.CheckpointLsnForDifferentialBackup);
+            Assert.Equal(4u, task.IncrementalBackupsAmountSinceLastFull);
+        }
+
+        [Fact]
+        public void LSN_LogBackupTakesTheFilesLastLsnAndKeepsTheChain()
+        {
+            var task = Task();
+            var data = new BackupInformationData { PathToFile = "log.trn" };
+
+            new BackupLSNManager(new HeaderLsns { LastLsn = 190 })
+                .SaveLSNToBackupInformationData(task, new BackupExecutionOption(DBBackupType.TransactionLog, true), data, null);
+
+            Assert.Equal(190m, data.LastLsnForTransactionLogBackup);
+            Assert.Equal(100m, data.LastCheckpointLsn);
+            Assert.Equal(150m, data.CheckpointLsnForDifferentialBackup);
+            Assert.Equal(3u, task.IncrementalBackupsAmountSinceLastFull);
+        }
+
+        [Fact]
+        public async Task Verification_AcceptsTheCompressedDumpAndRejectsADamagedOne()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var dump = Path.Combine(folder, "~srv.db.1.iBard.tmp");
+                File.WriteAllText(dump, string.Concat(Enumerable.Repeat("BACKUP DATABASE page ", 5000)));
+                var zip = dump + ".zip";
+                var logger = LogManager.CreateNullLogger();
+
+                await new IonicFileCompressor(logger).Compress(dump, zip, "db.srv.full.bak", CancellationToken.None);
+                var validator = new SimpleZipValidator(logger);
+                Assert.True(validator.ValidateFile(zip, null));
+
+                var bytes = File.ReadAllBytes(zip);
+                var damaged = Path.Combine(folder, "damaged.zip");
+                File.WriteAllBytes(damaged, bytes.Take(bytes.Length - 40).ToArray());
+                Assert.False(validator.ValidateFile(damaged, null));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
