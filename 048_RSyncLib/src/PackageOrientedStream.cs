@@ -29,7 +29,7 @@ namespace RSyncLib
 
         public virtual RawPackage ReadPackage() => new RawPackage(_baseStream);
 
-        public virtual IAsyncResult BeginReadPackage(AsyncCallback callback, object state) => RawPackage.BeginRead(_baseStream, callback, state);
+        public virtual IAsyncResult BeginReadPackage(AsyncCallback callback, object state = null) => RawPackage.BeginRead(_baseStream, callback, state);
 
         public virtual RawPackage EndReadPackage(IAsyncResult asyncResult) => RawPackage.EndBeginRead(asyncResult);
 

@@ -88,7 +88,7 @@ namespace RSyncLib.Actions
             return phase.ToString();
         }
 
-        protected void CompleteAction(Exception exception)
+        protected void CompleteAction(Exception exception = null)
         {
             // Error is written before IsCompleted, so a waiter that wakes up sees it.
             Error = exception;

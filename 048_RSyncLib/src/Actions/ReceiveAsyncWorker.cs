@@ -6,6 +6,7 @@ using System.IO.Compression;
 using RSyncLib.Checksums;
 using RSyncLib.DataPackages;
 using RSyncLib.Events;
+using DataReceivedEventArgs = RSyncLib.Events.DataReceivedEventArgs;
 using RSyncLib.Exceptions;
 
 namespace RSyncLib.Actions

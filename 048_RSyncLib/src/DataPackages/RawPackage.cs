@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using RSyncLib.Exceptions;
-using RSyncLib.Tasks;
 
 namespace RSyncLib.DataPackages
 {

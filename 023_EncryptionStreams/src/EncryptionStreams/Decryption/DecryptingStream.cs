@@ -6,16 +6,16 @@ using EncryptionStreams.Messages;
 
 namespace EncryptionStreams.Decryption
 {
-	internal class DecryptingStream : BlockCryptoStream
+	internal class DecryptingStream : ChunkedCryptoStream
 	{
 		public DecryptingStream(System.IO.Stream stream, SymmetricAlgorithm algorithm) : base(stream, algorithm, new TriggeringFunction())
 		{
 		}
 
-		protected override System.IO.Stream ReadDecryptedStream()
+		protected override System.IO.Stream CreateChunkStream()
 		{
 			var sizeHeaderBuffer = new byte[4];
-			var totalBytesReadForBlockHeader = InnerStream.Read(sizeHeaderBuffer, 0, 4);
+			var totalBytesReadForBlockHeader = innerStream.Read(sizeHeaderBuffer, 0, 4);
 
 			if (totalBytesReadForBlockHeader == 0) return new MemoryStream(0);
 
@@ -24,7 +24,7 @@ namespace EncryptionStreams.Decryption
 			totalBytesReadForBlockHeader = 0;
 			while (totalBytesReadForBlockHeader != blockLength)
 			{
-				var iterateTotalBytesRead = InnerStream.Read(blockBytes, totalBytesReadForBlockHeader, blockLength - totalBytesReadForBlockHeader);
+				var iterateTotalBytesRead = innerStream.Read(blockBytes, totalBytesReadForBlockHeader, blockLength - totalBytesReadForBlockHeader);
 				if (iterateTotalBytesRead == 0)
 				{
 					break;
@@ -38,7 +38,7 @@ namespace EncryptionStreams.Decryption
 			}
 
 			var memoryStreamContainingBlock = new MemoryStream(blockBytes);
-			var cryptoStreamDecryption = Algorithm.CreateDecryptor(AlgorithmKey, AlgorithmIV);
+			var cryptoStreamDecryption = algorithm.CreateDecryptor(key, iv);
 			var returnStreamWithDecodedData = new CryptoStream(memoryStreamContainingBlock, cryptoStreamDecryption, CryptoStreamMode.Read);
 
 			return returnStreamWithDecodedData;

@@ -19,14 +19,14 @@ namespace MiddleLayer.Crypt {
         }
 
         private StreamDecoratorProvider CreateProvider(EncryptionType type, byte[] nonce = null) {
-            if (!encryptionAvailable && type != EncryptionType.None) {
+            if (!encryptionAvailable && type != EncryptionType.NoEncryption) {
                 throw new NotSupportedException(MessageStrings.GetText5());
             }
 
             switch (type) {
-                case EncryptionType.None:
+                case EncryptionType.NoEncryption:
                     return new IdentityStreamDecoratorProvider();
-                case EncryptionType.Aes:
+                case EncryptionType.Aes256:
                     return new AesDecoratorProvider(MessageStrings.GetText6(), cryptingProperties, nonce);
                 default:
                     throw new NotImplementedException(string.Format(MessageStrings.GetText7(), type));

@@ -6,7 +6,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages
     /// </summary>
     public class AlterFilePrivilegesPackageV1 : AlterFilePrivilegesPackage
     {
-        public AlterFilePrivilegesPackageV1(RawPackage package) : base(PackageTypes.AlterFilePrivilegesPackageV1, package)
+        public AlterFilePrivilegesPackageV1(RawPackage package) : base(PackageTypes.AlterFilePrivileges, package)
         {
             // V1 packages never carry the flag, so a received V1 request is treated as
             // non-recursive.
@@ -17,7 +17,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages
         /// a V1 reader would get.
         /// </summary>
         public AlterFilePrivilegesPackageV1(long fileId, string groupName, bool groupRead, bool groupWrite, bool othersRead, bool othersWrite)
-            : base(PackageTypes.AlterFilePrivilegesPackageV1, fileId, groupName, groupRead, groupWrite, othersRead, othersWrite, false)
+            : base(PackageTypes.AlterFilePrivileges, fileId, groupName, groupRead, groupWrite, othersRead, othersWrite, false)
         {
         }
     }
@@ -28,7 +28,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages
     public class AlterFilePrivilegesPackageV2 : AlterFilePrivilegesPackage
     {
         public AlterFilePrivilegesPackageV2(RawPackage package)
-            : base(PackageTypes.AlterFilePrivilegesPackageV2, package)
+            : base(PackageTypes.AlterFilePrivilegesV2, package)
         {
             // This must run after the base constructor, because the flag follows every base field
             // on the wire.
@@ -36,7 +36,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages
         }
 
         public AlterFilePrivilegesPackageV2(long fileId, string groupName, bool groupRead, bool groupWrite, bool othersRead, bool othersWrite, bool recursive)
-            : base(PackageTypes.AlterFilePrivilegesPackageV2, fileId, groupName, groupRead, groupWrite, othersRead, othersWrite, recursive)
+            : base(PackageTypes.AlterFilePrivilegesV2, fileId, groupName, groupRead, groupWrite, othersRead, othersWrite, recursive)
         {
         }
 

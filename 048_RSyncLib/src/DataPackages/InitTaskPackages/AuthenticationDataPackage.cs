@@ -1,5 +1,4 @@
 using RSyncLib.Exceptions;
-using RSyncLib.Tasks;
 
 namespace RSyncLib.DataPackages.InitTaskPackages {
     /// <summary>

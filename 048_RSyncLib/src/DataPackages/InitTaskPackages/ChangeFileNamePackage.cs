@@ -8,13 +8,13 @@ namespace RSyncLib.DataPackages.InitTaskPackages
         /// <summary>
         /// The file name comes after the base fields, which the base constructor has already read.
         /// </summary>
-        public ChangeFileNamePackage(RawPackage package) : base(PackageTypes.ChangeFilePackage, package) {
+        public ChangeFileNamePackage(RawPackage package) : base(PackageTypes.ChangeFileNamePackage, package) {
 
             _fileName = package.ReadString();
         }
 
         public ChangeFileNamePackage(long fileId, string fileName)
-            : base(PackageTypes.ChangeFilePackage, fileId) {
+            : base(PackageTypes.ChangeFileNamePackage, fileId) {
             _fileName = fileName;
         }
 

@@ -50,12 +50,12 @@ namespace RSyncLib.DataPackages.InitTaskPackages
         }
 
         public CommitPackage(RawPackage package, int intPackageType)
-            : this(PackageTypes.FileCommitPackageV1, package, intPackageType)
+            : this(PackageTypes.CommitPackage, package, intPackageType)
         {
         }
 
         protected CommitPackage(long fileId, long revision, DateTime lastLocalModificationDate, byte[] md5)
-            : this(PackageTypes.FileCommitPackageV1, fileId, revision, lastLocalModificationDate, md5)
+            : this(PackageTypes.CommitPackage, fileId, revision, lastLocalModificationDate, md5)
         {
         }
 
@@ -135,14 +135,14 @@ namespace RSyncLib.DataPackages.InitTaskPackages
     public class CommitPackageV2 : CommitPackage
     {
         public CommitPackageV2(RawPackage package)
-            : base(PackageTypes.FileCommitPackageV2, package, 1)
+            : base(PackageTypes.CommitPackageV2, package, 1)
         {
             // Read after all the base commit fields, because the base uses layout 1 here.
             FileSize = package.ReadInt64();
         }
         
         public CommitPackageV2(long fileId, long fileSize, long revision, DateTime lastLocalModificationDate, byte[] md5)
-            : base(PackageTypes.FileCommitPackageV2, fileId, revision, lastLocalModificationDate, md5)
+            : base(PackageTypes.CommitPackageV2, fileId, revision, lastLocalModificationDate, md5)
         {
             FileSize = fileSize;
         }

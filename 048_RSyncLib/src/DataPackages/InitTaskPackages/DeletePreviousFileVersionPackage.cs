@@ -8,12 +8,12 @@ namespace RSyncLib.DataPackages.InitTaskPackages {
 
         private long _versionId;
 
-        public DeletePreviousFileVersionPackage(RawPackage package) : base(PackageTypes.DeletePreviousVersionPackage, package) {
+        public DeletePreviousFileVersionPackage(RawPackage package) : base(PackageTypes.DeletePreviousFileVersionPackage, package) {
             ThrowIfPackageTypeDiffers(package);
             _versionId = package.ReadInt64();
         }
 
-        public DeletePreviousFileVersionPackage(long fileId, long versionId) : base(PackageTypes.DeletePreviousVersionPackage, fileId) {
+        public DeletePreviousFileVersionPackage(long fileId, long versionId) : base(PackageTypes.DeletePreviousFileVersionPackage, fileId) {
             _versionId = versionId;
         }
 

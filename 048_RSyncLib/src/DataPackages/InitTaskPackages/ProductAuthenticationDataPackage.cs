@@ -6,10 +6,10 @@ namespace RSyncLib.DataPackages.InitTaskPackages {
     /// </summary>
     public class ProductAuthenticationDataPackage : SidAuthenticationDataPackage {
         public ProductAuthenticationDataPackage(RawPackage rawPackage)
-            : base(rawPackage, PackageTypes.ProductAuthenticationPackage) {
+            : base(rawPackage, PackageTypes.ProductAuthorizationPackage) {
         }
 
-        public ProductAuthenticationDataPackage(string userIdHash, string userPassword, string userSid, string productCode):base(userIdHash, userPassword, userSid, PackageTypes.ProductAuthenticationPackage){
+        public ProductAuthenticationDataPackage(string userIdHash, string userPassword, string userSid, string productCode):base(userIdHash, userPassword, userSid, PackageTypes.ProductAuthorizationPackage){
             ProductCode = productCode;
         }
 

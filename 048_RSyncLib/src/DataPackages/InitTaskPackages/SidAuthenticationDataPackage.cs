@@ -1,5 +1,4 @@
 using RSyncLib.Exceptions;
-using RSyncLib.Tasks;
 
 namespace RSyncLib.DataPackages.InitTaskPackages {
     public class SidAuthenticationDataPackage : AuthenticationDataPackage {
@@ -7,7 +6,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages {
 
         protected SidAuthenticationDataPackage(RawPackage package, PackageTypes packageType)
             : base(package,packageType) { }
-        public SidAuthenticationDataPackage(RawPackage package) : base(package,PackageTypes.SidAuthenticationPackage) {}
+        public SidAuthenticationDataPackage(RawPackage package) : base(package,PackageTypes.SidAuthorizationPackage) {}
 
         protected SidAuthenticationDataPackage(string userIdHash, string userPassword, string userSid, PackageTypes packageType)
             : base(userIdHash, userPassword, packageType) {
@@ -15,7 +14,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages {
         }
 
         public SidAuthenticationDataPackage(string userIdHash, string userPassword, string userSid)
-            : this(userIdHash, userPassword, userSid,PackageTypes.SidAuthenticationPackage) { }
+            : this(userIdHash, userPassword, userSid,PackageTypes.SidAuthorizationPackage) { }
 
         /// <summary>
         /// The SID is read after the base authentication fields and must stay after them to match

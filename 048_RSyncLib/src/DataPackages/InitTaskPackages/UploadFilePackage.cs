@@ -1,5 +1,4 @@
 using System;
-using RSyncLib.Cryptography;
 
 namespace RSyncLib.DataPackages.InitTaskPackages
 {

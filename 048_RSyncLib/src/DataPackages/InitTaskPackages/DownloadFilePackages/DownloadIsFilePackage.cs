@@ -17,7 +17,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.DownloadFilePackages
         public bool enlarge;
 
         public DownloadIsFilePackage(RawPackage package)
-            : base(PackageTypes.DownloadIsFile, package)
+            : base(PackageTypes.DownloadIfFile, package)
         {
             fileType = package.ReadString();
             width = package.ReadInt32();
@@ -39,7 +39,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.DownloadFilePackages
         }
 
         public DownloadIsFilePackage(long fileId, string fileType, int width, int height, bool allowEnlargement, long watermarkId = -1, string watermarkPlacement = null, string color = null)
-            : base(PackageTypes.DownloadIsFile, fileId)
+            : base(PackageTypes.DownloadIfFile, fileId)
         {
             this.width = width;
             this.height = height;

@@ -32,7 +32,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.ReportingPackages
         }
 
         public AddReportLogsPackage(RawPackage package)
-            : base(package, PackageTypes.AddReportLogsPackage)
+            : base(package, PackageTypes.AddErrorReportLogsPackage)
         {
             _logAgentSize = package.ReadInt32();
             _logServiceSize = package.ReadInt32();
@@ -41,7 +41,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.ReportingPackages
         }
 
         public AddReportLogsPackage(string message, int agentLogSize, int serviceLogSize, string clientVersion, string language)
-            : base(message, PackageTypes.AddReportLogsPackage)
+            : base(message, PackageTypes.AddErrorReportLogsPackage)
         {
             _logAgentSize = agentLogSize;
             _logServiceSize = serviceLogSize;

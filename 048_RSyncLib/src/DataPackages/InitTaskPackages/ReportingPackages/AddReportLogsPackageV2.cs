@@ -16,7 +16,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.ReportingPackages
         public string[] LogsNames { get; private set; }
 
         public AddReportLogsPackageV2(RawPackage package)
-            : base(package, PackageTypes.AddReportLogsPackageV2)
+            : base(package, PackageTypes.AddErrorReportLogsPackageV2)
         {
             ClientVersion = package.ReadString();
             ClientLang = package.ReadString();
@@ -40,7 +40,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.ReportingPackages
         /// or serialization throws.
         /// </summary>
         public AddReportLogsPackageV2(string message, string[] logNames, int[] logSizes, string clientVersion, string language)
-            : base(message, PackageTypes.AddReportLogsPackageV2)
+            : base(message, PackageTypes.AddErrorReportLogsPackageV2)
         {
             LogsCount = logNames.Count();
             LogsSizes = logSizes;

@@ -16,7 +16,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.ReportingPackages
         public string[] LogsNames { get; private set; }
 
         public AddReportLogsPackageV3(RawPackage package)
-            : base(package, PackageTypes.AddReportLogsPackageV3)
+            : base(package, PackageTypes.AddErrorReportLogsPackageV3)
         {
             ClientVersion = package.ReadString();
             ClientLang = package.ReadString();
@@ -35,7 +35,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.ReportingPackages
         }
 
         public AddReportLogsPackageV3(string message, string[] logNames, int[] logSizes, string clientVersion, string language)
-            : base(message, PackageTypes.AddReportLogsPackageV3)
+            : base(message, PackageTypes.AddErrorReportLogsPackageV3)
         {
             // The sizes array must be at least as long as the names array.
             LogsCount = logNames.Count();

@@ -7,12 +7,12 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationRootPackages
     public class AddSynchronizationRootPackageV1 : AddSynchronizationRootPackage
     {
         public AddSynchronizationRootPackageV1(RawPackage package)
-            : base(PackageTypes.AddSynchronizationRootV1, package)
+            : base(PackageTypes.AddSynchronizationRootPackageV1, package)
         {
         }
 
         public AddSynchronizationRootPackageV1(long fileId, string userSid)
-            : base(PackageTypes.AddSynchronizationRootV1, fileId, userSid, null)
+            : base(PackageTypes.AddSynchronizationRootPackageV1, fileId, userSid, null)
         {
         }
     }

@@ -7,13 +7,13 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationRootPackages
         /// GetRawPackage writes them.
         /// </summary>
         public AddSynchronizationRootPackageV2(RawPackage package)
-            : base(PackageTypes.AddSynchronizationRootV2, package)
+            : base(PackageTypes.AddSynchronizationRootPackageV2, package)
         {
             ScheduleName = package.ReadString();
         }
 
         public AddSynchronizationRootPackageV2(long fileId, string userSid, string scheduleName)
-            : base(PackageTypes.AddSynchronizationRootV2, fileId, userSid, scheduleName)
+            : base(PackageTypes.AddSynchronizationRootPackageV2, fileId, userSid, scheduleName)
         {
         }
 

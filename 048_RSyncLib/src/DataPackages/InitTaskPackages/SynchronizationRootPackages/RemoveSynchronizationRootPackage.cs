@@ -7,12 +7,12 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationRootPackages
     public class RemoveSynchronizationRootPackage : FileSynchronizationPackage
     {
         public RemoveSynchronizationRootPackage(RawPackage package) 
-            : base(PackageTypes.RemoveSynchronizationRootV1, package)
+            : base(PackageTypes.RemoveSynchronizationRootPackage, package)
         {
         }
 
         public RemoveSynchronizationRootPackage(long fileId, string userSid)
-            : base(PackageTypes.RemoveSynchronizationRootV1, fileId, userSid)
+            : base(PackageTypes.RemoveSynchronizationRootPackage, fileId, userSid)
         {
         }
     }

@@ -8,11 +8,11 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
     public class DbSSActPackageV2 : DbSSActPackage
     {
         public DbSSActPackageV2(RawPackage package) :
-            base(PackageTypes.DbSSNActPackageV2, package)
+            base(PackageTypes.DbSSActPackageV2, package)
         { }
 
         public DbSSActPackageV2(Guid ssnGuid, long backupId) :
-            base(PackageTypes.DbSSNActPackageV2, ssnGuid, backupId, 0, null)
+            base(PackageTypes.DbSSActPackageV2, ssnGuid, backupId, 0, null)
         { }
     }
 }

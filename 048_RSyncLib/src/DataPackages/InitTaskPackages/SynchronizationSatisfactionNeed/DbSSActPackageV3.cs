@@ -9,14 +9,14 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
     public class DbSSActPackageV3 : DbSSActPackage
     {
         public DbSSActPackageV3(RawPackage package) :
-            base(PackageTypes.DbSSNActPackageV3, package)
+            base(PackageTypes.DbSSActPackageV3, package)
         {
             // The byte is cast without a range check into DetailedBackupState.
             DetailedState = (DetailedBackupState) package.ReadByte();
         }
 
         public DbSSActPackageV3(Guid ssnGuid, long backupId, byte detailedState) :
-            base(PackageTypes.DbSSNActPackageV3, ssnGuid, backupId, detailedState, null)
+            base(PackageTypes.DbSSActPackageV3, ssnGuid, backupId, detailedState, null)
         { }
 
         internal override RawPackage GetRawPackage()

@@ -8,14 +8,14 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
     public class DbSSActPackageV4 : DbSSActPackage
     {
         public DbSSActPackageV4(RawPackage package) :
-            base(PackageTypes.DbSSNActPackageV4, package) {
+            base(PackageTypes.DbSSActPackageV4, package) {
             DetailedState = (DetailedBackupState)package.ReadByte();
             // The GUID bytes come from a length-prefixed array, as written by WriteBytesArray.
             OccurrenceId = new Guid(package.ReadBytesArray());
         }
 
         public DbSSActPackageV4(Guid ssnGuid, long backupId, byte detailedState, Guid occurrenceId) :
-            base(PackageTypes.DbSSNActPackageV4, ssnGuid, backupId, detailedState, occurrenceId) { }
+            base(PackageTypes.DbSSActPackageV4, ssnGuid, backupId, detailedState, occurrenceId) { }
 
         internal override RawPackage GetRawPackage() {
             var package = base.GetRawPackage();

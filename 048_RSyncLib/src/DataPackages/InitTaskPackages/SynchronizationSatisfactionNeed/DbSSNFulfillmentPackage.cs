@@ -9,14 +9,14 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
         public SSNOutcome Outcome { get; private set; }
 
         public DbSSNFulfillmentPackage(RawPackage package) :
-            base(PackageTypes.DbSSNFulfillmentProtocol, package) {
+            base(PackageTypes.DbSSNFulfillmentPackage, package) {
             // Read after the optional backup id, in the same order it is written.
             LogSize = package.ReadUInt64();
             Outcome = (SSNOutcome)package.ReadByte();
         }
 
         public DbSSNFulfillmentPackage(Guid ssnGuid, long backupId, SSNOutcome outcome, ulong logFileSize) :
-            base(PackageTypes.DbSSNFulfillmentProtocol, ssnGuid, backupId, 0, null) {
+            base(PackageTypes.DbSSNFulfillmentPackage, ssnGuid, backupId, 0, null) {
             LogSize = logFileSize;
             Outcome = outcome;
         }
@@ -25,7 +25,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
         /// Overload with no backup id; only the presence flag is sent in its place.
         /// </summary>
         public DbSSNFulfillmentPackage(Guid ssnGuid, ulong logFileSize, SSNOutcome outcome) :
-            base(PackageTypes.DbSSNFulfillmentProtocol, ssnGuid, null, 0, null) {
+            base(PackageTypes.DbSSNFulfillmentPackage, ssnGuid, null, 0, null) {
             LogSize = logFileSize;
             Outcome = outcome;
         }

@@ -8,11 +8,11 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
     public class FilesSSActPackageV2 : FilesSSActPackage
     {
         public FilesSSActPackageV2(RawPackage package) :
-            base(PackageTypes.FilesSSNActPackageV2, package)
+            base(PackageTypes.FilesSSActPackageV2, package)
         { }
 
         public FilesSSActPackageV2(Guid ssnGuid, long fileId) :
-            base(PackageTypes.FilesSSNActPackageV2,ssnGuid, fileId, 0, null)
+            base(PackageTypes.FilesSSActPackageV2,ssnGuid, fileId, 0, null)
         { }
     }
 }

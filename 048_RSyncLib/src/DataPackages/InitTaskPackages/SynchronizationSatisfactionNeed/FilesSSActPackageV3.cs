@@ -8,14 +8,14 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
     public class FilesSSActPackageV3 : FilesSSActPackage
     {
         public FilesSSActPackageV3(RawPackage package) :
-            base(PackageTypes.FilesSSNActPackageV3, package)
+            base(PackageTypes.FilesSSActPackageV3, package)
         {
             // Cast without a range check.
             DetailedState = (DetailedBackupState) package.ReadByte();
         }
 
         public FilesSSActPackageV3(Guid ssnGuid, long fileId, byte detailedState) :
-            base(PackageTypes.FilesSSNActPackageV3, ssnGuid, fileId, detailedState, null)
+            base(PackageTypes.FilesSSActPackageV3, ssnGuid, fileId, detailedState, null)
         { }
 
         internal override RawPackage GetRawPackage()

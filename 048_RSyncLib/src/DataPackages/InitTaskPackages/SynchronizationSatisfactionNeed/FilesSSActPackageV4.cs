@@ -9,13 +9,13 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
     public class FilesSSActPackageV4 : FilesSSActPackage
     {
         public FilesSSActPackageV4(RawPackage package) :
-            base(PackageTypes.FilesSSNActPackageV4, package) {
+            base(PackageTypes.FilesSSActPackageV4, package) {
             DetailedState = (DetailedBackupState)package.ReadByte();
             OccurrenceId = new Guid(package.ReadBytesArray());
         }
 
         public FilesSSActPackageV4(Guid ssnGuid, long fileId, byte detailedState, Guid occurrenceId) :
-            base(PackageTypes.FilesSSNActPackageV4, ssnGuid, fileId, detailedState, occurrenceId) { }
+            base(PackageTypes.FilesSSActPackageV4, ssnGuid, fileId, detailedState, occurrenceId) { }
 
         internal override RawPackage GetRawPackage() {
             var package = base.GetRawPackage();

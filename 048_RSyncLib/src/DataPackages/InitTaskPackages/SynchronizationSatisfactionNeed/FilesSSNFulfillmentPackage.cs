@@ -9,7 +9,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
         public SSNOutcome Outcome { get; private set; }
 
         public FilesSSNFulfillmentPackage(RawPackage package) :
-            base(PackageTypes.FilesSSNFulfillmentProtocol, package) {
+            base(PackageTypes.FilesSsnFulfillmentPackage, package) {
             LogSize = package.ReadUInt64();
             Outcome = (SSNOutcome)package.ReadByte();
             // The occurrence GUID is always read, so every sender must write one.
@@ -21,13 +21,13 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
         /// for them.
         /// </summary>
         public FilesSSNFulfillmentPackage(Guid ssnGuid, long fileId, SSNOutcome outcome, ulong logSize) :
-            base(PackageTypes.FilesSSNFulfillmentProtocol, ssnGuid, fileId, 0, null) {
+            base(PackageTypes.FilesSsnFulfillmentPackage, ssnGuid, fileId, 0, null) {
             LogSize = logSize;
             Outcome = outcome;
         }
 
         public FilesSSNFulfillmentPackage(Guid ssnGuid, ulong logSize, SSNOutcome outcome) :
-            base(PackageTypes.FilesSSNFulfillmentProtocol, ssnGuid, null, 0, null) {
+            base(PackageTypes.FilesSsnFulfillmentPackage, ssnGuid, null, 0, null) {
             LogSize = logSize;
             Outcome = outcome;
         }
@@ -37,13 +37,13 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
         /// select one.
         /// </summary>
         public FilesSSNFulfillmentPackage(Guid ssnGuid, ulong logSize, SSNOutcome outcome, Guid? occurrenceId = null) :
-            base(PackageTypes.FilesSSNFulfillmentProtocol, ssnGuid, null, 0, occurrenceId) {
+            base(PackageTypes.FilesSsnFulfillmentPackage, ssnGuid, null, 0, occurrenceId) {
             LogSize = logSize;
             Outcome = outcome;
         }
 
         public FilesSSNFulfillmentPackage(Guid ssnGuid, long fileId, ulong logSize, SSNOutcome outcome, Guid? occurrenceId = null) :
-            base(PackageTypes.FilesSSNFulfillmentProtocol, ssnGuid, fileId, 0, occurrenceId) {
+            base(PackageTypes.FilesSsnFulfillmentPackage, ssnGuid, fileId, 0, occurrenceId) {
             LogSize = logSize;
             Outcome = outcome;
         }

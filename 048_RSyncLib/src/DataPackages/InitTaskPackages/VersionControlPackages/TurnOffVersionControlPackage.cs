@@ -6,12 +6,12 @@ namespace RSyncLib.DataPackages.InitTaskPackages.VersionControlPackages
     public class TurnOffVersionControlPackage : SingleFileOperationPackage
     {
         public TurnOffVersionControlPackage(RawPackage package) 
-            : base(PackageTypes.TurnOffVersionControlPackage, package)
+            : base(PackageTypes.TurnOffFileVersioningPackage, package)
         {
         }
 
         public TurnOffVersionControlPackage(long fileId) 
-            : base(PackageTypes.TurnOffVersionControlPackage, fileId)
+            : base(PackageTypes.TurnOffFileVersioningPackage, fileId)
         {
         }
 

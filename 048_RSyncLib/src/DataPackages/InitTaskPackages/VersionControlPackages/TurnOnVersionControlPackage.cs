@@ -6,12 +6,12 @@ namespace RSyncLib.DataPackages.InitTaskPackages.VersionControlPackages
     public class TurnOnVersionControlPackage : SingleFileOperationPackage
     {
         public TurnOnVersionControlPackage(RawPackage package) 
-            : base(PackageTypes.TurnOnVersionControlPackage, package)
+            : base(PackageTypes.TurnOnFileVersioningPackage, package)
         {
         }
 
         public TurnOnVersionControlPackage(long fileId) 
-            : base(PackageTypes.TurnOnVersionControlPackage, fileId)
+            : base(PackageTypes.TurnOnFileVersioningPackage, fileId)
         {
         }
 

@@ -50,7 +50,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.AddFilePa
         #region Construction
 
         public AddDatabaseBackupFilePackage(RawPackage package) :
-            base(PackageTypes.AddDatabaseBackupFile, package)
+            base(PackageTypes.AddDatabaseBackupFilePackage, package)
         {
             // backup specific data
             _databaseBackupInfoId = package.ReadInt64();
@@ -73,7 +73,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.AddFilePa
 
         public AddDatabaseBackupFilePackage(long parentId, string fileName, long fileSize, DateTime lastLocalModificationDate,
             byte attributes, string contentType, byte encryptionType, Int64 backupInfoId, DatabaseBackupType backupType, String backupComment) :
-            base(PackageTypes.AddDatabaseBackupFile, parentId, fileName, fileSize, lastLocalModificationDate,
+            base(PackageTypes.AddDatabaseBackupFilePackage, parentId, fileName, fileSize, lastLocalModificationDate,
                 attributes, contentType, encryptionType)
         {
             _databaseBackupInfoId = backupInfoId;

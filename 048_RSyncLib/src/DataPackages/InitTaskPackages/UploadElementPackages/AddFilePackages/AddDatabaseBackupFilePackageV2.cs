@@ -13,7 +13,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.AddFilePa
         /// Delegates so that the protected constructor holds the single reading sequence shared
         /// with V3.
         /// </summary>
-        public AddDatabaseBackupFilePackageV2(RawPackage package) : this(package, PackageTypes.AddDatabaseBackupFileV2) { }
+        public AddDatabaseBackupFilePackageV2(RawPackage package) : this(package, PackageTypes.AddDatabaseBackupFilePackageV2) { }
 
         /// <summary>
         /// Protected so V3 can pass its own type while reading these fields in the same position.
@@ -28,7 +28,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.AddFilePa
             long parentId, string fileName, long fileSize, DateTime lastLocalModificationDate,
             byte attributes, string contentType, byte encryptionType, Int64 backupInfoId, DatabaseBackupType backupType, string backupComment,
             long uncompressedSize, string serverName, string databaseName) :
-                base(parentId, fileName, fileSize, lastLocalModificationDate, attributes, contentType, encryptionType, backupInfoId, backupType, backupComment, PackageTypes.AddDatabaseBackupFileV2) {
+                base(parentId, fileName, fileSize, lastLocalModificationDate, attributes, contentType, encryptionType, backupInfoId, backupType, backupComment, PackageTypes.AddDatabaseBackupFilePackageV2) {
             UncompressedSize = uncompressedSize;
             ServerName = serverName;
             DatabaseName = databaseName;

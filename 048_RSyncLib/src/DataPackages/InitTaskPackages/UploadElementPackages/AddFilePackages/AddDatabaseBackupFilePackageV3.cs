@@ -7,7 +7,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.AddFilePa
     public class AddDatabaseBackupFilePackageV3 : AddDatabaseBackupFilePackageV2 {
         private readonly byte[] _nonce;
 
-        public AddDatabaseBackupFilePackageV3(RawPackage package) : base(package, PackageTypes.AddDatabaseBackupFileV3) {
+        public AddDatabaseBackupFilePackageV3(RawPackage package) : base(package, PackageTypes.AddDatabaseBackupFilePackageV3) {
             // A fixed 12-byte read with no length prefix; the writer must send exactly 12 bytes.
             _nonce = package.ReadBytes(12);
         }
@@ -17,7 +17,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.AddFilePa
             byte attributes, string contentType, byte encryptionType, Int64 backupInfoId, DatabaseBackupType backupType, string backupComment,
             long uncompressedSize, string serverName, string databaseName, byte[] nonce) :
                 base(parentId, fileName, fileSize, lastLocalModificationDate, attributes, contentType,
-                    encryptionType, backupInfoId, backupType, backupComment, uncompressedSize, serverName, databaseName, PackageTypes.AddDatabaseBackupFileV3) {
+                    encryptionType, backupInfoId, backupType, backupComment, uncompressedSize, serverName, databaseName, PackageTypes.AddDatabaseBackupFilePackageV3) {
             // Rejects null or a wrong length so the fixed-size wire field stays aligned.
             if (nonce == null || nonce.Length != 12) {
                 throw new ArgumentException("Nonce must be exactly 12 bytes long", nameof(nonce));

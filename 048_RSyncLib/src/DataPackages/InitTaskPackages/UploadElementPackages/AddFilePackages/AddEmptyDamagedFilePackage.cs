@@ -11,11 +11,11 @@ namespace RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.AddFilePa
         /// The modification date is the local time of construction, not a value from the caller.
         /// </summary>
         public AddEmptyDamagedFilePackage(long parentId, string name, byte encryptionType) :
-            base(PackageTypes.AddEmptyDamagedFile, parentId, name, 0, DateTime.Now, 0, string.Empty, encryptionType)
+            base(PackageTypes.AddEmptyDamagedFilePackage, parentId, name, 0, DateTime.Now, 0, string.Empty, encryptionType)
         { }
 
         public AddEmptyDamagedFilePackage(RawPackage package) :
-            base(PackageTypes.AddEmptyDamagedFile, package)
+            base(PackageTypes.AddEmptyDamagedFilePackage, package)
         { }
     }
 }

@@ -15,7 +15,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.Overwrite
         public OverwriteFilePackageV2(long fileId, string fileName, long fileSize, DateTime lastLocalModificationDate,
             byte attributes, string contentType, string localPath, string status) :
             base(PackageTypes.OverwriteFilePackageV2, fileId, fileName, fileSize, lastLocalModificationDate,
-                attributes, contentType, localPath, status, 0, CompressionType.None, false, "", false)
+                attributes, contentType, localPath, status, 0, CompressionType.Uncompressed, false, "", false)
         { }
     }
 }

@@ -15,7 +15,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.Overwrite
         public OverwriteFilePackageV3(long fileId, string fileName, long fileSize, DateTime lastLocalModificationDate,
             byte attributes, string contentType, string localPath, string status, byte encryptionType) :
             base(PackageTypes.OverwriteFilePackageV3, fileId, fileName, fileSize, lastLocalModificationDate,
-                attributes, contentType, localPath, status, encryptionType, CompressionType.None, false, "", false)
+                attributes, contentType, localPath, status, encryptionType, CompressionType.Uncompressed, false, "", false)
         { }
     }
 }

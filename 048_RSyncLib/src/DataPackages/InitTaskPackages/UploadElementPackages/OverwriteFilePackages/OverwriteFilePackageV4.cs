@@ -14,7 +14,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.Overwrite
         public OverwriteFilePackageV4(long fileId, long fileSize, DateTime lastLocalModificationDate,
             byte attributes, string contentType, byte encryptionType) :
             base(PackageTypes.OverwriteFilePackageV4, fileId, null, fileSize, lastLocalModificationDate,
-                attributes, contentType, null, null, encryptionType, CompressionType.None, false, "", false)
+                attributes, contentType, null, null, encryptionType, CompressionType.Uncompressed, false, "", false)
         { }
     }
 }
