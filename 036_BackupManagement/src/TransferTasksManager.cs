@@ -164,7 +164,7 @@ namespace BackupManagement
 
         /// <summary>
         /// Runs a single task in its own throwaway session, which stops itself when the task
-        /// reaches TRANSFERRED, FAILED or UNCERTAIN_STATUS. The caller receives the session so it
+        /// reaches Completed, Stopped or Hibernated. The caller receives the session so it
         /// can wait on it.
         /// </summary>
         public ITransferSession ExecuteTaskImmediately(ITransferTask transferTask)
@@ -180,9 +180,9 @@ namespace BackupManagement
                 // updates arrive afterwards.
                 if (stopped)
                     return;
-                if (ts == TransferStatus.TRANSFERRED ||
-                    ts == TransferStatus.FAILED ||
-                    ts == TransferStatus.UNCERTAIN_STATUS)
+                if (ts == TransferStatus.Completed ||
+                    ts == TransferStatus.Stopped ||
+                    ts == TransferStatus.Hibernated)
                 {
                     stopped = true;
                     transferSession.StopProcessingTasksAndQuit(TransferTaskStopMethod.Stop);
@@ -203,12 +203,12 @@ namespace BackupManagement
         {
             switch (transferTask.TransferType)
             {
-                case TransferType.BACKUP_PROCESS:
+                case TransferType.Backup:
                     return _backupUploadSessions.GetNextSession();
-                case TransferType.TWO_WAY_SYNCH:
+                case TransferType.Sync:
                     return _twoWaySynchUploadSessions.GetNextSession();
                 default:
-                    // Only BACKUP_PROCESS and TWO_WAY_SYNCH have a pool; any other type throws
+                    // Only Backup and Sync have a pool; any other type throws
                     // here, inside the token lock.
                     throw new ApplicationException("unknown transfer type");
             }

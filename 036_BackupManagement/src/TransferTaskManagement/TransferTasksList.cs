@@ -82,8 +82,8 @@ namespace BackupManagement.TransferTaskManagement
             DoActionOnAllTasks(delegate (ITransferTask task)
             {
                 if (task.Status == TransferStatus.Stopped ||
-                    task.Status == TransferStatus.Processing ||
-                    task.Status == TransferStatus.Initial)
+                    task.Status == TransferStatus.Transferring ||
+                    task.Status == TransferStatus.Waiting)
                 {
                     task.Hibernate();
                 }

@@ -205,7 +205,7 @@ namespace BackupManagement.TransferTaskManagement
                 }
 
                 // A task not in Initial status is still queued; the mismatch is only logged.
-                if (task.Status != TransferStatus.Initial)
+                if (task.Status != TransferStatus.Waiting)
                 {
                     string message =
                         this.GetType().FullName +
@@ -305,7 +305,7 @@ namespace BackupManagement.TransferTaskManagement
             {
                 lock (_currentTaskDataAmountLock)
                 {
-                    if (transferStatus == TransferStatus.Processing)
+                    if (transferStatus == TransferStatus.Transferring)
                     {
                         // Progress is a percentage of the normalized size: 40 percent of 2,500
                         // bytes gives 1,000 bytes transferred.

@@ -74,7 +74,7 @@ namespace BackupManagement.TransferTasks {
         public override TransferStatus Status {
             get {
                 lock (_fullLock) {
-                    if (_paused && _status != TransferStatus.Cancelled)
+                    if (_paused && _status != TransferStatus.Stopped)
                         return TransferStatus.Paused;
                     return _status;
                 }
@@ -177,7 +177,7 @@ namespace BackupManagement.TransferTasks {
 
         public override void Stop() {
             // The lambda is only invoked when _rsyncSession is non-null; DoStop checks this.
-            DoStop(TransferStatus.Cancelled, a => _rsyncSession.Stop());
+            DoStop(TransferStatus.Stopped, a => _rsyncSession.Stop());
         }
 
         public override void Hibernate() {
@@ -250,7 +250,7 @@ namespace BackupManagement.TransferTasks {
                 // Status is read again inside the lock; the monitor is reentrant, so the nested
                 // lock on the same object does not block.
                 if (Status == TransferStatus.Completed || Status == TransferStatus.Hibernated ||
-                                        Status == TransferStatus.Cancelled)
+                                        Status == TransferStatus.Stopped)
                     return;
 
                 TransferStatus prevStatus = Status;
@@ -268,12 +268,12 @@ namespace BackupManagement.TransferTasks {
         private bool RsyncPrepare() {
             lock (_fullLock) {
                 if (_status != TransferStatus.Waiting) {
-                    if (_status == TransferStatus.Cancelled || _status == TransferStatus.Hibernated) {
+                    if (_status == TransferStatus.Stopped || _status == TransferStatus.Hibernated) {
                         return false;
                     }
                     throw new NotAllowedInCurrentTaskStateException();
                 }
-                _status = TransferStatus.Processing;
+                _status = TransferStatus.Transferring;
             }
 
             OnUpdated();
@@ -304,7 +304,7 @@ namespace BackupManagement.TransferTasks {
             shouldLogConnectionError = false;
 
             try {
-                if (Status == TransferStatus.Cancelled || Status == TransferStatus.Hibernated) {
+                if (Status == TransferStatus.Stopped || Status == TransferStatus.Hibernated) {
                     return false;
                 }
 
@@ -315,7 +315,7 @@ namespace BackupManagement.TransferTasks {
 
                     // Cancellation may arrive while waiting for the connection, so the status is
                     // checked again.
-                    if (Status == TransferStatus.Cancelled)
+                    if (Status == TransferStatus.Stopped)
                         return false;
                 }
                 return true;
@@ -409,7 +409,7 @@ namespace BackupManagement.TransferTasks {
         private void rsyncAction_ProgressChanged(object sender, ProgressChangedEventArgs e) {
             bool wasUpdateToRaise = false;
             lock (_fullLock) {
-                if (Status != TransferStatus.Completed && Status != TransferStatus.Cancelled) {
+                if (Status != TransferStatus.Completed && Status != TransferStatus.Stopped) {
                     _progress = (float)Math.Round(e.CurrentProgress, 0);
                     wasUpdateToRaise = true;
                 }
@@ -444,7 +444,7 @@ namespace BackupManagement.TransferTasks {
         protected virtual void OnCompletedSuccessfully() {
             lock (_fullLock) {
                 if (Status == TransferStatus.Completed || Status == TransferStatus.Hibernated ||
-                    Status == TransferStatus.Cancelled)
+                    Status == TransferStatus.Stopped)
                     return;
 
                 CompletionDate = DateTime.Now;
@@ -460,10 +460,10 @@ namespace BackupManagement.TransferTasks {
         protected virtual void OnCompletedAbnormally() {
             lock (_fullLock) {
                 if (Status == TransferStatus.Completed || Status == TransferStatus.Hibernated ||
-                    Status == TransferStatus.Cancelled)
+                    Status == TransferStatus.Stopped)
                     return;
 
-                _status = TransferStatus.Cancelled;
+                _status = TransferStatus.Stopped;
                 ExtendedState = ExtendedTTStates.Stopped;
                 _lastBitrate = 0;
             }

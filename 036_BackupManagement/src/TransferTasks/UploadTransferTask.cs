@@ -73,7 +73,7 @@ namespace BackupManagement.TransferTasks
 
             // Only tasks that did not finish normally are logged as omitted; completed and
             // cancelled tasks are not.
-            if (Status != TransferStatus.Completed && Status != TransferStatus.Cancelled)
+            if (Status != TransferStatus.Completed && Status != TransferStatus.Stopped)
                 TransferGroup.Log.Log(LogEventType.NormalOperation, LocalPath, "TransferOmitted", 0);
 
             TransferGroup.DeleteTransferTask(Id);
