@@ -35,9 +35,9 @@ namespace BackupManagement.History
         public byte[] CompressedSummary => _log;
 
         /// <summary>
-        /// Grades the transfer: any unspecified, failed or error entry means Failure; otherwise
+        /// Grades the transfer: any unspecified, failed or error entry means Error; otherwise
         /// warnings alone make Warning. For example, 10 succeeded with 2 warnings gives Warning,
-        /// and 1 error gives Failure whatever the other counts are.
+        /// and 1 error gives Error whatever the other counts are.
         /// </summary>
         public SSNOutcome Outcome
         {
@@ -45,7 +45,7 @@ namespace BackupManagement.History
             {
                 if (Unspecified != 0 || Failed != 0 || Errors != 0)
                 {
-                    return SSNOutcome.Failure;
+                    return SSNOutcome.Error;
                 }
 
                 return Warnings == 0 ? SSNOutcome.Success : SSNOutcome.Warning;

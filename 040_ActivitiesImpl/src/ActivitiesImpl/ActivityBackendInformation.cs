@@ -9,6 +9,8 @@ namespace ActivitiesImpl
     {
         public Uri AddActivitiesMethod { get; private set; }
 
+        public Uri CheckActivitiesExist { get; private set; }
+
         public ActivityBackendInformation(Uri addActivities)
         {
             AddActivitiesMethod = addActivities;
