@@ -13,7 +13,7 @@ using Communication.PublicApi.Responses;
 using Communication.SpringApi.Responses;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
-using CoreStructure.ApiContracts.ApiRequests.SingleDbBackupServiceModel;
+using static CoreStructure.ApiContracts.ApiRequests.SingleDbBackupServiceModel;
 using CoreStructure.ApiContracts.ApiResponses;
 using CoreStructure.Communication;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
@@ -162,10 +162,10 @@ namespace galraRix.ApiServices
         private CoreStructure.ApiContracts.ApiRequests.SingleDbBackupServiceModel.AuthenticationInfo AddAuthenticationType(galraRix.Api.DatabaseBackupTask task)
         {
             var authInfo = new CoreStructure.ApiContracts.ApiRequests.SingleDbBackupServiceModel.AuthenticationInfo();
-            if (task.AuthenticationType == galraRix.Api.AuthenticationType.SqlServerAuthentication)
-                authInfo.AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServerAuthentication;
+            if (task.AuthenticationType == galraRix.Api.AuthenticationType.UserPassword)
+                authInfo.AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServer;
             else
-                authInfo.AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.WindowsAuthentication;
+                authInfo.AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.WindowsNT;
 
             return authInfo;
         }
@@ -538,10 +538,10 @@ namespace galraRix.ApiServices
         {
             switch (authenticationType)
             {
-                case CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.WindowsAuthentication:
-                    return galraRix.Api.AuthenticationType.WindowsAuthentication;
-                case CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServerAuthentication:
-                    return galraRix.Api.AuthenticationType.SqlServerAuthentication;
+                case CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.WindowsNT:
+                    return galraRix.Api.AuthenticationType.Integrated;
+                case CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServer:
+                    return galraRix.Api.AuthenticationType.UserPassword;
                 default:
                     // An auth type that cannot be mapped fails the whole list call.
                     throw new ArgumentOutOfRangeException(nameof(authenticationType), authenticationType, null);

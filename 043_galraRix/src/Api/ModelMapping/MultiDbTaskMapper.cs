@@ -21,9 +21,9 @@ namespace galraRix.Api.ModelMapping
                 {
                     Login = erpModel.User,
                     Password = erpModel.Password == null ? null : string.Join(string.Empty, erpModel.Password),
-                    Type = erpModel.AuthenticationType == AuthenticationType.Sql
-                        ? CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.Sql
-                        : CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.Windows
+                    Type = erpModel.AuthenticationType == AuthenticationType.UserPassword
+                        ? CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServer
+                        : CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.WindowsNT
                 },
                 Scope = new ScopeAPIModel
                 {

@@ -1,6 +1,6 @@
 using System;
 using AuthServices.Services.Interfaces;
-using galraRix.Api.Remoting.API.Interfaces;
+using galraRix.Api;
 
 namespace galraRix.Api.Remoting
 {
