@@ -1,4 +1,5 @@
 using ApiControllers.Requests;
+using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
 

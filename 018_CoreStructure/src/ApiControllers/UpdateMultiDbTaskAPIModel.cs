@@ -1,4 +1,5 @@
 using System;
+using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 
 namespace ApiControllers
 {

@@ -1,6 +1,7 @@
 using System;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using Helpers;
+using Schedules.Helpers;
 using Languages;
 
 namespace CoreStructure.TaskScheduler

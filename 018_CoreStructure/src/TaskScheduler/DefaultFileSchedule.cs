@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using Helpers;
+using Schedules.Helpers;
 using Languages;
 
 namespace CoreStructure.TaskScheduler

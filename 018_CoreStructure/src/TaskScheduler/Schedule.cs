@@ -1,4 +1,5 @@
 using Helpers;
+using Schedules.Helpers;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using System;
 using System.Runtime.InteropServices;

@@ -11,7 +11,7 @@ namespace CoreStructure.ApiContracts.ApiRequests
     /// <summary>
     /// Only Scope, ScheduleSettings and Name are checked; every other field may be null.
     /// </summary>
-    public class AddFileBackupApiModel : CymevelValidatableModelBase
+    public class AddFileBackupApiModel : IbardValidatableModelBase
     {
         public string Name { get; set; }
         public FilesScopeApiModel Scope { get; set; }

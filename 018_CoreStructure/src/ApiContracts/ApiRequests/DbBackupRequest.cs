@@ -45,7 +45,7 @@ namespace CoreStructure.ApiContracts.ApiRequests
 
             // Windows authentication relies on the process identity, so any user name or password
             // is rejected.
-            if (AuthenticationType == AuthenticationType.Windows)
+            if (AuthenticationType == AuthenticationType.WindowsNT)
             {
                 if (!String.IsNullOrWhiteSpace(DatabaseUserName) || !String.IsNullOrWhiteSpace(DatabaseUserPassword))
                 {

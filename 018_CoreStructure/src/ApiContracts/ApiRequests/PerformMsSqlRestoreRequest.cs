@@ -34,7 +34,7 @@ namespace CoreStructure.ApiContracts.ApiRequests
 
             // ServerConnectionInfo is dereferenced without a check, so a null value throws
             // NullReferenceException.
-            if (ServerConnectionInfo.AuthenticationType == AuthenticationType.Windows)
+            if (ServerConnectionInfo.AuthenticationType == AuthenticationType.WindowsNT)
             {
                 if (!String.IsNullOrWhiteSpace(ServerConnectionInfo.Login) || !String.IsNullOrWhiteSpace(ServerConnectionInfo.Password))
                 {

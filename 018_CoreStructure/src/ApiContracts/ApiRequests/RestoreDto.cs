@@ -45,7 +45,7 @@ namespace CoreStructure.ApiContracts.ApiRequests
 
             // Windows authentication must have no login or password, so any supplied credential is
             // rejected.
-            if (ServerConnectionInfo.AuthenticationType == AuthenticationType.WindowsAuthentification &&
+            if (ServerConnectionInfo.AuthenticationType == AuthenticationType.WindowsNT &&
                 (!string.IsNullOrWhiteSpace(ServerConnectionInfo.Login) || !string.IsNullOrWhiteSpace(ServerConnectionInfo.Password)))
             {
                 throw new Exception();

@@ -101,7 +101,7 @@ namespace CoreStructure.MultiBackupTask.State
         /// falls back to the newest of any type when none matches, and returns null when the pair
         /// was never added.
         /// </summary>
-        public BackupAction? GetLastAction(Guid itemId, TransferInfo.IActionIdentifier actionIdentifier, BackupAction.ActionType.TypeName? actionType)
+        public BackupAction? GetLastAction(Guid itemId, M.TransferInfo.IActionIdentifier actionIdentifier, BackupAction.ActionType.TypeName? actionType)
         {
             var key = new ActionKey(itemId, actionIdentifier);
             if (_actionsLookup.TryGetValue(key, out var lookupResult))

@@ -16,7 +16,7 @@ namespace CoreStructure.MultiBackupTask.State
     /// state messages, pushes major and minor updates, and collects error and warning reasons per
     /// remote item.
     /// </summary>
-    public abstract class MultiTaskStateMonitor<StoredItemId, ItemStateMessage>: IMultiItemStateMonitor<Guid, StoredItemId, ItemStateMessage> where StoredItemId: IEquatable<StoredItemId> where ItemStateMessage: TransferInfo.ITransferInfo
+    public abstract class MultiTaskStateMonitor<StoredItemId, ItemStateMessage>: IMultiItemStateMonitor<Guid, StoredItemId, ItemStateMessage> where StoredItemId: IEquatable<StoredItemId> where ItemStateMessage: Model.TransferInfo.ITransferInfo
     {
         protected readonly ILogger _logger;
         protected abstract List<Model.Item> Items { get; }
