@@ -25,7 +25,7 @@ namespace BackupManagement
             : base(DateTime.UtcNow,
                  RETRY_INTERVAL,
                  ChronType.All,
-                 ServantRestDelayStrategy.NO_DELAY_IF_SERVING_LATE,
+                 ServantRestDelayStrategy.SinceWorkBegin,
                  "InternetConnectionChronServant",
                  logger) {
             if (rsyncConnector == null) {

@@ -39,7 +39,7 @@ namespace CoreStructure.TaskScheduler.MigrationToNewSchedules
                 Id = schedule.Id,
                 Name = schedule.Name,
                 AlternatingBackupDifferentialCopies = 1,
-                Type = Schedules.Enums.ScheduleType.DatabaseBackup,
+                Type = Schedules.Enums.ScheduleType.DatabaseSchedule,
                 IsAdvancedSchedule = schedule.IsAdvancedSchedule
             };
 
@@ -49,7 +49,7 @@ namespace CoreStructure.TaskScheduler.MigrationToNewSchedules
                 schedule.Type == ScheduleType.PostgresWeeklyBackupDefault ||
                 schedule.Type == ScheduleType.PostgresOptimalBackupDefault)
             {
-                postgressSchedule.Type = Schedules.Enums.ScheduleType.PostgresBackup;
+                postgressSchedule.Type = Schedules.Enums.ScheduleType.PostgresSchedule;
             }
 
             foreach (var trigger in schedule.Triggers)

@@ -159,7 +159,7 @@ namespace CoreStructure.MultiBackupTask.State.Model
                     return TypeName.DatabaseBackup;
                 case TransferGroupDetailedStatus.LocalBackup:
                     return TypeName.LocalBackup;
-                case TransferGroupDetailedStatus.Transfering:
+                case TransferGroupDetailedStatus.Transferring:
                     return TypeName.FileUpload;
                 case TransferGroupDetailedStatus.WaitingForTransfer:
                     return TypeName.WaitingForTransfer;

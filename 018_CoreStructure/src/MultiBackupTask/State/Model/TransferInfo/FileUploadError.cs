@@ -45,7 +45,7 @@ namespace CoreStructure.MultiBackupTask.State.Model.TransferInfo
       // Replaces any earlier issues on the action with this single event. A non-Error event type
       // closes the action as Warning.
       ba.Issues = new List<StateEvent>() {_state};
-      ba.SetStatus( Status.CompletedStatus(_state.Type == StateEvent.EventType.Error ? Status.StatusOutcome.Error: Status.StatusOutcome.Warning ));
+      ba.SetStatus( Status.CompletedStatus(_state.Type == StateEvent.IssueType.Error ? Status.StatusOutcome.Error: Status.StatusOutcome.Warning ));
       elements.AddActionToMajor(ba);
       elements.UpdateType |= UpdateType.EmptyMinor;
       elements.ActionCounter = actionCounter;
