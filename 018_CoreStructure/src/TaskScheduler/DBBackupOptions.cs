@@ -13,9 +13,12 @@ namespace CoreStructure.TaskScheduler
         public enum DBBackupType
         {
             Alternate = 0,
+            ControlRun_DoNotUse = 1,
             Differential = 2,
             Full = 4,
-            TransactionLog = 8
+            TransactionLog = 8,
+            Deactivate = 16,
+            MultiDb = 32
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using CoreStructure.CrashRecovery;
 using GarraNia.Paths;
 using System;
+using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
 
 namespace CoreStructure.HighLevel.BGSynchronizationManagement
 {
