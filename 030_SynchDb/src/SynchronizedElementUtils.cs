@@ -7,19 +7,19 @@ namespace SynchDb
     {
         public static SynchronizationStatus TranslateStatus(string status)
         {
-            // Only the first letter counts after upper-casing: "S" or "s" maps to Synchronazed and
+            // Only the first letter counts after upper-casing: "S" or "s" maps to Synchronized and
             // any other non-blank value maps to Ignored. Null, empty or whitespace throws instead
             // of defaulting.
             if (string.IsNullOrWhiteSpace(status)) { throw new ArgumentException("status is null or empty"); }
-            return status.ToUpper().Equals("S") ? SynchronizationStatus.Synchronazed : SynchronizationStatus.Ignored;
+            return status.ToUpper().Equals("S") ? SynchronizationStatus.Synchronized : SynchronizationStatus.Ignored;
         }
 
         /// <summary>
-        /// Inverse of the string overload: anything other than Synchronazed is stored as "I".
+        /// Inverse of the string overload: anything other than Synchronized is stored as "I".
         /// </summary>
         public static string TranslateStatus(SynchronizationStatus status)
         {
-            return status == SynchronizationStatus.Synchronazed ? "S" : "I";
+            return status == SynchronizationStatus.Synchronized ? "S" : "I";
         }
 
         /// <summary>

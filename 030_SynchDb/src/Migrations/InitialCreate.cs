@@ -7,6 +7,16 @@ namespace SynchDb.Migrations
     public partial class InitialCreate : Migration
     {
         /// <summary>
+        /// Builds the first schema (the dbcreate script) on a new database file only: the migration
+        /// manager sets invokeInitialEfMigration before it migrates a file it has just created.
+        /// </summary>
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            if (SynchEntitiesDbContext.invokeInitialEfMigration)
+                migrationBuilder.Sql(SynchDbMigrationScripts.dbcreate);
+        }
+
+        /// <summary>
         /// Drops every table the initial schema created, so rolling back past this migration leaves
         /// the database empty. The order is deliberate: tables that point at another table are
         /// dropped before the table they point at.

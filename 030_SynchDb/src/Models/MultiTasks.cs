@@ -1,6 +1,7 @@
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using ApiControllers;
 using ApiControllers.Requests;
+using ServerInfo = ApiControllers.ServerInfo;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
 

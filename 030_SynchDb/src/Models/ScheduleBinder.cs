@@ -1,6 +1,7 @@
 using CoreStructure.TaskScheduler;
 using CoreStructure.TaskScheduler.Enums;
 using Helpers;
+using Schedules.Helpers;
 using System;
 using System.Linq;
 using System.Reflection;

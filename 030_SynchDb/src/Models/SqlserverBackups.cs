@@ -34,7 +34,7 @@ namespace SynchDb.Models
         /// <summary>
         /// Path where the files of the backups are saved to
         /// </summary>
-        public string CymevelPath { get; set; }
+        public string IbardPath { get; set; }
         /// <summary>
         /// Maximum amount of incremental backups before an fresh full backup is started, greater than 0
         /// </summary>
