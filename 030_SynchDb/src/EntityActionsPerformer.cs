@@ -186,14 +186,14 @@ namespace SynchDb
         public ISynchronizationRoot GetRootNodeWithExceptionThrowing(IBardLocalPath localPath)
         {
             var root = GetRoot(localPath);
-            ThrowNotFoundForPathIfIsNull(root, ElementNotFoundException.DBTable.RootNode, localPath);
+            ThrowNotFoundForPathIfIsNull(root, ElementNotFoundException.DBTable.RootNodes, localPath);
             return root;
         }
         public ISynchronizationRoot
             GetRootNodeWithExceptionThrowing(IBardVisualRemotePath remotePath)
         {
             var root = GetRoot(remotePath);
-            ThrowNotFoundForPathIfIsNull(root, ElementNotFoundException.DBTable.RootNode, remotePath);
+            ThrowNotFoundForPathIfIsNull(root, ElementNotFoundException.DBTable.RootNodes, remotePath);
             return root;
         }
 
@@ -423,14 +423,14 @@ namespace SynchDb
         public ISynchronizedFile GetFileDataByLocalPath(IBardLocalPath pathToElement)
         {
             var v = GetFile(pathToElement);
-            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.File, pathToElement);
+            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Files, pathToElement);
             return v;
         }
 
         public ISynchronizedFile GetFileDataByRemotePath(IBardVisualRemotePath remotePath)
         {
             var v = GetFile(remotePath);
-            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.File, remotePath);
+            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Files, remotePath);
             return v;
         }
 
@@ -478,7 +478,7 @@ namespace SynchDb
         public ISynchronizedFolder GetFolderDataByLocalPath(IBardLocalPath pathToElement)
         {
             var v = GetFolder(pathToElement);
-            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Directory, pathToElement);
+            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Directories, pathToElement);
             return v;
         }
 
@@ -486,7 +486,7 @@ namespace SynchDb
         public ISynchronizedFolder GetFolderDataByRemotePath(IBardVisualRemotePath remotePath)
         {
             var v = GetFolder(remotePath);
-            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Directory, remotePath);
+            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Directories, remotePath);
             return v;
         }
 

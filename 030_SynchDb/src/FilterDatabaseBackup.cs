@@ -22,7 +22,7 @@ public class FilterDatabaseBackup:BackupFilterBase {
             return true;
         }
 
-        bool isInclusiveFilter = _filter.FilterType == BackupFilterType.inclusive;
+        bool isInclusiveFilter = _filter.FilterType == BackupFilterType.Include;
 
         // A null mask throws here; unlike the file filter, there is no empty-mask shortcut, so an
         // empty mask gives no masks and leaves only the no-match result.

@@ -111,10 +111,10 @@ namespace SynchDb.DomainReposities.DatabaseBackup
         /// <inheritdoc />
         public async Task<long> AddServerInfo(ServerInfo serverInfo, IDbAccessOptions? dbOptions = null)
         {
-            if (serverInfo.DbmsType == DbmsType.MSSQL)
+            if (serverInfo.DbmsType == DbmsType.SqlServer)
             {
                 // Each DBMS type locks only its own server info table.
-                using (var _ = _lockManager!.EnterWriteLock(new(TableType.ServerInfoSqlServer)))
+                using (var _ = _lockManager!.EnterWriteLock(new LockOptions(TableType.ServerInfoSqlServer)))
                 {
                     var newServerInfoSqlServer = new ServerInfoSqlServer()
                         {
@@ -131,9 +131,9 @@ namespace SynchDb.DomainReposities.DatabaseBackup
                 
             }
             
-            if (serverInfo.DbmsType == DbmsType.POSTGRES)
+            if (serverInfo.DbmsType == DbmsType.Postgres)
             {
-                using (var _ = _lockManager!.EnterWriteLock(new(TableType.ServerInfoPostgres)))
+                using (var _ = _lockManager!.EnterWriteLock(new LockOptions(TableType.ServerInfoPostgres)))
                 {
                     var postgresInfo = new ServerInfoPostgres()
                         {
@@ -157,7 +157,7 @@ namespace SynchDb.DomainReposities.DatabaseBackup
         /// <inheritdoc />
         public async Task<long> AddPostgresConfig(PostgresConfigApiModel postgresConfigApiModel, IDbAccessOptions? dbOptions = null)
         {
-            using (var _ = _lockManager!.EnterWriteLock(new(TableType.PostgresConfig)))
+            using (var _ = _lockManager!.EnterWriteLock(new LockOptions(TableType.PostgresConfig)))
             {
                 var dbContext = GetContext(dbOptions);
                 var postgresConfig = new PostgresConfig()
@@ -175,7 +175,7 @@ namespace SynchDb.DomainReposities.DatabaseBackup
         /// <inheritdoc />
         public async Task TurnOnCompressionForAllOldDbBackupTask(IDbAccessOptions dbOptions)
         {
-            using (var _ = _lockManager!.EnterWriteLock(new(TableType.BackupTask)))
+            using (var _ = _lockManager!.EnterWriteLock(new LockOptions(TableType.BackupTask)))
             {
                 var dbContext = GetContext(dbOptions);
                 // Sets Compression to 1 on every backup task in the table, not only on old ones;
@@ -188,7 +188,7 @@ namespace SynchDb.DomainReposities.DatabaseBackup
         /// <inheritdoc />
         public async Task UpdateForceSsl(bool forceSsl, long? postgresServerConfigId, IDbAccessOptions dbOptions)
         {
-            using (var _ = _lockManager!.EnterWriteLock(new(TableType.ServerInfoPostgres)))
+            using (var _ = _lockManager!.EnterWriteLock(new LockOptions(TableType.ServerInfoPostgres)))
             {
                 var dbContext = GetContext(dbOptions);
                 // FirstOrDefaultAsync returns null when no row matches, including when
@@ -230,7 +230,7 @@ namespace SynchDb.DomainReposities.DatabaseBackup
         /// <inheritdoc />
         public async Task UpdateMultiDbTaskRetention(Guid taskId, RetentionApiModel retention)
         {
-            using (var _ = _lockManager!.EnterWriteLock(new(TableType.MultiDbTask)))
+            using (var _ = _lockManager!.EnterWriteLock(new LockOptions(TableType.MultiDbTask)))
             {
                 // No options are passed, so this always uses the default context.
                 var dbContext = GetContext();
@@ -263,7 +263,7 @@ namespace SynchDb.DomainReposities.DatabaseBackup
         /// <inheritdoc />
         public void RemoveDbBackupByRemoteId(long remoteId, IDbAccessOptions? dbOptions = null)
         {
-            using (_ = _lockManager!.EnterWriteLock(new(TableType.BackupTask)))
+            using (_ = _lockManager!.EnterWriteLock(new LockOptions(TableType.BackupTask)))
             {
                 var context = GetContext(dbOptions);
                 // Looks up by remote id and removes at most the first matching task; when none
@@ -278,7 +278,7 @@ namespace SynchDb.DomainReposities.DatabaseBackup
         /// <inheritdoc />
         public void RemoveDbBackup(long id, IDbAccessOptions? dbOptions = null)
         {
-            using (_ = _lockManager!.EnterWriteLock(new(TableType.BackupTask)))
+            using (_ = _lockManager!.EnterWriteLock(new LockOptions(TableType.BackupTask)))
             {
                 var context = GetContext(dbOptions);
                 var taskToDelete = context.BackupTasks.FirstOrDefault(task => task.Id == id);

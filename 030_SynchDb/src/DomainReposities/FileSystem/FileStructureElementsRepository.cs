@@ -132,7 +132,7 @@ namespace SynchDb.DomainReposities.FileSystem
         public IMutableSynchronizedElement GetElementDataByLocalPath(IBardLocalPath localPath, IDbAccessOptions? dbOptions = null)
         {
             var element = GetElement(localPath, dbOptions);
-            PathsHelper.ThrowNotFoundForPathIfIsNull(element, ElementNotFoundException.DBTable.ElementsTable, localPath);
+            PathsHelper.ThrowNotFoundForPathIfIsNull(element, ElementNotFoundException.DBTable.FilesAndDirectories, localPath);
 
             return element!;
         }
@@ -140,21 +140,21 @@ namespace SynchDb.DomainReposities.FileSystem
         public IMutableSynchronizedElement GetElementDataByLocalPath(IBardLocalPath localPath, SynchEntitiesDbContext dbContext)
         {
             var element = GetElement(localPath, dbContext);
-            PathsHelper.ThrowNotFoundForPathIfIsNull(element, ElementNotFoundException.DBTable.ElementsTable, localPath);
+            PathsHelper.ThrowNotFoundForPathIfIsNull(element, ElementNotFoundException.DBTable.FilesAndDirectories, localPath);
 
             return element!;
         }
         public IMutableSynchronizedElement GetElementDataByRemotePath(IBardVisualRemotePath remotePath, IDbAccessOptions? dbOptions = null)
         {
             var element = GetElement(remotePath, GetContext(dbOptions));
-            PathsHelper.ThrowNotFoundForPathIfIsNull(element, ElementNotFoundException.DBTable.ElementsTable, remotePath);
+            PathsHelper.ThrowNotFoundForPathIfIsNull(element, ElementNotFoundException.DBTable.FilesAndDirectories, remotePath);
 
             return element!;
         }
         public ISynchronizedFile GetFileDataByRemotePath(IBardVisualRemotePath remotePath, IDbAccessOptions? dbOptions = null)
         {
             var file = _filesRepository.GetFile(remotePath, GetContext(dbOptions));
-            PathsHelper.ThrowNotFoundForPathIfIsNull(file, ElementNotFoundException.DBTable.FilesTable, remotePath);
+            PathsHelper.ThrowNotFoundForPathIfIsNull(file, ElementNotFoundException.DBTable.Files, remotePath);
 
             return file!;
         }
@@ -301,7 +301,7 @@ namespace SynchDb.DomainReposities.FileSystem
                 if (element == null)
                 {
                     throw new ElementNotFoundException(
-                        ElementNotFoundException.DBTable.FilesTable,
+                        ElementNotFoundException.DBTable.Files,
                         localPath?.FullPath);
                 }
 

@@ -70,17 +70,15 @@ namespace SynchDb.DomainReposities.FileSystem
         {
             // Revision, status and remote id are copied as given; nothing here checks for an
             // existing row at the same path, so duplicates depend on the database schema.
-            IMutableSynchronizedElement file = new IbardFile
-            {
-                LocalPath = localPath,
-                RemotePath = remotePath,
-                ModificationDate = modificationDate,
-                LastTransferStatus = lastTransferStatus,
-                Status = status,
-                Revision = revision,
-                Parent = parent,
-                DatabaseId = databaseId
-            };
+            IMutableSynchronizedElement file = new IbardFile();
+            file.LocalPath = localPath;
+            file.RemotePath = remotePath;
+            file.ModificationDate = modificationDate;
+            file.LastTransferStatus = lastTransferStatus;
+            file.Status = status;
+            file.Revision = revision;
+            file.Parent = parent;
+            file.DatabaseId = databaseId;
             context.Files.Add((IbardFile)file);
         }
 
@@ -153,7 +151,7 @@ namespace SynchDb.DomainReposities.FileSystem
         public ISynchronizedFile GetFileDataByLocalPath(IBardLocalPath pathToElement, IDbAccessOptions? dbOptions = null)
         {
             var file = GetFile(pathToElement, GetContext(dbOptions));
-            PathsHelper.ThrowNotFoundForPathIfIsNull(file, ElementNotFoundException.DBTable.FilesTable, pathToElement);
+            PathsHelper.ThrowNotFoundForPathIfIsNull(file, ElementNotFoundException.DBTable.Files, pathToElement);
 
             return file;
         }
