@@ -7,6 +7,7 @@ using CoreStructure.TransferTasksManagement;
 using BackupManagement.TransferTaskManagement;
 using System.Threading;
 using NLog;
+using TransferGroupsComponents;
 using Helpers;
 using FileBackup;
 
@@ -138,7 +139,7 @@ namespace BackupManagement
             while (true) //wait until all tasks have finished
             {
                 Thread.Sleep(1000);
-                if (transferTasks.All(t => t.Status == TransferStatus.Completed || t.Status == TransferStatus.Failed))
+                if (transferTasks.All(t => t.Status == TransferStatus.Completed || t.Status == TransferStatus.Stopped))
                     break;
             }
         }
@@ -152,7 +153,7 @@ namespace BackupManagement
             {
                 case TransferType.Backup:
                     return _backupUploadSessions.GetNextSession();
-                case TransferType.TwoWaySynch:
+                case TransferType.Sync:
                     return _twoWaySynchUploadSessions.GetNextSession();
                 default:
                     throw new ApplicationException("unknown transfer type");
