@@ -10,7 +10,6 @@ namespace CoreStructure.TransferTasksManagement
         Transferring,
         Paused,
         Completed,
-        CompletedWithError,
         Committed,
         Stopped,
         Hibernated
