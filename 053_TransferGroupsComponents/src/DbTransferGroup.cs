@@ -43,7 +43,7 @@ namespace TransferGroupsComponents
     /// </summary>
     public class DbTransferGroup : FileBasedTransferGroup
     {
-        public override TransferGroupType TransferGroupType => TransferGroupType.Db;
+        public override TransferGroupType TransferGroupType => TransferGroupType.Database;
 
         /// <summary>
         /// Passes null for the base parameter after the state manager and fixes the group type to
@@ -53,7 +53,7 @@ namespace TransferGroupsComponents
             , long dbId, ITransferGroupLog log, ISourceConnection connection, IRSyncConnector rsync, IActionsAbstractFactory actionsFactory, ISynchronizationDatabase synchronizationDatabase, ILogger logger, 
             IStateChanged<ITransferInfo> multiTaskStateManager, MultiDbTaskOccurrenceIdentity multiDbTaskremoteId, IDbOptionsProvider dbOptionsProvider) 
                 : base(userContext, transferGroupId, statistics, logPath, dbId, log, connection, rsync, actionsFactory, synchronizationDatabase, 
-                logger, multiTaskStateManager, null, TransferGroupType.Db, multiDbTaskremoteId, dbOptionsProvider)
+                logger, multiTaskStateManager, null, TransferGroupType.Database, multiDbTaskremoteId, dbOptionsProvider)
         {
         }
 
@@ -197,8 +197,8 @@ namespace TransferGroupsComponents
             /// </summary>
             protected override void Update()
             {
-                // Desktop groups are neither stored nor announced by this manager.
-                if (_transferGroup.TransferGroupType == TransferGroupType.Desktop)
+                // Undefined groups are neither stored nor announced by this manager.
+                if (_transferGroup.TransferGroupType == TransferGroupType.Undefined)
                     return;
                 _synchronizationDatabase.InsertOrUpdateBackupOccurence(Status, Outcome, _transferGroup.TransferGroupId.ToString(), _transferGroup.DbId, _transferGroup.TransferGroupType, DetailedGroupStatus, MultiDbTaskLocalId, _dbOptionsProvider.CreateOptions());
                 RaiseTransferGroupStatusChanged(new CoreStructure.TransferTasksManagement.Events.TransferGroupStatusChangedEventArgs(_transferGroup.TransferGroupId, _transferGroup.DbId, Status, DetailedGroupStatus, Outcome));

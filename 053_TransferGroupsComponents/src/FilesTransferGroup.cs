@@ -18,10 +18,10 @@ namespace TransferGroupsComponents
     /// </summary>
     public abstract class FilesTransferGroup : FileBasedTransferGroup
     {
-        override public TransferGroupType TransferGroupType => TransferGroupType.FILES;
+        override public TransferGroupType TransferGroupType => TransferGroupType.FileBackup;
 
         internal FilesTransferGroup(ILoggedUserContext userContext, Guid transferGroupId, TransferTaskManagerStatistics statistics, string logPath, long syncFileId, ITransferGroupLog log, ISourceConnection connection, IRSyncConnector rsync, IActionsAbstractFactory actionsFactory, ISynchronizationDatabase synchronizationDatabase, INonBlockindMessageDispatcher messageDispatcher, ILogger logger, MultiDbTaskOccurrenceIdentity multiDbTaskOcurrenceIdentity, ProcessProgressActivitiesToolkit activitiesTooklkit, IDbOptionsProvider dbOptionsProvider)
-            : base(userContext, transferGroupId, statistics, logPath, syncFileId, log, connection, rsync, actionsFactory, synchronizationDatabase, logger, activitiesTooklkit.Monitor, messageDispatcher, TransferGroupType.FILES, multiDbTaskOcurrenceIdentity, dbOptionsProvider)
+            : base(userContext, transferGroupId, statistics, logPath, syncFileId, log, connection, rsync, actionsFactory, synchronizationDatabase, logger, activitiesTooklkit.Monitor, messageDispatcher, TransferGroupType.FileBackup, multiDbTaskOcurrenceIdentity, dbOptionsProvider)
         {
         }
 

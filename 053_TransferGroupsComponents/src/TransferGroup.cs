@@ -256,7 +256,7 @@ public class TransferGroup : ITransferGroup
     {
         if (e.Task.Status == TransferStatus.Committed)
         {
-            _stateManager.DetailedGroupStatus = TransferGroupDetailedStatus.InProgress;
+            _stateManager.DetailedGroupStatus = TransferGroupDetailedStatus.Transferring;
             TransferIsPaused = false;
             // Progress is a percentage of the task's creation size, e.g. 40% of 2500 bytes gives
             // 1000 sent bytes; only one in-flight value is kept, so each committed update replaces
@@ -378,7 +378,7 @@ public class TransferGroup : ITransferGroup
             try
             {
                 _logger.Debug("{message}, {transferGroupId}", "Transfer Group obsolleted", _transferGroupId);
-                _stateManager.DetailedGroupStatus = TransferGroupDetailedStatus.Unknown;
+                _stateManager.DetailedGroupStatus = TransferGroupDetailedStatus.None;
                 OnGroupObsoleted(this, null);
 
 
@@ -390,7 +390,7 @@ public class TransferGroup : ITransferGroup
                         _outcomeProvider.SucceededWithWarningsTasks,
                         0,
                         0,
-                        _userContext.UserAuthToken.Token.IsCancellationRequested || Outcome == TransferGroupOutcome.Failed
+                        _userContext.UserAuthToken.Token.IsCancellationRequested || Outcome == TransferGroupOutcome.Error
                             ?
                             RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed.SSNOutcome.Failed
                             : _outcomeProvider.GetOutcome());
@@ -421,9 +421,9 @@ public class TransferGroup : ITransferGroup
             }
             finally
             {
-                // The group is marked Closed even if summary building, confirmation or state
+                // The group is marked Passed even if summary building, confirmation or state
                 // closing throws, so a failure here cannot leave the group open.
-                _stateManager.Status = TransferGroupStatus.Closed;
+                _stateManager.Status = TransferGroupStatus.Passed;
             }
         }
     }
@@ -456,8 +456,8 @@ public class TransferGroup : ITransferGroup
             _transferGroup.TransferGroupStatusChanged += OnTransferGroupStatusChanged;
             _synchronizationDatabase = synchronizationDatabase;
             _dbOptionsProvider = dbOptionsProvider;
-            Outcome = TransferGroupOutcome.Unknown;
-            DetailedGroupStatus = TransferGroupDetailedStatus.Idle;
+            Outcome = TransferGroupOutcome.None;
+            DetailedGroupStatus = TransferGroupDetailedStatus.None;
         }
 
         public TransferGroupOutcome Outcome
@@ -466,9 +466,9 @@ public class TransferGroup : ITransferGroup
             set
             {
                 _outcome = value;
-                // An Unknown outcome is stored without persisting, so the constructor's initial
+                // A None outcome is stored without persisting, so the constructor's initial
                 // assignment writes nothing to the database.
-                if (_outcome != TransferGroupOutcome.Unknown)
+                if (_outcome != TransferGroupOutcome.None)
                 {
                     Update();
                 }
@@ -533,42 +533,42 @@ public class TransferGroup : ITransferGroup
     {
         if (summary == null || _transferGroup._userContext.UserAuthToken.Token.IsCancellationRequested)
         {
-            return TransferGroupOutcome.Failed;
+            return TransferGroupOutcome.Error;
         }
 
         // If parent transfer was closed as failed, do not override the outcome.
-        if (Outcome != TransferGroupOutcome.Unknown && Outcome != TransferGroupOutcome.NotApplicable)
+        if (Outcome != TransferGroupOutcome.None)
         {
             return Outcome;
         }
 
-        // Any failure-type count mixed with at least one success gives SucceededWithWarnings;
-        // failures with no successes fall through to Failed.
+        // Any failure-type count mixed with at least one success gives Warning;
+        // failures with no successes fall through to Error.
         if ((summary.Unspecified != 0 || summary.Failed != 0 || summary.Errors != 0) &&
             summary.Succeeded != 0)
         {
-            return TransferGroupOutcome.SucceededWithWarnings;
+            return TransferGroupOutcome.Warning;
         }
 
         if (summary.Unspecified != 0 ||
             summary.Failed != 0 ||
             summary.Errors != 0)
         {
-            return TransferGroupOutcome.Failed;
+            return TransferGroupOutcome.Error;
         }
 
         if (summary.Warnings != 0)
         {
-            return TransferGroupOutcome.SucceededWithWarnings;
+            return TransferGroupOutcome.Warning;
 
         }
-        return TransferGroupOutcome.Succeeded;
+        return TransferGroupOutcome.Success;
     }
 
     private void OnTransferGroupStatusChanged(object sender, TransferGroupStatusChangedEventArgs args)
     {
         // After the group is closed the manager stops listening to its own status events.
-        if (args.Status == TransferGroupStatus.Closed && _transferGroup.TransferGroupType != TransferGroupType.Undefined)
+        if (args.Status == TransferGroupStatus.Passed && _transferGroup.TransferGroupType != TransferGroupType.Undefined)
         {
             _transferGroup.TransferGroupStatusChanged -= OnTransferGroupStatusChanged;
         }
@@ -578,7 +578,7 @@ public class TransferGroup : ITransferGroup
     private void RaiseTransferDetailsStatusChanged(TransferGroupDetailedStatusChangedEventArgs e) => _transferGroup.TransferDetailedStatusChanged?.Invoke(this, e);
 
     /// <summary>
-    /// A null summary or a cancelled user token closes the group as Failed.
+    /// A null summary or a cancelled user token closes the group as Error.
     /// </summary>
     public void Close(ITransferLogSummary summary) => Outcome = TranslateLogSummary(summary);
 
@@ -667,14 +667,14 @@ public class TransferProgressGroup : TransferGroup
 
     protected virtual void OnDetailedStatusChanged(object sender, TransferGroupDetailedStatusChangedEventArgs e)
     {
-        // The interval is requested from the remote session only on the first InProgress detailed
+        // The interval is requested from the remote session only on the first Transferring detailed
         // status; a zero or failed reply still marks the timer as initialised, so the request is
         // not repeated.
-        if (!_progressTimerInitialized && e.DetailedStatus == TransferGroupDetailedStatus.InProgress)
+        if (!_progressTimerInitialized && e.DetailedStatus == TransferGroupDetailedStatus.Transferring)
             InitProgressTimer(GetProgressInterval());
-        // Every detailed status except Unknown triggers an act confirmation, so the Unknown set
+        // Every detailed status except None triggers an act confirmation, so the None set
         // while the group is closing does not.
-        if (e.DetailedStatus != TransferGroupDetailedStatus.Unknown)
+        if (e.DetailedStatus != TransferGroupDetailedStatus.None)
             OnReportSSNActConfirmed();
     }
     

@@ -214,7 +214,7 @@ namespace TransferGroupsComponents
                 {
                     return _transferGroups[transferGroup];
                 }
-                TransferGroup res = new TransferGroup(_userContext, transferGroup, this, CreateTransferLog(transferGroup), sourceConnection, _synchronizationDatabase, syncFileId: null, logger: _userContext.GetLogger(), transferGroupType : TransferGroupType.FILES, dbOptionsProvider : _newEachTimeDOP);
+                TransferGroup res = new TransferGroup(_userContext, transferGroup, this, CreateTransferLog(transferGroup), sourceConnection, _synchronizationDatabase, syncFileId: null, logger: _userContext.GetLogger(), transferGroupType : TransferGroupType.FileBackup, dbOptionsProvider : _newEachTimeDOP);
                 _transferGroups.Add(transferGroup, res);
                 res.Log.Log(LogEventType.DETAIL, "BackupRecovered", new TransferStartedDetail(transferGroup));
                 return res;

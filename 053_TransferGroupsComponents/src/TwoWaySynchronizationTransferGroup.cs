@@ -18,12 +18,12 @@ namespace TransferGroupsComponents
     {
 
         public TwoWaySynchronizationTransferGroup(ILoggedUserContext userContext, Guid transferGroupId, TransferTaskManagerStatistics statistics, string logPath, long syncFileId, ITransferGroupLog log, ISourceConnection connection, IRSyncConnector rsync, IActionsAbstractFactory actionsFactory, ISynchronizationDatabase synchronizationDatabase, ILogger logger, IDbOptionsProvider dbOptionsProvider)
-            : base(userContext, transferGroupId, statistics, log, connection, synchronizationDatabase, syncFileId, logger, TransferGroupType.FILES, null, dbOptionsProvider)
+            : base(userContext, transferGroupId, statistics, log, connection, synchronizationDatabase, syncFileId, logger, TransferGroupType.FileBackup, null, dbOptionsProvider)
         {
         }
 
 
-        public override TransferGroupType TransferGroupType => TransferGroupType.TWO_WAY_SYNCHRONIZATION;
+        public override TransferGroupType TransferGroupType => TransferGroupType.TwoWaySynchronization;
 
         /// <summary>
         /// This group has nowhere to send transfer info, so calls are only logged as warnings.

@@ -1611,5 +1611,16 @@ namespace Synchronization.ObserversCommon
 
             return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueChildren | ContinueInstruction.ContinueAncestor);
         }
+
+        /// <summary>
+        /// The local path of a request's recovery record and the transfer group it was bound to;
+        /// Guid.Empty when it was saved unbound.
+        /// </summary>
+        public static void GetFromRecoveryInfo(CoreStructure.CrashRecovery.ICrashRecoveryInfo info,
+            out IBardLocalPath localPath, out Guid transferGroupId)
+        {
+            localPath = (info as CoreStructure.TransferTasksManagement.TransferTaskRestore.ITransferTaskRecoveryInfo)?.LocalPath;
+            transferGroupId = (info as CoreStructure.TransferTasksManagement.TransferTaskRestore.IUploadTransferTaskRecoveryInfo)?.TransferGroup ?? Guid.Empty;
+        }
     }
 }

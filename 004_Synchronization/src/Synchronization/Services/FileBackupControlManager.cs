@@ -65,8 +65,8 @@ namespace Synchronization.Services
                 if (transferGroup is null)
                     continue;
                 transferGroupHandle.ReleaseHandle();
-                monitor.SetOutcomeStatus(transferGroup.TransferGroupId, TransferGroupOutcome.InternalError);
-                transferGroup.SetOutcome(TransferGroupOutcome.InternalError);
+                monitor.SetOutcomeStatus(transferGroup.TransferGroupId, TransferGroupOutcome.Error);
+                transferGroup.SetOutcome(TransferGroupOutcome.Error);
                 // The tasks are copied into a new dictionary first because DeleteTransferTask
                 // removes entries from the group while this loop runs.
                 var transferTasks = transferGroup.GetAllTransferTask().ToDictionary(x => x.Key, x => x.Value);

@@ -84,10 +84,10 @@ namespace Synchronization.SynchronizationErrors
                 "Error while searching backup changes for root node", localPath?.FullPath, message, issueReason);
             // The outcome is set on both the monitor and the group, and the issue is sent before
             // the group outcome is finalised.
-            monitor.SetOutcomeStatus(transferGroup.TransferGroupId, TransferGroupOutcome.InternalError);
+            monitor.SetOutcomeStatus(transferGroup.TransferGroupId, TransferGroupOutcome.Error);
             transferGroup.SaveInformation(localPath, LogEventType.Error, message);
             transferGroup.SendTransferInfoWithIssueReason(issueReason, StateEvent.IssueType.Error);
-            transferGroup.SetOutcome(TransferGroupOutcome.InternalError);
+            transferGroup.SetOutcome(TransferGroupOutcome.Error);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
     /// Completed or Disposed. An obsoleted group either completes the request or unbinds it so it
     /// can be bound again.
     /// </summary>
-    public abstract class BaseSynchronizationRequest : ISynchronizationRequest, IDisposable
+    public abstract partial class BaseSynchronizationRequest : ISynchronizationRequest, IDisposable
     {
         protected ITransferGroupPreparingHandle _preparingHandle;
         protected ObservedRootCollection<ObservedRoot> _currentGlobalCollection;
@@ -48,6 +48,7 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
             // Handler subscribed here is removed in Unbind or when the group obsoletes the
             // request. Bind again only after Unbind.
             BoundedGroup.GroupObsoleted += OnGroupObsoleted;
+            ReprotectRequest();
         }
 
         /// <summary>
@@ -97,6 +98,7 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
             // skipped.
             _state = SynchronizationRequestState.Unbinded;
             ReleasePreparingHandle();
+            ReprotectRequest();
         }
 
         protected BaseSynchronizationRequest(IBardLocalPath localPath,
@@ -119,6 +121,11 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
 
         public void Dispose()
         {
+            if (_recoveryHandle != null)
+            {
+                _recoveryHandle.Remove();
+                _recoveryHandle = null;
+            }
             ReleasePreparingHandle();
             _state = SynchronizationRequestState.Disposed;
         }
@@ -157,6 +164,7 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
         {
             if (State == SynchronizationRequestState.Disposed) return;
             var makeComplete = ShouldMakeComplete();
+            OnGroupObsoletedInternal(makeComplete);
             if (makeComplete)
             {
                 State = SynchronizationRequestState.Completed;

@@ -26,7 +26,7 @@ namespace Synchronization.Services.Creators
         public ITransferGroup FindOrCreateTransferGroup(long? synchronizationRootId, SynchronizationType type, ISourceConnection connection, out ITransferGroupPreparingHandle handle, SyncNowMode mode, MultiTaskStateMonitorBase monitor)
         {
             handle = null;
-            var transferGroupType = type == SynchronizationType.Backup ? TransferGroupType.filesBackup : TransferGroupType.twoWaySynchronization;
+            var transferGroupType = type == SynchronizationType.Backup ? TransferGroupType.FileBackup : TransferGroupType.TwoWaySynchronization;
             // For Sync now, we don't search in the database for existed transfer groups. We create new one
 
             if (mode == SyncNowMode.OnlyFiles)

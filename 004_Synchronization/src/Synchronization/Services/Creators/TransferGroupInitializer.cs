@@ -40,7 +40,7 @@ namespace Synchronization.Services.Creators
 
                     // Only the Finished status sends a finished event; other status changes are
                     // ignored.
-                    if (stateManager.Status == TransferGroupStatus.Finished)
+                    if (stateManager.Status == TransferGroupStatus.Passed)
                     {
                         monitor.StateChanged(new FileBackupFinished(filesTransferGroup.TransferGroupId, stateManager.Outcome));
                     }

@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
+using CoreStructure.HighLevelLogic.Schedules;
+using CoreStructure.MultiBackupTask.State;
+using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
+using CoreStructure.MultiTaskTransferInformation.Model;
+using CoreStructure.TransferTasksManagement;
+using MSSqlServerBackup.Services;
+using NLog;
+using WebSocketCommunication.Dispatchers;
+
+namespace CoreStructure
+{
+    /// <summary>
+    /// The state monitor of one file backup run: one item for each synchronization root of the
+    /// multi-file task, the run's cancel and suspend flags, and the outcome set on the run as a
+    /// whole. Its major and minor updates go out as those of the database backups do.
+    /// </summary>
+    public class FileStateMonitor : MultiTaskStateMonitorBase, IFileBackupStateMonitor
+    {
+        private const int MessageVersion = 1;
+        private readonly ISynchronizationDatabase _synchronizationDatabase;
+        private long _filesSize;
+
+        public FileStateMonitor(ITaskInformation taskInformation,
+            IList<ExtendedBackupUpdatableProcessedInfo> initialState,
+            INonBlockindMessageDispatcher dispatcher,
+            IKafkaSender kafkaSender,
+            IScheduleService scheduleService,
+            long? scheduleId,
+            ISynchronizationDatabase synchronizationDatabase,
+            long rootNodeRemoteId,
+            ILogger logger)
+            : base(taskInformation, initialState, dispatcher, kafkaSender, scheduleService, scheduleId, logger, MessageVersion)
+        {
+            _synchronizationDatabase = synchronizationDatabase;
+            RootNodeRemoteId = rootNodeRemoteId;
+        }
+
+        /// <summary>
+        /// The multi-file task's id, under which the monitor is registered.
+        /// </summary>
+        public long RootNodeRemoteId { get; }
+
+        public bool IsCanceled { get; set; }
+
+        public bool IsSuspended { get; set; }
+
+        public bool IsOutcomeStatusSet { get; private set; }
+
+        public TransferGroupOutcome Outcome { get; private set; } = TransferGroupOutcome.None;
+
+        public void AddFileSize(long length) => Interlocked.Add(ref _filesSize, length);
+
+        /// <summary>
+        /// Sets the run's outcome and forces it onto the item of the given transfer group; a group
+        /// that closes later no longer changes the item's outcome.
+        /// </summary>
+        public void SetOutcomeStatus(Guid transferGroupId, TransferGroupOutcome outcome)
+        {
+            Outcome = outcome;
+            IsOutcomeStatusSet = true;
+            StateChanged(new FileBackupFinishedForceSetItemOutcome(transferGroupId, outcome));
+        }
+
+        protected override DateTime? GetBackupStartTime() =>
+            _synchronizationDatabase.GetLatestOccurreneOfMultiFileTask(RootNodeRemoteId);
+    }
+}
