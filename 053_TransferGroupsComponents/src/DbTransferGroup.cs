@@ -3,34 +3,20 @@ using System.Timers;
 using System.Security;
 using CoreStructure;
 using CoreStructure.FunctionalSubsystems;
-using CoreStructure.FunctionalSubsystems.Copy;
 using Helpers;
 using Constants;
 using NLog;
-using CoreStructure.Security;
 using GarraNia.Paths;
-using GarraNia.Exceptions;
-using GarraNia.Operations;
-using CoreStructure.FunctionalSubsystems.Compress;
-using CoreStructure.FunctionalSubsystems.Encryption;
-using CoreStructure.Protection;
 using CoreStructure.TransferTasksManagement;
 using RSyncLib;
-using RSyncLib.Signatures;
 using RSyncLib.Checksums;
-using RSyncLib.DeltaCalculations;
 using RSyncLib.DataPackages;
-using CoreStructure.Synchronization;
 using RSyncLib.DataPackages.InitTaskPackages;
-using RSyncLib.DataPackages.PreSyn;
-using Helpers.Serialization;
 using CoreStructure.RemoteCommunication.Actions;
-using CoreStructure.RemoteCommunication.Rsync.Encryption;
-using RSyncLib.DataPackages.Abstracts.TransferingSynch;
-using RSyncLib.DataPackages.ValidationPackages;
 using CoreStructure.RemoteCommunication.Rsync;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
+using ITransferInfo = CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using SynchDb;
@@ -51,7 +37,7 @@ namespace TransferGroupsComponents
         /// </summary>
         public DbTransferGroup(ILoggedUserContext userContext, Guid transferGroupId, TransferTaskManagerStatistics statistics, string logPath
             , long dbId, ITransferGroupLog log, ISourceConnection connection, IRSyncConnector rsync, IActionsAbstractFactory actionsFactory, ISynchronizationDatabase synchronizationDatabase, ILogger logger, 
-            IStateChanged<ITransferInfo> multiTaskStateManager, MultiDbTaskOccurrenceIdentity multiDbTaskremoteId, IDbOptionsProvider dbOptionsProvider) 
+            CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> multiTaskStateManager, MultiDbTaskOccurrenceIdentity multiDbTaskremoteId, IDbOptionsProvider dbOptionsProvider) 
                 : base(userContext, transferGroupId, statistics, logPath, dbId, log, connection, rsync, actionsFactory, synchronizationDatabase, 
                 logger, multiTaskStateManager, null, TransferGroupType.Database, multiDbTaskremoteId, dbOptionsProvider)
         {

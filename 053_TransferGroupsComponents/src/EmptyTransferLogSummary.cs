@@ -1,5 +1,4 @@
 using System.IO;
-using CoreStructure.Protection;
 using RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed;
 
 namespace TransferGroupsComponents

@@ -5,6 +5,7 @@ using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
+using ITransferInfo = CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.RemoteCommunication.Actions;
@@ -610,7 +611,7 @@ public class TransferGroup : ITransferGroup
 
 public class TransferProgressGroup : TransferGroup
 {
-    protected readonly IStateChanged<ITransferInfo> _multiTaskStateManager;
+    protected readonly CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> _multiTaskStateManager;
     private IRemoteActionSession _session;
     private System.Timers.Timer _progressTimer;
     private bool _progressTimerInitialized;
@@ -645,7 +646,7 @@ public class TransferProgressGroup : TransferGroup
         IActionsAbstractFactory actionsFactory,
         ISynchronizationDatabase synchronizationDatabase,
         ILogger logger,
-        IStateChanged<ITransferInfo> multiTaskStateManager,
+        CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> multiTaskStateManager,
         INonBlockindMessageDispatcher messageDispatcher,
         TransferGroupType transferGroupType,
         MultiDbTaskOccurrenceIdentity multiDbTaskOcurrenceIdentity,

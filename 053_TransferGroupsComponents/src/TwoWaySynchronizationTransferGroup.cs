@@ -1,3 +1,4 @@
+using System;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.RemoteCommunication.Actions;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BaseStructures.Interfaces.HighLevel;
 using CoreStructure.CrashRecovery;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
 using GarraNia.Paths;

@@ -4,7 +4,6 @@ using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
 using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;
 using CoreStructure.ServiceModels.FileBackup;
 using CoreStructure.TransferTasksManagement;
-using Index.IndexServer.Lib.RemoteCommunication;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +11,6 @@ using CoreStructure.Communication;
 using CoreStructure.Configuration;
 using TransferGroupsComponents;
 using BaseStructures;
-using BaseStructures.Enums;
 using CoreStructure.HighLevel;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
@@ -29,16 +27,13 @@ using Helpers.Enums;
 using NLog;
 using RsyncCommunication.Exceptions;
 using Synchronization.ObserversCommon.Enums;
-using Synchronization.ObserversCommon.Extensions;
 using Synchronization.ObserversCommon.Helpers;
 using Communication.FilesMicroService;
 using Communication.FilesMicroService.Responses;
 using Synchronization.ObserversCommon.Interfaces;
 using Synchronization.ObserversCommon.Models;
 using Synchronization.ObserversCommon.Observers;
-using Synchronization.ObserversCommon.Serialization;
 using Synchronization.ObserversCommon.SynchronizationRequests;
-using Synchronization.ObserversCommon.SynchronizationRules;
 
 namespace Synchronization.ObserversCommon
 {

@@ -1,5 +1,6 @@
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
+using Synchronization.ObserversCommon;
 using Synchronization.ObserversCommon.Enums;
 using Synchronization.ObserversCommon.Interfaces;
 using Synchronization.ObserversCommon.Observers;

@@ -1,7 +1,6 @@
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
 using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
-using CoreStructure.HighLevel.BGSynchronizationManagement.Interfaces;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.TransferTasksManagement;
 using Helpers;

@@ -2,8 +2,6 @@ using System;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
 using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
-using CoreStructure.OS;
-using CoreStructure.Services.FileBackup;
 using CoreStructure.TransferTasksManagement;
 using GarraNia.Paths;
 using NLog;

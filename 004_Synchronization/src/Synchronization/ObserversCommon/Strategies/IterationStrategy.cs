@@ -1,5 +1,5 @@
 using System;
-using Synchronization.BaseStructures;
+using BaseStructures;
 using Synchronization.ObserversCommon.Enums;
 using Synchronization.ObserversCommon.Interfaces;
 using CoreStructure.FunctionalSubsystems;

@@ -2,7 +2,7 @@ using BaseStructures;
 using CoreStructure;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.HighLevelLogic.Schedules;
-using CoreStructure.MultiBackupTask.State.Model.Item;
+using static CoreStructure.MultiBackupTask.State.Model.Item;
 using CoreStructure.ServiceModels.FileBackup;
 using Helpers.Logging;
 using Synchronization.Interfaces.Creators;

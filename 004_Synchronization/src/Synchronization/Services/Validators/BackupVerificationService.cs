@@ -3,7 +3,6 @@ using Communication.BackupTasks;
 using Communication.BackupTasks.Models;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using Helpers.Logging;
-using MSSqlServerBackup.Services.Models;
 using Synchronization.Interfaces.Validators;
 using Synchronization.ObserversCommon.Helpers;
 using System;

@@ -1,27 +1,20 @@
 using System;
 using System.IO;
 using Synchronization.ObserversCommon;
-using Synchronization.ObserversCommon.Core;
 using Synchronization.ObserversCommon.Interfaces;
 using CoreStructure.FunctionalSubsystems;
-using Microsoft.Practices.ObjectBuilder2;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
 using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
 using Unity;
 using Synchronization.ObserversCommon.Models;
 using System.Collections.Concurrent;
 using BaseStructures;
-using UsnJorunalReader.ChangesTree;
 using GarraNia.Paths;
 using CoreStructure.SourceAccess.Exceptions;
-using Synchronization.ObserversCommon.BackupMid;
 using System.Runtime.ConstrainedExecution;
 using CoreStructure.SourceAccess;
 using CoreStructure.MultiBackupTask.State;
-using CoreStructure.FSinfo;
 using NLog;
-using Synchronization.ObserversCommon.Models.FilterModels;
-using Synchronization.ObserversCommon.Models.ChangesModels;
 using RsyncCommunication.Exceptions;
 
 namespace galraRix.Synchronization.PassiveObservers
