@@ -38,7 +38,7 @@ namespace TransferGroupsComponents
         /// <summary>
         /// A file counts as succeeded only if all its events are Info.
         /// </summary>
-        public int SuccessfullyEndedTasks => TgProcessInformations.Count(x => x.Value.All(y => y.Message == LogEventType.Info));
+        public int SuccessfullyEndedTasks => TgProcessInformations.Count(x => x.Value.All(y => y.Message == LogEventType.Message));
         /// <summary>
         /// A file with any Error event is not counted here even if it also has warnings, so the
         /// succeeded, warning and failed counts never overlap.
@@ -50,13 +50,13 @@ namespace TransferGroupsComponents
         public int FailedTasks => TgProcessInformations.Count(x => x.Value.Any(y => y.Message == LogEventType.Error));
 
         /// <summary>
-        /// The worst file decides: any failure gives Failure, else any warning gives
-        /// SuccessWithWarning; no entries gives Success.
+        /// The worst file decides: any failure gives Error, else any warning gives
+        /// Warning; no entries gives Success.
         /// </summary>
         public SSNOutcome GetOutcome()
         {
-            if (FailedTasks > 0) return SSNOutcome.Failure;
-            if (SucceededWithWarningsTasks > 0) return SSNOutcome.SuccessWithWarning;
+            if (FailedTasks > 0) return SSNOutcome.Error;
+            if (SucceededWithWarningsTasks > 0) return SSNOutcome.Warning;
             return SSNOutcome.Success;
         }
 

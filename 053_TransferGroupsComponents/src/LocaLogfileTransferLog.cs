@@ -65,7 +65,7 @@ namespace TransferGroupsComponents
         {
             switch (type)
             {
-                case LogEventType.Info:
+                case LogEventType.Message:
                     _logger.Info("{message}", "Event: " + eventId);
                     break;
                 case LogEventType.Warning:

@@ -243,9 +243,9 @@ public class TransferGroup : ITransferGroup
                 TransferGroupTotalBytes += NormalizeTaskSize(task.SizeOnCreation);
                 Statistics.OnTransferTaskCreation(task.Id, task, task.LocalPath.GetRoot().FullPath);
                     
-                _logger.Trace("{message} {Path} {TransferEnqueued}", LogEventType.Informative, task.LocalPath, "TransferEnqueued");
+                _logger.Trace("{message} {Path} {TransferEnqueued}", LogEventType.Message, task.LocalPath, "TransferEnqueued");
                 // report
-                FilesOutcomeProvider.SaveInformation(task.LocalPath, LogEventType.Informative,
+                FilesOutcomeProvider.SaveInformation(task.LocalPath, LogEventType.Message,
                     "TransferEnqueued");
             }
             else _logger.Warn("{message} {transferGroupId} {taskId}", "could not add transfer task as it was already added", _transferGroupId, task.Id);
@@ -393,7 +393,7 @@ public class TransferGroup : ITransferGroup
                         0,
                         _userContext.UserAuthToken.Token.IsCancellationRequested || Outcome == TransferGroupOutcome.Error
                             ?
-                            RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed.SSNOutcome.Failed
+                            RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed.SSNOutcome.Error
                             : _outcomeProvider.GetOutcome());
                 
 

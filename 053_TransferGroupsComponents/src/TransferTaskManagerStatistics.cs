@@ -217,7 +217,7 @@ namespace TransferGroupsComponents
                 }
                 TransferGroup res = new TransferGroup(_userContext, transferGroup, this, CreateTransferLog(transferGroup), sourceConnection, _synchronizationDatabase, syncFileId: null, logger: _userContext.GetLogger(), transferGroupType : TransferGroupType.FileBackup, dbOptionsProvider : _newEachTimeDOP);
                 _transferGroups.Add(transferGroup, res);
-                res.Log.Log(LogEventType.DETAIL, "BackupRecovered", new TransferStartedDetail(transferGroup));
+                res.Log.Log(LogEventType.Message, "BackupRecovered", new TransferStartedDetail(transferGroup));
                 return res;
             }
         }
@@ -276,7 +276,7 @@ namespace TransferGroupsComponents
                     _transferGroups.Add(transferGroupGuid, res);
                 }
                 res.SetTransferProcessInformationOutcomeProvider(res.FilesOutcomeProvider);
-                res.Log.Log(LogEventType.DETAIL, "BackupRecovered", new TransferStartedDetail(transferGroupGuid));
+                res.Log.Log(LogEventType.Message, "BackupRecovered", new TransferStartedDetail(transferGroupGuid));
                 return res;
             }
         }
@@ -300,7 +300,7 @@ namespace TransferGroupsComponents
                     _transferGroups.Add(transferGroupGuid, res);
                 }
                 res.SetTransferProcessInformationOutcomeProvider(res.FilesOutcomeProvider);
-                res.Log.Log(LogEventType.DETAIL, "BackupRecovered", new TransferStartedDetail(transferGroupGuid));
+                res.Log.Log(LogEventType.Message, "BackupRecovered", new TransferStartedDetail(transferGroupGuid));
                 return res;
             }
         }
