@@ -36,7 +36,7 @@ namespace TransferGroupsComponents
 
         public int TotalTasks => TgProcessInformations.Keys.Count;
         /// <summary>
-        /// A file counts as succeeded only if all its events are Info.
+        /// A file counts as succeeded only if all its events are Message.
         /// </summary>
         public int SuccessfullyEndedTasks => TgProcessInformations.Count(x => x.Value.All(y => y.Message == LogEventType.Message));
         /// <summary>
