@@ -43,12 +43,12 @@ namespace Synchronization.SynchronizationErrors
             switch (exception)
             {
                 case EncryptionKeyNotFound:
-                    return StateEvent.IssueReason.PasswordBad;
+                    return StateEvent.IssueReason.NoEncryptionKey;
                 case RootFileNameChangedException:
-                    return StateEvent.IssueReason.RootNameChanged;
+                    return StateEvent.IssueReason.RootFileNameChanged;
                 case AuthorizationException:
-                    return StateEvent.IssueReason.CannotAccessSource;
-                case FileNotFoundException:
+                    return StateEvent.IssueReason.IncorrectAuthenticationCredentials;
+                case System.IO.FileNotFoundException:
                     return StateEvent.IssueReason.FileNotFound;
                 // Only the BackupManagement SourceAccessException wrapping a WebException lands
                 // here; a protocol error means the server answered, so it counts as a missing file
@@ -56,22 +56,22 @@ namespace Synchronization.SynchronizationErrors
                 case BackupManagement.SourceAccess.Exceptions.SourceAccessException sae when sae.InnerException is WebException webEx:
                     return webEx.Status == WebExceptionStatus.ProtocolError
                         ? StateEvent.IssueReason.FileNotFound
-                        : StateEvent.IssueReason.ServerConnectionError;
+                        : StateEvent.IssueReason.CommunicationWithServicesProblem;
                 // Permission or credential failures under the CoreStructure SourceAccessException
                 // are split out before the catch-all case below turns every other one into
                 // FileNotFound.
                 case CoreStructure.SourceAccess.Exceptions.SourceAccessException webEx
                     when webEx.InnerException is UnauthorizedAccessException ||
                          webEx.InnerException is System.Security.Authentication.InvalidCredentialException:
-                    return StateEvent.IssueReason.FileAccessBlocked;
+                    return StateEvent.IssueReason.FileAccessError;
                 case CoreStructure.SourceAccess.Exceptions.SourceAccessException webEx:
                     return StateEvent.IssueReason.FileNotFound;
                 case NotVSSRelatedFileStreamException:
-                    return StateEvent.IssueReason.VssNotSupported;
+                    return StateEvent.IssueReason.FileExcludedFromSnapshot;
                 case UserCanceledException:
-                    return StateEvent.IssueReason.UserCancelled;
+                    return StateEvent.IssueReason.UserCanceled;
                 default:
-                    return StateEvent.IssueReason.UnknownError;
+                    return StateEvent.IssueReason.UnknownProblem;
             }
         }
 

@@ -36,7 +36,7 @@ namespace Synchronization.Services.Validators
                 // credential-based access.
                 if (path is MountedLocalPath || path is MacMountedLocalPath)
                 {
-                    if (!sourceConnection.Exists(path)) throw new FileNotFoundException(path.FullPath);
+                    if (!sourceConnection.Exists(path)) throw new System.IO.FileNotFoundException(path.FullPath);
                     return true;
                 }
                 using (var connection = _accessManager.CreateConnection(path, credentials))
