@@ -1,5 +1,5 @@
 using System;
-using MSSqlServerBackup.Resources;
+using Languages;
 
 namespace MSSqlServerBackup.Exceptions
 {

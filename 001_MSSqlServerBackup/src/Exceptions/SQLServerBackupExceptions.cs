@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using CoreStructure.MSSqlServerBackup;
-using MSSqlServerBackup.Resources;
+using Languages;
 using MSSqlServerBackup.Workflow.Services.Impl;
 
 namespace MSSqlServerBackup.Exceptions

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using MSSqlServerBackup.Resources;
+using Languages;
 
 namespace MSSqlServerBackup.Exceptions
 {
