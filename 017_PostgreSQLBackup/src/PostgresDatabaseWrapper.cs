@@ -178,7 +178,7 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
         string tmpDir)
     {
         var formatArgument = GetFormatArgument(postgresBackupInfo.Format);
-        var encodingArgument = "-E " + QuoteArgument(postgresBackupInfo.Encoding);
+        var encodingArgument = "-E " + QuoteArgument(postgresBackupInfo.Encoding.ToString());
         var scopeArgument = GetScopeArgument(postgresBackupInfo.PostgresBackupScope);
         var sslModeArgument = GetSslModeArgument(postgresBackupInfo.ForceSslConnection);
 
@@ -247,13 +247,13 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
     }
 
     /// <summary>
-    /// Any scope other than Data or SchemaOnly yields an empty string. The resulting double space
+    /// Any scope other than DataOnly or SchemaOnly yields an empty string. The resulting double space
     /// in the argument string is harmless.
     /// </summary>
     private static string GetScopeArgument(PostgresBackupScopeEnum postgresBackupScope)
     {
         var scopeArgument = "";
-        if (postgresBackupScope == PostgresBackupScopeEnum.Data)
+        if (postgresBackupScope == PostgresBackupScopeEnum.DataOnly)
             scopeArgument = "-a";
         else if (postgresBackupScope == PostgresBackupScopeEnum.SchemaOnly)
             scopeArgument = "-s";
@@ -316,7 +316,8 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
             var databases = await _infoProvider.GetDatabaseNames(connectionInfo.Address, connectionInfo.Port,
                 connectionInfo.Login, connectionInfo.Password, cancellationToken);
             // Other sessions on an existing database are terminated first, because DROP DATABASE
-            // fails while anyone is connected. Terminate, drop and create are sent as one command.
+            // fails while anyone is connected. Terminate, drop and create are sent one after another:
+            // the server refuses DROP DATABASE inside a batch of statements.
             if (databases.Contains(dbName))
                 query =
                     "SELECT pg_terminate_backend(pg_stat_activity.pid) FROM pg_stat_activity" +
@@ -327,9 +328,12 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
                 query = $"CREATE DATABASE \"{dbName}\";";
 
             await connection.OpenAsync(cancellationToken);
-            using (var command = new NpgsqlCommand(query, connection))
+            foreach (var statement in query.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
             {
-                await command.ExecuteNonQueryAsync(cancellationToken);
+                using (var command = new NpgsqlCommand(statement, connection))
+                {
+                    await command.ExecuteNonQueryAsync(cancellationToken);
+                }
             }
         }
 

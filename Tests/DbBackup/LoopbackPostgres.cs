@@ -13,11 +13,15 @@ namespace Tests.DbBackup
         public static int Port => int.Parse(Setting("DBBACKUP_PG_PORT", "5432"));
         public static string User => Setting("DBBACKUP_PG_USER", "dbbackup");
         public static string Password => Setting("DBBACKUP_PG_PASSWORD", "dbbackup");
+        /// <summary>Folder of this machine's pg_dump, pg_restore and psql.</summary>
+        public static string ToolsFolder => Setting("DBBACKUP_PG_BIN", "/usr/lib/postgresql/15/bin");
 
         private static string Setting(string name, string fallback) =>
             Environment.GetEnvironmentVariable(name) ?? fallback;
 
-        public static void Execute(string database, string sql)
+        public static void Execute(string database, string sql) => Scalar(database, sql);
+
+        public static object Scalar(string database, string sql)
         {
             var builder = new NpgsqlConnectionStringBuilder
             {
@@ -27,7 +31,7 @@ namespace Tests.DbBackup
             {
                 connection.Open();
                 using (var command = new NpgsqlCommand(sql, connection))
-                    command.ExecuteNonQuery();
+                    return command.ExecuteScalar();
             }
         }
 
