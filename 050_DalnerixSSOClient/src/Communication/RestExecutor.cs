@@ -62,7 +62,7 @@ namespace Dalnerix.SSO.Client.Communication
             ClientLog.DebugFormat("REQ [Method = {0}, Resource = {1}]", request.Method, request.Resource);
             // This logs the JSON serializer's content type, which may differ from the type of a
             // body parameter added by hand.
-            ClientLog.DebugFormat("REQ [ContentType = {0}]", request.JsonSerializer.ContentType);
+            ClientLog.DebugFormat("REQ [ContentType = {0}]", request.JsonSerializer?.ContentType);
             foreach (var param in request.Parameters)
             {
                 // Only parameter names and types are logged, never their values.

@@ -1,0 +1,85 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Dalnerix.SSO.Client;
+using Dalnerix.SSO.Client.Exceptions.SSO;
+using Xunit;
+
+namespace Tests.Auth
+{
+    /// <summary>
+    /// Sign-in through the sign-in client against the SSO stand-in (stubs/auth/sso_standin.py) on
+    /// loopback, with the client's address setting pointed at it.
+    /// </summary>
+    public class SignInTests : IDisposable
+    {
+        const string Login = "user@example.test";
+        static readonly char[] Password = "right-password".ToCharArray();
+        readonly Process _standIn;
+        readonly SSOClient _client;
+
+        public SignInTests()
+        {
+            var script = Path.Combine(ProgramRunner.RepositoryRoot, "stubs", "auth", "sso_standin.py");
+            _standIn = Process.Start(new ProcessStartInfo("python3", $"\"{script}\" {Login}:{new string(Password)}")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            var address = _standIn.StandardOutput.ReadLine();
+            _client = new SSOClient(address, address + "/sso-secured/");
+        }
+
+        public void Dispose()
+        {
+            _standIn.Kill();
+            _standIn.Dispose();
+        }
+
+        [Fact]
+        public void SignIn_WithTheRightPassword_OpensASessionAndGivesATokenThatVerifiesLocally()
+        {
+            var rid = _client.InitAuthentication();
+
+            var result = _client.AuthenticateEx(rid, Login, Password, "device-1");
+
+            Assert.False(string.IsNullOrEmpty(result.SessionParameters.Tgt));
+            Assert.Equal(rid, result.SessionParameters.Rid);
+            Assert.True(_client.AuthenticateLocally(Login, Password, result.AutologonToken));
+            Assert.False(_client.AuthenticateLocally(Login, "other".ToCharArray(), result.AutologonToken));
+        }
+
+        [Fact]
+        public void SignIn_WithAWrongPassword_IsRefusedAndRecordedAsTheLastError()
+        {
+            var rid = _client.InitAuthentication();
+
+            var error = Assert.Throws<InvalidCredentialsException>(() => _client.AuthenticateEx(rid, Login, "wrong".ToCharArray(), "device-1"));
+
+            Assert.Equal(error.ErrorCode, _client.GetLastErrorCode());
+            Assert.Equal(error.Message, _client.GetLastErrorMessage());
+        }
+
+        [Fact]
+        public void SignIn_WithAnUnknownRid_ThrowsRidExpired()
+        {
+            Assert.Throws<RidExpiredException>(() => _client.AuthenticateEx("not-a-rid", Login, Password, "device-1"));
+        }
+
+        [Fact]
+        public void RememberedUser_IsReauthorizedWithItsSavedToken_WhichIsThenReplaced()
+        {
+            var saved = _client.AuthenticateEx(_client.InitAuthentication(), Login, Password, "device-1").AutologonToken;
+
+            var rid = _client.InitAuthentication();
+            var next = _client.PreAuthenticateFromTokenEx(rid, Login, saved, "device-1");
+            var session = _client.AuthenticateFromTokenEx(rid, saved, next, "device-1");
+
+            Assert.Equal(next, session.AutologonToken);
+            Assert.False(string.IsNullOrEmpty(session.SessionParameters.UserHash));
+            Assert.True(_client.AuthenticateLocally(Login, Password, next));
+            // The replaced token no longer signs in.
+            Assert.Throws<UnauthorizedOperationException>(() => _client.PreAuthenticateFromTokenEx(_client.InitAuthentication(), Login, saved, "device-1"));
+        }
+    }
+}
