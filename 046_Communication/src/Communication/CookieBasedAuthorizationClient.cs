@@ -29,14 +29,14 @@ namespace Communication
         /// <typeparam name="T"></typeparam>
         /// <param name="request">Any request method</param>
         /// <returns></returns>
-        protected async Task<T> RequestWithReAuthorization<T>(Func<Task<T>> request, int tries = 2)
+        protected async Task<T> RequestWithReAuthorization<T>(Func<Task<T>> request, int reAuthTries = 2)
         {
             int tryNr = 0;
             // The loop makes tries - 1 guarded attempts, each followed by a session renewal on
             // UnauthorizedException; the call after the loop is the last one. With the default 2
             // that is one guarded call, one renewal, one final call. With tries of 1 or less, only
             // the final unguarded call runs.
-            while (tryNr < tries - 1)
+            while (tryNr < reAuthTries - 1)
             {
                 try
                 {
@@ -70,7 +70,7 @@ namespace Communication
             return await request(); 
         }
 
-        protected Task RequestWithReAuthorization(Func<Task> request, int tries = 2)
+        protected Task RequestWithReAuthorization(Func<Task> request, int reAuthTries = 2)
         {
             // Wraps the call so the typed retry loop can be reused; the bool is discarded.
             return RequestWithReAuthorization<bool>(async () =>
@@ -78,7 +78,7 @@ namespace Communication
                     await request();
                     return true;
                 },
-                tries);
+                reAuthTries);
         }
     }
 }

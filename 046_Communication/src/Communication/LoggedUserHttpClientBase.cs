@@ -197,7 +197,7 @@ namespace Communication
             return await SendMessageInternal(cancellationToken, options, client, request, requestUid);
         }
 
-        protected async Task<HttpResponseMessage> SendMessageNoStreamNeeded(HttpMethod method, string path, object data, CancellationToken cancellationToken, HttpCompletionOption options)
+        protected async Task<HttpResponseMessage> SendMessageNoStreamNeeded(HttpMethod method, string path, object data, CancellationToken cancellationToken, HttpCompletionOption completeStreamNeeded)
         {
             var requestUid = Guid.NewGuid().ToString("D");
 
@@ -207,7 +207,7 @@ namespace Communication
 
             using var client = GetHttpClient();
 
-            return await SendMessageInternal(cancellationToken, options, client, request, requestUid);
+            return await SendMessageInternal(cancellationToken, completeStreamNeeded, client, request, requestUid);
         }
 
         private async Task<HttpResponseMessage> SendMessageInternal(CancellationToken cancellationToken, HttpCompletionOption options, HttpClient client, HttpRequestMessage request, string requestUid)
