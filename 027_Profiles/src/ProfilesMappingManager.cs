@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Profiles.Interfaces;
 using CoreStructure.HighLevelLogic;
-using CoreStructure.Helpers;
 using Profiles.Models;
 using Profiles.DTOs;
 
