@@ -12,7 +12,7 @@ public class BackupsMessagesHelper
     {
         switch (backupType)
         {
-            case TransferGroupType.File:
+            case TransferGroupType.FileBackup:
                 return "files";
             case TransferGroupType.Database:
                 return "databases";

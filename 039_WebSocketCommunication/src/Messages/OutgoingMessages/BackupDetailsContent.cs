@@ -19,8 +19,8 @@ namespace WebSocketCommunication.Messages.OutgoingMessages
 			this.BackupOutcome = (char)backupOutcome;
 
 			// The start time is stamped with local server time only when the detailed status is
-			// InProgress. Every other status sends a null start time.
-			if (detailedBackupStatus == TransferGroupDetailedStatus.InProgress)
+			// Transferring. Every other status sends a null start time.
+			if (detailedBackupStatus == TransferGroupDetailedStatus.Transferring)
 			{
 				this.BackupStartTime = DateTime.Now;
 			}
