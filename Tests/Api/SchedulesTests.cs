@@ -97,6 +97,22 @@ namespace Tests.Api
         }
 
         [Fact]
+        public void MonthlyTrigger_RunsOnTheFlaggedDayNumbersAndTheLastDayOfEveryMonthAndReadsBack()
+        {
+            var trigger = new AppMonthlyTrigger { LastDay = true, TimeSettings = new BeginTimeOption { BeginTime = new TimeSpan(23, 0, 0) } };
+            trigger.DaysOfMonth[0] = trigger.DaysOfMonth[14] = true;
+
+            var windows = (MonthlyTrigger)trigger.ConvertToSysSchedule(new AppToWinTriggerConverter());
+
+            Assert.Equal(new[] { 1, 15 }, windows.DaysOfMonth);
+            Assert.True(windows.RunOnLastDayOfMonth);
+            Assert.Equal(MonthsOfTheYear.AllMonths, windows.MonthsOfYear);
+            var back = new WinToAppTriggerConverter().Convert(windows);
+            Assert.Equal(trigger.DaysOfMonth, back.DaysOfMonth);
+            Assert.True(back.LastDay);
+        }
+
+        [Fact]
         public void ScheduleValidator_RefusesShortIntervalsAndPostgresDifferentialsAndThrowsOnLongNames()
         {
             var validator = new ScheduleValidator(new TriggerValidator());
