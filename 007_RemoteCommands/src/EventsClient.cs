@@ -81,11 +81,11 @@ namespace RemoteCommands
             _logService = logService;
             _loggedUserContext = loggedUserContext;
 
-            // Reports the device as transferring just before an update starts.
-            _updateConsumer.ActionBeforeUpdate += (s, a) => _publicApi.UpdateDeviceStatus(DeviceStatus.Transfering);
+            // Reports the device as updating just before an update starts.
+            _updateConsumer.ActionBeforeUpdate += (s, a) => _publicApi.UpdateDeviceStatus(DeviceStatus.Updating);
 
             _resourceUpdater = new ResourceUpdater(this, _logger);
-            _publicApi.UpdateDeviceStatus(DeviceStatus.Active);
+            _publicApi.UpdateDeviceStatus(DeviceStatus.Idle);
         }
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace RemoteCommands
         /// </summary>
         public async Task RestartApplication()
         {
-            _publicApi.UpdateDeviceStatus(DeviceStatus.ReceivedRestart);
+            _publicApi.UpdateDeviceStatus(DeviceStatus.Restarting);
 
             Close();
 
@@ -480,7 +480,7 @@ namespace RemoteCommands
             }
             catch (Exception ex)
             {
-                _logger.Error("{message}{exception}", $"Error while trying to start {Names.IbardService}", ex);
+                _logger.Error("{message}{exception}", $"Error while trying to start {global::Constants.Constants.ServiceName}", ex);
             }
         }
 

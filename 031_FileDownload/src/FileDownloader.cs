@@ -71,7 +71,7 @@ namespace FileDownload
 
                     // ResponseHeadersRead returns as soon as headers arrive, so the body is
                     // streamed to disk rather than buffered in memory.
-                    using (var response = await SendMessage(HttpMethod.Get, path, cancellationToken: cancellationToken, completionOption: HttpCompletionOption.ResponseHeadersRead))
+                    using (var response = await SendMessage(HttpMethod.Get, path, null, cancellationToken, HttpCompletionOption.ResponseHeadersRead))
                     {
                         // Read status codes
                         if (!response.IsSuccessStatusCode)

@@ -8,6 +8,7 @@ using Communication.Communication;
 using Communication.FileUploader;
 using Helpers;
 using NLog;
+using IHttpClientFactory = System.Net.Http.IHttpClientFactory;
 
 namespace FileUpload
 {
@@ -32,7 +33,7 @@ namespace FileUpload
             _logger = logger;
         }
 
-        protected override AddressName AddressName => AddressName.FileUploader;
+        protected override AddressName AddressName => AddressName.Uploader;
 
         public async Task UploadFileAsync(long parentId, CancellationToken cancellationToken, string uploadLocalPath, bool isEncrypted = false, bool forceVss = false,
             string filename = null)

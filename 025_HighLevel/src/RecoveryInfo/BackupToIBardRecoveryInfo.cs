@@ -150,7 +150,7 @@ namespace HighLevel.RecoveryInfo
 
             // Always asks for the record and its handle to be removed, whether or not the target
             // was found.
-            return BehaviourAfterRecovery.RemoveRecoveryInfoAndCloseHandle;
+            return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
         }
 
         public override string ToString()

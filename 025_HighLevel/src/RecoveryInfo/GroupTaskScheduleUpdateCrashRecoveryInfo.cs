@@ -40,15 +40,15 @@ namespace HighLevel.RecoveryInfo
             }
             catch (RsyncCommunication.Exceptions.ConnectionLostException)
             {
-                return BehaviourAfterRecovery.WaitForConnection;
+                return BehaviourAfterRecovery.KeepInfoInDatabase;
             }
             catch (Exception ex)
             {
                 IbardLogManager.ApplicationWideLogger.Warn(ex);
-                return BehaviourAfterRecovery.RemoveRecoveryInfo;
+                return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
             }
 
-            return BehaviourAfterRecovery.RemoveRecoveryInfo;
+            return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
         }
     }
 }

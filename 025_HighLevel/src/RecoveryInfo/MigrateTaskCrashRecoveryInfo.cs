@@ -33,21 +33,21 @@ namespace HighLevel.RecoveryInfo
                 // so the next line depends on this assignment.
                 _root.RemoteId = Configuration.ScheduleHelper.SetScheduleForTaskWithMigration(_root, _scheduleId, /* persist = */ false);
                 Configuration.SynchronizationDatabase.UpdateTaskDatabaseID(_root, _root.RemoteId);
-                return BehaviourAfterRecovery.RemoveRecoveryInfo;
+                return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
             }
             catch (CriticalException ex)
             {
                 Logger.WriteException(_loggedUserContext, ex);
-                return BehaviourAfterRecovery.RemoveRecoveryInfo;
+                return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
             }
             catch (ConnectionLostException)
             {
-                return BehaviourAfterRecovery.WaitForConnection;
+                return BehaviourAfterRecovery.KeepInfoInDatabase;
             }
             catch (Exception ex)
             {
                 Logger.WriteException(_loggedUserContext, ex);
-                return BehaviourAfterRecovery.RemoveRecoveryInfo;
+                return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
             }
         }
     }

@@ -140,7 +140,7 @@ namespace HighLevel.RecoveryInfo
                     Configuration.BackgroundSynchronizationManager.AddSynchronizationRoot(newLocalPath);
                 }
 
-                return BehaviourAfterRecovery.RemoveRecoveryInfo;
+                return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
             }
         }
 

@@ -50,15 +50,15 @@ namespace HighLevel.RecoveryInfo
             }
             catch (ConnectionLostException)
             {
-                return BehaviourAfterRecovery.WaitForConnection;
+                return BehaviourAfterRecovery.KeepInfoInDatabase;
             }
             catch (Exception ex)
             {
                 Logger.WriteException(_loggedUserContext, ex);
-                return BehaviourAfterRecovery.RemoveRecoveryInfo;
+                return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
             }
 
-            return BehaviourAfterRecovery.RemoveRecoveryInfo;
+            return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
         }
 
         public virtual void Initialize(IBardRecoveryConfiguration configuration, ILoggedUserContext loggedUserContext)
@@ -133,7 +133,7 @@ namespace HighLevel.RecoveryInfo
 
             _logger.Info("ScheduleDeleteCrashRecoveryInfo: ok");
 
-            return BehaviourAfterRecovery.RemoveRecoveryInfo;
+            return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
         }
 
         public void Initialize(ILocalSchedulesStore local, IRemoteSchedulesStore remote, ILoggedUserContext loggedUserContext,

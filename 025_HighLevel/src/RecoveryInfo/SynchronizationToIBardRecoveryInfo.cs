@@ -110,7 +110,7 @@ namespace HighLevel.RecoveryInfo
                 Configuration.BackgroundSynchronizationManager.AddSynchronizationRoot(LocalSourcePath, isSave: true,
                     synchronizationType: SynchronizationType.TargetRoot);
 
-                return BehaviourAfterRecovery.RemoveRecoveryInfo;
+                return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
             }
         }
 

@@ -42,15 +42,15 @@ namespace HighLevel.RecoveryInfo
             }
             catch (ConnectionLostException)
             {
-                return BehaviourAfterRecovery.WaitForConnection;
+                return BehaviourAfterRecovery.KeepInfoInDatabase;
             }
             catch (Exception ex)
             {
                 Logger.WriteException(_loggedUserContext, ex);
-                return BehaviourAfterRecovery.RemoveRecoveryInfo;
+                return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
             }
 
-            return BehaviourAfterRecovery.RemoveRecoveryInfo;
+            return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
         }
 
         public override bool Equals(object obj)

@@ -174,7 +174,7 @@ namespace CrashRecoveryLib
             var attribute = CrashRecoveryCycleAttribute.GetAttributeValue(info.GetType());
             if (type != null && info.GetType() != type)
             {
-                return HighLevelLogic.CheckTaskResult.NOT_ACTION;
+                return HighLevelLogic.CheckTaskResult.Ommit;
             }
             else if (attribute != null)
             {
@@ -184,10 +184,10 @@ namespace CrashRecoveryLib
                     if (attribute.IsSetOnType(CrashRecoveryCycleType.INITIALIZATION))
                     {
                         _logger.Info("CR: GOT INITIALIZATION after Init... removing from memory");
-                        return HighLevelLogic.CheckTaskResult.SAFE_REMOVE;
+                        return HighLevelLogic.CheckTaskResult.Remove;
                     }
                     _logger.Info("CR: GOT MISFITTED CR - OMITTING");
-                    return HighLevelLogic.CheckTaskResult.NOT_ACTION;
+                    return HighLevelLogic.CheckTaskResult.Ommit;
                 }
             }
             else
@@ -196,12 +196,12 @@ namespace CrashRecoveryLib
                 if (_lastCycleType == CrashRecoveryCycleType.PERIODIC)
                 {
                     _logger.Info("CR: IS PERIODIC SO OMITTING");
-                    return HighLevelLogic.CheckTaskResult.NOT_ACTION;
+                    return HighLevelLogic.CheckTaskResult.Ommit;
                 }
             }
 
             _logger.Info("CR: IS OK... RUNNING");
-            return HighLevelLogic.CheckTaskResult.OK;
+            return HighLevelLogic.CheckTaskResult.Run;
         }
 
         public void DoRecovery(CrashRecoveryCycleType cycleType)
@@ -232,10 +232,10 @@ namespace CrashRecoveryLib
                     _logger.Info("CR: {0} {1}", pair.Value, pair.Key.ToString());
                     switch (CheckCrashRecoveryTask(pair.Key, CRType))
                     {
-                        case HighLevelLogic.CheckTaskResult.SAFE_REMOVE:
-                            removalList.Add(new Pair<long, BehaviourAfterRecovery>(pair.Value, BehaviourAfterRecovery.REMOVE_FROM_MEMORY));
+                        case HighLevelLogic.CheckTaskResult.Remove:
+                            removalList.Add(new Pair<long, BehaviourAfterRecovery>(pair.Value, BehaviourAfterRecovery.KeepInfoInDatabaseOnly));
                             break;
-                        case HighLevelLogic.CheckTaskResult.OK:
+                        case HighLevelLogic.CheckTaskResult.Run:
                         default:
                             try
                             {
@@ -243,7 +243,7 @@ namespace CrashRecoveryLib
                                 _logger.Info("CR type:{0}", pair.Key.GetType().ToString());
                                 BehaviourAfterRecovery behaviour = pair.Key.Recover(new CrashRecoveryInfoHandle(DeleteById, pair.Value));
                                 _logger.Info("CR done. BehaviourAfterRecovery = {0}", behaviour);
-                                if (behaviour == BehaviourAfterRecovery.DELETE)
+                                if (behaviour == BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase)
                                     removalList.Add(new Pair<long, BehaviourAfterRecovery>(pair.Value, behaviour));
                             }
                             catch (Exceptions.NoFactoryException)
@@ -261,7 +261,7 @@ namespace CrashRecoveryLib
                                 OnCrashRecoveryFailed(pair.Key, pair.Value, ex);
                             }
                             break;
-                        case HighLevelLogic.CheckTaskResult.NOT_ACTION:
+                        case HighLevelLogic.CheckTaskResult.Ommit:
                             break;
                     }
                     if (connectionLost)

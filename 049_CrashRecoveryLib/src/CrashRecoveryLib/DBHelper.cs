@@ -95,7 +95,7 @@ namespace CrashRecoveryLib
                     {
                         CommonDBHelpers.PrepareDeleteByID(deleteCommand, CRTableName);
                         foreach (var pair in removalList)
-                            if (pair.Value == BehaviourAfterRecovery.DELETE)
+                            if (pair.Value == BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase)
                                 CommonDBHelpers.PerformDeleteByID(deleteCommand, pair.Key);
                     }
                 }
