@@ -136,13 +136,12 @@ namespace CoreStructure.MultiBackupTask.State.Model.TransferInfo
                     actionToModify.Finished = DateTime.Now;
                     if (actionToModify.Warnings.Any())
                     {
-                        // Immediately overwritten by Success below. Because SetStatus counts the
-                        // outcome once, the list tally records Warning, while the action's status
-                        // ends up as Success.
                         actionToModify.SetStatus(Status.CompletedStatus(Status.StatusOutcome.Warning));
                     }
-
-                    actionToModify.SetStatus(Status.CompletedStatus(Status.StatusOutcome.Success));
+                    else
+                    {
+                        actionToModify.SetStatus(Status.CompletedStatus(Status.StatusOutcome.Success));
+                    }
                     updates |= UpdateType.ItemMinor;
                     updates |= UpdateType.ItemMajor;
                     updates |= UpdateType.ActionMajor;
