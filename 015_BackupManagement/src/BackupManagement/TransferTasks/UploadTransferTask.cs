@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BackupManagement.Operations.Transfer;
 using BaseStructures;
 using Communication.PublicApi;
 using CoreStructure;
-using CoreStructure.BackupTransferAccelerator.RsyncFileTransferUtility;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.HighLevel;

@@ -7,7 +7,6 @@ using Helpers;
 using CoreStructure.Configuration;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
-using Helpers.Functional;
 using GarraNia.Paths.LocalPaths;
 using NLog;
 using GarraNia.Paths;
@@ -185,7 +184,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
             _userContext = userContext;
         }
 
-        public ISourceConnection CreateConnection(LocalPaths.SmbLocalPath localPath, Credentials credentials)
+        public ISourceConnection CreateConnection(SmbLocalPath localPath, Credentials credentials)
         {
             lock(_connectionsLock)
             {
