@@ -11,13 +11,12 @@ using GarraNia.Paths;
 using CoreStructure.RemoteCommunication.Rsync;
 using RsyncCommunication.TransferRates;
 using CoreStructure.FunctionalSubsystems;
-using BaseStructures.RemoteCommunication.Rsync;
 using System.IO;
 using System.Security.Permissions;
 using CoreStructure.FunctionalSubsystems.Crypt;
 using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;
-using Helpers.GeneralUtils;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
+using TransferGroupsComponents;
 
 namespace BackupManagement.TransferTasks
 {
