@@ -150,7 +150,7 @@ namespace BackupManagement.TransferTaskManagement
 
         public override IRemoteActionSession GetTransferSession()
         {
-            return Connector.CreateCymeVelUploadRSyncSession();
+            return Connector.CreateIBardUploadRSyncSession();
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace BackupManagement.TransferTaskManagement
 
         public override IRemoteActionSession GetTransferSession()
         {
-            return Connector.CreateCymeVelDownloadRSyncSession();
+            return Connector.CreateIBardDownloadRSyncSession();
         }
     }
 }

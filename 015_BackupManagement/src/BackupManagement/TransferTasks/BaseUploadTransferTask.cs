@@ -65,7 +65,7 @@ namespace BackupManagement.TransferTasks
         {
             get
             {
-                if (_localElement.Status == LocalElementStatus.File)
+                if (_localElement.Status == LocalElementStatus.LocalFile)
                     return _localElement.Length;
 
                 return 0;
@@ -221,7 +221,7 @@ namespace BackupManagement.TransferTasks
                 // The loop repeats only when a catch below sets performSingleTransferAgain.
                 do
                 {
-                    bool isFolder = _localElement.Status == LocalElementStatus.Directory;
+                    bool isFolder = _localElement.Status == LocalElementStatus.LocalDirectory;
                     // Reset on every pass so that only a problem raised in this pass can cause
                     // another one.
                     performSingleTransferAgain = false;
@@ -651,7 +651,7 @@ namespace BackupManagement.TransferTasks
             }
 
             WorkingCopyHandle workingCopy = sourceConnection.GetFileStream(filePath,
-                ForceVSS ? VssUsageMode.TryToUseVSSIfRequired : VssUsageMode.DontUseVSS,
+                ForceVSS ? VssUsageMode.IfNeeded : VssUsageMode.DontUse,
                 Id,
                 TransferGroup,
                 token);
@@ -702,7 +702,7 @@ namespace BackupManagement.TransferTasks
                 // which are cleared because this transfer has now handled the element.
                 SynchronizationDatabase.UpdateTransferStatus(TransferType, Size, LocalPath, (LastTransferStatus)(existingElement.LastTransferStatus & ~LastTransferStatus.OnlyMetadataUpdatedWaitingForNotAttemptedFileStatus & ~LastTransferStatus.DirNeedsContentRefresh), LastModificationTime, true, Hashsum, action?.Id);
 
-                if (Nonce != null && localElement.Status == LocalElementStatus.File)
+                if (Nonce != null && localElement.Status == LocalElementStatus.LocalFile)
                     SynchronizationDatabase.UpdateEncryptionNonce(LocalPath, Nonce);
             }
             else
@@ -740,7 +740,7 @@ namespace BackupManagement.TransferTasks
         /// </summary>
         protected virtual void UpdateHashum(IFSInfo localElement)
         {
-            if (localElement.Status == LocalElementStatus.File)
+            if (localElement.Status == LocalElementStatus.LocalFile)
             {
                 SynchronizationDatabase.UpdateHashsum(LocalPath, Hashsum);
                 if (Nonce != null)

@@ -40,7 +40,7 @@ namespace LorvaRex.TransferTasksResore
         ISynchronizationManager _synchronizationManager;
 
         [NonSerialized]
-        CymeVelRecoveryConfiguration _configuration;
+        IBardRecoveryConfiguration _configuration;
 
         public Guid TransferGroup { get; set; }
         public IBardLocalPath LocalPath { get; private set; }
@@ -72,7 +72,7 @@ namespace LorvaRex.TransferTasksResore
         }
 
 
-        public void Initialize(CymeVelRecoveryConfiguration configuration, ISynchronizationManager syncManager)
+        public void Initialize(IBardRecoveryConfiguration configuration, ISynchronizationManager syncManager)
         {
             _configuration = configuration;
             _synchronizationManager = syncManager;

@@ -54,7 +54,7 @@ namespace BackupManagement.SourceAccess.Abstract
             _attrs = info.Attributes;
             // Length is zero for anything not existing, so missing or deleted files never report a
             // stale size.
-            _length = status == LocalElementStatus.Exists ? ((FileInfo) info).Length : 0;
+            _length = status == LocalElementStatus.LocalFile ? ((FileInfo) info).Length : 0;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace BackupManagement.SourceAccess.FTPConnection
 		{
 			_name = info.Name;
 			_fullPath = _localPath.FullPath;
-			_status = info.IsDirectory ? LocalElementStatus.Directory : LocalElementStatus.File;
+			_status = info.IsDirectory ? LocalElementStatus.LocalDirectory : LocalElementStatus.LocalFile;
 			_lastWriteTime = lastWriteTime;
 			_lastAccessTime = DateTime.MinValue;
 			_creationTime = DateTime.MinValue;

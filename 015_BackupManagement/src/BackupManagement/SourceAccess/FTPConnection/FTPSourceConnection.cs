@@ -103,7 +103,7 @@
 
             /// <summary>
             /// Only the cache is consulted after the refresh, so an entry created on the server
-            /// after its parent was listed stays NonExistent until a forced refresh.
+            /// after its parent was listed stays NotExisting until a forced refresh.
             /// </summary>
             private LocalElementStatus GetStatusInternal(IBardLocalPath localPath)
             {
@@ -112,13 +112,13 @@
 
                 if (fromCache == null)
                 {
-                    return LocalElementStatus.NonExistent;
+                    return LocalElementStatus.NotExisting;
                 }
                 else if (fromCache.IsDirectory)
                 {
-                    return LocalElementStatus.Directory;
+                    return LocalElementStatus.LocalDirectory;
                 }
-                else return LocalElementStatus.File;
+                else return LocalElementStatus.LocalFile;
             }
 
 
@@ -433,11 +433,11 @@
 
             public string GetMimeType(IBardLocalPath element)
             {
-                return TranslateException(element, () => element.FullPath.GetMimeType());
+                return TranslateException(element, () => Helpers.Extensions.GetMimeType(element.FullPath));
             }
 
             /// <summary>
-            /// Any failure, including a lost connection, is reported as NonExistent.
+            /// Any failure, including a lost connection, is reported as NotExisting.
             /// </summary>
             public LocalElementStatus GetStatus(IBardLocalPath element)
             {
@@ -453,7 +453,7 @@
                 }
                 catch (Exception)
                 {
-                    return LocalElementStatus.NonExistent;
+                    return LocalElementStatus.NotExisting;
                 }
             }
 
@@ -466,9 +466,9 @@
                 {
                     var status = GetStatusInternal(element);
 
-                    if (status == LocalElementStatus.Directory)
+                    if (status == LocalElementStatus.LocalDirectory)
                         ProcessFtpRequestSafe(element, WebRequestMethods.Ftp.RemoveDirectory, (ftpPath, response) => true);
-                    else if (status == LocalElementStatus.File)
+                    else if (status == LocalElementStatus.LocalFile)
                         ProcessFtpRequestSafe(element, WebRequestMethods.Ftp.DeleteFile, (ftpPath, response) => true);
                 });
             }
@@ -480,12 +480,12 @@
 
             public bool IsDirectory(IBardLocalPath element)
             {
-                return TranslateException(element, () => GetStatusInternal(element) == LocalElementStatus.Directory);
+                return TranslateException(element, () => GetStatusInternal(element) == LocalElementStatus.LocalDirectory);
             }
 
             public bool Exists(IBardLocalPath element)
             {
-                return TranslateException(element, () => GetStatusInternal(element) != LocalElementStatus.NonExistent);
+                return TranslateException(element, () => GetStatusInternal(element) != LocalElementStatus.NotExisting);
             }
 
             /// <summary>
@@ -497,7 +497,7 @@
                 {
                     var status = GetStatusInternal(element);
 
-                    if (status == LocalElementStatus.Directory)
+                    if (status == LocalElementStatus.LocalDirectory)
                     {
                         RefreshCacheFor(element, false);
                         return GetFromCache(element).Timestamp;
@@ -516,13 +516,13 @@
                         lock (_cacheLock)
                         {
                             var status = GetStatusInternal(element);
-                            if (status == LocalElementStatus.NonExistent) return null;
+                            if (status == LocalElementStatus.NotExisting) return null;
 
                             // Runs inside the cache lock; the lock is reentrant, so the nested
                             // cache refreshes do not deadlock.
                             DateTime timestamp = GetLastWriteTime(element);
-                            if (status == LocalElementStatus.File) return new FTPFSInfo(element, GetFromCache(element), timestamp, this);
-                            if (status == LocalElementStatus.Directory) return new FTPDirectoryInfo(element, GetFromCache(element), timestamp, this);
+                            if (status == LocalElementStatus.LocalFile) return new FTPFSInfo(element, GetFromCache(element), timestamp, this);
+                            if (status == LocalElementStatus.LocalDirectory) return new FTPDirectoryInfo(element, GetFromCache(element), timestamp, this);
                             
                             return null;
                         }

@@ -21,12 +21,12 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 
 		/// <summary>
 		/// Re-reads status first and keeps the previous details when the item has become
-		/// Unaccessible.
+		/// NotExisting.
 		/// </summary>
 		public override void Refresh()
 		{
 			_status = _connection.GetStatus(_localPath);
-			if (_status != LocalElementStatus.Unaccessible)
+			if (_status != LocalElementStatus.NotExisting)
 			{
 				// A FileInfo is used even for a directory to re-read its details.
 				var fileInfo = new FileInfo(_fullPath);

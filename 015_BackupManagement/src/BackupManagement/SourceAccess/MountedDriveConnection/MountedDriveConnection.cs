@@ -98,21 +98,21 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 			return TranslateExceptions(element, () =>
 			{
                 string path = PathPrefixer.AddLongPathPrefixIfNeeded(element.FullPath);
-				// File is tested before directory, so a path that is neither reports Unaccessible
+				// File is tested before directory, so a path that is neither reports NotExisting
 				// rather than throwing.
 				if (_pathExistenceCheckCache.enableBackupCaseSensitivity)
 				{
 					if (_pathExistenceCheckCache.FileExists(path))
-						return LocalElementStatus.File;
+						return LocalElementStatus.LocalFile;
 					else
-						return _pathExistenceCheckCache.DirectoryExists(path) ? LocalElementStatus.Directory : LocalElementStatus.Unaccessible;
+						return _pathExistenceCheckCache.DirectoryExists(path) ? LocalElementStatus.LocalDirectory : LocalElementStatus.NotExisting;
 				}
                 else
                 {
                     if (File.Exists(path))
-                        return LocalElementStatus.File;
+                        return LocalElementStatus.LocalFile;
                     else
-                        return Directory.Exists(path) ? LocalElementStatus.Directory : LocalElementStatus.Unaccessible;
+                        return Directory.Exists(path) ? LocalElementStatus.LocalDirectory : LocalElementStatus.NotExisting;
                 }
 			});
 		}
@@ -139,12 +139,12 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 
         public bool IsDirectory(IBardLocalPath element)
 		{
-			return TranslateExceptions(element, () => GetStatus(element) == LocalElementStatus.Directory);
+			return TranslateExceptions(element, () => GetStatus(element) == LocalElementStatus.LocalDirectory);
 		}
 
         public bool Exists(IBardLocalPath element)
 		{
-			return TranslateExceptions(element, () => GetStatus(element) != LocalElementStatus.Unaccessible);
+			return TranslateExceptions(element, () => GetStatus(element) != LocalElementStatus.NotExisting);
 		}
 
         public DateTime GetLastWriteTime(IBardLocalPath element)
@@ -215,9 +215,9 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 					{
 						return GetOrdinaryFileStream(filePath);
                     }
-                    // In IfLocked mode the direct open is tried first; only a locked file goes on
+                    // In IfNeeded mode the direct open is tried first; only a locked file goes on
                     // to a shadow copy.
-                    if (finalUsageMode == VssUsageMode.IfLocked && (TryGetOrdinaryFileStream(filePath.FullPath, out FileStream stream, out DateTime modTime)))
+                    if (finalUsageMode == VssUsageMode.IfNeeded && (TryGetOrdinaryFileStream(filePath.FullPath, out FileStream stream, out DateTime modTime)))
                     {
                         return new WorkingCopyHandle(stream, modTime);
                     }
@@ -254,12 +254,12 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 		}
 
 		/// <summary>
-		/// UseAnyway skips all support checks. Any missing VSS support, a Fail policy for locked
-		/// files or an explicit DontUse yields DontUse; everything else becomes IfLocked.
+		/// Force skips all support checks. Any missing VSS support, a Fail policy for locked
+		/// files or an explicit DontUse yields DontUse; everything else becomes IfNeeded.
 		/// </summary>
 		private VssUsageMode DetermineFinalUsageMode(IDriveName castedFilePath, VssUsageMode vssUsage)
 		{
-			if (vssUsage == VssUsageMode.UseAnyway)
+			if (vssUsage == VssUsageMode.Force)
 			{
 				return vssUsage;
 			}
@@ -272,7 +272,7 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 				return VssUsageMode.DontUse;
 			}
 
-			return VssUsageMode.IfLocked;
+			return VssUsageMode.IfNeeded;
 		}
 
         private WorkingCopyHandle GetWorkingCopyFromVSS(IBardLocalPath filePath, IDriveName castedFilePath, Guid transferId, ITransferGroup transferGroup, ITransferToken token, bool isNotEncrypted)
@@ -325,18 +325,18 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 		}
 
         /// <summary>
-        /// Returns null for an Unaccessible path instead of throwing.
+        /// Returns null for an NotExisting path instead of throwing.
         /// </summary>
         public IFSInfo GetInfo(IBardLocalPath element)
 		{
 			return TranslateExceptions(element, () =>
 			{
 				LocalElementStatus status = GetStatus(element);
-				if (status == LocalElementStatus.File)
+				if (status == LocalElementStatus.LocalFile)
 				{
 					return new MountedFileInfo(element, status, new FileInfo(PathPrefixer.AddLongPathPrefixIfNeeded(element.FullPath)), this);
 				}
-                if (status == LocalElementStatus.Directory)
+                if (status == LocalElementStatus.LocalDirectory)
                 {
                     return new MountedDirectoryInfo(element, status, new DirectoryInfo(PathPrefixer.AddLongPathPrefixIfNeeded(element.FullPath)), this);
                 }
@@ -375,16 +375,16 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 		}
 
 		/// <summary>
-		/// Does nothing when the source is Unaccessible. Errors are reported against the old path.
+		/// Does nothing when the source is NotExisting. Errors are reported against the old path.
 		/// </summary>
 		public void Move(IBardLocalPath oldElement, IBardLocalPath newElement)
 		{
 			TranslateExceptions(oldElement, () =>
 			{
 				LocalElementStatus status = GetStatus(oldElement);
-				if (status == LocalElementStatus.Directory)
+				if (status == LocalElementStatus.LocalDirectory)
 					Directory.Move(oldElement.FullPath, newElement.FullPath);
-				else if (status == LocalElementStatus.File)
+				else if (status == LocalElementStatus.LocalFile)
 					File.Move(oldElement.FullPath, newElement.FullPath);
 			});
 		}

@@ -27,7 +27,7 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 		public override void Refresh()
 		{
 			_status = _connection.GetStatus(_localPath);
-			if (_status != LocalElementStatus.Unaccessible)
+			if (_status != LocalElementStatus.NotExisting)
 			{
 				var fileInfo = new FileInfo(_fullPath);
 				InitFromRaw(fileInfo, _status);

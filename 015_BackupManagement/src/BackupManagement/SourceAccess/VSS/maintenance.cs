@@ -54,7 +54,7 @@ namespace BackupManagement.SourceAccess.VSS
                 DateTime sourceFile = File.GetLastWriteTime(filePath);
                 // Milliseconds are ignored when comparing the snapshot copy's date with the live
                 // file's date.
-                return snapshotFile.AreDatesEqualIgnoringMiliseconds(sourceFile);
+                return Extensions.AreDatesEqualIgnoringMiliseconds(snapshotFile, sourceFile);
             }
             finally
             {

@@ -70,7 +70,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 
 		public string GetMimeType(IBardLocalPath element)
 		{
-			return DoWindowsNetworkTyped(a => element.FullPath.GetMimeType(), element, _queue, _credentials);
+			return DoWindowsNetworkTyped(a => Helpers.Extensions.GetMimeType(element.FullPath), element, _queue, _credentials);
 		}
 
 		internal static LocalElementStatus GetStatusInternal(IBardLocalPath element, ProfileConfiguration profileConfiguration)
@@ -81,13 +81,13 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			// missing.
 			if (profileConfiguration?.EnableBackupCaseSensitivity == true)
 			{
-				if (CaseSensitiveCheck.FileExistsCaseSensitive(element.FullPath)) return LocalElementStatus.FileExists;
-				if (CaseSensitiveCheck.DirectoryExistsCaseSensitive(element.FullPath)) return LocalElementStatus.DirectoryExists;
+				if (CaseSensitiveCheck.FileExistsCaseSensitive(element.FullPath)) return LocalElementStatus.LocalFile;
+				if (CaseSensitiveCheck.DirectoryExistsCaseSensitive(element.FullPath)) return LocalElementStatus.LocalDirectory;
 			}
 			else
 			{
 				if (File.Exists(element.FullPath))
-					return LocalElementStatus.FileExists;
+					return LocalElementStatus.LocalFile;
 
 				if (Directory.Exists(element.FullPath))
 				{
@@ -109,12 +109,12 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 						throw new InvalidCredentialException();
 					}
 
-					return LocalElementStatus.DirectoryExists;
+					return LocalElementStatus.LocalDirectory;
 				}
 			}
 
 			// Unspecified covers both a missing path and one that cannot be seen.
-			return LocalElementStatus.Unspecified;
+			return LocalElementStatus.NotExisting;
 		}
 
 		public LocalElementStatus GetStatus(IBardLocalPath element)
@@ -132,11 +132,11 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 				// The status is read again before the folder branch, so deleting a folder costs
 				// two checks. Directory.Delete is not recursive and throws on a non-empty folder.
 				// A missing path is left alone.
-				if (GetStatusInternal(element, _queue.configuration) == LocalElementStatus.FileExists)
+				if (GetStatusInternal(element, _queue.configuration) == LocalElementStatus.LocalFile)
 				{
 					File.Delete(element.FullPath);
 				}
-				else if (GetStatusInternal(element, _queue.configuration) == LocalElementStatus.DirectoryExists)
+				else if (GetStatusInternal(element, _queue.configuration) == LocalElementStatus.LocalDirectory)
 				{
 					Directory.Delete(element.FullPath);
 				}
@@ -147,12 +147,12 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 
 		public bool IsDirectory(IBardLocalPath element)
 		{
-			return GetStatus(element) == LocalElementStatus.DirectoryExists;
+			return GetStatus(element) == LocalElementStatus.LocalDirectory;
 		}
 
 		public bool Exists(IBardLocalPath element)
 		{
-			return GetStatus(element) != LocalElementStatus.Unspecified;
+			return GetStatus(element) != LocalElementStatus.NotExisting;
 		}
 
 		public DateTime GetLastWriteTime(IBardLocalPath element)
@@ -164,11 +164,11 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 		{
 	
 			var status = GetStatusInternal(element, profileConfiguration);
-			if (status == LocalElementStatus.FileExists)
+			if (status == LocalElementStatus.LocalFile)
 			{
 				return new LorvaRex.SourceAccess.WindowsNetworkConnections.NetworkFileSystemInfo(element, new FileInfo(element.FullPath), status);
 			}
-			else if (status == LocalElementStatus.DirectoryExists)
+			else if (status == LocalElementStatus.LocalDirectory)
 			{
 				return new LorvaRex.SourceAccess.WindowsNetworkConnections.NetworkDirectoryInfo(element, new DirectoryInfo(element.FullPath), status);
 			}
@@ -222,7 +222,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 				for (var i = 0; i < files.Length; i++)
 				{
 					var file = files[i];
-					var npath = new LorvaRex.SourceAccess.WindowsNetworkConnections.NetworkFileSystemInfo((SmbLocalPath) element.Combine(file.Name), file, LocalElementStatus.FileExists);
+					var npath = new LorvaRex.SourceAccess.WindowsNetworkConnections.NetworkFileSystemInfo((SmbLocalPath) element.Combine(file.Name), file, LocalElementStatus.LocalFile);
 					fsinfos[i] = npath;
 					npath.Connection = this;
 				}
@@ -243,7 +243,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 				for (var i = 0; i < dirs.Length; i++)
 				{
 					var dir = dirs[i];
-					var npath = new LorvaRex.SourceAccess.WindowsNetworkConnections.NetworkDirectoryInfo((SmbLocalPath) element.Combine(dir.Name), dir, LocalElementStatus.DirectoryExists);
+					var npath = new LorvaRex.SourceAccess.WindowsNetworkConnections.NetworkDirectoryInfo((SmbLocalPath) element.Combine(dir.Name), dir, LocalElementStatus.LocalDirectory);
 					fsinfos[i] = npath;
 					npath.Connection = this;
 				}
@@ -259,9 +259,9 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 				// This calls the public GetStatus, which queues a nested task inside the running
 				// one.
 				var info = GetStatus(oldElement);
-				if (info == LocalElementStatus.DirectoryExists)
+				if (info == LocalElementStatus.LocalDirectory)
 					Directory.Move(oldElement.FullPath, newElement.FullPath);
-				else if (info == LocalElementStatus.FileExists)
+				else if (info == LocalElementStatus.LocalFile)
 					File.Move(oldElement.FullPath, newElement.FullPath);
 				return true;
 			}, oldElement, _queue, _credentials);

@@ -36,7 +36,7 @@ namespace LorvaRex.SourceAccess.WindowsNetworkConnections
             {
                 // Which not-found exception is thrown depends on the current Status, not on
                 // whether the entry is a file or a folder.
-                if (this.Status == LocalElementStatus.DOES_NOT_EXIST)
+                if (this.Status == LocalElementStatus.NotExisting)
                     throw new BackupManagement.SourceAccess.Exceptions.Common.FileNotFoundException(_localPath);
                 else
                     throw new BackupManagement.SourceAccess.Exceptions.Common.DirectoryNotFoundException(_localPath);
