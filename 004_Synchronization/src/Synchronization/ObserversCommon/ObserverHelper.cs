@@ -587,7 +587,7 @@ namespace Synchronization.ObserversCommon
                     ISynchronizedElement childToUpdtateflags = null;
                     foreach (var child in children.GetLocalPaths())
                     {
-                        children.TryGetElementData(child, ref childToUpdtateflags);
+                        children.TryGetElementData(child, out childToUpdtateflags);
                         _elementsToUpadte.Add(new NonRootElement(child, childToUpdtateflags.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.ExistsInDB)));
                     }
                 }
@@ -1043,7 +1043,7 @@ namespace Synchronization.ObserversCommon
 
                     foreach (var child in children.GetLocalPaths())
                     {
-                        children.TryGetElementData(child, ref childToUpdtateflags);
+                        children.TryGetElementData(child, out childToUpdtateflags);
                         _elementsToUpadte.Add(new NonRootElement(child, childToUpdtateflags.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.ExistsInDB)));
                     }
                 }
@@ -1595,7 +1595,7 @@ namespace Synchronization.ObserversCommon
 
                     foreach (var child in children.GetLocalPaths())
                     {
-                        children.TryGetElementData(child, ref childToUpdtateflags);
+                        children.TryGetElementData(child, out childToUpdtateflags);
                         _elementsToUpadte.Add(new NonRootElement(child, childToUpdtateflags.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.MarkedForDeletion)));
                     }
                 }

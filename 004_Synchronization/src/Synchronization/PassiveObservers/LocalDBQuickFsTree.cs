@@ -32,7 +32,7 @@ namespace Synchronization.PassiveObservers
 
 			// The root element must already exist in the cache; otherwise construction fails with
 			// ArgumentException.
-			if (!cache.TryGetElementData(localPath, ref (_ldbCurrentPath)))
+			if (!cache.TryGetElementData(localPath, out _ldbCurrentPath))
 				throw new ArgumentException("Cannot obtain root element.");
 		}
 

@@ -43,7 +43,7 @@ namespace Synchronization.PassiveObservers
                     }
                     // Forces a server call, so each enumeration reflects the current remote state
                     // instead of a cached listing.
-                    var dir = handle.GetContents(RefreshOptimization.ForceCallServer);
+                    var dir = handle.GetContents(RefreshOptimization.None);
 
                     foreach (var node in dir.Subdirectories)
                     {

@@ -187,9 +187,9 @@ namespace Synchronization.ObserversCommon.Observers
                             // modify. Equal revisions, or a file missing on disk, add nothing.
                             if (!observedRoot.ElementsCache.TryGetElementData(remoteFileLocalPath, out ISynchronizedElement elementData))
                                 quickFsTree.AddRootedPath(remoteFileLocalPath, QuickTreeAction.Add);
-                            else if (elementData.Revision < remoteFile.Revision && sourceConnection.GetStatus(remoteFileLocalPath) == LocalElementStatus.Exists)
+                            else if (elementData.Revision < remoteFile.Revision && sourceConnection.GetStatus(remoteFileLocalPath) != LocalElementStatus.NotExisting)
                                 quickFsTree.AddRootedPath(remoteFileLocalPath, QuickTreeAction.Search);
-                            else if (elementData.Revision > remoteFile.Revision && sourceConnection.GetStatus(remoteFileLocalPath) == LocalElementStatus.Exists)
+                            else if (elementData.Revision > remoteFile.Revision && sourceConnection.GetStatus(remoteFileLocalPath) != LocalElementStatus.NotExisting)
                                 quickFsTree.AddRootedPath(remoteFileLocalPath, QuickTreeAction.Modify);
                         }
                         catch (PathTooLongException)
@@ -211,9 +211,9 @@ namespace Synchronization.ObserversCommon.Observers
                             // only counts when the folder does not exist locally.
                             if (!observedRoot.ElementsCache.TryGetElementData(remoteDirectoryLocalPath, out ISynchronizedElement elementData))
                                 quickFsTree.AddRootedPath(remoteDirectoryLocalPath, QuickTreeAction.Add);
-                            else if (elementData.Revision < remoteDirectoryy.Revision && sourceConnection.GetStatus(remoteDirectoryLocalPath) == LocalElementStatus.DontExist)
+                            else if (elementData.Revision < remoteDirectoryy.Revision && sourceConnection.GetStatus(remoteDirectoryLocalPath) == LocalElementStatus.NotExisting)
                                 quickFsTree.AddRootedPath(remoteDirectoryLocalPath, QuickTreeAction.Search);
-                            else if (elementData.Revision > remoteDirectoryy.Revision && sourceConnection.GetStatus(remoteDirectoryLocalPath) == LocalElementStatus.DontExist)
+                            else if (elementData.Revision > remoteDirectoryy.Revision && sourceConnection.GetStatus(remoteDirectoryLocalPath) == LocalElementStatus.NotExisting)
                                 quickFsTree.AddRootedPath(remoteDirectoryLocalPath, QuickTreeAction.Modify);
                         }
                         catch (PathTooLongException)

@@ -43,12 +43,12 @@ namespace Synchronization.Services.Validators
                 {
                     // A missing path that is also empty is reported as a network error, while any
                     // other missing path is reported as a source access failure.
-                    if (connection.GetStatus(path) == LocalElementStatus.DoesntExists
+                    if (connection.GetStatus(path) == LocalElementStatus.NotExisting
                         && connection.IsEmpty(path))
                     {
                         throw new WebException();
                     }
-                    if (connection.GetStatus(path) == LocalElementStatus.DoesntExists)
+                    if (connection.GetStatus(path) == LocalElementStatus.NotExisting)
                         throw new SourceAccessException(path);
                 }
 

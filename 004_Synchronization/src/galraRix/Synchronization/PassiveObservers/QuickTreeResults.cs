@@ -76,7 +76,7 @@ namespace galraRix.Synchronization.PassiveObservers
             // Get the data
             BaseStructures.ISynchronizedElement elementData = default;
             // Leaves elementData as default (null) when the cache has no entry for this path.
-            synchronizationRoot.ElementsCache.TryGetElementData(lpCurrentPath, ref elementData);
+            synchronizationRoot.ElementsCache.TryGetElementData(lpCurrentPath, out elementData);
 
             // Additional data for children
             var rootForPath = observerHelper.GlobalCollection.GetRootForPath(lpCurrentPath);
