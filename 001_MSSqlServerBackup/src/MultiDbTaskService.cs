@@ -20,7 +20,7 @@ using CoreStructure.HighLevelLogic.Settings;
 using CoreStructure.MSSqlServerBackup;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model;
-using CoreStructure.MultiBackupTask.State.Model.BackupAction;
+using static CoreStructure.MultiBackupTask.State.Model.BackupAction;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBacup;

@@ -7,9 +7,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 
 using MSSqlServerBackup.Exceptions;
-using MSSqlServerBackup.Helpers.Interfaces;
-using MSSqlServerBackup.Helpers;
-using MSSqlServerBackup.DatabaseInfo;
 using Microsoft.SqlServer.Management.Common;
 using MSSqlServerBackup.MSSqlServerDbFacade;
 using MSSqlServerBackup.MSSqlServerDbFacade.Providers;

@@ -42,7 +42,7 @@ public class MultiDbTaskReadModel : IMultiDbTaskReadModel
         {
             Server = new ServerInfo()
             {
-                DbmsType = CoreStructure.ApiContracts.ApiRequests.MultiDbTask.DbmsType.MsSqlServer,
+                DbmsType = CoreStructure.ApiContracts.ApiRequests.MultiDbTask.DbmsType.SqlServer,
                 Name = task.ServerInfoSqlServer.Name,
             };
         }
@@ -50,7 +50,7 @@ public class MultiDbTaskReadModel : IMultiDbTaskReadModel
         {
             Server = new ServerInfo()
             {
-                DbmsType = CoreStructure.ApiContracts.ApiRequests.MultiDbTask.DbmsType.PostgreSql,
+                DbmsType = CoreStructure.ApiContracts.ApiRequests.MultiDbTask.DbmsType.Postgres,
                 Address = task.ServerInfoPostgres.Address,
                 Port = task.ServerInfoPostgres.Port,
                 ForceSslConnection = task.ServerInfoPostgres.ForceSslConnection,

@@ -34,7 +34,7 @@ public static class AdditionalBackupDataFactory
     {
         if (multiDbTask.ServerInfoSqlServer != null)
         {
-            serverMultiTaskModel.DbmsType = DbmsType.SQLServer;
+            serverMultiTaskModel.DbmsType = DbmsType.SqlServer;
             serverMultiTaskModel.Name = multiDbTask.ServerInfoSqlServer.Name;
         }
     }

@@ -19,7 +19,7 @@ namespace MSSqlServerBackup.Services
         {
             var data = new BackupInformationData()
             {
-                DbmsType = DbmsType.SQLServer,
+                DbmsType = DbmsType.SqlServer,
                 Compressed = taskConfiguration.Compression,
                 BackupComment = string.Empty,
                 PathToFile = Path.Combine(fullTempPath, backupFilter.CreateTemporaryFileName(backupTime)),

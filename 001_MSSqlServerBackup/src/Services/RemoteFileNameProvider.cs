@@ -26,11 +26,11 @@ namespace MSSqlServerBackup.Services
             BackupFileNameFilter backupFileNameFilter = new BackupFileNameFilter(dumpFileData.ServerName, dumpFileData.DatabaseName);
 
             var serverFileName = "";
-            if (dumpFileData.DbmsType == DbmsType.MsSqlServer)
+            if (dumpFileData.DbmsType == DbmsType.SqlServer)
             {
                 serverFileName = backupFileNameFilter.CreateServerFileName(dumpFileData);
             }
-            else if(dumpFileData.DbmsType == DbmsType.PostgreSql)
+            else if(dumpFileData.DbmsType == DbmsType.Postgres)
             {
                 serverFileName = _postgresFileNamesProvider.CreateRemoteName(dumpFileData);
             }

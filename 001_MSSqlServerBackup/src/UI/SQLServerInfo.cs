@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
+using CoreStructure.MSSqlServerBackup.DbFacadeInterfaces;
 using Helpers.Logging;
 using Microsoft.Win32;
 using NLog;

@@ -1,4 +1,4 @@
-using ApiControllers.Status;
+using static ApiControllers.Status;
 using Communication.BackupTasks;
 using CoreStructure;
 using CoreStructure.MultiBackupTask.State;

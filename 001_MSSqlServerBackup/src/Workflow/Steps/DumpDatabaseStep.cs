@@ -13,7 +13,7 @@ using RsyncCommunication;
 using System.ComponentModel;
 using CoreStructure.MSSqlServerBackup;
 using CoreStructure.MSSqlServerBackup.DbFacadeInterfaces;
-using CoreStructure.MultiBackupTask.State.Model.BackupAction;
+using static CoreStructure.MultiBackupTask.State.Model.BackupAction;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Models;

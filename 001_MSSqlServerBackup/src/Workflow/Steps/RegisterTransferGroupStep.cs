@@ -24,7 +24,7 @@ using WorkflowCore.Interface;
 using WorkflowCore.Models;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
-using CoreStructure.MultiBackupTask.State.Model.BackupAction;
+using static CoreStructure.MultiBackupTask.State.Model.BackupAction;
 using MSSqlServerBackup.BackupConfiguration;
 
 namespace MSSqlServerBackup.Workflow.Steps

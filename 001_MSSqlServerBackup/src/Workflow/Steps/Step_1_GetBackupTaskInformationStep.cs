@@ -1,5 +1,4 @@
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
-using MSSqlServerBackup.Workflow.Steps.Workflow.Models.Dtos;
 using NLog;
 using System;
 using System.Threading.Tasks;

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using CoreStructure;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.MultiBackupTask.State;
-using CoreStructure.MultiBackupTask.State.Model.BackupAction;
+using static CoreStructure.MultiBackupTask.State.Model.BackupAction;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;

@@ -1,13 +1,13 @@
 using System;
 using System.Threading.Tasks;
 using ApiControllers;
-using ApiControllers.Status;
+using static ApiControllers.Status;
 using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.MSSqlServerBackup.DbFacadeInterfaces;
 using CoreStructure.MultiBackupTask.State;
-using CoreStructure.MultiBackupTask.State.Model.BackupAction;
+using static CoreStructure.MultiBackupTask.State.Model.BackupAction;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
@@ -266,7 +266,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                         ProcessId,
                         _workflowCancellation.GetCancellationToken(BusinessProcessKey));
 
-                case DbmsType.MsSql:
+                case DbmsType.SqlServer:
                     // Retried on certificate errors as in the integrity step; the token is taken
                     // anew per attempt.
                     return await CertificateErrorRetryHandler.ExecuteWithRetry(

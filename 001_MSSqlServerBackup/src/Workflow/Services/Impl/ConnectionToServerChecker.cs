@@ -1,6 +1,6 @@
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.MSSqlServerBackup;
-using CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType;
+using static CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.PostgreSQLBackup.Backup;
@@ -86,7 +86,7 @@ public class ConnectionToServerChecker : IServerConnectionChecker
     {
         switch (serverMultiTaskModel.DbmsType)
         {
-            case CoreStructure.ApiContracts.ApiRequests.MultiDbTask.DbmsType.Sql:
+            case CoreStructure.ApiContracts.ApiRequests.MultiDbTask.DbmsType.SqlServer:
                 await _sqlServerConnection.ConnectToSqlServer(serverConnectionInfo, cancellationToken);
                 break;
 

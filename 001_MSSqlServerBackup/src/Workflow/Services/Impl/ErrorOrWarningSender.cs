@@ -1,7 +1,7 @@
 using System;
-using ApiControllers.Status;
+using static ApiControllers.Status;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
-using CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType;
+using static CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using MSSqlServerBackup.Workflow.Services.Interfaces;

@@ -1,7 +1,5 @@
 using CoreStructure.Database.Remote;
 using Microsoft.SqlServer.Management.Smo;
-using MSSqlServerBackup.Extensions;
-using MSSqlServerBackup.Helpers;
 using NLog;
 using System.Threading;
 using System.Threading.Tasks;
@@ -9,7 +7,6 @@ using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.MultiDatabaseBackup;
 using MSSqlServerBackup.Exceptions;
 using MSSqlServerBackup.Workflow.State;
-using MSSqlServerBackup.Workflow.Data;
 
 namespace MSSqlServerBackup.Workflow.Services.Impl
 {

@@ -1,5 +1,5 @@
 using System;
-using CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType;
+using static CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 
 namespace MSSqlServerBackup.Workflow.Services.Interfaces;
