@@ -74,7 +74,7 @@ namespace BackupManagement.TransferTasks {
         public override TransferStatus Status {
             get {
                 lock (_fullLock) {
-                    if (_paused && _status != TransferStatus.Stopped)
+                    if (_paused && _status != TransferStatus.Cancelled)
                         return TransferStatus.Paused;
                     return _status;
                 }
@@ -93,7 +93,7 @@ namespace BackupManagement.TransferTasks {
         private TransferStatus _status;
         private ITransferRate _transferRate;
 
-        internal RsyncTransferTask(IBardLocalPath localPath, RemoteElementInformation remoteElement, TransferAction action, IInternetConnectionChronServant retryManager,
+        internal RsyncTransferTask(CymeVelLocalPath localPath, RemoteElementInformation remoteElement, TransferAction action, IInternetConnectionChronServant retryManager,
             ISynchronizationDatabaseHandlesManager dbHandles, IUploadTasksStatistics statistics, ILoggedUserContext context, int trialNumber, ITransferRate transferRate, ILogger logger)
                 : base(localPath, remoteElement, action, trialNumber, DateTime.Now, statistics, context, logger) {
             LastException = null;
@@ -177,7 +177,7 @@ namespace BackupManagement.TransferTasks {
 
         public override void Stop() {
             // The lambda is only invoked when _rsyncSession is non-null; DoStop checks this.
-            DoStop(TransferStatus.Stopped, a => _rsyncSession.Stop());
+            DoStop(TransferStatus.Cancelled, a => _rsyncSession.Stop());
         }
 
         public override void Hibernate() {
@@ -250,7 +250,7 @@ namespace BackupManagement.TransferTasks {
                 // Status is read again inside the lock; the monitor is reentrant, so the nested
                 // lock on the same object does not block.
                 if (Status == TransferStatus.Completed || Status == TransferStatus.Hibernated ||
-                                        Status == TransferStatus.Stopped)
+                                        Status == TransferStatus.Cancelled)
                     return;
 
                 TransferStatus prevStatus = Status;
@@ -268,12 +268,12 @@ namespace BackupManagement.TransferTasks {
         private bool RsyncPrepare() {
             lock (_fullLock) {
                 if (_status != TransferStatus.Waiting) {
-                    if (_status == TransferStatus.Stopped || _status == TransferStatus.Hibernated) {
+                    if (_status == TransferStatus.Cancelled || _status == TransferStatus.Hibernated) {
                         return false;
                     }
                     throw new NotAllowedInCurrentTaskStateException();
                 }
-                _status = TransferStatus.Transferring;
+                _status = TransferStatus.Processing;
             }
 
             OnUpdated();
@@ -304,7 +304,7 @@ namespace BackupManagement.TransferTasks {
             shouldLogConnectionError = false;
 
             try {
-                if (Status == TransferStatus.Stopped || Status == TransferStatus.Hibernated) {
+                if (Status == TransferStatus.Cancelled || Status == TransferStatus.Hibernated) {
                     return false;
                 }
 
@@ -315,7 +315,7 @@ namespace BackupManagement.TransferTasks {
 
                     // Cancellation may arrive while waiting for the connection, so the status is
                     // checked again.
-                    if (Status == TransferStatus.Stopped)
+                    if (Status == TransferStatus.Cancelled)
                         return false;
                 }
                 return true;
@@ -409,7 +409,7 @@ namespace BackupManagement.TransferTasks {
         private void rsyncAction_ProgressChanged(object sender, ProgressChangedEventArgs e) {
             bool wasUpdateToRaise = false;
             lock (_fullLock) {
-                if (Status != TransferStatus.Completed && Status != TransferStatus.Stopped) {
+                if (Status != TransferStatus.Completed && Status != TransferStatus.Cancelled) {
                     _progress = (float)Math.Round(e.CurrentProgress, 0);
                     wasUpdateToRaise = true;
                 }
@@ -444,7 +444,7 @@ namespace BackupManagement.TransferTasks {
         protected virtual void OnCompletedSuccessfully() {
             lock (_fullLock) {
                 if (Status == TransferStatus.Completed || Status == TransferStatus.Hibernated ||
-                    Status == TransferStatus.Stopped)
+                    Status == TransferStatus.Cancelled)
                     return;
 
                 CompletionDate = DateTime.Now;
@@ -460,10 +460,10 @@ namespace BackupManagement.TransferTasks {
         protected virtual void OnCompletedAbnormally() {
             lock (_fullLock) {
                 if (Status == TransferStatus.Completed || Status == TransferStatus.Hibernated ||
-                    Status == TransferStatus.Stopped)
+                    Status == TransferStatus.Cancelled)
                     return;
 
-                _status = TransferStatus.Stopped;
+                _status = TransferStatus.Cancelled;
                 ExtendedState = ExtendedTTStates.Stopped;
                 _lastBitrate = 0;
             }

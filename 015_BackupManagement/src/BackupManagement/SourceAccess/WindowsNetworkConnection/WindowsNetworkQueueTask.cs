@@ -10,7 +10,6 @@ using Helpers;
 using GarraNia.Paths;
 using GarraNia.Paths.LocalPaths;
 
-using CoreStructure.Utility.Logger;
 using NLog;
 using LogLevel = NLog.LogLevel;
 
