@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using ApiControllers;
+using CoreStructure.ApiContracts.ApiRequests;
+using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
+using CoreStructure.FunctionalSubsystems.CredentialsStore;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
+using CoreStructure.MultiDatabaseBackup.Workflow.State;
+using CoreStructure.PostgreSQLBackup.Backup;
+using CoreStructure.PostgreSQLBackup.Exceptions;
+using CoreStructure.RestoreServices.Exceptions;
+using CoreStructure.TransferTasksManagement;
+using MSSqlServerBackup;
+using MSSqlServerBackup.BackupConfiguration;
+using NLog;
+using PostgreSQLBackup;
+using PostgreSQLBackup.Helpers;
+using PostgreSQLBackup.Services;
+using Xunit;
+
+namespace Tests.DbBackup
+{
+    public class PostgresBackupRestoreTests
+    {
+        private class OneCredential : ICredentialsStore
+        {
+            public Credentials TryFindCredentials(int idx) => idx == 7
+                ? new OrdinaryCredentials(LoopbackPostgres.User, LoopbackPostgres.Password)
+                : null;
+            public int SaveCredential(Credentials credentials) => throw new NotSupportedException();
+            public ICollection<Credentials> GetAllCredentials() => throw new NotSupportedException();
+            public void SaveCredential(Credentials credentials, int idx) => throw new NotSupportedException();
+            public void DeleteCredentials(int idx) => throw new NotSupportedException();
+            public void LoadAllCredentials() => throw new NotSupportedException();
+        }
+
+        private class Files : IFileInfoProvider
+        {
+            public bool FileExists(string path) => File.Exists(path);
+            public long GetFileSize(string path) => new FileInfo(path).Length;
+        }
+
+        private class TransferGroup : ITransferInformation
+        {
+            public TransferGroupDetailedStatus Status { get; set; }
+            public void SendTransferInfo(CoreStructure.ITransferInfo transferInfo) { }
+        }
+
+        private static readonly ILogger Logger = LogManager.CreateNullLogger();
+
+        private static PostgresDatabaseWrapper Wrapper(string toolsFolder) => new PostgresDatabaseWrapper(
+            new WindowsPostgresPaths
+            {
+                PgDumpPath = Path.Combine(toolsFolder, "pg_dump"),
+                PgRestorePath = Path.Combine(toolsFolder, "pg_restore"),
+                PSQLPath = Path.Combine(toolsFolder, "psql")
+            },
+            new PostgresExceptionMapper(), new PostgresServerInformationService(Logger), Logger);
+
+        private static PostgresBackupService Service(string toolsFolder) => new PostgresBackupService(new Files(), new OneCredential(),
+            new PostgresServerInformationService(Logger), Wrapper(toolsFolder), new FileNamesProvider());
+
+        private static DatabaseBackupTask Task(string database) => new DatabaseBackupTask
+        {
+            DatabaseName = database, Server = "loopback", CredentialsId = 7, TemporaryLocalPath = "pg"
+        };
+
+        private static PostgresConfigApiModel Config(PostgresBackupFormat format) => new PostgresConfigApiModel
+        {
+            Format = format, Encoding = PostgresBackupEncoding.UTF8, PostgresBackupScope = PostgresBackupScopeEnum.SchemaAndData
+        };
+
+        private static PostgresBackupAdditionalInfo Info(PostgresBackupFormat format) => new PostgresBackupAdditionalInfo(
+            new ServerInfo { DbmsType = DbmsType.Postgres, Address = LoopbackPostgres.Host, Port = LoopbackPostgres.Port }, Config(format));
+
+        private static PostgresServerConnectionInfo Connection() => new PostgresServerConnectionInfo
+        {
+            Address = LoopbackPostgres.Host, Port = LoopbackPostgres.Port, Login = LoopbackPostgres.User, Password = LoopbackPostgres.Password
+        };
+
+        [Theory]
+        [InlineData(PostgresBackupFormat.Custom)]
+        [InlineData(PostgresBackupFormat.Plain)]
+        public async Task BackupAndRestore_BringTheRowsBackIntoANewAndAnExistingDatabase(PostgresBackupFormat format)
+        {
+            var source = LoopbackPostgres.CreateDatabase("dbbackup_src");
+            var target = source.Replace("src", "restored");
+            var temp = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            try
+            {
+                LoopbackPostgres.Execute(source, "CREATE TABLE invoices (id int PRIMARY KEY, customer text); " +
+                                                 "INSERT INTO invoices VALUES (1, 'Żabka'), (2, 'Kowalski'), (3, 'Nowak')");
+                var transfer = new TransferGroup();
+
+                var data = await Service(LoopbackPostgres.ToolsFolder).TryToDoBackup(Task(source), DateTime.Now, temp, transfer, Info(format), CancellationToken.None);
+
+                Assert.True(File.Exists(data.PathToFile));
+                Assert.StartsWith(Path.Combine(temp, "pg", "~" + LoopbackPostgres.Host + "." + source + "."), data.PathToFile);
+                Assert.Equal(new FileInfo(data.PathToFile).Length, data.UncompressedSize);
+                Assert.Equal(DbmsType.Postgres, data.DbmsType);
+                Assert.Equal(TransferGroupDetailedStatus.Transferring, transfer.Status);
+
+                var wrapper = Wrapper(LoopbackPostgres.ToolsFolder);
+                for (var i = 0; i < 2; i++)
+                {
+                    await wrapper.SingleDbRestore(Connection(), Config(format), target, data.PathToFile, CancellationToken.None);
+                    Assert.Equal("3 Żabka", LoopbackPostgres.Scalar(target, "SELECT count(*) || ' ' || (SELECT customer FROM invoices WHERE id = 1) FROM invoices"));
+                }
+            }
+            finally
+            {
+                LoopbackPostgres.DropDatabase(source);
+                LoopbackPostgres.DropDatabase(target);
+                if (Directory.Exists(temp)) Directory.Delete(temp, true);
+            }
+        }
+
+        [Fact]
+        public async Task Backup_MissingDatabaseCredentialsOrTools_AreRefused()
+        {
+            var source = LoopbackPostgres.CreateDatabase("dbbackup_err");
+            var temp = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            try
+            {
+                var service = Service(LoopbackPostgres.ToolsFolder);
+                await Assert.ThrowsAsync<DataBaseNotFoundException>(() => service.TryToDoBackup(
+                    Task(source + "_missing"), DateTime.Now, temp, new TransferGroup(), Info(PostgresBackupFormat.Custom), CancellationToken.None));
+
+                var noCredentials = Task(source);
+                noCredentials.CredentialsId = 8;
+                await Assert.ThrowsAsync<NoCredentialsException>(() => service.TryToDoBackup(
+                    noCredentials, DateTime.Now, temp, new TransferGroup(), Info(PostgresBackupFormat.Custom), CancellationToken.None));
+
+                await Assert.ThrowsAsync<PostgresDumpFilesMissingException>(() => Service(temp).TryToDoBackup(
+                    Task(source), DateTime.Now, temp, new TransferGroup(), Info(PostgresBackupFormat.Custom), CancellationToken.None));
+            }
+            finally
+            {
+                LoopbackPostgres.DropDatabase(source);
+                if (Directory.Exists(temp)) Directory.Delete(temp, true);
+            }
+        }
+    }
+}
