@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
 using CoreStructure.MultiDatabaseBackup.Models;
 using Microsoft.SqlServer.Management.Smo;
 using MSSqlServerBackup;
@@ -13,6 +15,7 @@ using MSSqlServerBackup.FileCompression;
 using MSSqlServerBackup.Services;
 using MSSqlServerBackup.Workflow.Steps;
 using NLog;
+using PostgreSQLBackup.Helpers;
 using Xunit;
 
 namespace Tests.DbBackup
@@ -84,6 +87,27 @@ namespace Tests.DbBackup
             Assert.Equal(100m, data.LastCheckpointLsn);
             Assert.Equal(150m, data.CheckpointLsnForDifferentialBackup);
             Assert.Equal(3u, task.IncrementalBackupsAmountSinceLastFull);
+        }
+
+        [Fact]
+        public void Naming_RemoteNameFollowsTheDbmsTypeAndTheBackupType()
+        {
+            var provider = new RemoteFileNameProvider(new FileNamesProvider());
+            var start = new DateTime(2020, 1, 31, 13, 5, 9);
+            BackupInformationData Data(DbmsType dbms, DBBackupType type, bool compressed) => new BackupInformationData
+            {
+                DbmsType = dbms, Type = type, Compressed = compressed, BackupStartDate = start,
+                ServerName = @"SRV\SQL 01", DatabaseName = "Sales.2020", PostgresBackupScope = PostgresBackupScopeEnum.SchemaOnly
+            };
+
+            Assert.Equal("Sales_2020.SRV_SQL_01.2020-01-31_13-05-09.full.bak",
+                provider.GetRemoteFileName(Data(DbmsType.SqlServer, DBBackupType.Full, false)));
+            Assert.Equal("Sales_2020.SRV_SQL_01.2020-01-31_13-05-09.diff.zip",
+                provider.GetRemoteFileName(Data(DbmsType.SqlServer, DBBackupType.Differential, true)));
+            Assert.Equal("Sales_2020.SRV_SQL_01.2020-01-31_13-05-09.log.trn",
+                provider.GetRemoteFileName(Data(DbmsType.SqlServer, DBBackupType.TransactionLog, false)));
+            Assert.Equal(@"Sales.2020.SRV\SQL 01.2020-01-31_13-05-09.schemaOnly.zip",
+                provider.GetRemoteFileName(Data(DbmsType.Postgres, DBBackupType.Full, false)));
         }
 
         [Fact]
