@@ -84,7 +84,7 @@ namespace RsyncCommunication {
         private void AddressesChanged(object sender, AddressChangeEventArgs args) {
             // Only the SSL host address drives the rsync endpoint; other address changes are
             // ignored.
-            if(args.AddressName == AddressName.SslHost) {
+            if(args.AddressName == AddressName.Rs) {
                 ChangeAddress();
             }
         }
@@ -108,7 +108,7 @@ namespace RsyncCommunication {
 
         public void ChangeAddress() {
             lock(_addressesLock) {
-                string address = _loggedServersAddressing.GetCurrentAddress(AddressName.SslHost);
+                string address = _loggedServersAddressing.GetCurrentAddress(AddressName.Rs);
                 // Expects "host:port"; a missing or non-numeric port throws here.
                 string[] adrTab = address.Split(':');
                 _sslHostName = adrTab[0];
@@ -152,7 +152,7 @@ namespace RsyncCommunication {
             set { _downloadLimitInBytesPerSecond = value; }
         }
 
-        public IRemoteActionSession CreateCymeVelDownloadRSyncSession() {
+        public IRemoteActionSession CreateIBardDownloadRSyncSession() {
             // The limits are passed as lambdas, not values, so later changes to the limits reach
             // sessions that already exist.
             var val = new DownloadSingleCommandRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext.GetLogger());
@@ -160,7 +160,7 @@ namespace RsyncCommunication {
             return val;
         }
 
-        public IRemoteActionSession CreateCymeVelUploadRSyncSession() {
+        public IRemoteActionSession CreateIBardUploadRSyncSession() {
             var val = new UploadSingleCommandRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext.GetLogger());
             val.RemoteActionEnded += session_RemoteConnectionEnded;
             return val;

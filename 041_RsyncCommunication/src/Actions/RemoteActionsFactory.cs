@@ -6,7 +6,6 @@ using CoreStructure.RemoteCommunication.Actions.Upload;
 using CoreStructure.RemoteCommunication;
 using CoreStructure.RemoteCommunication.Actions.Synchronize;
 using CoreStructure.RemoteCommunication.Rsync;
-using CoreStructure.RemoteCommunication.Actions.TransferProgress;
 using RsyncCommunication.Actions.TransferProgress;
 using RsyncCommunication.Actions.UserAccount;
 using RsyncCommunication.Actions.TwoWaySynchronization;

@@ -72,7 +72,7 @@ namespace RsyncCommunication.Session
                 new OperationSuccessfulPackage(BaseStream.ReadPackage());
                 // All later reads go through this decorated stream, so GetFileChunk must not be
                 // called before StartTransfer has set it.
-                _decoratedStream = _decoratorProvider.DecorateDownloadStream(new BufferedStream(new ChunkedDataStream(BaseStream), 32768));
+                _decoratedStream = _decoratorProvider.DecorateDownloadStream(new BufferedStream(new BufferedDataStream(BaseStream, FileSize), 32768));
                 return true;
             });
         }

@@ -4,7 +4,6 @@ using Helpers;
 using RSyncLib;
 using RSyncLib.DataPackages;
 using RSyncLib.DataPackages.InitTaskPackages;
-using RSyncLib.DataTransferSize;
 using RsyncCommunication.Exceptions;
 using RsyncCommunication.TransferRates;
 using System;
@@ -14,7 +13,6 @@ using System.Net.Sockets;
 using System.Security.Authentication;
 
 using NLog;
-using RSyncLib.Speed;
 using CoreStructure;
 using ErrorInfoPackage = RSyncLib.DataPackages.ErrorInfoPackage;
 using AuthenticationException = RsyncCommunication.Exceptions.AuthenticationException;
@@ -203,7 +201,7 @@ namespace RsyncCommunication.Session
                     // Only an auth failure renews the session and retries, and only once. Any
                     // other error code, or a second auth failure, propagates to the outer
                     // translation.
-                    if (X.RecievedPackage.ErrorCode == ErrorCodes.RSYNC_ERR_AUTH_FAIL)
+                    if (X.RecievedPackage.ErrorCode == ErrorCodes.AuthenticationFailed)
                     {
                         //każdy inny kod błędu wynika gdzieś indziej, nie jest to problem sesji
                         _userSessionMaintainer.RenewLocalSession();
@@ -243,92 +241,92 @@ namespace RsyncCommunication.Session
                     System.Exception ExceptionToThrow = null;
                     switch (pkg.ErrorCode)
                     {
-                        case ErrorCodes.RSYNC_ERR_AUTH_FAIL:
+                        case ErrorCodes.AuthenticationFailed:
                             ExceptionToThrow = new AuthenticationException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_ACCESS_DENIED:
+                        case ErrorCodes.AuthorizationFailed:
                             ExceptionToThrow = new AuthorizationException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_OPERATION_NOT_PERMITTED:
+                        case ErrorCodes.OperationNotPermitted:
                             ExceptionToThrow = new OperationNotPermittedException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_OPEN_FAIL_LOCK:
-                        case ErrorCodes.RSYNC_ERR_HASH_COLLISION:
+                        case ErrorCodes.FileLocked:
+                        case ErrorCodes.FolderLocked:
                             ExceptionToThrow = new FileLockedException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_FILESYSTEM_ACCESS_DENIED:
+                        case ErrorCodes.FileAccessDenied:
                             ExceptionToThrow = new FileAccessDeniedException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_QUOTA_EXCEEDED:
+                        case ErrorCodes.QuotaExceeded:
                             ExceptionToThrow = new QuotaExceededException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_FILE_NOT_FOUND:
+                        case ErrorCodes.FileNotFound:
                             ExceptionToThrow = new FileNotFoundOnStorageException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_UPGRADE_NOT_FOUND:
+                        case ErrorCodes.FileVersionNotFound:
                             ExceptionToThrow = new FileVersionNotFoundException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_FILENAME_UNIQUNESS_VIOLATED:
+                        case ErrorCodes.FileAlreadyExists:
                             ExceptionToThrow = new FileAlreadyExistsException(X);
                             break;
-                        case ErrorCodes.RSYNC_ERR_ACCOUNT_EXPIRED:
+                        case ErrorCodes.AccountExpired:
                             ExceptionToThrow = new AccountExpiredException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_OPERATION_FORBIDDEN_DURING_SHARE:
+                        case ErrorCodes.CannotShareSynchronizedFile:
                             ExceptionToThrow = new ConcurrentSharingAndSynchronizationException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_FILESIZE_EXCEEDED:
-                        case ErrorCodes.RSYNC_ERR_FILESIZE_LIMIT_EXCEEDED:
+                        case ErrorCodes.FileSizeExceeded:
+                        case ErrorCodes.TransferLimitExceeded:
                             ExceptionToThrow = new FileSizeExceededException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_SHARE_TO_SELF:
+                        case ErrorCodes.CannotShareToSelf:
                             ExceptionToThrow = new CannotShareToSelfException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_SHARED_RESOURCES_CLASH:
+                        case ErrorCodes.CannotShareTwoFilesWithEqualNameToOneUser:
                             ExceptionToThrow = new CannotShareTwoFilesWithEqualNameToOneUserException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_FILE_CONTROLLED_BY_VERSION_CONTROL:
+                        case ErrorCodes.FileUnderVersionControl:
                             ExceptionToThrow = new FileIsUnderVersionControlException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_DATABASE_BACKUP_INFO_NOT_FOUND:
+                        case ErrorCodes.DatabaseBackupNotFound:
                             ExceptionToThrow = new DatabaseBackupInfoNotFoundException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_SCHEDULE_FILE_NOT_FOUND:
+                        case ErrorCodes.ScheduleNotFound:
                             ExceptionToThrow = new ScheduleNotFoundException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_RECURSIVE_DELETE_NOT_SUPPORTED:
+                        case ErrorCodes.RecursiveDeleteNotSupported:
                             ExceptionToThrow = new RecursiveDeleteNotSupportedException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_FILE_REVISION_MISMATCH:
+                        case ErrorCodes.FileRevisionMismatch:
                             ExceptionToThrow = new FileRevisionMismatchException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_FILE_HASH_INCONSISTENT:
+                        case ErrorCodes.FileHashInconsistent:
                             ExceptionToThrow = new FileHashInconsistentException(X);
                             break;
                
-                        case ErrorCodes.RSYNC_ERR_DATABASE_BACKUPS_NUMBER_EXCEEDED:
+                        case ErrorCodes.DatabaseBackupsNumberExceeded:
                             ExceptionToThrow = new DatabaseBackupsNumberExceededException(X);
                             break;
 
-                        case ErrorCodes.RSYNC_ERR_SYNCHRONIZATION_ROOT_ALREADY_EXIST:
+                        case ErrorCodes.SynchronizationRootAlreadyExists:
                             ExceptionToThrow = new SynchronizationRootAlreadyExistsException(X);
                             break;
 

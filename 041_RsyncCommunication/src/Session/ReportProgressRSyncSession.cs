@@ -1,19 +1,21 @@
 using CoreStructure.RemoteCommunication.Rsync;
 using Helpers;
-using Communication.Communication;
+using Communication;
 using NLog;
-using RSyncLib.DataPackages;
-using System.Net.Sockets;
 
 namespace RsyncCommunication.Session {
     /// <summary>
-    /// Adds no behaviour of its own; it gives progress reports a session type separate from the
-    /// other actions.
+    /// Single-action session with default stream and timeouts; it adds no behaviour of its own and
+    /// gives progress reports a session type separate from the other actions.
     /// </summary>
-    public class ReportProgressRSyncSession : RSyncSession, IRemoteActionSession {
+    internal class ReportProgressRSyncSession : SingleActionRSyncSession, IRemoteActionSession {
 
-        public ReportProgressRSyncSession(ILoggedUserContext userContext, Communication.IUserSessionMaintainer sessionMaintainer, IPEndPointCreator endPointCreator, ITcpClientFactory tcpClientFactory, TransferLimitDelegate uploadLimitInBytesPerSecond, TransferLimitDelegate downloadLimitInBytesPerSecond, ILogger logger)
-            : base(userContext, sessionMaintainer, endPointCreator, tcpClientFactory, uploadLimitInBytesPerSecond, downloadLimitInBytesPerSecond, logger) {
+        public ReportProgressRSyncSession(ILoggedUserContext context, IUserSessionMaintainer sessionMaintainer,
+            IPEndPointCreator serverConnectionPoint, ITcpClientFactory tcpClientFactory,
+            RSyncSession.TransferLimitDelegate uploadSpeedLimit,
+            RSyncSession.TransferLimitDelegate downloadSpeedLimit,
+            ILogger logger)
+                : base(context, sessionMaintainer, serverConnectionPoint, tcpClientFactory, uploadSpeedLimit, downloadSpeedLimit, logger) {
         }
     }
 }

@@ -20,7 +20,7 @@ namespace RsyncCommunication.Session
         /// <summary>
         /// Gets session connection state.
         /// </summary>
-        public ConnectionState ConnectionState { get; private set; } = ConnectionState.Closed;
+        public ConnectionState ConnectionState { get; private set; } = ConnectionState.NotStarted;
 
         private RemoteActionSessionState _actionState;
 
@@ -36,22 +36,22 @@ namespace RsyncCommunication.Session
 
         public void PerformAction(IRemoteAction remoteAction)
         {
-            ActionState = RemoteActionSessionState.ActionPreparation;
+            ActionState = RemoteActionSessionState.Preparing;
             remoteAction.PrepareAction();
 
             // After Stop, TransferIsStopped stays true, so no reconnect is attempted and the
             // action runs on the existing or broken connection.
-            if (ConnectionState != ConnectionState.Open && !TransferIsStopped)
+            if (ConnectionState != ConnectionState.Connected && !TransferIsStopped)
             {
                 ActionState = RemoteActionSessionState.Connecting;
                 base.Connect();
-                ActionState = RemoteActionSessionState.Authentication;
+                ActionState = RemoteActionSessionState.Authenticating;
                 base.Authenticate();
                 
-                ConnectionState = ConnectionState.Open;
+                ConnectionState = ConnectionState.Connected;
             }
 
-            ActionState = RemoteActionSessionState.PerformingAction;
+            ActionState = RemoteActionSessionState.Performing;
             try
             {
                 RunWithExceptionTranslation(() =>
@@ -65,9 +65,9 @@ namespace RsyncCommunication.Session
                     // this window BreakAndCancelTransfer just breaks.
                     cancelSendingAllowed = true;
                     remoteAction.ExecuteAction(this);
-                    ActionState = RemoteActionSessionState.PerformingActionFinished;
+                    ActionState = RemoteActionSessionState.Closing;
                     cancelSendingAllowed = false;
-                    ActionState = RemoteActionSessionState.PerformingActionAndChangingState;
+                    ActionState = RemoteActionSessionState.Closed;
 
                     return true;
                 });
@@ -93,11 +93,11 @@ namespace RsyncCommunication.Session
         {
             // Closing is set first, so the Break reached through Stop skips sending the close
             // command.
-            ConnectionState = ConnectionState.Closing;
+            ConnectionState = ConnectionState.Disconnected;
 
             base.Stop();
 
-            ActionState = RemoteActionSessionState.PerformingActionAndChangingState;
+            ActionState = RemoteActionSessionState.Closed;
         }
 
         public RemoteActionSessionState ActionState
@@ -129,16 +129,16 @@ namespace RsyncCommunication.Session
         public override void Break()
         {
             // The backing field is assigned directly, so Break does not raise ActionStateChanged.
-            _actionState = RemoteActionSessionState.PerformingActionAndChangingState;
+            _actionState = RemoteActionSessionState.Closed;
 
             // The server is told goodbye only while the connection is still marked open; the state
             // then leaves Open, so later calls skip this step.
-            if (ConnectionState == ConnectionState.Open)
+            if (ConnectionState == ConnectionState.Connected)
             {
                 SendSessionCloseCommand();
             }
 
-            ConnectionState = ConnectionState.Closing;
+            ConnectionState = ConnectionState.Disconnected;
 
             base.Break();
         }

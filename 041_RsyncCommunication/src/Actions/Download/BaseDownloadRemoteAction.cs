@@ -37,10 +37,10 @@ namespace RsyncCommunication.Actions.Download
             // rejected here rather than at download time.
             switch (mode)
             {
-                case DownloadActionFileOpenMode.Override:
+                case DownloadActionFileOpenMode.CreateOrOverwrite:
                     _mode = FileMode.Create;
                     break;
-                case DownloadActionFileOpenMode.MustNotExist:
+                case DownloadActionFileOpenMode.CreateNew:
                     _mode = FileMode.CreateNew;
                     break;
                 default:
@@ -64,7 +64,7 @@ namespace RsyncCommunication.Actions.Download
                 // partly written.
                 using (var fs = new FileStream(_targetLocalPath, _mode, FileAccess.Write, FileShare.None))
                 {
-                    if (_encryptionType == EncryptionType.Plain)
+                    if (_encryptionType == EncryptionType.NoEncryption)
                         DownloadUnencryptedData(stream, fs, fileSize);
                     else
                         DownloadEncryptedData(stream, fs, fileSize);

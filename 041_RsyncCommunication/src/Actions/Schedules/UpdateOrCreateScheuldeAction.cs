@@ -3,7 +3,6 @@ using RSyncLib;
 using RSyncLib.DataPackages;
 using RSyncLib.DataPackages.InitTaskPackages;
 using RSyncLib.DataPackages.InitTaskPackages.UserAccount;
-using RSyncLib.DataPackages.NotificationPackages;
 using NLog;
 
 namespace RsyncCommunication.Actions.Schedules

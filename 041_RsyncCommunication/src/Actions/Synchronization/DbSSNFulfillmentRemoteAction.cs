@@ -2,7 +2,6 @@ using CoreStructure.RemoteCommunication.Actions.Synchronize;
 using CoreStructure.RemoteCommunication.Rsync;
 using CoreStructure.TransferTasksManagement;
 using Helpers;
-using RsyncCommunication.TransferTasksManagement.History;
 using RSyncLib;
 using RSyncLib.DataPackages;
 using System;

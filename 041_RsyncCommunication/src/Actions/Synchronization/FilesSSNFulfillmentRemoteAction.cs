@@ -3,7 +3,6 @@ using CoreStructure.RemoteCommunication.Rsync;
 using CoreStructure.TransferTasksManagement;
 using Helpers;
 using NLog;
-using RsyncCommunication.TransferTasksManagement.History;
 using RSyncLib;
 using RSyncLib.DataPackages;
 using RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed;

@@ -1,7 +1,6 @@
 using CoreStructure.RemoteCommunication.Actions.Synchronize;
 using CoreStructure.RemoteCommunication.Rsync;
 using Helpers;
-using RsyncCommunication.TransferTasksManagement.History;
 using RSyncLib;
 using RSyncLib.DataPackages;
 using RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed;

@@ -1,5 +1,5 @@
 using CoreStructure.RemoteCommunication.Actions.Synchronize;
-using CoreStructure.RemoteCommunication.Actions.TransferProgress;
+using CoreStructure.RemoteCommunication.Actions;
 using CoreStructure.RemoteCommunication.Rsync;
 using Helpers;
 using RSyncLib;
@@ -71,7 +71,7 @@ namespace RsyncCommunication.Actions.TransferProgress
 
         protected override void ProceedRequestInternal(PackageOrientedStream stream)
         {
-            stream.SendPackage(new ProgressIntervalPackage(null));
+            stream.SendPackage(new ProgressIntervalPackage((int?)null));
         }
     }
 }

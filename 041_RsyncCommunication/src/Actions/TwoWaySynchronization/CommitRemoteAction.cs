@@ -9,7 +9,6 @@ using CoreStructure.RemoteCommunication.Actions.Synchronize;
 using Helpers;
 using RSyncLib;
 using RSyncLib.Actions;
-using RSyncLib.Communication;
 using RSyncLib.DataPackages;
 using RSyncLib.DataPackages.InitTaskPackages;
 using NLog;
@@ -66,13 +65,13 @@ namespace RsyncCommunication.Actions.TwoWaySynchronization
             var response = rsyncStream.ReadPackage();
             switch (response.PackageType)
             {
-                case (int) PackageTypes.AlterFileReservationResponse:
+                case (int) PackageTypes.OperationSuccessfulPackage:
                     ProcessNormal(rsyncStream);
                     break;
-                case (int) PackageTypes.RevisionsConflicted:
+                case (int) PackageTypes.ConflictedPackage:
                     ProcessConflicted(rsyncStream, new RevisionsConflictedPackage(response));
                     break;
-                case (int) PackageTypes.CopyFileChunk:
+                case (int) PackageTypes.DataSizePackage:
                     // Here the server needs no content; the reply carries the new revision, and
                     // the hash sent is the MD5 given by the caller.
                     Revision = new NumberValuePackage(response).DataSize;

@@ -4,7 +4,6 @@ using System.Linq;
 using CoreStructure.RemoteCommunication.Actions;
 using RSyncLib;
 using RSyncLib.DataPackages;
-using RsyncCommunication.RSyncServerResponseHandlers;
 using CoreStructure.RemoteCommunication.Actions.Upload;
 using CoreStructure.RemoteCommunication.Exceptions;
 using RSyncLib.DataPackages.InitTaskPackages;

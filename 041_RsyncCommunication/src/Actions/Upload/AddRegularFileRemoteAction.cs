@@ -28,7 +28,7 @@ namespace RsyncCommunication.Actions.Upload
         {
             if (!Folder)
             {
-                return new AddFilePackageV7(ParentId, FileName, FileSize, _localModificationDate, _attributes, _contentType, (byte)RemoteFileDescription.Encryption, CompressionType.Zlib, RemoteFileDescription.Index);
+                return new AddFilePackageV7(ParentId, FileName, FileSize, _localModificationDate, _attributes, _contentType, (byte)RemoteFileDescription.Encryption, CompressionType.Deflect, RemoteFileDescription.Index);
             }
             else
             {

@@ -31,11 +31,11 @@ namespace RsyncCommunication.Actions.Upload
             {
                 if (RemoteFileDescription.IsEncrypted)
                 {
-                    return new OverwriteFilePackageV7(_fileId, FileSize, _localModificationDate, _attributes, _contentType, (byte)RemoteFileDescription.Encryption, CompressionType.Zlib, RemoteFileDescription.EncryptionNonce);
+                    return new OverwriteFilePackageV7(_fileId, FileSize, _localModificationDate, _attributes, _contentType, (byte)RemoteFileDescription.Encryption, CompressionType.Deflect, RemoteFileDescription.EncryptionNonce);
                 }
                 else
                 {
-                    return new OverwriteFilePackageV6(_fileId, FileSize, _localModificationDate, _attributes, _contentType, (byte)RemoteFileDescription.Encryption, CompressionType.Zlib);
+                    return new OverwriteFilePackageV6(_fileId, FileSize, _localModificationDate, _attributes, _contentType, (byte)RemoteFileDescription.Encryption, CompressionType.Deflect);
                 }
             }
             else

@@ -9,14 +9,11 @@ using CoreStructure.RemoteCommunication;
 using CoreStructure.RemoteCommunication.Actions.Upload;
 using CoreStructure.RemoteCommunication.Rsync;
 using Helpers;
-using LorvaRex.Communication.Configuration;
 using LorvaRex.RSync;
 using RsyncCommunication.Exceptions;
 using RSyncLib;
 using RSyncLib.Actions;
-using RSyncLib.Async;
 using RSyncLib.Checksums;
-using RSyncLib.Communication;
 using RSyncLib.DataPackages;
 using RSyncLib.DataPackages.InitTaskPackages;
 using RSyncLib.Exceptions;
@@ -219,7 +216,7 @@ namespace RsyncCommunication.Actions.Upload
 
             if (response.PackageType != 5001)
             {
-                throw new WrongPackageTypeException(response, PackageTypes.AlterFileReservationResponse);
+                throw new WrongPackageTypeException(response, PackageTypes.OperationSuccessfulPackage);
             }
 
             var blockLength = new NumberValuePackage(_stream.ReadPackage());

@@ -1,4 +1,3 @@
-using GarraNia.FileHandleLocks;
 using System.IO;
 
 namespace LorvaRex.RSync {
