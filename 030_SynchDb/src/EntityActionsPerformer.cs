@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using BaseStructures;
 using CoreStructure.FunctionalSubsystems;
-using CoreStructure.FunctionalSubsystems.AppConfigFrontend;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
@@ -16,7 +15,6 @@ using CoreStructure.RemoteCommunication;
 using CoreStructure.TaskScheduler;
 using CoreStructure.TaskScheduler.Exceptions;
 using CoreStructure.TransferTasksManagement;
-using DatabaseCommon.Exceptions;
 using Helpers;
 using GarraNia.Paths;
 using Microsoft.EntityFrameworkCore;
@@ -188,14 +186,14 @@ namespace SynchDb
         public ISynchronizationRoot GetRootNodeWithExceptionThrowing(IBardLocalPath localPath)
         {
             var root = GetRoot(localPath);
-            ThrowNotFoundForPathIfIsNull(root, ElementNotFoundException.DBTable.RootNode, localPath);
+            ThrowNotFoundForPathIfIsNull(root, ElementNotFoundException.DBTable.RootNodes, localPath);
             return root;
         }
         public ISynchronizationRoot
             GetRootNodeWithExceptionThrowing(IBardVisualRemotePath remotePath)
         {
             var root = GetRoot(remotePath);
-            ThrowNotFoundForPathIfIsNull(root, ElementNotFoundException.DBTable.RootNode, remotePath);
+            ThrowNotFoundForPathIfIsNull(root, ElementNotFoundException.DBTable.RootNodes, remotePath);
             return root;
         }
 
@@ -425,14 +423,14 @@ namespace SynchDb
         public ISynchronizedFile GetFileDataByLocalPath(IBardLocalPath pathToElement)
         {
             var v = GetFile(pathToElement);
-            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.File, pathToElement);
+            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Files, pathToElement);
             return v;
         }
 
         public ISynchronizedFile GetFileDataByRemotePath(IBardVisualRemotePath remotePath)
         {
             var v = GetFile(remotePath);
-            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.File, remotePath);
+            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Files, remotePath);
             return v;
         }
 
@@ -480,7 +478,7 @@ namespace SynchDb
         public ISynchronizedFolder GetFolderDataByLocalPath(IBardLocalPath pathToElement)
         {
             var v = GetFolder(pathToElement);
-            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Directory, pathToElement);
+            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Directories, pathToElement);
             return v;
         }
 
@@ -488,7 +486,7 @@ namespace SynchDb
         public ISynchronizedFolder GetFolderDataByRemotePath(IBardVisualRemotePath remotePath)
         {
             var v = GetFolder(remotePath);
-            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Directory, remotePath);
+            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.Directories, remotePath);
             return v;
         }
 

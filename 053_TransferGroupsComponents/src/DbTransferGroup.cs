@@ -3,34 +3,20 @@ using System.Timers;
 using System.Security;
 using CoreStructure;
 using CoreStructure.FunctionalSubsystems;
-using CoreStructure.FunctionalSubsystems.Copy;
 using Helpers;
 using Constants;
 using NLog;
-using CoreStructure.Security;
 using GarraNia.Paths;
-using GarraNia.Exceptions;
-using GarraNia.Operations;
-using CoreStructure.FunctionalSubsystems.Compress;
-using CoreStructure.FunctionalSubsystems.Encryption;
-using CoreStructure.Protection;
 using CoreStructure.TransferTasksManagement;
 using RSyncLib;
-using RSyncLib.Signatures;
 using RSyncLib.Checksums;
-using RSyncLib.DeltaCalculations;
 using RSyncLib.DataPackages;
-using CoreStructure.Synchronization;
 using RSyncLib.DataPackages.InitTaskPackages;
-using RSyncLib.DataPackages.PreSyn;
-using Helpers.Serialization;
 using CoreStructure.RemoteCommunication.Actions;
-using CoreStructure.RemoteCommunication.Rsync.Encryption;
-using RSyncLib.DataPackages.Abstracts.TransferingSynch;
-using RSyncLib.DataPackages.ValidationPackages;
 using CoreStructure.RemoteCommunication.Rsync;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
+using ITransferInfo = CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using SynchDb;
@@ -43,7 +29,7 @@ namespace TransferGroupsComponents
     /// </summary>
     public class DbTransferGroup : FileBasedTransferGroup
     {
-        public override TransferGroupType TransferGroupType => TransferGroupType.Db;
+        public override TransferGroupType TransferGroupType => TransferGroupType.Database;
 
         /// <summary>
         /// Passes null for the base parameter after the state manager and fixes the group type to
@@ -51,9 +37,9 @@ namespace TransferGroupsComponents
         /// </summary>
         public DbTransferGroup(ILoggedUserContext userContext, Guid transferGroupId, TransferTaskManagerStatistics statistics, string logPath
             , long dbId, ITransferGroupLog log, ISourceConnection connection, IRSyncConnector rsync, IActionsAbstractFactory actionsFactory, ISynchronizationDatabase synchronizationDatabase, ILogger logger, 
-            IStateChanged<ITransferInfo> multiTaskStateManager, MultiDbTaskOccurrenceIdentity multiDbTaskremoteId, IDbOptionsProvider dbOptionsProvider) 
+            CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> multiTaskStateManager, MultiDbTaskOccurrenceIdentity multiDbTaskremoteId, IDbOptionsProvider dbOptionsProvider) 
                 : base(userContext, transferGroupId, statistics, logPath, dbId, log, connection, rsync, actionsFactory, synchronizationDatabase, 
-                logger, multiTaskStateManager, null, TransferGroupType.Db, multiDbTaskremoteId, dbOptionsProvider)
+                logger, multiTaskStateManager, null, TransferGroupType.Database, multiDbTaskremoteId, dbOptionsProvider)
         {
         }
 
@@ -197,8 +183,8 @@ namespace TransferGroupsComponents
             /// </summary>
             protected override void Update()
             {
-                // Desktop groups are neither stored nor announced by this manager.
-                if (_transferGroup.TransferGroupType == TransferGroupType.Desktop)
+                // Undefined groups are neither stored nor announced by this manager.
+                if (_transferGroup.TransferGroupType == TransferGroupType.Undefined)
                     return;
                 _synchronizationDatabase.InsertOrUpdateBackupOccurence(Status, Outcome, _transferGroup.TransferGroupId.ToString(), _transferGroup.DbId, _transferGroup.TransferGroupType, DetailedGroupStatus, MultiDbTaskLocalId, _dbOptionsProvider.CreateOptions());
                 RaiseTransferGroupStatusChanged(new CoreStructure.TransferTasksManagement.Events.TransferGroupStatusChangedEventArgs(_transferGroup.TransferGroupId, _transferGroup.DbId, Status, DetailedGroupStatus, Outcome));

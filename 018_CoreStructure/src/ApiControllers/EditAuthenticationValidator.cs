@@ -1,8 +1,7 @@
 using ApiControllers.Requests;
+using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
-using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling.StringLookup;
-using Helpers.Resources;
 
 namespace ApiControllers
 {

@@ -24,8 +24,8 @@ namespace BackupManagement
         public InternetConnectionChronServant(IRSyncConnector rsyncConnector, ILogger logger)
             : base(DateTime.UtcNow,
                  RETRY_INTERVAL,
-                 ChronType.INTERVAL,
-                 ServantRestDelayStrategy.NO_DELAY_IF_SERVING_LATE,
+                 ChronType.All,
+                 ServantRestDelayStrategy.SinceWorkBegin,
                  "InternetConnectionChronServant",
                  logger) {
             if (rsyncConnector == null) {

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ApiControllers.Requests;
-using CoreStructure.Database.MsSql;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
 
@@ -46,7 +45,7 @@ namespace CoreStructure.ApiContracts.ApiRequests
 
             // Windows authentication must have no login or password, so any supplied credential is
             // rejected.
-            if (ServerConnectionInfo.AuthenticationType == AuthenticationType.WindowsAuthentification &&
+            if (ServerConnectionInfo.AuthenticationType == AuthenticationType.WindowsNT &&
                 (!string.IsNullOrWhiteSpace(ServerConnectionInfo.Login) || !string.IsNullOrWhiteSpace(ServerConnectionInfo.Password)))
             {
                 throw new Exception();

@@ -6,7 +6,6 @@ using CoreStructure.FunctionalSubsystems.LocalDBManagement.Exceptions;
 using CoreStructure.HighLevelLogic.Schedules;
 using CoreStructure.TaskScheduler;
 using CoreStructure.TaskScheduler.Exceptions;
-using GarraNia.Implementations;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using NLog;
@@ -17,6 +16,7 @@ using Schedules.WindowsSchedules;
 using SynchDb.DomainReposities.Locking;
 using SynchDb.Models;
 using SynchDb.Models.NewSchedules;
+using TriggerType = SynchDb.Models.NewSchedules.TriggerType;
 
 namespace SynchDb.DomainReposities.Schedules
 {

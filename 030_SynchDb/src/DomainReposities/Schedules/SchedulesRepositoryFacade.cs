@@ -5,12 +5,9 @@ using BrandingValues;
 using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiResponses;
-using CoreStructure.Extensions;
-using CoreStructure.HighLevelLogic.Controller.Models.HighLevelModels;
 using CoreStructure.HighLevelLogic.Schedules;
 using CoreStructure.TaskScheduler;
 using CoreStructure.TaskScheduler.Enums;
-using GarraNia.Extensions;
 using GarraNia.Paths;
 using GarraNia.Paths.LocalPaths;
 using NLog;
@@ -18,6 +15,8 @@ using Schedules.Schedules;
 using SynchDb.DomainReposities.Locking;
 using SynchDb.Models;
 using SynchDb.Models.NewSchedules;
+using TriggerType = SynchDb.Models.NewSchedules.TriggerType;
+using NewScheduleType = CoreStructure.TaskScheduler.Enums.NewScheduleType;
 
 namespace SynchDb.DomainReposities.Schedules
 {
