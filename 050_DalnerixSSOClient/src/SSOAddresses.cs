@@ -12,14 +12,15 @@ namespace Dalnerix.SSO.Client
         public SSOAddresses(bool isProductionEnvironment, string SSOAddres, string SSOAppsAddres)
         {
             // Only an exact empty string selects the default address; null is not replaced and
-            // reaches the Uri constructor.
+            // reaches the Uri constructor. The settings SSO_ADDRESS and SSO_APPS_ADDRESS (environment)
+            // take the place of the fixed defaults, e.g. to point at a stand-in.
             if (SSOAddres == string.Empty)
             {
-                SSOAddres = isProductionEnvironment ? "https://sso.vendor.example" : "https://tst.sso.vendor.example";
+                SSOAddres = Environment.GetEnvironmentVariable("SSO_ADDRESS") ?? (isProductionEnvironment ? "https://sso.vendor.example" : "https://tst.sso.vendor.example");
             }
             if (SSOAppsAddres == string.Empty)
             {
-                SSOAppsAddres = isProductionEnvironment ? "https://sso-apps.vendor.example/sso-secured/" :  "https://app.tst.sso.vendor.example/sso-secured/";
+                SSOAppsAddres = Environment.GetEnvironmentVariable("SSO_APPS_ADDRESS") ?? (isProductionEnvironment ? "https://sso-apps.vendor.example/sso-secured/" :  "https://app.tst.sso.vendor.example/sso-secured/");
             }
 
             Base = new Uri(SSOAddres);

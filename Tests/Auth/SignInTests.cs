@@ -1,15 +1,20 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Http;
+using Communication.Communication;
+using Communication.SpringApi;
 using Dalnerix.SSO.Client;
 using Dalnerix.SSO.Client.Exceptions.SSO;
+using Helpers;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Tests.Auth
 {
     /// <summary>
-    /// Sign-in through the sign-in client against the SSO stand-in (stubs/auth/sso_standin.py) on
-    /// loopback, with the client's address setting pointed at it.
+    /// Sign-in against the stand-in of the cloud's sign-in and addressing services
+    /// (stubs/auth/sso_standin.py) on loopback, with the SSO address setting pointed at it.
     /// </summary>
     public class SignInTests : IDisposable
     {
@@ -27,26 +32,35 @@ namespace Tests.Auth
                 RedirectStandardOutput = true
             });
             var address = _standIn.StandardOutput.ReadLine();
+            Environment.SetEnvironmentVariable("SSO_ADDRESS", address);
+            Environment.SetEnvironmentVariable("SSO_APPS_ADDRESS", address + "/sso-secured/");
             _client = new SSOClient(address, address + "/sso-secured/");
         }
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("SSO_ADDRESS", null);
+            Environment.SetEnvironmentVariable("SSO_APPS_ADDRESS", null);
             _standIn.Kill();
             _standIn.Dispose();
         }
 
         [Fact]
-        public void SignIn_WithTheRightPassword_OpensASessionAndGivesATokenThatVerifiesLocally()
+        public void SignIn_WithTheRightPassword_AtTheAddressesAndRidThatTheCloudGives_OpensASession()
         {
-            var rid = _client.InitAuthentication();
+            var logger = NLog.LogManager.CreateNullLogger();
+            Helpers.Logging.IbardLogManager.SetApplicationWideLogger(logger);
+            var addressing = new GlobalServersAddressing(logger);
+            var httpClients = new ServiceCollection().AddHttpClient().BuildServiceProvider().GetRequiredService<System.Net.Http.IHttpClientFactory>();
+            var rid = new RidProvider(addressing, new AppVersion(), httpClients, logger).GetRid().Result;
+            var client = new SSOClient(addressing.GetCurrentAddress(AddressName.Sso), addressing.GetCurrentAddress(AddressName.SsoApps));
 
-            var result = _client.AuthenticateEx(rid, Login, Password, "device-1");
+            var result = client.AuthenticateEx(rid, Login, Password, "device-1");
 
             Assert.False(string.IsNullOrEmpty(result.SessionParameters.Tgt));
             Assert.Equal(rid, result.SessionParameters.Rid);
-            Assert.True(_client.AuthenticateLocally(Login, Password, result.AutologonToken));
-            Assert.False(_client.AuthenticateLocally(Login, "other".ToCharArray(), result.AutologonToken));
+            Assert.True(client.AuthenticateLocally(Login, Password, result.AutologonToken));
+            Assert.False(client.AuthenticateLocally(Login, "other".ToCharArray(), result.AutologonToken));
         }
 
         [Fact]

@@ -7,7 +7,9 @@ login:password; the program's SSO address setting points at the printed address.
 
     python3 stubs/auth/sso_standin.py [--port N] login:password ...
 
-Calls: POST /sso-secured/secured/get-rid (a new rid), POST /login (password sign-in: tgt, alt,
+Calls: GET /ga/<service> (where the service's addressing is), POST /addressing (the addresses of the
+cloud's services: all of them this stand-in), GET /api/v1/rid-connector (a new rid, as the Spring
+API gives it), POST /sso-secured/secured/get-rid (a new rid), POST /login (password sign-in: tgt, alt,
 userhash, or code 13 for a wrong password), POST /sso-public-api/authenticate/pre-login-alt (a
 remembered alt is exchanged for a new one), POST /sso-public-api/authenticate/login-alt (the new
 alt, with the old one, opens a session).
@@ -43,12 +45,33 @@ class Handler(BaseHTTPRequestHandler):
     def body(self):
         return self.rfile.read(int(self.headers.get("Content-Length") or 0)).decode("utf-8")
 
+    def new_rid(self):
+        rid = secrets.token_hex(16)
+        rids.add(rid)
+        return rid
+
+    def do_GET(self):
+        path = self.path.split("?")[0]
+        if path.startswith("/ga/"):
+            service = path[len("/ga/"):]
+            return self.send(200, {service: [{"proto": "http", "host": self.headers["Host"], "port": "", "uri": "/addressing"}]})
+        if path == "/api/v1/rid-connector":
+            return self.send(200, {"params": {"rid": self.new_rid()}})
+        self.send(404, {"error": {"code": 404, "message": "Not found: " + path}})
+
     def do_POST(self):
         path = self.path.split("?")[0]
+        if path == "/addressing":
+            self.body()
+            host, _, port = self.headers["Host"].partition(":")
+            here = lambda uri="": [{"proto": "http", "host": host, "port": port, "uri": uri}]
+            names = ["rsync", "rsc", "ws", "sws", "sso", "csm", "profile", "event_server", "autoupdater",
+                     "downloader", "uploader", "public_api"]
+            addresses = {name: here() for name in names}
+            addresses["sso_apps"] = here("/sso-secured/")
+            return self.send(200, addresses)
         if path == "/sso-secured/secured/get-rid":
-            rid = secrets.token_hex(16)
-            rids.add(rid)
-            return self.send(200, {"code": OK, "params": {"rid": rid}})
+            return self.send(200, {"code": OK, "params": {"rid": self.new_rid()}})
         if path == "/login":
             form = {k: v[0] for k, v in parse_qs(self.body()).items()}
             if form.get("rid") not in rids:
