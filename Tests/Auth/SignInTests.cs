@@ -75,9 +75,11 @@ namespace Tests.Auth
         }
 
         [Fact]
-        public void SignIn_WithAnUnknownRid_ThrowsRidExpired()
+        public void SignIn_WithAnUnknownRid_ThrowsRidExpired_ByPasswordAndByToken()
         {
             Assert.Throws<RidExpiredException>(() => _client.AuthenticateEx("not-a-rid", Login, Password, "device-1"));
+            var saved = _client.AuthenticateEx(_client.InitAuthentication(), Login, Password, "device-1").AutologonToken;
+            Assert.Throws<RidExpiredException>(() => _client.PreAuthenticateFromTokenEx("not-a-rid", Login, saved, "device-1"));
         }
 
         [Fact]
