@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Net.Http;
 using Communication.Communication;
 using Communication.SpringApi;
@@ -20,18 +18,13 @@ namespace Tests.Auth
     {
         const string Login = "user@example.test";
         static readonly char[] Password = "right-password".ToCharArray();
-        readonly Process _standIn;
+        readonly CloudStandIn _standIn;
         readonly SSOClient _client;
 
         public SignInTests()
         {
-            var script = Path.Combine(ProgramRunner.RepositoryRoot, "stubs", "auth", "sso_standin.py");
-            _standIn = Process.Start(new ProcessStartInfo("python3", $"\"{script}\" {Login}:{new string(Password)}")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            });
-            var address = _standIn.StandardOutput.ReadLine();
+            _standIn = new CloudStandIn($"{Login}:{new string(Password)}");
+            var address = _standIn.Address;
             Environment.SetEnvironmentVariable("SSO_ADDRESS", address);
             Environment.SetEnvironmentVariable("SSO_APPS_ADDRESS", address + "/sso-secured/");
             _client = new SSOClient(address, address + "/sso-secured/");
@@ -41,7 +34,6 @@ namespace Tests.Auth
         {
             Environment.SetEnvironmentVariable("SSO_ADDRESS", null);
             Environment.SetEnvironmentVariable("SSO_APPS_ADDRESS", null);
-            _standIn.Kill();
             _standIn.Dispose();
         }
 

@@ -12,8 +12,11 @@ cloud's services: all of them this stand-in), GET /api/v1/rid-connector (a new r
 API gives it), POST /sso-secured/secured/get-rid (a new rid), POST /login (password sign-in: tgt, alt,
 userhash, or code 13 for a wrong password), POST /sso-public-api/authenticate/pre-login-alt (a
 remembered alt is exchanged for a new one), POST /sso-public-api/authenticate/login-alt (the new
-alt, with the old one, opens a session).
+alt, with the old one, opens a session), POST /public/logs (log files sent to the log collector;
+GET /public/logs lists what was received).
 """
+import email
+import email.policy
 import hashlib
 import json
 import secrets
@@ -27,6 +30,7 @@ accounts = {}     # login -> password
 rids = set()      # rids handed out
 alts = {}         # alt -> login, for remembered sign-ins
 pending = {}      # new alt -> (old alt, login), until login-alt confirms it
+logs = []         # what POST /public/logs received, as GET /public/logs lists it
 
 
 def user_hash(login):
@@ -55,12 +59,27 @@ class Handler(BaseHTTPRequestHandler):
         if path.startswith("/ga/"):
             service = path[len("/ga/"):]
             return self.send(200, {service: [{"proto": "http", "host": self.headers["Host"], "port": "", "uri": "/addressing"}]})
+        if path == "/public/logs":
+            return self.send(200, logs)
         if path == "/api/v1/rid-connector":
             return self.send(200, {"params": {"rid": self.new_rid()}})
         self.send(404, {"error": {"code": 404, "message": "Not found: " + path}})
 
     def do_POST(self):
         path = self.path.split("?")[0]
+        if path == "/public/logs":
+            length = int(self.headers.get("Content-Length") or 0)
+            head = ("Content-Type: %s\r\n\r\n" % self.headers["Content-Type"]).encode("ascii")
+            form = email.message_from_bytes(head + self.rfile.read(length), policy=email.policy.HTTP)
+            sent = {"cookie": self.headers.get("Cookie"), "files": {}}
+            for part in form.iter_parts():
+                name, data = part.get_param("name", header="content-disposition"), part.get_payload(decode=True)
+                if part.get_filename() is not None:
+                    sent["files"][part.get_filename()] = data.decode("utf-8", "replace")
+                else:
+                    sent[name] = data.decode("utf-8")
+            logs.append(sent)
+            return self.send(200, {"code": OK})
         if path == "/addressing":
             self.body()
             host, _, port = self.headers["Host"].partition(":")

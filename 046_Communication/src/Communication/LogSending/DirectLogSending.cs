@@ -16,9 +16,9 @@ namespace Communication.LogSending
       _logger = logger;
     }
 
-    public Task SendLogs(string userMessage, string applicationContext, LogSender.LogSenderParam logSendParams, IList<string> logFilesPaths)
+    public Task SendLogs(string userMessage, string applicationContext, global::LogSender.LogSenderParam logSendParams, IList<string> logFilesPaths)
     {
-      LogSender.LogSender logSender = new LogSender.LogSender(logSendParams);
+      global::LogSender.LogSender logSender = new global::LogSender.LogSender(logSendParams);
       _logger.Trace("{message} {logPaths} {logServiceAddress}", "sending logs", logFilesPaths, logSendParams.LogCollectorAddress);
       // Files are always posted to the "/public/logs" path under the collector address.
       return logSender.SendLogs("", "", logFilesPaths, "/public/logs");
