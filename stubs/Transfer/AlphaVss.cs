@@ -1,10 +1,9 @@
 // Stand-in for AlphaVSS (Alphaleonis.Win32.Vss), which no package registry serves. Volume Shadow
-// Copy is a Windows service that these machines lack: VssUtils.LoadImplementation reports an
+// Copy is a Windows service that these machines lack: VssFactoryProvider.Default.GetVssFactory reports an
 // unsupported operating system, so ShadowCopyManager runs with IsVssSupported false and source
 // connections read files directly. Only the members that the program calls are declared.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace Alphaleonis.Win32.Vss
 {
@@ -12,7 +11,7 @@ namespace Alphaleonis.Win32.Vss
 
     public enum VssBackupType { Full }
 
-    public enum VssError { Success, E_OUTOFDISKSPACE }
+    public enum VssError { Success, InsufficientStorage }
 
     public class VssSnapshotProperties
     {
@@ -37,21 +36,18 @@ namespace Alphaleonis.Win32.Vss
         void AbortBackup();
     }
 
-    public interface IVssImplementation
+    public interface IVssFactory
     {
         IVssBackupComponents CreateVssBackupComponents();
     }
 
-    public static class VssUtils
+    public class VssFactoryProvider
     {
-        public static IVssImplementation LoadImplementation()
+        public static VssFactoryProvider Default { get; } = new VssFactoryProvider();
+
+        public IVssFactory GetVssFactory()
         {
             throw new UnsupportedOperatingSystemException("Volume Shadow Copy is not available on this system.");
-        }
-
-        public static AssemblyName GetPlatformSpecificAssemblyName()
-        {
-            return new AssemblyName("AlphaVSS.Platform");
         }
     }
 

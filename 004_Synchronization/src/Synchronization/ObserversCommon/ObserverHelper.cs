@@ -4,7 +4,6 @@ using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
 using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;
 using CoreStructure.ServiceModels.FileBackup;
 using CoreStructure.TransferTasksManagement;
-using Index.IndexServer.Lib.RemoteCommunication;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +11,6 @@ using CoreStructure.Communication;
 using CoreStructure.Configuration;
 using TransferGroupsComponents;
 using BaseStructures;
-using BaseStructures.Enums;
 using CoreStructure.HighLevel;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
@@ -29,16 +27,13 @@ using Helpers.Enums;
 using NLog;
 using RsyncCommunication.Exceptions;
 using Synchronization.ObserversCommon.Enums;
-using Synchronization.ObserversCommon.Extensions;
 using Synchronization.ObserversCommon.Helpers;
 using Communication.FilesMicroService;
 using Communication.FilesMicroService.Responses;
 using Synchronization.ObserversCommon.Interfaces;
 using Synchronization.ObserversCommon.Models;
 using Synchronization.ObserversCommon.Observers;
-using Synchronization.ObserversCommon.Serialization;
 using Synchronization.ObserversCommon.SynchronizationRequests;
-using Synchronization.ObserversCommon.SynchronizationRules;
 
 namespace Synchronization.ObserversCommon
 {
@@ -1610,6 +1605,17 @@ namespace Synchronization.ObserversCommon
             }
 
             return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueChildren | ContinueInstruction.ContinueAncestor);
+        }
+
+        /// <summary>
+        /// The local path of a request's recovery record and the transfer group it was bound to;
+        /// Guid.Empty when it was saved unbound.
+        /// </summary>
+        public static void GetFromRecoveryInfo(CoreStructure.CrashRecovery.ICrashRecoveryInfo info,
+            out IBardLocalPath localPath, out Guid transferGroupId)
+        {
+            localPath = (info as CoreStructure.TransferTasksManagement.TransferTaskRestore.ITransferTaskRecoveryInfo)?.LocalPath;
+            transferGroupId = (info as CoreStructure.TransferTasksManagement.TransferTaskRestore.IUploadTransferTaskRecoveryInfo)?.TransferGroup ?? Guid.Empty;
         }
     }
 }

@@ -169,7 +169,7 @@ namespace BackupManagement.TransferTaskManagement
             {
                 lock (_currentTaskDataAmountLock)
                 {
-                    if (transferStatus == TransferStatus.Running)
+                    if (transferStatus == TransferStatus.Transferring)
                         _currentTaskDataAmount = (long)(e.Task.Progress * NormalizeTaskSize(e.Task.Size)) / 100;
                 }
                 OnUpdated(new SessionUpdatedEventArgs());

@@ -11,6 +11,7 @@ using CoreStructure.HighLevel.Exceptions;
 using RsyncCommunication.Exceptions;
 using CoreStructure.RemoteCommunication.Rsync;
 using NLog;
+using TransferGroupsComponents;
 
 namespace BackupManagement.TransferTasks
 {
