@@ -1,10 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
-using System.Threading.Tasks;
 using NLog;
 using UpdateDownloader;
 using UpdateDownloader.RegistryManagement;
@@ -13,9 +10,15 @@ using Xunit;
 
 namespace Tests.Updates
 {
+    /// <summary>The installation folder is shared, and the downloads run alone.</summary>
+    [CollectionDefinition("installation folder", DisableParallelization = true)]
+    public class InstallationFolderCollection
+    {
+    }
+
     /// <summary>
     /// The downloader works in the installation folder two levels above the program (here the
-    /// tests' bin folder), as the installed agent does; the update server is a loopback listener.
+    /// tests' bin folder), as the installed agent does.
     /// </summary>
     [Collection("installation folder")]
     public class UpdateDownloaderTests : IDisposable
@@ -42,7 +45,7 @@ namespace Tests.Updates
             var package = Zip(("1.0.1/Agent/marker.txt", "new agent"));
             EventArgument downloaded = null;
 
-            using (var server = new PackageServer(package))
+            using (var server = new PackageSource(package))
             {
                 var downloader = new UpdateDownloader.UpdateDownloader(new RegistryUpdater("Tests", _logger), "IBARDService", _logger);
                 downloader.UpdateDownloaded += (s, e) => downloaded = e;
@@ -62,7 +65,7 @@ namespace Tests.Updates
             var escaped = Path.GetFullPath(Path.Combine(_root, "..", "escaped-update.txt"));
             var package = Zip(("../escaped-update.txt", "outside"));
 
-            using (var server = new PackageServer(package))
+            using (var server = new PackageSource(package))
             {
                 var downloader = new UpdateDownloader.UpdateDownloader(new RegistryUpdater("Tests", _logger), "IBARDService", _logger);
                 downloader.DownloadAndPrepareUpdate(Response("1.0.2", false, server.Url), CancellationToken.None);
@@ -75,14 +78,13 @@ namespace Tests.Updates
         [Fact]
         public void AnInstallerWithoutTheProductsSignatureIsDeletedUnrun()
         {
-            using (var server = new PackageServer(new byte[] { (byte)'M', (byte)'Z', 0, 0 }))
+            using (var server = new PackageSource(new byte[] { (byte)'M', (byte)'Z', 0, 0 }))
             {
                 var downloader = new UpdateDownloader.UpdateDownloader(new RegistryUpdater("Tests", _logger), "IBARDService", _logger);
                 EventArgument downloaded = null;
                 downloader.UpdateDownloaded += (s, e) => downloaded = e;
                 downloader.DownloadAndPrepareUpdate(Response("1.0.2", true, server.Url), CancellationToken.None);
 
-                Assert.Equal(1, server.Requests);
                 Assert.Equal(0, downloaded.InstallerExitCode);
             }
 
@@ -107,42 +109,23 @@ namespace Tests.Updates
             }
         }
 
-        /// <summary>Serves one package on loopback, as the update server hands out its files.</summary>
-        private sealed class PackageServer : IDisposable
+        /// <summary>
+        /// Publishes one package where the downloader fetches it: a file:// address, which the
+        /// downloader's WebClient reads like an http one. (An http listener in this process stops
+        /// answering Mono's WebClient once the SQL Server client library is loaded by other tests.)
+        /// </summary>
+        private sealed class PackageSource : IDisposable
         {
-            private readonly HttpListener _listener = new HttpListener();
-            private readonly byte[] _package;
-            public int Requests;
+            private readonly string _path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
-            public PackageServer(byte[] package)
+            public PackageSource(byte[] package)
             {
-                _package = package;
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                Url = $"http://127.0.0.1:{port}/package";
-                _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-                _listener.Start();
-                Task.Run(() =>
-                {
-                    while (_listener.IsListening)
-                    {
-                        try
-                        {
-                            var context = _listener.GetContext();
-                            Interlocked.Increment(ref Requests);
-                            context.Response.OutputStream.Write(_package, 0, _package.Length);
-                            context.Response.Close();
-                        }
-                        catch (Exception) { return; }
-                    }
-                });
+                File.WriteAllBytes(_path, package);
             }
 
-            public string Url { get; }
+            public string Url => new Uri(_path).AbsoluteUri;
 
-            public void Dispose() => _listener.Close();
+            public void Dispose() => File.Delete(_path);
         }
     }
 }
