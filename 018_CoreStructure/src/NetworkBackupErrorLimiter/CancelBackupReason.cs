@@ -5,7 +5,9 @@ namespace CoreStructure.NetworkBackupErrorLimiter
 	/// </summary>
 	public enum CancelBackupReason
 	{
-		UserCancellation,
-		NetworkLimitExceeded
+		UserCancelled,
+		NetworkErrorsLimit,
+		PingTimeout,
+		RepeatBackup
 	}
 }
