@@ -12,7 +12,7 @@ namespace CoreStructure
     /// <summary>
     /// Per-database progress and result record, turned into an Item for live reports.
     /// </summary>
-    public class ExtendedBackupUpdatableProcessedInfo : IUpdatableProcessedItemState<ITransferInfo, long>, IToItem
+    public class ExtendedBackupUpdatableProcessedInfo : IUpdatableProcessedItemState<MultiBackupTask.State.Model.TransferInfo.ITransferInfo, long>, IToItem
     {
         [JsonProperty("name")]
         public readonly string DatabaseName;

@@ -68,7 +68,7 @@ namespace CoreStructure.TransferTasksManagement
         void SaveInformation(IBardLocalPath filePath, LogEventType eventType, string eventId);
         void SetInformationWriter(IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> writer);
 
-        void SendTransferInfo(ITransferInfo info);
+        void SendTransferInfo(MultiBackupTask.State.Model.TransferInfo.ITransferInfo info);
         /// <summary>
         /// The task is optional and null by default.
         /// </summary>

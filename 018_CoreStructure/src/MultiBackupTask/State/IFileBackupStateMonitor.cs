@@ -9,7 +9,7 @@ namespace CoreStructure.MultiBackupTask.State
 	/// <summary>
 	/// Tracks the state of a file backup run, including cancel and suspend flags.
 	/// </summary>
-	public interface IFileBackupStateMonitor : IMultiItemStateMonitor<Guid, long, ITransferInfo>, IStateChanged<ITransferInfo>
+	public interface IFileBackupStateMonitor : IMultiItemStateMonitor<Guid, long, Model.TransferInfo.ITransferInfo>, IStateChanged<Model.TransferInfo.ITransferInfo>
 	{
 	    bool IsCanceled { get; set; }
         bool IsSuspended { get; set; }

@@ -23,7 +23,7 @@ namespace CoreStructure.MultiTaskTransferInformation.Interface
 		/// succeed.
 		/// </summary>
 		Task InformFinished(long remoteBackupId, long dumpFileRemoteId, BackupEvent? backupEvent = null, bool isCancelledByUser = false);
-		IMultiItemStateMonitor<Guid, long, ITransferInfo> MultipleDatabaseStateMonitor { get; }
+		IMultiItemStateMonitor<Guid, long, MultiBackupTask.State.Model.TransferInfo.ITransferInfo> MultipleDatabaseStateMonitor { get; }
 		bool IsSuspended { get; set; }
 		/// <summary>
 		/// Applies a control action to the running task.
