@@ -337,6 +337,6 @@ namespace CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement
 		/// Converts a remote GUID to a local ID; the return is not nullable, so the caller must
 		/// handle a missing backup.
 		/// </summary>
-		long GetFileBackupLocalIdByRemoteId(Guid remoteId, IDbAccessOptions options);
+		long GetFileBackupLocalIdByRemoteId(Guid remoteId, IDbAccessOptions options = null);
 	}
 }
