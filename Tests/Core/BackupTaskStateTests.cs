@@ -64,5 +64,17 @@ namespace Tests.Core
 
             Assert.Equal(Status.StatusOutcome.Error, unfinished.SetStatusFinished().Outcome);
         }
+
+        [Fact]
+        public void AFilesActions_AreFoundByItsPath_WhateverItsCase()
+        {
+            var itemId = Guid.NewGuid();
+            var actions = new ActionsList();
+            var upload = new BackupAction(itemId, 0, 0, TypeName.FileUpload, null, Status.ActiveStatus(), new LocalFIlePathActionIdentifier(@"C:\Data\Report.txt"));
+            actions.Add(upload);
+
+            Assert.Same(upload, actions.GetLastAction(itemId, new LocalFIlePathActionIdentifier(@"c:\data\REPORT.TXT"), TypeName.FileUpload));
+            Assert.Null(actions.GetLastAction(itemId, new LocalFIlePathActionIdentifier(@"C:\Data\Other.txt"), TypeName.FileUpload));
+        }
     }
 }

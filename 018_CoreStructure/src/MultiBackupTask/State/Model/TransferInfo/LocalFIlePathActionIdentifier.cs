@@ -27,9 +27,7 @@ namespace CoreStructure.MultiBackupTask.State.Model.TransferInfo
 
         public override int GetHashCode()
         {
-            // The hash is case-sensitive while Equals is not, so paths that differ only in case
-            // can land in different hash buckets.
-            return _filePath.GetHashCode();
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(_filePath);
         }
     }
 }
