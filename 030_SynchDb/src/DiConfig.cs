@@ -102,7 +102,7 @@ internal class ElementsCache : IElementsCache {
                 // found for a cached path.
                 if (pair.Value is IbardDirectory dir) {
                     ICollection<IbardDirectory> childFolders = dir.InverseParent;
-                    ICollection<CymevelFile> childFiles = dir.Files;
+                    ICollection<IbardFile> childFiles = dir.Files;
                     //not making databaound collection for performance reasons but union
                     children.UnionWith(childFolders);
                     children.UnionWith(childFiles);

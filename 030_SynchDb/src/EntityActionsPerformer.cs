@@ -22,6 +22,7 @@ using NLog;
 using Schedules;
 using Schedules.Converters.JsonConverters;
 using Schedules.Schedules;
+using Schedule = CoreStructure.TaskScheduler.Schedule;
 using Schedules.TimeSettings;
 using SynchDb.Models;
 using SynchDb.Models.NewSchedules;
@@ -2282,9 +2283,9 @@ namespace SynchDb
                     backupOccurenceToUpdate.Status = ((char)status).ToString();
                     backupOccurenceToUpdate.Outcome = ((char)outcome).ToString();
                     backupOccurenceToUpdate.DetailedStatus = (int)detailedStatus;
-                    // EndTime is set only once the outcome is no longer Pending, so it marks
+                    // EndTime is set only once the outcome is no longer None, so it marks
                     // completion.
-                    if (outcome != TransferGroupOutcome.Pending)
+                    if (outcome != TransferGroupOutcome.None)
                     {
                         backupOccurenceToUpdate.EndTime = DateTime.Now;
                     }

@@ -66,7 +66,7 @@ public class FileFilter : BackupFilterBase, IFileFilter {
             return true;
         }
 
-        bool isInclusiveFilter = _filter.FilterType == BackupFilterType.inclusive;
+        bool isInclusiveFilter = _filter.FilterType == BackupFilterType.Include;
 
         // Masks are separated by ';' or ','. For example, "*.tmp; *.log" gives two masks, and a
         // file matching either is included or excluded by the filter type.

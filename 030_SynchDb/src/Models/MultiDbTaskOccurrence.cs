@@ -61,16 +61,16 @@ namespace SynchDb.Models {
 
       var outcomes = new HashSet<TransferGroupOutcome>(BackupTaskOccurrences.Select(x => x.GetOutcome()));
 
-      var containsNotSetOutcome = outcomes.Any((TransferGroupOutcome outcome) => outcome == TransferGroupOutcome.NotSet);
+      var containsNotSetOutcome = outcomes.Any((TransferGroupOutcome outcome) => outcome == (TransferGroupOutcome)'U');
       if (containsNotSetOutcome) {
         logger.Swallow(() => {
-          var withNotSetOutcome = BackupTaskOccurrences.Where((bo) => bo.GetOutcome() == TransferGroupOutcome.NotSet).Select(bo => bo.BackupGuid).ToList();
+          var withNotSetOutcome = BackupTaskOccurrences.Where((bo) => bo.GetOutcome() == (TransferGroupOutcome)'U').Select(bo => bo.BackupGuid).ToList();
           logger.Warn("{message} {backupsWithoutOutcomeSet}", "There is backup task with not set outcome", withNotSetOutcome);
         });
         logger.Swallow(() => outcomes.Add(TransferGroupOutcome.Warning));
       }
 
-      var containsFailedOrSetOutcome = outcomes.Any(x => x == TransferGroupOutcome.Failed || x == TransferGroupOutcome.Set);
+      var containsFailedOrSetOutcome = outcomes.Any(x => x == TransferGroupOutcome.Error || x == TransferGroupOutcome.Cancelled);
       if (containsFailedOrSetOutcome) {
         return StatusOutcome.Error;
       }

@@ -32,8 +32,8 @@ namespace SynchDb.NewSchedulesRepositories
 			{
 				Name = schedule.Name,
 				JsonSchedule = JsonConvert.SerializeObject(schedule, _jsonTimeSettingsConverter, _jsonTriggerConverter),
-			}
-			.SetType(NewScheduleType.DbSchedule);
+			};
+			dbSchedule.SetType(NewScheduleType.DbSchedule);
 
 			_synchEntitiesDbContext.NewSchedules.Add(dbSchedule);
 			// Saved first so the generated NewScheduleId exists before the trigger rows reference

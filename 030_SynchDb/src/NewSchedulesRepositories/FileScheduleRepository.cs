@@ -34,8 +34,8 @@ namespace SynchDb.NewSchedulesRepositories
 			{
 				Name = schedule.Name,
 				JsonSchedule = JsonConvert.SerializeObject(schedule, _jsonTimeSettingsConverter, _jsonTriggerConverter)
-			}
-			.SetType(NewScheduleType.FileSchedule);
+			};
+			dbSchedule.SetType(NewScheduleType.FileSchedule);
 			_synchEntitiesDbContext.NewSchedules.Add(dbSchedule);
 			// Saved first so NewScheduleId is generated before the trigger rows are built from it.
 			_synchEntitiesDbContext.SaveChanges();

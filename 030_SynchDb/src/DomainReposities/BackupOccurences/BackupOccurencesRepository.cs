@@ -19,7 +19,7 @@ namespace SynchDb.DomainReposities.BackupOccurences
         public void InsertOrUpdateBackupOccurence(TransferGroupStatus status, TransferGroupOutcome outcome, string guid, long backupId,
             TransferGroupType type, TransferGroupDetailedStatus detailedStatus, MultiDbTaskOccurrenceIdentity multiDbTaskRemoteId, IDbAccessOptions dbOptions = null)
         {
-            // Both tables are locked because a new LSO row reads MultiDbTaskOccurrences to attach
+            // Both tables are locked because a new database row reads MultiDbTaskOccurrences to attach
             // its parent.
             using (_lockManager.EnterWriteLock(new LockOptions(TableType.BackupTaskOccurrence, TableType.MultiDbTaskOccurrecne)))
             {
@@ -32,10 +32,10 @@ namespace SynchDb.DomainReposities.BackupOccurences
                 {
 
                     MultiDbTaskOccurrence multiDbTaskOccurrence = null;
-                    if (type == TransferGroupType.LSO )
+                    if (type == TransferGroupType.Database)
                     {
-                        // Single throws if no multi-db occurrence has the given local id, so an
-                        // LSO run needs its parent row saved first; multiDbTaskRemoteId must not
+                        // Single throws if no multi-db occurrence has the given local id, so a
+                        // database run needs its parent row saved first; multiDbTaskRemoteId must not
                         // be null here.
                         multiDbTaskOccurrence = context.MultiDbTaskOccurrences.Single(x => x.Id == multiDbTaskRemoteId.MultiDbBackupTaskOccurrenceLocalId);
                     }
@@ -60,7 +60,7 @@ namespace SynchDb.DomainReposities.BackupOccurences
                     backupOccurence.DetailedStatus = (int)detailedStatus;
                     // Outcome N leaves EndTime unset; any other outcome stamps EndTime with the
                     // current local time.
-                    if (outcome != TransferGroupOutcome.N)
+                    if (outcome != TransferGroupOutcome.None)
                     {
                         backupOccurence.EndTime = DateTime.Now;
                     }

@@ -14,6 +14,7 @@ using CoreStructure.TaskScheduler.Enums;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using NewScheduleType = CoreStructure.TaskScheduler.Enums.NewScheduleType;
+using Trigger = Schedules.AppTriggers.Trigger;
 
 namespace SynchDb.DomainReposities.Schedules
 {
@@ -223,6 +224,19 @@ namespace SynchDb.DomainReposities.Schedules
                 throw new FileScheduleNotFoundException(scheduleId);
             dbContext.Remove(fileSchedule);
             dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// Sets the cloud id of a stored schedule, as the database schedule repository does for its
+        /// own (both kinds share the NewSchedule table).
+        /// </summary>
+        public void UpdateScheduleApiId(long id, Guid apiId, SynchEntitiesDbContext context)
+        {
+            var schedule = context.NewSchedules.FirstOrDefault(x => x.NewScheduleId == id);
+            if (schedule == null)
+                throw new FileScheduleNotFoundException(id);
+            schedule.ApiID = apiId;
+            context.SaveChanges();
         }
     }
 }

@@ -1,5 +1,3 @@
-using JsonTriggerConverters = Schedules.Converters.JsonConverters.TriggerConverters;
-using JsonTimeSettingsConverters = Schedules.Converters.JsonConverters.TimeSettingsConverters;
 using Schedules.TimeSettings;
 using Schedules.AppTriggers;
 using System.Collections.Immutable;
