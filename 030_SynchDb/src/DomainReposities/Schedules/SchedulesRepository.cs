@@ -17,6 +17,7 @@ using SynchDb.DomainReposities.Locking;
 using SynchDb.Models;
 using SynchDb.Models.NewSchedules;
 using TriggerType = SynchDb.Models.NewSchedules.TriggerType;
+using Trigger = Schedules.AppTriggers.Trigger;
 
 namespace SynchDb.DomainReposities.Schedules
 {
