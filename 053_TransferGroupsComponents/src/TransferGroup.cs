@@ -5,6 +5,7 @@ using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
+using ITransferInfo = CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.RemoteCommunication.Actions;
@@ -242,9 +243,9 @@ public class TransferGroup : ITransferGroup
                 TransferGroupTotalBytes += NormalizeTaskSize(task.SizeOnCreation);
                 Statistics.OnTransferTaskCreation(task.Id, task, task.LocalPath.GetRoot().FullPath);
                     
-                _logger.Trace("{message} {Path} {TransferEnqueued}", LogEventType.Informative, task.LocalPath, "TransferEnqueued");
+                _logger.Trace("{message} {Path} {TransferEnqueued}", LogEventType.Message, task.LocalPath, "TransferEnqueued");
                 // report
-                FilesOutcomeProvider.SaveInformation(task.LocalPath, LogEventType.Informative,
+                FilesOutcomeProvider.SaveInformation(task.LocalPath, LogEventType.Message,
                     "TransferEnqueued");
             }
             else _logger.Warn("{message} {transferGroupId} {taskId}", "could not add transfer task as it was already added", _transferGroupId, task.Id);
@@ -256,7 +257,7 @@ public class TransferGroup : ITransferGroup
     {
         if (e.Task.Status == TransferStatus.Committed)
         {
-            _stateManager.DetailedGroupStatus = TransferGroupDetailedStatus.InProgress;
+            _stateManager.DetailedGroupStatus = TransferGroupDetailedStatus.Transferring;
             TransferIsPaused = false;
             // Progress is a percentage of the task's creation size, e.g. 40% of 2500 bytes gives
             // 1000 sent bytes; only one in-flight value is kept, so each committed update replaces
@@ -378,7 +379,7 @@ public class TransferGroup : ITransferGroup
             try
             {
                 _logger.Debug("{message}, {transferGroupId}", "Transfer Group obsolleted", _transferGroupId);
-                _stateManager.DetailedGroupStatus = TransferGroupDetailedStatus.Unknown;
+                _stateManager.DetailedGroupStatus = TransferGroupDetailedStatus.None;
                 OnGroupObsoleted(this, null);
 
 
@@ -390,9 +391,9 @@ public class TransferGroup : ITransferGroup
                         _outcomeProvider.SucceededWithWarningsTasks,
                         0,
                         0,
-                        _userContext.UserAuthToken.Token.IsCancellationRequested || Outcome == TransferGroupOutcome.Failed
+                        _userContext.UserAuthToken.Token.IsCancellationRequested || Outcome == TransferGroupOutcome.Error
                             ?
-                            RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed.SSNOutcome.Failed
+                            RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed.SSNOutcome.Error
                             : _outcomeProvider.GetOutcome());
                 
 
@@ -421,9 +422,9 @@ public class TransferGroup : ITransferGroup
             }
             finally
             {
-                // The group is marked Closed even if summary building, confirmation or state
+                // The group is marked Passed even if summary building, confirmation or state
                 // closing throws, so a failure here cannot leave the group open.
-                _stateManager.Status = TransferGroupStatus.Closed;
+                _stateManager.Status = TransferGroupStatus.Passed;
             }
         }
     }
@@ -456,8 +457,8 @@ public class TransferGroup : ITransferGroup
             _transferGroup.TransferGroupStatusChanged += OnTransferGroupStatusChanged;
             _synchronizationDatabase = synchronizationDatabase;
             _dbOptionsProvider = dbOptionsProvider;
-            Outcome = TransferGroupOutcome.Unknown;
-            DetailedGroupStatus = TransferGroupDetailedStatus.Idle;
+            Outcome = TransferGroupOutcome.None;
+            DetailedGroupStatus = TransferGroupDetailedStatus.None;
         }
 
         public TransferGroupOutcome Outcome
@@ -466,9 +467,9 @@ public class TransferGroup : ITransferGroup
             set
             {
                 _outcome = value;
-                // An Unknown outcome is stored without persisting, so the constructor's initial
+                // A None outcome is stored without persisting, so the constructor's initial
                 // assignment writes nothing to the database.
-                if (_outcome != TransferGroupOutcome.Unknown)
+                if (_outcome != TransferGroupOutcome.None)
                 {
                     Update();
                 }
@@ -533,42 +534,42 @@ public class TransferGroup : ITransferGroup
     {
         if (summary == null || _transferGroup._userContext.UserAuthToken.Token.IsCancellationRequested)
         {
-            return TransferGroupOutcome.Failed;
+            return TransferGroupOutcome.Error;
         }
 
         // If parent transfer was closed as failed, do not override the outcome.
-        if (Outcome != TransferGroupOutcome.Unknown && Outcome != TransferGroupOutcome.NotApplicable)
+        if (Outcome != TransferGroupOutcome.None)
         {
             return Outcome;
         }
 
-        // Any failure-type count mixed with at least one success gives SucceededWithWarnings;
-        // failures with no successes fall through to Failed.
+        // Any failure-type count mixed with at least one success gives Warning;
+        // failures with no successes fall through to Error.
         if ((summary.Unspecified != 0 || summary.Failed != 0 || summary.Errors != 0) &&
             summary.Succeeded != 0)
         {
-            return TransferGroupOutcome.SucceededWithWarnings;
+            return TransferGroupOutcome.Warning;
         }
 
         if (summary.Unspecified != 0 ||
             summary.Failed != 0 ||
             summary.Errors != 0)
         {
-            return TransferGroupOutcome.Failed;
+            return TransferGroupOutcome.Error;
         }
 
         if (summary.Warnings != 0)
         {
-            return TransferGroupOutcome.SucceededWithWarnings;
+            return TransferGroupOutcome.Warning;
 
         }
-        return TransferGroupOutcome.Succeeded;
+        return TransferGroupOutcome.Success;
     }
 
     private void OnTransferGroupStatusChanged(object sender, TransferGroupStatusChangedEventArgs args)
     {
         // After the group is closed the manager stops listening to its own status events.
-        if (args.Status == TransferGroupStatus.Closed && _transferGroup.TransferGroupType != TransferGroupType.Undefined)
+        if (args.Status == TransferGroupStatus.Passed && _transferGroup.TransferGroupType != TransferGroupType.Undefined)
         {
             _transferGroup.TransferGroupStatusChanged -= OnTransferGroupStatusChanged;
         }
@@ -578,7 +579,7 @@ public class TransferGroup : ITransferGroup
     private void RaiseTransferDetailsStatusChanged(TransferGroupDetailedStatusChangedEventArgs e) => _transferGroup.TransferDetailedStatusChanged?.Invoke(this, e);
 
     /// <summary>
-    /// A null summary or a cancelled user token closes the group as Failed.
+    /// A null summary or a cancelled user token closes the group as Error.
     /// </summary>
     public void Close(ITransferLogSummary summary) => Outcome = TranslateLogSummary(summary);
 
@@ -610,7 +611,7 @@ public class TransferGroup : ITransferGroup
 
 public class TransferProgressGroup : TransferGroup
 {
-    protected readonly IStateChanged<ITransferInfo> _multiTaskStateManager;
+    protected readonly CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> _multiTaskStateManager;
     private IRemoteActionSession _session;
     private System.Timers.Timer _progressTimer;
     private bool _progressTimerInitialized;
@@ -645,7 +646,7 @@ public class TransferProgressGroup : TransferGroup
         IActionsAbstractFactory actionsFactory,
         ISynchronizationDatabase synchronizationDatabase,
         ILogger logger,
-        IStateChanged<ITransferInfo> multiTaskStateManager,
+        CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> multiTaskStateManager,
         INonBlockindMessageDispatcher messageDispatcher,
         TransferGroupType transferGroupType,
         MultiDbTaskOccurrenceIdentity multiDbTaskOcurrenceIdentity,
@@ -667,14 +668,14 @@ public class TransferProgressGroup : TransferGroup
 
     protected virtual void OnDetailedStatusChanged(object sender, TransferGroupDetailedStatusChangedEventArgs e)
     {
-        // The interval is requested from the remote session only on the first InProgress detailed
+        // The interval is requested from the remote session only on the first Transferring detailed
         // status; a zero or failed reply still marks the timer as initialised, so the request is
         // not repeated.
-        if (!_progressTimerInitialized && e.DetailedStatus == TransferGroupDetailedStatus.InProgress)
+        if (!_progressTimerInitialized && e.DetailedStatus == TransferGroupDetailedStatus.Transferring)
             InitProgressTimer(GetProgressInterval());
-        // Every detailed status except Unknown triggers an act confirmation, so the Unknown set
+        // Every detailed status except None triggers an act confirmation, so the None set
         // while the group is closing does not.
-        if (e.DetailedStatus != TransferGroupDetailedStatus.Unknown)
+        if (e.DetailedStatus != TransferGroupDetailedStatus.None)
             OnReportSSNActConfirmed();
     }
     

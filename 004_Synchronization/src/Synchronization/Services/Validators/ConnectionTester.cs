@@ -36,19 +36,19 @@ namespace Synchronization.Services.Validators
                 // credential-based access.
                 if (path is MountedLocalPath || path is MacMountedLocalPath)
                 {
-                    if (!sourceConnection.Exists(path)) throw new FileNotFoundException(path.FullPath);
+                    if (!sourceConnection.Exists(path)) throw new System.IO.FileNotFoundException(path.FullPath);
                     return true;
                 }
                 using (var connection = _accessManager.CreateConnection(path, credentials))
                 {
                     // A missing path that is also empty is reported as a network error, while any
                     // other missing path is reported as a source access failure.
-                    if (connection.GetStatus(path) == LocalElementStatus.DoesntExists
+                    if (connection.GetStatus(path) == LocalElementStatus.NotExisting
                         && connection.IsEmpty(path))
                     {
                         throw new WebException();
                     }
-                    if (connection.GetStatus(path) == LocalElementStatus.DoesntExists)
+                    if (connection.GetStatus(path) == LocalElementStatus.NotExisting)
                         throw new SourceAccessException(path);
                 }
 
