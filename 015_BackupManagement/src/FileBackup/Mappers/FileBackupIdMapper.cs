@@ -24,7 +24,7 @@ namespace FileBackup.Mappers
         /// </summary>
         public long GetLocalId(Guid remoteId)
         {
-            return _synchronizationDatabase.GetFileBackupLocalIdByRemoteId(remoteId);
+            return _synchronizationDatabase.GetFileBackupLocalIdByRemoteId(remoteId, null);
         }
     }
 }
