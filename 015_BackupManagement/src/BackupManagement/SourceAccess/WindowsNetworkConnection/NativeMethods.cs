@@ -3,36 +3,18 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Text;
-using FILETIME = BackupManagement.SourceAccess.VSS.FILETIME;
-using BackupManagement.SourceAccess.WindowsNetworkConnection;
 using GarraNia.Paths.LocalPaths;
 
-namespace BackupManagement.SourceAccess
+namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 {
     /// <summary>
-    /// The Win32 calls of the source connections: file handles and times for shadow copies, volume
-    /// names, logon and impersonation, and the network-share connections (mpr.dll).
+    /// The Win32 calls of the network-share connections (mpr.dll), logon and impersonation, and the
+    /// empty-folder check of the source connections.
     /// </summary>
     internal static class NativeMethods
     {
-        [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
-        public static extern IntPtr CreateFile(string lpFileName,
-            [MarshalAs(UnmanagedType.U4)] FileAccess dwDesiredAccess,
-            [MarshalAs(UnmanagedType.U4)] FileShare dwShareMode,
-            IntPtr lpSecurityAttributes,
-            [MarshalAs(UnmanagedType.U4)] FileMode dwCreationDisposition,
-            int dwFlagsAndAttributes,
-            IntPtr hTemplateFile);
-
         [DllImport("kernel32.dll", SetLastError = true)]
         public static extern bool CloseHandle(IntPtr hObject);
-
-        [DllImport("kernel32.dll", SetLastError = true)]
-        public static extern bool GetFileTime(IntPtr hFile, ref FILETIME lpCreationTime, ref FILETIME lpLastAccessTime, ref FILETIME lpLastWriteTime);
-
-        [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
-        public static extern bool GetVolumeNameForVolumeMountPoint(string lpszVolumeMountPoint, StringBuilder lpszVolumeName, int cchBufferLength);
 
         [DllImport("advapi32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         public static extern bool LogonUser(string lpszUsername, string lpszDomain, string lpszPassword, int dwLogonType, int dwLogonProvider, out IntPtr phToken);
@@ -53,7 +35,6 @@ namespace BackupManagement.SourceAccess
         }
 
         private const int CONNECT_TEMPORARY = 0x00000004;
-        private const int ERROR_NO_MORE_ITEMS = 259;
 
         [DllImport("mpr.dll", CharSet = CharSet.Unicode)]
         private static extern int WNetAddConnection2(ref NETRESOURCE lpNetResource, string lpPassword, string lpUserName, int dwFlags);
