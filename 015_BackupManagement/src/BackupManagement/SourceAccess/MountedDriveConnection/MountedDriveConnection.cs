@@ -171,7 +171,7 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
                 fileStream = _fileStream;
 				return true;
 			}
-			catch (FileNotFoundException e)
+			catch (System.IO.FileNotFoundException e)
 			{
 				throw new NotVSSRelatedFileStreamException(filePath, e);
 			}
@@ -254,7 +254,7 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 		}
 
 		/// <summary>
-		/// Force skips all support checks. Any missing VSS support, a Fail policy for locked
+		/// Force skips all support checks. Any missing VSS support, a NeverDoWorkingCopy policy for locked
 		/// files or an explicit DontUse yields DontUse; everything else becomes IfNeeded.
 		/// </summary>
 		private VssUsageMode DetermineFinalUsageMode(IDriveName castedFilePath, VssUsageMode vssUsage)
@@ -265,7 +265,7 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 			}
 
 			if (_shadowManager == null || !_shadowManager.IsVssSupported || !_fileSystemInfoCache.IsVssSupported(castedFilePath) ||
-			    _shadowManager.Configuration.WhenFileLockedAction == LockedFilesAction.Fail ||
+			    _shadowManager.Configuration.WhenFileLockedAction == LockedFilesAction.NeverDoWorkingCopy ||
 			    vssUsage == VssUsageMode.DontUse)
 			{
 				_logger?.Info("{message}", $"VSS is not supported setting VssUsageMode to DontUse was {vssUsage}");
@@ -352,9 +352,9 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 				// the element's path type rather than the long-path-prefixed string.
 				return Directory.GetFiles(PathPrefixer.AddLongPathPrefixIfNeeded(element.FullPath)).Select(f =>
 				{
-					var path = element.Append(Path.GetFileName(f)) as IDriveName;
-					Debug.Assert(path != null, "element.Append(Path.GetFileName(f)) as IDriveName != null");
-					return GetInfo(path);
+					var path = element.Combine(Path.GetFileName(f)) as IDriveName;
+					Debug.Assert(path != null, "element.Combine(Path.GetFileName(f)) as IDriveName != null");
+					return GetInfo((IBardLocalPath)path);
 				}).ToArray();
 			});
         }
@@ -365,11 +365,11 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 			{
 				return Directory.GetDirectories(PathPrefixer.AddLongPathPrefixIfNeeded(element.FullPath)).Select(f =>
 				{
-					var path = element.Append(Path.GetFileName(f)) as IDriveName;
-					Debug.Assert(path != null, "element.Append(Path.GetFileName(f)) as IDriveName != null");
+					var path = element.Combine(Path.GetFileName(f)) as IDriveName;
+					Debug.Assert(path != null, "element.Combine(Path.GetFileName(f)) as IDriveName != null");
 					// The cast holds only while GetStatus still reports a directory; an entry
 					// removed after listing makes GetInfo return null.
-					return (IFSDirectoryInfo)GetInfo(path);
+					return (IFSDirectoryInfo)GetInfo((IBardLocalPath)path);
 				}).ToArray();
 			});
 		}

@@ -690,7 +690,7 @@ namespace BackupManagement.SourceAccess.VSS
 			{
 				// The locked-file policy is read under the operation lock on every call, so a
 				// profile change applies to the next file.
-				if (_configuration.WhenFileLockedAction != LockedFilesAction.DoWorkingCopy)
+				if (_configuration.WhenFileLockedAction != LockedFilesAction.AlwaysDoWorkingCopy)
 				{
 					throw new UserDecidedNotToDoWorkingCopiesException(filePath);
 				}
