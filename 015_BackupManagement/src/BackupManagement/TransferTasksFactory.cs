@@ -103,9 +103,9 @@ namespace BackupManagement
             taskCreated.Disposed += (object a, TransferTaskDisposedEventArgs c) => { transferGroup.DeleteTransferTask(taskCreated.Id); };
             taskCreated.Updated += (object sender, TransferTaskUpdatedEventArgs args) =>
             {
-                // Removed or Aborted tasks are dropped from both the group and the manager's task
+                // Left or Rejected tasks are dropped from both the group and the manager's task
                 // list; other status changes leave them in place.
-                if ((args.Task.QueueStatus == QueueStatus.Removed || args.Task.QueueStatus == QueueStatus.Aborted))
+                if ((args.Task.QueueStatus == QueueStatus.Left || args.Task.QueueStatus == QueueStatus.Rejected))
                 {
                     transferGroup.DeleteTransferTask(taskCreated.Id);
                     _transferTasksManager.TasksList.Delete(args.Task);

@@ -190,7 +190,7 @@ namespace BackupManagement
 
             if (added)
             {
-                _tasksList.Add(transferTask);
+                _tasksList.Add(new[] { transferTask });
             }
 
             return added;

@@ -112,7 +112,7 @@ namespace BackupManagement.TransferTaskManagement
 
                         if (foundTask != null || task.Equals(_tasksQueue.CurrentTaskInfo) || task.BecameObsolete)
                         {
-                            ((RsyncTransferTask)task).OnQueueStatusChanged(QueueStatus.Unacquired);
+                            ((RsyncTransferTask)task).OnQueueStatusChanged(QueueStatus.Rejected);
                             return false;
                         }
                     }
@@ -135,7 +135,7 @@ namespace BackupManagement.TransferTaskManagement
                 }
             }
             OnTasksAdded(new TransferTasksAddedEventArgs(new[] { task }));
-            task.OnQueueStatusChanged(QueueStatus.Synchronized);
+            task.OnQueueStatusChanged(QueueStatus.Added);
             return true;
         }
         
@@ -165,7 +165,7 @@ namespace BackupManagement.TransferTaskManagement
         {
             var queueStatus = e.Task.QueueStatus;
             var transferStatus = e.Task.Status;
-            if (queueStatus != QueueStatus.Idle && queueStatus != QueueStatus.Unacquired)
+            if (queueStatus != QueueStatus.Left && queueStatus != QueueStatus.Rejected)
             {
                 lock (_currentTaskDataAmountLock)
                 {
@@ -209,7 +209,7 @@ namespace BackupManagement.TransferTaskManagement
                     throw new InvalidOperationException("Previous TransferSession hasn't ended!");
 
                 if (_currentTransferSession == null || 
-                    (_currentTransferSession != null && _currentTransferSession.ConnectionState == ConnectionState.InitialStateOrClosed))
+                    (_currentTransferSession != null && _currentTransferSession.ConnectionState == ConnectionState.Disconnected))
                 {
                     _currentTransferSession = _controller.GetTransferSession();
                 }

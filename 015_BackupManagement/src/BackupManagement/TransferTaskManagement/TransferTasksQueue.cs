@@ -106,7 +106,7 @@ namespace BackupManagement.TransferTaskManagement
                 _currentTask.Start(transferSession);
                
                 OnTaskEnded(new TaskEndedEventArgs(_currentTask));
-                ((AbstractTransferTask)_currentTask).OnQueueStatusChanged(QueueStatus.Idle);
+                ((AbstractTransferTask)_currentTask).OnQueueStatusChanged(QueueStatus.Left);
             }
             catch(System.Security.Cryptography.CryptographicException e)
             {
@@ -114,7 +114,7 @@ namespace BackupManagement.TransferTaskManagement
                 Exception exc = new Exception("Invalid encryption key. Import a correct key.");
                 OnTaskEnded(new TaskEndedEventArgs(_currentTask, exc));
                 _currentTask.Stop();
-                ((AbstractTransferTask)_currentTask).OnQueueStatusChanged(QueueStatus.Idle);
+                ((AbstractTransferTask)_currentTask).OnQueueStatusChanged(QueueStatus.Left);
             }
             catch(Exception e)
             {
@@ -122,13 +122,13 @@ namespace BackupManagement.TransferTaskManagement
 
                 OnTaskEnded(new TaskEndedEventArgs(_currentTask, e));
                 _currentTask.Stop();
-                ((AbstractTransferTask)_currentTask).OnQueueStatusChanged(QueueStatus.Idle);
+                ((AbstractTransferTask)_currentTask).OnQueueStatusChanged(QueueStatus.Left);
             }
         }
 
         private IRemoteActionSession RenewSessionIfConnected(IRemoteActionSession nextSession)
         {
-            if (nextSession.ConnectionState == ConnectionState.Opened)
+            if (nextSession.ConnectionState == ConnectionState.Connected)
             {
                 RenewSession(ref nextSession);
             }
@@ -191,11 +191,11 @@ namespace BackupManagement.TransferTaskManagement
                 {
                     case TransferTaskStopMethod.Stop:
                         DoActionOnAllTasks(task => { task.Stop();
-                            if(_currentTask != null && _currentTask.Id != task.Id) ((AbstractTransferTask)task).OnQueueStatusChanged(QueueStatus.Idle);
+                            if(_currentTask != null && _currentTask.Id != task.Id) ((AbstractTransferTask)task).OnQueueStatusChanged(QueueStatus.Left);
                         }); 
                             break;
                     case TransferTaskStopMethod.Hibernate:
-                        DoActionOnAllTasks(task => { task.Hibernate(); ((AbstractTransferTask)task).OnQueueStatusChanged(QueueStatus.Idle); }); 
+                        DoActionOnAllTasks(task => { task.Hibernate(); ((AbstractTransferTask)task).OnQueueStatusChanged(QueueStatus.Left); }); 
                             break;
                 }
                 _queue.Clear();

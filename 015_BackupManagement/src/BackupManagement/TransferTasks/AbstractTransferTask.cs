@@ -34,7 +34,7 @@ namespace BackupManagement.TransferTasks
             // The Id comes from statistics, so task identity is unique per statistics instance,
             // not derived from the path.
             Id = _statistics.GenerateNewTaskGuid();
-            QueueStatus = QueueStatus.Waiting;
+            QueueStatus = QueueStatus.BeforeAdd;
             TrialNumber = trialNumber;
             _userContext = userContext;
             _logger = logger;
@@ -146,8 +146,8 @@ namespace BackupManagement.TransferTasks
         }
 
         /// <summary>
-        /// Every queue status change raises Updated; the factory relies on this to drop Removed or
-        /// Aborted tasks.
+        /// Every queue status change raises Updated; the factory relies on this to drop Left or
+        /// Rejected tasks.
         /// </summary>
         public void OnQueueStatusChanged(QueueStatus currentStatus)
         {

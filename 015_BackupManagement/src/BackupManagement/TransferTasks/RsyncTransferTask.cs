@@ -555,13 +555,13 @@ namespace BackupManagement.TransferTasks
             // Other session states leave ExtendedState unchanged.
             switch (_rsyncSession.ActionState)
             {
-                case RemoteActionSessionState.OpeningConnection:
+                case RemoteActionSessionState.Connecting:
                     ExtendedState = ExtendedTTStates.Connecting;
                     break;
-                case RemoteActionSessionState.EvaluatingStreamSize:
+                case RemoteActionSessionState.Preparing:
                     ExtendedState = ExtendedTTStates.EvaluatingStreamSize;
                     break;
-                case RemoteActionSessionState.Transferring:
+                case RemoteActionSessionState.Performing:
                     ExtendedState = ExtendedTTStates.Transfering;
                     break;
             }

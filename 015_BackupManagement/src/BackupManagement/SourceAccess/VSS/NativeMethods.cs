@@ -17,7 +17,7 @@ namespace BackupManagement.SourceAccess.VSS
             [MarshalAs(UnmanagedType.U4)] FileShare dwShareMode,
             IntPtr lpSecurityAttributes,
             [MarshalAs(UnmanagedType.U4)] FileMode dwCreationDisposition,
-            int dwFlagsAndAttributes,
+            [MarshalAs(UnmanagedType.U4)] FileAttributes dwFlagsAndAttributes,
             IntPtr hTemplateFile);
 
         [DllImport("kernel32.dll", SetLastError = true)]
