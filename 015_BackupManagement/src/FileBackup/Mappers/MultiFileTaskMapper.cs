@@ -1,4 +1,3 @@
-using CoreStructure.ApiContracts.ApiMultiPartContracts.MultiPartRequests;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiResponses;
 using JetBrains.Annotations;
