@@ -94,14 +94,14 @@ namespace BackupManagement.TransferTasks
                         case ApproachToLocalFileOnDownload.Resume:
                             mode = DownloadActionFileOpenMode.OpenExisting;
                             break;
-                        case ApproachToLocalFileOnDownload.RemoveLocalAndRestartDownload:
+                        case ApproachToLocalFileOnDownload.DeleteAndQuit:
                             // Deleting and stopping leaves the restart to a later attempt; the
-                            // next check then sees RemoveLocalAndRestartDownload again and repeats
+                            // next check then sees DeleteAndQuit again and repeats
                             // the deletion.
                             localElement.Delete();
                             Stop();
                             return;
-                        case ApproachToLocalFileOnDownload.Stop:
+                        case ApproachToLocalFileOnDownload.LeaveUnmodified:
                             Stop();
                             return;
                         default:
@@ -180,7 +180,7 @@ namespace BackupManagement.TransferTasks
                 FileSystemInfo localFileSystemInfo = null;
                 if (RemoteElement.RemoteStatus == RemoteElementType.File)
                     localFileSystemInfo = new FileInfo(localFilePath);
-                else if (RemoteElement.RemoteStatus == RemoteElementType.Folder)
+                else if (RemoteElement.RemoteStatus == RemoteElementType.Directory)
                     localFileSystemInfo = new DirectoryInfo(localFilePath);
                 return localFileSystemInfo;
             }
@@ -217,7 +217,7 @@ namespace BackupManagement.TransferTasks
                     // An earlier overwrite means the file on disk is our own partial download, so
                     // a retry continues it instead of starting over.
                     return ApproachToLocalFileOnDownload.Resume; //automatic resume if file found on local drive and previous chosen approach is overwrite
-                                                                 //note we do not apply the same for RemoveLocalAndRestartDownload, because then the user has already seen the options and confirmed choice - we assume
+                                                                 //note we do not apply the same for DeleteAndQuit, because then the user has already seen the options and confirmed choice - we assume
                                                                  //in later similar cases it is okay to assume the user would reach the same decision
                 }
                 return _lastChosenApproachToFile.Value; //reuse last chosen approach
@@ -238,7 +238,7 @@ namespace BackupManagement.TransferTasks
                     e = new DirectoryWithFileOverwriteAttemptException(localElement.FullName, LocalPath.FullPath);
                 }
                 _logger.Error(e);
-                return ApproachToLocalFileOnDownload.Stop;
+                return ApproachToLocalFileOnDownload.LeaveUnmodified;
             }
             // The decision provider is called only for a first decision where local and remote
             // types match or nothing exists locally.

@@ -109,7 +109,7 @@ namespace BackupManagement.TransferTasks
             get
             {
                 // Unencrypted uploads never need a new session, whatever their size.
-                if (RemoteFileDescription.Encryption == EncryptionType.Nothing)
+                if (RemoteFileDescription.Encryption == EncryptionType.NoEncryption)
                     return false;
 
                 try
@@ -274,7 +274,7 @@ namespace BackupManagement.TransferTasks
                     {
                         // Any other failure while building the action marks the whole group as
                         // failed before it propagates.
-                        TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+                        TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                         _logger.Error(e);
                         throw;
                     }
@@ -288,8 +288,8 @@ namespace BackupManagement.TransferTasks
                             CurrentlyProcessedRSyncAction = action;
                             PerformRSyncAction();
 
-                            TransferGroup?.Log?.Log(LogEventType.Information, LocalPath, "TransferSucceeded", new UploadSucceededDetails(LastModificationTime), 0);
-                            TransferGroup.SaveInformation(LocalPath, LogEventType.Information, "TransferSucceeded");
+                            TransferGroup?.Log?.Log(LogEventType.Message, LocalPath, "TransferSucceeded", new UploadSucceededDetails(LastModificationTime), 0);
+                            TransferGroup.SaveInformation(LocalPath, LogEventType.Message, "TransferSucceeded");
                             Hashsum = action.SentHashSum;
                             Nonce = action.SentNonce;
                             TransferEndedSuccessfully(_localElement, action);
@@ -322,7 +322,7 @@ namespace BackupManagement.TransferTasks
                             TransferGroup.SendTransferInfoWithIssueReason(IssueReason.QuotaExceeded, IssueType.File, this);
 
                             TransferGroup.SaveInformation(LocalPath, LogEventType.Error, "QuotaExceeded");
-                            TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+                            TransferGroup.SetOutcome(TransferGroupOutcome.Error);
 
                             // Without a restart the task is stopped and the quota problem is only
                             // reported. Nothing is thrown.
@@ -418,7 +418,7 @@ namespace BackupManagement.TransferTasks
                     UpdateDatabaseInfo(_localElement, null, false);
                 }
                 TransferGroup.SendTransferInfoWithIssueReason(IssueReason.CopyingToTempError, IssueType.File, this);
-                TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+                TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 OnCompletedAbnormally();
 
                 throw;
@@ -426,21 +426,21 @@ namespace BackupManagement.TransferTasks
             catch (EncryptionKeyNotFound)
             {
                 TransferGroup.SendTransferInfoWithIssueReason(IssueReason.EncryptionKeyNotFound, IssueType.File, this);
-                TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+                TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 OnCompletedAbnormally();
                 throw;
             }
             catch (UserCanceledException)
             {
                 TransferGroup.SendTransferInfoWithIssueReason(IssueReason.FileUploadCanceled, IssueType.File, this);
-                TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+                TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 OnCompletedAbnormally();
             }
             catch (UnauthorizedAccessException e)
             {
                 TransferGroup.SendTransferInfoWithIssueReason(IssueReason.CopyingToTempError, IssueType.File, this);
                 TransferGroup.SaveInformation(LocalPath, LogEventType.Error, "AnotherTransferProblem");
-                TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+                TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 _logger.Error(e);
 
                 throw;
@@ -457,7 +457,7 @@ namespace BackupManagement.TransferTasks
             {
                 TransferGroup.SendTransferInfoWithIssueReason(IssueReason.FileLocallyNotExists, IssueType.File, this);
                 TransferGroup.SaveInformation(LocalPath, LogEventType.Error, "AnotherTransferProblem");
-                TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+                TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 _logger.Error(e);
 
                 throw;
@@ -466,7 +466,7 @@ namespace BackupManagement.TransferTasks
             {
                 TransferGroup.SendTransferInfoWithIssueReason(IssueReason.FileLocallyNotExists, IssueType.File, this);
                 TransferGroup.SaveInformation(LocalPath, LogEventType.Error, "AnotherTransferProblem");
-                TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+                TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 _logger.Error(e);
 
                 throw;
@@ -480,14 +480,14 @@ namespace BackupManagement.TransferTasks
                 if (!IsConnectionProblem(e, false))
                 {
                     TransferGroup.SendTransferInfoWithIssueReason(IssueReason.Unknown, IssueType.File, this);
-                    TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+                    TransferGroup.SetOutcome(TransferGroupOutcome.Error);
 
                     OnCompletedAbnormally();
                 }
                 else
                 {
                     TransferGroup.SendTransferInfoWithIssueReason(IssueReason.Connection, IssueType.File, this);
-                    TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+                    TransferGroup.SetOutcome(TransferGroupOutcome.Error);
 
                     OnCompletedAbnormally();
                 }
@@ -511,7 +511,7 @@ namespace BackupManagement.TransferTasks
 
             UpdateDatabaseInfo(_localElement, null, false);
             OnCompletedAbnormally();
-            TransferGroup.SetOutcome(TransferGroupOutcome.Failure);
+            TransferGroup.SetOutcome(TransferGroupOutcome.Error);
         }
 
         /// <summary>
