@@ -12,6 +12,7 @@ using CoreStructure.HighLevel;
 using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;
 using CoreStructure.HighLevelLogic.RestoreFiles;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
+using CoreStructure.MultiTaskTransferInformation.Model;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.RemoteCommunication;
 using CoreStructure.RemoteCommunication.Actions.Upload;

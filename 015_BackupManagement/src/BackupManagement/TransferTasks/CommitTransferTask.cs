@@ -106,7 +106,7 @@ namespace BackupManagement.TransferTasks
             bool isFolder)
         {
             return _actionsFactory.CreateAddRegularFileRemoteAction(parentDatabaseId, LocalPath.GetFileName(),
-                info.LastWriteTime, (byte)info.Attributes.FileAttributesToSbyte(), isFolder,
+                info.LastWriteTime, (byte)Extensions.FileAttributesToSbyte(info.Attributes), isFolder,
                 TransferGroup.SourceConnection.GetMimeType(LocalPath),
                 ObtainWorkingCopy(isFolder, LocalPath, Token, TransferGroup.SourceConnection, DateTime.Now),
                 RemoteFileDescription);
@@ -119,7 +119,7 @@ namespace BackupManagement.TransferTasks
             if (isFolder)
             {
                 return _actionsFactory.CreateOverwriteFileRemoteAction(remoteId, info.LastWriteTime,
-                    (byte)info.Attributes.FileAttributesToSbyte(), isFolder,
+                    (byte)Extensions.FileAttributesToSbyte(info.Attributes), isFolder,
                     TransferGroup.SourceConnection.GetMimeType(LocalPath),
                     ObtainWorkingCopy(isFolder, LocalPath, Token, TransferGroup.SourceConnection, DateTime.Now),
                     RemoteFileDescription);

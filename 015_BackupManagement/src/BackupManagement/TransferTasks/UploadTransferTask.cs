@@ -54,7 +54,7 @@ namespace BackupManagement.TransferTasks
             bool isFolder)
         {
             return _actionsFactory.CreateAddRegularFileRemoteAction(parentDatabaseId, LocalPath.GetFileName(),
-                info.LastWriteTime, (byte)info.Attributes.FileAttributesToSbyte(), isFolder,
+                info.LastWriteTime, (byte)Extensions.FileAttributesToSbyte(info.Attributes), isFolder,
                 _sourceConnection.GetMimeType(LocalPath),
                 ObtainWorkingCopy(isFolder, LocalPath, Token, _sourceConnection, _originalCreationTime),
                 RemoteFileDescription);
@@ -63,7 +63,7 @@ namespace BackupManagement.TransferTasks
         protected override IUploadRemoteAction CreateOverwriteUploadAction(long remoteId, IFSInfo info, bool isFolder)
         {
             return _actionsFactory.CreateOverwriteFileRemoteAction(remoteId, info.LastWriteTime,
-                (byte)info.Attributes.FileAttributesToSbyte(), isFolder,
+                (byte)Extensions.FileAttributesToSbyte(info.Attributes), isFolder,
                 _sourceConnection.GetMimeType(LocalPath),
                 ObtainWorkingCopy(isFolder, LocalPath, Token, _sourceConnection, _originalCreationTime),
                 RemoteFileDescription);
