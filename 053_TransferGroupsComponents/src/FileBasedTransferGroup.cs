@@ -1,4 +1,6 @@
 using System;
+using CoreStructure;
+using ITransferInfo = CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using WebSocketCommunication.Dispatchers;
@@ -23,7 +25,7 @@ namespace TransferGroupsComponents
     public abstract class FileBasedTransferGroup : TransferProgressGroup
     {
 
-        internal FileBasedTransferGroup(ILoggedUserContext userContext, Guid transferGroupId, TransferTaskManagerStatistics statistics, string logPath, long syncFileId, ITransferGroupLog log, ISourceConnection connection, IRSyncConnector rsync, IActionsAbstractFactory actionsFactory, ISynchronizationDatabase synchronizationDatabase, ILogger logger, IStateChanged<ITransferInfo> multiTaskStateManager, INonBlockindMessageDispatcher messageDispatcher, TransferGroupType transferGroupType, MultiDbTaskOccurrenceIdentity multiDbTaskOcurrenceIdentity, IDbOptionsProvider dbOptionsProvider)
+        internal FileBasedTransferGroup(ILoggedUserContext userContext, Guid transferGroupId, TransferTaskManagerStatistics statistics, string logPath, long syncFileId, ITransferGroupLog log, ISourceConnection connection, IRSyncConnector rsync, IActionsAbstractFactory actionsFactory, ISynchronizationDatabase synchronizationDatabase, ILogger logger, CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> multiTaskStateManager, INonBlockindMessageDispatcher messageDispatcher, TransferGroupType transferGroupType, MultiDbTaskOccurrenceIdentity multiDbTaskOcurrenceIdentity, IDbOptionsProvider dbOptionsProvider)
             : base(userContext, transferGroupId, statistics, logPath, syncFileId, log, connection, rsync, actionsFactory, synchronizationDatabase, logger, multiTaskStateManager, messageDispatcher, transferGroupType, multiDbTaskOcurrenceIdentity, dbOptionsProvider)
         {
         }

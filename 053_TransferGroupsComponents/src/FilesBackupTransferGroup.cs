@@ -1,4 +1,6 @@
 using System;
+using CoreStructure;
+using ITransferInfo = CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using WebSocketCommunication.Dispatchers;

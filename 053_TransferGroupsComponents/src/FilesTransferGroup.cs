@@ -1,4 +1,5 @@
 using System;
+using CoreStructure;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using WebSocketCommunication.Dispatchers;

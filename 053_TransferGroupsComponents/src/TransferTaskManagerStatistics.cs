@@ -1,4 +1,6 @@
 using System;
+using CoreStructure;
+using ITransferInfo = CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo;
 using System.Collections.Generic;
 
 using CoreStructure.RemoteCommunication.Rsync;
@@ -225,7 +227,7 @@ namespace TransferGroupsComponents
         /// <summary>
         /// Id is generated and used under one lock hold, so no other caller can take it in between.
         /// </summary>
-        public ITransferGroup CreateDbTransferGroup(long backupId, ISourceConnection sourceConnection, IStateChanged<ITransferInfo> multiTaskStateChanged, IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter, MultiDbTaskOccurrenceIdentity multiDbTaskRemoteId)
+        public ITransferGroup CreateDbTransferGroup(long backupId, ISourceConnection sourceConnection, CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> multiTaskStateChanged, IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter, MultiDbTaskOccurrenceIdentity multiDbTaskRemoteId)
         {
             lock (_statisticsBaseLock)
             {
@@ -309,7 +311,7 @@ namespace TransferGroupsComponents
         /// An existing id returns the stored group unchanged, whatever its type or the arguments
         /// given.
         /// </summary>
-        public ITransferGroup CreateDbTransferGroup(Guid transferGroupGuid, long backupId, ISourceConnection sourceConnection, IStateChanged<ITransferInfo> multiTaskStateChanged, IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter, MultiDbTaskOccurrenceIdentity multiDbTaskremoteId)
+        public ITransferGroup CreateDbTransferGroup(Guid transferGroupGuid, long backupId, ISourceConnection sourceConnection, CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> multiTaskStateChanged, IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter, MultiDbTaskOccurrenceIdentity multiDbTaskremoteId)
         {
             lock (_statisticsBaseLock)
             {

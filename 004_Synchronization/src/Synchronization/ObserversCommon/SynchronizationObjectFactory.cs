@@ -3,6 +3,7 @@ using CoreStructure;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
+using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
 using GarraNia.Paths;
 using Synchronization.ObserversCommon.Models;
 using Synchronization.ObserversCommon.Observers;
