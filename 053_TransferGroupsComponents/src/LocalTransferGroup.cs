@@ -19,7 +19,7 @@ namespace TransferGroupsComponents
     class LocalTransferGroup : TransferGroup
     {
         public LocalTransferGroup(ILoggedUserContext userContext, Guid transferGuid, TransferTaskManagerStatistics statistics, string logPath, ITransferGroupLog log, ISourceConnection connection, ISynchronizationDatabase synchronizationDatabase, ILogger logger, IDbOptionsProvider dbOptionsProvider)
-            : base(userContext, transferGuid, statistics, log, connection, synchronizationDatabase, logger : logger, transferGroupType : TransferGroupType.TwoWaySynchronization, dbOptionsProvider : dbOptionsProvider)
+            : base(userContext, transferGuid, statistics, log, connection, synchronizationDatabase, backupId: null, logger : logger, transferGroupType : TransferGroupType.TwoWaySynchronization, multiDbTaskOccurrenceIdentity: null, newEachTimeDOP : dbOptionsProvider)
         {
         }
 

@@ -195,7 +195,7 @@ namespace TransferGroupsComponents
             {
                 AssertStarted();
                 Guid futureGuid = GenerateNewGuid();
-                TransferGroup res = new TransferGroup(_userContext, futureGuid, this, CreateTransferLog(futureGuid), sourceConnection, _synchronizationDatabase, syncFileId: null, logger: _userContext.GetLogger(), transferGroupType : transferGroupType, dbOptionsProvider : _newEachTimeDOP);
+                TransferGroup res = new TransferGroup(_userContext, futureGuid, this, CreateTransferLog(futureGuid), sourceConnection, _synchronizationDatabase, backupId: null, logger: _userContext.GetLogger(), transferGroupType : transferGroupType, multiDbTaskOccurrenceIdentity: null, newEachTimeDOP : _newEachTimeDOP);
                 _transferGroups.Add(futureGuid, res);
                 res.SetTransferProcessInformationOutcomeProvider(res.FilesOutcomeProvider);
                 return res;
@@ -217,7 +217,7 @@ namespace TransferGroupsComponents
                 {
                     return _transferGroups[transferGroup];
                 }
-                TransferGroup res = new TransferGroup(_userContext, transferGroup, this, CreateTransferLog(transferGroup), sourceConnection, _synchronizationDatabase, syncFileId: null, logger: _userContext.GetLogger(), transferGroupType : TransferGroupType.FileBackup, dbOptionsProvider : _newEachTimeDOP);
+                TransferGroup res = new TransferGroup(_userContext, transferGroup, this, CreateTransferLog(transferGroup), sourceConnection, _synchronizationDatabase, backupId: null, logger: _userContext.GetLogger(), transferGroupType : TransferGroupType.FileBackup, multiDbTaskOccurrenceIdentity: null, newEachTimeDOP : _newEachTimeDOP);
                 _transferGroups.Add(transferGroup, res);
                 res.Log.Log(LogEventType.Message, "BackupRecovered", new TransferStartedDetail(transferGroup));
                 return res;
