@@ -32,7 +32,7 @@ namespace JalvoMex.CrashRecovery
         #endregion ISynchronizationProcessRecoveryInfo Members
     }
 
-    [CrashRecoveryCycle(RecoveryCycleTypes = CrashRecoveryCycleType.Current)]
+    [CrashRecoveryCycle(RecoveryCycleTypes = CrashRecoveryCycleType.INITIALIZATION)]
     [Serializable]
     internal class ChangesTreeRecoveryInfo : AbstractSynchronizationProcessRecoveryInfo, IChangesTreeRecoveryInfo
     {
@@ -79,7 +79,7 @@ namespace JalvoMex.CrashRecovery
         }
     }
 
-    [CrashRecoveryCycle(RecoveryCycleTypes = CrashRecoveryCycleType.Current)]
+    [CrashRecoveryCycle(RecoveryCycleTypes = CrashRecoveryCycleType.INITIALIZATION)]
     [Serializable]
     internal class SynchronizationProcessRecoveryInfo : AbstractSynchronizationProcessRecoveryInfo, IActiveSearchSynchronizationProcessRecoveryInfo
     {
@@ -137,7 +137,7 @@ namespace JalvoMex.CrashRecovery
         }
     }
 
-    [CrashRecoveryCycle(RecoveryCycleTypes = CrashRecoveryCycleType.Current)]
+    [CrashRecoveryCycle(RecoveryCycleTypes = CrashRecoveryCycleType.INITIALIZATION)]
     [Serializable]
     class TwoWayUpdateChangesTreeCrashRecoveryInfo : AbstractSynchronizationProcessRecoveryInfo, ITwoWayUpdateChangesTreeCrashRecoveryInfo
     {
