@@ -53,7 +53,7 @@ namespace Synchronization.ObserversCommon
                     {
                         // A candidate replaces r only when it lies beneath r, so the nearest
                         // enclosing root wins whatever the enumeration order.
-                        if (r == null || item.LocalPath.IsAncestorOf(r.LocalPath)) r = item;
+                        if (r == null || r.LocalPath.IsAncestorOf(item.LocalPath)) r = item;
                     }
                 }
 

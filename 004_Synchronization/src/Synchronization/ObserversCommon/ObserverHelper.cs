@@ -211,7 +211,7 @@ namespace Synchronization.ObserversCommon
             RemoteFileDescription rsyncSrcRemoteFileDescription = new RemoteFileDescription(encrypted, synchronizationRoot.RootNode.Compression);
 
             // upload
-            if (synchronizationRoot.SynchronizationType == SynchronizationType.Backup)
+            if (synchronizationRoot.SynchronizationType == SynchronizationType.OneWay)
             {
                 // A group already in PostProcessing is not moved back to Transferring.
                 if (transferGroup.DetailedStatus != TransferGroupDetailedStatus.PostProcessing)
@@ -234,7 +234,7 @@ namespace Synchronization.ObserversCommon
 
                 _tasksManager.AddToQueue(transferTask);
             }
-            else if (synchronizationRoot.SynchronizationType == SynchronizationType.Sync)
+            else if (synchronizationRoot.SynchronizationType == SynchronizationType.TwoWay)
             {
                 // Sync roots queue a commit task instead of an upload. They do not update the
                 // backup monitor or the group status.
@@ -491,7 +491,7 @@ namespace Synchronization.ObserversCommon
         {
             // Backup roots need a diff and upload collector. Any other type runs the two-way pass,
             // which also has a post-order step for folders.
-            if (observedRoot.SynchronizationType == SynchronizationType.Backup)
+            if (observedRoot.SynchronizationType == SynchronizationType.OneWay)
             {
                 if (backupDiffsWithUploadTasks == null) throw new ArgumentNullException(nameof(backupDiffsWithUploadTasks));
                 changesTree.IterateChangesTree(observedRoot, lpDiscPath, false, new object[] { transferGroup, transferToken, backupDiffsWithUploadTasks, multiFileTaskId }, transferGroup.SourceConnection, this,
@@ -855,7 +855,7 @@ namespace Synchronization.ObserversCommon
 
             // Filtering.
             
-            if (synchronizationRoot.SynchronizationType == SynchronizationType.Backup && fCurrentPath != null && !synchronizationRoot.FileFilter.Allow(lpCurrentPath, fCurrentPath))
+            if (synchronizationRoot.SynchronizationType == SynchronizationType.OneWay && fCurrentPath != null && !synchronizationRoot.FileFilter.Allow(lpCurrentPath, fCurrentPath))
             {
                 return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
             }
@@ -1531,7 +1531,7 @@ namespace Synchronization.ObserversCommon
             if (!transferToken.IsValid || !IsStarted) return new IterationResult<bool>(ContinueInstruction.Abort);
 
             // Filtering.
-            if (synchronizationRoot.SynchronizationType == SynchronizationType.Backup && fCurrentPath != null && !synchronizationRoot.FileFilter.Allow(lpCurrentPath, fCurrentPath))
+            if (synchronizationRoot.SynchronizationType == SynchronizationType.OneWay && fCurrentPath != null && !synchronizationRoot.FileFilter.Allow(lpCurrentPath, fCurrentPath))
             {
                 return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
             }

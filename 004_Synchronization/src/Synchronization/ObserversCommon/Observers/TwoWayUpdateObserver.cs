@@ -60,7 +60,7 @@ namespace Synchronization.ObserversCommon.Observers
             _logger = loggedUserCtx.GetLogger();
         }
 
-        protected override bool CanObserve(ObservedRoot localPath) => localPath.SynchronizationType == SynchronizationType.TwoWayUpdate;
+        protected override bool CanObserve(ObservedRoot localPath) => localPath.SynchronizationType == SynchronizationType.TwoWay;
 
         protected override ActionChainPolicy OnElementAdded(IBardLocalPath localPathToElement, bool userNewRoot) => ActionChainPolicy.ContinueAction;
 
@@ -77,7 +77,7 @@ namespace Synchronization.ObserversCommon.Observers
             ISourceConnection sourceConnection = _sourceManager.CreateConnection(localPath, pathExistenceCheckCache);
             // The connection is created before this type check, so it is created even when the
             // method returns here.
-            if (!(observedRoot.SynchronizationType == SynchronizationType.TwoWayUpdate))
+            if (!(observedRoot.SynchronizationType == SynchronizationType.TwoWay))
                 return;
             QuickFSTree quickFsTree = new QuickFSTree();
             ICollection<ISynchronizedFolder> allFoldersBelow = SynchronizationDatabase.GetAllFoldersBelow(localPath);

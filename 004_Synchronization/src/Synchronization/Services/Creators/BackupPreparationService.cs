@@ -44,7 +44,7 @@ namespace Synchronization.Services.Creators
         /// </summary>
         public ITransferGroup InitializeTransferGroupForRoot(FileStateMonitor monitor, SynchronizationRootWithUploadTasks synchronizationRootWithUploadTask, out ITransferGroupPreparingHandle preparingHandle)
         {
-            var transferGroup = _transferGroupInitializer.InitialiseTransferGroup(monitor, null, SyncNowMode.None, SynchronizationType.Backup, out preparingHandle, synchronizationRootWithUploadTask.SynchronizationRoot.RemoteId.Value);
+            var transferGroup = _transferGroupInitializer.InitialiseTransferGroup(monitor, null, SyncNowMode.None, SynchronizationType.OneWay, out preparingHandle, synchronizationRootWithUploadTask.SynchronizationRoot.RemoteId.Value);
             _fileBackupTransferGroupProvider.RegisterTransferGroup(synchronizationRootWithUploadTask.SynchronizationRoot.RemoteId.Value, new TransferGroupWithHandle() { TransferGroup = transferGroup, TransferGroupPreparingHandle = transferGroup.CreatePreparingHandle() });
             return transferGroup;
 

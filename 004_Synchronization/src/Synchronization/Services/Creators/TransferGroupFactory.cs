@@ -26,7 +26,7 @@ namespace Synchronization.Services.Creators
         public ITransferGroup FindOrCreateTransferGroup(long? synchronizationRootId, SynchronizationType type, ISourceConnection connection, out ITransferGroupPreparingHandle handle, SyncNowMode mode, MultiTaskStateMonitorBase monitor)
         {
             handle = null;
-            var transferGroupType = type == SynchronizationType.Backup ? TransferGroupType.FileBackup : TransferGroupType.TwoWaySynchronization;
+            var transferGroupType = type == SynchronizationType.OneWay ? TransferGroupType.FileBackup : TransferGroupType.TwoWaySynchronization;
             // For Sync now, we don't search in the database for existed transfer groups. We create new one
 
             if (mode == SyncNowMode.OnlyFiles)
@@ -48,7 +48,7 @@ namespace Synchronization.Services.Creators
             FilesBackupTransferGroup newTrasferGroup = null;
             // The monitor's backup identity strings must parse as GUIDs or the Guid constructor
             // throws.
-            if (type == SynchronizationType.Backup)
+            if (type == SynchronizationType.OneWay)
                 newTrasferGroup = _statistics.CreateFilesTransferGroup(synchronizationRootId.Value, connection, new ProcessProgressActivitiesToolkit() { Monitor = monitor }, new SynchDb.MultiDbTaskOccurrenceIdentity(synchronizationRootId.Value, new Guid(monitor.BackupIdentity.BackupTaskApiId), new Guid(monitor.BackupIdentity.BackupTaskOccurrenceApiId)));
             else
                 _statistics.CreateTwoWaySynchronizationTransferGroup(synchronizationRootId.Value, connection);
