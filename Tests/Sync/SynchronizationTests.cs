@@ -2,12 +2,14 @@ using System;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
 using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
+using CoreStructure.TransferTasksManagement;
 using BaseStructures;
 using GarraNia.Paths;
 using GarraNia.Paths.LocalPaths;
 using Synchronization.ObserversCommon;
 using Synchronization.ObserversCommon.Interfaces;
 using Synchronization.ObserversCommon.SynchronizationRequests;
+using Synchronization.Providers;
 using Xunit;
 
 namespace Tests.Sync
@@ -41,6 +43,27 @@ namespace Tests.Sync
             Assert.Same(inner, roots.GetRootForPath(new MountedLocalPath("/data/docs")));
             Assert.Same(outer, roots.GetRootForPath(new MountedLocalPath("/data/c.txt")));
             Assert.Null(roots.GetRootForPath(new MountedLocalPath("/other/c.txt")));
+        }
+
+        private class Handle : ITransferGroupPreparingHandle
+        {
+            public int Released;
+            public void ReleaseHandle() => Released++;
+        }
+
+        [Fact]
+        public void RemovingARootsTransferGroup_ReleasesItsPreparingHandle()
+        {
+            var provider = new FileBackupTransferGroupProvider();
+            var handle = new Handle();
+            provider.RegisterTransferGroup(5, new TransferGroupWithHandle { TransferGroupPreparingHandle = handle });
+            Assert.Same(handle, provider.GetTransferGroup(5).TransferGroupPreparingHandle);
+
+            provider.RemoveTransferGroup(5);
+            provider.RemoveTransferGroup(5);
+
+            Assert.Equal(1, handle.Released);
+            Assert.Null(provider.GetTransferGroup(5));
         }
     }
 }
