@@ -137,7 +137,7 @@ namespace TransferGroupsComponents
             {
                 if (_informationWriter != null)
                 {
-                    _informationWriter.AddTechnicalReason(BackupEvent.QuotaExceeded);
+                    _informationWriter.AddTechnicalReason(BackupEvent.OutOfAccountSpace);
                 }
                 else
                 {

@@ -625,8 +625,8 @@ public class TransferProgressGroup : TransferGroup
         get
         {
             // A new report session is created whenever none exists or the current one's connection
-            // state is Unknown; callers should hold SessionLock.
-            if (_session == null || (_session != null && _session.ConnectionState == ConnectionState.Unknown))
+            // state is Disconnected; callers should hold SessionLock.
+            if (_session == null || (_session != null && _session.ConnectionState == ConnectionState.Disconnected))
                 _session = RsyncConnector.CreateReportProgressSession();
             return _session;
         }

@@ -30,7 +30,7 @@ namespace TransferGroupsComponents
 
         // CONSTRUCTOR
         public TransferStatisticsQSSN(TransferTaskManagerStatistics statistics, ILogger logger) 
-            : base(DateTime.UtcNow, TimeSpan.FromSeconds(RetryTimeoutInSeconds), ChronType.All,strategy :ServantRestDelayStrategy.DontWait, workerName: "QSSNWorker",logger: logger)
+            : base(DateTime.UtcNow, TimeSpan.FromSeconds(RetryTimeoutInSeconds), ChronType.All,restStrategy :ServantRestDelayStrategy.SinceWorkBegin, name: "QSSNWorker",logger: logger)
         {
             _statistics = statistics;
         }

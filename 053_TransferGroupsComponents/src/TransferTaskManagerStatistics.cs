@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using CoreStructure;
 using ITransferInfo = CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo;
 using System.Collections.Generic;
