@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using CoreStructure;
+using ITransferInfo = CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo;
 using System.Collections.Generic;
 
 using CoreStructure.RemoteCommunication.Rsync;
@@ -193,7 +196,7 @@ namespace TransferGroupsComponents
             {
                 AssertStarted();
                 Guid futureGuid = GenerateNewGuid();
-                TransferGroup res = new TransferGroup(_userContext, futureGuid, this, CreateTransferLog(futureGuid), sourceConnection, _synchronizationDatabase, syncFileId: null, logger: _userContext.GetLogger(), transferGroupType : transferGroupType, dbOptionsProvider : _newEachTimeDOP);
+                TransferGroup res = new TransferGroup(_userContext, futureGuid, this, CreateTransferLog(futureGuid), sourceConnection, _synchronizationDatabase, backupId: null, logger: _userContext.GetLogger(), transferGroupType : transferGroupType, multiDbTaskOccurrenceIdentity: null, newEachTimeDOP : _newEachTimeDOP);
                 _transferGroups.Add(futureGuid, res);
                 res.SetTransferProcessInformationOutcomeProvider(res.FilesOutcomeProvider);
                 return res;
@@ -215,7 +218,7 @@ namespace TransferGroupsComponents
                 {
                     return _transferGroups[transferGroup];
                 }
-                TransferGroup res = new TransferGroup(_userContext, transferGroup, this, CreateTransferLog(transferGroup), sourceConnection, _synchronizationDatabase, syncFileId: null, logger: _userContext.GetLogger(), transferGroupType : TransferGroupType.FileBackup, dbOptionsProvider : _newEachTimeDOP);
+                TransferGroup res = new TransferGroup(_userContext, transferGroup, this, CreateTransferLog(transferGroup), sourceConnection, _synchronizationDatabase, backupId: null, logger: _userContext.GetLogger(), transferGroupType : TransferGroupType.FileBackup, multiDbTaskOccurrenceIdentity: null, newEachTimeDOP : _newEachTimeDOP);
                 _transferGroups.Add(transferGroup, res);
                 res.Log.Log(LogEventType.Message, "BackupRecovered", new TransferStartedDetail(transferGroup));
                 return res;
@@ -225,7 +228,7 @@ namespace TransferGroupsComponents
         /// <summary>
         /// Id is generated and used under one lock hold, so no other caller can take it in between.
         /// </summary>
-        public ITransferGroup CreateDbTransferGroup(long backupId, ISourceConnection sourceConnection, IStateChanged<ITransferInfo> multiTaskStateChanged, IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter, MultiDbTaskOccurrenceIdentity multiDbTaskRemoteId)
+        public ITransferGroup CreateDbTransferGroup(long backupId, ISourceConnection sourceConnection, CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> multiTaskStateChanged, IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter, MultiDbTaskOccurrenceIdentity multiDbTaskRemoteId)
         {
             lock (_statisticsBaseLock)
             {
@@ -309,7 +312,7 @@ namespace TransferGroupsComponents
         /// An existing id returns the stored group unchanged, whatever its type or the arguments
         /// given.
         /// </summary>
-        public ITransferGroup CreateDbTransferGroup(Guid transferGroupGuid, long backupId, ISourceConnection sourceConnection, IStateChanged<ITransferInfo> multiTaskStateChanged, IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter, MultiDbTaskOccurrenceIdentity multiDbTaskremoteId)
+        public ITransferGroup CreateDbTransferGroup(Guid transferGroupGuid, long backupId, ISourceConnection sourceConnection, CoreStructure.MultiBackupTask.State.IStateChanged<ITransferInfo> multiTaskStateChanged, IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter, MultiDbTaskOccurrenceIdentity multiDbTaskremoteId)
         {
             lock (_statisticsBaseLock)
             {
