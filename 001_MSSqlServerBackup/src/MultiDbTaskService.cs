@@ -495,7 +495,7 @@ namespace MSSqlServerBackup
 
                 // Credentials are stored only for account-based authentication. Windows
                 // authentication leaves credentialId null.
-                if(request.Authentication.Type == Interfaces.AuthenticationType.SqlServerAccount || request.Authentication.Type == Interfaces.AuthenticationType.PostgresqlAccount)
+                if(request.Authentication.Type == Interfaces.AuthenticationType.SqlServer || request.Authentication.Type == Interfaces.AuthenticationType.Postgres)
                 {
                     var credentials = new OrdinaryCredentials(request.Authentication.Login, request.Authentication.Password);
                     credentialId = _credentialStore.SaveCredential(credentials);
@@ -766,7 +766,7 @@ namespace MSSqlServerBackup
             MultiDbTask task = await _readonlyRepo.GetTaskWithAllRelatedData(_dbOptionsProviderNewEachTimeNoTransaction.CreateOptions(), apiId, cancellationToken);
             Credentials credentials = GetCredentialsForTask(task);
 
-            if(task.Authentication.Type != Interfaces.AuthenticationType.Windows && credentials == null)
+            if(task.Authentication.Type != Interfaces.AuthenticationType.WindowsNT && credentials == null)
             {
                 throw new ValidationException(nameof(ApiControllers.Requests.AuthAPIModel), "credentials", "missingFromStore");
             }
@@ -813,7 +813,7 @@ namespace MSSqlServerBackup
         /// </summary>
         private void ValidateSufficientAuthetnicationDataToUpdate(MultiDbTask task, UpdateMultiDbTaskAPIModel request)
         {
-            if(request.Authentication.Type == Interfaces.AuthenticationType.SqlServerAccount && task.Authentication.Type == Interfaces.AuthenticationType.Windows &&
+            if(request.Authentication.Type == Interfaces.AuthenticationType.SqlServer && task.Authentication.Type == Interfaces.AuthenticationType.WindowsNT &&
                (request.Authentication.Password == null || request.Authentication.Login == null))
             {
                 var reasons = new List<ValidationInfo>
@@ -1426,7 +1426,7 @@ namespace MSSqlServerBackup
         {
             ServerConnectionInfo serverConnectionInfo = null;
 
-            if(task.Authentication.Type == Interfaces.AuthenticationType.Windows)
+            if(task.Authentication.Type == Interfaces.AuthenticationType.WindowsNT)
             {
                 serverConnectionInfo = new ServerConnectionInfo(task.ServerInfoSqlServer.Name, task.Authentication.Type);
             }
@@ -1445,10 +1445,10 @@ namespace MSSqlServerBackup
 
             switch(task.Authentication.Type)
             {
-                case(Interfaces.AuthenticationType.SqlServerAccount):
+                case(Interfaces.AuthenticationType.SqlServer):
                     return new ServerConnectionInfo(task.ServerInfoSqlServer.Name, task.Authentication.Type, credentials.User, credentials.Password);
                 
-                case(Interfaces.AuthenticationType.PostgresqlAccount):
+                case(Interfaces.AuthenticationType.Postgres):
                     return new ServerConnectionInfo(task.ServerInfoPostgres.Address, task.Authentication.Type, credentials.User, credentials.Password);                    
             }
 
@@ -1867,12 +1867,12 @@ namespace MSSqlServerBackup
             long? credentialsIdToSet = null;
             long? credentialsIdToRemove = null;
 
-            if(request.Authentication.Type == Interfaces.AuthenticationType.SqlServerAccount ||
-               request.Authentication.Type == Interfaces.AuthenticationType.PostgresqlAccount)
+            if(request.Authentication.Type == Interfaces.AuthenticationType.SqlServer ||
+               request.Authentication.Type == Interfaces.AuthenticationType.Postgres)
             {
                 if(request.Authentication.Password == null && request.Authentication.Login == null)
                 {
-                    if(task.Authentication.Type == Interfaces.AuthenticationType.Windows)
+                    if(task.Authentication.Type == Interfaces.AuthenticationType.WindowsNT)
                     {
                         //nothing to set since no credentials found
                         throw new Exception("Cannot use previous authentication login/password,as it was used Windows Authentication before");
@@ -1903,8 +1903,8 @@ namespace MSSqlServerBackup
 
         private Credentials GetCredentialsForTask(MultiDbTask task)
         {
-            if(task.Authentication.Type == Interfaces.AuthenticationType.SqlServerAccount ||
-               task.Authentication.Type == Interfaces.AuthenticationType.PostgresqlAccount)
+            if(task.Authentication.Type == Interfaces.AuthenticationType.SqlServer ||
+               task.Authentication.Type == Interfaces.AuthenticationType.Postgres)
             {
                 return _credentialStore.TryFindCredentials((int)task.CredentialsId.Value);
             }

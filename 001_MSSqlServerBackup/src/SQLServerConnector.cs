@@ -7,6 +7,7 @@ namespace MSSqlServerBackup
     using CoreStructure.Configuration;
     using CoreStructure.FunctionalSubsystems.DatabaseBackup;
     using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
+    using AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType;
     using NLog;
 
     public class SQLServerConnector : ISqlServerConnector
@@ -31,7 +32,7 @@ namespace MSSqlServerBackup
                 throw new ArgumentNullException(nameof(task));
             }
 
-            if (task.AuthenticationType == AuthenticationType.Windows)
+            if (task.AuthenticationType == AuthenticationType.WindowsNT)
             {
                 // Null task throws ArgumentNullException before any connection is built.
                 return ConnectToServer(task.FullServerName ?? task.Server, false);

@@ -223,7 +223,7 @@ namespace MSSqlServerBackup
 
                 // Set only after the backup description is built, so failures while connecting or
                 // building leave the earlier status in place.
-                transferGroup.Status = TransferGroupDetailedStatus.DatabaseBackupInProgress;
+                transferGroup.Status = TransferGroupDetailedStatus.MakingDump;
 
                 try
                 {
@@ -369,7 +369,7 @@ namespace MSSqlServerBackup
         {
             DbBackupParams conn;
             
-            if (task.AuthenticationType == AuthenticationType.WindowsUserIntegration)
+            if (task.AuthenticationType == AuthenticationType.WindowsNT)
             {                
                 // Windows integration uses stored credentials. CredentialsId must have a value, or
                 // reading Value throws. Other authentication types pass a null user and password.
@@ -553,8 +553,8 @@ namespace MSSqlServerBackup
 
         public bool CheckDb(ServerConnectionInfo server, string databaseName)
         {
-            // Connects with the stored login unless the authentication type is None.
-            Server dbServer = server.AuthenticationType == AuthenticationType.None ? _sqlServerConnector.ConnectToServer(server.SelectedServer, false) : _sqlServerConnector.ConnectToServer(server.SelectedServer, server.Login, server.Password, false);
+            // Connects with the stored login unless the authentication type is WindowsNT.
+            Server dbServer = server.AuthenticationType == AuthenticationType.WindowsNT ? _sqlServerConnector.ConnectToServer(server.SelectedServer, false) : _sqlServerConnector.ConnectToServer(server.SelectedServer, server.Login, server.Password, false);
 
             try
             {
@@ -634,11 +634,11 @@ namespace MSSqlServerBackup
 
         /// <summary>
         /// Opens a new connection on each call, using the login only when the authentication type
-        /// is not None.
+        /// is not WindowsNT.
         /// </summary>
         private Server GetServer(ServerConnectionInfo connectionInfo)
         {
-            Server result = connectionInfo.AuthenticationType == AuthenticationType.None ? 
+            Server result = connectionInfo.AuthenticationType == AuthenticationType.WindowsNT ? 
                         _sqlServerConnector.ConnectToServer(connectionInfo.SelectedServer, false) :
                         _sqlServerConnector.ConnectToServer(connectionInfo.SelectedServer, connectionInfo.Login, connectionInfo.Password, false);
 

@@ -59,17 +59,17 @@ public class MultiDbTaskReadModel : IMultiDbTaskReadModel
 
         // Only the three listed types are copied; any other value leaves AuthenticationType at the
         // enum default.
-        if (task.Authentication.Type == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.Windows)
+        if (task.Authentication.Type == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.WindowsNT)
         {
-            AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.Windows;
+            AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.WindowsNT;
         }
-        else if (task.Authentication.Type == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SQLServer)
+        else if (task.Authentication.Type == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServer)
         {
-            AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SQLServer;
+            AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServer;
         }
-        else if (task.Authentication.Type == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.Blank)
+        else if (task.Authentication.Type == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.Postgres)
         {
-            AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.Blank;
+            AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.Postgres;
         }
 
         // PostgresConfig is left null for tasks without Postgres settings.

@@ -48,7 +48,7 @@ public static class MultiDbTaskMapper
 
         // Login and password are copied only for database-user authentication with a credentials
         // id set; otherwise only the type is sent.
-        if (multiDbTask.Authentication.Type != AuthenticationType.DbUser || multiDbTask.CredentialsId == null)
+        if (multiDbTask.Authentication.Type == AuthenticationType.WindowsNT || multiDbTask.CredentialsId == null)
             return authenticationModel;
 
         authenticationModel.Login = multiDbTask.Authentication.Login;

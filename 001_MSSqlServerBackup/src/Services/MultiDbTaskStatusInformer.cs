@@ -89,7 +89,7 @@ namespace MSSqlServerBackup.Services
         {
             // A timeout of -1 ms means wait forever. Four minutes applies only to a ready
             // connection.
-            return session.ConnectionState == ConnectionState.Ready ? TimeSpan.FromMinutes(_messageReceiveTimeout) : TimeSpan.FromMilliseconds(-1);
+            return session.ConnectionState == ConnectionState.Connected ? TimeSpan.FromMinutes(_messageReceiveTimeout) : TimeSpan.FromMilliseconds(-1);
         }
 
         private class EventObject

@@ -79,7 +79,7 @@ namespace MSSqlServerBackup.Services
             SetupServerConnectionTimeout(server);
 
             // The permission fix runs only for Windows account authentication.
-            if (taskConfiguration.AuthenticationType != AuthenticationType.WindowsAccountType)
+            if (taskConfiguration.AuthenticationType != AuthenticationType.WindowsNT)
                 return;
             
             await TryToFixPermissions(server, cancellationToken);

@@ -130,14 +130,14 @@ namespace MSSqlServerBackup.Services
             {
                 switch (requestParams.Authentication.Type)
                 {
-                    case AuthenticationType.Sql:
+                    case AuthenticationType.SqlServer:
                         databaseNames = await _sqlServerInformationProvider.GetDatabaseNames(requestParams.Server.Name,
                             requestParams.Authentication.Login, requestParams.Authentication.Password);
                         break;
-                    case AuthenticationType.Windows:
+                    case AuthenticationType.WindowsNT:
                         databaseNames = await _sqlServerInformationProvider.GetDatabaseNames(requestParams.Server.Name);
                         break;
-                    case AuthenticationType.Psql:
+                    case AuthenticationType.Postgres:
                         databaseNames = await _postgresServerInformationProvider.GetDatabaseNames(requestParams.Server.Address, requestParams.Server.Port, requestParams.Authentication.Login, requestParams.Authentication.Password);
                         break;
                     default:

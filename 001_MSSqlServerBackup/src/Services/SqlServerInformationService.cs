@@ -54,7 +54,7 @@ namespace MSSqlServerBackup.Services
 			List<string> databaseNames;
 			switch (requestParams.Authentication.Type)
 			{
-				case AuthenticationType.Windows:
+				case AuthenticationType.WindowsNT:
 					databaseNames = await _databaseNamesInformationProvider.GetDatabaseNames(requestParams.Server.Name);
 					break;
 				case AuthenticationType.SqlServer:

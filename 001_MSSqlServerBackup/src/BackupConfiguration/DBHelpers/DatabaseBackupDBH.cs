@@ -107,7 +107,7 @@ namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
             SetParameterValue(command, DatabaseBackupAttribute.TemporaryLocalPath, task.TemporaryLocalPath);
             // Only the Windows authentication flag is stored. On read, false is mapped back to
             // SqlServerAuthentication.
-            SetParameterValue(command, DatabaseBackupAttribute.UserLoginAuthorization, AuthenticationType.WindowsAuthentication == task.AuthenticationType);
+            SetParameterValue(command, DatabaseBackupAttribute.UserLoginAuthorization, AuthenticationType.WindowsNT == task.AuthenticationType);
             SetParameterValue(command, DatabaseBackupAttribute.LastBackupTime, task.LastBackupTime);
             SetParameterValue(command, DatabaseBackupAttribute.ForceFullBackup, task.ForceFullBackup);
             SetParameterValue(command, DatabaseBackupAttribute.IncrementalBackupsAmountSinceLastFull, task.IncrementalBackupsAmountSinceLastFull);
@@ -157,10 +157,10 @@ namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
             // bool by ConversionHelper.LongToBool.
             bool compression = ConversionHelper.LongToBool(long.Parse(reader[attributes[DatabaseBackupAttribute.Compression].Name].ToString()));
             bool encryption = ConversionHelper.LongToBool(long.Parse(reader[attributes[DatabaseBackupAttribute.Encryption].Name].ToString()));
-            var authType = AuthenticationType.SqlServerAuthentication;
+            var authType = AuthenticationType.SqlServer;
             if(winAuth)
             {
-                authType = AuthenticationType.WindowsAuthentication;
+                authType = AuthenticationType.WindowsNT;
             }
             // CredentialsId is nullable: DBNull maps to null. Any other value is unboxed directly
             // as long, so the column must hold an integer.
@@ -207,10 +207,10 @@ namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
 
             var remoteId = DbCommonTools.CommonDBHelpers.ConvertDBValue<long>(reader[attributes[DatabaseBackupAttribute.BackupInfoIdOnServer].Name]);
             bool compression = ConversionHelper.LongToBool(long.Parse(reader[attributes[DatabaseBackupAttribute.Compression].Name].ToString()));
-            var authType = AuthenticationType.SqlServerAuthentication;
+            var authType = AuthenticationType.SqlServer;
             if(winAuth)
             {
-                authType = AuthenticationType.WindowsAuthentication;
+                authType = AuthenticationType.WindowsNT;
             }
 
             // Same construction as ReadSingleBackupTask, with fixed defaults for the three columns

@@ -87,9 +87,9 @@ namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
             SetParameterValue(command, DatabaseBackupAttribute.Password, null);
             SetParameterValue(command, DatabaseBackupAttribute.ScheduleID, task.ScheduleId);
             SetParameterValue(command, DatabaseBackupAttribute.Server, task.Server);
-            SetParameterValue(command, DatabaseBackupAttribute.UserLoginAuthorization, task.AuthenticationType == AuthenticationType.Windows);
+            SetParameterValue(command, DatabaseBackupAttribute.UserLoginAuthorization, task.AuthenticationType == AuthenticationType.WindowsNT);
             SetParameterValue(command, DatabaseBackupAttribute.TargetPathOnIBard, task.TargetRemotePath.FullPath);
-            SetParameterValue(command, DatabaseBackupAttribute.UserLoginAuthorization, task.AuthenticationType == AuthenticationType.Windows);
+            SetParameterValue(command, DatabaseBackupAttribute.UserLoginAuthorization, task.AuthenticationType == AuthenticationType.WindowsNT);
             SetParameterValue(command, DatabaseBackupAttribute.MaxIncrementalBackupsAmount, task.MaxIncrementalBackupsAmount);
             SetParameterValue(command, DatabaseBackupAttribute.Compression, task.Compression);
             SetParameterValue(command, DatabaseBackupAttribute.Encryption, task.Encrypted);
@@ -216,10 +216,10 @@ namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
             var updateFilterId = reader[attributes[DatabaseBackupAttribute.UpdateFilterId].Name].ConvertDBValue<long>();
             var maxBackupsOnServer = (uint)reader[attributes[DatabaseBackupAttribute.MaxBackupsOnServer].Name].ConvertDBValue<long>();
 
-            AuthenticationType authenticationType = AuthenticationType.UserPass;
+            AuthenticationType authenticationType = AuthenticationType.SqlServer;
             if (userLoginAuthorization)
             {
-                authenticationType = AuthenticationType.Windows;
+                authenticationType = AuthenticationType.WindowsNT;
             }
             // CredentialsId is the only column here checked for DBNull, so a missing value becomes
             // null instead of failing the cast.

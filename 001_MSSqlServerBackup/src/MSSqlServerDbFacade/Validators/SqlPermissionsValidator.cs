@@ -20,7 +20,7 @@ namespace MSSqlServerBackup.MSSqlServerDbFacade.Validators
             Server server = null;
             try
             {
-                if(backupParams.AuthenticationType == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServerAuthentication)
+                if(backupParams.AuthenticationType == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServer)
                 {
                     server = serverConnector.ConnectToServer(backupParams.ServerName, backupParams.Login, backupParams.Password);
                     return VerifyBackupPermissions(server, database, backupParams.Login, logger);

@@ -75,7 +75,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 			}
 			catch (UploadCancelledByUserException)
 			{
-				MarkError(monitor, IssueReason.TransferCancelledByUser);
+				MarkError(monitor, IssueReason.UserCanceled);
 				throw;
 			}
 			catch (UploadCancelledByNetworkErrorsException)

@@ -138,7 +138,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 				);
 
 				informationWriter.AddGenericInformation(
-					BackupEvent.ErrorCopyingFileToLocalBackup,
+					BackupEvent.LocalBackupErrors,
 					BackupEvent.None,
 					InformationType.Warning);
 			}

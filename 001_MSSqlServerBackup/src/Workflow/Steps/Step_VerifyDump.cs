@@ -82,7 +82,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 				catch (Exception ex) 
 				{ 
 					_logger.Warn(ex, "{message} {databaseName} {processId}", "Error during dump verification", IbardBackuptask?.DatabaseName, ProcessId);
-					monitor.StateChanged(new ErrorOrWarningInfo(TransferGroupId, StatusOutcome.Warning, IssueReason.None, ActionType.TypeName.VerifyBackup));
+					monitor.StateChanged(new ErrorOrWarningInfo(TransferGroupId, StatusOutcome.Warning, IssueReason.UnknownProblem, ActionType.TypeName.VerifyBackup));
 					informationWriter.AddWarning(BackupEvent.None);
 					return ExecutionResult.Next();
 				}
@@ -90,7 +90,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 			catch (UploadCancelledByUserException ex)
 			{
 				ITransferInformation info = _transferGroupInformationProvider.GetTransferInformation(TransferGroupId);
-				MarkError(info, IssueReason.TransferCancelledByUser);
+				MarkError(info, IssueReason.UserCanceled);
 
 				throw new DatabaseBackupException(BackupEvent.Cancelled, ex);
 			}

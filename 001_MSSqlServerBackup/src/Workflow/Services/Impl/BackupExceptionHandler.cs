@@ -12,7 +12,7 @@ namespace MSSqlServerBackup.Workflow.Services.Impl
     {
         /// <summary>
         /// Checks are tried in order: connection, then SQL Server dump, then Postgres dump. The
-        /// first match wins, and anything unmatched gives IssueReason.None.
+        /// first match wins, and anything unmatched gives IssueReason.UnknownProblem.
         /// </summary>
         public static IssueReason DecideIssueReasonForException(Exception ex)
         {
@@ -21,7 +21,7 @@ namespace MSSqlServerBackup.Workflow.Services.Impl
                 IsPostgresDumpIssue(ex, out reason))
                 return reason;
 
-            return IssueReason.None;
+            return IssueReason.UnknownProblem;
         }
 
         private static bool IsServerConnectionIssue(Exception ex, out IssueReason reason)
@@ -37,7 +37,7 @@ namespace MSSqlServerBackup.Workflow.Services.Impl
                 case PostgresServerConnectionException _: reason = IssueReason.ConnectionAuthenticationError; break;
                 case ServerConnectionCertificateException exc: reason = IssueReason.ConnectionCertigicateHostnameMismatch; break;
                 // Returning false lets the caller try the next category.
-                default: reason = IssueReason.None; return false;
+                default: reason = IssueReason.UnknownProblem; return false;
             }
             return true;
         }
@@ -64,7 +64,7 @@ namespace MSSqlServerBackup.Workflow.Services.Impl
                 case System.Data.SQLite.SQLiteException exc: reason = IssueReason.SQLiteErrorOccured; break;
                 case DatabaseServerProblemException exc: reason = IssueReason.SQlServerProblem; break;
 
-                default: reason = IssueReason.None; return false;
+                default: reason = IssueReason.UnknownProblem; return false;
             }
             return true;
         }
@@ -75,13 +75,13 @@ namespace MSSqlServerBackup.Workflow.Services.Impl
             {
                 case ServerDoesNotSupportSslException exc: reason = IssueReason.ServerDoesntSupportSSL; break;
                 // Matched, so the search stops, yet the reason stays None.
-                case PostgresUnknownDumpProcessException exc: reason = IssueReason.None; break;
+                case PostgresUnknownDumpProcessException exc: reason = IssueReason.UnknownProblem; break;
                 case DataBaseNotFoundException exc: reason = IssueReason.DatabaseDoesntExist; break;
                 case InvalidCredentialException exc: reason = IssueReason.ConnectionAuthenticationError; break;
                 case PostgresDumpFilesMissingException exc: reason = IssueReason.BackupFailedSomeFilesMissing; break;
                 case PostgresServerVersionNotSupportedException exc: reason = IssueReason.PostgresServerVersionNotSupported; break;
 
-                default: reason = IssueReason.None; return false;
+                default: reason = IssueReason.UnknownProblem; return false;
             }
             return true;
         }

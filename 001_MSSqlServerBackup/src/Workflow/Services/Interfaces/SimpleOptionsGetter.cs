@@ -11,7 +11,7 @@ namespace MSSqlServerBackup.Workflow.Services.Interfaces
         {
             return new DBBackupOptions
             {
-                DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.SendFull,
+                DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.DoFull,
                 DifferentialBackupsCount = 2,
                 Type = DBBackupOptions.DBBackupType.FULL
             };

@@ -57,7 +57,7 @@ namespace MSSqlServerBackup.Workflow.Services.Interfaces
                     backupTaskActionTokens.Cancel();
                     break;
                 case TaskControlAction.NetworkErrorsLimitReached:
-                    backupTaskActionTokens.Cancel(CancelBackupReason.NetworkErrorsLimit);
+                    backupTaskActionTokens.Cancel(CancelBackupReason.NetworkLimitExceeded);
                     break;
                 case TaskControlAction.UserPaused:
                     backupTaskActionTokens.Pause();
