@@ -3,6 +3,7 @@ using NLog;
 using System.Data;
 using System.Linq;
 using Microsoft.SqlServer.Management.Smo;
+using AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using ApiControllers;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;

@@ -7,6 +7,7 @@ using MSSqlServerBackup.Exceptions;
 using MSSqlServerBackup.MSSqlServerDbFacade;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
+using AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType;
 using NLog;
 
 namespace MSSqlServerBackup.Services

@@ -128,7 +128,7 @@ public class DumpDatabaseStep : IStepBody
         }
         catch (UploadCancelledByUserException ex)
         {
-            throw GenerateBackupException(ex, StateEvent.IssueReason.CancelledByUser,
+            throw GenerateBackupException(ex, StateEvent.IssueReason.UserCanceled,
                 BackupEvent.CancelledByUser);
         }
         catch (DatabaseNotFoundException ex)
@@ -138,7 +138,7 @@ public class DumpDatabaseStep : IStepBody
         }
         catch (OutOfTempSpaceException ex)
         {
-            throw GenerateBackupException(ex, StateEvent.IssueReason.OutOfTempSpace,
+            throw GenerateBackupException(ex, StateEvent.IssueReason.DiscOutOfSpace,
                 BackupEvent.OutOfTempSpace);
         }
         catch (TransferGroupNotFoundException ex)

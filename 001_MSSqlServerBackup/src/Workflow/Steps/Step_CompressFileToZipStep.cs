@@ -80,12 +80,12 @@ namespace MSSqlServerBackup.Workflow.Steps
 			}
 			catch (UploadCancelledByNetworkErrorsException)
 			{
-				MarkError(monitor, IssueReason.TransferCancelledByNetworkError);
+				MarkError(monitor, IssueReason.NetworkCanceled);
 				throw;
 			}
 			catch (OutOfTempSpaceException)
 			{
-				MarkError(monitor, IssueReason.OutOfTempSpace);
+				MarkError(monitor, IssueReason.DiscOutOfSpace);
 				throw;
 			}
 		}

@@ -139,7 +139,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 
 				informationWriter.AddGenericInformation(
 					BackupEvent.LocalBackupErrors,
-					BackupEvent.None,
+					BackupEvent.Unknown,
 					InformationType.Warning);
 			}
 

@@ -28,14 +28,14 @@ namespace MSSqlServerBackup.Workflow.Services.Impl
         {
             switch (ex)
             {
-                case UploadCancelledByUserException exc: reason = IssueReason.CancelledByUser; break;
-                case NoBackupPermissionException exc: reason = IssueReason.AccessError; break;
-                case ServerConectionFailedException exc: reason = IssueReason.ConnectionError; break;
-                case DatabaseNotFoundException exc: reason = IssueReason.DatabaseDoesntExist; break;
+                case UploadCancelledByUserException exc: reason = IssueReason.UserCanceled; break;
+                case NoBackupPermissionException exc: reason = IssueReason.NoBackupPrivileges; break;
+                case ServerConectionFailedException exc: reason = IssueReason.DatabaseConnection; break;
+                case DatabaseNotFoundException exc: reason = IssueReason.DatabaseNotFound; break;
                 // Both authentication exceptions map to the same reason.
                 case SqlServerAuthenticationException _:
-                case PostgresServerConnectionException _: reason = IssueReason.ConnectionAuthenticationError; break;
-                case ServerConnectionCertificateException exc: reason = IssueReason.ConnectionCertigicateHostnameMismatch; break;
+                case PostgresServerConnectionException _: reason = IssueReason.DatabaseAuthenticationProblem; break;
+                case ServerConnectionCertificateException exc: reason = IssueReason.DatabaseCertificateProblem; break;
                 // Returning false lets the caller try the next category.
                 default: reason = IssueReason.UnknownProblem; return false;
             }
@@ -48,21 +48,21 @@ namespace MSSqlServerBackup.Workflow.Services.Impl
             {
                 /* SQL Server exceptions */
                 case DifferentialBackupFailedException exc: reason = IssueReason.DifferentialBackupFailed; break;
-                case TemporaryDirectoryNotExistsException exc: reason = IssueReason.TemporaryDirectoryNotAccessible; break;
-                case OutOfTempSpaceException exc: reason = IssueReason.NotEnoughSpaceOnTempDirectory; break;
-                case DatabaseIsOfflineException exc: reason = IssueReason.DatabaseIsOfflineError; break;
-                case TransactionLogMissingLastFullBackupException exc: reason = IssueReason.BackupFailedNoLastFull; break;
-                case InvalidRecoveryModelForDatabaseException exc: reason = IssueReason.BackupFailedWrongModel; break;
-                case TransactionLogLastFullBackupIncorrectFormatException exc: reason = IssueReason.BackupFailedLastFullWrongFormat; break;
-                case TransactionLogIntegrityFailureException exc: reason = IssueReason.BackupFailedNotConsistent; break;
-                case DatabaseIsInTheMiddleOfRestoreException exc: reason = IssueReason.DatabaseInRestoreError; break;
+                case TemporaryDirectoryNotExistsException exc: reason = IssueReason.TemporaryDirectoryNotExists; break;
+                case OutOfTempSpaceException exc: reason = IssueReason.DiscOutOfSpace; break;
+                case DatabaseIsOfflineException exc: reason = IssueReason.DatabaseIsOffline; break;
+                case TransactionLogMissingLastFullBackupException exc: reason = IssueReason.TransactionLogMissingLastFullBackup; break;
+                case InvalidRecoveryModelForDatabaseException exc: reason = IssueReason.InvalidRecoveryModelForDatabase; break;
+                case TransactionLogLastFullBackupIncorrectFormatException exc: reason = IssueReason.TransactionLogLastFullBackupIncorrectFormat; break;
+                case TransactionLogIntegrityFailureException exc: reason = IssueReason.TransactionLogIntegrityFailure; break;
+                case DatabaseIsInTheMiddleOfRestoreException exc: reason = IssueReason.DatabaseIsInTheMiddleOfRestore; break;
                 // Any UnauthorizedAccessException is reported as a local path access error,
                 // whatever its source.
-                case UnauthorizedAccessException exc: reason = IssueReason.LocalPathAccessError; break;
-                case DatabaseIsDamagedException exc: reason = IssueReason.BackupFailedDatabaseCorrupted; break;
-                case SynchDatabaseIsLockedException exc: reason = IssueReason.SynchDatabaseIsLockedException; break;
-                case System.Data.SQLite.SQLiteException exc: reason = IssueReason.SQLiteErrorOccured; break;
-                case DatabaseServerProblemException exc: reason = IssueReason.SQlServerProblem; break;
+                case UnauthorizedAccessException exc: reason = IssueReason.FileAccessError; break;
+                case DatabaseIsDamagedException exc: reason = IssueReason.DatabaseIsDamaged; break;
+                case SynchDatabaseIsLockedException exc: reason = IssueReason.SynchDatabaseIsLocked; break;
+                case System.Data.SQLite.SQLiteException exc: reason = IssueReason.SynchDatabaseProblem; break;
+                case DatabaseServerProblemException exc: reason = IssueReason.DatabaseServerProblem; break;
 
                 default: reason = IssueReason.UnknownProblem; return false;
             }
@@ -73,12 +73,12 @@ namespace MSSqlServerBackup.Workflow.Services.Impl
         {
             switch (ex)
             {
-                case ServerDoesNotSupportSslException exc: reason = IssueReason.ServerDoesntSupportSSL; break;
-                // Matched, so the search stops, yet the reason stays None.
+                case ServerDoesNotSupportSslException exc: reason = IssueReason.ServerDoesNotSupportSslException; break;
+                // Matched, so the search stops, yet the reason stays UnknownProblem.
                 case PostgresUnknownDumpProcessException exc: reason = IssueReason.UnknownProblem; break;
-                case DataBaseNotFoundException exc: reason = IssueReason.DatabaseDoesntExist; break;
-                case InvalidCredentialException exc: reason = IssueReason.ConnectionAuthenticationError; break;
-                case PostgresDumpFilesMissingException exc: reason = IssueReason.BackupFailedSomeFilesMissing; break;
+                case DataBaseNotFoundException exc: reason = IssueReason.DatabaseNotFound; break;
+                case InvalidCredentialException exc: reason = IssueReason.DatabaseAuthenticationProblem; break;
+                case PostgresDumpFilesMissingException exc: reason = IssueReason.PostgresDumpFilesMissing; break;
                 case PostgresServerVersionNotSupportedException exc: reason = IssueReason.PostgresServerVersionNotSupported; break;
 
                 default: reason = IssueReason.UnknownProblem; return false;

@@ -13,7 +13,7 @@ namespace MSSqlServerBackup.Workflow.Services.Interfaces
             {
                 DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.DoFull,
                 DifferentialBackupsCount = 2,
-                Type = DBBackupOptions.DBBackupType.FULL
+                Type = DBBackupOptions.DBBackupType.Full
             };
         }
     }

@@ -53,16 +53,16 @@ namespace MSSqlServerBackup.Workflow.Services.Interfaces
 
             switch (action)
             {
-                case TaskControlAction.UserCancelled:
+                case TaskControlAction.Cancel:
                     backupTaskActionTokens.Cancel();
                     break;
-                case TaskControlAction.NetworkErrorsLimitReached:
+                case TaskControlAction.NetworkCancel:
                     backupTaskActionTokens.Cancel(CancelBackupReason.NetworkLimitExceeded);
                     break;
-                case TaskControlAction.UserPaused:
+                case TaskControlAction.Pause:
                     backupTaskActionTokens.Pause();
                     break;
-                case TaskControlAction.UserResumed:
+                case TaskControlAction.Resume:
                     backupTaskActionTokens.Resume();
                     break;
             }
