@@ -1716,8 +1716,8 @@ namespace MSSqlServerBackup
         {
             // Hitting the limit is only a warning when the task already had backups. With zero
             // backups it is a failure.
-            action.SetState(initialBackupTasksCount > 0 ? new StatusOutcome(Status.StatusOutcome.Warning, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.FeatureLimitReachedException)
-                                : new StatusOutcome(Status.StatusOutcome.Failed, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.FeatureLimitReachedException));
+            action.SetState(initialBackupTasksCount > 0 ? new StatusOutcome(Status.StatusOutcome.Warning, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.DatabasesLimitReached)
+                                : new StatusOutcome(Status.StatusOutcome.Failed, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.DatabasesLimitReached));
 
             monitor.FeatureLimitReachedExceptionOccurred = true;
 

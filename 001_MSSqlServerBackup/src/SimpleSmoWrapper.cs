@@ -418,7 +418,7 @@ namespace MSSqlServerBackup
                 rs.SqlRestoreAsync(srv);
 
                 // sprawdzenie canceletion token source
-                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.Executing)
+                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.InProgress)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
                 }
@@ -472,7 +472,7 @@ namespace MSSqlServerBackup
                 rs.SqlRestoreAsync(srv);
 
                 //sprawdzenie canceletion token source
-                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.Executing)
+                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.InProgress)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
                 }
@@ -530,7 +530,7 @@ namespace MSSqlServerBackup
                 rs.SqlRestoreAsync(srv);
 
                 //sprawdzenie canceletion token source
-                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.Executing)
+                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.InProgress)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
                 }

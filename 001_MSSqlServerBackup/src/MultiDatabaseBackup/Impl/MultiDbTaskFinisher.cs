@@ -132,7 +132,7 @@ public class MultiDbTaskFinisher
             return null;
         }
 
-        return TaskLevelBackupIssue.Warning(IssueReason.TaskCanceled);
+        return TaskLevelBackupIssue.Warning(IssueReason.UserCanceled);
     }
 
     private PostgresConfigApiModel? CreatePostgresConfigApiModelIfNeeded()

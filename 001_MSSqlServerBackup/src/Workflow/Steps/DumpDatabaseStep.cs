@@ -123,7 +123,7 @@ public class DumpDatabaseStep : IStepBody
         }
         catch (DatabaseBackupException)
         {
-            SendError(StateEvent.IssueReason.DumpingDatabaseProcess);
+            SendError(StateEvent.IssueReason.UnknownProblem);
             throw;
         }
         catch (UploadCancelledByUserException ex)
@@ -133,7 +133,7 @@ public class DumpDatabaseStep : IStepBody
         }
         catch (DatabaseNotFoundException ex)
         {
-            throw GenerateBackupException(ex, StateEvent.IssueReason.DatabaseNotFoundOnSqlService,
+            throw GenerateBackupException(ex, StateEvent.IssueReason.DatabaseNotFound,
                 BackupEvent.DatabaseNotFoundOnSqlService);
         }
         catch (OutOfTempSpaceException ex)
@@ -143,7 +143,7 @@ public class DumpDatabaseStep : IStepBody
         }
         catch (TransferGroupNotFoundException ex)
         {
-            throw GenerateBackupException(ex, StateEvent.IssueReason.DumpingDatabaseProcess,
+            throw GenerateBackupException(ex, StateEvent.IssueReason.UnknownProblem,
                 BackupEvent.TransferGroupNotFound);
         }
         catch (DifferentialBackupFailedException ex)
@@ -392,7 +392,7 @@ public class DumpDatabaseStep : IStepBody
     private static StateEvent.IssueReason GetForcingFullBackupIssueReason(DBBackupType backupType)
     {
         // Every forced type other than a transaction log is reported as a differential failure.
-        return backupType == DBBackupType.TranscationalLog ? StateEvent.IssueReason.FullForcingBecauseOfTransactionalLogNotYetTakenFullBackup : StateEvent.IssueReason.DifferentialBackupFailed;
+        return backupType == DBBackupType.TranscationalLog ? StateEvent.IssueReason.ForcingFullBackup : StateEvent.IssueReason.DifferentialBackupFailed;
     }
 
 

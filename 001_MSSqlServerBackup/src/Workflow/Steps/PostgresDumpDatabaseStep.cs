@@ -99,12 +99,12 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             catch (UploadCancelledByUserException ex)
             {
-                MarkError(info, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureUserHasCancelledUpload);
+                MarkError(info, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.UserCanceled);
                 throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Cancelled, ex);
             }
             catch (CoreStructure.RestoreServices.Exceptions.DataBaseNotFoundException ex)
             {
-                MarkError(info, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureDatabaseNotFound);
+                MarkError(info, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.DatabaseNotFound);
                 throw new DatabaseBackupException(BackupEvent.BackupStepFinished_DatabaseNotFound, ex);
             }
             catch (Exception ex)

@@ -173,8 +173,8 @@ namespace MSSqlServerBackup.Workflow.Steps
             // UploadCancelledByNetworkErrorsException. That type maps to the waiting-time reason.
             IssueReason issueReason =
                 ex is UploadCancelledByUserException
-                    ? IssueReason.EVENT_CANCELLED_BY_USER
-                    : IssueReason.UPLOAD_TAKES_TOO_MUCH_WAITING_TIME_TO_BECOME_AVAILABLE;
+                    ? IssueReason.UserCanceled
+                    : IssueReason.NetworkCanceled;
 
             UpdateTaskStateWithIssueReasonError(issueReason);
         }
@@ -216,7 +216,7 @@ namespace MSSqlServerBackup.Workflow.Steps
         {
             // Only connection opening or loss counts as a cloud connection failure. Every other
             // error is recorded as UNDEFINED.
-            return IsConnectionIssue(ex) ? IssueReason.ConnectionToCloudProvidersFailed : IssueReason.UNDEFINED;
+            return IsConnectionIssue(ex) ? IssueReason.CommunicationWithServicesProblem : IssueReason.UnknownProblem;
         }
 
         private bool IsConnectionIssue(Exception ex)

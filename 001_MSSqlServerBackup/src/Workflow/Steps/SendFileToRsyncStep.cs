@@ -203,7 +203,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             catch (MSSqlServerBackup.Exceptions.UploadCancelledByNetworkErrorsException  ex)
             {
                 
-                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureNetworkError);
+                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.NoInternetConnection);
                 _logger.Error("{message} {processId}", "Rsync has been stopped due to network error", ProcessId);                
                 throw new DatabaseBackupException(BackupEvent.BackupStepFinished_RsyncSendingStepFailed_NetworkError, ex);
             } 
@@ -214,7 +214,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             catch (EncryptionKeyNotFound ex)
             {
-                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureEncryptionKeyAssigmentFail);
+                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.NoEncryptionKey);
                 _logger.Info("{message} {processId}", "Rsync: encryption key not found: {@message}", ProcessId);                
                 throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Failed, ex);
             }
@@ -233,7 +233,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                     "{message} {processId}", "Rsync: Path to file {path} already being used, is this backup already running", ProcessId,
                     DumpFileData);   
                     
-                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureFileChangedOrOccupied);
+                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.FileLocked);
                 throw new DatabaseBackupException(BackupEvent.BackupStepFinished_SourceFileAlreadyLocked, ex);
             }
             catch (Exception ex)

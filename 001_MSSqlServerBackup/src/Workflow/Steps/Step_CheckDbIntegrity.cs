@@ -92,7 +92,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             {
                 // Cancellation is reported under the Cancelled action type rather than
                 // DbIntegrityCheck, so it is not shown as a failed check.
-                MarkError(IssueReason.Cancelled, ActionType.TypeName.Cancelled);
+                MarkError(IssueReason.UserCanceled, ActionType.TypeName.Cancelled);
                 throw new DatabaseBackupException(BackupEvent.BackupCanceled, exc);
             }
             catch (DatabaseNotFoundException exc)
@@ -211,8 +211,8 @@ namespace MSSqlServerBackup.Workflow.Steps
             var backupInformationHandler = _backupInformationWriterFactory.GetWriter(BackupInformation);
 
             // SQL errors that map to a known reason keep it; anything else falls back to
-            // IntegrityCheckError.
-            var reason = SqlExceptionChecker.DetermineIssueReasonForException(exc) ?? IssueReason.IntegrityCheckError;
+            // DatabaseIsDamaged.
+            var reason = SqlExceptionChecker.DetermineIssueReasonForException(exc) ?? IssueReason.DatabaseIsDamaged;
 
             // A missing database is recorded as its own warning, so it is not counted as a corrupt
             // database.

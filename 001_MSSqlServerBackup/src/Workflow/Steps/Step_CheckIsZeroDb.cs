@@ -128,8 +128,8 @@ namespace MSSqlServerBackup.Workflow.Steps
             {
                 // Goes through ReportIssue so a failing sender is logged instead of replacing the
                 // cancellation exception.
-                ReportIssue(IssueReason.Cancelled, () =>
-                    _errorOrWarningSender.MarkError(TransferGroupId, IssueReason.Cancelled, ActionType.TypeName.Cancelled));
+                ReportIssue(IssueReason.UserCanceled, () =>
+                    _errorOrWarningSender.MarkError(TransferGroupId, IssueReason.UserCanceled, ActionType.TypeName.Cancelled));
                 
                 throw new DatabaseBackupException(BackupEvent.BackupCanceled, exc);
             }
@@ -295,7 +295,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 
             // Monitor report first, so _issueAlreadyReported is set before the throw reaches
             // RunAsync.
-            ReportIssueToMonitor(IssueReason.DbIsZero);
+            ReportIssueToMonitor(IssueReason.DatabaseIsZero);
             InformWarning(BackupEvent.DatabaseIsZero);
             
             throw new DatabaseIsZeroException(CymevelBackupTask?.DatabaseName);
@@ -322,7 +322,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             var issueReason = 
                 SqlExceptionChecker.DetermineIssueReasonForException(ex.InnerException)
                 ?? DeterminePostgresIssueReason(ex.InnerException)
-                ?? IssueReason.DbIsZeroError;
+                ?? IssueReason.DbIsZeroCheckError;
             
             ReportIssueToMonitor(issueReason);
 
@@ -374,7 +374,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                 CymevelBackupTask?.DatabaseName,
                 ProcessId);
 
-            ReportIssueToMonitor(IssueReason.NoAccess);
+            ReportIssueToMonitor(IssueReason.NoBackupPrivileges);
             // Records the DatabaseIsZero event as the warning for missing permissions.
             InformWarning(BackupEvent.DatabaseIsZero);
 

@@ -154,10 +154,10 @@ namespace MSSqlServerBackup.Workflow.Steps
 		{
 			return ex switch
 			{
-				LocalBackupAccessDeniedException => IssueReason.LocalBackupPermissionDenied,
+				LocalBackupAccessDeniedException => IssueReason.LocalBackupAccessDenied,
 				LocalBackupDiskFullException => IssueReason.LocalBackupDiskFull,
-				LocalBackupPathNotFoundException => IssueReason.LocalBackupFilePathNotFoundException,
-				_ => IssueReason.LocalBackupFileCopyFailed
+				LocalBackupPathNotFoundException => IssueReason.LocalBackupPathNotFound,
+				_ => IssueReason.LocalBackupCopyError
 			};
 		}
 	}
