@@ -7,13 +7,16 @@ using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
 using CoreStructure.MultiDatabaseBackup.Models;
+using CoreStructure.PostgreSQLBackup.Exceptions;
 using Microsoft.SqlServer.Management.Smo;
 using MSSqlServerBackup;
 using MSSqlServerBackup.BackupConfiguration;
 using MSSqlServerBackup.Exceptions;
 using MSSqlServerBackup.FileCompression;
 using MSSqlServerBackup.Services;
+using MSSqlServerBackup.Workflow.Services.Impl;
 using MSSqlServerBackup.Workflow.Steps;
+using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using NLog;
 using PostgreSQLBackup.Helpers;
 using Xunit;
@@ -87,6 +90,21 @@ namespace Tests.DbBackup
             Assert.Equal(100m, data.LastCheckpointLsn);
             Assert.Equal(150m, data.CheckpointLsnForDifferentialBackup);
             Assert.Equal(3u, task.IncrementalBackupsAmountSinceLastFull);
+        }
+
+        [Fact]
+        public void FailedBackup_IsReportedWithTheIssueReasonOfItsException()
+        {
+            IssueReason Reason(Exception ex) => BackupExceptionHandler.DecideIssueReasonForException(ex);
+
+            Assert.Equal(IssueReason.UserCanceled, Reason(new RsyncCommunication.UploadCancelledByUserException()));
+            Assert.Equal(IssueReason.NoBackupPrivileges, Reason(new NoBackupPermissionException("denied")));
+            Assert.Equal(IssueReason.DifferentialBackupFailed, Reason(new DifferentialBackupFailedException()));
+            Assert.Equal(IssueReason.DatabaseIsOffline, Reason(new DatabaseIsOfflineException()));
+            Assert.Equal(IssueReason.FileAccessError, Reason(new UnauthorizedAccessException()));
+            Assert.Equal(IssueReason.PostgresDumpFilesMissing, Reason(new PostgresDumpFilesMissingException()));
+            Assert.Equal(IssueReason.UnknownProblem, Reason(new PostgresUnknownDumpProcessException("pg_dump crashed")));
+            Assert.Equal(IssueReason.UnknownProblem, Reason(new InvalidOperationException()));
         }
 
         [Fact]
