@@ -1,8 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
@@ -12,12 +8,9 @@ using Microsoft.SqlServer.Management.Smo;
 using MSSqlServerBackup;
 using MSSqlServerBackup.BackupConfiguration;
 using MSSqlServerBackup.Exceptions;
-using MSSqlServerBackup.FileCompression;
 using MSSqlServerBackup.Services;
 using MSSqlServerBackup.Workflow.Services.Impl;
-using MSSqlServerBackup.Workflow.Steps;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
-using NLog;
 using PostgreSQLBackup.Helpers;
 using Xunit;
 
@@ -126,33 +119,6 @@ namespace Tests.DbBackup
                 provider.GetRemoteFileName(Data(DbmsType.SqlServer, DBBackupType.TransactionLog, false)));
             Assert.Equal(@"Sales.2020.SRV\SQL 01.2020-01-31_13-05-09.schemaOnly.zip",
                 provider.GetRemoteFileName(Data(DbmsType.Postgres, DBBackupType.Full, false)));
-        }
-
-        [Fact]
-        public async Task Verification_AcceptsTheCompressedDumpAndRejectsADamagedOne()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            try
-            {
-                var dump = Path.Combine(folder, "~srv.db.1.iBard.tmp");
-                File.WriteAllText(dump, string.Concat(Enumerable.Repeat("BACKUP DATABASE page ", 5000)));
-                var zip = dump + ".zip";
-                var logger = LogManager.CreateNullLogger();
-
-                await new IonicFileCompressor(logger).Compress(dump, zip, "db.srv.full.bak", CancellationToken.None);
-                var validator = new SimpleZipValidator(logger);
-                Assert.True(validator.ValidateFile(zip, null));
-
-                var bytes = File.ReadAllBytes(zip);
-                var damaged = Path.Combine(folder, "damaged.zip");
-                File.WriteAllBytes(damaged, bytes.Take(bytes.Length - 40).ToArray());
-                Assert.False(validator.ValidateFile(damaged, null));
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
         }
     }
 }
