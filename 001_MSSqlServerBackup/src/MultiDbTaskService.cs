@@ -24,7 +24,6 @@ using static CoreStructure.MultiBackupTask.State.Model.BackupAction;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBacup;
-using CoreStructure.MultiDatabaseBackup.CommunicationTasksIds;
 using CoreStructure.MultiDatabaseBackup.ExceptionsAndErrorHandling;
 using CoreStructure.MultiTaskTransferInformation.Interface;
 using CoreStructure.TaskScheduler.Exceptions;

@@ -8,7 +8,6 @@ using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
-using CoreStructure.HighLevel.Connection;
 using CoreStructure.HighLevelLogic.Settings;
 using CoreStructure.MSSqlServerBackup;
 using CoreStructure.MultiDatabaseBackup;

@@ -1,7 +1,6 @@
 using System.IO;
 using ApiControllers;
 using CoreStructure.MultiDatabaseBackup.Models;
-using CoreStructure.Services;
 using CoreStructure.TaskScheduler;
 using SynchDb;
 using MSSqlServerBackup.BackupConfiguration;

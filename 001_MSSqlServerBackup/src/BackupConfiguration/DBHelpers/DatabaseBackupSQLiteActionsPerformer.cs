@@ -1,6 +1,5 @@
 namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
 {
-    using CoreStructure.DatabaseBackup;
     using CoreStructure.FunctionalSubsystems.DatabaseBackup;
     using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
     using DatabaseCommon.Schedule;

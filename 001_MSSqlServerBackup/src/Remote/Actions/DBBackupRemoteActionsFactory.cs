@@ -4,7 +4,6 @@ using Communication.PublicApi;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.Crypt;
 using CoreStructure.RemoteCommunication;
-using CoreStructure.RemoteCommunication.Actions.Download;
 using CoreStructure.RemoteCommunication.Actions.Upload;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using Helpers;

@@ -1,4 +1,3 @@
-using CoreStructure.JSonHandling.JSONProviderFactories;
 using RsyncCommunication.Actions;
 
 namespace MSSqlServerBackup.Remote.Actions;

@@ -1,13 +1,11 @@
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.HighLevel;
 using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;
-using CoreStructure.Logic;
 using CoreStructure.MultiDatabaseBackup.Models;
 using CoreStructure.TransferTasksManagement;
 using BackupManagement;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
-using CoreStructure.Helpers.Logging;
 using CoreStructure;
 using System;
 

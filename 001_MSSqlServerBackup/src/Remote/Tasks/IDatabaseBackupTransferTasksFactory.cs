@@ -3,7 +3,6 @@ using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Models;
 using CoreStructure.TransferTasksManagement;
-using CoreStructure.FunctionalSubsystems.RsyncService;
 using CoreStructure;
 
 namespace MSSqlServerBackup.Remote.Tasks

@@ -3,7 +3,6 @@ using CoreStructure.MultiDatabaseBackup.Helpers;
 using CoreStructure.MultiDatabaseBackup.Models;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.TaskScheduler;
-using GarraNia.Path;
 using MSSqlServerBackup.BackupConfiguration;
 using Newtonsoft.Json;
 using System;

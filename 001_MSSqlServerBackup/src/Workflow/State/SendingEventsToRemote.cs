@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using CoreStructure.MSSqlServerBackup.Workflow.Activities;
-using CoreStructure.MSSqlServerBackup.Workflow.State;
 
 namespace MSSqlServerBackup.Workflow.State
 {

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using CoreStructure.MSSqlServerBackup.Workflow.State;
 
 namespace MSSqlServerBackup.Workflow.State
 {

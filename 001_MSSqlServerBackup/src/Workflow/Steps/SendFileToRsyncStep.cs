@@ -11,7 +11,6 @@ using CoreStructure.MultiTaskTransferInformation.Interface;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.RemoteCommunication.Rsync;
 using CoreStructure.TransferTasksManagement;
-using CoreStructure.TransferTasksManagement.Exceptions;
 using GarraNia.Paths;
 using MSSqlServerBackup.BackupConfiguration;
 using MSSqlServerBackup.Exceptions;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Communication.BackupTasks;
-using CoreStructure.MSSqlServerBackup.Workflow.State;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
 using MSSqlServerBackup.Workflow.State;
 using SynchDb;

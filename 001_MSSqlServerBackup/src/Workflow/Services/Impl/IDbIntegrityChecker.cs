@@ -1,4 +1,3 @@
-using CoreStructure.Database.Remote;
 using Microsoft.SqlServer.Management.Smo;
 using NLog;
 using System.Threading;

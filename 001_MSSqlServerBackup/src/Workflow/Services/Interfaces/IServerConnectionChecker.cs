@@ -2,7 +2,6 @@ using CoreStructure;
 using CoreStructure.MSSqlServerBackup;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
-using CoreStructure.Security;
 using WorkflowCore.Models;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
