@@ -6,6 +6,7 @@ namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
     using DbCommonTools;
     using Helpers;
     using MSSqlServerBackup.Exceptions;
+    using Languages;
     using NLog;
     using System;
     using System.Collections.Generic;

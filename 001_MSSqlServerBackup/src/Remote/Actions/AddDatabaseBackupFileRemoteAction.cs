@@ -51,13 +51,13 @@ namespace MSSqlServerBackup.Remote.Actions
             switch (backupType)
             {
                 case DatabaseBackupType.Differential:
-                    Type = PackageTypeOfDatabaseBackupType.Differential;
+                    Type = PackageTypeOfDatabaseBackupType.Incremental;
                     break;
                 case DatabaseBackupType.Full:
                     Type = PackageTypeOfDatabaseBackupType.Full;
                     break;
-                case DatabaseBackupType.Log:
-                    Type = PackageTypeOfDatabaseBackupType.Log;
+                case DatabaseBackupType.TransactionLog:
+                    Type = PackageTypeOfDatabaseBackupType.TransactionLog;
                     break;
                 default:
                     throw new ArgumentException("Unknown backup type");

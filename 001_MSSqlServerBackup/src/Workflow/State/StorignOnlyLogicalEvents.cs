@@ -17,7 +17,7 @@ namespace MSSqlServerBackup.Workflow.State
 
 		public Task Store(DatabaseBackupProcessInformation information)
 		{
-			if (information.InformationType != InformationType.Technical)
+			if (information.InformationType != InformationType.TechnicalReason)
 			{
 				return _inner.Store(information);
 			}

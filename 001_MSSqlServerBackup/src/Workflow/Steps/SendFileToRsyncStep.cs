@@ -23,7 +23,7 @@ using RsyncCommunication;
 using WorkflowCore.Interface;
 using WorkflowCore.Models;
 using SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupServices;
-using DatabaseBackupException = MSSqlServerBackup.Exceptions.DatabaseBackupException;
+using DatabaseBackupException = MSSqlServerBackup.Workflow.Steps.DatabaseBackupException;
 using MSSqlServerBackup.Remote.Tasks;
 
 namespace MSSqlServerBackup.Workflow.Steps
