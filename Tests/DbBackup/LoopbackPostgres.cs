@@ -44,6 +44,6 @@ namespace Tests.DbBackup
         }
 
         public static void DropDatabase(string name) =>
-            Execute("postgres", $"DROP DATABASE IF EXISTS \"{name}\"");
+            Execute("postgres", $"DROP DATABASE IF EXISTS \"{name}\" WITH (FORCE)");
     }
 }

@@ -15,6 +15,7 @@ using CoreStructure.RestoreServices.Exceptions;
 using CoreStructure.TransferTasksManagement;
 using MSSqlServerBackup;
 using MSSqlServerBackup.BackupConfiguration;
+using MSSqlServerBackup.Exceptions;
 using NLog;
 using PostgreSQLBackup;
 using PostgreSQLBackup.Helpers;
@@ -141,6 +142,31 @@ namespace Tests.DbBackup
             {
                 LoopbackPostgres.DropDatabase(source);
                 if (Directory.Exists(temp)) Directory.Delete(temp, true);
+            }
+        }
+
+        [Fact]
+        public async Task ZeroCheck_TellsAnEmptyDatabaseFromOneWithTablesAndReportsAMissingOne()
+        {
+            var database = LoopbackPostgres.CreateDatabase("dbbackup_zero");
+            try
+            {
+                var checker = new PostgresIsZeroDbChecker(Logger, new OneCredential(), new PostgreSQLQueryExecutor());
+                var info = Info(PostgresBackupFormat.Custom);
+
+                Assert.True(await checker.IsZeroDatabase(database, 7, info, "p1", CancellationToken.None));
+                LoopbackPostgres.Execute(database, "CREATE TABLE orders (id int)");
+                Assert.False(await checker.IsZeroDatabase(database, 7, info, "p1", CancellationToken.None));
+
+                var missing = await Assert.ThrowsAsync<DbIsZeroCheckException>(() =>
+                    checker.IsZeroDatabase(database + "_missing", 7, info, "p1", CancellationToken.None));
+                Assert.IsType<DataBaseNotFoundException>(missing.InnerException);
+                await Assert.ThrowsAsync<DbIsZeroCheckException>(() =>
+                    checker.IsZeroDatabase(database, 8, info, "p1", CancellationToken.None));
+            }
+            finally
+            {
+                LoopbackPostgres.DropDatabase(database);
             }
         }
     }
