@@ -7,6 +7,7 @@ using CoreStructure.HighLevelLogic.Schedules;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.MultiBackupTask.State.Model;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
+using ITransferInfo = CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo;
 using CoreStructure.MultiTaskTransferInformation.Model;
 using CoreStructure.Serialization;
 using Newtonsoft.Json;
@@ -130,12 +131,12 @@ namespace MSSqlServerBackup.Services
             // Finished uploads are checked first and clear the active item. A finished upload is
             // certain to have stopped, while a new upload may not be reported as running yet.
             // Despite its name, this variable holds finished uploads, not running ones.
-            var currentlyRunningUploads = actions.Where(a => a.Type.Name == BackupAction.ActionType.TypeName.TransferToRemoteMachine && a.State.Status.Type == Status.StatusType.Finished);
+            var currentlyRunningUploads = actions.Where(a => a.Type.Name == BackupAction.ActionType.TypeName.FileUpload && a.State.Status.Type == Status.StatusType.Completed);
             if (currentlyRunningUploads.Any()) //sprawdzamy w taki sposob, bo napewno wiemy, co przestalo juz wysylac, w tym czasie ktos inny moze nie zdazyc wyslac pierwszy
             {
                 _activeItemProcessId = null;
             }
-            var activeUploads = actions.Where(a => a.Type.Name == BackupAction.ActionType.TypeName.TransferToRemoteMachine && a.State.Status.Type == Status.StatusType.InProgress).ToList();
+            var activeUploads = actions.Where(a => a.Type.Name == BackupAction.ActionType.TypeName.FileUpload && a.State.Status.Type == Status.StatusType.Active).ToList();
             if (activeUploads.Count > 1)
             {
                 _logger.Warn("{message} {concurrentUploadsCount}", "few concurrent uploads", activeUploads.Count);
@@ -210,7 +211,7 @@ namespace MSSqlServerBackup.Services
         {
             // Counts finished items out of all reported items. For example, 3 finished out of 5
             // items gives Value 3 and Max 5.
-            var progress = new Progress { Value = Items.Count(x => x.Status.Type == Status.StatusType.Finished), Max = Items.Count, Unit = Progress.ProgressUnit.Items };
+            var progress = new Progress { Value = Items.Count(x => x.Status.Type == Status.StatusType.Completed), Max = Items.Count, Unit = Progress.ProgressUnit.Item };
             return new BackupMinorState(progress, GetActionOutcomeCounts());
         }
 
@@ -268,7 +269,7 @@ namespace MSSqlServerBackup.Services
             {
                 DoExtendState(stateAddedBackups);
 
-                StateChanged(new TriggerUpdateAction(UpdateType.ListChanged));
+                StateChanged(new TriggerUpdateAction(UpdateType.SendAllItemsMajor));
             }
         }
 
