@@ -7,7 +7,7 @@ namespace MSSqlServerBackup.Remote.Actions
     /// <summary>
     /// Disposable remote actions; callers must dispose of each one after use.
     /// </summary>
-    public interface ISetUpDatabaseBackupRemoteAction : IRemoteAction, IDisposable
+    public partial interface ISetUpDatabaseBackupRemoteAction : IRemoteAction, IDisposable
     {
         string ServerName { get; }
         string DatabaseName { get; }
@@ -23,7 +23,7 @@ namespace MSSqlServerBackup.Remote.Actions
         ulong DatabaseBackupId { get; }
         uint MaxBackupLimit { get; }
     }
-    public interface IRemoveDatabaseBackupRemoteAction : IRemoteAction, IDisposable
+    public partial interface IRemoveDatabaseBackupRemoteAction : IRemoteAction, IDisposable
     {
         ulong DatabaseBackupId { get; }
     }

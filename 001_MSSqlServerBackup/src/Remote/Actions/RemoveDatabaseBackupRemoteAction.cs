@@ -10,9 +10,8 @@ namespace MSSqlServerBackup.Remote.Actions
     /// <summary>
     /// Remote action that deletes one backup on the server by its id.
     /// </summary>
-    public interface IRemoveDatabaseBackupRemoteAction : CoreStructure.RemoteCommunication.Rsync.IRemoteAction
+    public partial interface IRemoveDatabaseBackupRemoteAction : CoreStructure.RemoteCommunication.Rsync.IRemoteAction
     {
-        ulong DatabaseBackupId { get; }
     }
 
     class RemoveDatabaseBackupRemoteAction : RSyncRemoteAction, IRemoveDatabaseBackupRemoteAction

@@ -7,14 +7,10 @@ using RSyncLib.DataPackages.InitTaskPackages.SQLBackupPackages;
 
 namespace MSSqlServerBackup.Remote.Actions
 {
-    interface ISetUpDatabaseBackupRemoteAction : CoreStructure.RemoteCommunication.Rsync.IRemoteAction
+    partial interface ISetUpDatabaseBackupRemoteAction : CoreStructure.RemoteCommunication.Rsync.IRemoteAction
     {
-        string ServerName { get; }
-        string DatabaseName { get; }
         string Sid { get; }
-        uint MaxBackupsAmountOnServer { get; }
         string ScheduleName { get; }
-        long DatabaseBackupId { get; }
     }
 
     /// <summary>
