@@ -3,6 +3,7 @@ using NLog;
 using System.Data;
 using System.Linq;
 using Microsoft.SqlServer.Management.Smo;
+using AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -223,7 +224,7 @@ namespace MSSqlServerBackup
 
                 // Set only after the backup description is built, so failures while connecting or
                 // building leave the earlier status in place.
-                transferGroup.Status = TransferGroupDetailedStatus.DatabaseBackupInProgress;
+                transferGroup.Status = TransferGroupDetailedStatus.MakingDump;
 
                 try
                 {
@@ -369,7 +370,7 @@ namespace MSSqlServerBackup
         {
             DbBackupParams conn;
             
-            if (task.AuthenticationType == AuthenticationType.WindowsUserIntegration)
+            if (task.AuthenticationType == AuthenticationType.WindowsNT)
             {                
                 // Windows integration uses stored credentials. CredentialsId must have a value, or
                 // reading Value throws. Other authentication types pass a null user and password.
@@ -417,7 +418,7 @@ namespace MSSqlServerBackup
                 rs.SqlRestoreAsync(srv);
 
                 // sprawdzenie canceletion token source
-                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.Executing)
+                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.InProgress)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
                 }
@@ -471,7 +472,7 @@ namespace MSSqlServerBackup
                 rs.SqlRestoreAsync(srv);
 
                 //sprawdzenie canceletion token source
-                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.Executing)
+                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.InProgress)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
                 }
@@ -529,7 +530,7 @@ namespace MSSqlServerBackup
                 rs.SqlRestoreAsync(srv);
 
                 //sprawdzenie canceletion token source
-                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.Executing)
+                while (rs.AsyncStatus.ExecutionStatus == ExecutionStatus.InProgress)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
                 }
@@ -553,8 +554,8 @@ namespace MSSqlServerBackup
 
         public bool CheckDb(ServerConnectionInfo server, string databaseName)
         {
-            // Connects with the stored login unless the authentication type is None.
-            Server dbServer = server.AuthenticationType == AuthenticationType.None ? _sqlServerConnector.ConnectToServer(server.SelectedServer, false) : _sqlServerConnector.ConnectToServer(server.SelectedServer, server.Login, server.Password, false);
+            // Connects with the stored login unless the authentication type is WindowsNT.
+            Server dbServer = server.AuthenticationType == AuthenticationType.WindowsNT ? _sqlServerConnector.ConnectToServer(server.SelectedServer, false) : _sqlServerConnector.ConnectToServer(server.SelectedServer, server.Login, server.Password, false);
 
             try
             {
@@ -634,11 +635,11 @@ namespace MSSqlServerBackup
 
         /// <summary>
         /// Opens a new connection on each call, using the login only when the authentication type
-        /// is not None.
+        /// is not WindowsNT.
         /// </summary>
         private Server GetServer(ServerConnectionInfo connectionInfo)
         {
-            Server result = connectionInfo.AuthenticationType == AuthenticationType.None ? 
+            Server result = connectionInfo.AuthenticationType == AuthenticationType.WindowsNT ? 
                         _sqlServerConnector.ConnectToServer(connectionInfo.SelectedServer, false) :
                         _sqlServerConnector.ConnectToServer(connectionInfo.SelectedServer, connectionInfo.Login, connectionInfo.Password, false);
 

@@ -7,6 +7,7 @@ using MSSqlServerBackup.Exceptions;
 using MSSqlServerBackup.MSSqlServerDbFacade;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
+using AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType;
 using NLog;
 
 namespace MSSqlServerBackup.Services
@@ -79,7 +80,7 @@ namespace MSSqlServerBackup.Services
             SetupServerConnectionTimeout(server);
 
             // The permission fix runs only for Windows account authentication.
-            if (taskConfiguration.AuthenticationType != AuthenticationType.WindowsAccountType)
+            if (taskConfiguration.AuthenticationType != AuthenticationType.WindowsNT)
                 return;
             
             await TryToFixPermissions(server, cancellationToken);

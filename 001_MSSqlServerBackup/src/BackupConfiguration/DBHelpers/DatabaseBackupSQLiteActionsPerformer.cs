@@ -1,12 +1,12 @@
 namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
 {
-    using CoreStructure.DatabaseBackup;
     using CoreStructure.FunctionalSubsystems.DatabaseBackup;
     using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
     using DatabaseCommon.Schedule;
     using DbCommonTools;
     using Helpers;
     using MSSqlServerBackup.Exceptions;
+    using Languages;
     using NLog;
     using System;
     using System.Collections.Generic;

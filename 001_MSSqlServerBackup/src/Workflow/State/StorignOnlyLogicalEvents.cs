@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using CoreStructure.MSSqlServerBackup.Workflow.State;
 
 namespace MSSqlServerBackup.Workflow.State
 {
@@ -18,7 +17,7 @@ namespace MSSqlServerBackup.Workflow.State
 
 		public Task Store(DatabaseBackupProcessInformation information)
 		{
-			if (information.InformationType != InformationType.Technical)
+			if (information.InformationType != InformationType.TechnicalReason)
 			{
 				return _inner.Store(information);
 			}

@@ -123,27 +123,27 @@ public class DumpDatabaseStep : IStepBody
         }
         catch (DatabaseBackupException)
         {
-            SendError(StateEvent.IssueReason.DumpingDatabaseProcess);
+            SendError(StateEvent.IssueReason.UnknownProblem);
             throw;
         }
         catch (UploadCancelledByUserException ex)
         {
-            throw GenerateBackupException(ex, StateEvent.IssueReason.CancelledByUser,
+            throw GenerateBackupException(ex, StateEvent.IssueReason.UserCanceled,
                 BackupEvent.CancelledByUser);
         }
         catch (DatabaseNotFoundException ex)
         {
-            throw GenerateBackupException(ex, StateEvent.IssueReason.DatabaseNotFoundOnSqlService,
+            throw GenerateBackupException(ex, StateEvent.IssueReason.DatabaseNotFound,
                 BackupEvent.DatabaseNotFoundOnSqlService);
         }
         catch (OutOfTempSpaceException ex)
         {
-            throw GenerateBackupException(ex, StateEvent.IssueReason.OutOfTempSpace,
+            throw GenerateBackupException(ex, StateEvent.IssueReason.DiscOutOfSpace,
                 BackupEvent.OutOfTempSpace);
         }
         catch (TransferGroupNotFoundException ex)
         {
-            throw GenerateBackupException(ex, StateEvent.IssueReason.DumpingDatabaseProcess,
+            throw GenerateBackupException(ex, StateEvent.IssueReason.UnknownProblem,
                 BackupEvent.TransferGroupNotFound);
         }
         catch (DifferentialBackupFailedException ex)
@@ -392,7 +392,7 @@ public class DumpDatabaseStep : IStepBody
     private static StateEvent.IssueReason GetForcingFullBackupIssueReason(DBBackupType backupType)
     {
         // Every forced type other than a transaction log is reported as a differential failure.
-        return backupType == DBBackupType.TranscationalLog ? StateEvent.IssueReason.FullForcingBecauseOfTransactionalLogNotYetTakenFullBackup : StateEvent.IssueReason.DifferentialBackupFailed;
+        return backupType == DBBackupType.TranscationalLog ? StateEvent.IssueReason.ForcingFullBackup : StateEvent.IssueReason.DifferentialBackupFailed;
     }
 
 

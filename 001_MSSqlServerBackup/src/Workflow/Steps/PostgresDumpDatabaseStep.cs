@@ -9,10 +9,8 @@ using CoreStructure.MultiDatabaseBackup.Models;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.MultiTaskTransferInformation.Interface;
 using CoreStructure.PostgreSQLBackup.Backup;
-using CoreStructure.PostgreSQLBackup.Configuration;
 using CoreStructure.PostgreSQLBackup.Helpers;
 using CoreStructure.TransferTasksManagement;
-using CoreStructure.TransferTasksManagement.Exceptions;
 using MSSqlServerBackup.BackupConfiguration;
 using MSSqlServerBackup.Workflow.Services.Impl;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
@@ -99,12 +97,12 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             catch (UploadCancelledByUserException ex)
             {
-                MarkError(info, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureUserHasCancelledUpload);
+                MarkError(info, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.UserCanceled);
                 throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Cancelled, ex);
             }
             catch (CoreStructure.RestoreServices.Exceptions.DataBaseNotFoundException ex)
             {
-                MarkError(info, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureDatabaseNotFound);
+                MarkError(info, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.DatabaseNotFound);
                 throw new DatabaseBackupException(BackupEvent.BackupStepFinished_DatabaseNotFound, ex);
             }
             catch (Exception ex)

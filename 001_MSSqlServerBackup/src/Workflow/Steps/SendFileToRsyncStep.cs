@@ -11,7 +11,6 @@ using CoreStructure.MultiTaskTransferInformation.Interface;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using CoreStructure.RemoteCommunication.Rsync;
 using CoreStructure.TransferTasksManagement;
-using CoreStructure.TransferTasksManagement.Exceptions;
 using GarraNia.Paths;
 using MSSqlServerBackup.BackupConfiguration;
 using MSSqlServerBackup.Exceptions;
@@ -24,7 +23,7 @@ using RsyncCommunication;
 using WorkflowCore.Interface;
 using WorkflowCore.Models;
 using SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupServices;
-using DatabaseBackupException = MSSqlServerBackup.Exceptions.DatabaseBackupException;
+using DatabaseBackupException = MSSqlServerBackup.Workflow.Steps.DatabaseBackupException;
 using MSSqlServerBackup.Remote.Tasks;
 
 namespace MSSqlServerBackup.Workflow.Steps
@@ -203,7 +202,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             catch (MSSqlServerBackup.Exceptions.UploadCancelledByNetworkErrorsException  ex)
             {
                 
-                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureNetworkError);
+                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.NoInternetConnection);
                 _logger.Error("{message} {processId}", "Rsync has been stopped due to network error", ProcessId);                
                 throw new DatabaseBackupException(BackupEvent.BackupStepFinished_RsyncSendingStepFailed_NetworkError, ex);
             } 
@@ -214,7 +213,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             catch (EncryptionKeyNotFound ex)
             {
-                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureEncryptionKeyAssigmentFail);
+                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.NoEncryptionKey);
                 _logger.Info("{message} {processId}", "Rsync: encryption key not found: {@message}", ProcessId);                
                 throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Failed, ex);
             }
@@ -233,7 +232,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                     "{message} {processId}", "Rsync: Path to file {path} already being used, is this backup already running", ProcessId,
                     DumpFileData);   
                     
-                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.BackupStatusRenewFailureFileChangedOrOccupied);
+                MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.FileLocked);
                 throw new DatabaseBackupException(BackupEvent.BackupStepFinished_SourceFileAlreadyLocked, ex);
             }
             catch (Exception ex)

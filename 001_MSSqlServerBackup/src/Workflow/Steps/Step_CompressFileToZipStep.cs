@@ -75,17 +75,17 @@ namespace MSSqlServerBackup.Workflow.Steps
 			}
 			catch (UploadCancelledByUserException)
 			{
-				MarkError(monitor, IssueReason.TransferCancelledByUser);
+				MarkError(monitor, IssueReason.UserCanceled);
 				throw;
 			}
 			catch (UploadCancelledByNetworkErrorsException)
 			{
-				MarkError(monitor, IssueReason.TransferCancelledByNetworkError);
+				MarkError(monitor, IssueReason.NetworkCanceled);
 				throw;
 			}
 			catch (OutOfTempSpaceException)
 			{
-				MarkError(monitor, IssueReason.OutOfTempSpace);
+				MarkError(monitor, IssueReason.DiscOutOfSpace);
 				throw;
 			}
 		}

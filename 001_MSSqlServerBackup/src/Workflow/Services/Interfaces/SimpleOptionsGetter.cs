@@ -11,9 +11,9 @@ namespace MSSqlServerBackup.Workflow.Services.Interfaces
         {
             return new DBBackupOptions
             {
-                DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.SendFull,
+                DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.DoFull,
                 DifferentialBackupsCount = 2,
-                Type = DBBackupOptions.DBBackupType.FULL
+                Type = DBBackupOptions.DBBackupType.Full
             };
         }
     }
