@@ -59,14 +59,16 @@ namespace Tests.Rsync
         }
 
         [Fact]
-        public void ChunkedStream_WrongKeyFails()
+        public void ChunkedStream_WrongKeyOrCutDataFails()
         {
             var plain = Plain();
-            var cipher = ReadAll(new AESRsyncCryptoDecoratorProvider("no key", new KeyProperties(1)).DecorateUploadStream(new MemoryStream(plain)));
+            var provider = new AESRsyncCryptoDecoratorProvider("no key", new KeyProperties(1));
+            var cipher = ReadAll(provider.DecorateUploadStream(new MemoryStream(plain)));
 
             var wrong = new AESRsyncCryptoDecoratorProvider("no key", new KeyProperties(2));
 
             Assert.ThrowsAny<CryptographicException>(() => ReadAll(wrong.DecorateDownloadStream(new MemoryStream(cipher))));
+            Assert.Throws<Exception>(() => ReadAll(provider.DecorateDownloadStream(new MemoryStream(cipher, 0, cipher.Length - 100))));
         }
 
         [Fact]
