@@ -51,15 +51,15 @@ namespace Profiles.DTOs
         /// </summary>
         public override int GetHashCode()
         {
-            return Helpers.EqualityHelper<AutoAuthCredentials>.GetHashCode(base.GetHashCode(), Alt, OldAlt, SSOUserHash);
+            return global::Helpers.EqualityHelper<AutoAuthCredentials>.GetHashCode(base.GetHashCode(), Alt, OldAlt, SSOUserHash);
         }
 
         public override bool Equals(object obj)
         {
             // Equality compares Login, Sid, Alt, OldAlt and SSOUserHash; group hash and account id
             // are not compared here.
-            return Helpers.EqualityHelper<AutoAuthCredentials>.Equals(this, obj,
-                new Helpers.EqualityHelper<AutoAuthCredentials>.EqualityHelperComparer<AutoAuthCredentials>
+            return global::Helpers.EqualityHelper<AutoAuthCredentials>.Equals(this, obj,
+                new global::Helpers.EqualityHelper<AutoAuthCredentials>.EqualityHelperComparer<AutoAuthCredentials>
                     ((c, d) => c.Login == d.Login && c.Sid == d.Sid && c.Alt == d.Alt && c.OldAlt == d.OldAlt && c.SSOUserHash == d.SSOUserHash));
         }
     }

@@ -21,15 +21,15 @@ namespace Profiles.DTOs
         {
             // Hash mixes the base hash with one built from the password characters, so credentials
             // differing only by password usually hash differently.
-            return Helpers.EqualityHelper<PlainAuthCredentials>.GetHashCode(base.GetHashCode(), Helpers.EqualityHelper<PlainAuthCredentials>.GetHashCode(Password));
+            return global::Helpers.EqualityHelper<PlainAuthCredentials>.GetHashCode(base.GetHashCode(), global::Helpers.EqualityHelper<PlainAuthCredentials>.GetHashCode(Password));
         }
 
         public override bool Equals(object obj)
         {
             // Equality compares Login, Sid and the password characters in order; group hash and
             // account id are not compared here.
-            return Helpers.EqualityHelper<PlainAuthCredentials>.Equals(this, obj,
-                new Helpers.EqualityHelper<PlainAuthCredentials>.EqualityHelperComparer<PlainAuthCredentials>
+            return global::Helpers.EqualityHelper<PlainAuthCredentials>.Equals(this, obj,
+                new global::Helpers.EqualityHelper<PlainAuthCredentials>.EqualityHelperComparer<PlainAuthCredentials>
                     ((c, d) => c.Login == d.Login && c.Sid == d.Sid && c.Password.SequenceEqual(d.Password)));
         }
 
