@@ -127,12 +127,12 @@ namespace Communication.BackupTasks
     }
 
     /// <summary>
-    /// Only AutomaticSchedulePostgreSql maps to the PostgreSQL path; every other type uses the
+    /// Only PostgresSchedule maps to the PostgreSQL path; every other type uses the
     /// general path.
     /// </summary>
     private static string CreatePathForDatabaseScheduleAction(ScheduleType scheduleType)
     {
-      return (scheduleType == ScheduleType.AutomaticSchedulePostgreSql)
+      return (scheduleType == ScheduleType.PostgresSchedule)
         ? "backup/database-backup/postgre-sql-backup/schedules"
         : "backup/database-backup/schedules";
     }

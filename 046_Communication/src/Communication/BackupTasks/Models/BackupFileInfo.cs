@@ -1,5 +1,4 @@
 using CoreStructure.MSSqlServerBackup;
-using CoreStructure.MultiTaskTransferInformation.Model.GroupedBackupTasks;
 
 namespace Communication.BackupTasks.Models
 {

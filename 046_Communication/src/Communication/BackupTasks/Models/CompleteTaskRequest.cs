@@ -1,7 +1,6 @@
 using ApiControllers;
 using static ApiControllers.Status;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
-using CoreStructure.MultiTaskTransferInformation.Model.GroupedBackupTasks;
 using System.Collections.Generic;
 
 namespace Communication.BackupTasks.Models

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ApiControllers;
 using CoreStructure.ApiContracts.ApiResponses;
-using CoreStructure.Api.BackupTasks;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.ApiContracts.ApiRequests.Settings;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ApiControllers;
 using CoreStructure.ApiContracts.ApiResponses;
-using CoreStructure.Api.BackupTasks;
 using Helpers.Enums;
 using GarraNia.Models;
 
