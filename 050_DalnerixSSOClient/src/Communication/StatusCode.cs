@@ -1,8 +1,8 @@
 namespace Dalnerix.SSO.Client.Communication
 {
     /// <summary>
-    /// The "code" that the SSO server puts in its answers: the values that SSOResponseCodes names,
-    /// and the two unauthorized kinds and the invalid rid after them.
+    /// The "code" that the SSO server puts in its answers, at the values that SSOResponseCodes gives;
+    /// the invalid rid, which SSOResponseCodes does not name, comes after them.
     /// </summary>
     internal enum StatusCode
     {
@@ -11,6 +11,6 @@ namespace Dalnerix.SSO.Client.Communication
         StatusNoAuthorization = SSOResponseCodes.UnauthorizedApp,
         StatusInvalidLoginOrPassword = SSOResponseCodes.InvalidPassword,
         StatusAccountTemporarilyBlocked = SSOResponseCodes.AccountTemporaryBlocked,
-        StatusInvalidOrNoLongerValidRid = 18
+        StatusInvalidOrNoLongerValidRid
     }
 }
