@@ -1,5 +1,6 @@
 using ApiControllers;
 using static ApiControllers.Status;
+using StatusOutcome = ApiControllers.Status.StatusOutcome;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using System.Collections.Generic;
 
