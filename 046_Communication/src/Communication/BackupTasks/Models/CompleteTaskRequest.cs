@@ -1,7 +1,7 @@
 using ApiControllers;
 using static ApiControllers.Status;
+using StatusOutcome = ApiControllers.Status.StatusOutcome;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
-using CoreStructure.MultiTaskTransferInformation.Model.GroupedBackupTasks;
 using System.Collections.Generic;
 
 namespace Communication.BackupTasks.Models
