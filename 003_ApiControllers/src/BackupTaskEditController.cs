@@ -63,7 +63,7 @@ namespace ApiControllers
             var taskInfo = _backupIdConverter.GetBackupTypeInformation(taskId);
             switch (taskInfo.Type)
             {
-                case BackupTypeEnum.SqlServer:
+                case BackupTypeEnum.Database:
                     await handleDatabaseTask();
                     return Ok();
                 case BackupTypeEnum.File:

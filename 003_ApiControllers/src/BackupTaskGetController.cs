@@ -83,7 +83,7 @@ namespace ApiControllers
             var taskInfo = _idConverter.GetBackupTypeInformation(id);
             switch (taskInfo.Type)
             {
-                case BackupTypeEnum.SqlServer:
+                case BackupTypeEnum.Database:
                     var backupId = Guid.Parse(id);
                     var taskId = await _mapper.GetTaskLocalId(backupId);
 
@@ -109,7 +109,7 @@ namespace ApiControllers
             var taskInfo = _idConverter.GetBackupTypeInformation(taskId);
             switch (taskInfo.Type)
             {
-                case BackupTypeEnum.SqlServer:
+                case BackupTypeEnum.Database:
                     var guidValue = Guid.Parse(taskId);
                     return await GetMultiDbTaskInformation(guidValue);
                 case BackupTypeEnum.File:

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CoreStructure.Database.ForeignKeysExecution;
 using CoreStructure.MultiDatabaseBacup;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;

@@ -19,10 +19,10 @@ namespace ApiControllers
     {
         public BackupSubtypeEnum SpecificType { get; set; }
         /// <summary>
-        /// Type is fixed to SQLServerMulti even for PostgreSQL tasks; SpecificType is what tells
+        /// Type is fixed to Database even for PostgreSQL tasks; SpecificType is what tells
         /// the two DBMS kinds apart.
         /// </summary>
-        public BackupTypeEnum Type { get; } = BackupTypeEnum.SQLServerMulti;
+        public BackupTypeEnum Type { get; } = BackupTypeEnum.Database;
         public System.Guid Id { get; set; }
         public string Name { get; set; }
         public ServerInfo Server { get; set; }
@@ -67,7 +67,7 @@ namespace ApiControllers
                 Description = taskInfo.Task.Description,
                 Filter = taskInfo.Task.Filter,
                 SpecificType = taskInfo.Task.Server.DbmsType == DbmsType.SqlServer
-                    ? BackupSubtypeEnum.SQLServer
+                    ? BackupSubtypeEnum.SqlServer
                     : BackupSubtypeEnum.Postgres,
                 PostgresConfig = taskInfo.Task.PostgresConfig,
                 DeleteMissingDatabasesFromTask = taskInfo.Task.DeleteMissingDatabasesFromTask,
@@ -82,21 +82,21 @@ namespace ApiControllers
         {
             switch (task.ScopeType)
             {
-                // A static scope returns only the system database names; user databases are still
+                // An all-databases scope returns only the system database names; user databases are still
                 // listed in Databases.
-                case ScopeType.StaticList:
+                case ScopeType.AllDatabases:
                     var scope = new
                     {
-                        Type = ScopeType.StaticList,
+                        Type = ScopeType.AllDatabases,
                         SystemDatabaseNames = task.SystemDatabaseNames.Values.ToList(),
                     };
                     return scope;
-                // Only a dynamic scope carries AutomaticallyAddNewDatabases and the user database
+                // Only a selected-databases scope carries AutomaticallyAddNewDatabases and the user database
                 // names.
-                case ScopeType.DynamicList:
+                case ScopeType.SelectedDatabases:
                     var dynamicScope = new ScopeAPIModel
                     {
-                        Type = ScopeType.DynamicList,
+                        Type = ScopeType.SelectedDatabases,
                         AutomaticallyAddNewDatabases = task.AutomaticallyAddNewDatabases,
                         DatabaseNames = task.DatabaseNames.Values.ToList(),
                         SystemDatabaseNames = task.SystemDatabaseNames.Values.ToList(),
@@ -114,7 +114,7 @@ namespace ApiControllers
             switch (taskInformation.Task.AuthenticationType)
             {
                 // Windows authentication has no login of its own, so only the type is returned.
-                case AuthenticationType.WindowsAuthentication:
+                case AuthenticationType.WindowsNT:
                     var windowsAuthentication = new
                     {
                         AuthenticationType = taskInformation.Task.AuthenticationType,
@@ -122,7 +122,7 @@ namespace ApiControllers
                     return windowsAuthentication;
                 // SQL Server and PostgreSQL authentication both expose the login from the task
                 // information; no password field is included in the response.
-                case AuthenticationType.SqlServerAuthentication:
+                case AuthenticationType.SqlServer:
                 case AuthenticationType.Postgres:
                     var sqlServerAuthentication = new
                     {

@@ -1,5 +1,4 @@
 using CoreStructure.MultiDatabaseBacup;
-using Helpers.Validation;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

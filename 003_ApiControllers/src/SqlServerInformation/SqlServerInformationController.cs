@@ -4,13 +4,11 @@ using System.Threading.Tasks;
 using ApiControllers.ExceptionFilterStuff;
 using ApiControllers.Requests;
 using ApiControllers.Responses;
-using ApiControllers.Responses.Models;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.HighLevelLogic.TasksHelpers;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using NLog;
-using UserFacade.UserFacadeHelpers;
 using AuthServices.UserFacadeInterfaces;
 using CoreStructure.MSSqlServerBackup;
 
