@@ -94,9 +94,9 @@ namespace ApiControllers
         [Route("file-backup/schedules")]
         public async Task<IActionResult> AddFileSchedule([FromBody]FileSchedule schedule)
         {
-            // New file schedules are always registered as one-time task schedules; the request
-            // cannot choose another task schedule type.
-            var scheduleId = await _scheduleService.AddFileSchedule(schedule, TaskScheduleType.OneTimer);
+            // New file schedules are always registered as normal (user-made) task schedules; the
+            // request cannot choose another task schedule type.
+            var scheduleId = await _scheduleService.AddFileSchedule(schedule, TaskScheduleType.Normal);
             var scheduleModel = _scheduleService.GetFileScheduleModel(scheduleId);
             // Id.Value assumes the freshly stored schedule always has an Id; a null Id would throw
             // InvalidOperationException, which the exception filter does not map itself.
@@ -282,9 +282,9 @@ namespace ApiControllers
 
         private async Task<DatabaseScheduleResponse> AddDatabaseScheduleInternal(DatabaseSchedule schedule, NewScheduleType newScheduleType)
         {
-            // Database schedules are registered as one-time task schedules, with the database kind
-            // passed separately as newScheduleType.
-            var scheduleId = await _scheduleService.AddDbSchedule(schedule, newScheduleType, TaskScheduleType.OneTimer);
+            // Database schedules are registered as normal (user-made) task schedules, with the
+            // database kind passed separately as newScheduleType.
+            var scheduleId = await _scheduleService.AddDbSchedule(schedule, newScheduleType, TaskScheduleType.Normal);
             var scheduleModel = _scheduleService.GetDbSchedule(scheduleId);
             var actionsCount = _scheduleService.GetTasksForSchedule(scheduleModel.Id.Value).Count;
             var responseSchedule = new DatabaseScheduleResponse(scheduleModel, actionsCount);
