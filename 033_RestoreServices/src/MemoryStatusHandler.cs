@@ -33,7 +33,7 @@ namespace RestoreServices
         /// Seeds every database of the run at StepEnum.Start so a status query made before the
         /// first step still lists all databases.
         /// </summary>
-        public async Task PrepareStatusEntry(List<PerformMsSqlRestoreRequest> restoreList, Guid guid)
+        public async Task PrepareStatusEntry(List<DatabaseRestoreDefinition> restoreList, Guid guid)
         {
             // TryAdd leaves an existing list untouched when the Guid is already present, so a
             // repeated call appends a second set of entries.
