@@ -11,6 +11,7 @@ using System.Net.Http;
 using System.Web.Http.Filters;
 using CoreStructure.HighLevel.Exceptions;
 using CoreStructure.Communication;
+using ElementNotFoundException = CoreStructure.FunctionalSubsystems.LocalDBManagement.Exceptions.ElementNotFoundException;
 
 namespace ApiErp
 {

@@ -13,7 +13,7 @@ namespace ApiErp
     class TriggerDescription
     {
         /// <summary>
-        /// Holds the time-of-day part set by the last GetTimeSettingsDescription call; AllDayAtTime
+        /// Holds the time-of-day part set by the last GetTimeSettingsDescription call; IntervalMinutes
         /// or an unknown type keeps the previous value, which is null on a new instance.
         /// </summary>
         public string Description { get;private set; }
@@ -26,7 +26,7 @@ namespace ApiErp
                     Description = string.Format(Languages.Resource.BeginAt, ((BeginTimeOption)timeOption).BeginTime.ToSmallFormat());
                     break;
 
-                case TimeSettingsType.AllDayAtTime:
+                case TimeSettingsType.IntervalMinutes:
                     break;
 
                 case TimeSettingsType.RepeatInterval:
@@ -104,8 +104,8 @@ namespace ApiErp
                     return GetTriggerDescription((WeeklyTrigger)trigger);
                 case TriggerType.Monthly:
                     return GetTriggerDescription((MonthlyTrigger)trigger);
-                // Startup triggers and unknown types have no description; callers get null.
-                case TriggerType.Startup:
+                // Event triggers and unknown types have no description; callers get null.
+                case TriggerType.Events:
                     return null;
                 default:
                     return null;
