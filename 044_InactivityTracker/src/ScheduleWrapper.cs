@@ -1,6 +1,6 @@
 using System;
 
-using Schedules;
+using Schedules.Schedules;
 
 namespace InactivityTracker
 {
