@@ -23,7 +23,7 @@ public class SimpleTransferInformation : ITransferInformation
         set => _transferGroup.DetailedStatus = value;
     }
 
-    public void SendTransferInfo(CoreStructure.ITransferInfo transferInfo)
+    public void SendTransferInfo(ITransferInfo transferInfo)
     {
         _transferGroup.SendTransferInfo(transferInfo);
     }

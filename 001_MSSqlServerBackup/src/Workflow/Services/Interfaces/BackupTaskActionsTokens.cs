@@ -46,7 +46,7 @@ namespace MSSqlServerBackup.Workflow.Services.Interfaces
         /// The reason is stored after the cancel signal, so a check running in between still sees
         /// the earlier reason.
         /// </summary>
-        public void Cancel(CancelBackupReason cancelBackupReason = CancelBackupReason.UserCancellation)
+        public void Cancel(CancelBackupReason cancelBackupReason = CancelBackupReason.UserCancelled)
         {
             CancelToken.Cancel();
             _cancelBackupReason = cancelBackupReason;
@@ -101,9 +101,9 @@ namespace MSSqlServerBackup.Workflow.Services.Interfaces
             {
                 switch (_cancelBackupReason)
                 {
-                    case CancelBackupReason.UserCancellation:
+                    case CancelBackupReason.UserCancelled:
                         throw new UploadCancelledByUserException();
-                    case CancelBackupReason.NetworkLimitExceeded:
+                    case CancelBackupReason.NetworkErrorsLimit:
                         throw new UploadCancelledByNetworkErrorsException();
                 }
             }

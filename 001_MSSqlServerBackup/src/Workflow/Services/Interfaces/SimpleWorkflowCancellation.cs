@@ -57,7 +57,7 @@ namespace MSSqlServerBackup.Workflow.Services.Interfaces
                     backupTaskActionTokens.Cancel();
                     break;
                 case TaskControlAction.NetworkCancel:
-                    backupTaskActionTokens.Cancel(CancelBackupReason.NetworkLimitExceeded);
+                    backupTaskActionTokens.Cancel(CancelBackupReason.NetworkErrorsLimit);
                     break;
                 case TaskControlAction.Pause:
                     backupTaskActionTokens.Pause();
