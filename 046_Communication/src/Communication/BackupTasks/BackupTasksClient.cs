@@ -43,9 +43,9 @@ namespace Communication.BackupTasks
                 // Only MsSql and PostgreSql pick a route. For any other DbmsType the path stays
                 // empty, and the POST goes to the bare base address with only the timezone query
                 // appended.
-                if (request.Server.DbmsType == DbmsType.MsSql)
+                if (request.Server.DbmsType == DbmsType.SqlServer)
                     HTTP_METHOD = "backup/database-backup/sql-server-backup/tasks";
-                else if (request.Server.DbmsType == DbmsType.PostgreSql)
+                else if (request.Server.DbmsType == DbmsType.Postgres)
                     HTTP_METHOD = "backup/database-backup/postgre-sql-backup/tasks";
 
                 var response = await SendMessage(HttpMethod.Post, AddTimezoneOffsetToQueryParam(HTTP_METHOD), new BackupTasksAddMultiDbTaskRequest(request), cancellationToken);
@@ -60,9 +60,9 @@ namespace Communication.BackupTasks
                 var PATH = "";
                 // Uses the same route selection as AddMultiDbTask. An unmatched DbmsType leaves
                 // PATH empty.
-                if (request.Server.DbmsType == DbmsType.MsSql)
+                if (request.Server.DbmsType == DbmsType.SqlServer)
                     PATH = "backup/database-backup/sql-server-backup/tasks";
-                else if (request.Server.DbmsType == DbmsType.PostgreSql)
+                else if (request.Server.DbmsType == DbmsType.Postgres)
                     PATH = "backup/database-backup/postgre-sql-backup/tasks";
 
                 var response = await SendMessage(HttpMethod.Put, AddTimezoneOffsetToQueryParam(PATH), new BackupTasksUpdateMultiDbTaskRequest(id, request), cancellationToken);
