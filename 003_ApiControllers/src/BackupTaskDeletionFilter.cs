@@ -6,6 +6,7 @@ using HighLevel.Managers.FilesBackupsServices;
 using Microsoft.AspNetCore.Mvc.Filters;
 using MSSqlServerBackup;
 using SynchDb;
+using ExceptionTypes = ApiControllers.ExceptionFilterStuff.ExceptionTypes;
 
 namespace ApiControllers
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ApiControllers.DatabaseBackup;
 using Communication.BackupTasks;
-using CoreStructure.MultiDatabaseBacup;
+using CoreStructure.MultiDatabaseBackup;
 using MSSqlServerBackup;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CoreStructure.MultiDatabaseBacup;
+using CoreStructure.MultiDatabaseBackup;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using AuthServices.UserFacadeInterfaces;

@@ -1,4 +1,4 @@
-using CoreStructure.MultiDatabaseBacup;
+using CoreStructure.MultiDatabaseBackup;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
