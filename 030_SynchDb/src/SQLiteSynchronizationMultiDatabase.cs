@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
-using static CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement.IBackupDatabaseSetting;
 
 namespace SynchDb
 {
