@@ -70,7 +70,7 @@ namespace JalvoMex.CrashRecovery
 
         public override BehaviourAfterRecovery Recover(ICrashRecoveryInfoHandle handle)
         {
-            return BehaviourAfterRecovery.Remove;
+            return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
         }
 
         public override string ToString()
@@ -110,7 +110,7 @@ namespace JalvoMex.CrashRecovery
 
         public override BehaviourAfterRecovery Recover(ICrashRecoveryInfoHandle crashRecoveryHandle)
         {
-            return BehaviourAfterRecovery.Remove;
+            return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
         }
 
         public override bool Equals(object obj)
@@ -192,7 +192,7 @@ namespace JalvoMex.CrashRecovery
 
         public override BehaviourAfterRecovery Recover(CoreStructure.CrashRecovery.ICrashRecoveryInfoHandle handle)
         {
-            return BehaviourAfterRecovery.Remove;
+            return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
         }
 
         #region To String Methods Override

@@ -88,7 +88,7 @@ namespace Synchronization.Services
         private void FinishRunningTransferTaskWithIssueReason(ITransferGroup transferGroup, ITransferTask transferTask,
             CancelBackupReason cancelBackupReason)
         {
-            if (transferTask.QueueStatus != QueueStatus.Transfering)
+            if (transferTask.QueueStatus != QueueStatus.Added)
                 return;
             transferGroup.SendTransferInfoWithIssueReason(DecideIssueReasonByCancelBackupReason(cancelBackupReason),
                 CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueType.Error, transferTask);
@@ -98,15 +98,15 @@ namespace Synchronization.Services
             DecideIssueReasonByCancelBackupReason(CancelBackupReason cancelBackupReason)
         {
             // Every cancel reason except PingTimeout, including unknown future values, is reported
-            // as UserCancelled.
+            // as UserCanceled.
             switch (cancelBackupReason)
             {
                 case CancelBackupReason.PingTimeout:
-                    return CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.ConnectionLost;
+                    return CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.NetworkCanceled;
                 case CancelBackupReason.UserCancelled:
-                    return CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.UserCancelled;
+                    return CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.UserCanceled;
                 default:
-                    return CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.UserCancelled;
+                    return CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.UserCanceled;
             }
         }
     }
