@@ -1391,7 +1391,7 @@ namespace MSSqlServerBackup
         {
             _runManager.InformMultiDbTaskFinished(multiDbTask);
 
-            Status status = new Status(Status.StatusType.Completed, Status.StatusOutcome.Failed);
+            Status status = new Status(Status.StatusType.Completed, Status.StatusOutcome.Error);
 
             await _multiDbTaskOccurrencesRepository.UpdateMultiDbTaskOccurrence(status, multiDbTaskOccurrenceIdentity.MultiDbBackupTaskOccurrenceLocalId);
 
@@ -1716,7 +1716,7 @@ namespace MSSqlServerBackup
             // Hitting the limit is only a warning when the task already had backups. With zero
             // backups it is a failure.
             action.SetState(initialBackupTasksCount > 0 ? new StatusOutcome(Status.StatusOutcome.Warning, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.DatabasesLimitReached)
-                                : new StatusOutcome(Status.StatusOutcome.Failed, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.DatabasesLimitReached));
+                                : new StatusOutcome(Status.StatusOutcome.Error, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.DatabasesLimitReached));
 
             monitor.FeatureLimitReachedExceptionOccurred = true;
 

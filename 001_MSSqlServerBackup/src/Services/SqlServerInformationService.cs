@@ -8,6 +8,7 @@ using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.HighLevelLogic;
 using CoreStructure.MSSqlServerBackup;
 using CoreStructure.MultiDatabaseBacup;
+using IServerInformationProvider = CoreStructure.MultiDatabaseBackup.IServerInformationProvider;
 using NLog;
 
 namespace MSSqlServerBackup.Services

@@ -189,7 +189,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             // and the next call throws.
             var multipleStateMonitor = multipleDatabaseRunnersTask.MultipleDatabaseStateMonitor as MultiTaskStateMonitorBase;
 
-            ErrorOrWarningInfo errorOrWarningInfo = new(TransferGroupId, ApiControllers.Status.StatusOutcome.ERROR, issueReason, ActionType.TypeName.UNDEFINED);
+            ErrorOrWarningInfo errorOrWarningInfo = new(TransferGroupId, ApiControllers.Status.StatusOutcome.Error, issueReason, ActionType.TypeName.UNDEFINED);
             
             // Update the state
             multipleStateMonitor.UpdateStateByRemoteId(new ExtendedBackupUpdatableProcessedInfo(IbardBackupTask.RemoteId.Value), IbardBackupTask.RemoteId.Value);

@@ -102,7 +102,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 			ThrowIfUserIsNotAuthorized();
 
 			IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter = _backupInformationWriterFactory.GetWriter(BackupInformation);
-			informationWriter.AddInformation(BackupEvent.StartCompressing);
+			informationWriter.AddInformation(BackupEvent.FileCompressionStarted);
 
 			// Checked after the start event is written, so a cancelled run still records that
 			// compression began.
@@ -163,7 +163,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 				}
 			}
 
-			throw new DatabaseBackupException(BackupEvent.ErrorCompressing);
+			throw new DatabaseBackupException(BackupEvent.FileCompressionError);
 		}
 
 		private async Task<string> CompressFileWithCompressor(IFileCompressor compressor)
@@ -219,7 +219,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 		{
 			// Failures are reported under the VerifyBackup action type.
 			monitor.StateChanged(new ErrorOrWarningInfo(
-				TransferGroupId, StatusOutcome.Failed, reason, ActionType.TypeName.VerifyBackup));
+				TransferGroupId, StatusOutcome.Error, reason, ActionType.TypeName.BackupVerification));
 		}
 	}
 }

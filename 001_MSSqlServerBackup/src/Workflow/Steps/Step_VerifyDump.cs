@@ -68,7 +68,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 
 				// Starts the VerifyBackup action on the monitor, so later errors and warnings for
 				// this group attach to it.
-				monitor.StateChanged(new NewActionStarted(ActionType.TypeName.VerifyBackup, TransferGroupId));
+				monitor.StateChanged(new NewActionStarted(ActionType.TypeName.BackupVerification, TransferGroupId));
 
 
 				try
@@ -82,8 +82,8 @@ namespace MSSqlServerBackup.Workflow.Steps
 				catch (Exception ex) 
 				{ 
 					_logger.Warn(ex, "{message} {databaseName} {processId}", "Error during dump verification", IbardBackuptask?.DatabaseName, ProcessId);
-					monitor.StateChanged(new ErrorOrWarningInfo(TransferGroupId, StatusOutcome.Warning, IssueReason.UnknownProblem, ActionType.TypeName.VerifyBackup));
-					informationWriter.AddWarning(BackupEvent.None);
+					monitor.StateChanged(new ErrorOrWarningInfo(TransferGroupId, StatusOutcome.Warning, IssueReason.UnknownProblem, ActionType.TypeName.BackupVerification));
+					informationWriter.AddWarning(BackupEvent.Unknown);
 					return ExecutionResult.Next();
 				}
 			}
@@ -92,7 +92,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 				ITransferInformation info = _transferGroupInformationProvider.GetTransferInformation(TransferGroupId);
 				MarkError(info, IssueReason.UserCanceled);
 
-				throw new DatabaseBackupException(BackupEvent.Cancelled, ex);
+				throw new DatabaseBackupException(BackupEvent.UploadCancelledByTheUser, ex);
 			}
 			catch (Exception ex) 
 			{
@@ -104,7 +104,7 @@ namespace MSSqlServerBackup.Workflow.Steps
 		{
 			// The failure is reported under the Compressing action type, not VerifyBackup.
 			info.SendTransferInfo(new ErrorOrWarningInfo(
-				TransferGroupId, StatusOutcome.Failed, reason, ActionType.TypeName.Compressing));
+				TransferGroupId, StatusOutcome.Error, reason, ActionType.TypeName.Compression));
 		}
 	}
 }

@@ -62,7 +62,7 @@ public class SimpleTransferInformationProvider : ITransferGroupInformationProvid
             // path, with no credentials and no path cache.
             ISourceConnection sourceConnection = accessManager.CreateConnection(
                 IBardLocalPath.Wrap(profileTempPath, _userContext.GetLogger()).Combine(backupTask.TemporaryLocalPath),
-                credentials: null,
+                customCredentials: null,
                 pathExistenceCheckCache: null
             );
 
