@@ -171,7 +171,7 @@ namespace Communication
             return SendMessage(HttpMethod.Get, path, null, CancellationToken.None);
         }
 
-        protected Task<HttpResponseMessage> SendMessage(HttpMethod method, string path, object data, Uri baseAddress = null)
+        protected Task<HttpResponseMessage> SendMessage(HttpMethod method, string path, object data = null, Uri baseAddress = null)
         {
             baseAddress = baseAddress ?? BaseAddr;
 

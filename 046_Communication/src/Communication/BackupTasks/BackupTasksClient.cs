@@ -353,7 +353,7 @@ namespace Communication.BackupTasks
             return await RequestWithReAuthorization(async () =>
             {
                 var path = $"backup/tasks/{taskId}";
-                var response = await this.SendMessage(HttpMethod.Get, path, null);
+                var response = await this.SendMessage(HttpMethod.Get, path);
 
                 var content = await response.Content.ReadAsStringAsync();
                 var data = JsonConvert.DeserializeObject<GetMultiDbTaskResponseHolder>(content);
