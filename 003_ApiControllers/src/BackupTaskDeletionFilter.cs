@@ -36,8 +36,8 @@ namespace ApiControllers
                         new SpecificErrorResponse(ExceptionTypes.ApiResponseTypes.TasksCleanupFailed, null,
                             new
                             {
-                                DbCleanupFailed = failedException.Report.HasFailuresIn(CleanupFailureScope.Database),
-                                FileCleanupFailed = failedException.Report.HasFailuresIn(CleanupFailureScope.File)
+                                DbCleanupFailed = failedException.Report.HasFailuresIn(CleanupFailureScope.DatabaseTasks),
+                                FileCleanupFailed = failedException.Report.HasFailuresIn(CleanupFailureScope.FileTasks)
                             }));
             }
             return base.ProcessException(context);
