@@ -75,7 +75,7 @@ namespace Helpers
 			return MimeTypeHelper.GetContentType(ext);
 		}
 
-		public static ICollection<BaseType> TransformCollection<BaseType, ChildType>(ICollection<ChildType> childrenCollection) where ChildType : BaseType
+		public static ICollection<BaseType> TransformCollection<BaseType, ChildType>(this ICollection<ChildType> childrenCollection) where ChildType : BaseType
 		{
 			var collection = new List<BaseType>();
 			foreach (ChildType child in childrenCollection)

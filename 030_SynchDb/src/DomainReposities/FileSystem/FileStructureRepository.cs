@@ -132,13 +132,13 @@ namespace SynchDb.DomainReposities.FileSystem
         private IEnumerable<IbardFile> GetSubtreeFiles(IBardLocalPath localPath, IDbAccessOptions dbOptions)
         {
             var context = GetContext(dbOptions);
-            return GetSubTree<IbardFile>(localPath.FullPath, ElementType.File, PathTypeEnum.LocalPath, context);
+            return GetSubTree<IbardFile>(localPath.FullPath, ElementType.File, PathTypeEnum.Local, context);
         }
 
         private IEnumerable<IbardDirectory> GetSubtreeDirs(IBardLocalPath localPath, IDbAccessOptions dbOptions)
         {
             var context = GetContext(dbOptions);
-            return GetSubTree<IbardDirectory>(localPath.FullPath, ElementType.Directory, PathTypeEnum.LocalPath, context);
+            return GetSubTree<IbardDirectory>(localPath.FullPath, ElementType.Directory, PathTypeEnum.Local, context);
         }
 
         /// <summary>
@@ -176,13 +176,13 @@ namespace SynchDb.DomainReposities.FileSystem
             IQueryable<T> resultSet = null;
             if (elementType == ElementType.Directory)
             {
-                if (pathTypeEnum == PathTypeEnum.LocalPath)
+                if (pathTypeEnum == PathTypeEnum.Local)
                 {
                     // Files and child folders are loaded with each folder so callers can walk them
                     // once the query is done.
                     resultSet = context.Directories.Include(d => d.Files).Include(d => d.InverseParent).Where(x => x.LocalPath.StartsWith(path)) as IQueryable<T>;
                 }
-                if (pathTypeEnum == PathTypeEnum.RemotePath)
+                if (pathTypeEnum == PathTypeEnum.Remote)
                 {
                     resultSet = context.Directories.Include(d => d.Files).Include(d => d.InverseParent).Where(x => x.RemotePath.StartsWith(path)) as IQueryable<T>;
                 }
@@ -190,13 +190,13 @@ namespace SynchDb.DomainReposities.FileSystem
 
             if (elementType == ElementType.File)
             {
-                if (pathTypeEnum == PathTypeEnum.LocalPath)
+                if (pathTypeEnum == PathTypeEnum.Local)
                 {
                     // The parent folder is loaded with each file because GetModifiedElementsBelow
                     // walks up from file.Parent.
                     resultSet = context.Files.Include(f => f.Parent).Where(x => x.LocalPath.StartsWith(path)) as IQueryable<T>;
                 }
-                if (pathTypeEnum == PathTypeEnum.RemotePath)
+                if (pathTypeEnum == PathTypeEnum.Remote)
                 {
                     resultSet = context.Files.Include(f => f.Parent).Where(x => x.RemotePath.StartsWith(path)) as IQueryable<T>;
                 }
@@ -224,12 +224,12 @@ namespace SynchDb.DomainReposities.FileSystem
                 {
                     if (!string.IsNullOrEmpty(searchName))
                     {
-                        if (pathTypeEnum == PathTypeEnum.LocalPath)
+                        if (pathTypeEnum == PathTypeEnum.Local)
                         {
                             subDirOrFile = item.LocalPath.FullPath.Remove(0, searchDir.Length);
 
                         }
-                        if (pathTypeEnum == PathTypeEnum.RemotePath)
+                        if (pathTypeEnum == PathTypeEnum.Remote)
                         {
                             subDirOrFile = item.RemotePath.FullPath.Remove(0, searchDir.Length);
                         }
@@ -240,11 +240,11 @@ namespace SynchDb.DomainReposities.FileSystem
                         // segment is used as the name and the whole item path is split.
                         searchName = splittedPath[0];
 
-                        if (pathTypeEnum == PathTypeEnum.LocalPath)
+                        if (pathTypeEnum == PathTypeEnum.Local)
                         {
                             subDirOrFile = item.LocalPath.FullPath;
                         }
-                        if (pathTypeEnum == PathTypeEnum.RemotePath)
+                        if (pathTypeEnum == PathTypeEnum.Remote)
                         {
                             subDirOrFile = item.RemotePath.FullPath;
 
