@@ -44,7 +44,7 @@ namespace Synchronization.Services.Creators
         /// </summary>
         public ITransferGroup InitializeTransferGroupForRoot(FileStateMonitor monitor, SynchronizationRootWithUploadTasks synchronizationRootWithUploadTask, out ITransferGroupPreparingHandle preparingHandle)
         {
-            var transferGroup = _transferGroupInitializer.InitialiseTransferGroup(monitor, null, SyncNowMode.None, SynchronizationType.OneWay, out preparingHandle, synchronizationRootWithUploadTask.SynchronizationRoot.RemoteId.Value);
+            var transferGroup = _transferGroupInitializer.InitialiseTransferGroup(monitor, null, SyncNowMode.Normal, SynchronizationType.OneWay, out preparingHandle, synchronizationRootWithUploadTask.SynchronizationRoot.RemoteId.Value);
             _fileBackupTransferGroupProvider.RegisterTransferGroup(synchronizationRootWithUploadTask.SynchronizationRoot.RemoteId.Value, new TransferGroupWithHandle() { TransferGroup = transferGroup, TransferGroupPreparingHandle = transferGroup.CreatePreparingHandle() });
             return transferGroup;
 
@@ -63,7 +63,7 @@ namespace Synchronization.Services.Creators
             // Only the value 1 counts as encrypted. The returned provider is not kept here.
             if (synchronizationRootWithUploadTask.SynchronizationRoot.Encrypted == 1)
             {
-                _cryptingDecorator.GetProvider(EncryptionType.AES256);
+                _cryptingDecorator.GetProvider(EncryptionType.Aes256);
             }
         }
 
@@ -89,9 +89,9 @@ namespace Synchronization.Services.Creators
             backupDiffsWithUploadTasks.BackupDiffs.ChangeRootLocalAbsolutePathForFileIfNoChanges();
             backupDiffs.Add(backupDiffsWithUploadTasks.BackupDiffs);
             synchronizationRootWithUploadTask.UploadTransferTasks.AddRange(backupDiffsWithUploadTasks.UploadTransferTasks);
-            var backupOutcome = ApiControllers.Status.StatusOutcome.Successful;
+            var backupOutcome = ApiControllers.Status.StatusOutcome.Success;
             bool possibleDevBehaviour = false;
-            // Any entry for this root in the error reasons makes the outcome Warnings, even when
+            // Any entry for this root in the error reasons makes the outcome Warning, even when
             // its list is empty.
             if (synchronizationRootWithUploadTask?.SynchronizationRoot?.RemoteId.HasValue == true)
             {
@@ -103,7 +103,7 @@ namespace Synchronization.Services.Creators
                 synchronizationRootRemoteId,
                 out var backupErrorReasons))
                 {
-                    backupOutcome = ApiControllers.Status.StatusOutcome.Warnings;
+                    backupOutcome = ApiControllers.Status.StatusOutcome.Warning;
                     // Either of the two possible-dev reasons marks the root as active again and
                     // cancels the transfer group.
                     possibleDevBehaviour = backupErrorReasons != null && (backupErrorReasons.Contains(CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.POSSIBLE_DEV_URLERROR) || backupErrorReasons.Contains(CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.POSSIBLE_DEV_WEBEXCEPTION));
@@ -120,7 +120,7 @@ namespace Synchronization.Services.Creators
             }
 
 
-            // Analysis-finished is always reported once diffs exist, with Successful unless error
+            // Analysis-finished is always reported once diffs exist, with Success unless error
             // reasons were found.
             monitor.StateChanged(new AnalysisFinished(backupOutcome, transferGroup.TransferGroupId));
         }

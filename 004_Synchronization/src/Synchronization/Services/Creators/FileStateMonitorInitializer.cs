@@ -52,7 +52,7 @@ namespace Synchronization.Services.Creators
                 backupItems.AddRange(synchronizationRootWithUploadTasks.Select(
                     (synchronizationRootWithUploadTask) => new ExtendedBackupUpdatableProcessedInfo(synchronizationRootWithUploadTask.SynchronizationRoot.RemoteId.Value,
                     synchronizationRootWithUploadTask.SynchronizationRoot.LocalPath.ToString(),
-                    index++, true, ItemType.DIR)));
+                    index++, true, ItemType.File)));
             }
             // The returned backup files are not used here.
             _synchronizationDatabase.GetFilesBackup(rootNodeRemoteId, _dbOptionsProvider.CreateOptions());          

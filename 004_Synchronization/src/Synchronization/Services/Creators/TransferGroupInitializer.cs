@@ -54,7 +54,7 @@ namespace Synchronization.Services.Creators
 
                 // Queued status updates are flushed before the outcome check, so they are written
                 // even when an outcome already exists.
-                _synchronizationDatabase.FlushQueuedTransferStatusUpdates();
+                _synchronizationDatabase.FlushQueuedTransferStatusUpdates(null);
 
                 // An outcome already set on the monitor is not overwritten by the obsoleted group.
                 if (monitor.IsOutcomeStatusSet) return;
