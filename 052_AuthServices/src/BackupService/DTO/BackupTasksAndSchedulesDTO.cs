@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using CoreStructure;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
-using CoreStructure.FunctionalSubsystems.LogCreator;
-using CoreStructure.ProtocolndependentControllers.Validators;
 
 namespace AuthServices.BackupService.DTO
 {
