@@ -33,16 +33,16 @@ namespace ApiControllers.SqlServerInformation
             };
         }
 
-        public static readonly SpecificErrorResponse ConnectionErrorInvalidCredentials = new SpecificErrorResponse("connectionError", "invalidAuthentication");
-        public static readonly SpecificErrorResponse ConnectionError = new SpecificErrorResponse("connectionError");
-        public static readonly SpecificErrorResponse InternalError = new SpecificErrorResponse("internalError");
-        public static readonly SpecificErrorResponse SmoNotFound = new SpecificErrorResponse("smoNotFoundError");
-        public static readonly SpecificErrorResponse SynchDatabaseIsLocked = new SpecificErrorResponse("synchDatabaseIsLocked");
-        public static readonly SpecificErrorResponse SynchDatabaseError = new SpecificErrorResponse("synchDatabaseError");
-        public static readonly SpecificErrorResponse PostgresLocalInstallNotFound = new SpecificErrorResponse(ApiResponseTypes.ItemNotFound, ApiResponseSubtypes.PostgresLocalInstallNotFound);
-        public static readonly SpecificErrorResponse PostgresNoCompatibleDumpToolsVersion = new SpecificErrorResponse(ApiResponseTypes.OperationConflict, ApiResponseSubtypes.PostgresNoCompatibleDumpToolsVersion);
-        public static readonly SpecificErrorResponse PostgresDumpToolsInUse = new SpecificErrorResponse(ApiResponseTypes.OperationConflict, ApiResponseSubtypes.PostgresDumpToolsInUse);
-        public static readonly SpecificErrorResponse PostgresDumpToolsCopyFailed = new SpecificErrorResponse("internalError", ApiResponseSubtypes.PostgresDumpToolsCopyFailed);
+        public static SpecificErrorResponse ConnectionErrorInvalidCredentials => new SpecificErrorResponse("connectionError", "invalidAuthentication");
+        public static SpecificErrorResponse ConnectionError => new SpecificErrorResponse("connectionError");
+        public static SpecificErrorResponse InternalError => new SpecificErrorResponse("internalError");
+        public static SpecificErrorResponse SmoNotFound => new SpecificErrorResponse("smoNotFoundError");
+        public static SpecificErrorResponse SynchDatabaseIsLocked => new SpecificErrorResponse("synchDatabaseIsLocked");
+        public static SpecificErrorResponse SynchDatabaseError => new SpecificErrorResponse("synchDatabaseError");
+        public static SpecificErrorResponse PostgresLocalInstallNotFound => new SpecificErrorResponse(ApiResponseTypes.ItemNotFound, ApiResponseSubtypes.PostgresLocalInstallNotFound);
+        public static SpecificErrorResponse PostgresNoCompatibleDumpToolsVersion => new SpecificErrorResponse(ApiResponseTypes.OperationConflict, ApiResponseSubtypes.PostgresNoCompatibleDumpToolsVersion);
+        public static SpecificErrorResponse PostgresDumpToolsInUse => new SpecificErrorResponse(ApiResponseTypes.OperationConflict, ApiResponseSubtypes.PostgresDumpToolsInUse);
+        public static SpecificErrorResponse PostgresDumpToolsCopyFailed => new SpecificErrorResponse("internalError", ApiResponseSubtypes.PostgresDumpToolsCopyFailed);
 
         public static SpecificErrorResponse FileOrDirectoryNotFound(string filePath) => new SpecificErrorResponse(ApiResponseTypes.ItemNotFound, ApiResponseSubtypes.FileOrFolderDoesNotExist, new { Path = filePath });
 
