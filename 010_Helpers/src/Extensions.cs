@@ -64,7 +64,7 @@ namespace Helpers
 			return new DateTime(source.Year, source.Month, source.Day, source.Hour, source.Minute, source.Second);
 		}
 
-		public static bool AreDatesEqualIgnoringMiliseconds(DateTime x, DateTime y)
+		public static bool AreDatesEqualIgnoringMiliseconds(this DateTime x, DateTime y)
 		{
 			return (TruncateMilliseconds(x) == TruncateMilliseconds(y));
 		}

@@ -20,7 +20,7 @@ namespace HighLevel.Managers
             foreach (var groupKvp in _transferGroupsManager.GetAllTransferGroups())
             {
                 var group = groupKvp.Value;
-                if (group.Status != TransferGroupStatus.Finished)
+                if (group.Status != TransferGroupStatus.Passed)
                     return true;
             }
             return false;

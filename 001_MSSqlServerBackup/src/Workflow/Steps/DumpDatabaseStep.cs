@@ -457,7 +457,7 @@ public class DumpDatabaseStep : IStepBody
         var transferInformation = _transferGroupInformationProvider.GetTransferInformation(TransferGroupId);
         // The transfer group's status is switched to Backup before the dump starts, so it stays
         // Backup even if the dump fails.
-        transferInformation.Status = TransferGroupDetailedStatus.Backup;
+        transferInformation.Status = TransferGroupDetailedStatus.MakingDump;
 
         // The temp-dir service supplies the path to use and whether this call is a retry, and
         // DoBackup receives both. The timestamp is taken again on each call.

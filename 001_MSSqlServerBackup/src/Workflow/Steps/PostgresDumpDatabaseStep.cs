@@ -123,7 +123,7 @@ namespace MSSqlServerBackup.Workflow.Steps
         /// </summary>
         public async Task<BackupInformationData> TryDoBackup(DatabaseBackupTask task, DateTime backupTime, ITransferInformation transferGroup)
         {
-            transferGroup.Status = TransferGroupDetailedStatus.Active;
+            transferGroup.Status = TransferGroupDetailedStatus.MakingDump;
             var cancellationToken = _workflowCancellation.GetCancellationToken(BackupProcessKey);
             PostgresBackupAdditionalInfo postgresBackupInfo = new PostgresBackupAdditionalInfo(ServerMultiTaskModel, PostgresConfig);
 

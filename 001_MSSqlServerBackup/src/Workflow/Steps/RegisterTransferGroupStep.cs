@@ -277,7 +277,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                      "Found already registered transfer group for database", transferGroup.TransferGroupId, IbardBackupTask, ProcessId, IbardBackupTask.RemoteId);
                     await _transferGroupRegistrationManager.UnregisterFromRsync(
                         transferGroup.TransferGroupId,
-                        TransferGroupDetailedStatus.PENDING_NOT_DEFINED,
+                        TransferGroupDetailedStatus.None,
                         BackupInformation,
                         IbardBackupTask,
                         ProfileTemporaryPath,

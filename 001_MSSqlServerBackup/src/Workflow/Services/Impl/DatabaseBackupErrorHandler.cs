@@ -121,7 +121,7 @@ public class DatabaseBackupErrorHandler : IWorkflowErrorManager
             try
             {
                 _transferGroupRegistrationManger.UnregisterFromRsync(data.TransferGroupId,
-                    CoreStructure.TransferTasksManagement.TransferGroupDetailedStatus.ErrorInBackup,
+                    CoreStructure.TransferTasksManagement.TransferGroupDetailedStatus.Error,
                     data.BackupActivitiesStorage,
                     data.CymevelBackupTask,
                     data.ProfileTemporaryPath,
