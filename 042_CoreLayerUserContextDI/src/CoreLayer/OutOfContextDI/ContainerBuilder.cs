@@ -10,6 +10,7 @@ using Communication.SSO;
 using Communication;
 using Communication.Communication;
 using Profiles;
+using Profiles.Interfaces;
 using Helpers.Logging;
 using CoreLayer.UserContextDI;
 using Helpers;
