@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using CoreStructure.Configuration;
+using NLog;
+using Xunit;
+
+namespace Tests.Core
+{
+    public class ProfileSettingsTests
+    {
+        [Fact]
+        public void ChangedSettings_AreSavedAtOnce_AndAMissingTemporaryFolderFallsBackToTheSystemOne()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "core-settings-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var file = Path.Combine(folder, "profile.config");
+            try
+            {
+                var settings = ProfileConfiguration.Open(file, LogManager.CreateNullLogger());
+                Assert.False(settings.TwoWaySync);
+
+                settings.UploadLimit = 512;
+                settings.TwoWaySync = true;
+                settings.TemporaryPath = Path.Combine(folder, "missing");
+
+                var reopened = ProfileConfiguration.Open(file, LogManager.CreateNullLogger());
+                Assert.Equal(512, reopened.UploadLimit);
+                Assert.True(reopened.TwoWaySync);
+                Assert.Equal(Path.GetFullPath(Path.GetTempPath()), reopened.TemporaryPath);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
