@@ -1,5 +1,4 @@
 using Helpers;
-using RestoreServices.DI_Auxiliary;
 using RestoreServices.RestoreState;
 using RestoreServices.Services;
 using RestoreServices.Steps;
