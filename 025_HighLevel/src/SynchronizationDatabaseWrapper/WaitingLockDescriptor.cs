@@ -1,4 +1,3 @@
-using ErrorLogger.ErrorHandlers;
 using GarraNia.Paths;
 using NLog;
 

@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Task = System.Threading.Tasks.Task;
+using Schedule = Schedules.Schedules.Schedule;
 
 namespace HighLevel.Managers.ScheduleServices
 {
