@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -8,16 +7,15 @@ using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.RestoreServices;
 using CoreStructure.RestoreServices.RestoreState;
-using CoreStructure.RestoreServices.RestoreState.Models;
 using NLog;
 using RestoreServices;
 using Xunit;
 
-namespace Tests.Restore
+namespace Tests.Managers
 {
     public class RestoreDbServiceRunnerTests
     {
-        private readonly StateHandler _states = new StateHandler();
+        private readonly StateHandlerDouble _states = new StateHandlerDouble();
         private readonly MemoryStatusHandler _status = new MemoryStatusHandler(LogManager.CreateNullLogger());
         private readonly RestoreUntilCancelled _sqlServer = new RestoreUntilCancelled();
         private readonly RestoreDbServiceRunner _runner;
@@ -77,28 +75,6 @@ namespace Tests.Restore
                 await Task.Delay(Timeout.Infinite, cancellationToken).ContinueWith(_ => { });
                 return new SingleDbOutput { Cancelled = 1 };
             }
-        }
-
-        /// <summary>Test double of the process state handler: only what the runner reads.</summary>
-        private class StateHandler : IRestoreProcessStateHandler
-        {
-            public bool Pending;
-            public long? StartedRestorePoint;
-            public ConcurrentDictionary<Guid, MainProcessState> ProcessStates { get; set; } = new ConcurrentDictionary<Guid, MainProcessState>();
-            public ConcurrentDictionary<Guid, CancellationTokenSource> CancellationTokensDictionary { get; set; } = new ConcurrentDictionary<Guid, CancellationTokenSource>();
-            public bool CheckPendingDBProcesses(long restorePointId) => Pending;
-            public Task AddNewDbProcess(List<DatabaseRestoreDefinition> restoreList, Guid restoreId, long restorePointId)
-            {
-                StartedRestorePoint = restorePointId;
-                return Task.CompletedTask;
-            }
-            public void ClearCompletedProcesses() { }
-            public Task AddNewFileProcess(FilesRestoreRequest filesRestoreRequest, Guid restoreId) => throw new NotSupportedException();
-            public Task AddNewDownloadFileProcess(List<long> fileIds, Guid downloadId) => throw new NotSupportedException();
-            public MainProcessState GetProcess(Guid restoreId) => throw new NotSupportedException();
-            public MainProcessState GetProcessState(Guid restoreId) => throw new NotSupportedException();
-            public bool CheckPendingFileProcesses(List<long> rootId) => throw new NotSupportedException();
-            public void Cancel(Guid downloadGuid) => throw new NotSupportedException();
         }
     }
 }
