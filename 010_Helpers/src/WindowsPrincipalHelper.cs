@@ -16,7 +16,7 @@ namespace Helpers
 
         public static SecurityIdentifier SecurityIdentifier { get; private set; }
 
-        public static string MachineSid => new InformationsOS().GetInformations().DeviceId;
+        public static string MachineSid => new SimpleSystemInformation().GetInfo().DeviceId;
     }
 
     public static class SystemInformationExtensions
