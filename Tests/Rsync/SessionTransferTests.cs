@@ -1,5 +1,3 @@
-// Waits for 046's IUserSessionMaintainer to enter the build (SessionMaintainer.cs waits for ComputerName() on
-// SystemInformation); then rename this file to SessionTransferTests.cs. It passes against the integrated tree.
 using System;
 using System.Collections.Generic;
 using System.IO;
