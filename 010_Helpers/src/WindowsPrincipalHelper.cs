@@ -16,7 +16,9 @@ namespace Helpers
 
         public static SecurityIdentifier SecurityIdentifier { get; private set; }
 
-        public static string MachineSid => new SimpleSystemInformation().GetInfo().DeviceId;
+        private static readonly ISystemInformation Information = new SimpleSystemInformation();
+
+        public static string MachineSid => Information.GetInfo().DeviceId;
     }
 
     public static class SystemInformationExtensions
