@@ -15,7 +15,7 @@ namespace Helpers
 		/// Bit layout: archive 0, hidden 1, read-only 2, system 3; for example hidden plus
 		/// read-only gives 6.
 		/// </summary>
-		public static sbyte FileAttributesToSbyte(FileAttributes attributes)
+		public static sbyte FileAttributesToSbyte(this FileAttributes attributes)
 		{
 			int archive = Convert.ToInt16((attributes & FileAttributes.Archive) == FileAttributes.Archive);
 			int hidden = Convert.ToInt16((attributes & FileAttributes.Hidden) == FileAttributes.Hidden);
@@ -69,7 +69,7 @@ namespace Helpers
 			return (TruncateMilliseconds(x) == TruncateMilliseconds(y));
 		}
 
-		public static string GetMimeType(string fileName)
+		public static string GetMimeType(this string fileName)
 		{
 			string ext = Path.GetExtension(fileName).ToLower();
 			return MimeTypeHelper.GetContentType(ext);

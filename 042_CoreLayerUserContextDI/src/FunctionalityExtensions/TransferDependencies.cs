@@ -6,6 +6,8 @@ using Unity;
 using CoreStructure.TransferTasksManagement;
 using Synchronization;
 using BackupManagement.TransferTaskManagement;
+using FileBackup;
+using FileBackup.TransferTaskManagement;
 
 namespace CoreLayer.UserContextDI.FunctionalityExtensions
 {

@@ -1,4 +1,3 @@
-using BackupManagement.ClientAccess;
 using HighLevel.Managers.Settings;
 using CoreStructure.HighLevelLogic.Settings;
 using CoreStructure.Serialization;

@@ -5,7 +5,6 @@ using CoreStructure.ApiContracts.ApiResponses;
 using CoreStructure.HighLevelLogic;
 using CoreStructure.RemoteCommunication.Rsync;
 using CoreStructure.TransferTasksManagement;
-using FileBackup.Progress;
 using HighLevel.Managers;
 using Synchronization.Providers;
 using RsyncCommunication;
