@@ -1,7 +1,6 @@
 using Activities;
 using ActivitiesImpl;
 using ApiControllers;
-using ApiControllers.HistoryEvents;
 using AuthServices.Common.Identity;
 using Core.Event_logs;
 using CoreLayer.ZipFiles;
@@ -51,7 +50,6 @@ using NewGenLibrary.Sockets.ConfigurationTcpSocket;
 using NLog;
 using RestoreServices;
 using Schedules;
-using Schedules.Trigger.LowLevelSchedulerInterface;
 using SynchDb;
 using SynchDb.MultiDatabaseBackup.Impl;
 using System.Threading;

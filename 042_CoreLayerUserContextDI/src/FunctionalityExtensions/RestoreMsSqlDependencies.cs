@@ -15,7 +15,6 @@ using NewGenLibrary.Sockets.ConfigurationTcpSocket;
 using RestoreServices;
 using Schedules;
 using SqliteBackedSynchronizationProvider;
-using Schedules.Trigger.LowLevelSchedulerInterface;
 using Unity;
 
 namespace CoreLayer.UserContextDI.FunctionalityExtensions

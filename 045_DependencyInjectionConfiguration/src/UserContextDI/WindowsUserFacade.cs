@@ -61,7 +61,6 @@ using VersionMigration.DIContainer;
 using VersionMigration.Interfaces;
 using WebSocketCommunication.BackgroundServices;
 using WebSocketCommunication.Dispatchers;
-using WebSocketCommunication.HealthChecker;
 
 namespace DependencyInjectionConfiguration.UserContextDI;
 

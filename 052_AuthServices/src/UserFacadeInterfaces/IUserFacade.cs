@@ -6,7 +6,6 @@ using Communication.PublicApi;
 using Communication.SpringApi;
 using CoreStructure.CollectorsManagers.CollectorManagers;
 using CoreStructure.CollectorsManagers.CollectorManagers.CollectingTaskEntities;
-using CoreStructure.ConvenientButUntestableStatic;
 using CoreStructure.FileDownloader;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;

@@ -2,7 +2,6 @@ using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.ApiContracts.BackupSchedule;
 using Schedules;
-using Schedules.Models;
 using System;
 using CoreStructure.ApiContracts.ApiRequests.BackupSchedule;
 

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using AuthServices.UserFacadeInterfaces;
-using CoreStructure.ConvenientButUntestableStatic;
 using CoreStructure.FileDownloader;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.HighLevelLogic;
