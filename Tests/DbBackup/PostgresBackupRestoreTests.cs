@@ -47,7 +47,7 @@ namespace Tests.DbBackup
         private class TransferGroup : ITransferInformation
         {
             public TransferGroupDetailedStatus Status { get; set; }
-            public void SendTransferInfo(CoreStructure.ITransferInfo transferInfo) { }
+            public void SendTransferInfo(CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo transferInfo) { }
         }
 
         private static readonly ILogger Logger = LogManager.CreateNullLogger();

@@ -9,6 +9,6 @@ namespace CoreStructure.MultiDatabaseBackup.Workflow.State
 	public interface ITransferInformation
 	{
 		TransferGroupDetailedStatus Status { get; set; }
-		void SendTransferInfo(ITransferInfo transferInfo);
+		void SendTransferInfo(MultiBackupTask.State.Model.TransferInfo.ITransferInfo transferInfo);
 	}
 }
