@@ -1,3 +1,4 @@
+using CoreStructure.MultiDatabaseBackup;
 using AuthServices;
 using AuthServices.UserFacadeInterfaces;
 using Communication.BackupTasks;

@@ -1,3 +1,4 @@
+using CoreStructure.MultiDatabaseBackup;
 using AuthServices;
 using ApiControllers;
 using AuthServices.UserFacadeInterfaces;

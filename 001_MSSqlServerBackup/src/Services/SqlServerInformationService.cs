@@ -1,3 +1,4 @@
+using CoreStructure.MultiDatabaseBackup;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

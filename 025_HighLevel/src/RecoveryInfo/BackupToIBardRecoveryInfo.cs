@@ -1,3 +1,4 @@
+using Helpers;
 using System;
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;

@@ -1,3 +1,4 @@
+using Helpers;
 using System;
 using BaseStructures;
 using CoreStructure.CrashRecovery;

@@ -18,7 +18,7 @@ namespace Profiles.Helpers
             {
                 // The path must be set before the context is created, since the context is built
                 // right after and reads the database location from here.
-                CoreSettings.ProfDbPath = Path.Combine(pathService.GetCymevelFolderPath(), StringResources.StringTable.GetString61());
+                CoreSettings.ProfDbPath = Path.Combine(pathService.GetIbardFolderPath(), StringResources.StringTable.GetString61());
 
                 AppLoggerWrapper.Info(StringResources.StringTable.GetString62() + CoreSettings.ProfDbPath);
 

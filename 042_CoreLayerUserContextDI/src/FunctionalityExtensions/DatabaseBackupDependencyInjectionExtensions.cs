@@ -1,3 +1,4 @@
+using CoreStructure.MultiDatabaseBackup;
 using Activities;
 using ActivitiesImpl;
 using ApiControllers;

@@ -1,3 +1,4 @@
+using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using ApiControllers;
 using SynchDb.Models;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Helpers;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.HighLevel;
 using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;

@@ -1153,13 +1153,13 @@ namespace HighLevel.Managers.FilesBackupsServices
         {
             switch (action)
             {
-                case TaskControlAction.PauseTransfer:
+                case TaskControlAction.Pause:
                     PauseOrResumeTransfer(localFileBackupIds, true);
                     break;
-                case TaskControlAction.ResumeTransfer:
+                case TaskControlAction.Resume:
                     PauseOrResumeTransfer(localFileBackupIds, false);
                     break;
-                case TaskControlAction.CancelTransfer:
+                case TaskControlAction.Cancel:
                     CancelFileTask(localFileBackupIds, CancelBackupReason.UserCancelled);
                     break;
                 case TaskControlAction.Repeat:

@@ -61,7 +61,7 @@ namespace HighLevel.Managers.FilesRestoreServices
 
             item.Name = name;
             item.State.Progress.Max = size;
-            item.State.Progress.Unit = UnitEnum.Bytes;
+            item.State.Progress.Unit = UnitEnum.Byte;
             item.State.Progress.Value = 0;
         }
 
@@ -275,7 +275,7 @@ namespace HighLevel.Managers.FilesRestoreServices
                             Progress = new Progress
                             {
                                 Max = size,
-                                Unit = UnitEnum.Bytes,
+                                Unit = UnitEnum.Byte,
                                 Value = 0
                             }
                         }
@@ -342,7 +342,7 @@ namespace HighLevel.Managers.FilesRestoreServices
 
             action.State.DurationSeconds = DateTime.Now.Subtract(action.State.Started).TotalSeconds;
             action.State.Progress.Max = e.TotalBytes;
-            action.State.Progress.Unit = UnitEnum.Bytes;
+            action.State.Progress.Unit = UnitEnum.Byte;
             action.State.Progress.Value = e.DownloadedBytes;
 
             var actionMinorContent = new ActionMinorContent

@@ -202,7 +202,7 @@ namespace HighLevel.Managers.SystemServices
                 var driveDirectory = new DirectoryChild
                 {
                     Folder = true,
-                    SpecialType = SpecialDirectoryEnum.LogicalDrive,
+                    SpecialType = SpecialDirectoryEnum.Drive,
                     Name = driveInfo.Name.Trim('\\'),
                     Path = driveInfo.RootDirectory.FullName
                 };
