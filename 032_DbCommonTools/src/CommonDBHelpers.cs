@@ -66,7 +66,7 @@ namespace DbCommonTools
         /// Returns default(T) for DBNull, so a NULL read as long gives 0 and as string gives null;
         /// any other value is cast directly and throws if its runtime type differs from T.
         /// </summary>
-        public static T ConvertDBValue<T>(this Object obj)
+        public static T ConvertDBValue<T>(Object obj)
         {
             if (obj == DBNull.Value)
             {
