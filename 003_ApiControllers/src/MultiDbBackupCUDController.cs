@@ -11,13 +11,6 @@ using Microsoft.AspNetCore.Mvc;
 namespace ApiControllers
 {
 
-    /// <summary>
-    /// Carries no members of its own, so an update request has exactly the shape of an add request.
-    /// </summary>
-    public class UpdateMultiDbTaskAPIModel : AddMultiDbTaskAPIModel
-    {
-    }
-
     [Route("api/backup")]
     [ApiController]
     public class MultiDbBackupCUDController : ApiController
