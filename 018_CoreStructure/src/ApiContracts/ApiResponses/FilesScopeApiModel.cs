@@ -28,7 +28,7 @@ namespace CoreStructure.ApiContracts.ApiResponses
         public FilesScopeApiModel(List<string> paths)
         {
             Paths = new List<string>(paths);
-            ScopeType = ScopeType.Local;
+            ScopeType = ScopeType.Paths;
         }
 
         /// <summary>
@@ -45,14 +45,14 @@ namespace CoreStructure.ApiContracts.ApiResponses
 
         public void Validate(string componentName)
         { 
-            // Local scope needs non-null, non-blank paths; every other scope type needs a protocol
+            // A Paths scope needs non-null, non-blank paths; every other scope type needs a protocol
             // and an address.
-            if (ScopeType == ScopeType.Local)
+            if (ScopeType == ScopeType.Paths)
             {
                 if (Paths == null) throw new ValidationException(componentName, nameof(Paths), JsonErrorCodes.NOT_PROVIDED);
-                // Inside the Local branch the Network test is always false, so this line never
+                // Inside the Paths branch the EntireLocation test is always false, so this line never
                 // throws.
-                if (Paths.Count != 1 && ScopeType == ScopeType.Network) throw new ValidationException(componentName, nameof(Paths), JsonErrorCodes.NOT_PROVIDED);
+                if (Paths.Count != 1 && ScopeType == ScopeType.EntireLocation) throw new ValidationException(componentName, nameof(Paths), JsonErrorCodes.NOT_PROVIDED);
                 if (Paths.Any(string.IsNullOrWhiteSpace)) throw new ValidationException(componentName, nameof(Paths), JsonErrorCodes.NOT_PROVIDED);
             }
             else
