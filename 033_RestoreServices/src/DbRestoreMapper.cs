@@ -97,7 +97,7 @@ namespace RestoreServices
                     restoreRequestDto.ServerConnectionInfo.SelectedServer = restoreRequest.Target.Server.Name;
                     // With Windows authentication no login, password or authentication type is
                     // set, so those fields keep their defaults.
-                    if (restoreRequest.Target.Authentication.Type != AuthenticationType.Windows)
+                    if (restoreRequest.Target.Authentication.Type != AuthenticationType.WindowsNT)
                     {
                         restoreRequestDto.ServerConnectionInfo.Login = restoreRequest.Target.Authentication.Login;
                         restoreRequestDto.ServerConnectionInfo.Password = restoreRequest.Target.Authentication.Password;

@@ -24,21 +24,23 @@ namespace SynchDb.Models {
 
     public AuthAPIModel ToAPIAuthModel(string login, string password) {
       switch (Type) {
-        case AuthenticationType.Windows:
+        case AuthenticationType.WindowsNT:
           return new AuthAPIModel {
-            Type = AuthenticationType.Windows,
+            Type = AuthenticationType.WindowsNT,
             Login = login,
             Password = password
           };
-        case AuthenticationType.MySQL:
+        case AuthenticationType.SqlServer:
           return new AuthAPIModel {
-            Type = AuthenticationType.MySQL,
+            Type = AuthenticationType.SqlServer,
             Login = login,
             Password = password
           };
-        case AuthenticationType.None:
+        case AuthenticationType.Postgres:
           return new AuthAPIModel {
-            Type = AuthenticationType.None
+            Type = AuthenticationType.Postgres,
+            Login = login,
+            Password = password
           };
         default:
           throw new System.NotSupportedException();

@@ -17,7 +17,7 @@ namespace SynchDb.Models {
       schedule.Name) {
     }
 
-    public bool IsDefaultProfile => Type != ScheduleType.Specified;
+    public bool IsDefaultProfile => Type != ScheduleType.Normal;
 
     public bool IsNamedProfile => true;
 

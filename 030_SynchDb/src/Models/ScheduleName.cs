@@ -45,12 +45,7 @@ namespace SynchDb.Models {
       }
 
       if (schedule.IsDefaultProfile) {
-        if (Default == "F") schedule.Type = ScheduleType.Full;
-        else if (Default == "D") schedule.Type = ScheduleType.Differential;
-        else if (Default == "W")
-          schedule.Type = ScheduleType.Log;
-        else
-          schedule.Type = ScheduleType.Specified;
+        schedule.Type = (ScheduleType)char.Parse(Default);
       }
 
       schedule.Id = ScheduleId;

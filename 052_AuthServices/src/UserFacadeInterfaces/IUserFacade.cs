@@ -4,8 +4,6 @@ using AuthServices.BackupService;
 using Communication;
 using Communication.PublicApi;
 using Communication.SpringApi;
-using CoreStructure.CollectorsManagers.CollectorManagers;
-using CoreStructure.CollectorsManagers.CollectorManagers.CollectingTaskEntities;
 using CoreStructure.FileDownloader;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
