@@ -18,6 +18,18 @@ namespace BaseStructures
         DeletedRemotelly = 1 << 2,
         CreatedRemotelly = 1 << 3,
         ModifiedRemotelly = 1 << 4,
-        CreatedLocally = 1 << 5
+        CreatedLocally = 1 << 5,
+        /// <summary>
+        /// The flags that the synchronization observers and the local database set; Initial is a
+        /// row with no flag yet.
+        /// </summary>
+        Initial = 0,
+        ExistsInDB = 1 << 6,
+        WaitingToUpload = 1 << 7,
+        WaitingToRecursiveUpload = 1 << 8,
+        WaitingToDownload = 1 << 9,
+        WaitingToVerifyForDownload = 1 << 10,
+        MarkedForDeletion = 1 << 11,
+        MissingOnBackupServer = 1 << 12
     }
 }

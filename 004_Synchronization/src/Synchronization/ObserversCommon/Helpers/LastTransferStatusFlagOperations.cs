@@ -9,17 +9,17 @@ namespace Synchronization.ObserversCommon.Helpers
         /// Bitwise helpers for LastTransferStatus. Applying or removing a flag that is already set
         /// or cleared gives back the same value.
         /// </summary>
-        public static LastTransferStatus ApplyLTSFlag(LastTransferStatus existingFlags, LastTransferStatus additionalFlag)
+        public static LastTransferStatus ApplyLTSFlag(this LastTransferStatus existingFlags, LastTransferStatus additionalFlag)
         {
             return existingFlags | additionalFlag;
         }
 
-        public static LastTransferStatus RemoveLTSFlag(LastTransferStatus existingFlags, LastTransferStatus flagToRemove)
+        public static LastTransferStatus RemoveLTSFlag(this LastTransferStatus existingFlags, LastTransferStatus flagToRemove)
         {
             return existingFlags & ~flagToRemove;
         }
 
-        public static bool ContainsLTSFlag(LastTransferStatus existingFlags, LastTransferStatus flagToCheck)
+        public static bool ContainsLTSFlag(this LastTransferStatus existingFlags, LastTransferStatus flagToCheck)
         {
             // All bits of flagToCheck must be set; if flagToCheck is zero, the result is always
             // true.
