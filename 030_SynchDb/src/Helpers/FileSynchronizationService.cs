@@ -118,10 +118,10 @@ namespace SynchDb.Helpers
                     int status = -1;
                     switch (el.LocalElementStatus)
                     {
-                        case LocalElementStatus.Directory:
+                        case LocalElementStatus.LocalDirectory:
                             status = 0;
                             break;
-                        case LocalElementStatus.File:
+                        case LocalElementStatus.LocalFile:
                             status = 1;
                             break;
                     }
@@ -157,7 +157,7 @@ namespace SynchDb.Helpers
                         _logger.Warn("{message} {localPath} ", "Could not get parent directory", el.LocalPath);
                     }
 
-                    if (el.LocalElementStatus == LocalElementStatus.File)
+                    if (el.LocalElementStatus == LocalElementStatus.LocalFile)
                     {
                         var newFile = new IbardFile();
                         UpdateElement(newFile, null, el.LocalPath, el.RemotePath, el.ModificationDate, el.LastTransferStatus,
@@ -166,7 +166,7 @@ namespace SynchDb.Helpers
                         newFile.Parent = parent;
                         dbContext.Files.Add(newFile);
                     }
-                    else if (el.LocalElementStatus == LocalElementStatus.Directory)
+                    else if (el.LocalElementStatus == LocalElementStatus.LocalDirectory)
                     {
                         var newDir = new IbardDirectory();
                         UpdateElement(newDir, null, el.LocalPath, el.RemotePath, el.ModificationDate, el.LastTransferStatus,
@@ -294,7 +294,7 @@ namespace SynchDb.Helpers
                 parentDirectory = parentDirectory.Parent;
             }
 
-            return GetRootNodeWithExceptionThrowing(parentDirectory.LocalPath, dbOptions);
+            return GetRootNodeWithExceptionThrowing(((ISynchronizedElement)parentDirectory).LocalPath, dbOptions);
         }
 
         public ISynchronizationRoot GetRootNodeWithExceptionThrowing(IBardLocalPath localPath, IDbAccessOptions dbOptions = null)
@@ -319,9 +319,9 @@ namespace SynchDb.Helpers
             if (fileElement != null)
             {
                 if (fileElement.Parent == null)
-                    return GetRootNodeWithExceptionThrowing(fileElement.LocalPath, dbOptions);
+                    return GetRootNodeWithExceptionThrowing(((ISynchronizedElement)fileElement).LocalPath, dbOptions);
                 else
-                    return FindAncestorRootNodeDirectory(fileElement.Parent.LocalPath, dbOptions);
+                    return FindAncestorRootNodeDirectory(((ISynchronizedElement)fileElement.Parent).LocalPath, dbOptions);
             }
             else
             {

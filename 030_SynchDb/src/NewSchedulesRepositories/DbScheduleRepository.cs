@@ -1,3 +1,4 @@
+using CoreStructure.TaskScheduler.Enums;
 using Newtonsoft.Json;
 using NLog;
 using Schedules.AppTriggers;

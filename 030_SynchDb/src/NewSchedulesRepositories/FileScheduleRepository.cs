@@ -1,3 +1,4 @@
+using CoreStructure.TaskScheduler.Enums;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using NLog;
 using Schedules.AppTriggers;

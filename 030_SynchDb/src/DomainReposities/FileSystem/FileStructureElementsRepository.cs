@@ -65,9 +65,9 @@ namespace SynchDb.DomainReposities.FileSystem
             LastTransferStatus transferStatus,
             SynchEntitiesDbContext context)
         {
-            if (localStatus == LocalElementStatus.File)
+            if (localStatus == LocalElementStatus.LocalFile)
                 _filesRepository.AddFile(parent, localPath, remotePath, modificationTime, transferStatus, SynchronizationStatus.Synchronized, 0, databaseId, context);
-            else if (localStatus == LocalElementStatus.Folder)
+            else if (localStatus == LocalElementStatus.LocalDirectory)
                 _foldersRepository.AddFolder(parent, localPath, remotePath, modificationTime, transferStatus, SynchronizationStatus.Synchronized, 0, databaseId, context);
             else
                 throw new System.IO.IOException("Could not find element under path " + localPath);
@@ -389,7 +389,7 @@ namespace SynchDb.DomainReposities.FileSystem
 
             var originalPath = new System.Text.StringBuilder(path);
 
-            foreach (string dir in directories.Reverse())
+            foreach (string dir in Enumerable.Reverse(directories))
             {
                 if (elementType == ElementType.Directory && _foldersRepository.FolderExistsInDatabase(originalPath.ToString(), dbOptions))
                 {

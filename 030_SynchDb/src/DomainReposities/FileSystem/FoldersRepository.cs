@@ -123,9 +123,9 @@ namespace SynchDb.DomainReposities.FileSystem
                 var localPath = nextToCreate.Value;
 
                 // New folders have no remote path, no database id, revision 0 and the minimum
-                // date, and are marked Untransfered. They take the status of the stored ancestor
+                // date, and are marked Initial (no transfer recorded yet). They take the status of the stored ancestor
                 // they were created under.
-                var folder = AddFolder(parentToUse, localPath, null, DateTime.MinValue, LastTransferStatus.Untransfered, status, 0, null, context);
+                var folder = AddFolder(parentToUse, localPath, null, DateTime.MinValue, LastTransferStatus.Initial, status, 0, null, context);
 
                 // Each new folder becomes the parent of the next path in the list.
                 parentToUse = folder;

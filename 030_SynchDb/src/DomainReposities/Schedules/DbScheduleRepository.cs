@@ -43,7 +43,7 @@ namespace SynchDb.DomainReposities.Schedules
                 IsAdvancedSchedule = schedule.IsAdvancedSchedule
             };
             // Every schedule type except AdvancedCustom is marked as having a predefined name.
-            if(scheduleType != ScheduleType.AdvancedCustom)
+            if(scheduleType != ScheduleType.Normal)
             {
                 model.HasPredefinedName = true;
             }
@@ -192,15 +192,15 @@ namespace SynchDb.DomainReposities.Schedules
                 _jsonTimeSettingsConverter,
                 _jsonTriggerConverter);
             // The stored type is derived from the schedule itself, not from the caller. Only
-            // Differential stays differential; every other type becomes Advanced.
-            if (schedule.Type == global::Schedules.Enums.ScheduleType.Differential)
+            // a PostgreSQL schedule stays PostgreSQL; every other type becomes a database schedule.
+            if (schedule.Type == global::Schedules.Enums.ScheduleType.PostgresSchedule)
             {
-                dbSchedule.SetType(NewScheduleType.Differential);
+                dbSchedule.SetType(NewScheduleType.PostgresSchedule);
 
             }
             else
             {
-                dbSchedule.SetType(NewScheduleType.Advanced);
+                dbSchedule.SetType(NewScheduleType.DbSchedule);
             }
             // These flags are applied in order. If both newDefaultName and predefinedName are
             // true, HasPredefinedName ends up true.

@@ -39,7 +39,7 @@ namespace SynchDb.DomainReposities.Schedules
             };
             // Only CustomSchedule keeps HasPredefinedName at its default; every other type is
             // marked as predefined.
-            if (scheduleType != ScheduleType.CustomSchedule)
+            if (scheduleType != ScheduleType.Normal)
             {
                 newSchedule.HasPredefinedName = true;
             }

@@ -49,9 +49,9 @@ namespace SynchDb.DomainReposities.Schedules
             // tables are locked for the whole call.
             using (_lockManager.EnterWriteLock(new LockOptions(TableType.Schedules, TableType.Triggers)))
             {
-                // File schedules are always stored with NewScheduleType.None; only database
+                // File schedules are always stored with NewScheduleType.FileSchedule; only database
                 // schedules carry a caller-supplied new schedule type.
-                return _fileScheduleRepository.AddSchedule(schedule, id, scheduleType, NewScheduleType.None, GetContext(dbOptions));
+                return _fileScheduleRepository.AddSchedule(schedule, id, scheduleType, NewScheduleType.FileSchedule, GetContext(dbOptions));
             }
         }
 
@@ -138,14 +138,14 @@ namespace SynchDb.DomainReposities.Schedules
             using (_lockManager.EnterReadLock(new LockOptions(TableType.MultiDbTask)))
             {
                 var context = GetContext(dbOptions);
-                // Every task listed here is reported as an incremental database backup, whatever
-                // else is stored on the row.
+                // A task with PostgreSQL server information is a PostgreSQL backup; any other is a
+                // SQL Server backup.
                 var dbTasks = context.MultiDbTasks.Where(x => x.SchedulesId == scheduleId).Select(y => new DbTaskForSchedule
                 {
                     Name = y.Name,
                     Id = y.ApiID,
-                    Type = TaskTypeEnum.DbBackup,
-                    SpecificType = BackupSubtypeEnum.Incremental
+                    Type = TaskTypeEnum.Database,
+                    SpecificType = y.ServerInfoPostgresId != null ? BackupSubtypeEnum.Postgres : BackupSubtypeEnum.SqlServer
                 }).ToList();
 
                 return dbTasks;
@@ -163,11 +163,11 @@ namespace SynchDb.DomainReposities.Schedules
                 {
                     Name = y.LocalPath,
                     Id = $"files-{y.DatabaseID}",
-                    Type = TaskTypeEnum.FileBackup,
+                    Type = TaskTypeEnum.File,
                     SpecificType = IBardLocalPath.Wrap(y.LocalPath, _logger) is SmbLocalPath ||
                         IBardLocalPath.Wrap(y.LocalPath, _logger) is FtpLocalPath ?
-                            BackupSubtypeEnum.CloudSmb :
-                            BackupSubtypeEnum.CloudGeneral
+                            BackupSubtypeEnum.NetworkLocation :
+                            BackupSubtypeEnum.LocalFile
                 }).ToList();
 
                 return fileTasks;
