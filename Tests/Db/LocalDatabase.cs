@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using CoreStructure.HighLevelLogic.Schedules;
+using DependencyInjectionConfiguration.UserContextDI.FunctionalityExtensions;
+using Helpers;
+using HighLevel.Managers.ScheduleServices;
+using Schedules.WindowsSchedules;
+using NLog;
+using SynchDb;
+using SynchDb.Migrations;
+using Unity;
+
+namespace Tests.Db
+{
+    // A signed-in user's local database (synch.dat) in a folder of its own.
+    internal sealed class LocalDatabase : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "synchdb-" + Guid.NewGuid().ToString("N"));
+        public string DbPath => Path.Combine(_folder, "synch.dat");
+        public string ProfilePath => Path.Combine(_folder, "profile.config");
+
+        public LocalDatabase() => Directory.CreateDirectory(_folder);
+
+        public void Dispose() => Directory.Delete(_folder, true);
+
+        public sealed class CountingScheduleMigrator : IScheduleMigrator
+        {
+            public int Runs;
+            public Task Migrate(CancellationToken cancellationToken) { Runs++; return Task.CompletedTask; }
+        }
+
+        // As at sign-in: the migration manager creates the file, or brings an existing one forward.
+        public Task Migrate(IScheduleMigrator scheduleMigrator) =>
+            new SyncDbMigrationManager(new SynchEntitiesDbContext(DbPath), ProfilePath, LogManager.CreateNullLogger(), new User(DbPath))
+                .EnsureDatabaseExistInNewestVersion(scheduleMigrator, CancellationToken.None);
+
+        // The user's container as the agent's user facade registers the local database.
+        public IUnityContainer Container()
+        {
+            var user = new User(DbPath);
+            var container = new UnityContainer();
+            container.RegisterInstance<ILoggedUserContext>(user);
+            container.RegisterInstance<ILogger>(LogManager.CreateNullLogger());
+            container.RegisterDatabaseProviders(user);
+            container.RegisterLogProviders();
+            // Two of the schedule components that the schedule repository asks for.
+            container.RegisterType<IWindowsScheduleManager, WindowsScheduleManager>();
+            container.RegisterType<IScheduleNamingService, ScheduleNamingService>();
+            container.ConfigureDataAccessLayer();
+            return container;
+        }
+
+        // What the local database's classes read of the signed-in user: the file and a logger.
+        private sealed class User : ILoggedUserContext
+        {
+            public User(string dbPath) => SynchronizationDatabaseFilePath = dbPath;
+            public string SynchronizationDatabaseFilePath { get; }
+            public string LoggedUserDirectory { get; set; }
+            public string DatabaseDumpTemporaryDir => null;
+            public string LogFileName => null;
+            public string ProfileDirPath => null;
+            public string ProfileConfigurationFilePath => null;
+            public string UserTransferLogsDir => null;
+            public string SQLServerBackupFilePath => null;
+            public string TransferTaskListHistoryFilePath => null;
+            public string CryptingStoreKeyFilePath => null;
+            public string ProfileHash { get; set; }
+            public string SSOUserHash => null;
+            public string SystemLogin => null;
+            public string Email => null;
+            public string ProfileSyncPath => null;
+            public string GroupHash { get; set; }
+            public long AccountId { get; set; }
+            public long UserId { get; set; }
+            public string AccountHash { get; set; }
+            public string UserSid { get; set; }
+            public string WorkflowDatabasePath => null;
+            public string ArchivedLogFileName => null;
+            public bool IsPinChangeEnabled { get; set; }
+            public CancellationTokenSource UserAuthToken { get; } = new CancellationTokenSource();
+            public void CreateProfileDirectories(string profileDirName) { }
+            public ILogger GetLogger() => LogManager.CreateNullLogger();
+        }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ApiControllers;
+using ApiControllers.Requests;
+using CoreStructure;
+using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
+using CoreStructure.TaskScheduler.Enums;
+using Schedules.AppTriggers;
+using Schedules.Schedules;
+using SynchDb.DomainReposities.DatabaseBackup;
+using SynchDb.DomainReposities.Locking;
+using SynchDb.DomainReposities.Schedules;
+using SynchDb.Models;
+using SynchDb.MultiDatabaseBackup.Impl;
+using Unity;
+using Xunit;
+using CoreScheduleType = CoreStructure.TaskScheduler.ScheduleType;
+using ScheduleKind = Schedules.Enums.ScheduleType;
+using TaskDbBackupRepository = SynchDb.DomainReposities.DatabaseBackup.IDatabaseBackupRepository;
+using ConfigurationTasks = SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupRepositories.IDatabaseBackupRepository;
+using ConfigurationTasksRepository = SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupRepositories.DatabaseBackupRepository;
+
+namespace Tests.Db
+{
+    // Each domain repository of the local database, resolved from the user's container over a migrated file.
+    public class SynchDbRepositoryTests : IDisposable
+    {
+        private readonly LocalDatabase _db = new LocalDatabase();
+        private readonly IUnityContainer _container;
+
+        public SynchDbRepositoryTests()
+        {
+            _db.Migrate(new LocalDatabase.CountingScheduleMigrator()).GetAwaiter().GetResult();
+            _container = _db.Container();
+            // As the user facade's task management registers the backup configuration's tasks.
+            _container.RegisterType<ConfigurationTasks, ConfigurationTasksRepository>();
+        }
+
+        public void Dispose()
+        {
+            _container.Dispose();
+            _db.Dispose();
+        }
+
+        private IDbAccessOptions Options() => _container.Resolve<IDbOptionsProvider>().CreateOptions();
+
+        [Fact]
+        public void NewSchedules_AreStoredByKindAndFoundByTheirApiId_AndAreGoneOnceDeleted()
+        {
+            var facade = _container.Resolve<ISchedulesRepositoryFacade>();
+            var nightly = new DatabaseSchedule { Name = "Nightly", Type = ScheduleKind.PostgresSchedule };
+            nightly.FullBackupTriggers.Add(new DailyTrigger { DaysInterval = 1 });
+            nightly.TransactionalBackupTriggers.Add(new WeeklyTrigger { WeeksInterval = 2 });
+            var nightlyId = Guid.NewGuid();
+            var localId = facade.AddDbSchedule(nightly, nightlyId, CoreScheduleType.Normal, NewScheduleType.PostgresSchedule, Options());
+            var filesId = Guid.NewGuid();
+            facade.AddFileSchedule(new FileSchedule { Name = "Files" }, filesId, CoreScheduleType.FileOptimalBackupDefault, Options());
+
+            var read = facade.GetDbScheduleByGuid(nightlyId, Options());
+            Assert.Equal("Nightly", read.Name);
+            Assert.Equal(localId, read.Id);
+            Assert.Equal(2, read.MergeTriggers().Count);
+            Assert.IsType<WeeklyTrigger>(Assert.Single(read.TransactionalBackupTriggers));
+            Assert.Equal(localId, facade.GetDbScheduleIdByApiId(nightlyId, Options()));
+            Assert.Null(facade.GetDbScheduleIdByApiId(filesId, Options()));
+            Assert.Equal("Files", facade.GetFileScheduleByGuid(filesId, Options()).Name);
+            // A schedule the user made has no predefined name; a default one keeps its tag.
+            Assert.False(facade.GetDefaultDbScheduleProperties(localId, Options()).HasPredefinedName);
+            var filesProperties = facade.GetDefaultFileScheduleProperties(facade.GetFileScheduleIdByApiId(filesId, Options()).Value, Options());
+            Assert.True(filesProperties.HasPredefinedName);
+            Assert.Equal("O", filesProperties.PredefinedScheduleTag);
+
+            facade.DeleteDbSchedule(localId, Options());
+            Assert.Null(facade.GetDbScheduleByGuid(nightlyId, Options()));
+        }
+
+        [Fact]
+        public async Task DatabaseBackupTasks_AreStoredWithTheirServerAndSchedule_AndDeletedWithTheirDatabases()
+        {
+            var backups = _container.Resolve<TaskDbBackupRepository>();
+            var tasks = _container.Resolve<IMultiDbTaskRepository>();
+            var readonlyTasks = _container.Resolve<IMultiDbTaskReadonlyRepository>();
+            var scheduleId = _container.Resolve<ISchedulesRepositoryFacade>().AddDbSchedule(new DatabaseSchedule { Name = "Daily" }, Guid.NewGuid(), CoreScheduleType.Normal, NewScheduleType.DbSchedule, Options());
+            var server = new ServerInfo { DbmsType = DbmsType.Postgres, Address = "127.0.0.1", Port = 5432 };
+            var request = new AddMultiDbTaskAPIModel
+            {
+                Name = "Accounting", Server = server, Authentication = new AuthAPIModel { Type = AuthenticationType.Postgres },
+                Scope = new ScopeAPIModel { Type = ScopeType.SelectedDatabases, AutomaticallyAddNewDatabases = false, DatabaseNames = new List<string> { "ledger" } },
+                Retention = new RetentionApiModel { Type = RetentionType.NumberOfBackups, NumberOfBackups = 7 },
+                PostgresConfig = new PostgresConfigApiModel(),
+            };
+            var serviceModel = new ServiceAddModel(request, scheduleId, Guid.Empty, new Dictionary<long, string> { [11] = "ledger" }, null);
+            var serverInfoId = await backups.AddServerInfo(server, Options());
+            var configId = await backups.AddPostgresConfig(request.PostgresConfig, Options());
+            var ledger = new BackupTasks { DatabaseName = "ledger", Server = "127.0.0.1:5432", IbardPath = "/ledger", TempPath = "ledger", LoginAuthorization = "P", ScheduleId = scheduleId, BackupInfoIdOnServer = 11 };
+            await _container.Resolve<ConfigurationTasks>().AddNewTask(ledger);
+
+            var created = await tasks.InsertMultiDbTask(Options(), new MultiDbTaskCreateModel(serviceModel, null, scheduleId, new[] { ledger.Id }, serviceModel.ApiId, serverInfoId, null, configId, new long[0]));
+
+            var read = await readonlyTasks.GetTaskWithAllRelatedData(Options(), serviceModel.ApiId);
+            Assert.Equal("Accounting", read.Name);
+            Assert.Equal(scheduleId, read.SchedulesId);
+            Assert.Equal(7u, read.Retention.NumberOfBackups);
+            Assert.Equal(AuthenticationType.Postgres, read.Authentication.Type);
+            Assert.Equal(5432, read.ServerInfoPostgres.Port);
+            Assert.Equal("ledger", Assert.Single(read.BackupTasks).DatabaseName);
+            Assert.Equal(created.Id, readonlyTasks.GetMultiDbTaskByBackupTaskRemoteId(11, Options()).Id);
+            Assert.True(readonlyTasks.IsAny(serviceModel.ApiId, Options()));
+
+            await tasks.DeleteMultiDbTask(Options(), created.Id);
+            Assert.Null(await readonlyTasks.GetTask(Options(), serviceModel.ApiId));
+            Assert.Empty(backups.GetAllLocalTasks(Options()));
+        }
+
+        [Fact]
+        public async Task ABackupConfigurationTask_IsUpdatedAndRemoved_AndItsDatabaseCanBeAddedAgain()
+        {
+            var repository = _container.Resolve<ConfigurationTasks>();
+            var scheduleId = _container.Resolve<ISchedulesRepositoryFacade>().AddDbSchedule(new DatabaseSchedule { Name = "Daily" }, Guid.NewGuid(), CoreScheduleType.Normal, NewScheduleType.DbSchedule, Options());
+            var task = await repository.AddNewTask(new BackupTasks { DatabaseName = "Sales", Server = "SQL01", IbardPath = "/Sales", TempPath = "Sales", LoginAuthorization = "W", ScheduleId = scheduleId });
+            task.MaxIncrementalBackups = 6;
+            await repository.UpdateTaskData(task);
+            Assert.Equal(6, (await repository.GetTaskFromServer("SQL01", "Sales")).MaxIncrementalBackups);
+
+            await repository.RemoveTask(task.Id);
+            Assert.Null(await repository.GetTaskFromServer("SQL01", "Sales"));
+            // The removed row stays, renamed, so the unique (server, database) pair is free again.
+            var again = await repository.AddNewTask(new BackupTasks { DatabaseName = "Sales", Server = "SQL01", IbardPath = "/Sales", TempPath = "Sales", LoginAuthorization = "W", ScheduleId = scheduleId });
+            Assert.NotEqual(task.Id, again.Id);
+            Assert.Single(await repository.GetServerTasks("SQL01"));
+        }
+
+        [Fact]
+        public void ATableWriteLock_HoldsBackOtherWritersOfThatTableOnly()
+        {
+            var locks = _container.Resolve<IDbAccessLockManager>();
+            var schedules = locks.EnterWriteLock(new LockOptions(TableType.Schedules));
+            var secondWriter = Task.Run(() => { using (locks.EnterWriteLock(new LockOptions(TableType.MultiDbTask, TableType.Schedules))) { } });
+            Assert.False(secondWriter.Wait(300));
+            Assert.True(Task.Run(() => { using (locks.EnterWriteLock(new LockOptions(TableType.Filters))) { } }).Wait(5000));
+
+            schedules.Dispose();
+            Assert.True(secondWriter.Wait(5000));
+        }
+    }
+}
