@@ -65,6 +65,21 @@ namespace CoreStructure
             StateChanged(new FileBackupFinishedForceSetItemOutcome(transferGroupId, outcome));
         }
 
+        /// <summary>
+        /// The transfer group mapped to the given root's remote id, if one is.
+        /// </summary>
+        public bool TryGetTransferGroupId(long rootRemoteId, out Guid transferGroupId)
+        {
+            foreach (var mapping in _businessIdByTransferGroupId)
+            {
+                if (mapping.Value != rootRemoteId) continue;
+                transferGroupId = mapping.Key;
+                return true;
+            }
+            transferGroupId = Guid.Empty;
+            return false;
+        }
+
         protected override DateTime? GetBackupStartTime() =>
             _synchronizationDatabase.GetLatestOccurreneOfMultiFileTask(RootNodeRemoteId);
     }

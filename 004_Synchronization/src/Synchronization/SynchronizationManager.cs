@@ -292,7 +292,7 @@ namespace Synchronization
 		}
 
 		// Handles direct user request to sync now.
-		public void SynchronizeNow(IBardLocalPath localPath, SyncNowMode mode = SyncNowMode.Standard)
+		public void SynchronizeNow(IBardLocalPath localPath, SyncNowMode mode = SyncNowMode.Normal)
 		{
 			// If the user session is already cancelled, the request is dropped silently and no
 			// exception is thrown.
@@ -431,7 +431,7 @@ namespace Synchronization
 				// block.
 				if (result)
 				{
-					SynchronizeNow(rootNode.LocalPath, transferGroup, SyncNowMode.Standard, monitor, backupDiffsWithUploadTasks);
+					SynchronizeNow(rootNode.LocalPath, transferGroup, SyncNowMode.Normal, monitor, backupDiffsWithUploadTasks);
 				}
 				else
 				{
@@ -463,7 +463,7 @@ namespace Synchronization
 			return handle;
 		}
 
-		public void SynchronizeAllNow(SynchronizationType taskType, SyncNowMode mode = SyncNowMode.Standard)
+		public void SynchronizeAllNow(SynchronizationType taskType, SyncNowMode mode = SyncNowMode.Normal)
 		{
 			_observerHelper.HandleSynchronizationErrors(() => _observedRootsCollection.DoExclusiveAction(observedRoots =>
 			{

@@ -30,6 +30,7 @@ namespace BaseStructures
         WaitingToDownload = 1 << 9,
         WaitingToVerifyForDownload = 1 << 10,
         MarkedForDeletion = 1 << 11,
-        MissingOnBackupServer = 1 << 12
+        MissingOnBackupServer = 1 << 12,
+        RestoreFlag = 1 << 13
     }
 }

@@ -24,7 +24,7 @@ public class SynchronizationChronServant : ChronServant
     public SynchronizationChronServant(SynchronizationManager synchronizationManager, ILogger logger) : base(
         DateTime.UtcNow + TimeSpan.FromSeconds(SynchronizationConstants.TwoWayLocalSynchroIntervalSec),
         TimeSpan.FromSeconds(SynchronizationConstants.TwoWayLocalSynchroIntervalSec), ChronType.All,
-        ServantRestDelayStrategy.ResetToEnd,
+        ServantRestDelayStrategy.SinceWorkFinished,
         "TwoWaySynchronizationChronMaster",
         logger)
     {

@@ -204,11 +204,11 @@ namespace Synchronization.ObserversCommon
         {
             // The upload is encrypted only when the element's status is not None and the root has
             // Encrypted set to 1.
-            bool encrypted = info.Status != LocalElementStatus.None &&
+            bool encrypted = info.Status != LocalElementStatus.LocalDirectory &&
                              synchronizationRoot.RootNode.Encrypted == 1;
 
             bool forceShadowCopy = _configuration.ForceVSSByDefault;
-            RemoteFileDescription rsyncSrcRemoteFileDescription = new RemoteFileDescription(encrypted, synchronizationRoot.RootNode.Compression);
+            RemoteFileDescription rsyncSrcRemoteFileDescription = new RemoteFileDescription(encrypted, synchronizationRoot.RootNode.Compression, false);
 
             // upload
             if (synchronizationRoot.SynchronizationType == SynchronizationType.OneWay)
@@ -220,7 +220,7 @@ namespace Synchronization.ObserversCommon
                 var transferTask = _tasksFactory.CreateUploadTask(localPath, info,
                     localPath.GetFileName(),
                     TransferAction.New,
-                    AddItemEffect.None,
+                    AddItemEffect.Copy,
                     new ConstOverwriteDecisionProvider(false, true),
                     rsyncSrcRemoteFileDescription,
                     forceShadowCopy, token, 0, transferGroup, DateTime.Now, TransferType.Backup);
@@ -241,7 +241,7 @@ namespace Synchronization.ObserversCommon
                 _tasksManager.AddToQueue(_tasksFactory.CreateCommitTask(localPath, info, null,
                     localPath.GetFileName(),
                     TransferAction.New,
-                    AddItemEffect.None,
+                    AddItemEffect.Copy,
                     new ConstOverwriteDecisionProvider(false, true),
                     rsyncSrcRemoteFileDescription,
                     forceShadowCopy, token, 0, transferGroup, TransferType.Sync));
@@ -288,7 +288,7 @@ namespace Synchronization.ObserversCommon
 
             // Encryption follows the root only for elements with a non-None status. A missing root
             // node counts as encrypted, because the fallback value is 1.
-            if (info.Status != LocalElementStatus.None)
+            if (info.Status != LocalElementStatus.LocalDirectory)
                 encrypted = (synchronizationRoot?.RootNode?.Encrypted ?? 1) == 1;
 
             // A missing root node means no compression.
@@ -301,7 +301,7 @@ namespace Synchronization.ObserversCommon
             return _tasksFactory.CreateUploadTask(localPath, info,
                 localPath.GetFileName(),
                 TransferAction.New,
-                AddItemEffect.None,
+                AddItemEffect.Copy,
                 new ConstOverwriteDecisionProvider(false, true),
                 rsyncSrcRemoteFileDescription,
                 forceShadowCopy, token, 0, transferGroup, DateTime.Now, TransferType.Backup);
@@ -323,10 +323,10 @@ namespace Synchronization.ObserversCommon
             ITransferToken token,
             ITransferGroup transferGroup)
         {
-            // The overwrite provider is built with Overwrite as the first approach and KeepBoth as
+            // The overwrite provider is built with Overwrite as the first approach and CreateNew (keep both) as
             // the second.
             _tasksManager.AddToQueue(_tasksFactory.CreateUpdateTask(localPath, remoteElement, synchronizationRoot.RootNode, transferGroup,
-                new ConstDownloadOverwriteDecisionProvider(ApproachToLocalFileOnDownload.Overwrite, ApproachToLocalFileOnDownload.KeepBoth),
+                new ConstDownloadOverwriteDecisionProvider(ApproachToLocalFileOnDownload.Overwrite, ApproachToLocalFileOnDownload.CreateNew),
                 TransferAction.New, 0));
         }
 
@@ -351,11 +351,11 @@ namespace Synchronization.ObserversCommon
                 // is added with WaitingToVerifyForDownload, a MinValue date and the remote id.
                 if (SynchronizationDatabase.TryGetElementData(lpLocalPath, out ISynchronizedElement localElement))
                 {
-                    SynchronizationDatabase.UpdateTransferStatus(lpLocalPath, localElement.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.WaitingToDownload));
+                    SynchronizationDatabase.UpdateTransferStatus(lpLocalPath, localElement.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.WaitingToDownload), null);
                 }
                 else
                 {
-                    _synchronizationDatabase.AddToSynchronizationAsNonRoot(lpLocalPath, LocalElementStatus.None, LastTransferStatus.WaitingToVerifyForDownload, DateTime.MinValue, cloudFolder.ElementId);
+                    _synchronizationDatabase.AddToSynchronizationAsNonRoot(lpLocalPath, LocalElementStatus.LocalDirectory, LastTransferStatus.WaitingToVerifyForDownload, DateTime.MinValue, cloudFolder.ElementId);
                 }
 
                 // The recursion follows only remote subfolders. Files are left to later download
@@ -602,7 +602,7 @@ namespace Synchronization.ObserversCommon
                 {
                     // Elements that are not Pending are already settled, so they and their whole
                     // subtree are skipped.
-                    if (ldbCurrentPath.Status != SynchronizationStatus.Pending)
+                    if (ldbCurrentPath.Status != SynchronizationStatus.Synchronized)
                         return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
 
                     if (qtCurrentPath.QuickAction == QuickTreeAction.Create)
@@ -691,10 +691,10 @@ namespace Synchronization.ObserversCommon
                     // A file the filter now rejects is reported as Deleted. Its modification date
                     // is reset to MinValue and it is flagged for recursive upload, and its
                     // children are not visited.
-                    backupDiffsWithUploadTasks.BackupDiffs?.AddPathToActionsDiffs(lpCurrentPath.ToString(), ActionDiffsType.Deleted);
+                    backupDiffsWithUploadTasks.BackupDiffs?.AddPathToActionsDiffs(lpCurrentPath.ToString(), ActionDiffsType.Delete);
                     SynchronizationDatabase.UpdateModificationDate(lpCurrentPath, DateTime.MinValue);
 
-                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, LastTransferStatus.WaitingToRecursiveUpload);
+                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, LastTransferStatus.WaitingToRecursiveUpload, null);
                     return new IterationResult<bool>(ContinueInstruction.ContinueSiblings |
                                                      ContinueInstruction.ContinueAncestor);
                 }
@@ -710,10 +710,10 @@ namespace Synchronization.ObserversCommon
                     if ((fCurrentPath == null || parentDir != null && parentDir.LastTransferStatus.ContainsLTSFlag(LastTransferStatus.MarkedForDeletion)) &&
                         (_synchronizationDatabase.GetElementData(lpCurrentPath).ModificationDate != DateTime.MinValue || isFolder))
                     {
-                        backupDiffsWithUploadTasks.BackupDiffs?.AddPathToActionsDiffs(lpCurrentPath.ToString(), ActionDiffsType.Deleted);
+                        backupDiffsWithUploadTasks.BackupDiffs?.AddPathToActionsDiffs(lpCurrentPath.ToString(), ActionDiffsType.Delete);
 
                         SynchronizationDatabase.UpdateModificationDate(lpCurrentPath, DateTime.MinValue);
-                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, LastTransferStatus.MarkedForDeletion);
+                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, LastTransferStatus.MarkedForDeletion, null);
 
                         return new IterationResult<bool>(ContinueInstruction.ContinueSiblings |
                                                          ContinueInstruction.ContinueChildren |
@@ -730,7 +730,7 @@ namespace Synchronization.ObserversCommon
                     // Remove flag.
                     if (fCurrentPath == null)
                     {
-                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToRecursiveUpload));
+                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToRecursiveUpload), null);
                         // Without ExistsInDB the element was never confirmed in the database, so
                         // clearing the flag is enough and nothing is reported as deleted.
                         if (!ldbCurrentPath.LastTransferStatus.ContainsLTSFlag(LastTransferStatus.ExistsInDB)) return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
@@ -745,11 +745,11 @@ namespace Synchronization.ObserversCommon
                     // cleared and their children carry the uploads.
                     if (!isFolder)
                     {
-                        AddBackupDiffAndUploadTask(backupDiffsWithUploadTasks, lpCurrentPath, ActionDiffsType.New, synchronizationRoot, fCurrentPath, transferToken, transferGroup);
+                        AddBackupDiffAndUploadTask(backupDiffsWithUploadTasks, lpCurrentPath, ActionDiffsType.Add, synchronizationRoot, fCurrentPath, transferToken, transferGroup);
                     }
                     else
                     {
-                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToRecursiveUpload));
+                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToRecursiveUpload), null);
                     }
                 }
                 else if (ldbCurrentPath.LastTransferStatus.ContainsLTSFlag(LastTransferStatus.WaitingToUpload))
@@ -757,23 +757,23 @@ namespace Synchronization.ObserversCommon
                     // Remove flag
                     if (fCurrentPath == null)
                     {
-                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToUpload));
+                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToUpload), null);
                         return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
                     }
                     // An FTP or SMB file that is present again loses any MarkedForDeletion flag
                     // set by the parent check above.
-                    if (tempFile) SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion));
+                    if (tempFile) SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion), null);
 
                     // Check if it is ok with the database
                     if ((ElementDateConsistencyChecker.ElementIsOutOfDate(ldbCurrentPath, fCurrentPath) ||
-                         fCurrentPath.Status == LocalElementStatus.Locked && ElementIsOutOfDateHard(synchronizationRoot, (ISynchronizedFile)ldbCurrentPath, transferGroup.SourceConnection, transferToken, out string hashsum, transferGroup) != HashSumConsistency.STRICTLY_SAME)
+                         fCurrentPath.Status == LocalElementStatus.LocalFile && ElementIsOutOfDateHard(synchronizationRoot, (ISynchronizedFile)ldbCurrentPath, transferGroup.SourceConnection, transferToken, out string hashsum, transferGroup) != HashSumConsistency.Consistent)
                         && !isFolder)
                     {
-                        AddBackupDiffAndUploadTask(backupDiffsWithUploadTasks, lpCurrentPath, ActionDiffsType.Modified, synchronizationRoot, fCurrentPath, transferToken, transferGroup);
+                        AddBackupDiffAndUploadTask(backupDiffsWithUploadTasks, lpCurrentPath, ActionDiffsType.Update, synchronizationRoot, fCurrentPath, transferToken, transferGroup);
                     }
                     else //Database is fine, so, it is not necessary to upload.
                     {
-                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToUpload));
+                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToUpload), null);
                     }
                 }
                 else if (ldbCurrentPath.LastTransferStatus.ContainsLTSFlag(LastTransferStatus.ExistsInDB))
@@ -808,14 +808,14 @@ namespace Synchronization.ObserversCommon
 
         private void HandleDeletedLocallyStatus(ISynchronizedElement ldbCurrentPath, IBardLocalPath lpCurrentPath, bool isDirectory, BackupDiffsWithUploadTasks backupDiffsWithUploadTasks)
         {
-            backupDiffsWithUploadTasks.BackupDiffs?.AddPathToActionsDiffs(lpCurrentPath.ToString(), ActionDiffsType.Deleted);
+            backupDiffsWithUploadTasks.BackupDiffs?.AddPathToActionsDiffs(lpCurrentPath.ToString(), ActionDiffsType.Delete);
 
             // A MinValue date marks an element already recorded as deleted. Such files are only
             // logged, while folders are always reset.
             if (ldbCurrentPath.ModificationDate != DateTime.MinValue || isDirectory)
             {
                 SynchronizationDatabase.UpdateModificationDate(lpCurrentPath, DateTime.MinValue);
-                SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.ExistsInDB));
+                SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.ExistsInDB), null);
             }
             else
             {
@@ -868,16 +868,16 @@ namespace Synchronization.ObserversCommon
             {
                 if (ldbCurrentPath == null)
                 {
-                    SynchronizationDatabase.AddToSynchronizationAsNonRoot(lpCurrentPath, fCurrentPath.Status, LastTransferStatus.WaitingToUpload);
+                    SynchronizationDatabase.AddToSynchronizationAsNonRoot(lpCurrentPath, fCurrentPath.Status, LastTransferStatus.WaitingToUpload, DateTime.MinValue, null);
                 }
                 else if (ElementDateConsistencyChecker.ElementIsOutOfDate(ldbCurrentPath, fCurrentPath))
                 {
-                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.WaitingToUpload));
+                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.WaitingToUpload), null);
                 }
             }
 
             // The remote folder is read only for elements whose local status is None.
-            if (fCurrentPath != null && fCurrentPath.Status == LocalElementStatus.None)
+            if (fCurrentPath != null && fCurrentPath.Status == LocalElementStatus.LocalDirectory)
             {
                 // Get RemoteElement.
                 var cloudElement = GetRemoteElement(lpCurrentPath);
@@ -920,13 +920,13 @@ namespace Synchronization.ObserversCommon
                     {
                         // A revision that differs in either direction triggers a download.
                         if (subFileInfo.Revision != remoteFile.Revision)
-                            SynchronizationDatabase.UpdateTransferStatus(subfPath, subFileInfo.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.WaitingToDownload));
+                            SynchronizationDatabase.UpdateTransferStatus(subfPath, subFileInfo.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.WaitingToDownload), null);
                     }
                     else
                     {
                         // Remote files not yet in the database are added as Locked with the
                         // current time, waiting for verification before download.
-                        SynchronizationDatabase.AddToSynchronizationAsNonRoot(subfPath, LocalElementStatus.Locked, LastTransferStatus.WaitingToVerifyForDownload, DateTime.Now, remoteFile.ElementId);
+                        SynchronizationDatabase.AddToSynchronizationAsNonRoot(subfPath, LocalElementStatus.LocalFile, LastTransferStatus.WaitingToVerifyForDownload, DateTime.Now, remoteFile.ElementId);
                     }
                 }
 
@@ -937,7 +937,7 @@ namespace Synchronization.ObserversCommon
                     if (!SynchronizationDatabase.TryGetElementData(subDPath, out ISynchronizedElement subDirectoryInfo))
                     {
                         // Only missing subfolders are added. Existing ones keep their flags.
-                        SynchronizationDatabase.AddToSynchronizationAsNonRoot(subDPath, LocalElementStatus.None, LastTransferStatus.WaitingToVerifyForDownload, DateTime.MinValue, remoteDirectory.ElementId);
+                        SynchronizationDatabase.AddToSynchronizationAsNonRoot(subDPath, LocalElementStatus.LocalDirectory, LastTransferStatus.WaitingToVerifyForDownload, DateTime.MinValue, remoteDirectory.ElementId);
                     }
                 }
 
@@ -952,7 +952,7 @@ namespace Synchronization.ObserversCommon
                     // from the remote one is marked for deletion.
                     if (cloudFolder.Files.All(f => f.Name != ldbSubFile.Name))
                     {
-                        SynchronizationDatabase.UpdateTransferStatus(ldbSubFilePath, LastTransferStatus.MarkedForDeletion);
+                        SynchronizationDatabase.UpdateTransferStatus(ldbSubFilePath, LastTransferStatus.MarkedForDeletion, null);
                     }
                 }
 
@@ -966,7 +966,7 @@ namespace Synchronization.ObserversCommon
                     {
                         // Marking a folder affects only the folder's own row. Its descendants are
                         // flagged when the iteration reaches them.
-                        SynchronizationDatabase.UpdateTransferStatus(ldbSubDirPath, LastTransferStatus.MarkedForDeletion);
+                        SynchronizationDatabase.UpdateTransferStatus(ldbSubDirPath, LastTransferStatus.MarkedForDeletion, null);
                     }
                 }
             }
@@ -1055,7 +1055,7 @@ namespace Synchronization.ObserversCommon
             {
                 if (ldbCurrentPath != null)
                 {
-                    if (ldbCurrentPath.Status != SynchronizationStatus.Pending)
+                    if (ldbCurrentPath.Status != SynchronizationStatus.Synchronized)
                         return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
 
                     // Unlike the backup pass, two-way sync treats both Create and Update as
@@ -1116,7 +1116,7 @@ namespace Synchronization.ObserversCommon
                 {
                     // Only WaitingToUpload is removed here. A WaitingToRecursiveUpload flag on a
                     // vanished element stays set.
-                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToUpload));
+                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToUpload), null);
                     return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
                 }
 
@@ -1129,13 +1129,13 @@ namespace Synchronization.ObserversCommon
                 else
                 {
                     // a locked file is compared by its hashsum
-                    if (fCurrentPath.Status == LocalElementStatus.Locked && ElementIsOutOfDateHard(synchronizationRoot, (ISynchronizedFile)ldbCurrentPath, transferGroup.SourceConnection, transferToken, out string hashsum) != HashSumConsistency.STRICTLY_SAME)
+                    if (fCurrentPath.Status == LocalElementStatus.LocalFile && ElementIsOutOfDateHard(synchronizationRoot, (ISynchronizedFile)ldbCurrentPath, transferGroup.SourceConnection, transferToken, out string hashsum) != HashSumConsistency.Consistent)
                     {
                         TransferElement(synchronizationRoot, fCurrentPath, lpCurrentPath, transferToken, transferGroup);
                     }
                     else
                     {
-                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToUpload));
+                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToUpload), null);
                     }
                 }
             }
@@ -1167,7 +1167,7 @@ namespace Synchronization.ObserversCommon
                 if (cloudElement.NotExist)
                 {
                     LastTransferStatus newStatus = ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToDownload).RemoveLTSFlag(LastTransferStatus.WaitingToVerifyForDownload);
-                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, newStatus);
+                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, newStatus, null);
                 }
                 else if (cloudElement.IsFolder)
                 {
@@ -1182,8 +1182,8 @@ namespace Synchronization.ObserversCommon
                         SynchronizationDatabase.UpdateModificationDate(lpCurrentPath, transferGroup.SourceConnection.GetLastWriteTime(lpCurrentPath));
                     }
                     LastTransferStatus newStatus = ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToDownload).RemoveLTSFlag(LastTransferStatus.WaitingToVerifyForDownload);
-                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, newStatus);
-                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, newStatus);
+                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, newStatus, null);
+                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, newStatus, null);
 
                 }
                 else if (!cloudElement.IsFolder)
@@ -1203,9 +1203,9 @@ namespace Synchronization.ObserversCommon
                         // will be unobserved.
                         RemoteElementInformation information = new RemoteElementInformation
                         {
-                            Encryption = cloudElement.Encrypted ? EncryptionType.Aes256v1 : EncryptionType.None,
+                            Encryption = cloudElement.Encrypted ? EncryptionType.Aes256 : EncryptionType.NoEncryption,
                             RemoteId = cloudElement.ElementId,
-                            RemoteStatus = RemoteElementType.None,
+                            RemoteStatus = RemoteElementType.File,
                             Revision = cloudElement.Revision,
                             Size = cloudElement.Size,
                             LocalModificationDate = cloudElement.ModDate,
@@ -1217,7 +1217,7 @@ namespace Synchronization.ObserversCommon
                     else
                     {
                         LastTransferStatus newStatus = ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.WaitingToDownload).RemoveLTSFlag(LastTransferStatus.WaitingToVerifyForDownload);
-                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, newStatus);
+                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, newStatus, null);
                     }
                 }
             }
@@ -1291,7 +1291,7 @@ namespace Synchronization.ObserversCommon
                 // deletion mark is cleared.
                 if (!cloudElement.NotExist && !cloudElement.IsFolder && cloudElement.Name == ldbCurrentPath.Name)
                 {
-                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion));
+                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion), null);
                     return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueChildren | ContinueInstruction.ContinueAncestor);
                 }
 
@@ -1370,7 +1370,7 @@ namespace Synchronization.ObserversCommon
                 // A folder still on disk simply loses its ExistsInDB flag.
                 if (fCurrentPath != null)
                 {
-                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.ExistsInDB));
+                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.ExistsInDB), null);
                     return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
                 }
                 else  // destination directory is removed first
@@ -1389,7 +1389,7 @@ namespace Synchronization.ObserversCommon
                         // if remote folder is not empty
                         if (cloudFolder.Files.Count != 0 || cloudFolder.SubDirectories.Count != 0)
                         {
-                            SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.ExistsInDB).ApplyLTSFlag(LastTransferStatus.WaitingToUpload));
+                            SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.ExistsInDB).ApplyLTSFlag(LastTransferStatus.WaitingToUpload), null);
                             return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
                         }
 
@@ -1418,7 +1418,7 @@ namespace Synchronization.ObserversCommon
                         catch (Exception)
                         {
                             // this can happen sometimes because folder is shared with other users
-                            SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.ExistsInDB).ApplyLTSFlag(LastTransferStatus.WaitingToDownload));
+                            SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.ExistsInDB).ApplyLTSFlag(LastTransferStatus.WaitingToDownload), null);
                         }
                     }
                 }
@@ -1428,7 +1428,7 @@ namespace Synchronization.ObserversCommon
                 // A marked folder already missing locally only has its mark cleared.
                 if (fCurrentPath == null)
                 {
-                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion));
+                    SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion), null);
                     return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
                 }
                 else
@@ -1441,7 +1441,7 @@ namespace Synchronization.ObserversCommon
                     // so the local copy is kept.
                     if (!cloudElement.NotExist && cloudElement.IsFolder && cloudElement.Name == ldbCurrentPath.Name)
                     {
-                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion));
+                        SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion), null);
                         return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
                     }
                     else if (!cloudElement.NotExist && cloudElement.Name == ldbCurrentPath.Name)
@@ -1455,7 +1455,7 @@ namespace Synchronization.ObserversCommon
                         if (transferGroup.SourceConnection.GetDirectories(lpCurrentPath).Length != 0 || transferGroup.SourceConnection.GetFiles(lpCurrentPath).Length != 0)
                         {
                             SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath
-                                .LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion).ApplyLTSFlag(LastTransferStatus.WaitingToUpload));
+                                .LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion).ApplyLTSFlag(LastTransferStatus.WaitingToUpload), null);
                             return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
                         }
                         try
@@ -1466,7 +1466,7 @@ namespace Synchronization.ObserversCommon
                         catch (Exception)
                         {
                             // A failed local delete keeps the folder and flags it for upload.
-                            SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion).ApplyLTSFlag(LastTransferStatus.WaitingToUpload));
+                            SynchronizationDatabase.UpdateTransferStatus(lpCurrentPath, ldbCurrentPath.LastTransferStatus.RemoveLTSFlag(LastTransferStatus.MarkedForDeletion).ApplyLTSFlag(LastTransferStatus.WaitingToUpload), null);
                         }
                     }
                 }
@@ -1570,7 +1570,7 @@ namespace Synchronization.ObserversCommon
                 {
                     // A new entry is added as Locked with a MinValue date. Modified paths wait for
                     // download, while Added paths wait for verification first.
-                    _elementsToAdd.Add(new NonRootElement(lpCurrentPath, LocalElementStatus.Locked,
+                    _elementsToAdd.Add(new NonRootElement(lpCurrentPath, LocalElementStatus.LocalFile,
                         qtCurrentPath.QuickAction == QuickTreeAction.Modified ? LastTransferStatus.WaitingToDownload : LastTransferStatus.WaitingToVerifyForDownload,
                         DateTime.MinValue));
                 }

@@ -1,5 +1,6 @@
 using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
+using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.ServiceModels.FileBackup;

@@ -205,7 +205,7 @@ namespace Synchronization.PassiveObservers
                 // that is not a directory, including one that no longer exists, is filtered as a
                 // single file. A duplicate root path would throw here.
                 paths.Add(GetUrootedPath(root.LocalPath.FullPath), Directory.Exists(root.LocalPath.FullPath)
-                        ? UsnFilter.InvestigationMode.Directory : UsnFilter.InvestigationMode.File);
+                        ? UsnFilter.InvestigationMode.WholeSubtree : UsnFilter.InvestigationMode.OnlyMe);
                 finalProcessingRoots.Add(root.LocalPath, root);
                 if (root.JournalTrackingData.NextUSNRecord < earliestNextRecord)
                 {

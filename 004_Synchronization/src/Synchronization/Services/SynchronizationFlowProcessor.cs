@@ -52,7 +52,7 @@ namespace Synchronization.Services
                 !synchronizedRoot.SynchronizationRequests.Any(x =>
                     x is ActiveSynchronizationRequest && x.LocalPath == localPath))
             {
-                if (synchronizedRoot.SynchronizationType == SynchronizationType.Observed)
+                if (synchronizedRoot.SynchronizationType == SynchronizationType.OneWay)
                     _logger.Info("{message}", "Adding synchronization request");
                 synchronizedRoot.AddSynchronizationRequest(globalFactory.CreateActiveSynchronizationRequest(localPath));
             }
@@ -88,7 +88,7 @@ namespace Synchronization.Services
         {
             // One-way processing only happens for Observed roots; other types return without
             // touching requests.
-            if (synchronizedRoot.SynchronizationType == SynchronizationType.Observed)
+            if (synchronizedRoot.SynchronizationType == SynchronizationType.OneWay)
             {
                 _logger.Info("{message} {types}", "SatisfyRequests started for oneway synchronization",
                     nameof(ActiveSynchronizationRequest));
@@ -126,7 +126,7 @@ namespace Synchronization.Services
             FileStateMonitor monitor,
             ObserverHelper observerHelper)
         {
-            if (synchronizedRoot.SynchronizationType == SynchronizationType.Observed)
+            if (synchronizedRoot.SynchronizationType == SynchronizationType.OneWay)
                 _logger.Info("{message}", "SynchronizeNow iterating changes Tree started");
             observerHelper.SynchronizeNow(new LocalDBQuickFsTree(localPath, synchronizedRoot.ElementsCache), localPath, 
                 synchronizedRoot, transferGroup, transferToken, backupDiffsWithUploadTasks, monitor.RootNodeRemoteId, monitor);

@@ -36,7 +36,7 @@ namespace Synchronization.ObserversCommon.Helpers
 
             try
             {
-                WorkingCopyHandle workingCopy = sourceConnection.GetFileStream(elementData.LocalPath, VssUsageMode.UseVssCopyWhenAvailable, Guid.NewGuid(), transferGroup, token);
+                WorkingCopyHandle workingCopy = sourceConnection.GetFileStream(elementData.LocalPath, VssUsageMode.IfNeeded, Guid.NewGuid(), transferGroup, token);
 
                 using (var originStream = workingCopy.FileStream)
                 {
@@ -49,12 +49,12 @@ namespace Synchronization.ObserversCommon.Helpers
                         if (elementData.EncryptionNonce == null)
                             return HashSumConsistency.Incosistent;
 
-                        RemoteFileDescription description = new RemoteFileDescription(EncryptionType.PushV1, false, false, elementData.EncryptionNonce);
-                        IStreamDecoratorProvider provider = cryptingDecorator.GetProvider(description);
+                        RemoteFileDescription description = new RemoteFileDescription(EncryptionType.Aes256, false, false, elementData.EncryptionNonce);
+                        StreamDecoratorProvider provider = cryptingDecorator.GetProvider(description);
                         actualStream = provider.DecorateUploadStream(actualStream);
                     }
 
-                    string hashSum = actualStream.CalculateHashSum();
+                    string hashSum = FileUtils.CalculateHashSum(actualStream);
                     return hashSum == elementData.HashSum ? HashSumConsistency.Consistent : HashSumConsistency.Incosistent;
                 }
             }

@@ -119,7 +119,7 @@ namespace Synchronization.ObserversCommon.Observers
                 }
             }
 
-            Dictionary<long, FileRevision> serverRevisions = new Dictionary<long, FileRevision>();
+            Dictionary<long, global::Synchronization.FileRevision> serverRevisions = new Dictionary<long, global::Synchronization.FileRevision>();
             FilesRevisionsResponse response;
             try
             {
@@ -127,7 +127,7 @@ namespace Synchronization.ObserversCommon.Observers
                 // including duplicate ids in the response, logs and ends the pass with nothing
                 // queued.
                 response = _serviceClient.CheckRevisions(request).GetAwaiter().GetResult();
-                serverRevisions = response.FilesRevisions.ToDictionary(x => x.FileId.Value, v => new FileRevision(v.FileId, v.Revision));
+                serverRevisions = response.FilesRevisions.ToDictionary(x => x.FileId.Value, v => new global::Synchronization.FileRevision(v.FileId, v.Revision));
             }
             catch (Exception exception)
             {

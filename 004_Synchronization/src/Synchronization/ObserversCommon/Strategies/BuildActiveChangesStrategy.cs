@@ -8,6 +8,7 @@ using NLog;
 using Synchronization.ObserversCommon.Enums;
 using Synchronization.ObserversCommon.Helpers;
 using Synchronization.ObserversCommon.Interfaces;
+using UsnJorunalReader.Exceptions;
 
 namespace Synchronization.ObserversCommon.Strategies
 {
@@ -90,11 +91,11 @@ namespace Synchronization.ObserversCommon.Strategies
                 // deeper down are folder errors.
                 var isRepositoryRoot = _observedRoot.RootNode.LocalPath != null && _observedRoot.RootNode.LocalPath.Equals(lpCurrentPath);
                 var issueReason = isRepositoryRoot
-                    ? CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.RepositoryAccessingError
-                    : CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.FolderAccessingError;
+                    ? CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.RootFolderAccessError
+                    : CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.SubFolderAccessError;
                 monitor.StateChanged(new CoreStructure.MultiBackupTask.State.Model.TransferInfo.ErrorOrWarningInfo(
                     groupId,
-                    ApiControllers.Status.StatusOutcome.Issue,
+                    ApiControllers.Status.StatusOutcome.Warning,
                     issueReason,
                     CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.None));
                 _folderAccessIssueReported = true;
@@ -124,7 +125,7 @@ namespace Synchronization.ObserversCommon.Strategies
                     hashConsistency = synchronizedFile != null
                         ? _observerHelper.ElementIsOutOfDateHard(_observedRoot, synchronizedFile,
                             _sourceConnection, downloadToken, out calculatedHashSum)
-                        : HashSumConsistency.Inconsistent;
+                        : HashSumConsistency.Incosistent;
                 }
             }
             else
@@ -134,7 +135,7 @@ namespace Synchronization.ObserversCommon.Strategies
 
             // An element missing from the local database, or marked deleted there, is queued as a
             // delete notice. Delete takes priority over download.
-            if (ldbCurrentPath == null || ldbCurrentPath.LastTransferStatus == BaseStructures.LastTransferStatus.Deleted)
+            if (ldbCurrentPath == null || ldbCurrentPath.LastTransferStatus == BaseStructures.LastTransferStatus.MarkedForDeletion)
             {
                 Result.AddRootedPath(lpCurrentPath, QuickTreeAction.NotifySilentlyForDelete, null);
             } else if (ElementDateConsistencyChecker.ElementIsOutOfDate(ldbCurrentPath, fCurrentPath) ||

@@ -40,12 +40,12 @@ namespace Synchronization.Services.Creators
             // search for transfer group in memory for sync now
             // after application close without grasseful dispose (kill process for example) in memory transfer groups could be lost so no db search afterwards but transfer group creation
 
-            var transferGroup = _statistics.FindFileTransferGroup(synchronizationRootId.Value, ref handle);
+            var transferGroup = _statistics.FindFileTransferGroup(synchronizationRootId.Value, out handle);
 
             if (transferGroup != null)
                 return transferGroup;
 
-            FilesBackupTransferGroup newTrasferGroup = null;
+            ITransferGroup newTrasferGroup = null;
             // The monitor's backup identity strings must parse as GUIDs or the Guid constructor
             // throws.
             if (type == SynchronizationType.OneWay)

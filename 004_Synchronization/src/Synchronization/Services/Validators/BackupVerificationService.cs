@@ -103,7 +103,7 @@ namespace Synchronization.Services.Validators
                 if (file == null) return;
 
                 // The missing flag is combined with the existing status rather than replacing it.
-                _synchronizationDatabase.UpdateTransferStatus(file.LocalPath, LastTransferStatusFlagOperations.ApplyLTSFlag(file.LastTransferStatus, LastTransferStatus.MissingOnBackupServer));
+                _synchronizationDatabase.UpdateTransferStatus(file.LocalPath, LastTransferStatusFlagOperations.ApplyLTSFlag(file.LastTransferStatus, LastTransferStatus.MissingOnBackupServer), null);
                 // The logged status is the value read from the file object, which this method does
                 // not change.
                 _logger.Info("{message}{localPath}{lastTransferStatus}{missingFileId}", "Updated transfer status for missing file", file.LocalPath, file.LastTransferStatus, missingFileId);

@@ -15,6 +15,28 @@ namespace CoreStructure.HighLevel.BGSynchronizationManagement.Enums
         DeletedLocally,
         SubtreeSuspected,
         Forbidden,
-        CreatedLocally
+        CreatedLocally,
+        Nothing = None,
+        Create,
+        Update,
+        Check,
+        Delete,
+        Search,
+        Add,
+        Modify,
+        ModifyTimestampAndSize,
+        ActiveSearch,
+        Exclude,
+        NotifySilentlyForDelete,
+        NotifySilentlyForDownload,
+        TakeStructureInfo,
+        // Observers set these under the names below; the changes trees read them under the ones
+        // they alias.
+        Added = Add,
+        Modified = Modify,
+        Removed = Delete,
+        AddFile = Create,
+        UpdateFile = Update,
+        RemoveFile = Delete
     }
 }

@@ -8,6 +8,11 @@ namespace CoreStructure.HighLevel.BGSynchronizationManagement.Enums
         // Omit check messages
         OnlyLocal,
         // Omit only modification far messages (messages towards remote file system generator)
-        OnlyRestart
+        OnlyRestart,
+        Soft,
+        OnlyFiles,
+        IncludeOffline,
+        ForceTwoWayBoth,
+        ForceTwoWayLocal
     }
 }

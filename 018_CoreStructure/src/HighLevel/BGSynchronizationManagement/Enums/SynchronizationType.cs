@@ -24,6 +24,13 @@ namespace CoreStructure.HighLevel.BGSynchronizationManagement.Enums
 		/// Element is to participate in both directions - from workstation to FileGenerator web service and vice versa
 		/// These elements are considered synchronized folders
 		/// </summary>
-		TwoWay = 2
+		TwoWay = 2,
+
+		Local = 4,
+		LocalMono = 8,
+		File = 16,
+		PassiveObserved = 32,
+		FullSynchronization = 64,
+		TWsRemote = 128
 	}
 }
