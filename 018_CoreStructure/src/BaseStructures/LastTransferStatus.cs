@@ -31,6 +31,13 @@ namespace BaseStructures
         WaitingToVerifyForDownload = 1 << 10,
         MarkedForDeletion = 1 << 11,
         MissingOnBackupServer = 1 << 12,
-        RestoreFlag = 1 << 13
+        RestoreFlag = 1 << 13,
+        Failure = 1 << 14,
+        Unchecked = 1 << 15,
+        TransmittedToServer = 1 << 16,
+        TransmittedToClient = 1 << 17,
+        OnlyMetadataUpdatedWaitingForNotAttemptedFileStatus = 1 << 18,
+        DirNeedsContentRefresh = 1 << 19,
+        NotDeletedLocally = 1 << 20
     }
 }

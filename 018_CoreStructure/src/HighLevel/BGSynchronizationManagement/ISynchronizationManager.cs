@@ -34,7 +34,7 @@ namespace CoreStructure.HighLevel.BGSynchronizationManagement
 		/// </summary>
 		void RegisterUploadTask(IUploadTransferTask uploadTransferTask, long multiFileTaskId);
 
-        void AddSynchronizationRoot(IBardLocalPath localPathToElement, bool userNewRoot, SynchronizationType synchronizationType);
+        void AddSynchronizationRoot(IBardLocalPath localPathToElement, bool userNewRoot, SynchronizationType synchronizationType = SynchronizationType.OneWay);
 
 		/// <summary>
 		/// When onlyFromThisObserver is true, the stored root is meant to stay and only the
