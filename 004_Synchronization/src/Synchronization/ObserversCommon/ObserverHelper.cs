@@ -202,7 +202,7 @@ namespace Synchronization.ObserversCommon
             ITransferToken token,
             ITransferGroup transferGroup)
         {
-            // The upload is encrypted only when the element's status is not None and the root has
+            // The upload is encrypted only when the element is not a directory and the root has
             // Encrypted set to 1.
             bool encrypted = info.Status != LocalElementStatus.LocalDirectory &&
                              synchronizationRoot.RootNode.Encrypted == 1;
@@ -286,7 +286,7 @@ namespace Synchronization.ObserversCommon
             // Without a configuration, shadow copy is forced on.
             bool forceShadowCopy = _configuration?.ForceVSSByDefault ?? true;
 
-            // Encryption follows the root only for elements with a non-None status. A missing root
+            // Encryption follows the root only for elements that are not directories. A missing root
             // node counts as encrypted, because the fallback value is 1.
             if (info.Status != LocalElementStatus.LocalDirectory)
                 encrypted = (synchronizationRoot?.RootNode?.Encrypted ?? 1) == 1;
@@ -600,7 +600,7 @@ namespace Synchronization.ObserversCommon
             {
                 if (ldbCurrentPath != null)
                 {
-                    // Elements that are not Pending are already settled, so they and their whole
+                    // Elements that are not in synchronization (ignored) are settled, so they and their whole
                     // subtree are skipped.
                     if (ldbCurrentPath.Status != SynchronizationStatus.Synchronized)
                         return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
@@ -876,7 +876,7 @@ namespace Synchronization.ObserversCommon
                 }
             }
 
-            // The remote folder is read only for elements whose local status is None.
+            // The remote folder is read only for elements that are local directories.
             if (fCurrentPath != null && fCurrentPath.Status == LocalElementStatus.LocalDirectory)
             {
                 // Get RemoteElement.
@@ -924,7 +924,7 @@ namespace Synchronization.ObserversCommon
                     }
                     else
                     {
-                        // Remote files not yet in the database are added as Locked with the
+                        // Remote files not yet in the database are added as files with the
                         // current time, waiting for verification before download.
                         SynchronizationDatabase.AddToSynchronizationAsNonRoot(subfPath, LocalElementStatus.LocalFile, LastTransferStatus.WaitingToVerifyForDownload, DateTime.Now, remoteFile.ElementId);
                     }
@@ -1120,7 +1120,7 @@ namespace Synchronization.ObserversCommon
                     return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
                 }
 
-                // A date mismatch uploads at once. The hash is only computed for Locked files
+                // A date mismatch uploads at once. The hash is only computed for files
                 // whose dates match.
                 if (ElementDateConsistencyChecker.ElementIsOutOfDate(ldbCurrentPath, fCurrentPath))
                 {
@@ -1568,7 +1568,7 @@ namespace Synchronization.ObserversCommon
 
                 if (ldbCurrentPath == null)
                 {
-                    // A new entry is added as Locked with a MinValue date. Modified paths wait for
+                    // A new entry is added as a file with a MinValue date. Modified paths wait for
                     // download, while Added paths wait for verification first.
                     _elementsToAdd.Add(new NonRootElement(lpCurrentPath, LocalElementStatus.LocalFile,
                         qtCurrentPath.QuickAction == QuickTreeAction.Modified ? LastTransferStatus.WaitingToDownload : LastTransferStatus.WaitingToVerifyForDownload,
