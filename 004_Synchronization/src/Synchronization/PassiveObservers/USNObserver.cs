@@ -102,10 +102,10 @@ namespace Synchronization.PassiveObservers
                             USNObserverHelper.GetUnslashedRoot(rootPath)
                     );
                 }
-                catch (UsnJournalReaderException)
+                catch (Exception e) when (e is UsnJournalReaderException || e is TypeLoadException)
                 {
                     // Without a journal reader this root cannot be watched, so it is reported as
-                    // failed.
+                    // failed; a system without the volume journal's native calls has none either.
                     OnTaskObservingFailed(boundedPath);
                     return ActionChainPolicy.FinishAction;
                 }
