@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using BaseStructures;
 using Communication.BackupTasks;
@@ -11,7 +12,14 @@ using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
 using GarraNia.Paths;
 using GarraNia.Paths.LocalPaths;
 using NLog;
+using CoreStructure.MultiBackupTask.State;
+using CoreStructure.ServiceModels.FileBackup;
+using CoreStructure.TransferTasksManagement;
+using Synchronization.ObserversCommon.Enums;
 using Synchronization.ObserversCommon.Helpers;
+using Synchronization.ObserversCommon.Models;
+using Synchronization.ObserversCommon.SynchronizationRequests;
+using Synchronization.Services;
 using Synchronization.Services.Validators;
 using Xunit;
 
@@ -48,6 +56,51 @@ namespace Tests.Sync
             Assert.Equal(QuickTreeAction.Delete, added.Find(P("old.txt")).QuickAction);
             Assert.True(added.HasAtLeast(1));
             Assert.False(added.HasAtLeast(2));
+        }
+
+        private class Request : ISynchronizationRequest
+        {
+            public Func<AfterSatisfactionTrying> Satisfy = () => AfterSatisfactionTrying.RemoveRequest;
+            public int Runs, Disposals;
+            public IBardLocalPath LocalPath => P("docs");
+            public IQuickFSTree ChangesTree { get; } = NewTree();
+            public SynchronizationRequestState State { get; set; }
+            public ITransferGroup BoundedGroup { get; private set; }
+            public Request() => ChangesTree.AddRootedPath(LocalPath, QuickTreeAction.ActiveSearch);
+            public void Bind(ITransferGroup group, ITransferGroupPreparingHandle handle) { BoundedGroup = group; State = SynchronizationRequestState.BindedPending; }
+            public AfterSatisfactionTrying TrySatisfyRequest(ITransferToken token, IFileBackupStateMonitor monitor, PathExistenceCheckCache cache = null) { Runs++; return Satisfy(); }
+            public void Unbind() { BoundedGroup = null; State = SynchronizationRequestState.Unbinded; }
+            public bool IsRedundantTo(ISynchronizationRequest request) => false;
+            public void SiftRequest(IQuickFSTree tree) { }
+            public void Dispose() => Disposals++;
+        }
+
+        [Fact]
+        public void ARootsRequests_RunInTheRunsGroup_AndLeaveTheRootOnlyWhenDone()
+        {
+            var root = (ObservedRoot)Activator.CreateInstance(typeof(ObservedRoot), BindingFlags.Instance | BindingFlags.NonPublic, null,
+                new object[] { new Fake<ISynchronizationDatabase>().Object, P(""), SynchronizationType.OneWay, new Fake<CoreStructure.IDbOptionsProvider>().Object }, null);
+            var done = new Request();
+            var failing = new Request { Satisfy = () => throw new InvalidOperationException() };
+            var finished = new Request { State = SynchronizationRequestState.Completed };
+            foreach (var request in new[] { done, failing, finished }) root.AddSynchronizationRequest(request);
+            var processor = new SynchronizationRequestProcessor(LogManager.CreateNullLogger(),
+                new Fake<CoreStructure.FunctionalSubsystems.ISourceAccessManager>().Object,
+                new Fake<CoreStructure.FunctionalSubsystems.CredentialsStore.ICredentialsStore>().Object);
+            var types = new[] { typeof(Request) };
+
+            processor.SatisfyRequests(P(""), root, null, null, null, types);
+            Assert.Equal(0, done.Runs);
+            Assert.Equal(2, root.SynchronizationRequests.Count);
+
+            var group = new Fake<ITransferGroup>().Object;
+            processor.SatisfyRequests(P(""), root, group, null, null, types);
+
+            Assert.Equal(1, done.Runs);
+            Assert.Equal(1, done.Disposals);
+            Assert.Equal(1, failing.Runs);
+            Assert.Equal(SynchronizationRequestState.Unbinded, failing.State);
+            Assert.Equal(new ISynchronizationRequest[] { failing }, root.SynchronizationRequests);
         }
 
         private static ISynchronizedFile File(string name, long? id, LastTransferStatus status) =>
