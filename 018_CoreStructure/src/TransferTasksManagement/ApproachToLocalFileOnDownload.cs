@@ -8,6 +8,14 @@ namespace CoreStructure.TransferTasksManagement
         CreateNew,
         Overwrite,
         LeaveUnmodified,
-        DeleteAndQuit
+        DeleteAndQuit,
+        /// <summary>
+        /// Continues a partial download that an earlier attempt of the same task left on disk.
+        /// </summary>
+        Resume,
+        /// <summary>
+        /// The synchronization's name for keeping the local element and creating the new one beside it.
+        /// </summary>
+        KeepBoth = CreateNew
     }
 }

@@ -12,6 +12,11 @@ namespace CoreStructure.TransferTasksManagement
         /// </summary>
         [Obsolete("W nowym kliencie do wywalenia - pozostalosc po starej funkcjonalnosci")]
         Archivization, Synchronization, Copy, Recover,
-        ExecuteLocally
+        ExecuteLocally,
+        FileUpload, FolderUpload, FilesUpdate, FolderUpdate, SynchronizedBackup,
+        /// <summary>
+        /// The names that the synchronization and the database backup give a file's upload.
+        /// </summary>
+        New = FileUpload, Upload = FileUpload
     }
 }

@@ -89,7 +89,7 @@ namespace BackupManagement.TransferTasks
                     switch (approach)
                     {
                         case ApproachToLocalFileOnDownload.Overwrite:
-                            mode = DownloadActionFileOpenMode.CreateNewFile;
+                            mode = DownloadActionFileOpenMode.CreateOrOverwrite;
                             break;
                         case ApproachToLocalFileOnDownload.Resume:
                             mode = DownloadActionFileOpenMode.OpenExisting;

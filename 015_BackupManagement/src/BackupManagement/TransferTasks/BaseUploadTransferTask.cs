@@ -242,13 +242,13 @@ namespace BackupManagement.TransferTasks
                     }
                     catch (NotVSSRelatedFileStreamException e)
                     {
-                        HandleException(e, LocalPath, LogEventType.Error, "VSSOtherProblem", IssueType.File, IssueReason.VSSOtherProblemUploadingFile);
+                        HandleException(e, LocalPath, LogEventType.Error, "VSSOtherProblem", IssueType.Error, IssueReason.FileAccessError);
 
                         return;
                     }
                     catch (SnapshotDoesntContainFileException e)
                     {
-                        HandleException(e, LocalPath, LogEventType.Error, "NoAccessToTheFile", IssueType.File, IssueReason.VSSNotUsedFileIsInUse);
+                        HandleException(e, LocalPath, LogEventType.Error, "NoAccessToTheFile", IssueType.Error, IssueReason.FileLocked);
 
                         return;
                     }
@@ -256,11 +256,11 @@ namespace BackupManagement.TransferTasks
                     {
                         if (e.InnerException is System.IO.FileNotFoundException)
                         {
-                            HandleException(e, LocalPath, LogEventType.Error, "FileLocallyNotExists", IssueType.File, IssueReason.FileLocallyNotExists);
+                            HandleException(e, LocalPath, LogEventType.Error, "FileLocallyNotExists", IssueType.Error, IssueReason.FileNotFound);
                         }
                         else
                         {
-                            HandleException(e, LocalPath, LogEventType.Error, "NoAccessToTheFile", IssueType.File, IssueReason.CopyingToTempError);
+                            HandleException(e, LocalPath, LogEventType.Error, "NoAccessToTheFile", IssueType.Error, IssueReason.FileAccessError);
                         }
 
                         return;
@@ -320,7 +320,7 @@ namespace BackupManagement.TransferTasks
 
                             TransferGroup.Log.Log(LogEventType.Error, LocalPath, "QuotaExceeded");
 
-                            TransferGroup.SendTransferInfoWithIssueReason(IssueReason.QuotaExceeded, IssueType.File, this);
+                            TransferGroup.SendTransferInfoWithIssueReason(IssueReason.AccountOutOfSpace, IssueType.Error, this);
 
                             TransferGroup.SaveInformation(LocalPath, LogEventType.Error, "QuotaExceeded");
                             TransferGroup.SetOutcome(TransferGroupOutcome.Error);
@@ -418,7 +418,7 @@ namespace BackupManagement.TransferTasks
                 {
                     UpdateDatabaseInfo(_localElement, null, false);
                 }
-                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.CopyingToTempError, IssueType.File, this);
+                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.FileAccessError, IssueType.Error, this);
                 TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 OnCompletedAbnormally();
 
@@ -426,20 +426,20 @@ namespace BackupManagement.TransferTasks
             }
             catch (EncryptionKeyNotFound)
             {
-                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.EncryptionKeyNotFound, IssueType.File, this);
+                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.NoEncryptionKey, IssueType.Error, this);
                 TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 OnCompletedAbnormally();
                 throw;
             }
             catch (UserCanceledException)
             {
-                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.FileUploadCanceled, IssueType.File, this);
+                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.UserCanceled, IssueType.Error, this);
                 TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 OnCompletedAbnormally();
             }
             catch (UnauthorizedAccessException e)
             {
-                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.CopyingToTempError, IssueType.File, this);
+                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.FileAccessError, IssueType.Error, this);
                 TransferGroup.SaveInformation(LocalPath, LogEventType.Error, "AnotherTransferProblem");
                 TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 _logger.Error(e);
@@ -456,7 +456,7 @@ namespace BackupManagement.TransferTasks
             }
             catch (BackupManagement.SourceAccess.Exceptions.Common.DirectoryNotFoundException e)
             {
-                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.FileLocallyNotExists, IssueType.File, this);
+                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.FileNotFound, IssueType.Error, this);
                 TransferGroup.SaveInformation(LocalPath, LogEventType.Error, "AnotherTransferProblem");
                 TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 _logger.Error(e);
@@ -465,7 +465,7 @@ namespace BackupManagement.TransferTasks
             }
             catch (BackupManagement.SourceAccess.Exceptions.SourceAccessException e)
             {
-                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.FileLocallyNotExists, IssueType.File, this);
+                TransferGroup.SendTransferInfoWithIssueReason(IssueReason.FileNotFound, IssueType.Error, this);
                 TransferGroup.SaveInformation(LocalPath, LogEventType.Error, "AnotherTransferProblem");
                 TransferGroup.SetOutcome(TransferGroupOutcome.Error);
                 _logger.Error(e);
@@ -480,14 +480,14 @@ namespace BackupManagement.TransferTasks
 
                 if (!IsConnectionProblem(e, false))
                 {
-                    TransferGroup.SendTransferInfoWithIssueReason(IssueReason.Unknown, IssueType.File, this);
+                    TransferGroup.SendTransferInfoWithIssueReason(IssueReason.UnknownErrorWhileUploadingFile, IssueType.Error, this);
                     TransferGroup.SetOutcome(TransferGroupOutcome.Error);
 
                     OnCompletedAbnormally();
                 }
                 else
                 {
-                    TransferGroup.SendTransferInfoWithIssueReason(IssueReason.Connection, IssueType.File, this);
+                    TransferGroup.SendTransferInfoWithIssueReason(IssueReason.NoInternetConnection, IssueType.Error, this);
                     TransferGroup.SetOutcome(TransferGroupOutcome.Error);
 
                     OnCompletedAbnormally();
@@ -698,10 +698,9 @@ namespace BackupManagement.TransferTasks
         {
             if (success)
             {
-                // On success the existing status flags are kept, except
-                // OnlyMetadataUpdatedWaitingForNotAttemptedFileStatus and DirNeedsContentRefresh,
-                // which are cleared because this transfer has now handled the element.
-                SynchronizationDatabase.UpdateTransferStatus(TransferType, Size, LocalPath, (LastTransferStatus)(existingElement.LastTransferStatus & ~LastTransferStatus.OnlyMetadataUpdatedWaitingForNotAttemptedFileStatus & ~LastTransferStatus.DirNeedsContentRefresh), LastModificationTime, true, Hashsum, action?.Id);
+                // On success the existing status flags are kept, except WaitingToUpload and
+                // WaitingToRecursiveUpload, which are cleared because this transfer has now handled the element.
+                SynchronizationDatabase.UpdateTransferStatus(TransferType, Size, LocalPath, (LastTransferStatus)(existingElement.LastTransferStatus & ~LastTransferStatus.WaitingToUpload & ~LastTransferStatus.WaitingToRecursiveUpload), LastModificationTime, true, Hashsum, action?.Id, null);
 
                 if (Nonce != null && localElement.Status == LocalElementStatus.LocalFile)
                     SynchronizationDatabase.UpdateEncryptionNonce(LocalPath, Nonce);
@@ -711,9 +710,9 @@ namespace BackupManagement.TransferTasks
                 // A failed transfer stores DateTime.MinValue as the modification date rather than
                 // the file's real time.
                 SynchronizationDatabase.UpdateModificationDate(LocalPath, DateTime.MinValue, dbLock);
-                // On failure, an Unchecked status stays Unchecked. Any other status keeps only the
+                // On failure, an Initial status stays Initial. Any other status keeps only the
                 // flag with value 1 and drops every other flag.
-                LastTransferStatus lts = existingElement.LastTransferStatus == LastTransferStatus.Unchecked ? LastTransferStatus.Unchecked : (LastTransferStatus)(existingElement.LastTransferStatus & (LastTransferStatus)1);
+                LastTransferStatus lts = existingElement.LastTransferStatus == LastTransferStatus.Initial ? LastTransferStatus.Initial : (LastTransferStatus)(existingElement.LastTransferStatus & (LastTransferStatus)1);
                 SynchronizationDatabase.UpdateTransferStatus(LocalPath, lts, dbLock);
             }
         }
@@ -722,16 +721,16 @@ namespace BackupManagement.TransferTasks
         {
             if (success)
             {
-                // A new successful element is stored as Transfered with the remote id from the
+                // A new successful element is stored as Synchronized with the remote id from the
                 // action. Its hash and nonce are written separately below.
-                SynchronizationDatabase.AddToSynchronizationAsNonRoot(LocalPath, localElement.Status, LastTransferStatus.Transfered, localElement.LastWriteTime, action.Id, dbLock);
+                SynchronizationDatabase.AddToSynchronizationAsNonRoot(LocalPath, localElement.Status, LastTransferStatus.Synchronized, localElement.LastWriteTime, action.Id, dbLock);
                 UpdateHashum(localElement);
             }
             else
             {
-                // A new element that failed is stored as Unchecked, with DateTime.MinValue as its
+                // A new element that failed is stored as Initial, with DateTime.MinValue as its
                 // date and 0 as its remote id.
-                SynchronizationDatabase.AddToSynchronizationAsNonRoot(LocalPath, _localElement.Status, LastTransferStatus.Unchecked, DateTime.MinValue, 0, dbLock);
+                SynchronizationDatabase.AddToSynchronizationAsNonRoot(LocalPath, _localElement.Status, LastTransferStatus.Initial, DateTime.MinValue, 0, dbLock);
             }
         }
 

@@ -183,7 +183,7 @@ namespace BackupManagement.TransferTasks
             var info = TransferGroup.SourceConnection.GetInfo(path);
             // Recorded as a non-root element with no remote id, so it is uploaded later as a new
             // file.
-            SynchronizationDatabase.AddToSynchronizationAsNonRoot(path, info.Status, LastTransferStatus.None, info.LastWriteTime, default(long?), dbLock, null);
+            SynchronizationDatabase.AddToSynchronizationAsNonRoot(path, info.Status, LastTransferStatus.Initial, info.LastWriteTime, default(long?), dbLock, null);
         }
 
         /// <summary>

@@ -108,8 +108,8 @@ namespace BackupManagement.TransferTasks
                 // Both transmitted flags are cleared while all other flags are kept.
                 _synchronizationDatabase.UpdateTransferStatus(this.LocalPath, 
                     synchronizedElement.LastTransferStatus
-                    & ~LastTransferStatus.TransmittedToServer
-                    & ~LastTransferStatus.TransmittedToClient,
+                    & ~LastTransferStatus.WaitingToVerifyForDownload
+                    & ~LastTransferStatus.WaitingToDownload,
                     null, null);
             }
             else

@@ -6,6 +6,7 @@ namespace CoreStructure.RemoteCommunication.Rsync
 	public enum DownloadActionFileOpenMode
 	{
 		CreateNew = 1,
-		CreateOrOverwrite = 2
+		CreateOrOverwrite = 2,
+		OpenExisting = 3
 	}
 }
