@@ -27,6 +27,7 @@ using Xunit;
 
 namespace Tests.Rsync
 {
+    [Collection("stand-in certificate")]
     public class SessionTransferTests
     {
         [Fact]
@@ -68,7 +69,10 @@ namespace Tests.Rsync
         /// The program's own connector and actions factory, with the rsync address of the servers
         /// addressing set to the stand-in.
         /// </summary>
-        static void Run(Action<FileTransferServerStandIn, IRSyncConnector, RemoteActionsFactory, string> test)
+        static void Run(Action<FileTransferServerStandIn, IRSyncConnector, RemoteActionsFactory, string> test) =>
+            Run((server, connector, actions, folder, context) => test(server, connector, actions, folder));
+
+        internal static void Run(Action<FileTransferServerStandIn, IRSyncConnector, RemoteActionsFactory, string, ILoggedUserContext> test)
         {
             var folder = Path.Combine(Path.GetTempPath(), "rsync-session-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -79,11 +83,11 @@ namespace Tests.Rsync
                 {
                     var addressing = new LoggedServersAddressing(LogManager.CreateNullLogger());
                     addressing.ConfigureLoggedAddresses(Addresses(server.Address));
-                    var context = new UserContext();
+                    var context = new UserContext { UserTransferLogsDir = Path.Combine(folder, "logs") };
                     IRSyncConnector connector = null;
                     connector = new ThrottledRSyncConnector(context, addressing, new SessionMaintainer(), new DeviceInformation(),
                         new Lazy<IInternetConnectionChronServant>(() => new RsyncConnectionChecker(connector)), new NoLimits(), LogManager.CreateNullLogger());
-                    test(server, connector, new RemoteActionsFactory(context, new PlainStreams(), new AuthServices.PackageCompressionFeature(true)), folder);
+                    test(server, connector, new RemoteActionsFactory(context, new PlainStreams(), new AuthServices.PackageCompressionFeature(true)), folder, context);
                 }
             }
             finally
@@ -165,7 +169,7 @@ namespace Tests.Rsync
             public string LogFileName { get; }
             public string ProfileDirPath { get; }
             public string ProfileConfigurationFilePath { get; }
-            public string UserTransferLogsDir { get; }
+            public string UserTransferLogsDir { get; set; }
             public string SynchronizationDatabaseFilePath { get; }
             public string SQLServerBackupFilePath { get; }
             public string TransferTaskListHistoryFilePath { get; }

@@ -293,8 +293,9 @@ namespace BackupManagement.TransferTasks
                             TransferGroup.SaveInformation(LocalPath, LogEventType.Message, "TransferSucceeded");
                             Hashsum = action.SentHashSum;
                             Nonce = action.SentNonce;
-                            TransferEndedSuccessfully(_localElement, action);
+                            // Set before the task reads Completed, as callers read it once it has.
                             RemoteFileId = action.Id;
+                            TransferEndedSuccessfully(_localElement, action);
                         }
                         catch (FileLockedException)
                         {
