@@ -22,6 +22,9 @@ using GarraNia.Paths;
 using Helpers.Enums;
 using NLog;
 using RsyncCommunication;
+using RsyncCommunication.Actions;
+using CoreStructure.RemoteCommunication.Rsync;
+using Helpers;
 using SynchDb.Models;
 using TransferGroupsComponents;
 using Xunit;
@@ -36,55 +39,106 @@ namespace Tests.Transfer
         {
             Tests.Rsync.SessionTransferTests.Run((server, connector, actions, folder, context) =>
             {
-                var logger = LogManager.CreateNullLogger();
+                var engine = new Engine(connector, actions, context);
                 var content = new byte[70000];
                 new Random(9).NextBytes(content);
-                var source = Path.Combine(folder, "report.bin");
-                File.WriteAllBytes(source, content);
+                var upload = engine.Upload(Path.Combine(folder, "report.bin"), content, engine.Manager.GetUploadToken());
+                Assert.True(engine.Manager.AddToQueue(upload));
+                Assert.Equal(TransferStatus.Completed, Ended(upload));
+                var remoteId = ((BackupManagement.TransferTasks.BaseUploadTransferTask)upload).RemoteFileId.Value;
+                Assert.Equal(content, server.StoredFile(remoteId));
 
+                var restored = Path.Combine(folder, "restored.bin");
+                var download = engine.Download(restored, remoteId, content.Length);
+                Assert.True(engine.Manager.AddToQueue(download));
+                Assert.Equal(TransferStatus.Completed, Ended(download));
+                Assert.Equal(content, File.ReadAllBytes(restored));
+            });
+        }
+
+        [Fact]
+        public void MissingFiles_StopTheirTasksWithNothingLeft_AndAnUploadWithAnInvalidatedTokenIsRefused()
+        {
+            Tests.Rsync.SessionTransferTests.Run((server, connector, actions, folder, context) =>
+            {
+                var engine = new Engine(connector, actions, context);
+                var gone = Path.Combine(folder, "gone.bin");
+                var upload = engine.Upload(gone, new byte[10], engine.Manager.GetUploadToken());
+                File.Delete(gone);
+                Assert.True(engine.Manager.AddToQueue(upload));
+                Assert.Equal(TransferStatus.Stopped, Ended(upload));
+                Assert.Equal(TransferGroupOutcome.Error, engine.Group.Outcome);
+
+                var restored = Path.Combine(folder, "restored.bin");
+                var download = engine.Download(restored, 404, 10);
+                Assert.True(engine.Manager.AddToQueue(download));
+                Assert.Equal(TransferStatus.Stopped, Ended(download));
+                Assert.Equal(new[] { Path.Combine(folder, "logs") }, Directory.GetFileSystemEntries(folder));
+
+                var token = engine.Manager.GetUploadToken();
+                engine.Tokens.InvalidateTokens();
+                Assert.False(engine.Manager.AddToQueue(engine.Upload(Path.Combine(folder, "late.bin"), new byte[10], token)));
+            });
+        }
+
+        /// <summary>
+        /// Waits until the task has left its session's queue, and gives the status it ended with.
+        /// </summary>
+        static TransferStatus Ended(ITransferTask task)
+        {
+            var deadline = DateTime.Now.AddSeconds(30);
+            while (task.QueueStatus != QueueStatus.Left && DateTime.Now < deadline)
+                Thread.Sleep(50);
+            Assert.Equal(QueueStatus.Left, task.QueueStatus);
+            return task.Status;
+        }
+
+        /// <summary>
+        /// The transfer tasks manager and factory, joined as the program's registrations join them,
+        /// over the local folder's source connection; the synchronization database knows every file
+        /// as not yet uploaded, under a folder of remote id 1.
+        /// </summary>
+        class Engine
+        {
+            readonly ILogger _logger = LogManager.CreateNullLogger();
+            readonly TransferTasksFactory _factory;
+            readonly MountedDriveConnection _source;
+            public readonly SimpleTokenRepository Tokens = new SimpleTokenRepository();
+            public readonly TransferTasksManager Manager;
+            public readonly ITransferGroup Group;
+
+            public Engine(IRSyncConnector connector, RemoteActionsFactory actions, ILoggedUserContext context)
+            {
                 var database = Double<ISynchronizationDatabase>.With(new Dictionary<string, Func<object[], object>>
                 {
                     ["GetElementData"] = _ => new IbardFile { Parent = new IbardDirectory { DatabaseId = 1 } }
                 });
-                var statistics = new TransferTaskManagerStatistics(context, connector, actions, database, null, logger, null);
+                var statistics = new TransferTaskManagerStatistics(context, connector, actions, database, null, _logger, null);
                 statistics.Start();
-                var manager = new TransferTasksManager(context, new ProfileConfiguration(), connector, statistics,
-                    new SimpleTokenRepository(), new SessionCountDeterminer(1, 1), logger);
-                var factory = new TransferTasksFactory(Double<ISimplifiedUserQueriesFacade>.With(), new RsyncConnectionChecker(connector),
-                    database, Double<ISynchronizationDatabaseHandlesManager>.With(), actions, statistics, context, null, manager);
-                factory.Initialize(Double<ISynchronizationManager>.With());
-                var sourceConnection = new MountedDriveConnection(null, new FileSystemInfoCache(), logger, null, null);
-                var group = statistics.CreateTransferGroup(sourceConnection, TransferGroupType.Undefined);
-                manager.StartTransferSessions();
-
-                var localPath = IBardLocalPath.Wrap(source, logger);
-                var upload = factory.CreateUploadTask(localPath, sourceConnection.GetInfo(localPath), "report.bin", TransferAction.New, AddItemEffect.Copy,
-                    new ConstOverwriteDecisionProvider(false, true), new RemoteFileDescription(EncryptionType.NoEncryption, true, false), false,
-                    manager.GetUploadToken(), 0, group, DateTime.Now, TransferType.Backup);
-                RunThroughManager(manager, upload);
-                var remoteId = ((BackupManagement.TransferTasks.BaseUploadTransferTask)upload).RemoteFileId.Value;
-                Assert.Equal(content, server.StoredFile(remoteId));
-
-                var restored = IBardLocalPath.Wrap(Path.Combine(folder, "restored.bin"), logger);
-                var download = factory.CreateUpdateTask(restored, new RemoteElementInformation
-                    {
-                        RemoteId = remoteId, RemoteStatus = RemoteElementType.File, Size = content.Length, Attributes = FileAttributes.Normal
-                    }, Double<ISynchronizationRoot>.With(), group,
-                    new ConstDownloadOverwriteDecisionProvider(ApproachToLocalFileOnDownload.Overwrite, ApproachToLocalFileOnDownload.KeepBoth), TransferAction.New, 0);
-                RunThroughManager(manager, download);
-                Assert.Equal(content, File.ReadAllBytes(restored.FullPath));
-            });
-        }
-
-        static void RunThroughManager(ITransferTasksManager manager, ITransferTask task)
-        {
-            using (var ended = new ManualResetEventSlim())
-            {
-                task.Completed += (sender, args) => ended.Set();
-                Assert.True(manager.AddToQueue(task));
-                Assert.True(ended.Wait(TimeSpan.FromSeconds(30)), "the task did not end");
+                Manager = new TransferTasksManager(context, new ProfileConfiguration(), connector, statistics, Tokens, new SessionCountDeterminer(1, 1), _logger);
+                _factory = new TransferTasksFactory(Double<ISimplifiedUserQueriesFacade>.With(), new RsyncConnectionChecker(connector),
+                    database, Double<ISynchronizationDatabaseHandlesManager>.With(), actions, statistics, context, null, Manager);
+                _factory.Initialize(Double<ISynchronizationManager>.With());
+                _source = new MountedDriveConnection(null, new FileSystemInfoCache(), _logger, null, null);
+                Group = statistics.CreateTransferGroup(_source, TransferGroupType.Undefined);
+                Manager.StartTransferSessions();
             }
-            Assert.Equal(TransferStatus.Completed, task.Status);
+
+            public ITransferTask Upload(string file, byte[] content, ITransferToken token)
+            {
+                File.WriteAllBytes(file, content);
+                var path = IBardLocalPath.Wrap(file, _logger);
+                return _factory.CreateUploadTask(path, _source.GetInfo(path), path.GetFileName(), TransferAction.New, AddItemEffect.Copy,
+                    new ConstOverwriteDecisionProvider(false, true), new RemoteFileDescription(EncryptionType.NoEncryption, true, false), false,
+                    token, 0, Group, DateTime.Now, TransferType.Backup);
+            }
+
+            public ITransferTask Download(string file, long remoteId, long size) =>
+                _factory.CreateUpdateTask(IBardLocalPath.Wrap(file, _logger), new RemoteElementInformation
+                    {
+                        RemoteId = remoteId, RemoteStatus = RemoteElementType.File, Size = size, Attributes = FileAttributes.Normal
+                    }, Double<ISynchronizationRoot>.With(), Group,
+                    new ConstDownloadOverwriteDecisionProvider(ApproachToLocalFileOnDownload.Overwrite, ApproachToLocalFileOnDownload.KeepBoth), TransferAction.New, 0);
         }
 
         /// <summary>
