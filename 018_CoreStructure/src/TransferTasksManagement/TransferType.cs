@@ -8,6 +8,10 @@ namespace CoreStructure.TransferTasksManagement
     {
         Backup,
         Sync,
-        Download
+        Download,
+        /// <summary>
+        /// The database backup's name for the upload of its dump, which serves a backup.
+        /// </summary>
+        Upload = Backup
     }
 }
