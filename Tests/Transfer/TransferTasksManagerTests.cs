@@ -6,7 +6,7 @@ using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using BackupManagement;
 using BackupManagement.SourceAccess;
-using BackupManagement.SourceAccess.MountedDriveConnection;
+using CoreStructure.FunctionalSubsystems;
 using BaseStructures;
 using CoreStructure.Configuration;
 using CoreStructure.FunctionalSubsystems.Crypt;
@@ -95,14 +95,14 @@ namespace Tests.Transfer
 
         /// <summary>
         /// The transfer tasks manager and factory, joined as the program's registrations join them,
-        /// over the local folder's source connection; the synchronization database knows every file
+        /// over the source connection that the source access manager gives a local folder; the synchronization database knows every file
         /// as not yet uploaded, under a folder of remote id 1.
         /// </summary>
         class Engine
         {
             readonly ILogger _logger = LogManager.CreateNullLogger();
             readonly TransferTasksFactory _factory;
-            readonly MountedDriveConnection _source;
+            readonly ISourceConnection _source;
             public readonly SimpleTokenRepository Tokens = new SimpleTokenRepository();
             public readonly TransferTasksManager Manager;
             public readonly ITransferGroup Group;
@@ -119,7 +119,8 @@ namespace Tests.Transfer
                 _factory = new TransferTasksFactory(Double<ISimplifiedUserQueriesFacade>.With(), new RsyncConnectionChecker(connector),
                     database, Double<ISynchronizationDatabaseHandlesManager>.With(), actions, statistics, context, null, Manager);
                 _factory.Initialize(Double<ISynchronizationManager>.With());
-                _source = new MountedDriveConnection(null, new FileSystemInfoCache(), _logger, null, null);
+                _source = new SourceAccessManager(context, null, new ProfileConfiguration(), new FileSystemInfoCache(), null, _logger)
+                    .CreateConnection(IBardLocalPath.Wrap(Path.GetTempPath(), _logger));
                 Group = statistics.CreateTransferGroup(_source, TransferGroupType.Undefined);
                 Manager.StartTransferSessions();
             }
