@@ -6,9 +6,10 @@ namespace RsyncCommunication.Exceptions
 {
     /// <summary>
     /// Raised when an established connection drops; it is a RemoteException but not an
-    /// RSyncException.
+    /// RSyncException. It is the core's ConnectionLostException too, which the callers outside the
+    /// sessions catch.
     /// </summary>
-    public class ConnectionLostException : RemoteException
+    public class ConnectionLostException : CoreStructure.RemoteCommunication.Exceptions.ConnectionLostException
     {
         #region Constructor
         public ConnectionLostException(SerializationInfo info, StreamingContext context) : base(info, context)
@@ -18,7 +19,7 @@ namespace RsyncCommunication.Exceptions
         /// <summary>
         /// The message is empty; the underlying socket or stream error is the inner exception.
         /// </summary>
-        public ConnectionLostException(Exception innerException) : base(string.Empty, innerException)
+        public ConnectionLostException(Exception innerException) : base(innerException)
         {
         }
         #endregion
