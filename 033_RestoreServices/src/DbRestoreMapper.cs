@@ -1,6 +1,7 @@
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.RestoreServices;
 using CoreStructure.RestoreServices.Exceptions;
 using Communication.BackupTasks;
@@ -71,8 +72,8 @@ namespace RestoreServices
                     restoreRequestDto.ServerConnectionInfo = new ServerConnectionInfo();
                     // Differential and log files are used only when the backup type includes them;
                     // a plain full backup restores the full file alone.
-                    if (dbRestore.BackupType == BackupTypeEnum.FullDiffBackup ||
-                        dbRestore.BackupType == BackupTypeEnum.FullDiffLogBackup)
+                    if (dbRestore.BackupType == BackupTypeEnum.Differential ||
+                        dbRestore.BackupType == BackupTypeEnum.Transaction)
                     {
                         if (dbRestore.DifferentialBackupFile != null)
                         {
@@ -85,9 +86,9 @@ namespace RestoreServices
 
                         // Log files are applied even without a differential file; an empty or null
                         // log list leaves the type at Differential or Full.
-                        if (dbRestore.BackupType == BackupTypeEnum.FullDiffLogBackup && dbRestore.TransactionLogBackupFiles != null && dbRestore.TransactionLogBackupFiles.Any())
+                        if (dbRestore.BackupType == BackupTypeEnum.Transaction && dbRestore.TransactionLogBackupFiles != null && dbRestore.TransactionLogBackupFiles.Any())
                         {
-                            restoreRequestDto.BackupType = DBBackupType.LogFile;
+                            restoreRequestDto.BackupType = DBBackupType.TransactionLog;
                             restoreRequestDto.TransactionLogDumpsDetails = dbRestore.TransactionLogBackupFiles.Select(x => x.ToDumpDetails()).ToList();
                             restoreRequestDto.Size += dbRestore.TransactionLogBackupFiles.Sum(x => x.Size);
                             restoreRequestDto.AlternativeBackupRestoreFileId = dbRestore.AlternativeBackupRestoreFileId;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Immutable;
 using ApiControllers;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;

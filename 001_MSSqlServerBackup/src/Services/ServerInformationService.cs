@@ -137,7 +137,7 @@ namespace MSSqlServerBackup.Services
                         databaseNames = await _sqlServerInformationProvider.GetDatabaseNames(requestParams.Server.Name);
                         break;
                     case AuthenticationType.Postgres:
-                        databaseNames = await _postgresServerInformationProvider.GetDatabaseNames(requestParams.Server.Address, requestParams.Server.Port, requestParams.Authentication.Login, requestParams.Authentication.Password);
+                        databaseNames = await _postgresServerInformationProvider.GetDatabaseNames(requestParams.Server.Address, requestParams.Server.Port, requestParams.Authentication.Login, requestParams.Authentication.Password, System.Threading.CancellationToken.None);
                         break;
                     default:
                         _logger.Error("{message} {request}", "Unknown authentication type", requestParams);

@@ -11,6 +11,7 @@ using CoreStructure.MSSqlServerBackup;
 using CoreStructure.MultiDatabaseBacup;
 using IServerInformationProvider = CoreStructure.MultiDatabaseBackup.IServerInformationProvider;
 using NLog;
+using IServiceLevelLockManager = CoreStructure.MultiDatabaseBackup.IServiceLevelLockManager;
 
 namespace MSSqlServerBackup.Services
 {

@@ -155,7 +155,7 @@ namespace RestoreServices.RestoreState
         public void CompleteProcess()
         {
             var processState = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State;
-            processState.Status.Type = RestoreStateType.Complete;
+            processState.Status.Type = RestoreStateType.Completed;
 
             var majorState = new RestoreMajorContent
             {
@@ -198,7 +198,7 @@ namespace RestoreServices.RestoreState
             if (restoreAction == null)
                 return;
 
-            restoreAction.State.Status.Type = RestoreStateType.InProgress;
+            restoreAction.State.Status.Type = RestoreStateType.Active;
             restoreAction.State.Started = DateTime.Now;
 
             var actionContent = new ActionMajorContent(restoreAction);
@@ -208,12 +208,12 @@ namespace RestoreServices.RestoreState
             if (item == null)
                 return;
 
-            item.State.Status.Type = RestoreStateType.InProgress;
+            item.State.Status.Type = RestoreStateType.Active;
 
             var itemContent = new ItemMajorContent(item);
 
             var processState = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State;
-            processState.Status.Type = RestoreStateType.InProgress;
+            processState.Status.Type = RestoreStateType.Active;
 
             var majorState = new RestoreMajorContent
             {
@@ -239,7 +239,7 @@ namespace RestoreServices.RestoreState
             if (restoreAction == null)
                 return;
 
-            restoreAction.State.Status.Type = RestoreStateType.Complete;
+            restoreAction.State.Status.Type = RestoreStateType.Completed;
             restoreAction.State.Status.Outcome = RestoreOutcome.Error;
 
             if (issueReason != null)
@@ -274,7 +274,7 @@ namespace RestoreServices.RestoreState
             if (item == null)
                 return;
 
-            item.State.Status.Type = RestoreStateType.Complete;
+            item.State.Status.Type = RestoreStateType.Completed;
             item.State.Status.Outcome = RestoreOutcome.Error;
 
             var itemContent = new ItemMajorContent(item);
@@ -292,7 +292,7 @@ namespace RestoreServices.RestoreState
             // Index is zero-based, so Index + 1 == ItemMax means this is the last item.
             if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.Restore)
             {
-                processState.Status.Type = RestoreStateType.Complete;
+                processState.Status.Type = RestoreStateType.Completed;
                 processState.Status.Outcome = RestoreOutcome.Error;
                 _timer.Dispose();
             }
@@ -328,7 +328,7 @@ namespace RestoreServices.RestoreState
             if (restoreAction == null)
                 return;
 
-            restoreAction.State.Status.Type = RestoreStateType.Complete;
+            restoreAction.State.Status.Type = RestoreStateType.Completed;
             restoreAction.State.Status.Outcome = RestoreOutcome.Warning;
 
             var issue = new StateEvent(StateEvent.IssueType.Warning, issueReason);
@@ -356,7 +356,7 @@ namespace RestoreServices.RestoreState
             if (item == null)
                 return;
 
-            item.State.Status.Type = RestoreStateType.Complete;
+            item.State.Status.Type = RestoreStateType.Completed;
             // currentItemAction holds the same action objects, so the warning set just above is
             // included.
             item.State.Status.Outcome = OutcomeConverter.GetOverallRestoreOutcome(currentItemAction.Select(x => x.State.Status.Outcome).ToList());
@@ -373,7 +373,7 @@ namespace RestoreServices.RestoreState
 
             if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.Restore)
             {
-                processState.Status.Type = RestoreStateType.Complete;
+                processState.Status.Type = RestoreStateType.Completed;
                 processState.Status.Outcome =
                     OutcomeConverter.GetOverallRestoreOutcome(_restoreProcessStateHandler.ProcessStates[RestoreGuid].Items.Select(x => x.State.Status.Outcome).ToList());
                 _timer.Dispose();
@@ -407,7 +407,7 @@ namespace RestoreServices.RestoreState
 
             if (restoreAction == null)
                 return;
-            restoreAction.State.Status.Type = RestoreStateType.Complete;
+            restoreAction.State.Status.Type = RestoreStateType.Completed;
             restoreAction.State.Status.Outcome = RestoreOutcome.Success;
 
             var actionContent = new ActionMajorContent(restoreAction)
@@ -432,7 +432,7 @@ namespace RestoreServices.RestoreState
                     break;
                 case ActionTypeEnum.Restore:
 
-                    item.State.Status.Type = RestoreStateType.Complete;
+                    item.State.Status.Type = RestoreStateType.Completed;
                     item.State.Status.Outcome = OutcomeConverter.GetOverallRestoreOutcome(currentItemAction.Select(x => x.State.Status.Outcome).ToList());
 
                     break;
@@ -455,7 +455,7 @@ namespace RestoreServices.RestoreState
 
             if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.Restore)
             {
-                processState.Status.Type = RestoreStateType.Complete;
+                processState.Status.Type = RestoreStateType.Completed;
                 processState.Progress.Value = processState.Progress.Max;
                 processState.Status.Outcome = OutcomeConverter.GetOverallRestoreOutcome(_restoreProcessStateHandler.ProcessStates[RestoreGuid].Items.Select(x => x.State.Status.Outcome).ToList());
             }
@@ -492,10 +492,10 @@ namespace RestoreServices.RestoreState
         public void OperationCanceled()
         {
             _timer.Dispose();
-            _memoryStatusHandler.UpdateStatus(new RestoreDbStatus(DbName, MessageType.Cancel), RestoreGuid);
+            _memoryStatusHandler.UpdateStatus(new RestoreDbStatus(DbName, MessageType.OperationCanceled), RestoreGuid);
 
             var restoreProgressContent = new WebSocketMessage<RestoreProgressContent>("restoreProgress",
-                new RestoreProgressContent(RestoreGuid, DbName, MessageType.Cancel));
+                new RestoreProgressContent(RestoreGuid, DbName, MessageType.OperationCanceled));
 
             _messageDispatcher.Dispatch(restoreProgressContent, _userContext.UserId);
         }
@@ -517,7 +517,7 @@ namespace RestoreServices.RestoreState
             // for this action, Started keeps whatever value it already had.
             restoreAction.State.DurationSeconds = DateTime.Now.Subtract(restoreAction.State.Started).TotalSeconds;
             restoreAction.State.Progress.Max = e.TotalBytes;
-            restoreAction.State.Progress.Unit = UnitEnum.Bytes;
+            restoreAction.State.Progress.Unit = UnitEnum.Byte;
             restoreAction.State.Progress.Value = e.DownloadedBytes;
 
             var actionContent = new ActionMinorContent

@@ -15,7 +15,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using RestoreServices.RestoreState;
-using CoreStructure.Helpers;
 using Models = CoreStructure.RestoreServices.RestoreState.Models;
 
 namespace RestoreServices.RestoreState
@@ -65,7 +64,7 @@ namespace RestoreServices.RestoreState
         {
             // Only Success states are removed. Failed or cancelled processes stay until Cancel
             // removes them by id.
-            var completedStates = ProcessStates.Where(mainProcessState => mainProcessState.Value.State.Status.Type == RestoreStateType.Success).Select(mainProcessState => mainProcessState.Key).ToList();
+            var completedStates = ProcessStates.Where(mainProcessState => mainProcessState.Value.State.Status.Type == RestoreStateType.Completed).Select(mainProcessState => mainProcessState.Key).ToList();
 
             foreach (var completeProcessId in completedStates)
             {
@@ -92,7 +91,7 @@ namespace RestoreServices.RestoreState
                 RestoreId = originalModel.RestoreId,
                 RestorePointId = originalModel.RestorePointId,
                 State = originalModel.State,
-                Actions = originalModel.Actions.Where(x => x.State.Status.Type != RestoreStateType.NotStarted).ToList(),
+                Actions = originalModel.Actions.Where(x => x.State.Status.Type != RestoreStateType.Pending).ToList(),
                 Items = originalModel.Items
             };
 
@@ -103,14 +102,14 @@ namespace RestoreServices.RestoreState
         {
             // Any state other than Success counts as pending, including failures, so a failed
             // restore blocks new ones for the same restore point until it is removed.
-            return ProcessStates.Any(x => x.Value.RestorePointId == restorePointId && x.Value.State.Status.Type != RestoreStateType.Success);
+            return ProcessStates.Any(x => x.Value.RestorePointId == restorePointId && x.Value.State.Status.Type != RestoreStateType.Completed);
         }
 
         public bool CheckPendingFileProcesses(List<long> rootIds)
         {
             // Only root item ids are compared. A request for a child of a running root is not
             // detected.
-            var error = rootIds.Any(rootId => ProcessStates.Any(restoreProgress => restoreProgress.Value.Items.Any(y => y.Id == rootId) && restoreProgress.Value.State.Status.Type != RestoreStateType.Success));
+            var error = rootIds.Any(rootId => ProcessStates.Any(restoreProgress => restoreProgress.Value.Items.Any(y => y.Id == rootId) && restoreProgress.Value.State.Status.Type != RestoreStateType.Completed));
             return error;
         }
 
@@ -139,7 +138,7 @@ namespace RestoreServices.RestoreState
                 },
                 Status = new Status 
                 { 
-                    Type = RestoreStateType.InProgress
+                    Type = RestoreStateType.Active
                 },
                 ActionOutcomeCounts = new EventByLevelSummary  
                 { 
@@ -166,7 +165,7 @@ namespace RestoreServices.RestoreState
                     {
                         Status = new Status
                         {
-                            Type = RestoreStateType.NotStarted
+                            Type = RestoreStateType.Pending
                         },
                         Progress = new Progress()
                     },
@@ -205,7 +204,7 @@ namespace RestoreServices.RestoreState
                 },
                 Status = new Status
                 {
-                    Type = RestoreStateType.InProgress
+                    Type = RestoreStateType.Active
                 },
                 ActionOutcomeCounts = new EventByLevelSummary
                 {
@@ -239,7 +238,7 @@ namespace RestoreServices.RestoreState
             var microProgress = new Progress
             {
                 Max = 100,
-                Unit = UnitEnum.Percentages,
+                Unit = UnitEnum.Percentage,
                 Value = 0
             };
 
@@ -337,7 +336,7 @@ namespace RestoreServices.RestoreState
                     DurationSeconds = 0,
                     Status = new Status
                     {
-                        Type = RestoreStateType.NotStarted
+                        Type = RestoreStateType.Pending
                     }
                 }
             };
@@ -372,7 +371,7 @@ namespace RestoreServices.RestoreState
                 {
                     Status = new Status
                     {
-                        Type = RestoreStateType.NotStarted
+                        Type = RestoreStateType.Pending
                     }
                 };
 

@@ -5,7 +5,6 @@ using CoreStructure.RestoreServices;
 using CoreStructure.RestoreServices.RestoreState;
 using CoreStructure.RestoreServices.RestoreState.Enums;
 using Helpers;
-using SynchDb.Dtos;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,7 +73,7 @@ namespace RestoreServices.Services
                         }
                         catch (OperationCanceledException)
                         {
-                            output.Outcome = RestoreOutcome.Cancelled;
+                            output.Outcome = RestoreOutcome.Cancel;
                             output.Cancelled++;
                             continueRestoring = false;
                         }
@@ -89,7 +88,7 @@ namespace RestoreServices.Services
                             // file, and only when log restore failed. The response supplies the
                             // next alternative Id, so the chain keeps going until the server
                             // returns none or a different error occurs.
-                            if (restoreRequest.AlternativeBackupRestoreFileId != null && restoreRequest.BackupType == DBBackupType.Transaction && ex is TransactionLogRestoreException)
+                            if (restoreRequest.AlternativeBackupRestoreFileId != null && restoreRequest.BackupType == DBBackupType.TransactionLog && ex is TransactionLogRestoreException)
                             {
                                 var dbDatabaseRestorePoint = await _backupTasksClient.GetRestoreViaAlternativeBackup(restoreRequest.TaskId, restoreRequest.RestorePointId, (long)restoreRequest.AlternativeBackupRestoreFileId, cancellationToken);
                                 restoreRequest.AlternativeBackupRestoreFileId = dbDatabaseRestorePoint.AlternativeBackupRestoreFileId;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using ApiContracts.ApiRequests.TaskCrud;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
@@ -11,7 +10,6 @@ using CoreStructure.RestoreServices.RestoreState;
 using CoreStructure.RestoreServices.RestoreState.Enums;
 using CoreStructure.RestoreServices.Steps;
 using Helpers;
-using MSSqlServerBackup.Secutities;
 using NLog;
 using System;
 using Communication.BackupTasks;
@@ -62,7 +60,7 @@ namespace RestoreServices.Services
                             BackupZipPath = fullZipPath,
                         }
                     };
-                    await _restoreProcessSteps.DumpDownloadStep(dumpDownloadData, ActionTypeEnum.Download, cancellationToken);
+                    await _restoreProcessSteps.DumpDownloadStep(dumpDownloadData, ActionTypeEnum.DownloadBackupFull, cancellationToken);
 
                     // backupPath is always set above, so this check never fails here.
                     if (!string.IsNullOrEmpty(backupPath))

@@ -107,7 +107,7 @@ namespace RestoreServices.Services
                     fullDumpDetails.ToDumpDownloadData(backupPath, backupZipPath)
                 };
 
-                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.Download, cancellationToken);
+                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.DownloadBackupFull, cancellationToken);
 
                 // The path is assigned just above, so this branch is always taken and the error
                 // branch does not run.
@@ -168,7 +168,7 @@ namespace RestoreServices.Services
                     diffDumpDetails.ToDumpDownloadData(diffBackupPath, backupDiffZipPath)
                 };
 
-                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.Download, cancellationToken);
+                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.DownloadBackupFull, cancellationToken);
                 // The full backup is downloaded before the differential. Both must be on disk
                 // before either restore starts.
                 await _restoreProcessSteps.DumpDownloadStep(diffDumpDownloadDataList, ActionTypeEnum.DiffDownload,  cancellationToken);
@@ -236,7 +236,7 @@ namespace RestoreServices.Services
                     fullDumpDetails.ToDumpDownloadData(fullBackupPath, backupFullZipPath)
                 };
 
-                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.Download, cancellationToken);
+                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.DownloadBackupFull, cancellationToken);
 
                 if (diffDumpDetails != null)
                 {

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
-using CoreStructure.ApiContracts.SharedModels;
 using CoreStructure.FileDownloader;
 using CoreStructure.MSSqlServerBackup.DbFacadeInterfaces;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
@@ -50,13 +49,13 @@ namespace RestoreServices.Steps
             catch (PostgresServerConnectionException ex)
             {
                 _logger.Error("{message} {ex}", "Restore Full Error", ex.Message);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, IssueReason.PostgresConnectionError);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, IssueReason.PostgresServerConnectionProblem);
                 throw;
             }
             catch (NoBackupPermissionException ex)
             {
                 _logger.Error("{message} {ex}", "Restore Full Error", ex.Message);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, IssueReason.NoPermissionsError);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, IssueReason.NoBackupPrivileges);
                 throw;
             }
             catch (PostgresUnknownDumpProcessException e) when (e.Message.Contains("25001:"))
@@ -68,7 +67,7 @@ namespace RestoreServices.Steps
             catch (Exception ex)
             {
                 _logger.Error("{message} {ex}", "Restore Full Error", ex.Message);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, IssueReason.UnspecifiedError);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, IssueReason.UnknownProblem);
                 throw;
             }
         }
@@ -81,7 +80,7 @@ namespace RestoreServices.Steps
             CheckProgressHandler();
             progressHandler.NewStep(ActionTypeEnum.CheckDbPostgres);
             progressHandler.SuccessfulCompletedStep(ActionTypeEnum.CheckDbPostgres);
-            return RestoreOutcome.Complete;
+            return RestoreOutcome.Success;
         }
     }
 

@@ -180,22 +180,22 @@ namespace RestoreServices.Steps
         {
             if (ex.InnerException is UnauthorizedAccessException)
             {
-                return IssueReason.PermissionsError;
+                return IssueReason.FileAccessError;
             }
             if (ex.InnerException is BackendCommunicationException)
             {
-                return IssueReason.BackendCommunicationError;
+                return IssueReason.CommunicationWithServicesProblem;
             }
             if (ex.InnerException is EncryptionKeyNotFound)
             {
-                return IssueReason.EncryptionKeyNotFound;
+                return IssueReason.NoEncryptionKey;
             }
             if (IsDiscOutOfSpaceError(ex) || IsDiscOutOfSpaceError(ex.InnerException))
             {
-                return IssueReason.DiskSpaceError;
+                return IssueReason.DiscOutOfSpace;
             }
 
-            return IssueReason.UnspecifiedError;
+            return IssueReason.UnknownProblem;
         }
 
         private static bool IsDiscOutOfSpaceError(Exception ex)

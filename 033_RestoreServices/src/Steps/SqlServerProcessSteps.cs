@@ -56,12 +56,12 @@ namespace RestoreServices.Steps
             catch (ConnectionFailureException ex)
             {
                 _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreFull} error. Could not connect to server", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreFull, IssueReason.CantConnectReceiverDb);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreFull, IssueReason.DatabaseConnection);
             }
             catch (SqlException ex)
             {
                 _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreFull} error", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreFull, IssueReason.ReceiverDbError);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreFull, IssueReason.DatabaseServerProblem);
             }
             catch (Exception ex)
             {
@@ -100,12 +100,12 @@ namespace RestoreServices.Steps
             catch (ConnectionFailureException ex)
             {
                 _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreDiff} error. Could not connect to server", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDiff, IssueReason.CantConnectReceiverDb);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDiff, IssueReason.DatabaseConnection);
             }
             catch (SqlException ex)
             {
                 _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreDiff} error", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDiff, IssueReason.ReceiverDbError);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDiff, IssueReason.DatabaseServerProblem);
             }
             catch (Exception)
             {
@@ -157,12 +157,12 @@ namespace RestoreServices.Steps
             catch (ConnectionFailureException ex)
             {
                 _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreLog} error. Could not connect to server", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreLog, IssueReason.CantConnectReceiverDb);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreLog, IssueReason.DatabaseConnection);
             }
             catch (SqlException ex)
             {
                 _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreLog} error", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreLog, IssueReason.ReceiverDbError);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreLog, IssueReason.DatabaseServerProblem);
             }
             catch (Exception)
             {
@@ -191,17 +191,17 @@ namespace RestoreServices.Steps
             {
                 if (!_smoWrapper.CheckDb(restoreRequest.ServerConnectionInfo, restoreRequest.DbName))
                 {
-                    progressHandler.ErrorCompletedStep(ActionTypeEnum.CheckDb, IssueReason.RestoreCheckDBError);
-                    return RestoreOutcome.WithProblems;
+                    progressHandler.ErrorCompletedStep(ActionTypeEnum.CheckDb, IssueReason.DatabaseIsDamaged);
+                    return RestoreOutcome.Error;
                 }
 
                 progressHandler.SuccessfulCompletedStep(ActionTypeEnum.CheckDb);
-                return RestoreOutcome.Ok;
+                return RestoreOutcome.Success;
             }
             catch (DatabaseVerificationPermissionException)
             {
-                progressHandler.WarningCompletedStep(ActionTypeEnum.CheckDb, IssueReason.NotSufficientPermissionsCheckDbError);
-                return RestoreOutcome.WithWarning;
+                progressHandler.WarningCompletedStep(ActionTypeEnum.CheckDb, IssueReason.DatabaseVerificationNoPermission);
+                return RestoreOutcome.Warning;
             }
         }
 
@@ -213,7 +213,7 @@ namespace RestoreServices.Steps
         {
             _logger.Error(ex, "{message}", $"{actionTypeEnum} error");
             
-            var issueReason = IssueReason.Default;
+            var issueReason = IssueReason.UnknownProblem;
             // Message matching depends on the wording of the server's English error text;
             // localized or reworded messages fall back to Default.
             if ((ex.Message.Contains("incompatible") && ex.Message.Contains("version")) || ex.Message.Contains("is incorrectly formed"))

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Threading.Tasks;
 using CoreStructure;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.MultiTaskTransferInformation.Interface;
