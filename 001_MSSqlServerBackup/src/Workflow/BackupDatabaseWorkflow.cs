@@ -1,4 +1,5 @@
 using System.IO;
+using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using ApiControllers;
 using CoreStructure.MultiDatabaseBackup.Models;
 using CoreStructure.TaskScheduler;
@@ -39,10 +40,10 @@ namespace MSSqlServerBackup.Workflow
                     .Input(step => step.CymevelBackupTaskRemoteId, data => data.BackupTaskRemoteId)
                     .Input(step=>step.BackupInformation, data=>data.BackupActivitiesStorage)
                     .Output(data => data.BackupActivitiesStorage, step=>step.BackupInformation)
-                    .Output(data => data.CymevelBackupTask, step=>step.BackupTask)
+                    .Output(data => data.IbardBackupTask, step=>step.BackupTask)
                 .Then<RegisterTransferGroupStep>()
                     .Input(step=>step.ProcessId, (_, ctx) => GetProcessId(_, ctx.Workflow))
-                    .Input(step=>step.CymevelBackupTask, data => data.CymevelBackupTask)
+                    .Input(step=>step.IbardBackupTask, data => data.IbardBackupTask)
                     .Input(step=>step.ProfileTemporaryPath, data=>data.ProfileTemporaryPath)
                     .Input(step=>step.BackupInformation, data=>data.BackupActivitiesStorage)
                     .Input(step=>step.MultiDbTaskOccurrenceLocalId, data=>data.MultiDbBackupOccurrenceLocalId)
@@ -51,7 +52,7 @@ namespace MSSqlServerBackup.Workflow
                 .Then<Step_CheckIsZeroDb>()
                     .Input(step=>step.ServerMultiTaskModel, data=>data.AdditionalBackupData.ServerMultiTaskModel)
                     .Input(step=>step.ProcessId, (_, ctx)=> GetProcessId(_,ctx.Workflow))
-                    .Input(step=>step.CymevelBackupTask, data=>data.CymevelBackupTask)
+                    .Input(step=>step.CymevelBackupTask, data=>data.IbardBackupTask)
                     .Input(step=>step.BusinessProcessKey, data=>data.BusinessProcessKey)
                     .Input(step=>step.BackupInformation, data=>data.BackupActivitiesStorage)
                     .Input(step=>step.TransferGroupId, data=>data.TransferGroupId)
@@ -61,22 +62,22 @@ namespace MSSqlServerBackup.Workflow
             // path is integrity check, native dump, then dump verification. For PostgreSql, only
             // the Postgres dump runs, with no check or verify. A DbmsType matching neither
             // produces no dump, which leaves DumpFileInformation unset for the later steps.
-            var sendStep = bkp.If(data=>data.AdditionalBackupData.ServerMultiTaskModel.DbmsType == DbmsTypeApiModel.MsSql)
+            var sendStep = bkp.If(data=>data.AdditionalBackupData.ServerMultiTaskModel.DbmsType == DbmsType.SqlServer)
                     .Do(then => then
                         .Then<Step_CheckDbIntegrity>()
                             .Input(step => step.ProcessId,
                                 (_, ctx) => GetProcessId(_, ctx.Workflow))
-                            .Input(step=>step.CymevelBackupTask, data=>data.CymevelBackupTask)
+                            .Input(step=>step.CymevelBackupTask, data=>data.IbardBackupTask)
                             .Input(step=>step.BusinessProcessKey, data=>data.BusinessProcessKey)
                             .Input(step=>step.BackupInformation, data=>data.BackupActivitiesStorage)
                             .Input(step=>step.TransferGroupId, data=>data.TransferGroupId)
                     )
-                .If(data=>data.AdditionalBackupData.ServerMultiTaskModel.DbmsType == DbmsTypeApiModel.MsSql)
+                .If(data=>data.AdditionalBackupData.ServerMultiTaskModel.DbmsType == DbmsType.SqlServer)
                     .Do(then => then
                         .Then<DumpDatabaseStep>()
                             .Input(step=>step.ProcessId, (_, ctx) => GetProcessId(_, ctx.Workflow))
                             .Input(step=>step.BackupOptions, data=>data.BackupOptions)
-                            .Input(step=>step.BackupTask, data=>data.CymevelBackupTask)
+                            .Input(step=>step.BackupTask, data=>data.IbardBackupTask)
                             .Input(step=>step.TransferGroupId, data=>data.TransferGroupId)
                             .Input(step=>step.ProfileTemporaryPath, data=>data.ProfileTemporaryPath)
                             .Input(step=>step.BackupInformation, data => data.BackupActivitiesStorage)
@@ -85,13 +86,13 @@ namespace MSSqlServerBackup.Workflow
                             .Output(data => data.DumpFileInformation, step=>step.BackupData)
                             .Output(data => data.FileToSendPath, step=>step.BackupData.PathToFile)
                     )
-                .If(data=>data.AdditionalBackupData.ServerMultiTaskModel.DbmsType == DbmsTypeApiModel.PostgreSql)
+                .If(data=>data.AdditionalBackupData.ServerMultiTaskModel.DbmsType == DbmsType.Postgres)
                     .Do(then => then
                         .Then<PostgresDumpDatabaseStep>()
                             .Input(step=>step.ProcessId, (_, ctx) => GetProcessId(_, ctx.Workflow))
                             .Input(step=>step.ServerMultiTaskModel, data=>data.AdditionalBackupData.ServerMultiTaskModel)
                             .Input(step=>step.PostgresConfig, data=>data.AdditionalBackupData.PostgresConfig)
-                            .Input(step=>step.BackupTask, data=>data.CymevelBackupTask)
+                            .Input(step=>step.BackupTask, data=>data.IbardBackupTask)
                             .Input(step=>step.TransferGroupId, data=>data.TransferGroupId)
                             .Input(step=>step.ProfileTemporaryPath, data=>data.ProfileTemporaryPath)
                             .Input(step=>step.BackupInformation, data => data.BackupActivitiesStorage)
@@ -99,17 +100,17 @@ namespace MSSqlServerBackup.Workflow
                             .Output(data => data.BackupActivitiesStorage, step=>step.BackupInformation)
                             .Output(data => data.DumpFileInformation, step=>step.BackupData)
                             .Output(data => data.FileToSendPath, step=>step.BackupData.PathToFile))
-                .If(data=>data.AdditionalBackupData.ServerMultiTaskModel.DbmsType == DbmsTypeApiModel.MsSql)
+                .If(data=>data.AdditionalBackupData.ServerMultiTaskModel.DbmsType == DbmsType.SqlServer)
                     .Do(then => then
                         .Then<Step_VerifyDump>()
                             .Input(step=>step.ProcessId, (_, ctx) => GetProcessId(_, ctx.Workflow))
                             .Input(step=>step.DumpFilePath, data => data.DumpFileInformation.PathToFile)
-                            .Input(step=>step.CymevelBackuptask, data=>data.CymevelBackupTask)
+                            .Input(step=>step.IbardBackuptask, data=>data.IbardBackupTask)
                             .Input(step=>step.BusinessProcessKey, data=>data.BusinessProcessKey)
                             .Input(step=>step.BackupInformation, data=>data.BackupActivitiesStorage)
                             .Input(step=>step.TransferGroupId, data=>data.TransferGroupId)
                     )
-                .If(data=>data.CymevelBackupTask.Compression)
+                .If(data=>data.IbardBackupTask.Compression)
                     .Do(then=>then
                         .Then<Step_CompressFileToZipStep>()
                             .Input(step=>step.AdditionalBackupData, data=>data.AdditionalBackupData)
@@ -146,7 +147,7 @@ namespace MSSqlServerBackup.Workflow
                     .Input(step =>step.ProcessId, (data,ctx) => GetProcessId(data, ctx.Workflow))
                     .Input(step=>step.DumpFileData, data=>data.DumpFileInformation)
                     .Input(step =>step.TransferGroupId, data => data.TransferGroupId)
-                    .Input(step =>step.CymevelBackupTask, data => data.CymevelBackupTask)
+                    .Input(step =>step.IbardBackupTask, data => data.IbardBackupTask)
                     .Input(step =>step.FileToSendPath, data => data.FileToSendPath)
                     .Input(step =>step.RemoteFileName, data => data.RemoteFileName)
                     .Input(step =>step.ProfileTemporaryPath, data => data.ProfileTemporaryPath)
@@ -161,14 +162,14 @@ namespace MSSqlServerBackup.Workflow
             // compression, the raw dump is the file removed here. With compression, the dump was
             // already deleted right after zipping, so only the archive remains. Both conditions
             // read the same Compression flag, so exactly one branch runs.
-            sendStep.If(data => !data.CymevelBackupTask.Compression)
+            sendStep.If(data => !data.IbardBackupTask.Compression)
                 .Do(then => then
                     .Then<RemoveFileStep>()
                     .Input(step =>step.ProcessId, (data,ctx) => GetProcessId(data, ctx.Workflow))
                     .Input(step=>step.FileToRemovePath, data=>data.DumpFileInformation.PathToFile)
                     .Input(step=>step.BackupInformation, data=>data.BackupActivitiesStorage)
                     .Output(data=>data.BackupActivitiesStorage, step=>step.BackupInformation))
-                .If(data => data.CymevelBackupTask.Compression)
+                .If(data => data.IbardBackupTask.Compression)
                 .Do(then => then
                     .Then<RemoveFileStep>()
                     .Input(step =>step.ProcessId, (data,ctx) => GetProcessId(data, ctx.Workflow))
@@ -178,9 +179,9 @@ namespace MSSqlServerBackup.Workflow
                 .Then<CloseTransferGroupStep>()
                 .Input(step => step.ProcessId, (_,ctx) => GetProcessId(_, ctx.Workflow))
                 .Input(step => step.TransferGroupId, data => data.TransferGroupId)
-                .Input(step => step.BackupId, data => data.CymevelBackupTask.BackupTaskId)
+                .Input(step => step.BackupId, data => data.IbardBackupTask.BackupTaskId)
                 .Input(step => step.BackupInformation, data => data.BackupActivitiesStorage)
-                .Input(step => step.CymevelBackupTask, data => data.CymevelBackupTask)
+                .Input(step => step.IbardBackupTask, data => data.IbardBackupTask)
                 .Input(step => step.ProfileTempPath, data => data.ProfileTemporaryPath)
                 .Input(data=>data.WasTransferGroupClosed, step=>step.WasTransferGroupClosed)
                 .Output(data => data.BackupActivitiesStorage, step => step.BackupInformation)
@@ -192,7 +193,7 @@ namespace MSSqlServerBackup.Workflow
                     .Output(data=>data.BackupActivitiesStorage, step=>step.BackupInformation)
                 .Then<InformFinishedStep>()
                     .Input(step=>step.ProcessId, (_, ctx) => GetProcessId(_, ctx.Workflow))
-                    .Input(step=>step.CymevelBackupTask, data=>data.CymevelBackupTask)
+                    .Input(step=>step.IbardBackupTask, data=>data.IbardBackupTask)
                     .Input(step=>step.BackupInformation, data=>data.BackupActivitiesStorage)
                     .Input(step=>step.DumpFileRemoteId, data=>data.RemoteDumpFileId)
                     .Output(data=>data.BackupActivitiesStorage, step=>step.BackupInformation)

@@ -40,5 +40,13 @@ namespace CoreStructure.MultiDatabaseBackup
 		IntegrityCheckError = 30,
 		ServerConnection = 31,
 		LocalBackupErrors = 32,
+		BackupStepStarted_Verification = 33,
+		BackupStepFinished_RsyncSendingStepOk = 34,
+		BackupStepFinished_SourceFileAlreadyLocked = 35,
+		BackupFinishedStep_ClosingTransferGroupOk = 36,
+		ExceptionData = 37,
+		ERROR = 38,
+		CLEANUP = 39,
+		NoLongerOnServer = 40,
 	};
 }

@@ -25,6 +25,7 @@ namespace CoreStructure.MultiDatabaseBackup
 		Warning = 1,
 		Error = 2,
 		TechnicalReason = 3,
-		NotSet = 4
+		NotSet = 4,
+		ThisExecution = 5
 	}
 }

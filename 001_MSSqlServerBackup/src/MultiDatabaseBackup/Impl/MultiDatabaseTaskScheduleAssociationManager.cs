@@ -51,7 +51,7 @@ public class MultiDatabaseTaskScheduleAssociationManager : IMultiDatabaseTaskSch
         {
             Type = backupType,
             DifferentialBackupsCount = schedule.AlternatingBackupDifferentialCopies,
-            DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.FallbackToFull
+            DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.DoFull
         };
         
         await _multiDbTaskService.RunMultiDbBackup(tasksIds, backupOptions);

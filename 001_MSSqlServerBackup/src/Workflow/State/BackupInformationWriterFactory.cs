@@ -8,7 +8,7 @@ namespace MSSqlServerBackup.Workflow.State
     /// </summary>
     public class BackupInformationWriterFactory : IBackupInformationWriterFactory
     {
-        public IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> GetWriter(IBackupProcessInformationState internalInformationState)
+        public CoreStructure.MultiDatabaseBackup.IDatabaseBackupInformationWriter<CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation> GetWriter(IBackupProcessInformationState internalInformationState)
         {
             return new BackupStateWriter(internalInformationState);
         }

@@ -15,13 +15,13 @@ namespace MSSqlServerBackup.Workflow.State
     /// an outcome for a group of exactly one task.
     /// </summary>
     public class BackupProcessInformationState : IBackupProcessInformationState, ITransferGroupOutcomeProvider,
-        IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation>
+        CoreStructure.MultiDatabaseBackup.IDatabaseBackupInformationWriter<CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation>
     {
         /// <summary>
         /// The converter lets this list be read from workflow data stored in an older shape.
         /// </summary>
-        [JsonConverter(typeof(OldWorkflowPropertyConverter<List<DatabaseBackupProcessInformation>>))]
-        public List<DatabaseBackupProcessInformation> ProcessInformation { get; set; }
+        [JsonConverter(typeof(OldWorkflowPropertyConverter<List<CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation>>))]
+        public List<CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation> ProcessInformation { get; set; }
         
         public MultiDbTaskOccurrenceIdentity MultiDatabaseBackupOccurrenceIdentity { get; set; }
         
@@ -29,33 +29,33 @@ namespace MSSqlServerBackup.Workflow.State
 
         public BackupProcessInformationState()
         {
-            ProcessInformation = new List<DatabaseBackupProcessInformation>();
+            ProcessInformation = new List<CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation>();
         }
 
-        public virtual DatabaseBackupProcessInformation AddInformation(BackupEvent message,
-            BackupEvent detailerReason)
+        public virtual CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddInformation(CoreStructure.MultiDatabaseBackup.BackupEvent message,
+            CoreStructure.MultiDatabaseBackup.BackupEvent detailerReason)
         {
-            return AddToProcessInformation(new DatabaseBackupProcessInformation(InformationType.Message, message,
+            return AddToProcessInformation(new CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation(CoreStructure.MultiDatabaseBackup.InformationType.BackupEvent, message,
                 detailerReason));
         }
 
-        public virtual DatabaseBackupProcessInformation AddWarning(BackupEvent message)
+        public virtual CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddWarning(CoreStructure.MultiDatabaseBackup.BackupEvent message)
         {
-            return AddToProcessInformation(new DatabaseBackupProcessInformation(InformationType.Warning, message));
+            return AddToProcessInformation(new CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation(CoreStructure.MultiDatabaseBackup.InformationType.Warning, message));
         }
 
-        public DatabaseBackupProcessInformation AddTechnicalReason(BackupEvent message)
+        public CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddTechnicalReason(CoreStructure.MultiDatabaseBackup.BackupEvent message)
         {
             return AddToProcessInformation(
-                new DatabaseBackupProcessInformation(InformationType.TechnicalReason, message));
+                new CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation(CoreStructure.MultiDatabaseBackup.InformationType.TechnicalReason, message));
         }
 
         /// <summary>
         /// Every entry is stamped with the current task id and occurrence identity, so set those
         /// before adding entries.
         /// </summary>
-        protected virtual DatabaseBackupProcessInformation AddToProcessInformation(
-            DatabaseBackupProcessInformation information)
+        protected virtual CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddToProcessInformation(
+            CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation information)
         {
             information.BackupTaskRemoteId = BackupTaskRemoteId;
             information.MultiDatabaseBackupOccurrenceIdentity = MultiDatabaseBackupOccurrenceIdentity;
@@ -67,7 +67,7 @@ namespace MSSqlServerBackup.Workflow.State
 
         public bool AccountOutOfSpace()
         {
-            return ProcessInformation.Any(x => x.Message.Equals(BackupEvent.NotEnoughStorageSpace));
+            return ProcessInformation.Any(x => x.Message.Equals(CoreStructure.MultiDatabaseBackup.BackupEvent.OutOfAccountSpace));
         }
 
         /// <summary>
@@ -75,18 +75,18 @@ namespace MSSqlServerBackup.Workflow.State
         /// </summary>
         public SSNOutcome GetOutcome()
         {
-            if (ProcessInformation.Any(x => x.InformationType == InformationType.Error))
-                return SSNOutcome.Failed;
+            if (ProcessInformation.Any(x => x.InformationType == CoreStructure.MultiDatabaseBackup.InformationType.Error))
+                return SSNOutcome.Error;
 
-            if (ProcessInformation.Any(x => x.InformationType == InformationType.Warning))
-                return SSNOutcome.SucceededWithWarnings;
+            if (ProcessInformation.Any(x => x.InformationType == CoreStructure.MultiDatabaseBackup.InformationType.Warning))
+                return SSNOutcome.Warning;
 
-            return SSNOutcome.Succeeded;
+            return SSNOutcome.Success;
         }
         
-        public DatabaseBackupProcessInformation AddGenericInformation(BackupEvent message, BackupEvent detailedReason, InformationType informationType)
+        public CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddGenericInformation(CoreStructure.MultiDatabaseBackup.BackupEvent message, CoreStructure.MultiDatabaseBackup.BackupEvent detailedReason, CoreStructure.MultiDatabaseBackup.InformationType informationType)
         {
-            return AddToProcessInformation(new DatabaseBackupProcessInformation(informationType, message, detailedReason));
+            return AddToProcessInformation(new CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation(informationType, message, detailedReason));
         }
 
         /// <summary>
@@ -95,10 +95,10 @@ namespace MSSqlServerBackup.Workflow.State
         /// </summary>
         public int TotalTasks => 1;
 
-        public int SuccessfullyEndedTasks => GetOutcome() == SSNOutcome.Succeeded ? 1 : 0;
+        public int SuccessfullyEndedTasks => GetOutcome() == SSNOutcome.Success ? 1 : 0;
 
-        public int SucceededWithWarningsTasks => GetOutcome() == SSNOutcome.SucceededWithWarnings ? 1 : 0;
+        public int SucceededWithWarningsTasks => GetOutcome() == SSNOutcome.Warning ? 1 : 0;
 
-        public int FailedTasks => GetOutcome() == SSNOutcome.Failed ? 1 : 0;
+        public int FailedTasks => GetOutcome() == SSNOutcome.Error ? 1 : 0;
     }
 }

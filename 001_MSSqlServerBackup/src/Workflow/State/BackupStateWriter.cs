@@ -6,7 +6,7 @@ namespace MSSqlServerBackup.Workflow.State
     /// <summary>
     /// Forwards every call to the wrapped state object, adding nothing of its own.
     /// </summary>
-    public class BackupStateWriter : IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation>
+    public class BackupStateWriter : CoreStructure.MultiDatabaseBackup.IDatabaseBackupInformationWriter<CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation>
     {
         private readonly IBackupProcessInformationState _backupProcessInformationState;
 
@@ -15,28 +15,28 @@ namespace MSSqlServerBackup.Workflow.State
             _backupProcessInformationState = backupProcessInformationState;
         }
 
-        public DatabaseBackupProcessInformation AddInformation(BackupEvent message, BackupEvent detailedReason)
+        public CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddInformation(CoreStructure.MultiDatabaseBackup.BackupEvent message, CoreStructure.MultiDatabaseBackup.BackupEvent detailedReason)
         {
             var information = _backupProcessInformationState.AddInformation(message, detailedReason);
 
             return information;
         }
 
-        public DatabaseBackupProcessInformation AddWarning(BackupEvent message)
+        public CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddWarning(CoreStructure.MultiDatabaseBackup.BackupEvent message)
         {
             var information = _backupProcessInformationState.AddWarning(message);
 
             return information;
         }
         
-        public DatabaseBackupProcessInformation AddTechnicalReason(BackupEvent message)
+        public CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddTechnicalReason(CoreStructure.MultiDatabaseBackup.BackupEvent message)
         {
             var information = _backupProcessInformationState.AddTechnicalReason(message);
 
             return information;
         }
         
-        public DatabaseBackupProcessInformation AddGenericInformation(BackupEvent message, BackupEvent detailedReason, InformationType informationType)
+        public CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddGenericInformation(CoreStructure.MultiDatabaseBackup.BackupEvent message, CoreStructure.MultiDatabaseBackup.BackupEvent detailedReason, CoreStructure.MultiDatabaseBackup.InformationType informationType)
         {
             var information = _backupProcessInformationState.AddGenericInformation(message, detailedReason, informationType);
 

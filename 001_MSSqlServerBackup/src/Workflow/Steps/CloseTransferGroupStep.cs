@@ -5,7 +5,7 @@ using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.TransferTasksManagement;
 using MSSqlServerBackup.BackupConfiguration;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
-using MSSqlServerBackup.Workflow.State;
+using BackupInformationWriterFactory = MSSqlServerBackup.Workflow.State.BackupInformationWriterFactory;
 using NLog;
 using WorkflowCore.Interface;
 using WorkflowCore.Models;
@@ -62,7 +62,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             catch (Exception ex)
             {
-                informationWriter.AddWarning(BackupEvent.BackupStepStopped_ClosingTransferGroupFailed);
+                informationWriter.AddWarning(BackupEvent.ErrorClosingTransferGroup);
                 _logger.Warn(ex, "{message} {transferGroupId} {processId}", "Error closing transfer group", TransferGroupId, ProcessId);
                 return ExecutionResult.Next();
             }

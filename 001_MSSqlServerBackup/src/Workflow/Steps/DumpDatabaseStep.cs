@@ -89,7 +89,7 @@ public class DumpDatabaseStep : IStepBody
     public async Task<ExecutionResult> RunAsync(IStepExecutionContext context)
     {
         _databaseBackupInformationWriter = _backupInformationWriterFactory.GetWriter(BackupInformation);
-        _databaseBackupInformationWriter.AddInformation(BackupEvent.DumpingDatabase);
+        _databaseBackupInformationWriter.AddInformation(BackupEvent.DumpStarted);
         _logger.Debug("{message} {processId}", "Dump database started", ProcessId);
 
         await _synchronizationProvider.Acquire();
@@ -106,7 +106,7 @@ public class DumpDatabaseStep : IStepBody
                 // A differential failure either ends the step, when the options say SkipBackup, or
                 // is retried once as a full dump. The retry's options always use SkipBackup, so a
                 // second differential failure is not retried again.
-                if (backupOptions.DifferentialBackupNotPossibleAction == DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.SkipBackup)
+                if (backupOptions.DifferentialBackupNotPossibleAction == DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.Skip)
                 {
                     _logger.Info("{message} {DifferentialBackupNotPossibleAction} {processId}",
                         "Differential backup failed. Skipping database backup",
@@ -129,12 +129,12 @@ public class DumpDatabaseStep : IStepBody
         catch (UploadCancelledByUserException ex)
         {
             throw GenerateBackupException(ex, StateEvent.IssueReason.UserCanceled,
-                BackupEvent.CancelledByUser);
+                BackupEvent.UploadCancelledByTheUser);
         }
         catch (DatabaseNotFoundException ex)
         {
             throw GenerateBackupException(ex, StateEvent.IssueReason.DatabaseNotFound,
-                BackupEvent.DatabaseNotFoundOnSqlService);
+                BackupEvent.DatabaseNotFound);
         }
         catch (OutOfTempSpaceException ex)
         {
@@ -149,13 +149,13 @@ public class DumpDatabaseStep : IStepBody
         catch (DifferentialBackupFailedException ex)
         {
             throw GenerateBackupException(ex, StateEvent.IssueReason.DifferentialBackupFailed,
-                BackupEvent.DifferentialBackupFailed);
+                BackupEvent.DifferentialBackupFailedException);
         }
         catch (Exception ex)
         {
             throw GenerateBackupException(ex,
                 BackupExceptionHandler.DecideIssueReasonForException(ex),
-                BackupEvent.DatabaseBackupUnexpectedExceptionOccured);
+                BackupEvent.ErrorMakingDump);
         }
         finally
         {
@@ -181,7 +181,7 @@ public class DumpDatabaseStep : IStepBody
             "Differential backup failed. Retrying with full backup",
             ProcessId);
         SendAnalysisWarning(StateEvent.IssueReason.DifferentialBackupFailed);
-        _databaseBackupInformationWriter.AddWarning(BackupEvent.DifferentialBackupFailed);
+        _databaseBackupInformationWriter.AddWarning(BackupEvent.DifferentialBackupFailedException);
     }
 
     /// <summary>
@@ -213,9 +213,9 @@ public class DumpDatabaseStep : IStepBody
 
         DBBackupOptions optionsDoFullBackup = new DBBackupOptions
         {
-            Type = DBBackupOptions.DBBackupType.BackupDumpFull,
+            Type = DBBackupOptions.DBBackupType.Full,
             DifferentialBackupsCount = 0,
-            DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.SkipBackup
+            DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.Skip
         };
         await BackupDatabase(optionsDoFullBackup);
     }
@@ -313,7 +313,7 @@ public class DumpDatabaseStep : IStepBody
         // The second argument is true only for BackupSyncNextIncrement, so only that mode changes
         // the incremental counter.
         var backupExecutionOptions = new BackupExecutionOption(GetFinalBackupType(task, dbBackupOptions),
-            dbBackupOptions.Type == DBBackupOptions.DBBackupType.BackupSyncNextIncrement);
+            dbBackupOptions.Type == DBBackupOptions.DBBackupType.Alternate);
 
         _logger.Info("{message} {backupType} {incrementCounter} {processId}", 
             "Choosen backup type", backupExecutionOptions.BackupType,
@@ -342,18 +342,18 @@ public class DumpDatabaseStep : IStepBody
     {
         switch (dbBackupOptions.Type)
         {
-            case DBBackupOptions.DBBackupType.BackupSyncNextIncrement:
+            case DBBackupOptions.DBBackupType.Alternate:
                 // The result is differential only while 1 <= count <= DifferentialBackupsCount.
                 // For example, with DifferentialBackupsCount = 3, counts 1, 2 and 3 give a
                 // differential, while counts 0 or 4 give a full dump.
                 return CheckShouldPerformDifferentialBackup(task, dbBackupOptions) ? DBBackupType.Differential : DBBackupType.Full;
-            case DBBackupOptions.DBBackupType.BackupSyncFullIncrement:
+            case DBBackupOptions.DBBackupType.Differential:
                 // A full-increment sync always asks for a differential here.
                 // ForceFullBackupIfNeeded may still turn it into a full dump.
                 return DBBackupType.Differential;
-            case DBBackupOptions.DBBackupType.BackupSyncTransactionalLog:
-                return DBBackupType.TranscationalLog;
-            case DBBackupOptions.DBBackupType.BackupDumpFull:
+            case DBBackupOptions.DBBackupType.TransactionLog:
+                return DBBackupType.TransactionLog;
+            case DBBackupOptions.DBBackupType.Full:
                 return DBBackupType.Full;
             default:
                 throw new ArgumentException("Type");
@@ -386,13 +386,13 @@ public class DumpDatabaseStep : IStepBody
 
         var databaseBackupInformationWriter =
             _backupInformationWriterFactory.GetWriter(BackupInformation);
-        databaseBackupInformationWriter.AddWarning(BackupEvent.ForceNextFullBackup);
+        databaseBackupInformationWriter.AddWarning(BackupEvent.ForcingFullBackup);
     }
 
     private static StateEvent.IssueReason GetForcingFullBackupIssueReason(DBBackupType backupType)
     {
         // Every forced type other than a transaction log is reported as a differential failure.
-        return backupType == DBBackupType.TranscationalLog ? StateEvent.IssueReason.ForcingFullBackup : StateEvent.IssueReason.DifferentialBackupFailed;
+        return backupType == DBBackupType.TransactionLog ? StateEvent.IssueReason.ForcingFullBackup : StateEvent.IssueReason.DifferentialBackupFailed;
     }
 
 
@@ -413,7 +413,7 @@ public class DumpDatabaseStep : IStepBody
                         BackupTask.DatabaseName, BackupTask.Server);
                     break;
 
-                case DBBackupType.TranscationalLog:
+                case DBBackupType.TransactionLog:
                     _backupIntegrityValidator.VerifyLastCheckpointAndRecoveryModelForTransactionalLogBackup(
                         BackupTask.LastCheckpointLSN,
                         BackupTask.DatabaseName, BackupTask.Server);
@@ -492,7 +492,7 @@ public class DumpDatabaseStep : IStepBody
     private void SendError(StateEvent.IssueReason reason)
     {
         // Errors are marked under the SQL Server database backup action type.
-        _errorOrWarningSender.MarkError(TransferGroupId, reason, ActionType.TypeName.MsSqlServerDbBackup);
+        _errorOrWarningSender.MarkError(TransferGroupId, reason, ActionType.TypeName.DatabaseBackup);
     }
 
     private void SendAnalysisWarning(StateEvent.IssueReason reason)

@@ -4,7 +4,7 @@ using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.MultiTaskTransferInformation.Interface;
 using MSSqlServerBackup.BackupConfiguration;
-using MSSqlServerBackup.Workflow.State;
+using BackupInformationWriterFactory = MSSqlServerBackup.Workflow.State.BackupInformationWriterFactory;
 using NLog;
 using WorkflowCore.Interface;
 using WorkflowCore.Models;
@@ -48,7 +48,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             catch (Exception ex)
             {
-                informationWriter.AddWarning(BackupEvent.BackupStepStopped_InformingDatabaseTaskRunnerFailed);
+                informationWriter.AddWarning(BackupEvent.ErrorInformingMultiDatabaseTaskRunnerThatBackupHasFinished);
                 _logger.Warn(ex, "{message} {processId}", "Error: Informing database task runner that backup task has finished", ProcessId);
                 return ExecutionResult.Next();
             }

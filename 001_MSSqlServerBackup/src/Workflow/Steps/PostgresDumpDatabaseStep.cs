@@ -79,7 +79,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             if (_workflowCancellation.GetCancellationToken(BackupProcessKey).IsCancellationRequested ||
                 _workflowCancellation.GetUserAuthCancellationToken().IsCancellationRequested)
             {
-                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Cancelled);
+                throw new DatabaseBackupException(BackupEvent.UploadCancelledByTheUser);
             }
             _workflowCancellation.PerformBackupTaskActionIfNeeded(BackupProcessKey);
             _logger.Debug("{message} {processId}", "Dump database started", ProcessId);
@@ -98,17 +98,17 @@ namespace MSSqlServerBackup.Workflow.Steps
             catch (UploadCancelledByUserException ex)
             {
                 MarkError(info, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.UserCanceled);
-                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Cancelled, ex);
+                throw new DatabaseBackupException(BackupEvent.UploadCancelledByTheUser, ex);
             }
             catch (CoreStructure.RestoreServices.Exceptions.DataBaseNotFoundException ex)
             {
                 MarkError(info, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.DatabaseNotFound);
-                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_DatabaseNotFound, ex);
+                throw new DatabaseBackupException(BackupEvent.DatabaseNotFound, ex);
             }
             catch (Exception ex)
             {
                 MarkError(info, BackupExceptionHandler.DecideIssueReasonForException(ex));
-                throw  new DatabaseBackupException(  BackupEvent.BackupStepFinished_Failed, ex);
+                throw  new DatabaseBackupException(  BackupEvent.ErrorMakingDump, ex);
             }
             finally
             {
@@ -163,7 +163,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                     this.TransferGroupId, 
                     ApiControllers.Status.StatusOutcome.Error, 
                     reason,
-                    CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.BackupDbStepFailedToBackupDatabase));
+                    CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.DatabaseBackup));
         }
     }
 }

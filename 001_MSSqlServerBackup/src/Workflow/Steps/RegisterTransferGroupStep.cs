@@ -14,7 +14,7 @@ using GarraNia.Paths;
 using MSSqlServerBackup.Exceptions;
 using MSSqlServerBackup.Services;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
-using MSSqlServerBackup.Workflow.State;
+using BackupInformationWriterFactory = MSSqlServerBackup.Workflow.State.BackupInformationWriterFactory;
 using NLog;
 using Polly;
 using RsyncCommunication;
@@ -97,7 +97,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                 {
                     // Whatever escapes the policy gets a single event code. This covers an
                     // exhausted retry and an exception thrown from onRetry.
-                    throw new DatabaseBackupException(BackupEvent.COULD_NOT_REGISTRE_TRANSFER_GROUP, ex);
+                    throw new DatabaseBackupException(BackupEvent.ErrorRegisteringTransferGroup, ex);
                 }
             }
             catch (DatabaseBackupException)
@@ -107,7 +107,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             catch (Exception ex)
             {
                 _logger.Error("{message} {processId}", "Error before registering transfer group or unexpected situation registering transfer group", ProcessId);
-                throw new DatabaseBackupException(BackupEvent.COULD_NOT_REGISTRE_TRANSFER_GROUP, ex);
+                throw new DatabaseBackupException(BackupEvent.ErrorRegisteringTransferGroup, ex);
             }
         }
 
@@ -189,7 +189,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             // and the next call throws.
             var multipleStateMonitor = multipleDatabaseRunnersTask.MultipleDatabaseStateMonitor as MultiTaskStateMonitorBase;
 
-            ErrorOrWarningInfo errorOrWarningInfo = new(TransferGroupId, ApiControllers.Status.StatusOutcome.Error, issueReason, ActionType.TypeName.UNDEFINED);
+            ErrorOrWarningInfo errorOrWarningInfo = new(TransferGroupId, ApiControllers.Status.StatusOutcome.Error, issueReason, ActionType.TypeName.Unknown);
             
             // Update the state
             multipleStateMonitor.UpdateStateByRemoteId(new ExtendedBackupUpdatableProcessedInfo(IbardBackupTask.RemoteId.Value), IbardBackupTask.RemoteId.Value);
@@ -259,7 +259,7 @@ namespace MSSqlServerBackup.Workflow.Steps
         private ISourceConnection GetCurrentTemporaryFolderConnection()
         {
             return _accessManager.CreateConnection(
-                    IBardLocalPath.Wrap(ProfileTemporaryPath)
+                    IBardLocalPath.Wrap(ProfileTemporaryPath, _logger)
                         .Combine(IbardBackupTask.TemporaryLocalPath));
         }
 

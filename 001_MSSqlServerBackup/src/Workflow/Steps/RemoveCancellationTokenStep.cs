@@ -1,7 +1,7 @@
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
-using MSSqlServerBackup.Workflow.State;
+using BackupInformationWriterFactory = MSSqlServerBackup.Workflow.State.BackupInformationWriterFactory;
 using NLog;
 using System;
 using System.Threading.Tasks;
@@ -46,7 +46,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             catch (Exception e)
             {
-                informationWriter.AddWarning(BackupEvent.BackupStepStopped_RemovingCancellationTokenFailed);
+                informationWriter.AddWarning(BackupEvent.ErrorRemovingCancellationToken);
                 _logger.Warn(e, "{message} {processId}", "Error: Removing cancellation token", ProcessId);
                 return Task.FromResult(ExecutionResult.Next());
             }

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
-using MSSqlServerBackup.Workflow.State;
+using BackupInformationWriterFactory = MSSqlServerBackup.Workflow.State.BackupInformationWriterFactory;
 using NLog;
 using RsyncCommunication;
 using WorkflowCore.Interface;
@@ -51,7 +51,7 @@ public class RemoveFileStep : IStepBody
         }
         catch (System.Exception ex)
         {
-            databaseBackupInformationWriter.AddWarning(BackupEvent.CompressedFileRemovalWarning);
+            databaseBackupInformationWriter.AddWarning(BackupEvent.ErrorRemovingBackupFile);
             _logger.Warn(ex, "{message} {filePath} {processId}", "Error removing file", FileToRemovePath, ProcessId);
         }
 

@@ -101,7 +101,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                 if (_workflowCancellation.GetCancellationToken(BackupBusinessProcessKey).IsCancellationRequested)
                 {
                     _logger.Debug("{message} {processId}", "Cancellation requested - not done", ProcessId);
-                    throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Cancelled);
+                    throw new DatabaseBackupException(BackupEvent.UploadCancelledByTheUser);
                 }
                 _workflowCancellation.PerformBackupTaskActionIfNeeded(BackupBusinessProcessKey);
                 // Acquired inside the try, so the finally block releases it on every path.
@@ -153,7 +153,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                 // task.
                 tinfo.SendTransferInfo(
                     new CoreStructure.MultiBackupTask.State.Model.TransferInfo.ProgressInfo(TransferGroupId, ApiControllers.Status.StatusOutcome.End,
-                        CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.BackupDbStepSendingFileToRsyncFinished
+                        CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.FileUpload
                     , 100));
                 _logger.Debug("{message} {processId}", "Rsync: Sending file finished", ProcessId);
                 CoreStructure.FunctionalSubsystems.IFSInfo dumpFileInfo = task;
@@ -189,22 +189,22 @@ namespace MSSqlServerBackup.Workflow.Steps
             catch (TransferGroupNotFoundException ex)
             {
                 // do not rethrow to the task - next workflow steps may need to be run
-                informationWriter.AddWarning(BackupEvent.BackupStepStopped_SendingToRsyncFailed);
+                informationWriter.AddWarning(BackupEvent.SendingFileError);
                 _logger.Error(ex, "{message} {processId}", "Rsync: Transfer group removed in the middle of process: {message}", ProcessId);                
                 return ExecutionResult.Next();
             }
             catch (RsyncCommunication.UploadCancelledByUserException ex)
             {
                 _logger.Error("{message} {processId}", "Rsync has been stopped due to upload cancellation", ProcessId);                
-                informationWriter.AddFinalEvent(BackupEvent.BackupStepFinished_Cancelled);
-                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Cancelled, ex);
+                informationWriter.AddFinalEvent(BackupEvent.UploadCancelledByTheUser);
+                throw new DatabaseBackupException(BackupEvent.UploadCancelledByTheUser, ex);
             }
             catch (MSSqlServerBackup.Exceptions.UploadCancelledByNetworkErrorsException  ex)
             {
                 
                 MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.NoInternetConnection);
                 _logger.Error("{message} {processId}", "Rsync has been stopped due to network error", ProcessId);                
-                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_RsyncSendingStepFailed_NetworkError, ex);
+                throw new DatabaseBackupException(BackupEvent.UploadCancelledByNetworkErrors, ex);
             } 
             catch (DatabaseBackupException ex)
             {
@@ -215,11 +215,11 @@ namespace MSSqlServerBackup.Workflow.Steps
             {
                 MarkTransferAsError(transferGroup, CoreStructure.MultiTaskTransferInformation.Model.StateEvent.IssueReason.NoEncryptionKey);
                 _logger.Info("{message} {processId}", "Rsync: encryption key not found: {@message}", ProcessId);                
-                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_Failed, ex);
+                throw new DatabaseBackupException(BackupEvent.SendingFileError, ex);
             }
             catch (FileNotFoundException ex)
             {
-                informationWriter.AddEvent(BackupEvent.BackupStepStopped_SendingToRsyncFailed, ex);
+                informationWriter.AddEvent(BackupEvent.SendingFileError, ex);
                 await ReassertFullBackupIfFullUploadFailed();
                 _logger.Error(ex, "{message} {processId}", "Rsync: File to sent not found: {message}", ProcessId);                
                 return ExecutionResult.Next();
@@ -237,11 +237,11 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             catch (Exception ex)
             {
-                informationWriter.AddEvent(BackupEvent.BackupStepStopped_SendingToRsyncFailed, ex);
+                informationWriter.AddEvent(BackupEvent.SendingFileError, ex);
                 _logger.Error(ex, "{message} {processId}", "Rsync: Failed to send file to remote server", ProcessId);
                 await ReassertFullBackupIfFullUploadFailed();
                 MarkTransferAsError(transferGroup, BackupExceptionHandler.DecideIssueReasonForException(ex));
-                throw new DatabaseBackupException(BackupEvent.BackupStepFinished_RsyncSendingStepFailed, ex);
+                throw new DatabaseBackupException(BackupEvent.SendingFileError, ex);
             }
             finally
             {
@@ -303,7 +303,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             transferGroup.TransferGroupId, 
             ApiControllers.Status.StatusOutcome.Error, 
             reason,
-            CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.BackupDbStepFailedSendingToRsync);
+            CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.FileUpload);
             transferGroup.SendTransferInfo(
                 trinfo);
         }

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Communication.BackupTasks;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
 using MSSqlServerBackup.Workflow.State;
+using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using SynchDb;
 using WorkflowCore.Interface;
 using WorkflowCore.Models;

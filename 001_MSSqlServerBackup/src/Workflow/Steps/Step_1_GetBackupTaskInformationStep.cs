@@ -49,7 +49,7 @@ public class Step_1_GetBackupTaskInformationStep : IStepBody
         }
         catch (Exception ex)
         {
-            throw new DatabaseBackupException(BackupEvent.ConfigurationRetrieveError, ex);
+            throw new DatabaseBackupException(BackupEvent.ErrorGettingInformationAboutDatabaseTask, ex);
         }
     }
 
@@ -57,7 +57,7 @@ public class Step_1_GetBackupTaskInformationStep : IStepBody
     {
         var databaseBackupInformationWriter = _backupInformationWriterFactory.GetWriter(BackupInformation);
 
-        databaseBackupInformationWriter.AddInformation(BackupEvent.ProcessStarted, BackupEvent.NoMessage);
+        databaseBackupInformationWriter.AddInformation(BackupEvent.BackupStarted, BackupEvent.Unknown);
     }
 
     private async Task RetrieveBackupTask()
@@ -81,7 +81,7 @@ public class Step_1_GetBackupTaskInformationStep : IStepBody
     {
         if (interestingTask == null)
         {
-            throw new DatabaseBackupException(BackupEvent.ConfigurationRetrieveError);
+            throw new DatabaseBackupException(BackupEvent.ErrorGettingInformationAboutDatabaseTask);
         }
     }
 }

@@ -93,12 +93,12 @@ namespace MSSqlServerBackup.Workflow.Steps
                 // Cancellation is reported under the Cancelled action type rather than
                 // DbIntegrityCheck, so it is not shown as a failed check.
                 MarkError(IssueReason.UserCanceled, ActionType.TypeName.Cancelled);
-                throw new DatabaseBackupException(BackupEvent.BackupCanceled, exc);
+                throw new DatabaseBackupException(BackupEvent.UploadCancelledByTheUser, exc);
             }
             catch (DatabaseNotFoundException exc)
             {
                 MarkError(IssueReason.DatabaseNotFound);
-                throw new DatabaseBackupException(BackupEvent.DatabaseNotFoundOnServer, exc);
+                throw new DatabaseBackupException(BackupEvent.DatabaseNotFound, exc);
             }
             catch (Exception exc)
             {
@@ -218,13 +218,13 @@ namespace MSSqlServerBackup.Workflow.Steps
             // database.
             if (reason == IssueReason.DatabaseNotFound)
             {
-                backupInformationHandler.AddWarning(BackupEvent.DatabaseNotFoundOnServer);
+                backupInformationHandler.AddWarning(BackupEvent.DatabaseNotFound);
                 MarkError(reason);
-                throw new DatabaseBackupException(BackupEvent.DatabaseNotFoundOnServer, exc);
+                throw new DatabaseBackupException(BackupEvent.DatabaseNotFound, exc);
             }
             else
             {
-                backupInformationHandler.AddWarning(BackupEvent.IntegrityCheckFailed);
+                backupInformationHandler.AddWarning(BackupEvent.IntegrityCheckError);
                 MarkError(reason);
                 throw new DatabaseBackupException(BackupEvent.IntegrityCheckError, exc);
             }

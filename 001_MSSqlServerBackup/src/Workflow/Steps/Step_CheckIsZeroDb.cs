@@ -131,7 +131,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                 ReportIssue(IssueReason.UserCanceled, () =>
                     _errorOrWarningSender.MarkError(TransferGroupId, IssueReason.UserCanceled, ActionType.TypeName.Cancelled));
                 
-                throw new DatabaseBackupException(BackupEvent.BackupCanceled, exc);
+                throw new DatabaseBackupException(BackupEvent.UploadCancelledByTheUser, exc);
             }
             catch (DbIsZeroCheckException ex)
             {
@@ -151,7 +151,7 @@ namespace MSSqlServerBackup.Workflow.Steps
                 ReportIssue(finalReason, () => _errorOrWarningSender.MarkError(
                     TransferGroupId,  finalReason, ActionType.TypeName.DbIsZeroCheck));
                 
-                throw new DatabaseBackupException(BackupEvent.DbIsZeroCheckError, exc);
+                throw new DatabaseBackupException(BackupEvent.ErrorDbIsZeroCheck, exc);
             }
         }
 
@@ -182,7 +182,7 @@ namespace MSSqlServerBackup.Workflow.Steps
         private void ReportIssueToMonitor(IssueReason reason)
         {
             ReportIssue(reason, () =>
-                GetTaskStateMonitor().StateChanged(new ErrorOrWarningInfo(TransferGroupId, StatusOutcome.Suspended, reason, ActionType.TypeName.DbIsZeroCheck)));
+                GetTaskStateMonitor().StateChanged(new ErrorOrWarningInfo(TransferGroupId, Status.StatusOutcome.Warning, reason, ActionType.TypeName.DbIsZeroCheck)));
         }
 
         /// <summary>
@@ -333,12 +333,12 @@ namespace MSSqlServerBackup.Workflow.Steps
 
             if (issueReason == IssueReason.DatabaseNotFound)
             {
-                InformWarning(BackupEvent.DatabaseNotFoundOnServer);
-                return BackupEvent.DatabaseNotFoundOnServer;
+                InformWarning(BackupEvent.DatabaseNotFound);
+                return BackupEvent.DatabaseNotFound;
             }
             else
             {
-                InformWarning(BackupEvent.DbIsZeroCheckError);
+                InformWarning(BackupEvent.ErrorDbIsZeroCheck);
                 // For any reason other than a missing database the returned event is
                 // DatabaseIsZero, while the warning recorded is DbIsZeroCheckError.
                 return BackupEvent.DatabaseIsZero;

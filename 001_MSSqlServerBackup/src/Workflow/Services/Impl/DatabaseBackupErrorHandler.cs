@@ -3,7 +3,7 @@ using CoreStructure.MultiDatabaseBackup.Workflow.State;
 using CoreStructure.MultiTaskTransferInformation.Interface;
 using MSSqlServerBackup.Exceptions;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
-using MSSqlServerBackup.Workflow.State;
+using DatabaseBackupState = MSSqlServerBackup.Workflow.State.DatabaseBackupState;
 using NLog;
 using System;
 using System.IO;
@@ -70,10 +70,10 @@ public class DatabaseBackupErrorHandler : IWorkflowErrorManager
             try
             {
                 var multidatabaseRunner =
-                    _multiDatabaseRunnerProvider.GetMultiDbTaskRunnerByBackupRemoteId(data.CymevelBackupTask.RemoteId.Value);
+                    _multiDatabaseRunnerProvider.GetMultiDbTaskRunnerByBackupRemoteId(data.IbardBackupTask.RemoteId.Value);
                 // The last argument tells the runner whether the user's auth token was cancelled,
                 // so it can tell a user cancel from a failure.
-                multidatabaseRunner.InformFinished(data.CymevelBackupTask.RemoteId.Value, data.RemoteDumpFileId,
+                multidatabaseRunner.InformFinished(data.IbardBackupTask.RemoteId.Value, data.RemoteDumpFileId,
                     errorReason, _workflowCancellation.GetUserAuthCancellationToken().IsCancellationRequested);
 
                 // Entries may be null; they are filtered below. The last one is the dump file
@@ -123,7 +123,7 @@ public class DatabaseBackupErrorHandler : IWorkflowErrorManager
                 _transferGroupRegistrationManger.UnregisterFromRsync(data.TransferGroupId,
                     CoreStructure.TransferTasksManagement.TransferGroupDetailedStatus.Error,
                     data.BackupActivitiesStorage,
-                    data.CymevelBackupTask,
+                    data.IbardBackupTask,
                     data.ProfileTemporaryPath,
                     data.MultiDbBackupOccurrenceLocalId);
             }

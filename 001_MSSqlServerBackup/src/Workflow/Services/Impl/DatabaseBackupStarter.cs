@@ -2,7 +2,7 @@ using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBacup;
 using CoreStructure.TaskScheduler;
 using MSSqlServerBackup.Workflow.Services.Interfaces;
-using MSSqlServerBackup.Workflow.State;
+using DatabaseBackupState = MSSqlServerBackup.Workflow.State.DatabaseBackupState;
 using NLog;
 using System;
 using System.Collections.Generic;

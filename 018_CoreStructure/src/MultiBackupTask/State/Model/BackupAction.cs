@@ -263,7 +263,12 @@ namespace CoreStructure.MultiBackupTask.State.Model
                 DbIsZeroCheck,
                 Queued,
                 NewDatabasesCheck,
-                BackupScopeValidation
+                BackupScopeValidation,
+                Cancelled,
+                CheckAvailableDriveSpace,
+                FileBackup,
+                FINALIZE,
+                ChecksumBackupDatabaseAction
             }
         }
     }
