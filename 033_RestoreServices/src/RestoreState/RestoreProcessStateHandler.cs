@@ -62,7 +62,7 @@ namespace RestoreServices.RestoreState
 
         public void ClearCompletedProcesses()
         {
-            // Only Success states are removed. Failed or cancelled processes stay until Cancel
+            // Only completed states are removed. Failed or cancelled processes stay until Cancel
             // removes them by id.
             var completedStates = ProcessStates.Where(mainProcessState => mainProcessState.Value.State.Status.Type == RestoreStateType.Completed).Select(mainProcessState => mainProcessState.Key).ToList();
 
@@ -78,7 +78,7 @@ namespace RestoreServices.RestoreState
         }
 
         /// <summary>
-        /// This returns a new wrapper that hides NotStarted actions. State and Items are the same
+        /// This returns a new wrapper that hides Pending actions. State and Items are the same
         /// objects as in the stored model, not copies. A missing id throws KeyNotFoundException, as
         /// GetProcess does.
         /// </summary>
@@ -100,7 +100,7 @@ namespace RestoreServices.RestoreState
 
         public bool CheckPendingDBProcesses(long restorePointId)
         {
-            // Any state other than Success counts as pending, including failures, so a failed
+            // Any state other than Completed counts as pending, including failures, so a failed
             // restore blocks new ones for the same restore point until it is removed.
             return ProcessStates.Any(x => x.Value.RestorePointId == restorePointId && x.Value.State.Status.Type != RestoreStateType.Completed);
         }

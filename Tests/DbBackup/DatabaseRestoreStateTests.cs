@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using CoreStructure.ApiContracts.ApiRequests;
+using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup;
+using CoreStructure.MultiTaskTransferInformation.Model;
+using CoreStructure.RestoreServices.RestoreState.Enums;
+using Helpers;
+using NLog;
+using RestoreServices;
+using RestoreServices.RestoreState;
+using WebSocketCommunication.Dispatchers;
+using WebSocketCommunication.Messages;
+using Xunit;
+
+namespace Tests.DbBackup
+{
+    public class DatabaseRestoreStateTests
+    {
+        private class Messages : IMessageDispatcher
+        {
+            public readonly List<string> Sent = new List<string>();
+
+            public Task Dispatch<T>(WebSocketMessage<T> message, long? userId = null) where T : IContentMessage
+            {
+                Sent.Add(Newtonsoft.Json.JsonConvert.SerializeObject(message));
+                return Task.CompletedTask;
+            }
+        }
+
+        private class UserContext : ILoggedUserContext
+        {
+            public string LoggedUserDirectory { get; set; }
+            public string DatabaseDumpTemporaryDir => null;
+            public string LogFileName => null;
+            public string ProfileDirPath => null;
+            public string ProfileConfigurationFilePath => null;
+            public string UserTransferLogsDir => null;
+            public string SynchronizationDatabaseFilePath => null;
+            public string SQLServerBackupFilePath => null;
+            public string TransferTaskListHistoryFilePath => null;
+            public string CryptingStoreKeyFilePath => null;
+            public string ProfileHash { get; set; }
+            public string SSOUserHash => null;
+            public string SystemLogin => null;
+            public string Email => null;
+            public string ProfileSyncPath => null;
+            public string GroupHash { get; set; }
+            public long AccountId { get; set; }
+            public long UserId { get; set; } = 3;
+            public string AccountHash { get; set; }
+            public string UserSid { get; set; }
+            public string WorkflowDatabasePath => null;
+            public string ArchivedLogFileName => null;
+            public bool IsPinChangeEnabled { get; set; }
+            public System.Threading.CancellationTokenSource UserAuthToken { get; } = new System.Threading.CancellationTokenSource();
+            public void CreateProfileDirectories(string profileDirName) { }
+            public ILogger GetLogger() => LogManager.CreateNullLogger();
+        }
+
+        private static List<DatabaseRestoreDefinition> PostgresRestore() => new List<DatabaseRestoreDefinition>
+        {
+            new DatabaseRestoreDefinition
+            {
+                Id = 5, DbName = "crm", BackupType = DBBackupType.Full, Size = 100,
+                FullDumpDetails = new DumpDetails { Id = 11, Size = 100, Name = "crm.dump" },
+                PostgresServerConnectionInfo = new PostgresServerConnectionInfo { Address = "localhost", Port = 5432 }
+            }
+        };
+
+        [Fact]
+        public async Task Restore_StepsReportedUnderTheStepsNamesMoveTheActionsTheStateHandlerPrepared()
+        {
+            var states = new RestoreProcessStateHandler(null, null);
+            var messages = new Messages();
+            var run = Guid.NewGuid();
+            await states.AddNewDbProcess(PostgresRestore(), run, 77);
+            var process = states.GetProcess(run);
+            Assert.Equal(new[] { ActionTypeEnum.CreateDatabase, ActionTypeEnum.FinalProgress, ActionTypeEnum.RecoveryDatabase, ActionTypeEnum.RunIntegrityCheck },
+                process.Actions.Select(a => a.Type.Name).ToArray());
+            Assert.Equal(100, process.State.Progress.Max);
+
+            var progress = new ProgressHandler(states, messages, new UserContext(), new MemoryStatusHandler(LogManager.CreateNullLogger()))
+            {
+                RestoreGuid = run, ItemId = 5, ItemMax = 1, RestorePointId = 77, DbName = "crm"
+            };
+            progress.StartProcess();
+            progress.NewStep(ActionTypeEnum.DownloadBackupFull);
+            Assert.Equal(RestoreStateType.Active, process.Actions[0].State.Status.Type);
+            Assert.Equal(RestoreStateType.Active, process.State.Status.Type);
+            progress.SuccessfulCompletedStep(ActionTypeEnum.DownloadBackupFull);
+            Assert.Equal(RestoreOutcome.Success, process.Actions[0].State.Status.Outcome);
+
+            progress.NewStep(ActionTypeEnum.RestoreDbFull);
+            progress.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, StateEvent.IssueReason.PostgresServerConnectionProblem);
+            var restore = process.Actions[1];
+            Assert.Equal(RestoreOutcome.Error, restore.State.Status.Outcome);
+            Assert.Equal(StateEvent.IssueReason.PostgresServerConnectionProblem, restore.State.Issues.Single().Reason);
+            Assert.Equal(RestoreOutcome.Error, process.Items.Single().State.Status.Outcome);
+            Assert.Equal((1, 1), (process.State.ActionOutcomeCounts.Successes, process.State.ActionOutcomeCounts.Errors));
+            Assert.Equal(4, messages.Sent.Count);
+
+            // A restore point with a process still running takes no second one; the run is only
+            // registered, so it can be cancelled once.
+            Assert.True(states.CheckPendingDBProcesses(77));
+            var runner = new RestoreDbServiceRunner(states, new MemoryStatusHandler(LogManager.CreateNullLogger()), null, null);
+            var second = await runner.RunRestoreTask(PostgresRestore(), 77, DbmsType.Postgres);
+            Assert.False(states.ProcessStates.ContainsKey(second));
+            Assert.True(runner.CancelRestoreTask(second));
+            Assert.False(runner.CancelRestoreTask(second));
+
+            progress.CompleteProcess();
+            Assert.False(states.CheckPendingDBProcesses(77));
+            states.ClearCompletedProcesses();
+            Assert.Empty(states.ProcessStates);
+        }
+    }
+}
