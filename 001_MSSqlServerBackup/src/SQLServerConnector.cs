@@ -10,7 +10,7 @@ namespace MSSqlServerBackup
     using AuthenticationType = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType;
     using NLog;
 
-    public class SQLServerConnector : ISqlServerConnector
+    public class SQLServerConnector : ISqlServerConnector, IServerConnector
     {
         private readonly ILogger _logger;
         private readonly ProfileConfiguration _profileConfiguration;
@@ -61,6 +61,49 @@ namespace MSSqlServerBackup
             serverConnection.NonPooledConnection = noPooledConnection;
 
             return ConnectToServer(serverConnection);
+        }
+
+        public Server ConnectToServer(CoreStructure.MSSqlServerBackup.ServerConnectionInfo serverConnectionInfo)
+        {
+            return serverConnectionInfo.AuthenticationType == AuthenticationType.WindowsNT
+                ? ConnectToServer(serverConnectionInfo.SelectedServer)
+                : ConnectToServer(serverConnectionInfo.SelectedServer, serverConnectionInfo.Login, serverConnectionInfo.Password);
+        }
+
+        /// <summary>
+        /// The one retry after a failed connection: a connection refused for the server's
+        /// certificate is built again trusting that certificate; any other failure is tried again
+        /// as it was.
+        /// </summary>
+        public Server RetryServerConnectionOnCertError(IDatabaseBackupTask taskConfiguration, Exception ex)
+        {
+            return TrustCertificateOnCertError(ConnectToServer(taskConfiguration), ex);
+        }
+
+        public Server RetryServerConnectionOnCertError(CoreStructure.MSSqlServerBackup.ServerConnectionInfo sqlConnectionInfo, Exception ex)
+        {
+            return TrustCertificateOnCertError(ConnectToServer(sqlConnectionInfo), ex);
+        }
+
+        public Server RetryServerConnectionForceEncryption(IDatabaseBackupTask taskConfiguration)
+        {
+            Server server = ConnectToServer(taskConfiguration);
+            server.ConnectionContext.EncryptConnection = true;
+            server.ConnectionContext.TrustServerCertificate = true;
+            return server;
+        }
+
+        private static Server TrustCertificateOnCertError(Server server, Exception ex)
+        {
+            for (var inner = ex; inner != null; inner = inner.InnerException)
+            {
+                if (Workflow.Services.Impl.SqlExceptionChecker.IsCertificateValidityOrValidationError(inner as Microsoft.Data.SqlClient.SqlException))
+                {
+                    server.ConnectionContext.TrustServerCertificate = true;
+                }
+            }
+
+            return server;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ public static class SMOWrapperUnityIntegration
     {
         container.RegisterType<IDatabaseProvider, DatabaseProvider>();
         container.RegisterType<IDatabaseInfoProvider, DatabaseInfoProvider>();
-        container.RegisterType<IServerConnector, ServerConnector>();
+        container.RegisterType<IServerConnector, SQLServerConnector>();
         container.RegisterType<IFileInfoProvider, FileInfoProvider>();
         container.RegisterType<ILSNProvider, LSNProvider>();
         container.RegisterType<IBackupIntegrityValidator, BackupIntegrityValidator>();

@@ -43,7 +43,7 @@ namespace MSSqlServerBackup.Services
 		public IList<string> GetServerNames()
 		{
 			_serverInfo.LoadSMO();
-			return _serverInfo.GetServers().ToList();
+			return _databaseNamesInformationProvider.GetServers().ToList();
 		}
 
 		/// <summary>

@@ -286,15 +286,15 @@ namespace MSSqlServerBackup.Workflow
             {
                 InvokeMultiDbTaskAction(action);
                 InvokeAllBackupTasksAction(action);
-                // Any action other than Suspend, including cancel, leaves IsSuspended false and
-                // reports Running to the server.
-                IsSuspended = action == TaskControlAction.Suspend;
+                // Any action other than Pause, including cancel, leaves IsSuspended false and
+                // reports Active to the server.
+                IsSuspended = action == TaskControlAction.Pause;
                 // A control action that arrives before the occurrence is loaded only changes local
                 // tokens and logs a warning.
                 if (MultiDbTaskOccurrenceId != null)
                 {
                     _backupTasksClient.SetBackupState(MultiDbTaskOccurrenceId.MultiDbBackupTaskOccurrenceApiId,
-                        IsSuspended ? StatusType.Suspended : StatusType.Running);
+                        IsSuspended ? StatusType.Suspended : StatusType.Active);
                 }
                 else
                 {

@@ -112,7 +112,7 @@ public class MultiDbTaskFinisher
             status, 
             _backupFileInfos.ToList(),
             postgresConfig: postgresConfig, 
-            issue: BackupRootIssueFactory.Create(MultipleDatabaseStateMonitor, _multiDbTask.BackupTasks.Select(backupTask =>
+            backupRootIssues: BackupRootIssueFactory.Create(MultipleDatabaseStateMonitor, _multiDbTask.BackupTasks.Select(backupTask =>
                 backupTask.BackupInfoIdOnServer).ToList(), DecideTaskLevelIssue()));
 
         // Local retention runs only when a local path is set.

@@ -70,8 +70,8 @@ public class SimpleTransferInformationProvider : ITransferGroupInformationProvid
                 transferGroupId,
                 backupTask.RemoteId!.Value,
                 sourceConnection,
-                detailedStatusUpdateCallback: null,
-                backupInformationWriter: null,
+                multiTaskStateChanged: null,
+                informationWriter: null,
                 multiDbTaskRemoteId
             );
 
