@@ -31,7 +31,7 @@ namespace HighLevel.SynchronizationDatabaseWrapper
 
         public override bool CheckBlockedBy(UserOperationLockDescriptor operationLockDescriptor)
         {
-            return IsPathRelatedTo(operationLockDescriptor, Ancestry.TransitiveAscendant | Ancestry.TransitiveDescendant);
+            return IsPathRelatedTo(operationLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant);
         }
 
         public override bool CheckBlockedBy(DownloadTransferLockDescriptor downloadTransferLockDescriptor)
@@ -41,7 +41,7 @@ namespace HighLevel.SynchronizationDatabaseWrapper
 
         public override bool CheckBlockedBy(UploadTransferLockDescriptor uploadTransferLockDescriptor)
         {
-            return IsPathRelatedTo(uploadTransferLockDescriptor, Ancestry.RelativeAscendant | Ancestry.RelativeDescendant);
+            return IsPathRelatedTo(uploadTransferLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant);
         }
     }
 }

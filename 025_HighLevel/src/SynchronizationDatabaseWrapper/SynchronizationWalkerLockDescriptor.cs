@@ -41,22 +41,22 @@ namespace HighLevel.SynchronizationDatabaseWrapper
         {
             if(CreatingThread == synchronizationWalkerLockDescriptor.CreatingThread)
                 return false;
-            return IsPathRelatedTo(synchronizationWalkerLockDescriptor, Ancestry.RelativeAscendant | Ancestry.RelativeDescendant);
+            return IsPathRelatedTo(synchronizationWalkerLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant);
         }
 
         public override bool CheckBlockedBy(UserOperationLockDescriptor operationLockDescriptor)
         {
-            return IsPathRelatedTo(operationLockDescriptor, Ancestry.TransitiveAscendant | Ancestry.TransitiveDescendant);
+            return IsPathRelatedTo(operationLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant);
         }
 
         public override bool CheckBlockedBy(DownloadTransferLockDescriptor downloadTransferLockDescriptor)
         {
-            return IsPathRelatedTo(downloadTransferLockDescriptor, Ancestry.RelativeAscendant | Ancestry.RelativeDescendant);
+            return IsPathRelatedTo(downloadTransferLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant);
         }
 
         public override bool CheckBlockedBy(UploadTransferLockDescriptor uploadTransferLockDescriptor)
         {
-            return IsPathRelatedTo(uploadTransferLockDescriptor, Ancestry.RelativeAscendant | Ancestry.RelativeDescendant);
+            return IsPathRelatedTo(uploadTransferLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant);
         }
 
         public override void Dispose()

@@ -23,7 +23,7 @@ namespace HighLevel.SynchronizationDatabaseWrapper
         {
             // A related walker does not refuse the upload; it is monitored so the upload can wait
             // for it later.
-            if (IsPathRelatedTo(synchronizationWalkerLockDescriptor, Ancestry.RelativeAscendant | Ancestry.RelativeDescendant))
+            if (IsPathRelatedTo(synchronizationWalkerLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant))
             {
                 MonitorBlocker(synchronizationWalkerLockDescriptor);
             }
@@ -32,17 +32,17 @@ namespace HighLevel.SynchronizationDatabaseWrapper
 
         public override bool CheckBlockedBy(UserOperationLockDescriptor operationLockDescriptor)
         {
-            return IsPathRelatedTo(operationLockDescriptor, Ancestry.TransitiveAscendant | Ancestry.TransitiveDescendant);
+            return IsPathRelatedTo(operationLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant);
         }
 
         public override bool CheckBlockedBy(DownloadTransferLockDescriptor downloadTransferLockDescriptor)
         {
-            return IsPathRelatedTo(downloadTransferLockDescriptor, Ancestry.RelativeAscendant | Ancestry.RelativeDescendant);
+            return IsPathRelatedTo(downloadTransferLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant);
         }
 
         public override bool CheckBlockedBy(UploadTransferLockDescriptor uploadTransferLockDescriptor)
         {
-            return IsPathRelatedTo(uploadTransferLockDescriptor, Ancestry.RelativeAscendant | Ancestry.RelativeDescendant);
+            return IsPathRelatedTo(uploadTransferLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace HighLevel.SynchronizationDatabaseWrapper
             if (CreatingThread == synchronizationWalkerLockDescriptor.CreatingThread)
                 return false;
 
-            if (IsPathRelatedTo(synchronizationWalkerLockDescriptor, Ancestry.RelativeAscendant | Ancestry.RelativeDescendant | Ancestry.SamePath))
+            if (IsPathRelatedTo(synchronizationWalkerLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant | Ancestry.Equal))
             {
                 MonitorBlocker(synchronizationWalkerLockDescriptor);
             }
@@ -73,17 +73,17 @@ namespace HighLevel.SynchronizationDatabaseWrapper
 
         public override bool CheckBlockedBy(UserOperationLockDescriptor operationLockDescriptor)
         {
-            return IsPathRelatedTo(operationLockDescriptor, Ancestry.TransitiveAscendant | Ancestry.TransitiveDescendant | Ancestry.SamePath);
+            return IsPathRelatedTo(operationLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant | Ancestry.Equal);
         }
 
         public override bool CheckBlockedBy(DownloadTransferLockDescriptor downloadTransferLockDescriptor)
         {
-            return IsPathRelatedTo(downloadTransferLockDescriptor, Ancestry.RelativeAscendant | Ancestry.RelativeDescendant | Ancestry.SamePath);
+            return IsPathRelatedTo(downloadTransferLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant | Ancestry.Equal);
         }
 
         public override bool CheckBlockedBy(UploadTransferLockDescriptor uploadTransferLockDescriptor)
         {
-            return IsPathRelatedTo(uploadTransferLockDescriptor, Ancestry.RelativeAscendant | Ancestry.RelativeDescendant | Ancestry.SamePath);
+            return IsPathRelatedTo(uploadTransferLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant | Ancestry.Equal);
         }
 
         public override void Dispose()

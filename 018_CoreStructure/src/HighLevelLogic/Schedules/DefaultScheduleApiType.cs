@@ -8,6 +8,8 @@ namespace CoreStructure.HighLevelLogic.Schedules
         Often,
         Optimal,
         Weekly,
-        Normal
+        Normal,
+        None,
+        ApiService
     }
 }

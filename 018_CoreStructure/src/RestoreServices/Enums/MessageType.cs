@@ -7,6 +7,7 @@ namespace CoreStructure.RestoreServices.Enums
     {
         Progress,
         Error,
-        OperationCanceled
+        OperationCanceled,
+        Info
     }
 }

@@ -34,9 +34,9 @@ namespace HighLevel.Managers.FilesRestoreServices
             // The handler is attached only for this download. If GetFileAsync throws, the detach
             // line is never reached and the handler stays subscribed, so a later call adds a
             // second subscription.
-            _fileDownloader.ProgressComplete += _progressHandler.FileProgress;
+            _fileDownloader.ProgressComplete += _progressHandler.DownloadFileProgressChanged;
             await _fileDownloader.GetFileAsync(fileId, cancellationToken, path);
-            _fileDownloader.ProgressComplete -= _progressHandler.FileProgress;
+            _fileDownloader.ProgressComplete -= _progressHandler.DownloadFileProgressChanged;
         }
     }
 }

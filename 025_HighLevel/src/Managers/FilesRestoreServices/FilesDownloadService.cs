@@ -96,7 +96,7 @@ public class FilesDownloadService : BaseFilesProcessingService, IFilesDownloadSe
 
             switch (resolution)
             {
-                case ConflictResolutionEnum.Stop:
+                case ConflictResolutionEnum.ReportConflictToClient:
                     ReportConflictAndStop(context, rootIndex, fileIndex, file, fullPath);
                     return false;
                 case ConflictResolutionEnum.Skip:
@@ -107,7 +107,7 @@ public class FilesDownloadService : BaseFilesProcessingService, IFilesDownloadSe
         // A file that does not exist is always downloaded; an existing one is downloaded only when
         // the resolver answers Override for it.
         if (!File.Exists(fullPath) ||
-            context.ConflictResolver.ResolveConflict(file.FileId) == ConflictResolutionEnum.Override)
+            context.ConflictResolver.ResolveConflict(file.FileId) == ConflictResolutionEnum.Replace)
         {
             await DownloadFileWithProgress(file, cancellationToken, fullPath);
         }

@@ -69,7 +69,7 @@ namespace HighLevel.Managers.FilesRestoreServices
         {
             // The cancel message carries only the backup task id; no stored state is changed here.
             var message = new WebSocketMessage<FilesRestoreProgressContent>("filesRestoreProgress",
-                new FilesRestoreProgressContent(backupTaskId, MessageType.Cancel));
+                new FilesRestoreProgressContent(backupTaskId, MessageType.OperationCanceled));
             _messageDispatcher.Dispatch(message, _userContext.UserId);
         }
 

@@ -41,7 +41,7 @@ namespace HighLevel.Managers.FilesRestoreServices
         {
             // Any resolution other than Overwrite leaves an existing file untouched; the file
             // still counts as processed because true is returned either way.
-            if (conflictResolution == ConflictResolutionEnum.Overwrite || !File.Exists(fullPath))
+            if (conflictResolution == ConflictResolutionEnum.Replace || !File.Exists(fullPath))
             {
                 await DownloadFileWithProgress(file, cancellationToken, fullPath);
             }

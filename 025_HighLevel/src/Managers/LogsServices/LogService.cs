@@ -53,7 +53,7 @@ namespace HighLevel.Managers.LogsServices
 
             if (request.SendAgentLogs)
             {
-                logsToSend = logsToSend.Union(LogsOrEmptyList(() => _applicationLogProvider.GetManagerLogs())).ToList();
+                logsToSend = logsToSend.Union(LogsOrEmptyList(() => _applicationLogProvider.GetApplicationLogs())).ToList();
                 logsToSend = logsToSend.Union(LogsOrEmptyList(() => _updaterLogProvider.GetUpdaterLogs())).ToList();
 
                 if (sendUserLogs)

@@ -20,7 +20,7 @@ namespace HighLevel.Managers.Settings
         public bool GetVssUsage()
         {
             var action = _profileConfiguration.ActionWhenFileLocked;
-            return action == LockedFilesAction.UseVSS;
+            return action == LockedFilesAction.AlwaysDoWorkingCopy;
         }
 
         public bool GetForceVSS() => _profileConfiguration.ForceVSSByDefault;
@@ -28,8 +28,8 @@ namespace HighLevel.Managers.Settings
         public void SetVssUsage(bool useVss)
         {
             _profileConfiguration.ActionWhenFileLocked = useVss
-                ? LockedFilesAction.UseVSS
-                : LockedFilesAction.DontRunTask;
+                ? LockedFilesAction.AlwaysDoWorkingCopy
+                : LockedFilesAction.NeverDoWorkingCopy;
             // Force-VSS is only meaningful while VSS is on, so turning VSS off also clears it.
             if (!useVss)
             {
@@ -41,7 +41,7 @@ namespace HighLevel.Managers.Settings
         {
             // While VSS is off, requesting force throws. Clearing it is a no-op that leaves the
             // stored value as it is.
-            if (_profileConfiguration.ActionWhenFileLocked == LockedFilesAction.UseVSS)
+            if (_profileConfiguration.ActionWhenFileLocked == LockedFilesAction.AlwaysDoWorkingCopy)
             {
                 _profileConfiguration.ForceVSSByDefault = forceVss;
             }
