@@ -480,7 +480,7 @@ namespace RemoteCommands
             }
             catch (Exception ex)
             {
-                _logger.Error("{message}{exception}", $"Error while trying to start {global::Constants.Constants.ServiceName}", ex);
+                _logger.Error("{message}{exception}", $"Error while trying to start {(global::Constants.Constants.ServiceName)}", ex);
             }
         }
 
@@ -495,7 +495,7 @@ namespace RemoteCommands
             {
                 _logger.Info("{message} {wsMessagte}", "Received websocket message", Events.BackupAllNow);
 
-                HandleBusinessExceptions(() => _runTasksController.RunAllTasks(new DBBackupOptions { Type = DBBackupOptions.DBBackupType.FULL }), "Error running all backup tasks");
+                HandleBusinessExceptions(() => _runTasksController.RunAllTasks(new DBBackupOptions { Type = DBBackupOptions.DBBackupType.Full }), "Error running all backup tasks");
             }
             catch (Exception e)
             {
@@ -581,8 +581,8 @@ namespace RemoteCommands
         {
             // Only FULL and DIFFERENTIAL may be requested remotely; any other value throws before
             // any task runs.
-            if (backupType != DBBackupOptions.DBBackupType.DIFFERENTIAL &&
-                backupType != DBBackupOptions.DBBackupType.FULL)
+            if (backupType != DBBackupOptions.DBBackupType.Differential &&
+                backupType != DBBackupOptions.DBBackupType.Full)
             {
                 throw new ArgumentException($"Invalid value, only differential and full values are accepted", nameof(backupType));
             }

@@ -63,15 +63,15 @@ namespace HighLevel.Managers.FilesRestoreServices
         /// </summary>
         protected async Task DownloadFileWithProgress(FileNode file, CancellationToken cancellationToken, string fullPath)
         {
-            progressHandler.AddNewAction(ActionTypeEnum.Download, file.Size, file.Name);
-            progressHandler.NewStep(ActionTypeEnum.Download);
+            progressHandler.AddNewAction(ActionTypeEnum.FileDownload, file.Size, file.Name);
+            progressHandler.NewStep(ActionTypeEnum.FileDownload);
             fileDownloader.ProgressComplete +=
                 progressHandler.DownloadFileProgressChanged;
             try
             {
                 await fileDownloader.GetFileAsync(file.FileId, cancellationToken, fullPath, file.Encrypted);
                 // Success is reported only when GetFileAsync completes without throwing.
-                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.Download);
+                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.FileDownload);
             }
             finally
             {
@@ -142,7 +142,7 @@ namespace HighLevel.Managers.FilesRestoreServices
                                 logger.Error("Skipping file {fileId} with path outside of target folder: {filePath}", file.FileId, file.Path);
                                 if (!file.Folder)
                                 {
-                                    progressHandler.ErrorCompletedStep(ActionTypeEnum.Download);
+                                    progressHandler.ErrorCompletedStep(ActionTypeEnum.FileDownload);
                                     // The action index advances only for non-folder entries, so it
                                     // stays in step with the download actions counted.
                                     progressHandler.ActualActionIndex++;
@@ -166,7 +166,7 @@ namespace HighLevel.Managers.FilesRestoreServices
                                 }
                                 catch (Exception ex)
                                 {
-                                    progressHandler.ErrorCompletedStep(ActionTypeEnum.Download);
+                                    progressHandler.ErrorCompletedStep(ActionTypeEnum.FileDownload);
                                     logger.Error(ex, "Error processing file {fileId}: {fileName}", file.FileId, file.Name);
                                 }
                                 finally

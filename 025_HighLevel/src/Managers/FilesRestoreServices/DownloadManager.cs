@@ -35,7 +35,7 @@ namespace HighLevel.Managers.FilesRestoreServices
             // line is never reached and the handler stays subscribed, so a later call adds a
             // second subscription.
             _fileDownloader.ProgressComplete += _progressHandler.DownloadFileProgressChanged;
-            await _fileDownloader.GetFileAsync(fileId, cancellationToken, path);
+            await _fileDownloader.GetFileAsync(fileId, cancellationToken, path, false);
             _fileDownloader.ProgressComplete -= _progressHandler.DownloadFileProgressChanged;
         }
     }

@@ -3,7 +3,6 @@ using CoreStructure.FileDownloader;
 using System;
 using System.Threading.Tasks;
 using Communication.PublicApi;
-using CoreStructure.HighLevelLogic.Monitor;
 using CoreStructure.HighLevelLogic.RestoreFiles;
 using CoreStructure.RestoreServices.RestoreState;
 using NLog;

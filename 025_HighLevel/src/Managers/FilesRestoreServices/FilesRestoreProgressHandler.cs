@@ -86,7 +86,7 @@ namespace HighLevel.Managers.FilesRestoreServices
             // this action, the value is measured from Started's default.
             action.State.DurationSeconds = DateTime.Now.Subtract(action.State.Started).TotalSeconds;
             action.State.Status.Type = RestoreStateType.Completed;
-            action.State.Status.Outcome = RestoreOutcome.Successful;
+            action.State.Status.Outcome = RestoreOutcome.Success;
             var actionMajorContent = new ActionMajorContent(action);
 
             var item = _restoreProcessStateHandler.ProcessStates[RestoreGuid].Items.FirstOrDefault(x => x.Id == ItemId);
@@ -127,7 +127,7 @@ namespace HighLevel.Managers.FilesRestoreServices
                 return;
 
             action.State.Status.Type = RestoreStateType.Completed;
-            action.State.Status.Outcome = RestoreOutcome.Errors;
+            action.State.Status.Outcome = RestoreOutcome.Error;
             var actionMajorContent = new ActionMajorContent(action);
 
             var item = _restoreProcessStateHandler.ProcessStates[RestoreGuid].Items.FirstOrDefault(x => x.Id == ItemId);
@@ -167,7 +167,7 @@ namespace HighLevel.Managers.FilesRestoreServices
                 return;
 
             item.State.Status.Type = RestoreStateType.Completed;
-            item.State.Status.Outcome = RestoreOutcome.Successful;
+            item.State.Status.Outcome = RestoreOutcome.Success;
             var itemMajorContent = new ItemMajorContent(item);
 
             var processState = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State;
@@ -182,7 +182,7 @@ namespace HighLevel.Managers.FilesRestoreServices
                 _timer.Dispose();
                 processState.Status.Type = RestoreStateType.Completed;
                 var actionOutcomeCounts = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State.ActionOutcomeCounts;
-                processState.Status.Outcome = actionOutcomeCounts.Errors > 0 ? RestoreOutcome.Errors : RestoreOutcome.Successful;
+                processState.Status.Outcome = actionOutcomeCounts.Errors > 0 ? RestoreOutcome.Error : RestoreOutcome.Success;
             }
 
             var content = new RestoreMajorContent
@@ -210,7 +210,7 @@ namespace HighLevel.Managers.FilesRestoreServices
                 return;
 
             item.State.Status.Type = RestoreStateType.Completed;
-            item.State.Status.Outcome = RestoreOutcome.Errors;
+            item.State.Status.Outcome = RestoreOutcome.Error;
             var itemMajorContent = new ItemMajorContent(item);
 
             var processState = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State;
@@ -221,7 +221,7 @@ namespace HighLevel.Managers.FilesRestoreServices
             {
                 _timer.Dispose();
                 processState.Status.Type = RestoreStateType.Completed;
-                processState.Status.Outcome = RestoreOutcome.Errors;
+                processState.Status.Outcome = RestoreOutcome.Error;
             }
 
             var content = new RestoreMajorContent
@@ -252,7 +252,7 @@ namespace HighLevel.Managers.FilesRestoreServices
             // lookups for them find no action and return early.
             switch (actionType)
             {
-                case ActionTypeEnum.Download:
+                case ActionTypeEnum.FileDownload:
                     _restoreProcessStateHandler.ProcessStates[RestoreGuid].Actions.Add(new Action
                     {
                         Id = Guid.NewGuid(),
@@ -281,9 +281,6 @@ namespace HighLevel.Managers.FilesRestoreServices
                         }
                     });
                     break;
-                case ActionTypeEnum.Extraction:
-                case ActionTypeEnum.Decryption:
-                case ActionTypeEnum.Copy:
                 default:
                     return;
             }
@@ -331,7 +328,7 @@ namespace HighLevel.Managers.FilesRestoreServices
 
         public void DownloadFileProgressChanged(object sender, ProgressCompleteEventArgs e)
         {
-            DownloadProgress(ActionTypeEnum.Download, sender, e);
+            DownloadProgress(ActionTypeEnum.FileDownload, sender, e);
         }
 
         private void DownloadProgress(ActionTypeEnum actionType, object sender, ProgressCompleteEventArgs e)

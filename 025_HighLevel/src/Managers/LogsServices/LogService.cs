@@ -58,7 +58,7 @@ namespace HighLevel.Managers.LogsServices
 
                 if (sendUserLogs)
                 {
-                    logsToSend = logsToSend.Union(LogsOrEmptyList(() => _userLogProvider.GetUserLogsProces())).ToList();
+                    logsToSend = logsToSend.Union(LogsOrEmptyList(() => _userLogProvider.GetUserLogs())).ToList();
                 }
             }
 
@@ -95,7 +95,7 @@ namespace HighLevel.Managers.LogsServices
                     _logger.Warn("{message}", "Cannot transfer logs from user");
                     return;
                 }
-                await SendPredefinedLogs(LogCategory.UserRequested,
+                await SendPredefinedLogs(LogCategory.Request,
                     "Logs from machine: " + _systemInformation.GetInfo().DeviceId);
             }
             catch (Exception e)
