@@ -12,6 +12,9 @@ using CoreStructure.TaskScheduler.Enums;
 using CoreStructure.TaskScheduler.MigrationToNewSchedules;
 using RsyncCommunication.Exceptions;
 using Schedules.Schedules;
+using CoreStructure;
+using Schedule = CoreStructure.TaskScheduler.Schedule;
+using ScheduleNotFoundException = CoreStructure.Communication.ScheduleNotFoundException;
 using SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupServices;
 using SynchDb.DomainReposities.DatabaseBackup;
 using Unity;
@@ -52,7 +55,7 @@ namespace HighLevel.Managers.ScheduleServices
             if (schedule.Type == ScheduleType.MSSQLBackup || schedule.Type == ScheduleType.MySQLBackup || schedule.Type == ScheduleType.OracleBackup)
             {
                 var databaseSchedule = _scheduleConverter.ConvertToDatabaseSchedule(schedule);
-                _scheduleService.AddDbSchedule(databaseSchedule, NewScheduleType.DatabaseBackup, schedule.Type);
+                _scheduleService.AddDbSchedule(databaseSchedule, NewScheduleType.DbSchedule, schedule.Type);
             }
             else
             {

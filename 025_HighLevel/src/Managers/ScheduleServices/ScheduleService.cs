@@ -150,7 +150,7 @@ namespace HighLevel.Managers.ScheduleServices
 			try
 			{
 				// The second argument is true for every schedule type except Manual.
-				FileScheduleAPI newSchedule = await _schedulesClient.AddFileSchedule(schedule, scheduleType != ScheduleType.Manual);
+				FileScheduleAPI newSchedule = await _schedulesClient.AddFileSchedule(schedule, scheduleType != ScheduleType.Normal);
 
 				var options = _dbOptionsProvider.CreateOptions();
 				long newId = _scheduleRepositoryFacade.AddFileSchedule(schedule, newSchedule.Id, scheduleType, options);
@@ -184,10 +184,10 @@ namespace HighLevel.Managers.ScheduleServices
 				// Passing false updates only the local copy and the Windows tasks.
 				if (sentRequestToBackend)
 				{
-					var newSchedule = await _schedulesClient.EditFileSchedule(schedule, id);
+					var newSchedule = await _schedulesClient.UpdateFileSchedule(schedule, null, id);
 				}
 
-				_scheduleRepositoryFacade.EditFileSchedule(schedule, options, oldScheduleId, predefinedName, defaultTag);
+				_scheduleRepositoryFacade.UpdateFileSchedule(schedule, newDefaultName, id, options, defaultTag, predefinedName);
 
 				// Requires schedule.Id to be set; a null Id throws InvalidOperationException.
 				var triggerIds = _scheduleRepositoryFacade.GetTriggerIdsForSchedule(schedule.Id.Value, options);
@@ -396,7 +396,7 @@ namespace HighLevel.Managers.ScheduleServices
 			try
 			{
 				schedule.Id = null;
-				DatabaseScheduleAPI newSchedule = await _schedulesClient.AddDatabaseSchedule(schedule, scheduleType != ScheduleType.Manual);
+				DatabaseScheduleAPI newSchedule = await _schedulesClient.AddDatabaseSchedule(schedule, scheduleType != ScheduleType.Normal);
 
 				var options = _dbOptionsProvider.CreateOptions();
 				long newId = _scheduleRepositoryFacade.AddDbSchedule(schedule, newSchedule.Id, scheduleType, newScheduleType, options);
@@ -431,10 +431,10 @@ namespace HighLevel.Managers.ScheduleServices
 
 				if (sentRequestToBackend)
 				{
-					var newSchedule = await _schedulesClient.EditDatabaseSchedule(schedule, id);
+					var newSchedule = await _schedulesClient.UpdateDatabaseSchedule(schedule, isDefaultSchedule, id);
 				}
 
-				_scheduleRepositoryFacade.EditDbSchedule(schedule, options, oldScheduleId, newDefaultName, backendId, defaultTag);
+				_scheduleRepositoryFacade.UpdateDbSchedule(schedule, newDefaultName, backendId, options, defaultTag);
 
 				var triggerIds = _scheduleRepositoryFacade.GetTriggerIdsForSchedule(schedule.Id.Value, options);
 				foreach (var trigger in triggerIds)
@@ -467,7 +467,7 @@ namespace HighLevel.Managers.ScheduleServices
 				return null;
 
 			var scheduleProp =
-				schedule.Type == Schedules.Enums.ScheduleType.File
+				schedule.Type == Schedules.Enums.ScheduleType.FileSchedule
 					? _scheduleRepositoryFacade.GetDefaultFileScheduleProperties(schedule.Id.Value, null)
 					: _scheduleRepositoryFacade.GetDefaultDbScheduleProperties(schedule.Id.Value, null);
 			var tag = scheduleProp?.PredefinedScheduleTag;
@@ -640,16 +640,16 @@ namespace HighLevel.Managers.ScheduleServices
 
 			switch (newScheduleType)
 			{
-				case Schedules.Enums.ScheduleType.File:
+				case Schedules.Enums.ScheduleType.FileSchedule:
 					var fileSchedule = _scheduleRepositoryFacade.GetFileScheduleByGuid(id, options);
-					var newFileSchedule = await _schedulesClient.AddFileSchedule((FileSchedule)fileSchedule, scheduleType != CoreStructure.TaskScheduler.ScheduleType.Manual);
+					var newFileSchedule = await _schedulesClient.AddFileSchedule((FileSchedule)fileSchedule, scheduleType != CoreStructure.TaskScheduler.ScheduleType.Normal);
 					Guid? newId = newFileSchedule.Id;
 					_scheduleRepositoryFacade.SetScheduleNewRemoteId(fileSchedule.Id.Value, newId.Value, null);
 					return newId;
-				case Schedules.Enums.ScheduleType.SQLServer:
-				case Schedules.Enums.ScheduleType.PostgreSQL:
+				case Schedules.Enums.ScheduleType.DatabaseSchedule:
+				case Schedules.Enums.ScheduleType.PostgresSchedule:
 					var schedule = _scheduleRepositoryFacade.GetDbScheduleByGuid(id, options);
-					var newSchedule = await _schedulesClient.AddDatabaseSchedule((DatabaseSchedule)schedule, scheduleType != CoreStructure.TaskScheduler.ScheduleType.Manual);
+					var newSchedule = await _schedulesClient.AddDatabaseSchedule((DatabaseSchedule)schedule, scheduleType != CoreStructure.TaskScheduler.ScheduleType.Normal);
 					newId = newSchedule.Id;
 					_scheduleRepositoryFacade.SetScheduleNewRemoteId(schedule.Id.Value, newId.Value, null);
 					return newId;
