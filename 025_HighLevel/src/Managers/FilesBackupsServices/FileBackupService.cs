@@ -6,17 +6,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using ApiControllers;
 using static ApiControllers.Status;
-using BackgroundServices.Interfaces.TrustedSslCertificates;
 using BaseStructures;
 using Communication.BackupTasks;
 using Communication.BackupTasks.Models;
-using Communication.BackupTasks.Models.FileBackup;
 using Communication.BackupTasks.Models.MultiFileTask;
 using Communication.BackupTasks.Models.StartFileTask;
 using Communication.Helper;
 using Communication.PublicApi;
 using CoreStructure;
-using CoreStructure.ApiConnectionVerification;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.FileBackup;
 using CoreStructure.ApiContracts.ApiResponses;
@@ -25,11 +22,9 @@ using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using CoreStructure.FunctionalSubsystems.Crypt;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
-using CoreStructure.FunctionalSubsystems.FileNameGenerator;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
 using CoreStructure.HighLevel.Exceptions;
 using CoreStructure.HighLevelLogic;
-using CoreStructure.HighLevelLogic.Interfaces;
 using CoreStructure.HighLevelLogic.Schedules;
 using CoreStructure.HighLevelLogic.TasksHelpers;
 using CoreStructure.MultiBackupTask.State;
@@ -42,7 +37,6 @@ using CoreStructure.NetworkBackupErrorLimiter;
 using CoreStructure.ServiceModels.FileBackup;
 using CoreStructure.TransferTasksManagement;
 using HighLevel.Managers.Exceptions;
-using Cymevel.Synchronization;
 using GarraNia.Models;
 using GarraNia.Paths;
 using Microsoft.EntityFrameworkCore.Internal;
@@ -62,12 +56,10 @@ using SynchDb.DomainReposities.Schedules;
 using SynchDb.Models;
 using FileBackup.Mappers;
 using Helpers;
-using GarraNia.FTP;
 using STask = System.Threading.Tasks.Task;
 using Synchronization;
 using Synchronization.Interfaces;
 using Synchronization.Providers;
-using HighLevel.Helpers;
 using TransferGroupsComponents;
 using Unity;
 using TransferGroupOutcome = CoreStructure.TransferTasksManagement.TransferGroupOutcome;
@@ -623,7 +615,7 @@ namespace HighLevel.Managers.FilesBackupsServices
             }
         }
 
-        private async STask SetPerformFileBackupWithErrors(long id, IEnumerable<long> rootNodeRemoteIds, IssueReason issueReason = IssueReason.BackendUnreachable)
+        private async STask SetPerformFileBackupWithErrors(long id, IEnumerable<long> rootNodeRemoteIds, IssueReason issueReason = IssueReason.CommunicationWithServicesProblem)
         {
             // The occurrence is recorded as Finished/Error before any group is touched, so the
             // stored state shows the failure even if group updates throw.
@@ -710,7 +702,7 @@ namespace HighLevel.Managers.FilesBackupsServices
             }
             catch (BackendCommunicationException ex)
             {
-                await HandleFileBackupErrorAsync(ex, multiFileTask, IssueReason.BackendUnreachable);
+                await HandleFileBackupErrorAsync(ex, multiFileTask, IssueReason.CommunicationWithServicesProblem);
             }
             catch (FileNotFoundException ex)
             {

@@ -198,7 +198,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                                 _synchronizationDatabase.SetFilter(root, parameters.FilterId.Value, dbOptions);
                             // Registration happens after the schedule and filter are stored, so
                             // the manager picks up a fully configured root.
-                            _synchronizationManager.AddSynchronizationRoot(path, true);
+                            _synchronizationManager.AddSynchronizationRoot(path, true, SynchronizationType.OneWay);
                             total.Add(ConvertToFileBackupResponse(root));
                         }
                     }
@@ -254,7 +254,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                             var succeeded = SynchronizeToIBard(syncFile.Key, request.ParentId, multiFileTaskId, localPath, parameters, connection, true);
                             if (!succeeded)
                                 return roots;
-                            _synchronizationManager.AddSynchronizationRoot(localPath, true);
+                            _synchronizationManager.AddSynchronizationRoot(localPath, true, SynchronizationType.OneWay);
                             synchRoot = (ISynchronizationRoot) _synchronizationDatabase.GetRootNode(localPath, dbOptions);
 
                         }
@@ -267,7 +267,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                             // The encryption flag is stored as 1 for any type other than None and
                             // 0 for None, so the specific encryption type does not reach this
                             // update.
-                            if (parameters.EncryptionType == EncryptionType.None)
+                            if (parameters.EncryptionType == EncryptionType.NoEncryption)
                             {
                                 _rootNodesRepository.UpdateEncryption(synchRoot, 0, dbOptions);
                             }
@@ -332,13 +332,15 @@ namespace HighLevel.Managers.FilesBackupsServices
                 connection.GetInfo(localPath),
                 remoteFileDescription,
                 parameters.ForceVSS,
-                LastTransferStatus.Unknown,
+                LastTransferStatus.Initial,
                 DateTime.Now,
                 rootId,
                 parameters.ScheduleId,
+                credentials: null,
+                twoWaySync: false,
                 filterId: parameters.FilterId,
                 multiFileTaskId: multiFileTaskId,
-                dbAccessOptions: dbOptions,
+                options: dbOptions,
                 extraParameters: new RootNodeExtraCreationParameters(parentId));
          return true;
         }
@@ -353,14 +355,14 @@ namespace HighLevel.Managers.FilesBackupsServices
             {
                 // Any authentication type other than DefinedUser connects with empty login and
                 // password.
-                var credentials = authentication.Type == NetworkAuthenticationType.DefinedUser
+                var credentials = authentication.Type == NetworkAuthenticationType.Credentials
                 ? new OrdinaryCredentials(authentication.Login, authentication.Password)
                 : new OrdinaryCredentials(string.Empty, string.Empty);
                 using (var connection = _sourceAccess.CreateConnection(localPath, credentials))
                 {
                     // An empty location is treated the same as a missing one. Both reach the
                     // general handler below and surface as SmbConnectionException.
-                    if (connection.GetStatus(localPath) == LocalElementStatus.Missing || connection.IsEmpty(localPath))
+                    if (connection.GetStatus(localPath) == LocalElementStatus.NotExisting || connection.IsEmpty(localPath))
                     {
                         throw new Exception();
                     }
@@ -443,7 +445,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                                     _synchronizationDatabase.SetSchedule(newRoot, parameters.ScheduleId.Value, dbOptions);
                                 if (parameters.FilterId != null)
                                     _synchronizationDatabase.SetFilter(newRoot, parameters.FilterId.Value, dbOptions);
-                                _synchronizationManager.AddSynchronizationRoot(path, true);
+                                _synchronizationManager.AddSynchronizationRoot(path, true, SynchronizationType.OneWay);
                                 // The credentials id is written under the database write lock,
                                 // after the root is registered with the manager.
                                 if (parameters.CredentialsId != null)
@@ -550,7 +552,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                                     _rootNodesRepository.SetSchedule(synchRoot, parameters.ScheduleId.Value, dbOptions);
                                 if(parameters.FilterId != null)
                                     _rootNodesRepository.SetFilter(synchRoot, parameters.FilterId.Value, dbOptions);
-                                if (parameters.EncryptionType == EncryptionType.None)
+                                if (parameters.EncryptionType == EncryptionType.NoEncryption)
                                 {
                                     _rootNodesRepository.UpdateEncryption(synchRoot, 0, dbOptions);
                                 }
