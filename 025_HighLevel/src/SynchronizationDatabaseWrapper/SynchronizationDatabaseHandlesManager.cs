@@ -81,7 +81,7 @@ namespace HighLevel.SynchronizationDatabaseWrapper
             {
                 // New roots start as never transferred, with the minimum date as their last
                 // transfer time.
-                _synchronizationDatabase.AddToSynchronizationAsRoot(localPath, RemotePath, localInfo, remoteFileDescription, forceVSS, BaseStructures.LastTransferStatus.NotTransfered, DateTime.MinValue, databaseId, scheduleId, credentialsId, twoWaySync, filterId);
+                _synchronizationDatabase.AddToSynchronizationAsRoot(localPath, RemotePath, localInfo, remoteFileDescription, forceVSS, BaseStructures.LastTransferStatus.Initial, DateTime.MinValue, databaseId, scheduleId, credentialsId, twoWaySync, filterId, null, null);
             }
             public IBardVisualRemotePath RemotePath { get; }
 

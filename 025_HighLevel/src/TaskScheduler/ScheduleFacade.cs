@@ -30,7 +30,7 @@ namespace HighLevel.TaskScheduler
                 || schedule.Type ==  ScheduleType.SqlServerMultiDatabaseBackup)
             {
                 var dbSchedule = _scheduleConverter.ConvertToDatabaseSchedule(schedule);
-                return await _scheduleService.AddDbSchedule(dbSchedule, NewScheduleType.Task, schedule.Type);
+                return await _scheduleService.AddDbSchedule(dbSchedule, NewScheduleType.DbSchedule, schedule.Type);
             }
             
             // The Postgres types use the same database conversion but are stored as Template
@@ -40,7 +40,7 @@ namespace HighLevel.TaskScheduler
                 || schedule.Type == ScheduleType.PostgreSqlMultiDatabaseBackup)
             {
                 var dbSchedule = _scheduleConverter.ConvertToDatabaseSchedule(schedule);
-                return await _scheduleService.AddDbSchedule(dbSchedule, NewScheduleType.Template, schedule.Type);
+                return await _scheduleService.AddDbSchedule(dbSchedule, NewScheduleType.PostgresSchedule, schedule.Type);
             }
             // Every other type, including any added later, is treated as a file schedule.
             var fileSchedule = _scheduleConverter.ConvertToFileSchedule(schedule);

@@ -17,6 +17,7 @@ using SynchDb.DomainReposities.FileBackup;
 using SynchDb.Models;
 using ArgumentOutOfRangeException = System.ArgumentOutOfRangeException;
 using ArgumentNullException = System.ArgumentNullException;
+using Credentials = CoreStructure.FunctionalSubsystems.CredentialsStore.Credentials;
 
 namespace HighLevel.TasksHelpers
 {
@@ -113,7 +114,7 @@ namespace HighLevel.TasksHelpers
             Credentials multiDbTaskCredentials = null;
             // Integrated authentication needs no stored login; any other type requires a
             // credentials id on the task, or the lookup cannot run.
-            if (multiDbTask.Authentication.Type != AuthenticationType.Integrated)
+            if (multiDbTask.Authentication.Type != AuthenticationType.WindowsNT)
             {
                 if (multiDbTask.CredentialsId.HasValue)
                     multiDbTaskCredentials = _credentialsStore.TryFindCredentials((int)multiDbTask.CredentialsId.Value);
@@ -124,7 +125,7 @@ namespace HighLevel.TasksHelpers
             }
             else
             {
-                newDbRequest.Authentication.Type = AuthenticationType.Integrated;
+                newDbRequest.Authentication.Type = AuthenticationType.WindowsNT;
             }
 
             // Credentials are dropped when the target was redirected, so a login can be tried
@@ -133,7 +134,7 @@ namespace HighLevel.TasksHelpers
 
             if (databaseListRequest.Authentication != null)
             {
-                if (databaseListRequest.Authentication.Type != AuthenticationType.Integrated)
+                if (databaseListRequest.Authentication.Type != AuthenticationType.WindowsNT)
                 {
                     newDbRequest.Authentication.Type = databaseListRequest.Authentication.Type;
                     // An empty field means "keep the saved value"; a non-empty one overrides it.
@@ -147,7 +148,7 @@ namespace HighLevel.TasksHelpers
                 }
                 else
                 {
-                    newDbRequest.Authentication.Type = AuthenticationType.Integrated;
+                    newDbRequest.Authentication.Type = AuthenticationType.WindowsNT;
                 }
             }
             else
@@ -193,9 +194,9 @@ namespace HighLevel.TasksHelpers
 
             if (verifyRequest.Authentication != null)
             {
-                if (verifyRequest.Authentication.Type == NetworkAuthenticationType.SmbAccount)
+                if (verifyRequest.Authentication.Type == NetworkAuthenticationType.Credentials)
                 {
-                    newVerifyConnectionRequest.Authentication.Type = NetworkAuthenticationType.SmbAccount;
+                    newVerifyConnectionRequest.Authentication.Type = NetworkAuthenticationType.Credentials;
 
                     if (string.IsNullOrEmpty(verifyRequest.Authentication.Password))
                     {
@@ -219,7 +220,7 @@ namespace HighLevel.TasksHelpers
                 }
                 else
                 {
-                    newVerifyConnectionRequest.Authentication.Type = NetworkAuthenticationType.WindowsIdentity;
+                    newVerifyConnectionRequest.Authentication.Type = NetworkAuthenticationType.None;
                 }
             }
             else
@@ -229,7 +230,7 @@ namespace HighLevel.TasksHelpers
                 // empty.
                 if (currentCredentials != null)
                 {
-                    newVerifyConnectionRequest.Authentication.Type = NetworkAuthenticationType.SmbAccount;
+                    newVerifyConnectionRequest.Authentication.Type = NetworkAuthenticationType.Credentials;
                     if (storedCredentials != null)
                     {
                         newVerifyConnectionRequest.Authentication.Login = storedCredentials.User;
@@ -238,7 +239,7 @@ namespace HighLevel.TasksHelpers
                 }
                 else
                 {
-                    newVerifyConnectionRequest.Authentication.Type = NetworkAuthenticationType.WindowsIdentity;
+                    newVerifyConnectionRequest.Authentication.Type = NetworkAuthenticationType.None;
                 }
             }
             if (string.IsNullOrEmpty(verifyRequest.Address))
@@ -254,17 +255,17 @@ namespace HighLevel.TasksHelpers
             {
                 // Defaults to SMB; the task path's kind then picks SMB or FTP, and any other kind
                 // keeps SMB.
-                newVerifyConnectionRequest.Protocol =ProtocolType.Smb;
+                newVerifyConnectionRequest.Protocol =ProtocolType.SMB;
 
                 var sourceElement = IBardLocalPath.Wrap(multiFileTask.NetworkAddress, _logger);
 
                 if (sourceElement is SmbLocalPath)
                 {
-                    newVerifyConnectionRequest.Protocol = ProtocolType.Smb;
+                    newVerifyConnectionRequest.Protocol = ProtocolType.SMB;
                 }
                 if (sourceElement is FtpLocalPath)
                 {
-                    newVerifyConnectionRequest.Protocol = ProtocolType.Ftp;
+                    newVerifyConnectionRequest.Protocol = ProtocolType.FTP;
                 }
             }
             else
