@@ -10,9 +10,6 @@ using CoreStructure.HighLevel.BGSynchronizationManagement.Enums;
 using CoreStructure.HighLevel.Exceptions;
 using CoreStructure.HighLevelLogic;
 using CoreStructure.RemoteCommunication.Rsync;
-using CoreStructure.HighLevel.Exceptions.StatusException;
-using CoreStructure.IbardNetworkProtocol.RequestingFileSystemStructure;
-using CoreStructure.IbardNetworkProtocol.RequestingFileSystemStructure.SubsetQueries;
 using CoreStructure.ServiceModels.FileBackup;
 using Communication.FilesMicroService;
 using CoreStructure.Configuration;
@@ -20,10 +17,8 @@ using Helpers;
 using GarraNia.Paths;
 using NLog;
 using RsyncCommunication.Exceptions;
-using CoreStructure.IbardNetworkProtocol.RequestingFileSystemStructure.QueriedInformations;
 using BaseStructures;
 using CoreStructure.FunctionalSubsystems;
-using CoreStructure.HighLevel.Exceptions.RestoreExceptions;
 using CoreStructure.RemoteCommunication;
 using CoreStructure.RemoteCommunication.Actions;
 using CoreStructure.RemoteCommunication.Actions.Upload;
@@ -354,7 +349,7 @@ namespace HighLevel
             // Dates the root from now, so later runs count from the moment of registration.
             _synchronizationDB.AddToSynchronizationAsRoot(localPath, visualPath,
                 connection.GetInfo(localPath), remoteFileDescription, parameters.ForceVSS,
-                dateFromTime : DateTime.Now, parentID: parentId, filterId: parameters.FilterId);
+                LastTransferStatus.Initial, DateTime.Now, parentId, null, null, false, parameters.FilterId, null, null);
 
             return true;
         }
@@ -374,7 +369,7 @@ namespace HighLevel
             // raised, -1 is passed on to the strategy and to the database.
             long databaseId = -1;
 
-            if (localStatus == LocalElementStatus.Directory)
+            if (localStatus == LocalElementStatus.LocalDirectory)
             {
                 var addAction = _remoteActionsFactory.CreateAddNewFolderAction(
                     parentId, localPath.GetFileName(),
@@ -415,8 +410,8 @@ namespace HighLevel
 
             _synchronizationDB.AddToSynchronizationAsRoot(localPath, visualPath,
                 connection.GetInfo(localPath), remoteFileDescription, parameters.ForceVSS,
-                LastTransferStatus.Full_backup_done, DateTime.MinValue, databaseId, parameters.ScheduleId,
-                null, false, parameters.FilterId);
+                LastTransferStatus.Synchronized, DateTime.MinValue, databaseId, parameters.ScheduleId,
+                null, false, parameters.FilterId, null, null);
         }
     }
 }
