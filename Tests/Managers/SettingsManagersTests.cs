@@ -47,5 +47,20 @@ namespace Tests.Managers
             Assert.Equal(250, limits.GetAllLimitInfo().DownloadLimit);
             Assert.Equal(2, changes);
         }
+
+        [Fact]
+        public void TurningVssOffClearsItsForcing_AndForcingIsRefusedWhileVssIsOff()
+        {
+            var vss = new VssSetting(_profile);
+            vss.SetVssUsage(true);
+            vss.SetForceVSS(true);
+            Assert.True(vss.GetVssUsage() && vss.GetForceVSS());
+
+            vss.SetVssUsage(false);
+
+            Assert.False(vss.GetVssUsage());
+            Assert.False(vss.GetForceVSS());
+            Assert.Throws<VssIsDisabledException>(() => vss.SetForceVSS(true));
+        }
     }
 }
