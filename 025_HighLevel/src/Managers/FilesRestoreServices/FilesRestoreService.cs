@@ -39,7 +39,7 @@ namespace HighLevel.Managers.FilesRestoreServices
 
         private async Task<bool> ProcessRestoreFile(FileNode file, string fullPath, ConflictResolutionEnum conflictResolution, CancellationToken cancellationToken)
         {
-            // Any resolution other than Overwrite leaves an existing file untouched; the file
+            // Any resolution other than Replace leaves an existing file untouched; the file
             // still counts as processed because true is returned either way.
             if (conflictResolution == ConflictResolutionEnum.Replace || !File.Exists(fullPath))
             {

@@ -28,12 +28,12 @@ using Xunit;
 namespace Tests.Managers
 {
     /// <summary>
-    /// Job 7: files are downloaded from the backup into a folder; a file that is already there stops the
-    /// download with a conflict, and the client's answer resumes it.
+    /// Jobs 6 and 7: files are restored or downloaded from the backup into a folder; a file that is
+    /// already there stops a download with a conflict, and the client's answer resumes it.
     /// </summary>
-    public class FilesDownloadServiceTests : IDisposable
+    public class FilesRestoreAndDownloadServiceTests : IDisposable
     {
-        private static readonly Dictionary<long, FileNode[]> Trees = new Dictionary<long, FileNode[]>
+        private readonly Dictionary<long, FileNode[]> _trees = new Dictionary<long, FileNode[]>
         {
             [10] = new[]
             {
@@ -41,15 +41,17 @@ namespace Tests.Managers
                 new FileNode { FileId = 11, Name = "a.txt", Path = "docs/a.txt", Size = 7 },
                 new FileNode { FileId = 12, Name = "b.txt", Path = "docs/b.txt", Size = 7 }
             },
-            [20] = new[] { new FileNode { FileId = 20, Name = "c.txt", Path = "c.txt", Size = 7 } }
+            [20] = new[] { new FileNode { FileId = 20, Name = "c.txt", Path = "c.txt", Size = 7 } },
+            [30] = new[] { new FileNode { FileId = 31, Name = "escape.txt", Path = "../escape.txt", Size = 7 } }
         };
 
         private readonly string _target = Path.Combine(Path.GetTempPath(), "files-download-" + Guid.NewGuid().ToString("N"));
         private readonly HttpListener _storage = new HttpListener();
         private readonly ProgressDouble _progress = new ProgressDouble();
         private readonly FilesDownloadService _service;
+        private readonly FilesRestoreService _restore;
 
-        public FilesDownloadServiceTests()
+        public FilesRestoreAndDownloadServiceTests()
         {
             Directory.CreateDirectory(Path.Combine(_target, "docs"));
             File.WriteAllText(Path.Combine(_target, "docs", "a.txt"), "old");
@@ -64,6 +66,7 @@ namespace Tests.Managers
 
             var api = new PublicApiClient(new Addressing(address), new Session(), new Clients(), LogManager.CreateNullLogger());
             _service = new FilesDownloadService(new StoredFiles(), api, LogManager.CreateNullLogger(), _progress);
+            _restore = new FilesRestoreService(new StoredFiles(), api, LogManager.CreateNullLogger(), _progress);
         }
 
         public void Dispose()
@@ -108,6 +111,22 @@ namespace Tests.Managers
             Assert.Equal("file 20", Read("c.txt"));
         }
 
+        [Fact]
+        public async Task ARestoreKeepsTheFilesAlreadyThereUnlessAskedToReplace_AndWritesNothingOutsideTheTarget()
+        {
+            var request = new FilesRestoreRequest { FileIds = new List<long> { 10, 30 }, Target = new Target { Path = _target }, ConflictResolution = ConflictResolutionEnum.Skip };
+
+            await _restore.RestoreFiles(request, Guid.NewGuid(), CancellationToken.None);
+
+            Assert.Equal("old", Read("docs", "a.txt"));
+            Assert.Equal("file 12", Read("docs", "b.txt"));
+            Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(_target), "escape.txt")));
+
+            request.ConflictResolution = ConflictResolutionEnum.Replace;
+            await _restore.RestoreFiles(request, Guid.NewGuid(), CancellationToken.None);
+            Assert.Equal("file 11", Read("docs", "a.txt"));
+        }
+
         private string Read(params string[] parts) => File.ReadAllText(Path.Combine(new[] { _target }.Concat(parts).ToArray()));
 
         /// <summary>The storage's tree of one backed-up item, as the public API returns it.</summary>
@@ -121,7 +140,7 @@ namespace Tests.Managers
                 using (var reader = new StreamReader(context.Request.InputStream))
                 {
                     var id = (long)JObject.Parse(reader.ReadToEnd())["fileIds"][0];
-                    var body = System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new FilesTree { Files = Trees[id].ToList() }));
+                    var body = System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new FilesTree { Files = _trees[id].ToList() }));
                     context.Response.ContentType = "application/json";
                     context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
