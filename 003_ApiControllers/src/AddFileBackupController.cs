@@ -47,7 +47,7 @@ namespace ApiControllers
         /// </summary>
         private static bool DoDirectoryOrFileNotExist(string filePath)
         {
-            return !File.Exists(filePath) && !Directory.Exists(filePath);
+            return !System.IO.File.Exists(filePath) && !Directory.Exists(filePath);
         }
     }
 }

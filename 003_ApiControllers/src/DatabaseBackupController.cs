@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using AuthServices.UserFacadeInterfaces;
@@ -12,7 +13,7 @@ namespace ApiControllers
     public class DatabaseBackupController : ApiController
     {
         private readonly IUserFacade _userFacade;
-        private readonly IDatabaseBackupManager _databaseBackupManager;
+        private readonly ISingleDbBackupService _databaseBackupManager;
 
         public DatabaseBackupController(IHttpContextAccessor htpContextAccessor)
         {
@@ -33,15 +34,15 @@ namespace ApiControllers
             // The request is validated before the manager sees it, so the manager is never given a
             // request that failed validation.
             backupRequest.Validate();
-            return new JsonResult(_databaseBackupManager.AddBackupTask(backupRequest));
+            return new JsonResult(_databaseBackupManager.AddBackupTask(ToServiceModel(backupRequest)));
         }
 
         [HttpPut("update")]
-        public IActionResult UpdateBackupTask([FromBody] DbBackupRequest backupRequest)
+        public async Task<IActionResult> UpdateBackupTask([FromBody] DbBackupRequest backupRequest)
         {
             // Validation runs before the update, in the same way as for add.
             backupRequest.Validate();
-            _databaseBackupManager.UpdateBackupTask(backupRequest);
+            await _databaseBackupManager.UpdateBackupTask(ToServiceModel(backupRequest));
             return Ok();
         }
 
@@ -49,11 +50,30 @@ namespace ApiControllers
         /// The route value is the task's remote id.
         /// </summary>
         [HttpDelete("{backupTaskRemoteId}")]
-        public IActionResult RemoveBackupTask(long backupTaskRemoteId)
+        public async Task<IActionResult> RemoveBackupTask(long backupTaskRemoteId)
         {
-            _databaseBackupManager.RemoveBackupTask(backupTaskRemoteId);
+            await _databaseBackupManager.RemoveBackupTask(backupTaskRemoteId);
             return Ok();
         }
 
+        /// <summary>
+        /// The service takes the request's fields in its own model; Validate has made sure that
+        /// the schedule id is there.
+        /// </summary>
+        private static SingleDbBackupServiceModel ToServiceModel(DbBackupRequest request)
+        {
+            return new SingleDbBackupServiceModel(request.ScheduleId.Value)
+            {
+                ServerName = request.ServerName,
+                DatabaseName = request.DatabaseName,
+                MaxIncrementalBackups = request.MaxIncrementalBackups,
+                PackagesCompression = request.PackagesCompression,
+                Encryption = request.Encryption,
+                RemoteId = request.RemoteId,
+                Authentication = new SingleDbBackupServiceModel.AuthenticationInfo { AuthenticationType = request.AuthenticationType },
+                DatabaseUserName = request.DatabaseUserName,
+                DatabaseUserPassword = request.DatabaseUserPassword
+            };
+        }
     }
 }

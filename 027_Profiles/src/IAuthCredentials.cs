@@ -10,6 +10,7 @@ namespace Profiles.Interfaces
         string Sid { get; }
         string AccountHash { get; set; }
         long AccountId { get; set; }
+        string UserSid { get; set; }
         void Accept(IAuthCredentialsVisitor visitor);
     }
 }

@@ -40,7 +40,7 @@ namespace ApiControllers.PostgresServerInformation
         {
             // Forces the DBMS type to PostgreSQL whatever the client sent, so this route cannot
             // query a server of another kind.
-            requestParams.Server.DbmsType = DbmsType.PostgreSql;
+            requestParams.Server.DbmsType = DbmsType.Postgres;
             ServerInformation serverInfo = await _service.GetDatabases(requestParams);
 
             return Ok(serverInfo);
@@ -59,7 +59,7 @@ namespace ApiControllers.PostgresServerInformation
         {
             // Here the type is set on the request itself, while the other action sets it on
             // Server; the request is then filled with the credentials stored for the task.
-            requestParams.Type = DbmsType.PostgreSql;
+            requestParams.Type = DbmsType.Postgres;
             DatabaseListRequest newRequestParams = await _taskMapper.GetCredentialFromDbTaskId(taskId, requestParams);
             // Passing taskId lets the service link the lookup to the existing task.
             ServerInformation serverInfo = await _service.GetDatabases(newRequestParams, taskId: taskId);

@@ -8,7 +8,6 @@ using Communication.PublicApi;
 using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
-using CoreStructure.ApiContracts.ApiRequests.ScheduleRuns;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
@@ -18,13 +17,10 @@ using CoreStructure.HighLevelLogic.Schedules;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiTaskTransferInformation.Interface;
 using CoreStructure.ProtocolndependentControllers;
-using CoreStructure.ProtocolndependentControllers.Validators;
 using MSSqlServerBackup;
 using RsyncCommunication.Exceptions;
 using SynchDb;
-using SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupModels;
 using SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupServices;
-using SynchDb.DomainReposities.BackupConfiguration.Schedules;
 using SynchDb.DomainReposities.DatabaseBackup;
 using SynchDb.Models;
 using AuthServices.BackupService.DTO;
@@ -78,7 +74,7 @@ namespace AuthServices.BackupService
             // No matching task is reported as an exception rather than a null status.
             if (taskFromRepo == null)
             {
-                throw new DatabaseBackupFileNotFoundException();
+                throw new DatabaseBackupFileNotFoundException(null);
             }
             var id = taskFromRepo.BackupInfoIdOnServer;
             return await GetDatabaseTaskStatus(id);
@@ -143,7 +139,7 @@ namespace AuthServices.BackupService
         private async Task<MultiDbTaskResponse> CreateMultiDbTask(AddMultiDbTaskAPIModel multiDbBackupRequest)
         {
             _multiDbTaskService.VerifySqlBackupPermission(multiDbBackupRequest);
-            long multiDbTaskId = await _multiDbTaskService.AddMultiTask(multiDbBackupRequest);
+            long multiDbTaskId = await _multiDbTaskService.AddMultiTask(multiDbBackupRequest, System.Threading.CancellationToken.None);
             MultiDbTask? multiDbTask = await _backupsReadonlyRepo.GetTaskWithAllRelatedData(_defaultDbOptionsProvider.CreateOptions(), multiDbTaskId);
             return new MultiDbTaskResponse(multiDbTask);
         }
@@ -173,17 +169,17 @@ namespace AuthServices.BackupService
                 {
                     DatabaseNames = databaseNames,
                     SystemDatabaseNames = systemDatabaseNames,
-                    Type = ScopeType.CheckedDatabases,
+                    Type = ScopeType.SelectedDatabases,
                     AutomaticallyAddNewDatabases = false
                 },
                 Retention = new RetentionApiModel
                 {
-                    Type = RetentionType.Number,
+                    Type = RetentionType.NumberOfBackups,
                     NumberOfBackups = multiDbTaskDto.MaxBackupsOnServer == 0 ? 5 : multiDbTaskDto.MaxBackupsOnServer
                 },
                 Encrypted = multiDbTaskDto.Encryption,
                 ScheduleSettings = new ScheduleAPIModel(scheduleApiId),
-                TaskSource = TaskSource.Manual
+                TaskSource = TaskSource.OPTIMA
             };
             return multiDbBackupRequest;
         }
@@ -198,7 +194,7 @@ namespace AuthServices.BackupService
             List<MultiDbTask> tasks = await _backupsReadonlyRepo.GetTasksWithAllRelatedData(_defaultDbOptionsProvider.CreateOptions());
             // Single throws unless exactly one multi-database task holds the given backup id.
             MultiDbTask multiDbTask = tasks.Single(t => t.BackupTasks.Any(backupTask => backupTask.BackupInfoIdOnServer == task.BackupId));
-            UpdateMultiDbTaskAPIModel model = new UpdateMultiDbTaskAPIModel
+            var model = new ApiControllers.UpdateMultiDbTaskAPIModel
             {
                 Authentication = new AuthAPIModel()
                 {
@@ -216,11 +212,11 @@ namespace AuthServices.BackupService
                     DatabaseNames = multiDbTask.BackupTasks.Select(singleDbBackupTask => singleDbBackupTask.DatabaseName).ToList()
                 }
             };
-            // Login and password are only restored for credential authentication with stored
+            // Login and password are only restored for login authentication (not Windows) with stored
             // credentials.
-            if (multiDbTask.Authentication.Type == AuthenticationType.Credentials && multiDbTask.CredentialsId.HasValue)
+            if (multiDbTask.Authentication.Type != AuthenticationType.WindowsNT && multiDbTask.CredentialsId.HasValue)
             {
-                Credentials credentials = _credentialsStore.TryFindCredentials((int)multiDbTask.CredentialsId.Value);
+                var credentials = _credentialsStore.TryFindCredentials((int)multiDbTask.CredentialsId.Value);
                 model.Authentication.Login = credentials.User;
                 model.Authentication.Password = credentials.Password;
             }
@@ -230,7 +226,7 @@ namespace AuthServices.BackupService
             {
                 model.Server = new ServerInfo
                 {
-                    DbmsType = DbmsType.MSSQLServer,
+                    DbmsType = DbmsType.SqlServer,
                     Name = multiDbTask.ServerInfoSqlServer.Name,
                 };
             }
@@ -244,7 +240,7 @@ namespace AuthServices.BackupService
                     DbmsType = DbmsType.Postgres,
                 };
             }
-            await _multiDbTaskService.UpdateMultiTask(multiDbTask.Id, multiDbTask.ApiID, model);
+            await _multiDbTaskService.UpdateMultiTask(multiDbTask.Id, multiDbTask.ApiID, model, System.Threading.CancellationToken.None);
         }
         /// <summary>
         /// Checks one name at a time against the server, keeping input order; an empty list gives

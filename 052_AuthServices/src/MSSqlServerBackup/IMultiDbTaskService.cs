@@ -1,24 +1,30 @@
+using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
-using ApiControllers;
-using SynchDb.Models;
+using CoreStructure.TaskScheduler;
+using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace MSSqlServerBackup
 {
     public interface IMultiDbTaskService
     {
-        void AssignDatabasesToMultiDbTask(long id, MoveDatabaseToMultiDbTaskAPIModel request);
+        void VerifySqlBackupPermission(AddMultiDbTaskAPIModel multiDbBackupRequest);
+        Task EditDbTaskSchedule(EditMultiTaskScheduleRequest editMultiTaskScheduleRequest, Guid taskId);
+        Task UpdateRetention(ApiControllers.RetentionApiModel retentionApiModel, Guid taskId, CancellationToken cancellationToken);
+        Task UpdateForceSslConnection(bool forceSslConnection, Guid taskId, CancellationToken cancellationToken);
+        Task UpdateLocalBackupPath(string localBackupPath, Guid taskId, CancellationToken cancellationToken);
 
-        MultiDbTask AddMultiTask(AddMultiDbTaskAPIModel request);
-        void UpdateMultiTask(long multiDbTaskKey, AddMultiDbTaskAPIModel request);
+        Task<long> AddMultiTask(AddMultiDbTaskAPIModel request, CancellationToken cancellationToken);
+        Task<long> UpdateMultiTask(long localId, Guid apiId, ApiControllers.UpdateMultiDbTaskAPIModel request, CancellationToken cancellationToken);
+        Task<long> UpdateMultiTaskScope(long localId, Guid apiId, ScopeUpdateRequest scope, CancellationToken cancellationToken);
 
-        void DeleteMultiTask(long multiDbTaskLocalId);
-        void Activate(long multiDbBackupRemoteId);
-        void Dectivate(long multiDbBackupRemoteId);
-        
-        Task RunMultiDbBackup(long multiDbBackupRemoteId);
-        void Cancel(long multiDbBackupRemoteId);
-        IList<MultiDbTaskInformation> GetMultiDbTasks(IList<long> taskIds);
+        Task DeleteMultiTask(long multiDbTaskLocalId, CancellationToken cancellationToken);
+        Task DeleteBackupTask(long remoteBackupTaskId, CancellationToken cancellationToken);
+
+        Task<ITasksRunResults> RunMultiDbBackup(IList<long> multiDbBackupLocalIds, DBBackupOptions backupOptions = null);
+        void TaskControlAction(long multiTaskLocalId, CoreStructure.TaskControlAction action);
+        Task<List<MultiDbTaskInformation>> GetMultiDbTasksRO(List<long> multiDbTaskIds = null);
     }
 }

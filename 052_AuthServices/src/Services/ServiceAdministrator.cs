@@ -167,7 +167,11 @@ namespace AuthServices.Services
       Exception userFacadeException = null;
       try
       {
-        userFacade = await _authorizationService.TryLogUserIn(_userFacadeFactory(_container.CreateChildContainer()), user);
+        // The facade is kept only once its sign-in has gone through.
+        var newUserFacade = _userFacadeFactory(_container.CreateChildContainer());
+        newUserFacade.PrepareObjectsNeededForAuthentication();
+        await _authorizationService.Authorize(user, newUserFacade);
+        userFacade = newUserFacade;
       }
       catch (Exception ex)
       {
@@ -179,7 +183,7 @@ namespace AuthServices.Services
       {
         try
         {
-          await Profiles.SaveProfileBeforeClosingSswdOnAuthAsync(userFacade);
+          Profiles.DbLockedResistantSaveAction();
           _authorizedUsersService.AddAuthorizedUser(userFacade);
         }
         catch (Exception ex)

@@ -60,6 +60,7 @@ namespace AuthServices.UserFacadeInterfaces
         ISynchronizationDatabase SynchronizationDatabase { get; }
         IRunTasksController RunTasksController { get; }
         IDatabaseOnlineSwitcher DatabaseOnlineSwitcher { get; }
+        IFiltersManager FiltersManager { get; }
 
         IUnityContainer Container { get; }
         IUserSessionMaintainer SessionMaintaineer { get; }
