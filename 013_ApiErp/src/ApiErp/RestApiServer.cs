@@ -1,4 +1,5 @@
 using AuthServices.Services.Interfaces;
+using Helpers;
 using Helpers.Logging;
 using Microsoft.Owin.Hosting;
 using Polly;
@@ -96,7 +97,7 @@ namespace ApiErp
 
                 var handler = new HttpClientHandler
                 {
-                    ServerCertificateCustomValidationCallback = (message, certificate2, chain, sslPolicyErrors) => CertificateValidator.Validate(certificate2)
+                    ServerCertificateCustomValidationCallback = (message, certificate2, chain, sslPolicyErrors) => CertificateValidator.Validate(message, certificate2, chain, sslPolicyErrors)
                 };
 
                 using (var client = new HttpClient(handler))

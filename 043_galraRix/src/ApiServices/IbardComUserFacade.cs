@@ -140,9 +140,9 @@ namespace galraRix.ApiServices
         public AccountInfo AccountInformation => default(AccountInfo);
 
         /// <summary>
-        /// Resolves the MyComputer root through GetSpecialFolder, so it requires a logged-on user.
+        /// Resolves the root folder (RootDir) through GetSpecialFolder, so it requires a logged-on user.
         /// </summary>
-        public NetFolderInfo RootNetFolder => GetNetFolder(GetSpecialFolder(SpecialFileType.MyComputer, ""));
+        public NetFolderInfo RootNetFolder => GetNetFolder(GetSpecialFolder(SpecialFileType.RootDir, ""));
 
         public bool IsLogged => _userFacade != null;
 
@@ -827,7 +827,7 @@ namespace galraRix.ApiServices
                     new DBBackupOptions
                     {
                         Type = DBBackupOptions.DBBackupType.CopyOnly,
-                        DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.TakeFullInstead,
+                        DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.DoFull,
                         DifferentialBackupsCount = 0
                     });
             }
@@ -1175,7 +1175,7 @@ namespace galraRix.ApiServices
                 // file schedule in GetDefaultFileSchedule.
                 Schedules.Schedules.DatabaseSchedule weeklySchedule = new Schedules.Schedules.DatabaseSchedule { Name = "ComApiWeeklySchedule" };
 
-                long schedIdi = UserFacade.ScheduleService.AddDbSchedule(weeklySchedule, NewScheduleType.Manual, CoreStructure.TaskScheduler.ScheduleType.Inclusive).Result;
+                long schedIdi = UserFacade.ScheduleService.AddDbSchedule(weeklySchedule, NewScheduleType.DbSchedule, CoreStructure.TaskScheduler.ScheduleType.Normal).Result;
                 schedule = UserFacade.ScheduleService.GetDbSchedule(schedIdi);
             }
 
@@ -1197,7 +1197,7 @@ namespace galraRix.ApiServices
 
                 Schedules.Schedules.FileSchedule weeklySchedule = new Schedules.Schedules.FileSchedule { Name = "ComApiWeeklySchedule", Triggers = triggers };
 
-                long schedIdi = UserFacade.ScheduleService.AddFileSchedule(weeklySchedule, CoreStructure.TaskScheduler.ScheduleType.Inclusive).Result;
+                long schedIdi = UserFacade.ScheduleService.AddFileSchedule(weeklySchedule, CoreStructure.TaskScheduler.ScheduleType.Normal).Result;
                 schedule = UserFacade.ScheduleService.GetFileScheduleModel(schedIdi);
             }
 
@@ -1213,19 +1213,19 @@ namespace galraRix.ApiServices
                 long id;
                 switch (type)
                 {
-                    case SpecialFileType.MyComputer:
+                    case SpecialFileType.RootDir:
                         id = specialFolders.SpecialFolders.RootDirectoryId;
                         break;
-                    case SpecialFileType.MyFiles:
+                    case SpecialFileType.HomeDir:
                         id = specialFolders.SpecialFolders.HomeDirectoryId;
                         break;
-                    case SpecialFileType.MyDownloads:
+                    case SpecialFileType.SyncDir:
                         id = specialFolders.SpecialFolders.SyncDirectoryId;
                         break;
-                    case SpecialFileType.MyMobile:
+                    case SpecialFileType.MobileDir:
                         id = specialFolders.SpecialFolders.MobileDirectoryId;
                         break;
-                    case SpecialFileType.MyAppData:
+                    case SpecialFileType.AppDataDir:
                         id = specialFolders.SpecialFolders.AppDataDirectoryId;
                         break;
                     default:
@@ -1233,7 +1233,7 @@ namespace galraRix.ApiServices
                 }
                 // The AppData id from the switch is not used. The AppDataId-based pseudo path is
                 // returned instead, and one parameter value adds a fixed subfolder.
-                if (type == SpecialFileType.MyAppData)
+                if (type == SpecialFileType.AppDataDir)
                 {
                     UserFacade.RemoteServiceClient.GetAppDataFolderId().Wait();
                     if (parameter == "Dalnerix ERP Optima") return AppDataId + "/Dalnerix ERP Optima";
@@ -1255,7 +1255,7 @@ namespace galraRix.ApiServices
             {
                 InternalShareResponse shareResult = UserFacade.PublicApiClient.ShareFileInternal(fileId, write, "File shared using Dalnerix ERP system", true, new[] { userLogin }).Result;
                 var address = UserFacade.PublicApiClient.GetServerAddressing();
-                var url = address.GetCurrentAddress(Communication.Communication.AddressName.WebsiteAddress);
+                var url = address.GetCurrentAddress(Communication.Communication.AddressName.WWWApi);
                 var adress = new Uri(url);
                 // The link points to the website's "shared-with-me" view, and fileId appears twice
                 // in it.

@@ -3,7 +3,6 @@ using System.Web.Http;
 using ApiErp.Exceptions;
 using ApiErp.Requests;
 using ApiErp.Response;
-using AuthServices.BackupService.Requests;
 using AuthServices.BackupService.Response;
 
 namespace ApiErp.Controllers
@@ -67,7 +66,7 @@ namespace ApiErp.Controllers
             // Deletion goes through MultiDbTaskService, not BackupService, unlike every other
             // action here.
             var serviceFacade = GetServiceFacade(Request);
-            await serviceFacade.MultiDbTaskService.DeleteBackupTask(id);
+            await serviceFacade.MultiDbTaskService.DeleteBackupTask(id, System.Threading.CancellationToken.None);
             return Ok();
         }
 

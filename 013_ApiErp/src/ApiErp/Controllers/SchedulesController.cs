@@ -23,7 +23,7 @@ namespace ApiErp.Controllers
             // If no predefined schedules exist, an empty list is converted and returned rather
             // than an error.
             var result = ConverterHelper.ToScheduleResponse(schedules
-                .Where(x => x.Type == ScheduleType.predefined)
+                .Where(x => x.HasPredefinedName)
                 .ToList());
             return Ok(result);
         }

@@ -5,18 +5,12 @@ using ApiErp.Exceptions;
 using ApiErp.Requests;
 using ApiErp.Response;
 using AuthServices;
-using AuthServices.Services.Implementations;
 using AuthServices.Services.Interfaces;
 using AuthServices.UserFacadeInterfaces;
 using Helpers;
-using Helpers.Exceptions;
 using CoreStructure;
-using CoreStructure.Exceptions;
-using CoreStructure.Models;
 using NLog;
 using Schedules;
-using SSOExceptions;
-using SSOSynchronizaiton.Exceptions;
 
 namespace ApiErp.Controllers
 {

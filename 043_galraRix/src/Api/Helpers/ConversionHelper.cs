@@ -8,6 +8,7 @@ using GarraNia.Paths;
 using GarraNia.Paths.LocalPaths;
 using NLog;
 using RsyncCommunication.Exceptions;
+using ConnectionLostException = RsyncCommunication.Exceptions.ConnectionLostException;
 
 namespace galraRix.Api.Helpers
 {
@@ -17,7 +18,7 @@ namespace galraRix.Api.Helpers
         
         public static IBardVisualRemotePath ToRemotePath(INetItemInfo netFolder, string argName)
         {
-            return ToRemotePath(netFolder, argName);
+            return ToRemotePath(netFolder.FullPath, argName);
 
         }
         public static IBardVisualRemotePath ToRemotePath(string fullPath, string argName)

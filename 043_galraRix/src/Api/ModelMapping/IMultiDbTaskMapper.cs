@@ -1,9 +1,7 @@
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
-using CoreStructure.ApiContracts.BackupSchedule;
 using Schedules;
 using System;
-using CoreStructure.ApiContracts.ApiRequests.BackupSchedule;
 
 namespace galraRix.Api.ModelMapping
 {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
-using galraRix.Api.ApiControllers;
-using galraRix.Api.ApiControllers.Requests;
-using galraRix.Api.ApiControllers.Responses;
-using Exceptions = CoreStructure.FunctionalSubsystems.DatabaseBackup.Exceptions;
+using ApiControllers;
+using ApiControllers.Requests;
 
 namespace galraRix.Api.ModelMapping
 {
@@ -31,17 +29,17 @@ namespace galraRix.Api.ModelMapping
                     {
                         erpModel.DatabaseName
                     },
-                    Type = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.ScopeType.Custom,
+                    Type = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.ScopeType.SelectedDatabases,
                     AutomaticallyAddNewDatabases = false
                 },
                 Retention = new RetentionApiModel
                 {
-                    Type = RetentionType.Counter,
+                    Type = RetentionType.NumberOfBackups,
                     NumberOfBackups = (uint)erpModel.MaxFiles
                 },
                 Encrypted = erpModel.Encrypted,
                 ScheduleSettings = new ScheduleAPIModel(scheduleApiId),
-                TaskSource = CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums.TaskSource.API
+                TaskSource = CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums.TaskSource.OPTIMA
             };
         }
     }

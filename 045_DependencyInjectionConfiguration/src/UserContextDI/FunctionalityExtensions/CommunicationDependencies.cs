@@ -1,4 +1,3 @@
-using AuthServices.PackageCompression;
 using AuthServices;
 using Communication.FilesMicroService;
 using Communication.PublicApi;
@@ -12,7 +11,6 @@ using Unity;
 using Unity.Injection;
 using WebSocketCommunication.Dispatchers;
 using RemoteCommands;
-using RemoteCommands.Interface;
 
 namespace DependencyInjectionConfiguration.UserContextDI.FunctionalityExtensions;
 

@@ -3,7 +3,6 @@ using BackupManagement;
 using HighLevel.CleanupServices;
 using TransferGroupsComponents;
 using CoreStructure.NetworkBackupErrorLimiter;
-using CoreStructure.IFactories;
 using FileBackup;
 using FileBackup.TransferTaskManagement;
 using CoreStructure.RemoteCommunication.Rsync;
@@ -11,7 +10,6 @@ using CoreStructure.TransferTasksManagement;
 using Helpers.Chron;
 using RsyncCommunication;
 using System;
-using CoreStructure.SecureKeyDeployment;
 using BackupManagement.TransferTaskManagement;
 using Unity;
 
