@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using ApiErp;
+using AuthServices.Services.Interfaces;
+using AuthServices.UserFacadeInterfaces;
+using CoreStructure;
+using CoreStructure.HighLevelLogic.Schedules;
+using Helpers;
+using Microsoft.Owin.Hosting;
+using Newtonsoft.Json.Linq;
+using Profiles.Interfaces;
+using Schedules.Schedules;
+using Xunit;
+
+namespace Tests.Agent
+{
+    /// <summary>
+    /// The ERP API (job 13) served through its own Startup on loopback: tokens, the connection test,
+    /// the schedules a task can take, and the refusals. The service administrator, profiles and the
+    /// user's services stand in for the agent's, which the build does not hold yet.
+    /// </summary>
+    public class ErpApiTests : IDisposable
+    {
+        private const string Password = "secret";
+        private readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
+        private readonly IDisposable _server;
+        private readonly HttpClient _client;
+
+        public ErpApiTests()
+        {
+            Helpers.Logging.IbardLogManager.SetApplicationWideLogger(NLog.LogManager.CreateNullLogger());
+            // No triggers: their descriptions read the texts of the thread's language, which another test switches.
+            var weekly = new DatabaseSchedule { Id = 7, Name = "Weekly" };
+            var schedules = new List<DbScheduleServiceGetModel>
+            {
+                new DbScheduleServiceGetModel(weekly, Guid.NewGuid()) { HasPredefinedName = true, PredefinedScheduleTag = DefaultScheduleApiType.Weekly },
+                new DbScheduleServiceGetModel(new DatabaseSchedule { Id = 8, Name = "Mine" }, Guid.NewGuid())
+            };
+            var user = new InterfaceDouble<ILoggedUserContext>()
+                .On("get_GroupHash", _ => "group-1").On("get_SSOUserHash", _ => "user-1")
+                .On("GetLogger", _ => NLog.LogManager.CreateNullLogger()).Object;
+            var scheduleService = new InterfaceDouble<IScheduleService>().On("GetDbSchedules", _ => schedules).Object;
+            var facade = new InterfaceDouble<IUserFacade>()
+                .On("get_LoggedUserContext", _ => user).On("get_ScheduleService", _ => scheduleService).Object;
+            var credentials = new InterfaceDouble<IAuthCredentials>().Object;
+            var profiles = new InterfaceDouble<IIB24Profiles>()
+                .On("AddToken", a => _tokens[(string)a[2]] = (string)a[0] + "/" + a[1] + "/" + a[3])
+                .On("FindCredentials", a => a[0] != null && _tokens.ContainsKey((string)a[0]) ? credentials : null).Object;
+            var administrator = new InterfaceDouble<IServiceAdministrator>()
+                .On("get_Profiles", _ => profiles)
+                .On("LogIn", a => a.Length == 1 || (string)a[1] == Password
+                    ? Task.FromResult(facade)
+                    : Task.FromException<IUserFacade>(new Dalnerix.SSO.Client.Exceptions.SSO.InvalidCredentialsException("wrong password"))).Object;
+
+            var port = FreePort();
+            _server = WebApp.Start($"http://127.0.0.1:{port}/", builder => new Startup(administrator).Configuration(builder));
+            _client = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}/") };
+        }
+
+        public void Dispose()
+        {
+            _client.Dispose();
+            _server.Dispose();
+        }
+
+        [Fact]
+        public async Task Token_ForTheRightPassword_IsStoredForTheUsersDevice_AndOpensTheSchedules()
+        {
+            var test = await _client.GetAsync("connection-test");
+            Assert.Equal(HttpStatusCode.OK, test.StatusCode);
+            Assert.True((bool)JObject.Parse(await test.Content.ReadAsStringAsync())["ok"]);
+
+            var token = JObject.Parse(await Post("token", new { username = "erp", password = Password, device = "erp-1", grant_Type = "password" }));
+            var accessToken = (string)token["access_token"];
+            Assert.Equal("bearer", (string)token["token_type"]);
+            Assert.Equal("group-1/user-1/erp-1", _tokens[accessToken]);
+
+            var request = new HttpRequestMessage(HttpMethod.Get, "backups/schedules?onlyPreDefinedSchedules=true");
+            request.Headers.TryAddWithoutValidation("Authorization", accessToken);
+            var schedules = JArray.Parse(await (await _client.SendAsync(request)).Content.ReadAsStringAsync());
+
+            var weekly = Assert.Single(schedules);
+            Assert.Equal("weekly", (string)weekly["scheduleTag"]);
+            Assert.Equal("Weekly", (string)weekly["name"]);
+        }
+
+        [Fact]
+        public async Task AWrongPasswordOrAnUnknownToken_IsRefusedWithItsCode()
+        {
+            var refused = await _client.PostAsync("token", Json(new { username = "erp", password = "wrong", device = "erp-1" }));
+            Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
+            Assert.Equal((int)ExceptionCode.InvalidCredentials, (int)JObject.Parse(await refused.Content.ReadAsStringAsync())["Code"]);
+
+            var request = new HttpRequestMessage(HttpMethod.Get, "backups/schedules?onlyPreDefinedSchedules=true");
+            request.Headers.TryAddWithoutValidation("Authorization", "no-such-token");
+            var unknown = await _client.SendAsync(request);
+            Assert.Equal(HttpStatusCode.Unauthorized, unknown.StatusCode);
+            Assert.Equal((int)ExceptionCode.TokenNotFound, (int)JObject.Parse(await unknown.Content.ReadAsStringAsync())["Code"]);
+            Assert.Empty(_tokens);
+        }
+
+        private async Task<string> Post(string path, object body)
+        {
+            var response = await _client.PostAsync(path, Json(body));
+            var text = await response.Content.ReadAsStringAsync();
+            Assert.True(response.IsSuccessStatusCode, text);
+            return text;
+        }
+
+        private static StringContent Json(object body) =>
+            new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
+
+        internal static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+}
