@@ -4,7 +4,9 @@ using System;
 using System.Net;
 using System.Net.Http.Headers;
 using System.Web.Http;
+using System.Web.Http.Controllers;
 using System.Web.Http.Dependencies;
+using System.Web.Http.Dispatcher;
 using System.Web.Http.ExceptionHandling;
 using Newtonsoft.Json.Serialization;
 using Owin;
@@ -36,6 +38,11 @@ namespace ApiErp
         public void Configuration(IAppBuilder appBuilder)
         {
             var config = new HttpConfiguration();
+            // Controllers are looked for in this API's namespace only: Web API's own scan tests every
+            // loaded type, and one whose fields the runtime cannot load (as Mono with TaskScheduler's
+            // event types) stops it for every route.
+            config.Services.Replace(typeof(IHttpControllerTypeResolver), new DefaultHttpControllerTypeResolver(type =>
+                type.IsClass && !type.IsAbstract && type.Namespace == typeof(Controllers.ControllerBase).Namespace && typeof(IHttpController).IsAssignableFrom(type)));
             config.MapHttpAttributeRoutes();
             // JSON property names are camelCase.
             config.Formatters.JsonFormatter.SerializerSettings.ContractResolver = new CamelCasePropertyNamesContractResolver();
