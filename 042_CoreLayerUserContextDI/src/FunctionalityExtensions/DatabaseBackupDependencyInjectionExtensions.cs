@@ -149,7 +149,7 @@ namespace CoreLayer.UserContextDI.FunctionalityExtensions
 
 
 
-            container.RegisterType<IFromCymevelToAppTriggersConverter, FromCymevelToAppTriggersConverter>();
+            container.RegisterType<IFromIbardToAppTriggersConverter, FromIbardToAppTriggersConverter>();
 
 
 

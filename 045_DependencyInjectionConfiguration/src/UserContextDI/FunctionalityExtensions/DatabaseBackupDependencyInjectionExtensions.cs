@@ -121,7 +121,7 @@ namespace DependencyInjectionConfiguration.UserContextDI.FunctionalityExtensions
             container.RegisterType<ITaskNameGenerator, TaskNamesGenerator>();
 
             container.RegisterSingleton<ITranferGroupInRsyncRegistrationManager, TransferGroupRegistrationManager>();
-            container.RegisterType<IFromCymevelToAppTriggersConverter, FromCymevelToAppTriggersConverter>();
+            container.RegisterType<IFromIbardToAppTriggersConverter, FromIbardToAppTriggersConverter>();
             container.RegisterType<IMultiDbTaskGuidMapper, MultiDbTaskGuidIdMapper>();
             
             container.RegisterSingleton<IServerInformationService, ServerInformationService>();

@@ -20,7 +20,7 @@ namespace DependencyInjectionConfiguration.UserContextDI.FunctionalityExtensions
         public static void RegisterSchedulesComponents(this IUnityContainer container)
         {
             container.RegisterType<IRemoteSchedulesStore, RsyncSchedulesPersistance>();
-            container.RegisterType<IFromCymevelToAppTriggersConverter, FromCymevelToAppTriggersConverter>();
+            container.RegisterType<IFromIbardToAppTriggersConverter, FromIbardToAppTriggersConverter>();
             // Registered by concrete type, so consumers must depend on ScheduleConverter itself
             // rather than an interface.
             container.RegisterType<ScheduleConverter>();           
