@@ -50,11 +50,21 @@ namespace galraRix.Api.Remoting
             props["portName"] = string.Format("{0}:{1}", HostName, 9091);
             props["exclusiveAddressUse"] = "false";
 
-            CommonSecurityDescriptor securityDescriptor = GetSecurityDescriptor();
-
-            IpcServerChannel ipcServerChannel = new IpcServerChannel(props, this.ServerChannelSinkProvider, securityDescriptor);
+            // Mono's IPC channel (a local socket) has no constructor that takes a pipe's access
+            // control list, and a method that names it cannot run there: the secured channel is
+            // built in a method of its own, on Windows only.
+            IpcServerChannel ipcServerChannel = Environment.OSVersion.Platform == PlatformID.Win32NT
+                ? CreateSecuredServerChannel(props)
+                : new IpcServerChannel(props, this.ServerChannelSinkProvider);
 
             return ipcServerChannel;
+        }
+
+        private IpcServerChannel CreateSecuredServerChannel(IDictionary props)
+        {
+            CommonSecurityDescriptor securityDescriptor = GetSecurityDescriptor();
+
+            return new IpcServerChannel(props, this.ServerChannelSinkProvider, securityDescriptor);
         }
 
         private static CommonSecurityDescriptor GetSecurityDescriptor()
