@@ -26,7 +26,7 @@ namespace Sandbox2
         /// Resolving services only works after RegisterServices has filled this container, so the
         /// constructor registers first.
         /// </summary>
-        private readonly MainContainer _mainContainer = new MainContainer(DependencyInjectionConfiguration.Enums.UserFacadeType.Native);
+        private readonly MainContainer _mainContainer = new MainContainer(DependencyInjectionConfiguration.Enums.UserFacadeType.WindowsUserFacade);
         private readonly IServiceAdministrator _serviceAdministrator;
         private RestApiServer _restApiServer;
         private readonly PortChecker _portChecker = new PortChecker();
