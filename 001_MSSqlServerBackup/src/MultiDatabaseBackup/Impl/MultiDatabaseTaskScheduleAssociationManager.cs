@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Threading.Tasks;
 using CoreStructure;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.MultiTaskTransferInformation.Interface;
@@ -49,7 +51,7 @@ public class MultiDatabaseTaskScheduleAssociationManager : IMultiDatabaseTaskSch
         {
             Type = backupType,
             DifferentialBackupsCount = schedule.AlternatingBackupDifferentialCopies,
-            DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.FallbackToFull
+            DifferentialBackupNotPossibleAction = DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction.DoFull
         };
         
         await _multiDbTaskService.RunMultiDbBackup(tasksIds, backupOptions);
