@@ -105,11 +105,11 @@ namespace VersionMigration
 
                         var scheduleId = await _scheduleService.EditFileSchedule(
                             schedule: schedule,
-                            save: false,
-                            scheduleId: fileSchedule.ApiId /*in this case it's apiId*/,
+                            newDefaultName: false,
+                            id: fileSchedule.ApiId /*in this case it's apiId*/,
                             defaultTag: null,
                             predefinedName: false,
-                            initializeFiles: true);
+                            sentRequestToBackend: true);
                     }
                     catch (Exception ex)
                     {
@@ -266,7 +266,7 @@ namespace VersionMigration
             var dbSchedule = _scheduleConverter.ConvertToDatabaseSchedule(oldSchedule);
             try
             {
-                return await _scheduleService.AddDbSchedule(dbSchedule, NewScheduleType.Migration, oldSchedule.Type);
+                return await _scheduleService.AddDbSchedule(dbSchedule, dbSchedule.Type == Schedules.Enums.ScheduleType.PostgresSchedule ? NewScheduleType.PostgresSchedule : NewScheduleType.DbSchedule, oldSchedule.Type);
             }
             catch (BadRequestException ex)
             {
@@ -279,23 +279,23 @@ namespace VersionMigration
         {
             bool predefinedName = false;
             string defaultTag = null;
-            // Default profiles map onto the predefined file schedule types and keep their
-            // predefined names. Any other schedule becomes a plain FileBackup tagged "N". This
-            // method changes the Type of the oldSchedule passed in.
+            // Default profiles (often, optimal, weekly) map onto the predefined file schedule types
+            // of the same kind and keep their predefined names. Any other schedule becomes a plain
+            // one tagged "N". This method changes the Type of the oldSchedule passed in.
             if (oldSchedule.IsDefaultProfile)
             {
                 switch (oldSchedule.Type)
                 {
-                    case ScheduleType.Full:
-                        oldSchedule.Type = ScheduleType.FullFileBackup;
+                    case ScheduleType.DbOftenBackupDefault:
+                        oldSchedule.Type = ScheduleType.FileOftenBackupDefault;
                         defaultTag = "F";
                         break;
-                    case ScheduleType.Differential:
-                        oldSchedule.Type = ScheduleType.OlderCopiesFileBackup;
+                    case ScheduleType.DbOptimalBackupDefault:
+                        oldSchedule.Type = ScheduleType.FileOptimalBackupDefault;
                         defaultTag = "O";
                         break;
-                    case ScheduleType.Transactional:
-                        oldSchedule.Type = ScheduleType.EarlierCopiesFileBackup;
+                    case ScheduleType.DbWeeklyBackupDefault:
+                        oldSchedule.Type = ScheduleType.FileWeeklyBackupDefault;
                         defaultTag = "E";
                         break;
                     default:
@@ -305,7 +305,7 @@ namespace VersionMigration
             }
             else
             {
-                oldSchedule.Type = ScheduleType.FileBackup;
+                oldSchedule.Type = ScheduleType.Normal;
                 defaultTag = "N";
             }
             var fileSchedule = _scheduleConverter.ConvertToFileSchedule(oldSchedule);

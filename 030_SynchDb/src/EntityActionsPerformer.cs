@@ -499,14 +499,14 @@ namespace SynchDb
         public IMutableSynchronizedElement GetElementDataByLocalPath(IBardLocalPath localPath)
         {
             var v = GetElement(localPath);
-            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.UnknownSynchronizedElement, localPath);
+            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.FilesAndDirectories, localPath);
             return v;
         }
 
         public IMutableSynchronizedElement GetElementDataByRemotePath(IBardVisualRemotePath remotePath)
         {
             var v = GetElement(remotePath);
-            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.UnknownSynchronizedElement, remotePath);
+            ThrowNotFoundForPathIfIsNull(v, ElementNotFoundException.DBTable.FilesAndDirectories, remotePath);
             return v;
         }
 
@@ -682,7 +682,7 @@ namespace SynchDb
             lock (_lock)
             {
                 var dir = GetFolder(path);
-                ThrowNotFoundForPathIfIsNull(dir, ElementNotFoundException.DBTable.UnknownSynchronizedElement, path);
+                ThrowNotFoundForPathIfIsNull(dir, ElementNotFoundException.DBTable.FilesAndDirectories, path);
                 // Climbs to the top-level directory; its local path is the root node's local path.
                 while (dir.Parent != null) { dir = dir.Parent; }
 
@@ -776,11 +776,11 @@ namespace SynchDb
         private void AddNewElement(IBardLocalPath localPath, IBardVisualRemotePath remotePath, LocalElementStatus localStatus,
             IbardDirectory parent, DateTime modificationTime, long? databaseId, LastTransferStatus transferStatus)
         {
-            if (localStatus == LocalElementStatus.ElementIsFile)
+            if (localStatus == LocalElementStatus.LocalFile)
             {
                 AddFile(parent, localPath, remotePath, modificationTime, transferStatus, SynchronizationStatus.Synchronized, 0, databaseId);
             }
-            else if (localStatus == LocalElementStatus.ElementIsDirectory)
+            else if (localStatus == LocalElementStatus.LocalDirectory)
             {
                 AddFolder(parent, localPath, remotePath, modificationTime, transferStatus,
                     SynchronizationStatus.Synchronized, 0, databaseId);
@@ -887,7 +887,7 @@ namespace SynchDb
 
         public FilterData GetFilter(ISynchronizationRoot rootNode)
         {
-            return GetFilter(rootNode.FilterID);
+            return GetFilter(rootNode.FilterID.GetValueOrDefault());
         }
 
         public FilterData GetFilter(IDatabaseServerTask rootNode)
@@ -1095,7 +1095,7 @@ namespace SynchDb
 
                     if (correspondingSchedulesFromLocalCommandHandler.IsDefaultProfile)
                     {
-                        correspondingSchedulesFromLocalCommandHandler.Type = ScheduleType.NonSpecial;
+                        correspondingSchedulesFromLocalCommandHandler.Type = ScheduleType.Normal;
                         InsertOrUpdateSchedule(correspondingSchedulesFromLocalCommandHandler);
                     }
                 }
@@ -1111,7 +1111,7 @@ namespace SynchDb
                 if (found == null) { return; }
                 found.Default = "N";
                 var sch = found.ToSchedule();
-                sch.Type = ScheduleType.NonSpecial;
+                sch.Type = ScheduleType.Normal;
                 InsertOrUpdateSchedule(sch);
                 Save();
             }
@@ -1654,14 +1654,14 @@ namespace SynchDb
                 var unready = new List<IMutableSynchronizedElement>(elements.Count);
                 foreach (var item in elements)
                 {
-                    if (item.LocalElementStatus == LocalElementStatus.ElementIsFile)
+                    if (item.LocalElementStatus == LocalElementStatus.LocalFile)
                     {
                         var file = new IbardFile();
                         UpdateElement(file, null, item.LocalPath, item.RemotePath, item.ModificationDate,
                             item.LastTransferStatus, SynchronizationStatus.Synchronized, 0, null);
                         unready.Add(file);
                     }
-                    else if (item.LocalElementStatus == LocalElementStatus.ElementIsDirectory)
+                    else if (item.LocalElementStatus == LocalElementStatus.LocalDirectory)
                     {
                         var dir = new IbardDirectory();
                         UpdateElement(dir, null, item.LocalPath, item.RemotePath, item.ModificationDate,
@@ -1896,7 +1896,7 @@ namespace SynchDb
                 {
                     // New folders inherit the status of the deepest existing ancestor, so a
                     // subtree under an ignored folder stays ignored.
-                    status = lastNotNullDir.Status;
+                    status = lastNotNullDir.Status.TranslateStatus();
                     node = node.Next;
                 }
                 else
@@ -1912,7 +1912,7 @@ namespace SynchDb
                 {
                     var paths = node.Value;
                     lastNotNullDir = AddFolder(lastNotNullDir, paths.LocalPath, paths.RemotePath, DateTime.MinValue,
-                        LastTransferStatus.NeverWasTransferred, status, 0, null);
+                        LastTransferStatus.Initial, status, 0, null);
                     node = node.Next;
                 }
 
@@ -1943,7 +1943,7 @@ namespace SynchDb
 
                 if (node != null)
                 {
-                    status = lastNotNullDir.Status;
+                    status = lastNotNullDir.Status.TranslateStatus();
                     node = node.Next;
                 }
                 else
@@ -1956,7 +1956,7 @@ namespace SynchDb
                 {
                     var paths = node.Value;
                     lastNotNullDir = AddFolder(lastNotNullDir, paths, null, DateTime.MinValue,
-                        LastTransferStatus.NeverWasTransferred, status, 0, null);
+                        LastTransferStatus.Initial, status, 0, null);
                     node = node.Next;
                 }
 
@@ -2202,13 +2202,15 @@ namespace SynchDb
 
 
         #region DeferredSynchronizations methods
+        // The model has no DeferredSynchronizations set: the migration AddLocalBackupPath dropped its
+        // table, so these calls fail once they reach the database.
 
         public ICollection<DeferredSynchronizationData> GetAllDeferredSynchronizations()
         {
             lock (_lock)
             {
                 var result = new List<DeferredSynchronizationData>();
-                foreach (var record in _synchEntitiesDbContext.DeferredSynchronizations)
+                foreach (var record in _synchEntitiesDbContext.Set<DeferredSynchronizations>())
                 {
                     long id = record.Id;
                     IBardVisualRemotePath remotePath = IBardVisualRemotePath.Wrap(record.RemotePath);
@@ -2223,7 +2225,7 @@ namespace SynchDb
             lock (_lock)
             {
                 var deferredSynchronizationToDelete =
-                   _synchEntitiesDbContext.DeferredSynchronizations.FirstOrDefault(x => x.Id == deferredData.Id);
+                   _synchEntitiesDbContext.Set<DeferredSynchronizations>().FirstOrDefault(x => x.Id == deferredData.Id);
                 if (deferredSynchronizationToDelete == null)
                 {
                     _logger.Info(
@@ -2231,14 +2233,14 @@ namespace SynchDb
                     return;
                 }
 
-                _synchEntitiesDbContext.DeferredSynchronizations.Remove(deferredSynchronizationToDelete);
+                _synchEntitiesDbContext.Set<DeferredSynchronizations>().Remove(deferredSynchronizationToDelete);
                 Save();
             }
         }
 
         public bool DefferedSynchronizationsExists(IBardVisualRemotePath remotePath)
         {
-            lock (_lock) { return _synchEntitiesDbContext.DeferredSynchronizations.Any(d => d.RemotePath == remotePath.FullPath); }
+            lock (_lock) { return _synchEntitiesDbContext.Set<DeferredSynchronizations>().Any(d => d.RemotePath == remotePath.FullPath); }
         }
         #endregion // !DeferredSynchronizations methods
 
@@ -2564,7 +2566,7 @@ namespace SynchDb
             {
                 // The schedule and filter must exist, because Single throws otherwise.
                 var schedule = _synchEntitiesDbContext.NewSchedules.Single(x => x.NewScheduleId == model.ScheduleId);
-                var filter = _synchEntitiesDbContext.Filters.Single(x => x.Id == model.FilterId);
+                var filter = _synchEntitiesDbContext.DatabaseBackupFilters.Single(x => x.Id == model.FilterId);
                 var databaseTasks =
                     _synchEntitiesDbContext.BackupTasks.Where(x => model.DatabasebackupIds.Contains(x.Id)).ToList();
 
@@ -2628,7 +2630,7 @@ namespace SynchDb
             });
             Save();
 
-            return new MultiDbTaskOccurrenceIdentity(entity.Entity.Id, entity.Entity.MultiDbTask.ApiID);
+            return new MultiDbTaskOccurrenceIdentity(entity.Entity.Id, entity.Entity.MultiDbTask.ApiID, entity.Entity.ApiId);
         }
 
         public long GetLocalIdByApiId(Guid apiId)

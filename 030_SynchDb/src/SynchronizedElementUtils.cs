@@ -5,7 +5,7 @@ namespace SynchDb
 {
     public static class SynchronizedElementUtils
     {
-        public static SynchronizationStatus TranslateStatus(string status)
+        public static SynchronizationStatus TranslateStatus(this string status)
         {
             // Only the first letter counts after upper-casing: "S" or "s" maps to Synchronized and
             // any other non-blank value maps to Ignored. Null, empty or whitespace throws instead

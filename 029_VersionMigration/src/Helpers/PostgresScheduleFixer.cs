@@ -63,7 +63,7 @@ internal class PostgresScheduleFixer
             TransactionalBackupTriggers = dbSchedule.TransactionalBackupTriggers,
             FullBackupTriggers = dbSchedule.FullBackupTriggers,
             Name = dbSchedule.Name,
-            Type = ScheduleType.Database
+            Type = ScheduleType.PostgresSchedule
         };
 
         await _scheduleService.EditDbSchedule(schedule, false, dbSchedule.ApiId, null, true);

@@ -21,22 +21,19 @@ namespace SynchDb.MultiDatabaseBackup.Impl
         public readonly Auth Authentication;
         public readonly Scope Scope;
 
-        public MultiDbTaskCRUDModel(AddMultiDbTaskAPIModel request, long filterId, IReadOnlyList<long> databaseBackupIds)
+        public MultiDbTaskCRUDModel(ServiceAddModel request, long filterId, IReadOnlyList<long> databaseBackupIds)
         {
             Name = request.Name;
             FilterId = filterId;
-            // Throws when the request schedule has no ScheduleId, since Value is read from a
-            // nullable.
-            ScheduleId = request.Schedule.ScheduleId.Value;
-            Encryption = request.Encryption;
+            ScheduleId = request.ScheduleId;
+            Encryption = request.Encrypted;
             PackageCompression = request.PackagesCompression;
-            MaxIncrementalBackups = request.MaxIncrementalBackups;
             // Database ids come from the caller, not from the request.
             DatabasebackupIds = databaseBackupIds;
             // Server, authentication and scope are copied into new objects; a null section in the
             // request throws here.
             Server = CreateFromAPIServer(request.Server);
-            Authentication = CreateFromAPIAuth(request.Authentication);
+            Authentication = new Auth { Type = request.AuthenticationType };
             Scope = CreateFromAPIScope(request.Scope);
 
         }
@@ -46,11 +43,11 @@ namespace SynchDb.MultiDatabaseBackup.Impl
             return new Scope()
             {
                 Type = requestScope.Type,
-                AutomaticallyAddNewDatabases = requestScope.AutomaticallyAddNewDatabases
+                AutomaticallyAddNewDatabases = requestScope.AutomaticallyAddNewDatabases == true
             };
         }
 
-        private Server CreateFromAPIServer(ServerAPIModel server)
+        private Server CreateFromAPIServer(ServerInfo server)
         {
             return new Server()
             {
