@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using BackupManagement.SourceAccess;
+using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using System.Threading;
 using System.Threading.Tasks;
 using CoreStructure.HighLevelLogic.Schedules;
@@ -49,6 +52,9 @@ namespace Tests.Db
             container.RegisterType<IWindowsScheduleManager, WindowsScheduleManager>();
             container.RegisterType<IScheduleNamingService, ScheduleNamingService>();
             container.ConfigureDataAccessLayer();
+            // As the security components register the credentials store, with a key of the test's own.
+            container.RegisterInstance<ICredentialStoreEncryptionConfiguration>(new CredentialStoreEncryptionConfiguration(new byte[8], Enumerable.Range(1, 24).Select(i => (byte)i).ToArray()));
+            container.RegisterSingleton<ICredentialsStore, CredentialsStore>();
             return container;
         }
 

@@ -6,6 +6,7 @@ using ApiControllers;
 using ApiControllers.Requests;
 using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
+using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.TaskScheduler.Enums;
 using Schedules.AppTriggers;
@@ -131,6 +132,25 @@ namespace Tests.Db
             var again = await repository.AddNewTask(new BackupTasks { DatabaseName = "Sales", Server = "SQL01", IbardPath = "/Sales", TempPath = "Sales", LoginAuthorization = "W", ScheduleId = scheduleId });
             Assert.NotEqual(task.Id, again.Id);
             Assert.Single(await repository.GetServerTasks("SQL01"));
+        }
+
+        [Fact]
+        public void Credentials_AreStoredEncrypted_AndReadBackByTheNextSession()
+        {
+            var store = _container.Resolve<ICredentialsStore>();
+            var sa = store.SaveCredential(new OrdinaryCredentials("sa", "Secret#1"));
+            var backup = store.SaveCredential(new OrdinaryCredentials("backup", "Secret#2"));
+            store.SaveCredential(new OrdinaryCredentials("sa", "Secret#3"), sa);
+            store.DeleteCredentials(backup);
+
+            using (var nextSession = _db.Container())
+            {
+                var stored = nextSession.Resolve<SynchDb.DomainReposities.SecretCredentials.ICredentialsRepository>().GetAllCredentials(Options());
+                Assert.DoesNotContain("Secret#3", System.Text.Encoding.UTF8.GetString(Assert.Single(stored).Credentials));
+                var read = nextSession.Resolve<ICredentialsStore>().TryFindCredentials(sa);
+                Assert.Equal(new OrdinaryCredentials("sa", "Secret#3"), read);
+                Assert.Null(nextSession.Resolve<ICredentialsStore>().TryFindCredentials(backup));
+            }
         }
 
         [Fact]

@@ -289,9 +289,11 @@ namespace SynchDb.Helpers
             var parentDirectory = _foldersRepository.GetFolderWithoutFiles(path, dbOptions);
             PathsHelper.ThrowNotFoundForPathIfIsNull(parentDirectory, ElementNotFoundException.DBTable.Directories, path);
 
-            while(parentDirectory.Parent != null)
+            // The folder is read without its parent, so each parent is read by its id.
+            var context = GetContext(dbOptions);
+            while(parentDirectory.ParentId != null)
             {
-                parentDirectory = parentDirectory.Parent;
+                parentDirectory = parentDirectory.Parent ?? context.Directories.Find(parentDirectory.ParentId);
             }
 
             return GetRootNodeWithExceptionThrowing(((ISynchronizedElement)parentDirectory).LocalPath, dbOptions);
