@@ -12,7 +12,7 @@ namespace Tests.Sync
 {
     public class TransferGroupTests
     {
-        private class UserContext : ILoggedUserContext
+        internal class UserContext : ILoggedUserContext
         {
             public string LoggedUserDirectory { get; set; }
             public string DatabaseDumpTemporaryDir => null;
