@@ -19,7 +19,11 @@ using Synchronization.ObserversCommon.Enums;
 using Synchronization.ObserversCommon.Helpers;
 using Synchronization.ObserversCommon.Models;
 using Synchronization.ObserversCommon.SynchronizationRequests;
+using Synchronization.ObserversCommon;
+using Synchronization.Interfaces;
 using Synchronization.Services;
+using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;
+using TransferGroupsComponents;
 using Synchronization.Services.Validators;
 using Xunit;
 
@@ -101,6 +105,39 @@ namespace Tests.Sync
             Assert.Equal(1, failing.Runs);
             Assert.Equal(SynchronizationRequestState.Unbinded, failing.State);
             Assert.Equal(new ISynchronizationRequest[] { failing }, root.SynchronizationRequests);
+        }
+
+        [Fact]
+        public void EveryFiftiethBackupOfARoot_QueuesAFullActiveSearch_OtherwiseItCountsOn()
+        {
+            ISynchronizationRoot node = null;
+            var db = new Fake<ISynchronizationDatabase>((m, a) => m == "FindParentRootNode" ? node : null);
+            var collection = new ObservedRootCollection<ObservedRoot>();
+            var factory = new SynchronizationObjectFactory(db.Object, collection, new Fake<CoreStructure.IDbOptionsProvider>().Object);
+            // The helper is made by the synchronization manager only; here as the manager makes it.
+            factory.ObserverHelper = (ObserverHelper)Activator.CreateInstance(typeof(ObserverHelper), BindingFlags.Instance | BindingFlags.NonPublic, null,
+                new object[] { db.Object, new Fake<ITransferTasksManager>().Object, new Fake<ITransferTasksFactory>().Object,
+                    new Fake<ISynchronizationDatabaseHandlesManager>().Object, collection, new Fake<IUploadTasksStatistics>().Object,
+                    factory, new TransferGroupTests.UserContext(), null, null, null, null, null, null, LogManager.CreateNullLogger() }, null);
+            var requests = new Fake<ISynchronizationRequestProcessor>();
+            var flow = new SynchronizationFlowProcessor(LogManager.CreateNullLogger(), db.Object, requests.Object);
+            ObservedRoot Backup(long counter, bool twoWay)
+            {
+                node = new Fake<ISynchronizationRoot>((m, a) => m == "get_BackupCounter" ? counter : m == "get_TwoWaySync" ? (object)twoWay
+                    : m == "get_LocalPath" ? P("") : null).Object;
+                var root = factory.CreateObservedRoot(P(""), SynchronizationType.OneWay);
+                Assert.True(root.Update());
+                flow.ProcessActiveSynchronizationRequests(P(""), root, null, null, null, factory);
+                return root;
+            }
+
+            Assert.Empty(Backup(48, false).SynchronizationRequests);
+            Assert.IsType<ActiveSynchronizationRequest>(Backup(50, false).SynchronizationRequests.Single());
+            Assert.Empty(Backup(7, true).SynchronizationRequests);
+
+            Assert.Equal(new long[] { 49, 0, 7 }, db.CallsOf("UpdateBackupCounter").Select(a => (long)a[1]));
+            Assert.Equal(3, requests.CallsOf("SatisfyRequests").Count());
+            Assert.Equal(true, db.CallsOf("UpdateActiveSyncFlag").Single()[1]);
         }
 
         private static ISynchronizedFile File(string name, long? id, LastTransferStatus status) =>
