@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
+using ApiControllers;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.HighLevelLogic.Schedules;
 using CoreStructure.MultiBackupTask.State;
@@ -63,6 +65,24 @@ namespace CoreStructure
             Outcome = outcome;
             IsOutcomeStatusSet = true;
             StateChanged(new FileBackupFinishedForceSetItemOutcome(transferGroupId, outcome));
+        }
+
+        /// <summary>
+        /// Finishes a run that sent no file. Its items may hold no outcome yet, so the run's status
+        /// is the worst outcome of its roots' transfer groups; a cancelled group counts as an error.
+        /// </summary>
+        public Status SetStatusFinishedNoFilesTransferred(IEnumerable<ITransferGroup> transferGroups)
+        {
+            lock (_locker)
+            {
+                var outcomes = transferGroups.Select(group => group.Outcome).ToList();
+                var status = outcomes.Any(x => x == TransferGroupOutcome.Error || x == TransferGroupOutcome.Cancelled)
+                    ? Status.StatusOutcome.Error
+                    : outcomes.Contains(TransferGroupOutcome.Warning) ? Status.StatusOutcome.Warning : Status.StatusOutcome.Success;
+                _actualStatus = Status.CompletedStatus(status);
+                SendMajorUpdate(null, Items);
+                return _actualStatus;
+            }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ApiControllers;
 using BaseStructures;
 using CoreStructure;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
@@ -19,22 +20,26 @@ namespace Tests.Sync
 {
     public class FileBackupRunTests
     {
-        [Fact]
-        public void ARootsBackupRun_GetsOneFilesTransferGroup_TheMonitorFindsByTheRoot()
+        private static FileStateMonitor Monitor(ISynchronizationDatabase db, FileBackupMonitorProvider monitors)
         {
-            var db = new Fake<ISynchronizationDatabase>().Object;
             var root = new Fake<ISynchronizationRoot>((m, a) => m == "get_RemoteId" ? 7L
                 : m == "get_LocalPath" ? new MountedLocalPath("/data") : null).Object;
-            var monitors = new FileBackupMonitorProvider(null);
-            var options = new Fake<IDbOptionsProvider>().Object;
-            var monitor = new FileStateMonitorInitializer(db, options,
+            return new FileStateMonitorInitializer(db, new Fake<IDbOptionsProvider>().Object,
                     new Fake<INonBlockindMessageDispatcher>().Object, new Fake<IKafkaSender>().Object,
                     new Fake<IScheduleService>().Object, monitors, LogManager.CreateNullLogger())
                 .InitialiseMonitor(7, Guid.NewGuid().ToString(), null,
                     new List<SynchronizationRootWithUploadTasks> { new SynchronizationRootWithUploadTasks { SynchronizationRoot = root } },
                     Guid.NewGuid().ToString());
+        }
+
+        [Fact]
+        public void ARootsBackupRun_GetsOneFilesTransferGroup_TheMonitorFindsByTheRoot()
+        {
+            var db = new Fake<ISynchronizationDatabase>().Object;
+            var monitors = new FileBackupMonitorProvider(null);
+            var monitor = Monitor(db, monitors);
             var statistics = new TransferTaskManagerStatistics(new TransferGroupTests.UserContext(), null, null, db, null,
-                LogManager.CreateNullLogger(), options);
+                LogManager.CreateNullLogger(), new Fake<IDbOptionsProvider>().Object);
             statistics.Start();
             var initializer = new TransferGroupInitializer(new TransferGroupFactory(statistics), db, new TransferGroupTests.UserContext());
 
@@ -48,6 +53,20 @@ namespace Tests.Sync
             Assert.True(monitor.TryGetTransferGroupId(7, out var groupId));
             Assert.Equal(group.TransferGroupId, groupId);
             Assert.False(monitor.TryGetTransferGroupId(8, out _));
+        }
+
+        [Fact]
+        public void ARunThatSentNoFile_FinishesWithItsGroupsWorstOutcome()
+        {
+            var monitor = Monitor(new Fake<ISynchronizationDatabase>().Object, new FileBackupMonitorProvider(null));
+            ITransferGroup Group(TransferGroupOutcome outcome) => new Fake<ITransferGroup>((m, a) => m == "get_Outcome" ? (object)outcome : null).Object;
+
+            Assert.Equal(Status.StatusOutcome.Success, monitor.SetStatusFinishedNoFilesTransferred(new ITransferGroup[0]).Outcome);
+            Assert.Equal(Status.StatusOutcome.Warning, monitor.SetStatusFinishedNoFilesTransferred(
+                new[] { Group(TransferGroupOutcome.Success), Group(TransferGroupOutcome.Warning) }).Outcome);
+            var status = monitor.SetStatusFinishedNoFilesTransferred(new[] { Group(TransferGroupOutcome.Warning), Group(TransferGroupOutcome.Cancelled) });
+            Assert.Equal(Status.StatusOutcome.Error, status.Outcome);
+            Assert.Equal(Status.StatusType.Completed, status.Type);
         }
     }
 }
