@@ -76,7 +76,7 @@ namespace Tests.Rsync
         {
             var folder = Path.Combine(Path.GetTempPath(), "rsync-session-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            var trusted = TrustStandInCertificateAuthority();
+            TrustStandInCertificateAuthority();
             try
             {
                 using (var server = new FileTransferServerStandIn(new X509Certificate2(Data("standin.pfx"), "standin")))
@@ -92,7 +92,6 @@ namespace Tests.Rsync
             }
             finally
             {
-                File.Delete(trusted);
                 Directory.Delete(folder, true);
             }
         }
@@ -100,16 +99,20 @@ namespace Tests.Rsync
         static string Data(string name, [CallerFilePath] string here = "") => Path.Combine(Path.GetDirectoryName(here), name);
 
         /// <summary>
-        /// Mono checks server certificates against the hashed folder of its user store; the stand-in's
-        /// authority is trusted only while the test runs.
+        /// Mono checks server certificates against the hashed folder of its user store. The stand-in's
+        /// authority is put there once and left, as test runs in other processes read it at the same
+        /// time; it is written beside and renamed into place, so no run reads it half written.
         /// </summary>
-        static string TrustStandInCertificateAuthority()
+        static void TrustStandInCertificateAuthority()
         {
             var trust = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "new-certs", "Trust");
             Directory.CreateDirectory(trust);
             var trusted = Path.Combine(trust, "7af8d522.0");
-            File.Copy(Data("standin-ca.crt"), trusted, true);
-            return trusted;
+            if (File.Exists(trusted)) return;
+            var written = trusted + "." + Guid.NewGuid().ToString("N");
+            File.Copy(Data("standin-ca.crt"), written);
+            try { File.Move(written, trusted); }
+            catch (IOException) { File.Delete(written); }
         }
 
         static LoggedServiceAddresses Addresses(string rsync)
