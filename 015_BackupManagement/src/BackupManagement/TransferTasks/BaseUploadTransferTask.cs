@@ -699,9 +699,10 @@ namespace BackupManagement.TransferTasks
         {
             if (success)
             {
-                // On success the existing status flags are kept, except WaitingToUpload and
-                // WaitingToRecursiveUpload, which are cleared because this transfer has now handled the element.
-                SynchronizationDatabase.UpdateTransferStatus(TransferType, Size, LocalPath, (LastTransferStatus)(existingElement.LastTransferStatus & ~LastTransferStatus.WaitingToUpload & ~LastTransferStatus.WaitingToRecursiveUpload), LastModificationTime, true, Hashsum, action?.Id, null);
+                // On success the existing status flags are kept, except
+                // OnlyMetadataUpdatedWaitingForNotAttemptedFileStatus and DirNeedsContentRefresh,
+                // which are cleared because this transfer has now handled the element.
+                SynchronizationDatabase.UpdateTransferStatus(TransferType, Size, LocalPath, (LastTransferStatus)(existingElement.LastTransferStatus & ~LastTransferStatus.OnlyMetadataUpdatedWaitingForNotAttemptedFileStatus & ~LastTransferStatus.DirNeedsContentRefresh), LastModificationTime, true, Hashsum, action?.Id, null);
 
                 if (Nonce != null && localElement.Status == LocalElementStatus.LocalFile)
                     SynchronizationDatabase.UpdateEncryptionNonce(LocalPath, Nonce);
@@ -711,9 +712,9 @@ namespace BackupManagement.TransferTasks
                 // A failed transfer stores DateTime.MinValue as the modification date rather than
                 // the file's real time.
                 SynchronizationDatabase.UpdateModificationDate(LocalPath, DateTime.MinValue, dbLock);
-                // On failure, an Initial status stays Initial. Any other status keeps only the
+                // On failure, an Unchecked status stays Unchecked. Any other status keeps only the
                 // flag with value 1 and drops every other flag.
-                LastTransferStatus lts = existingElement.LastTransferStatus == LastTransferStatus.Initial ? LastTransferStatus.Initial : (LastTransferStatus)(existingElement.LastTransferStatus & (LastTransferStatus)1);
+                LastTransferStatus lts = existingElement.LastTransferStatus == LastTransferStatus.Unchecked ? LastTransferStatus.Unchecked : (LastTransferStatus)(existingElement.LastTransferStatus & (LastTransferStatus)1);
                 SynchronizationDatabase.UpdateTransferStatus(LocalPath, lts, dbLock);
             }
         }
@@ -729,9 +730,9 @@ namespace BackupManagement.TransferTasks
             }
             else
             {
-                // A new element that failed is stored as Initial, with DateTime.MinValue as its
+                // A new element that failed is stored as Unchecked, with DateTime.MinValue as its
                 // date and 0 as its remote id.
-                SynchronizationDatabase.AddToSynchronizationAsNonRoot(LocalPath, _localElement.Status, LastTransferStatus.Initial, DateTime.MinValue, 0, dbLock);
+                SynchronizationDatabase.AddToSynchronizationAsNonRoot(LocalPath, _localElement.Status, LastTransferStatus.Unchecked, DateTime.MinValue, 0, dbLock);
             }
         }
 

@@ -108,8 +108,8 @@ namespace BackupManagement.TransferTasks
                 // Both transmitted flags are cleared while all other flags are kept.
                 _synchronizationDatabase.UpdateTransferStatus(this.LocalPath, 
                     synchronizedElement.LastTransferStatus
-                    & ~LastTransferStatus.WaitingToVerifyForDownload
-                    & ~LastTransferStatus.WaitingToDownload,
+                    & ~LastTransferStatus.TransmittedToServer
+                    & ~LastTransferStatus.TransmittedToClient,
                     null, null);
             }
             else
