@@ -57,6 +57,30 @@ namespace Tests.Transfer
         }
 
         [Fact]
+        public void AFileChangedSinceItsBackup_IsOverwrittenUnderItsRemoteId()
+        {
+            Tests.Rsync.SessionTransferTests.Run((server, connector, actions, folder, context) =>
+            {
+                var engine = new Engine(connector, actions, context);
+                var file = Path.Combine(folder, "report.bin");
+                var content = new byte[70000];
+                new Random(4).NextBytes(content);
+                var first = engine.Upload(file, content, engine.Manager.GetUploadToken());
+                engine.Manager.AddToQueue(first);
+                Assert.Equal(TransferStatus.Completed, Ended(first));
+                engine.KnownRemoteId = ((BackupManagement.TransferTasks.BaseUploadTransferTask)first).RemoteFileId;
+
+                Array.Copy(new byte[3000], 0, content, 30000, 3000);
+                var second = engine.Upload(file, content, engine.Manager.GetUploadToken());
+                engine.Manager.AddToQueue(second);
+                Assert.Equal(TransferStatus.Completed, Ended(second));
+
+                Assert.Equal(engine.KnownRemoteId, ((BackupManagement.TransferTasks.BaseUploadTransferTask)second).RemoteFileId);
+                Assert.Equal(content, server.StoredFile(engine.KnownRemoteId.Value));
+            });
+        }
+
+        [Fact]
         public void MissingFiles_StopTheirTasksWithNothingLeft_AndAnUploadWithAnInvalidatedTokenIsRefused()
         {
             Tests.Rsync.SessionTransferTests.Run((server, connector, actions, folder, context) =>
@@ -96,7 +120,7 @@ namespace Tests.Transfer
         /// <summary>
         /// The transfer tasks manager and factory, joined as the program's registrations join them,
         /// over the source connection that the source access manager gives a local folder; the synchronization database knows every file
-        /// as not yet uploaded, under a folder of remote id 1.
+        /// under a folder of remote id 1, with the remote id it is given.
         /// </summary>
         class Engine
         {
@@ -106,12 +130,16 @@ namespace Tests.Transfer
             public readonly SimpleTokenRepository Tokens = new SimpleTokenRepository();
             public readonly TransferTasksManager Manager;
             public readonly ITransferGroup Group;
+            /// <summary>
+            /// The remote id that the synchronization database holds for a file, once it was uploaded.
+            /// </summary>
+            public long? KnownRemoteId;
 
             public Engine(IRSyncConnector connector, RemoteActionsFactory actions, ILoggedUserContext context)
             {
                 var database = Double<ISynchronizationDatabase>.With(new Dictionary<string, Func<object[], object>>
                 {
-                    ["GetElementData"] = _ => new IbardFile { Parent = new IbardDirectory { DatabaseId = 1 } }
+                    ["GetElementData"] = _ => new IbardFile { DatabaseId = KnownRemoteId, Parent = new IbardDirectory { DatabaseId = 1 } }
                 });
                 var statistics = new TransferTaskManagerStatistics(context, connector, actions, database, null, _logger, null);
                 statistics.Start();

@@ -1,7 +1,7 @@
 // Stand-in for the product's cloud file transfer server, a server that commands other machines and is not
 // rebuilt here. It listens on loopback over TLS, speaks the package protocol of 048_RSyncLib, keeps the files
-// sent to it in memory and sends them back: a session id, adding a file, the two-way update (delta download),
-// and the closing OK. The rsync address of the servers addressing (AddressName.Rs) points at it.
+// sent to it in memory and sends them back: a session id, adding a file, overwriting one (a delta upload
+// against the stored version), the two-way update (delta download), and the closing OK. The rsync address of the servers addressing (AddressName.Rs) points at it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,8 +16,10 @@ using System.Threading;
 using Helpers;
 using RSyncLib;
 using RSyncLib.Actions;
+using RSyncLib.Checksums;
 using RSyncLib.DataPackages;
 using RSyncLib.DataPackages.InitTaskPackages;
+using RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.OverwriteFilePackages;
 using RSyncLib.Exceptions;
 
 namespace Stubs.Rsync
@@ -89,7 +91,13 @@ namespace Stubs.Rsync
                             case PackageTypes.OperationSuccessfulPackage:
                                 return;
                             case PackageTypes.AddFilePackageV7:
-                                ReceiveFile(stream, new AddFilePackageV7(package));
+                                var fileId = Interlocked.Increment(ref _lastFileId);
+                                stream.SendPackage(new NumberValuePackage(fileId));
+                                ReceiveFile(stream, fileId, new AddFilePackageV7(package).FileSize);
+                                break;
+                            case PackageTypes.OverwriteFilePackageV6:
+                                var overwrite = new OverwriteFilePackageV6(package);
+                                ReceiveFile(stream, overwrite.FileId, overwrite.FileSize);
                                 break;
                             case PackageTypes.UpdatePackage:
                                 SendFile(stream, new UpdatePackage(package).FileId);
@@ -107,24 +115,36 @@ namespace Stubs.Rsync
         }
 
         /// <summary>
-        /// A new file has no old version here, so no checksums are offered and the client sends all of
-        /// its data; the hash it sends last must match the data received.
+        /// The checksums of the stored version's whole blocks are offered (none for a new file); the
+        /// client copies the blocks that match and sends the rest, and the hash it sends last must
+        /// match the data received.
         /// </summary>
-        private void ReceiveFile(PackageOrientedStream stream, AddFilePackageV7 request)
+        private void ReceiveFile(PackageOrientedStream stream, long fileId, long fileSize)
         {
-            var fileId = Interlocked.Increment(ref _lastFileId);
-            stream.SendPackage(new NumberValuePackage(fileId));
+            var old = StoredFile(fileId) ?? new byte[0];
             var data = new MemoryStream();
-            if (request.FileSize > 0)
+            if (fileSize > 0)
             {
                 stream.SendPackage(new NumberValuePackage(0));
                 stream.SendOk();
                 stream.SendPackage(new NumberValuePackage(BlockSize));
-                stream.SendPackage(new NumberValuePackage(0));
+                var checksums = new List<HashData>();
+                using (var strong = new StrongHash())
+                    for (var block = 0; block < old.Length / BlockSize; block++)
+                        checksums.Add(new HashData(block, WeakHash.ComputeHash(old, block * BlockSize, BlockSize), strong.ComputeHash(old, block * BlockSize, BlockSize)));
+                stream.SendPackage(new NumberValuePackage(checksums.Count));
+                for (var sent = 0; sent < checksums.Count; sent += 1000)
+                    stream.SendPackage(new ChecksumsListPackage(checksums.GetRange(sent, Math.Min(1000, checksums.Count - sent))));
                 while (true)
                 {
                     var package = stream.ReadPackage();
-                    if (package.PackageType == (ushort)PackageTypes.WriteFileChunkPackage)
+                    if (package.PackageType == (ushort)PackageTypes.CopyFileChunkPackage)
+                    {
+                        var copy = new CopyFileChunkPackage(package);
+                        data.Write(old, (int)(copy.FirstBlockIndex * BlockSize), (int)((copy.LastBlockIndex + 1 - copy.FirstBlockIndex) * BlockSize));
+                        stream.SendOk();
+                    }
+                    else if (package.PackageType == (ushort)PackageTypes.WriteFileChunkPackage)
                     {
                         var chunk = new WriteFileChunkPackage(package).Data;
                         data.Write(chunk, 0, chunk.Length);
