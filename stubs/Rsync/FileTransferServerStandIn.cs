@@ -96,7 +96,9 @@ namespace Stubs.Rsync
                                 ReceiveFile(stream, fileId, new AddFilePackageV7(package).FileSize);
                                 break;
                             case PackageTypes.OverwriteFilePackageV6:
-                                var overwrite = new OverwriteFilePackageV6(package);
+                            case PackageTypes.OverwriteFilePackageV7:
+                                OverwriteFilePackage overwrite = package.PackageType == (ushort)PackageTypes.OverwriteFilePackageV6
+                                    ? (OverwriteFilePackage)new OverwriteFilePackageV6(package) : new OverwriteFilePackageV7(package);
                                 ReceiveFile(stream, overwrite.FileId, overwrite.FileSize);
                                 break;
                             case PackageTypes.UpdatePackage:
