@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using BackupManagement;
 using BackupManagement.SourceAccess;
@@ -27,6 +24,7 @@ using CoreStructure.RemoteCommunication.Rsync;
 using Helpers;
 using SynchDb.Models;
 using TransferGroupsComponents;
+using Tests.Sync;
 using Xunit;
 
 namespace Tests.Transfer
@@ -137,16 +135,14 @@ namespace Tests.Transfer
 
             public Engine(IRSyncConnector connector, RemoteActionsFactory actions, ILoggedUserContext context)
             {
-                var database = Double<ISynchronizationDatabase>.With(new Dictionary<string, Func<object[], object>>
-                {
-                    ["GetElementData"] = _ => new IbardFile { DatabaseId = KnownRemoteId, Parent = new IbardDirectory { DatabaseId = 1 } }
-                });
+                var database = new Fake<ISynchronizationDatabase>((method, args) =>
+                    method == "GetElementData" ? new IbardFile { DatabaseId = KnownRemoteId, Parent = new IbardDirectory { DatabaseId = 1 } } : null).Object;
                 var statistics = new TransferTaskManagerStatistics(context, connector, actions, database, null, _logger, null);
                 statistics.Start();
                 Manager = new TransferTasksManager(context, new ProfileConfiguration(), connector, statistics, Tokens, new SessionCountDeterminer(1, 1), _logger);
-                _factory = new TransferTasksFactory(Double<ISimplifiedUserQueriesFacade>.With(), new RsyncConnectionChecker(connector),
-                    database, Double<ISynchronizationDatabaseHandlesManager>.With(), actions, statistics, context, null, Manager);
-                _factory.Initialize(Double<ISynchronizationManager>.With());
+                _factory = new TransferTasksFactory(new Fake<ISimplifiedUserQueriesFacade>().Object, new RsyncConnectionChecker(connector),
+                    database, new Fake<ISynchronizationDatabaseHandlesManager>().Object, actions, statistics, context, null, Manager);
+                _factory.Initialize(new Fake<ISynchronizationManager>().Object);
                 _source = new SourceAccessManager(context, null, new ProfileConfiguration(), new FileSystemInfoCache(), null, _logger)
                     .CreateConnection(IBardLocalPath.Wrap(Path.GetTempPath(), _logger));
                 Group = statistics.CreateTransferGroup(_source, TransferGroupType.Undefined);
@@ -166,31 +162,8 @@ namespace Tests.Transfer
                 _factory.CreateUpdateTask(IBardLocalPath.Wrap(file, _logger), new RemoteElementInformation
                     {
                         RemoteId = remoteId, RemoteStatus = RemoteElementType.File, Size = size, Attributes = FileAttributes.Normal
-                    }, Double<ISynchronizationRoot>.With(), Group,
+                    }, new Fake<ISynchronizationRoot>().Object, Group,
                     new ConstDownloadOverwriteDecisionProvider(ApproachToLocalFileOnDownload.Overwrite, ApproachToLocalFileOnDownload.KeepBoth), TransferAction.New, 0);
-        }
-
-        /// <summary>
-        /// Answers an interface's calls from the given answers by method name, and any other call with
-        /// the default of its return type.
-        /// </summary>
-        class Double<T> : RealProxy
-        {
-            readonly Dictionary<string, Func<object[], object>> _answers;
-
-            Double(Dictionary<string, Func<object[], object>> answers) : base(typeof(T)) => _answers = answers;
-
-            public static T With(Dictionary<string, Func<object[], object>> answers = null) =>
-                (T)new Double<T>(answers ?? new Dictionary<string, Func<object[], object>>()).GetTransparentProxy();
-
-            public override IMessage Invoke(IMessage message)
-            {
-                var call = (IMethodCallMessage)message;
-                var returnType = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
-                var result = _answers.TryGetValue(call.MethodName, out var answer) ? answer(call.Args)
-                    : returnType.IsValueType && returnType != typeof(void) ? Activator.CreateInstance(returnType) : null;
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
         }
     }
 }
