@@ -52,6 +52,9 @@ using SynchDb.Models;
 using WebSocketCommunication.Dispatchers;
 using DbmsType = CoreStructure.ApiContracts.ApiRequests.MultiDbTask.DbmsType;
 using Interfaces = CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
+using UpdateMultiDbTaskAPIModel = ApiControllers.UpdateMultiDbTaskAPIModel;
+using IServiceLevelLockManager = CoreStructure.MultiDatabaseBackup.IServiceLevelLockManager;
+using Credentials = CoreStructure.FunctionalSubsystems.CredentialsStore.Credentials;
 
 namespace MSSqlServerBackup
 {

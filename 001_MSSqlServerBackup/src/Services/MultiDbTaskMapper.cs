@@ -7,7 +7,7 @@ using SynchDb.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UpdateMultiDbTaskAPIModel = CoreStructure.ApiContracts.ApiRequests.MultiDbTask.UpdateMultiDbTaskAPIModel;
+using UpdateMultiDbTaskAPIModel = ApiControllers.UpdateMultiDbTaskAPIModel;
 
 namespace MSSqlServerBackup.Services;
 

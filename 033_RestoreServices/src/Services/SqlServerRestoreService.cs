@@ -69,7 +69,7 @@ namespace RestoreServices.Services
                         await DoDifferentialRestore(restoreRequest.ServerConnectionInfo, restoreRequest.FullDumpDetails, restoreRequest.DifferentialDumpDetails, restoreRequest.DbName, cancellationToken);
                     }
                     break;
-                case DBBackupType.TLog:
+                case DBBackupType.TransactionLog:
                     if (restoreRequest.FullDumpDetails != null && restoreRequest.TransactionLogDumpsDetails != null)
                     {
                         _logger.Info("{message} {dbName}", "Transaction log restore MsSql Db process started", restoreRequest.DbName);
@@ -87,7 +87,7 @@ namespace RestoreServices.Services
             
             // Only transaction-log restores record the log position reached. When the server name
             // without the domain is null, the full server name is used.
-            if (restoreRequest.BackupType == DBBackupType.TLog)
+            if (restoreRequest.BackupType == DBBackupType.TransactionLog)
                 _multiDbTaskRepository.SetForceFullBackup(restoreRequest.TaskId, restoreRequest.DbName, restoreRequest.ServerConnectionInfo.SelectedServerWithoutDomain ?? restoreRequest.ServerConnectionInfo.SelectedServer, true, lastLsnTransactionLogBackup);
         }
 

@@ -7,6 +7,7 @@ using CoreStructure.TaskScheduler;
 using SynchDb.DomainReposities.DatabaseBackup;
 using SynchDb.DomainReposities.Schedules;
 using SynchDb.Models.NewSchedules;
+using TriggerType = SynchDb.Models.NewSchedules.TriggerType;
 using Unity;
 
 namespace MSSqlServerBackup.MultiDatabaseBackup.Impl;
@@ -65,16 +66,16 @@ public class MultiDatabaseTaskScheduleAssociationManager : IMultiDatabaseTaskSch
         var triggerType = _schedulesFacade.GetTriggerTypeByLocalId(triggerId, _netNtOp.CreateOptions());
         switch (triggerType)
         {
-            case TriggerType.NoTrigger:
-                return DBBackupOptions.DBBackupType.TransactionLogBackup;
-            case TriggerType.OnceDaily:
-                return DBBackupOptions.DBBackupType.FullDatabaseBackup;
-            case TriggerType.MultipleDaily:
-                return DBBackupOptions.DBBackupType.DifferentialBackup;
-            case TriggerType.AfterCompletionOfAnotherTask:
-                return DBBackupOptions.DBBackupType.ForeignTaskFullDatabaseBackup;
+            case TriggerType.TransactionLog:
+                return DBBackupOptions.DBBackupType.TransactionLog;
+            case TriggerType.Full:
+                return DBBackupOptions.DBBackupType.Full;
+            case TriggerType.Incremental:
+                return DBBackupOptions.DBBackupType.Differential;
+            case TriggerType.Alternating:
+                return DBBackupOptions.DBBackupType.Alternate;
             default:
-                throw new ArgumentException(nameof(triggerId));
+                throw new System.ArgumentException(nameof(triggerId));
         }
     }
 }
