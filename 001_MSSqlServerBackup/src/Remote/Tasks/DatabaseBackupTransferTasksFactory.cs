@@ -1,3 +1,4 @@
+using CoreStructure.RemoteCommunication;
 using Helpers;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.HighLevel;
