@@ -2,7 +2,9 @@ using System;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
+using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.MultiDatabaseBackup.Models;
+using RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed;
 using CoreStructure.PostgreSQLBackup.Exceptions;
 using Microsoft.SqlServer.Management.Smo;
 using MSSqlServerBackup;
@@ -98,6 +100,24 @@ namespace Tests.DbBackup
             Assert.Equal(IssueReason.PostgresDumpFilesMissing, Reason(new PostgresDumpFilesMissingException()));
             Assert.Equal(IssueReason.UnknownProblem, Reason(new PostgresUnknownDumpProcessException("pg_dump crashed")));
             Assert.Equal(IssueReason.UnknownProblem, Reason(new InvalidOperationException()));
+        }
+
+        [Fact]
+        public void BackupRun_OutcomeIsItsWorstEvent_AndAFullAccountIsSeen()
+        {
+            var state = new MSSqlServerBackup.Workflow.State.BackupProcessInformationState { BackupTaskRemoteId = 9 };
+            var writer = new MSSqlServerBackup.Workflow.State.BackupInformationWriterFactory().GetWriter(state);
+
+            writer.AddInformation(BackupEvent.DumpStarted);
+            Assert.Equal(SSNOutcome.Success, state.GetOutcome());
+            Assert.Equal(9, writer.AddWarning(BackupEvent.ForcingFullBackup).BackupTaskRemoteId);
+            Assert.Equal((SSNOutcome.Warning, 1), (state.GetOutcome(), state.SucceededWithWarningsTasks));
+            Assert.False(state.AccountOutOfSpace());
+
+            writer.AddGenericInformation(BackupEvent.ExceptionData, BackupEvent.OutOfAccountSpace, InformationType.Error);
+            writer.AddInformation(BackupEvent.OutOfAccountSpace);
+            Assert.Equal((SSNOutcome.Error, 1), (state.GetOutcome(), state.FailedTasks));
+            Assert.True(state.AccountOutOfSpace());
         }
 
         [Fact]
