@@ -175,7 +175,7 @@ namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
             // initializer after construction.
             return new DatabaseBackupTask(id, server, dbName, authType, login, password, scheduleId, remotePath, 
                                           localPath, lastBackupStartTime, lastBackupTime,
-                                          forceFullBackup, maxIncrementalBackups, remoteId, compression, encryption, credentialsId, lsn)
+                                          forceFullBackup, maxIncrementalBackups, remoteId, compression, encryption, credentialsId, 0, lsn)
             {
                 IncrementalBackupsAmountSinceLastFull = incrementalBackupAmount
             };
@@ -218,7 +218,7 @@ namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
             return new DatabaseBackupTask(id, server, dbName, authType, login, password, scheduleId, 
                                           remotePath, localPath, lastBackupStartTime,
                                           lastBackupTime,
-                                          forceFullBackup, maxIncrementalBackups, remoteId, compression, false, null, 0m)
+                                          forceFullBackup, maxIncrementalBackups, remoteId, compression, false, null, 0, 0m)
             {
                 IncrementalBackupsAmountSinceLastFull = incrementalBackupAmount
             };

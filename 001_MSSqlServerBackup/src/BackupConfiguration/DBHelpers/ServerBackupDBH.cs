@@ -199,22 +199,22 @@ namespace MSSqlServerBackup.BackupConfiguration.DBHelpers
         /// </summary>
         public static ServerBackupTask ReadSingleServerTask(SQLiteDataReader reader)
         {
-            var id = reader[attributes[DatabaseBackupAttribute.ID].Name].ConvertDBValue<long>();
-            var scheduleId = reader[attributes[DatabaseBackupAttribute.ScheduleID].Name].ConvertDBValue<long>();
-            var userLoginAuthorization = reader[attributes[DatabaseBackupAttribute.UserLoginAuthorization].Name].ConvertDBValue<bool>();
-            var serverName = reader[attributes[DatabaseBackupAttribute.Server].Name].ConvertDBValue<string>();
-            var login = reader[attributes[DatabaseBackupAttribute.Login].Name].ConvertDBValue<string>();
-            var password = reader[attributes[DatabaseBackupAttribute.Password].Name].ConvertDBValue<string>();
-            var targetPath = reader[attributes[DatabaseBackupAttribute.TargetPathOnIBard].Name].ConvertDBValue<string>();
+            var id = DbCommonTools.CommonDBHelpers.ConvertDBValue<long>(reader[attributes[DatabaseBackupAttribute.ID].Name]);
+            var scheduleId = DbCommonTools.CommonDBHelpers.ConvertDBValue<long>(reader[attributes[DatabaseBackupAttribute.ScheduleID].Name]);
+            var userLoginAuthorization = DbCommonTools.CommonDBHelpers.ConvertDBValue<bool>(reader[attributes[DatabaseBackupAttribute.UserLoginAuthorization].Name]);
+            var serverName = DbCommonTools.CommonDBHelpers.ConvertDBValue<string>(reader[attributes[DatabaseBackupAttribute.Server].Name]);
+            var login = DbCommonTools.CommonDBHelpers.ConvertDBValue<string>(reader[attributes[DatabaseBackupAttribute.Login].Name]);
+            var password = DbCommonTools.CommonDBHelpers.ConvertDBValue<string>(reader[attributes[DatabaseBackupAttribute.Password].Name]);
+            var targetPath = DbCommonTools.CommonDBHelpers.ConvertDBValue<string>(reader[attributes[DatabaseBackupAttribute.TargetPathOnIBard].Name]);
             // Stored as a signed integer and cast to uint; a negative stored value would wrap to a
             // large number.
-            var maxIncrementalBackupsAmount = (uint)reader[attributes[DatabaseBackupAttribute.MaxIncrementalBackupsAmount].Name].ConvertDBValue<long>();
+            var maxIncrementalBackupsAmount = (uint)DbCommonTools.CommonDBHelpers.ConvertDBValue<long>(reader[attributes[DatabaseBackupAttribute.MaxIncrementalBackupsAmount].Name]);
             var compression = ConversionHelper.LongToBool(long.Parse(reader[attributes[DatabaseBackupAttribute.Compression].Name].ToString()));
             var encryption = ConversionHelper.LongToBool(long.Parse(reader[attributes[DatabaseBackupAttribute.Encryption].Name].ToString()));
-            var autoAddDBs = reader[attributes[DatabaseBackupAttribute.AutoAddDBs].Name].ConvertDBValue<bool>();
-            var updateScheduleId = reader[attributes[DatabaseBackupAttribute.UpdateScheduleId].Name].ConvertDBValue<long>();
-            var updateFilterId = reader[attributes[DatabaseBackupAttribute.UpdateFilterId].Name].ConvertDBValue<long>();
-            var maxBackupsOnServer = (uint)reader[attributes[DatabaseBackupAttribute.MaxBackupsOnServer].Name].ConvertDBValue<long>();
+            var autoAddDBs = DbCommonTools.CommonDBHelpers.ConvertDBValue<bool>(reader[attributes[DatabaseBackupAttribute.AutoAddDBs].Name]);
+            var updateScheduleId = DbCommonTools.CommonDBHelpers.ConvertDBValue<long>(reader[attributes[DatabaseBackupAttribute.UpdateScheduleId].Name]);
+            var updateFilterId = DbCommonTools.CommonDBHelpers.ConvertDBValue<long>(reader[attributes[DatabaseBackupAttribute.UpdateFilterId].Name]);
+            var maxBackupsOnServer = (uint)DbCommonTools.CommonDBHelpers.ConvertDBValue<long>(reader[attributes[DatabaseBackupAttribute.MaxBackupsOnServer].Name]);
 
             AuthenticationType authenticationType = AuthenticationType.SqlServer;
             if (userLoginAuthorization)
