@@ -26,7 +26,7 @@ namespace Tests.DbBackup
 {
     public class PostgresBackupRestoreTests
     {
-        private class OneCredential : ICredentialsStore
+        internal class OneCredential : ICredentialsStore
         {
             public Credentials TryFindCredentials(int idx) => idx == 7
                 ? new OrdinaryCredentials(LoopbackPostgres.User, LoopbackPostgres.Password)
@@ -38,16 +38,17 @@ namespace Tests.DbBackup
             public void LoadAllCredentials() => throw new NotSupportedException();
         }
 
-        private class Files : IFileInfoProvider
+        internal class Files : IFileInfoProvider
         {
             public bool FileExists(string path) => File.Exists(path);
             public long GetFileSize(string path) => new FileInfo(path).Length;
         }
 
-        private class TransferGroup : ITransferInformation
+        internal class TransferGroup : ITransferInformation
         {
+            public readonly List<CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo> Sent = new List<CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo>();
             public TransferGroupDetailedStatus Status { get; set; }
-            public void SendTransferInfo(CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo transferInfo) { }
+            public void SendTransferInfo(CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo transferInfo) => Sent.Add(transferInfo);
         }
 
         private static readonly ILogger Logger = LogManager.CreateNullLogger();
@@ -61,15 +62,15 @@ namespace Tests.DbBackup
             },
             new PostgresExceptionMapper(), new PostgresServerInformationService(Logger), Logger);
 
-        private static PostgresBackupService Service(string toolsFolder) => new PostgresBackupService(new Files(), new OneCredential(),
+        internal static PostgresBackupService Service(string toolsFolder) => new PostgresBackupService(new Files(), new OneCredential(),
             new PostgresServerInformationService(Logger), Wrapper(toolsFolder), new FileNamesProvider());
 
-        private static DatabaseBackupTask Task(string database) => new DatabaseBackupTask
+        internal static DatabaseBackupTask Task(string database) => new DatabaseBackupTask
         {
             DatabaseName = database, Server = "loopback", CredentialsId = 7, TemporaryLocalPath = "pg"
         };
 
-        private static PostgresConfigApiModel Config(PostgresBackupFormat format) => new PostgresConfigApiModel
+        internal static PostgresConfigApiModel Config(PostgresBackupFormat format) => new PostgresConfigApiModel
         {
             Format = format, Encoding = PostgresBackupEncoding.UTF8, PostgresBackupScope = PostgresBackupScopeEnum.SchemaAndData
         };
