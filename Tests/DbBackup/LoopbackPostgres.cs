@@ -43,7 +43,24 @@ namespace Tests.DbBackup
             return name;
         }
 
-        public static void DropDatabase(string name) =>
-            Execute("postgres", $"DROP DATABASE IF EXISTS \"{name}\" WITH (FORCE)");
+        /// <summary>
+        /// An autovacuum worker still in the database makes FORCE fail for a role that may not end
+        /// it; the drop is tried again once the worker has left.
+        /// </summary>
+        public static void DropDatabase(string name)
+        {
+            for (var attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    Execute("postgres", $"DROP DATABASE IF EXISTS \"{name}\" WITH (FORCE)");
+                    return;
+                }
+                catch (PostgresException e) when (e.SqlState == "42501" && attempt < 20)
+                {
+                    System.Threading.Thread.Sleep(250);
+                }
+            }
+        }
     }
 }
