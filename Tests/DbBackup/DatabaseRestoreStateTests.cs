@@ -71,14 +71,14 @@ namespace Tests.DbBackup
         };
 
         [Fact]
-        public async Task Restore_StepsReportedUnderTheStepsNamesMoveTheActionsTheStateHandlerPrepared()
+        public async Task Restore_StepsMoveTheActionsTheStateHandlerPrepared()
         {
             var states = new RestoreProcessStateHandler(null, null);
             var messages = new Messages();
             var run = Guid.NewGuid();
             await states.AddNewDbProcess(PostgresRestore(), run, 77);
             var process = states.GetProcess(run);
-            Assert.Equal(new[] { ActionTypeEnum.CreateDatabase, ActionTypeEnum.FinalProgress, ActionTypeEnum.RecoveryDatabase, ActionTypeEnum.RunIntegrityCheck },
+            Assert.Equal(new[] { ActionTypeEnum.FullBackupDownload, ActionTypeEnum.FullBackupRestore, ActionTypeEnum.RecoveryDatabase, ActionTypeEnum.DatabaseVerification },
                 process.Actions.Select(a => a.Type.Name).ToArray());
             Assert.Equal(100, process.State.Progress.Max);
 
@@ -87,14 +87,14 @@ namespace Tests.DbBackup
                 RestoreGuid = run, ItemId = 5, ItemMax = 1, RestorePointId = 77, DbName = "crm"
             };
             progress.StartProcess();
-            progress.NewStep(ActionTypeEnum.DownloadBackupFull);
+            progress.NewStep(ActionTypeEnum.FullBackupDownload);
             Assert.Equal(RestoreStateType.Active, process.Actions[0].State.Status.Type);
             Assert.Equal(RestoreStateType.Active, process.State.Status.Type);
-            progress.SuccessfulCompletedStep(ActionTypeEnum.DownloadBackupFull);
+            progress.SuccessfulCompletedStep(ActionTypeEnum.FullBackupDownload);
             Assert.Equal(RestoreOutcome.Success, process.Actions[0].State.Status.Outcome);
 
-            progress.NewStep(ActionTypeEnum.RestoreDbFull);
-            progress.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, StateEvent.IssueReason.PostgresServerConnectionProblem);
+            progress.NewStep(ActionTypeEnum.FullBackupRestore);
+            progress.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore, StateEvent.IssueReason.PostgresServerConnectionProblem);
             var restore = process.Actions[1];
             Assert.Equal(RestoreOutcome.Error, restore.State.Status.Outcome);
             Assert.Equal(StateEvent.IssueReason.PostgresServerConnectionProblem, restore.State.Issues.Single().Reason);

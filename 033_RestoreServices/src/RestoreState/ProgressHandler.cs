@@ -75,15 +75,15 @@ namespace RestoreServices.RestoreState
             var action = _restoreProcessStateHandler.ProcessStates[RestoreGuid].Actions.FirstOrDefault(x => x.ItemId == ItemId && x.Type.Name == actionType);
             switch (actionType)
             {
-                case ActionTypeEnum.Full:
+                case ActionTypeEnum.FullBackupRestore:
                     item.FullSize = size;
 
                     break;
-                case ActionTypeEnum.Diff:
+                case ActionTypeEnum.DifferentialBackupRestore:
                     item.DiffSize = size;
 
                     break;
-                case ActionTypeEnum.Log:
+                case ActionTypeEnum.TransactionLogBackupRestore:
                     item.LogSize = size;
 
                     break;
@@ -114,37 +114,37 @@ namespace RestoreServices.RestoreState
         {
             // No sender is available here, so a placeholder object is passed;
             // RestoreProgressChanged does not use the sender.
-            RestoreProgressChanged(ActionTypeEnum.Full, new Object(), e);
+            RestoreProgressChanged(ActionTypeEnum.FullBackupRestore, new Object(), e);
         }
 
         public void RestoreFullProgressChanged(object sender, PercentCompleteEventArgs e)
         {
-            RestoreProgressChanged(ActionTypeEnum.Full, sender, e);
+            RestoreProgressChanged(ActionTypeEnum.FullBackupRestore, sender, e);
         }
 
         public void RestoreDiffProgressChanged(object sender, PercentCompleteEventArgs e)
         {
-            RestoreProgressChanged(ActionTypeEnum.Diff, sender, e);
+            RestoreProgressChanged(ActionTypeEnum.DifferentialBackupRestore, sender, e);
         }
 
         public void RestoreLogProgressChanged(object sender, PercentCompleteEventArgs e)
         {
-            RestoreProgressChanged(ActionTypeEnum.Log, sender, e);
+            RestoreProgressChanged(ActionTypeEnum.TransactionLogBackupRestore, sender, e);
         }
 
         public void DownloadFullProgressChanged(object sender, ProgressCompleteEventArgs e)
         {
-            DownloadProgressChanged(ActionTypeEnum.FullDownload, sender, e);
+            DownloadProgressChanged(ActionTypeEnum.FullBackupDownload, sender, e);
         }
 
         public void DownloadDiffProgressChanged(object sender, ProgressCompleteEventArgs e)
         {
-            DownloadProgressChanged(ActionTypeEnum.DiffDownload, sender, e);
+            DownloadProgressChanged(ActionTypeEnum.DifferentialBackupDownload, sender, e);
         }
 
         public void DownloadLogProgressChanged(object sender, ProgressCompleteEventArgs e)
         {
-            DownloadProgressChanged(ActionTypeEnum.LogDownload, sender, e);
+            DownloadProgressChanged(ActionTypeEnum.TransactionLogBackupDownload, sender, e);
         }
 
 
@@ -190,7 +190,7 @@ namespace RestoreServices.RestoreState
             var setActions = _restoreProcessStateHandler.ProcessStates[RestoreGuid].Actions.Where(x => x.ItemId == ItemId && x.Type.Name == actionType);
 
             // A file id only narrows the search for LogDownload; for other types it is ignored.
-            var restoreAction = actionType == ActionTypeEnum.LogDownload && fileId != null ?
+            var restoreAction = actionType == ActionTypeEnum.TransactionLogBackupDownload && fileId != null ?
                 setActions.FirstOrDefault(x => x.Type.Params.FileId == fileId.Value) :
                 setActions.FirstOrDefault();
 
@@ -281,7 +281,7 @@ namespace RestoreServices.RestoreState
 
             var processState = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State;
 
-            if (actionType == ActionTypeEnum.Restore)
+            if (actionType == ActionTypeEnum.RecoveryDatabase)
             {
                 processState.Status.Outcome = item.State.Status.Outcome;
                 // A finished restore adds the item's whole full size to overall progress, as if it
@@ -290,7 +290,7 @@ namespace RestoreServices.RestoreState
             }
 
             // Index is zero-based, so Index + 1 == ItemMax means this is the last item.
-            if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.Restore)
+            if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.RecoveryDatabase)
             {
                 processState.Status.Type = RestoreStateType.Completed;
                 processState.Status.Outcome = RestoreOutcome.Error;
@@ -365,13 +365,13 @@ namespace RestoreServices.RestoreState
 
             var processState = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State;
 
-            if (actionType == ActionTypeEnum.Restore)
+            if (actionType == ActionTypeEnum.RecoveryDatabase)
             {
                 processState.Status.Outcome = item.State.Status.Outcome;
                 processState.Progress.Value += item.FullSize;
             }
 
-            if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.Restore)
+            if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.RecoveryDatabase)
             {
                 processState.Status.Type = RestoreStateType.Completed;
                 processState.Status.Outcome =
@@ -401,7 +401,7 @@ namespace RestoreServices.RestoreState
         {
             var currentItemAction = _restoreProcessStateHandler.ProcessStates[RestoreGuid].Actions.Where(x => x.ItemId == ItemId).ToList();
 
-            var restoreAction = actionType == ActionTypeEnum.LogDownload && fileId != null ?
+            var restoreAction = actionType == ActionTypeEnum.TransactionLogBackupDownload && fileId != null ?
                 currentItemAction.FirstOrDefault(x => x.Type.Params.FileId == fileId.Value && x.Type.Name == actionType) :
                 currentItemAction.FirstOrDefault(x => x.Type.Name == actionType);
 
@@ -425,12 +425,12 @@ namespace RestoreServices.RestoreState
 
             switch (actionType)
             {
-                case ActionTypeEnum.Diff:
+                case ActionTypeEnum.DifferentialBackupRestore:
                     // The Diff step finishing fills the item bar, so rounding in percent-to-byte
                     // deltas does not leave it short.
                     item.State.Progress.Value = item.State.Progress.Max;
                     break;
-                case ActionTypeEnum.Restore:
+                case ActionTypeEnum.RecoveryDatabase:
 
                     item.State.Status.Type = RestoreStateType.Completed;
                     item.State.Status.Outcome = OutcomeConverter.GetOverallRestoreOutcome(currentItemAction.Select(x => x.State.Status.Outcome).ToList());
@@ -453,7 +453,7 @@ namespace RestoreServices.RestoreState
 
             var processState = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State;
 
-            if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.Restore)
+            if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.RecoveryDatabase)
             {
                 processState.Status.Type = RestoreStateType.Completed;
                 processState.Progress.Value = processState.Progress.Max;
@@ -469,14 +469,14 @@ namespace RestoreServices.RestoreState
             };
 
             // The item is sent only when its own status changed, which is the Restore step.
-            if (actionType == ActionTypeEnum.Restore)
+            if (actionType == ActionTypeEnum.RecoveryDatabase)
             {
                 majorState.Items = new List<ItemMajorContent> { itemContent };
             }
 
             // Disposed only after the last item's restore, so later steps still get throttled
             // download updates.
-            if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.Restore)
+            if (item.Index + 1 == ItemMax && actionType == ActionTypeEnum.RecoveryDatabase)
             {
                 _timer.Dispose();
             }
@@ -506,7 +506,7 @@ namespace RestoreServices.RestoreState
 
             // Several log downloads can exist for one item, so they are told apart by file id.
             // Full and diff downloads take the first match.
-            var restoreAction = actionType == ActionTypeEnum.LogDownload ? setActions.FirstOrDefault(x => x.Type.Params.FileId == e.FileId) : setActions.FirstOrDefault();
+            var restoreAction = actionType == ActionTypeEnum.TransactionLogBackupDownload ? setActions.FirstOrDefault(x => x.Type.Params.FileId == e.FileId) : setActions.FirstOrDefault();
 
             if (restoreAction == null)
             {
@@ -619,7 +619,7 @@ namespace RestoreServices.RestoreState
 
             switch (actionType)
             {
-                case ActionTypeEnum.Full:
+                case ActionTypeEnum.FullBackupRestore:
 
                     // If the size was never set through SetUncompressedDumpSize, the delta stays
                     // 0. The action still reports its percent, but item and process byte totals do
@@ -634,14 +634,14 @@ namespace RestoreServices.RestoreState
                         localValue = ((e.Percent - _lastPercentageRestoreValue) * (long)item.FullSize) / 100;
                     }
                     break;
-                case ActionTypeEnum.Diff:
+                case ActionTypeEnum.DifferentialBackupRestore:
 
                     if (item.DiffSize != null)
                     {
                         localValue = ((e.Percent - _lastPercentageRestoreValue) * (long)item.DiffSize) / 100;
                     }
                     break;
-                case ActionTypeEnum.Log:
+                case ActionTypeEnum.TransactionLogBackupRestore:
 
                     if (item.LogSize != null)
                     {

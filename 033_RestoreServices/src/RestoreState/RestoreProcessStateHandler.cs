@@ -248,7 +248,7 @@ namespace RestoreServices.RestoreState
             // differential progress, final log progress, recovery, integrity check.
             foreach (var item in dbItems)
             {
-                actions.Add(CreateAction(item, index, ActionTypeEnum.CreateDatabase, microProgress, item.FullDumpFileName));
+                actions.Add(CreateAction(item, index, ActionTypeEnum.FullBackupDownload, microProgress, item.FullDumpFileName));
                 index++;
 
                 // A differential action is added only when a differential dump name exists. Log
@@ -257,7 +257,7 @@ namespace RestoreServices.RestoreState
                 {
                     if (item.DiffDumpFileName != null)
                     {
-                        actions.Add(CreateAction(item, index, ActionTypeEnum.RestoreDifferentialDump, microProgress, item.DiffDumpFileName));
+                        actions.Add(CreateAction(item, index, ActionTypeEnum.DifferentialBackupDownload, microProgress, item.DiffDumpFileName));
                         index++;
                     }
 
@@ -267,13 +267,13 @@ namespace RestoreServices.RestoreState
                         // Differential item with no log details throws here.
                         foreach (var transactionLog in item.TransactionLogDumps)
                         {
-                            actions.Add(CreateAction(item, index, ActionTypeEnum.RestoreTransactionLog, microProgress, transactionLog.Name, transactionLog.Id));
+                            actions.Add(CreateAction(item, index, ActionTypeEnum.TransactionLogBackupDownload, microProgress, transactionLog.Name, transactionLog.Id));
                             index++;
                         }
                     }
                 }
 
-                var finalProgress = CreateAction(item, index, ActionTypeEnum.FinalProgress, microProgress);
+                var finalProgress = CreateAction(item, index, ActionTypeEnum.FullBackupRestore, microProgress);
 
                 if (item.FullSize.HasValue)
                 {
@@ -287,7 +287,7 @@ namespace RestoreServices.RestoreState
                 {
                     if (item.DiffDumpFileName != null)
                     {
-                        var action = CreateAction(item, index, ActionTypeEnum.FinalDifferentialProgress, microProgress);
+                        var action = CreateAction(item, index, ActionTypeEnum.DifferentialBackupRestore, microProgress);
                         if (item.DiffSize.HasValue) { action.UncompressedSize = item.DiffSize.Value; }
 
                         actions.Add(action);
@@ -299,7 +299,7 @@ namespace RestoreServices.RestoreState
                     // unset when LogSize is null.
                     if (item.DBBackupType == DBBackupType.Differential)
                     {
-                        var action = CreateAction(item, index, ActionTypeEnum.FinalLogProgress, microProgress);
+                        var action = CreateAction(item, index, ActionTypeEnum.TransactionLogBackupRestore, microProgress);
                         if (item.LogSize.HasValue) { action.UncompressedSize = item.LogSize.Value; }
 
                         actions.Add(action);
@@ -308,7 +308,7 @@ namespace RestoreServices.RestoreState
                 }
                 actions.Add(CreateAction(item, index, ActionTypeEnum.RecoveryDatabase));
                 index++;
-                actions.Add(CreateAction(item, index, ActionTypeEnum.RunIntegrityCheck));
+                actions.Add(CreateAction(item, index, ActionTypeEnum.DatabaseVerification));
                 index++;
             }
 

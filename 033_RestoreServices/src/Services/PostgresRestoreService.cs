@@ -60,7 +60,7 @@ namespace RestoreServices.Services
                             BackupZipPath = fullZipPath,
                         }
                     };
-                    await _restoreProcessSteps.DumpDownloadStep(dumpDownloadData, ActionTypeEnum.DownloadBackupFull, cancellationToken);
+                    await _restoreProcessSteps.DumpDownloadStep(dumpDownloadData, ActionTypeEnum.FullBackupDownload, cancellationToken);
 
                     // backupPath is always set above, so this check never fails here.
                     if (!string.IsNullOrEmpty(backupPath))
@@ -86,7 +86,7 @@ namespace RestoreServices.Services
                     await _restoreProcessSteps.DeleteFilesStep(new List<string>() { backupPath }, cancellationToken);
                     _wasDeleteStepInvoked = true;
                     // A failure in any step is reported against the CheckDb step.
-                    _progressHandler.ErrorCompletedStep(ActionTypeEnum.CheckDb);
+                    _progressHandler.ErrorCompletedStep(ActionTypeEnum.DatabaseVerification);
                     // "throw ex" resets the stack trace, so the log written by the caller points
                     // here.
                     throw ex;

@@ -107,7 +107,7 @@ namespace RestoreServices.Services
                     fullDumpDetails.ToDumpDownloadData(backupPath, backupZipPath)
                 };
 
-                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.DownloadBackupFull, cancellationToken);
+                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.FullBackupDownload, cancellationToken);
 
                 // The path is assigned just above, so this branch is always taken and the error
                 // branch does not run.
@@ -131,7 +131,7 @@ namespace RestoreServices.Services
             {
                 await _restoreProcessSteps.DeleteFilesStep(new List<string> { backupPath }, cancellationToken);
                 _wasDeleteStepInvoked = true;
-                _progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreFull);
+                _progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore);
                 // Rethrowing the caught exception variable replaces its original stack trace.
                 throw e;
             }
@@ -168,15 +168,15 @@ namespace RestoreServices.Services
                     diffDumpDetails.ToDumpDownloadData(diffBackupPath, backupDiffZipPath)
                 };
 
-                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.DownloadBackupFull, cancellationToken);
+                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.FullBackupDownload, cancellationToken);
                 // The full backup is downloaded before the differential. Both must be on disk
                 // before either restore starts.
-                await _restoreProcessSteps.DumpDownloadStep(diffDumpDownloadDataList, ActionTypeEnum.DiffDownload,  cancellationToken);
+                await _restoreProcessSteps.DumpDownloadStep(diffDumpDownloadDataList, ActionTypeEnum.DifferentialBackupDownload,  cancellationToken);
                 
                 // This reads the size of the downloaded differential file; FileInfo.Length throws
                 // if the file is missing.
                 var fullDiffLength = new FileInfo(diffBackupPath).Length;
-                _progressHandler.SetUncompressedDumpSize(ActionTypeEnum.BackupDiff,fullDiffLength);
+                _progressHandler.SetUncompressedDumpSize(ActionTypeEnum.DifferentialBackupRestore,fullDiffLength);
                 
                 if (!string.IsNullOrEmpty(diffBackupPath) && !string.IsNullOrEmpty(fullBackupPath))
                 {
@@ -199,7 +199,7 @@ namespace RestoreServices.Services
             {
                 await _restoreProcessSteps.DeleteFilesStep(new List<string> { fullBackupPath, diffBackupPath }, cancellationToken);
                 _wasDeleteStepInvoked = true;
-                _progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreFull);
+                _progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore);
                 throw e;
             }
             finally
@@ -236,7 +236,7 @@ namespace RestoreServices.Services
                     fullDumpDetails.ToDumpDownloadData(fullBackupPath, backupFullZipPath)
                 };
 
-                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.DownloadBackupFull, cancellationToken);
+                await _restoreProcessSteps.DumpDownloadStep(fullDumpDownloadDataList, ActionTypeEnum.FullBackupDownload, cancellationToken);
 
                 if (diffDumpDetails != null)
                 {
@@ -248,7 +248,7 @@ namespace RestoreServices.Services
                         diffDumpDetails.ToDumpDownloadData(diffBackupPath, backupDiffZipPath)
                     };
 
-                    await _restoreProcessSteps.DumpDownloadStep(diffDumpDownloadDataList, ActionTypeEnum.DiffDownload,  cancellationToken);
+                    await _restoreProcessSteps.DumpDownloadStep(diffDumpDownloadDataList, ActionTypeEnum.DifferentialBackupDownload,  cancellationToken);
                 }
 
                 // Logs are downloaded in ascending id order, each to its id plus ".trn" in the
@@ -261,7 +261,7 @@ namespace RestoreServices.Services
                     })
                     .Select(e => e.DumpDetails.ToDumpDownloadData(e.backupLogPath + ".trn", e.backupLogPath)).ToList();
 
-                await _restoreProcessSteps.DumpDownloadStep(transactionLogDumpsDownloadData, ActionTypeEnum.LogDownload, cancellationToken);
+                await _restoreProcessSteps.DumpDownloadStep(transactionLogDumpsDownloadData, ActionTypeEnum.TransactionLogBackupDownload, cancellationToken);
 
                 // An empty log list takes the error branch even though the downloads succeeded.
                 if (transactionLogDumpsDetails.Any())
@@ -299,7 +299,7 @@ namespace RestoreServices.Services
                 // A log-restore failure with an alternative backup file id does not mark the step
                 // as failed, leaving that outcome to the caller.
                 if (!(e is MSSqlServerBackup.Exceptions.TransactionLogRestoreException) || alternativeBackupRestoreFileId == null)
-                    _progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreFull);
+                    _progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore);
                 // A bare throw keeps the original stack trace, unlike the other two methods.
                 throw;
             }

@@ -38,36 +38,36 @@ namespace RestoreServices.Steps
         public async Task RestoreFullDumpStep(PostgresServerConnectionInfo serverConnectionInfo, PostgresConfigApiModel postgresConfig, string dbName, string backupPath, CancellationToken cancellationToken)
         {
             CheckProgressHandler();
-            progressHandler.NewStep(ActionTypeEnum.RestoreDbFull);
+            progressHandler.NewStep(ActionTypeEnum.FullBackupRestore);
             try
             {
                 progressHandler.RestoreFullProgressChanged(new PercentCompleteEventArgs(0));
                 await _postgresDatabaseWrapper.SingleDbRestore(serverConnectionInfo, postgresConfig ,dbName, backupPath, cancellationToken);
                 progressHandler.RestoreFullProgressChanged(new PercentCompleteEventArgs(100));
-                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.RestoreDbFull);
+                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.FullBackupRestore);
             }
             catch (PostgresServerConnectionException ex)
             {
                 _logger.Error("{message} {ex}", "Restore Full Error", ex.Message);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, IssueReason.PostgresServerConnectionProblem);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore, IssueReason.PostgresServerConnectionProblem);
                 throw;
             }
             catch (NoBackupPermissionException ex)
             {
                 _logger.Error("{message} {ex}", "Restore Full Error", ex.Message);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, IssueReason.NoBackupPrivileges);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore, IssueReason.NoBackupPrivileges);
                 throw;
             }
             catch (PostgresUnknownDumpProcessException e) when (e.Message.Contains("25001:"))
             {
                 _logger.Error("{message} {ex}", "Restore Full Error", e.Message);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, IssueReason.DuringDumpTransactionLeftError);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore, IssueReason.DuringDumpTransactionLeftError);
                 throw;
             }
             catch (Exception ex)
             {
                 _logger.Error("{message} {ex}", "Restore Full Error", ex.Message);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull, IssueReason.UnknownProblem);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore, IssueReason.UnknownProblem);
                 throw;
             }
         }
@@ -78,8 +78,8 @@ namespace RestoreServices.Steps
         public override RestoreOutcome CheckDbStep(DatabaseRestoreDefinition restoreRequest)
         {
             CheckProgressHandler();
-            progressHandler.NewStep(ActionTypeEnum.CheckDbPostgres);
-            progressHandler.SuccessfulCompletedStep(ActionTypeEnum.CheckDbPostgres);
+            progressHandler.NewStep(ActionTypeEnum.DatabaseVerification);
+            progressHandler.SuccessfulCompletedStep(ActionTypeEnum.DatabaseVerification);
             return RestoreOutcome.Success;
         }
     }

@@ -47,9 +47,9 @@ namespace RestoreServices.Steps
         public async Task DeleteFilesStep(List<string> backupPaths, CancellationToken cancellationToken)
         {
             CheckProgressHandler();
-            progressHandler.NewStep(ActionTypeEnum.DeleteContainer);
+            progressHandler.NewStep(ActionTypeEnum.FileDeletion);
             await _filesManager.DeleteFiles(backupPaths, cancellationToken);
-            progressHandler.SuccessfulCompletedStep(ActionTypeEnum.DeleteContainer);
+            progressHandler.SuccessfulCompletedStep(ActionTypeEnum.FileDeletion);
         }
 
         protected void CheckProgressHandler()
@@ -70,15 +70,15 @@ namespace RestoreServices.Steps
         {
             switch (backupActionTypeEnum)
             {
-                case ActionTypeEnum.DownloadBackupFull:
+                case ActionTypeEnum.FullBackupDownload:
                     _fileDownloader.ProgressComplete += progressHandler.DownloadFullProgressChanged;
                     break;
 
-                case ActionTypeEnum.DownloadBackupDiff:
+                case ActionTypeEnum.DifferentialBackupDownload:
                     _fileDownloader.ProgressComplete += progressHandler.DownloadDiffProgressChanged;
                     break;
 
-                case ActionTypeEnum.DownloadBackupLog:
+                case ActionTypeEnum.TransactionLogBackupDownload:
                     _fileDownloader.ProgressComplete += progressHandler.DownloadLogProgressChanged;
                     break;
                 default:
@@ -98,10 +98,10 @@ namespace RestoreServices.Steps
 
                     // Only the full dump sets the uncompressed size used for the full restore
                     // progress.
-                    if (backupActionTypeEnum == ActionTypeEnum.DownloadBackupFull)
+                    if (backupActionTypeEnum == ActionTypeEnum.FullBackupDownload)
                     {
                         long fullFileLength = new FileInfo(dumpDownloadData.BackupPath).Length;
-                        progressHandler.SetUncompressedDumpSize(ActionTypeEnum.RestoreDbFull, fullFileLength);
+                        progressHandler.SetUncompressedDumpSize(ActionTypeEnum.FullBackupRestore, fullFileLength);
                     }
 
                     progressHandler.SuccessfulCompletedStep(backupActionTypeEnum, dumpDownloadData.IdDump);
@@ -117,14 +117,14 @@ namespace RestoreServices.Steps
 
                 switch(backupActionTypeEnum)
                 {
-                    case ActionTypeEnum.DownloadBackupFull:
-                        progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbFull);
+                    case ActionTypeEnum.FullBackupDownload:
+                        progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore);
                         break;
-                    case ActionTypeEnum.DownloadBackupDiff:
-                        progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbDiff);
+                    case ActionTypeEnum.DifferentialBackupDownload:
+                        progressHandler.ErrorCompletedStep(ActionTypeEnum.DifferentialBackupRestore);
                         break;
-                    case ActionTypeEnum.DownloadBackupLog:
-                        progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDbLog);
+                    case ActionTypeEnum.TransactionLogBackupDownload:
+                        progressHandler.ErrorCompletedStep(ActionTypeEnum.TransactionLogBackupRestore);
                         break;
                     default:
                         throw new ArgumentOutOfRangeException(nameof(backupActionTypeEnum), backupActionTypeEnum, null);
@@ -136,15 +136,15 @@ namespace RestoreServices.Steps
             {
                 switch (backupActionTypeEnum)
                 {
-                    case ActionTypeEnum.DownloadBackupFull:
+                    case ActionTypeEnum.FullBackupDownload:
                         _fileDownloader.ProgressComplete -= progressHandler.DownloadFullProgressChanged;
                         break;
 
-                    case ActionTypeEnum.DownloadBackupDiff:
+                    case ActionTypeEnum.DifferentialBackupDownload:
                         _fileDownloader.ProgressComplete -= progressHandler.DownloadDiffProgressChanged;
                         break;
 
-                    case ActionTypeEnum.DownloadBackupLog:
+                    case ActionTypeEnum.TransactionLogBackupDownload:
                         _fileDownloader.ProgressComplete -= progressHandler.DownloadLogProgressChanged;
                         break;
                     default:

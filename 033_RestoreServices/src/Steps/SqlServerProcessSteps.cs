@@ -43,30 +43,30 @@ namespace RestoreServices.Steps
             // The progress subscription is always removed in the finally block, so handlers cannot
             // pile up on the shared wrapper across repeated restores.
             _smoWrapper.PercentComplete += progressHandler.RestoreFullProgressChanged;
-            progressHandler.NewStep(ActionTypeEnum.RestoreFull);
+            progressHandler.NewStep(ActionTypeEnum.FullBackupRestore);
             try
             {
                 await _smoWrapper.RestoreFullBackup(serverConnectionInfo, backupPath, dbName, noRecovery, true, cancellationToken: cancellationToken);
-                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.RestoreFull);
+                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.FullBackupRestore);
             }
             catch (SqlServerManagementException ex)
             {
-                HandleSqlServerManagementException(ex, ActionTypeEnum.RestoreFull);
+                HandleSqlServerManagementException(ex, ActionTypeEnum.FullBackupRestore);
             }
             catch (ConnectionFailureException ex)
             {
-                _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreFull} error. Could not connect to server", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreFull, IssueReason.DatabaseConnection);
+                _logger.Error("{message} {exception}", $"{ActionTypeEnum.FullBackupRestore} error. Could not connect to server", ex);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore, IssueReason.DatabaseConnection);
             }
             catch (SqlException ex)
             {
-                _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreFull} error", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreFull, IssueReason.DatabaseServerProblem);
+                _logger.Error("{message} {exception}", $"{ActionTypeEnum.FullBackupRestore} error", ex);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore, IssueReason.DatabaseServerProblem);
             }
             catch (Exception ex)
             {
                 _logger.Error(ex, "{message}", "Restore Full Error");
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreFull);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.FullBackupRestore);
             }
             finally
             {
@@ -84,33 +84,33 @@ namespace RestoreServices.Steps
             cancellationToken.ThrowIfCancellationRequested();
 
             _smoWrapper.PercentComplete += progressHandler.RestoreDiffProgressChanged;
-            progressHandler.NewStep(ActionTypeEnum.RestoreDiff);
+            progressHandler.NewStep(ActionTypeEnum.DifferentialBackupRestore);
             try
             {
                 await _smoWrapper.RestoreDifferentialBackup(serverConnectionInfo, diffBackupPath, dbName, noRecovery, cancellationToken);
-                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.RestoreDiff);
+                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.DifferentialBackupRestore);
             }
             catch (SqlServerManagementException ex)
             {
                 // Rethrown so the caller stops the chain; applying logs on top of a failed
                 // differential cannot succeed.
-                HandleSqlServerManagementException(ex, ActionTypeEnum.RestoreDiff);
+                HandleSqlServerManagementException(ex, ActionTypeEnum.DifferentialBackupRestore);
                 throw;
             }
             catch (ConnectionFailureException ex)
             {
-                _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreDiff} error. Could not connect to server", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDiff, IssueReason.DatabaseConnection);
+                _logger.Error("{message} {exception}", $"{ActionTypeEnum.DifferentialBackupRestore} error. Could not connect to server", ex);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.DifferentialBackupRestore, IssueReason.DatabaseConnection);
             }
             catch (SqlException ex)
             {
-                _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreDiff} error", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDiff, IssueReason.DatabaseServerProblem);
+                _logger.Error("{message} {exception}", $"{ActionTypeEnum.DifferentialBackupRestore} error", ex);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.DifferentialBackupRestore, IssueReason.DatabaseServerProblem);
             }
             catch (Exception)
             {
                 _logger.Error("{message}", "Restore Diff error");
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreDiff);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.DifferentialBackupRestore);
                 throw;
             }
             finally
@@ -130,7 +130,7 @@ namespace RestoreServices.Steps
             cancellationToken.ThrowIfCancellationRequested();
 
             _smoWrapper.PercentComplete += progressHandler.RestoreLogProgressChanged;
-            progressHandler.NewStep(ActionTypeEnum.RestoreLog);
+            progressHandler.NewStep(ActionTypeEnum.TransactionLogBackupRestore);
 
             try
             {
@@ -147,27 +147,27 @@ namespace RestoreServices.Steps
                     lastLsnTransactionLogBackup = await _smoWrapper.RestoreTransactionLogBackup(serverConnectionInfo, Path.Combine(downloadFolder, transactionLogDumpDetails.Id.ToString()) + ".trn", dbName, noRecovery, cancellationToken);
                 }
 
-                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.RestoreLog);
+                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.TransactionLogBackupRestore);
             }
             catch (SqlServerManagementException ex)
             {
-                HandleSqlServerManagementException(ex, ActionTypeEnum.RestoreLog);
+                HandleSqlServerManagementException(ex, ActionTypeEnum.TransactionLogBackupRestore);
                 throw;
             }
             catch (ConnectionFailureException ex)
             {
-                _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreLog} error. Could not connect to server", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreLog, IssueReason.DatabaseConnection);
+                _logger.Error("{message} {exception}", $"{ActionTypeEnum.TransactionLogBackupRestore} error. Could not connect to server", ex);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.TransactionLogBackupRestore, IssueReason.DatabaseConnection);
             }
             catch (SqlException ex)
             {
-                _logger.Error("{message} {exception}", $"{ActionTypeEnum.RestoreLog} error", ex);
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreLog, IssueReason.DatabaseServerProblem);
+                _logger.Error("{message} {exception}", $"{ActionTypeEnum.TransactionLogBackupRestore} error", ex);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.TransactionLogBackupRestore, IssueReason.DatabaseServerProblem);
             }
             catch (Exception)
             {
                 _logger.Error("{message}", "Restore transaction log error");
-                progressHandler.ErrorCompletedStep(ActionTypeEnum.RestoreLog);
+                progressHandler.ErrorCompletedStep(ActionTypeEnum.TransactionLogBackupRestore);
                 throw;
             }
             finally
@@ -185,22 +185,22 @@ namespace RestoreServices.Steps
         public override RestoreOutcome CheckDbStep(DatabaseRestoreDefinition restoreRequest)
         {
             CheckProgressHandler();
-            progressHandler.NewStep(ActionTypeEnum.CheckDb);
+            progressHandler.NewStep(ActionTypeEnum.DatabaseVerification);
 
             try
             {
                 if (!_smoWrapper.CheckDb(restoreRequest.ServerConnectionInfo, restoreRequest.DbName))
                 {
-                    progressHandler.ErrorCompletedStep(ActionTypeEnum.CheckDb, IssueReason.DatabaseIsDamaged);
+                    progressHandler.ErrorCompletedStep(ActionTypeEnum.DatabaseVerification, IssueReason.DatabaseIsDamaged);
                     return RestoreOutcome.Error;
                 }
 
-                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.CheckDb);
+                progressHandler.SuccessfulCompletedStep(ActionTypeEnum.DatabaseVerification);
                 return RestoreOutcome.Success;
             }
             catch (DatabaseVerificationPermissionException)
             {
-                progressHandler.WarningCompletedStep(ActionTypeEnum.CheckDb, IssueReason.DatabaseVerificationNoPermission);
+                progressHandler.WarningCompletedStep(ActionTypeEnum.DatabaseVerification, IssueReason.DatabaseVerificationNoPermission);
                 return RestoreOutcome.Warning;
             }
         }

@@ -21,18 +21,8 @@ namespace CoreStructure.RestoreServices.RestoreState.Enums
         Decryption,
         RecoveryDatabase,
 
-        // The names the restore state, the steps and the progress handlers give the same steps.
+        // The names the files restore gives the same steps.
         Download = FileDownload,
-        Extraction = FileUnpack,
-        CreateDatabase = FullBackupDownload, FullDownload = FullBackupDownload, DownloadBackupFull = FullBackupDownload,
-        RestoreDifferentialDump = DifferentialBackupDownload, DiffDownload = DifferentialBackupDownload, DownloadBackupDiff = DifferentialBackupDownload,
-        RestoreTransactionLog = TransactionLogBackupDownload, LogDownload = TransactionLogBackupDownload, DownloadBackupLog = TransactionLogBackupDownload,
-        FinalProgress = FullBackupRestore, Full = FullBackupRestore, RestoreDbFull = FullBackupRestore, RestoreFull = FullBackupRestore,
-        FinalDifferentialProgress = DifferentialBackupRestore, Diff = DifferentialBackupRestore, RestoreDbDiff = DifferentialBackupRestore,
-        RestoreDiff = DifferentialBackupRestore, BackupDiff = DifferentialBackupRestore,
-        FinalLogProgress = TransactionLogBackupRestore, Log = TransactionLogBackupRestore, RestoreDbLog = TransactionLogBackupRestore, RestoreLog = TransactionLogBackupRestore,
-        RunIntegrityCheck = DatabaseVerification, CheckDb = DatabaseVerification, CheckDbPostgres = DatabaseVerification,
-        DeleteContainer = FileDeletion,
-        Restore = RecoveryDatabase
+        Extraction = FileUnpack
     }
 }
