@@ -149,7 +149,7 @@ namespace HighLevel.Managers.ScheduleServices
 			_lockManager.EnterWriteLock();
 			try
 			{
-				// The second argument is true for every schedule type except Manual.
+				// The second argument is true for every schedule type except Normal.
 				FileScheduleAPI newSchedule = await _schedulesClient.AddFileSchedule(schedule, scheduleType != ScheduleType.Normal);
 
 				var options = _dbOptionsProvider.CreateOptions();
