@@ -63,6 +63,8 @@ using Synchronization.Providers;
 using TransferGroupsComponents;
 using Unity;
 using TransferGroupOutcome = CoreStructure.TransferTasksManagement.TransferGroupOutcome;
+using StatusOutcome = ApiControllers.Status.StatusOutcome;
+using ScheduleNotFoundException = CoreStructure.Communication.ScheduleNotFoundException;
 
 namespace HighLevel.Managers.FilesBackupsServices
 {
@@ -118,8 +120,8 @@ namespace HighLevel.Managers.FilesBackupsServices
         }
         private FileBackupApiGetModel CreateGetResponse(MultiFileTask multiFileTask)
         {
-            var backupSubtype = multiFileTask.SpecificType == FileTaskTypeEnum.FileBackup
-                ? BackupSubtypeEnum.File
+            var backupSubtype = multiFileTask.SpecificType == FileTaskTypeEnum.LocalFile
+                ? BackupSubtypeEnum.LocalFile
                 : BackupSubtypeEnum.NetworkLocation;
             var fileBackupMapped = multiFileTask.ToApiModel(backupSubtype);
             fileBackupMapped.State = GetMajorStateForMultiFileTask(multiFileTask);
@@ -282,13 +284,13 @@ namespace HighLevel.Managers.FilesBackupsServices
                 var request = new AddFileBackupRequest(apiRequest, scheduleId.Value);
 
                 var multiFileTaskResponse = await _scheduleHelper.RecreateScheduleIfDeleted(
-                    () => _backupTasksClient.AddFileBackupTask(apiRequest),
+                    () => _backupTasksClient.AddFileBackupTask(apiRequest, CancellationToken.None),
                     apiRequest.ScheduleSettings.ScheduleId.Value,
-                    ScheduleType.File,
+                    ScheduleType.FileSchedule,
                     newScheduleId =>
                     {
                         apiRequest.ScheduleSettings.ScheduleId = newScheduleId;
-                        return _backupTasksClient.AddFileBackupTask(apiRequest);
+                        return _backupTasksClient.AddFileBackupTask(apiRequest, CancellationToken.None);
                     });
 
                 // The filter is stored locally only after the backend has accepted the task, so a
@@ -299,7 +301,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                 var filesBackupParams = new NewFilesBackupParams
                 {
                     CompressPackages = request.Compression,
-                    EncryptionType = request.Encryption ? EncryptionType.Key : EncryptionType.None,
+                    EncryptionType = request.Encryption ? EncryptionType.Aes256 : EncryptionType.NoEncryption,
                     FilterId = request.FilterId,
                     ForceVSS = false,
                     ScheduleId = request.ScheduleId,
@@ -336,19 +338,19 @@ namespace HighLevel.Managers.FilesBackupsServices
                 var request = new AddFileBackupRequest(apiRequest, scheduleId.Value);
 
                 var multiFileTaskResponse = await _scheduleHelper.RecreateScheduleIfDeleted(
-                    () => _backupTasksClient.UpdateFileBackupTask(multiFileTaskId, apiRequest),
+                    () => _backupTasksClient.UpdateFileBackupTask(multiFileTaskId, apiRequest, CancellationToken.None),
                     apiRequest.ScheduleSettings.ScheduleId.Value,
-                    ScheduleType.File,
+                    ScheduleType.FileSchedule,
                     newScheduleId =>
                     {
                         apiRequest.ScheduleSettings.ScheduleId = newScheduleId;
-                        return _backupTasksClient.UpdateFileBackupTask(multiFileTaskId, apiRequest);
+                        return _backupTasksClient.UpdateFileBackupTask(multiFileTaskId, apiRequest, CancellationToken.None);
                     });
                 
                 var filesBackupParams = new NewFilesBackupParams
                 {
                     CompressPackages = request.Compression,
-                    EncryptionType = request.Encryption ? EncryptionType.Key : EncryptionType.None,
+                    EncryptionType = request.Encryption ? EncryptionType.Aes256 : EncryptionType.NoEncryption,
                     FilterId = request.FilterId,
                     ForceVSS = false,
                     ScheduleId = request.ScheduleId,
@@ -365,7 +367,7 @@ namespace HighLevel.Managers.FilesBackupsServices
 
                 // Root nodes that were left out of a partial scope are disabled one by one. A
                 // failure on one root is logged and does not stop the others.
-                if (apiRequest.Scope.ScopeType != ScopeOptions.ScopeType.Partial)
+                if (apiRequest.Scope.ScopeType != Helpers.Enums.ScopeType.Paths)
                     return multiFileTaskResponse.ToApiGetModel(apiRequest);
 
                 var localBackupIdsToRemove = await _multiFileTaskRepository
@@ -619,7 +621,7 @@ namespace HighLevel.Managers.FilesBackupsServices
         {
             // The occurrence is recorded as Finished/Error before any group is touched, so the
             // stored state shows the failure even if group updates throw.
-            await TryUpdateMultiFileTaskOccurrence(id, new Status(StatusType.Finished, StatusOutcome.Error));
+            await TryUpdateMultiFileTaskOccurrence(id, new Status(StatusType.Completed, StatusOutcome.Error));
             
             var failedTransferGroups = rootNodeRemoteIds
                 .Select(rootNodeRemoteId => _fileBackupTransferGroupProvider.GetTransferGroup(rootNodeRemoteId)?.TransferGroup);
@@ -706,11 +708,11 @@ namespace HighLevel.Managers.FilesBackupsServices
             }
             catch (FileNotFoundException ex)
             {
-                await HandleFileBackupErrorAsync(ex, multiFileTask, IssueReason.SynchronizationRootDoNotExist);
+                await HandleFileBackupErrorAsync(ex, multiFileTask, IssueReason.FileNotFound);
             }
             catch (Exception ex)
             {
-                await HandleFileBackupErrorAsync(ex, multiFileTask, IssueReason.Unknown);
+                await HandleFileBackupErrorAsync(ex, multiFileTask, IssueReason.UnknownProblem);
             }
 
             return startFileTaskResponseToReturn;
@@ -794,7 +796,7 @@ namespace HighLevel.Managers.FilesBackupsServices
 
                     if (rootNode?.RemoteId != null)
                         await SetPerformFileBackupWithErrors(multiFileTaskWithSynchronizationRoots.Id,
-                            [rootNode.RemoteId.Value], IssueReason.Unknown);
+                            [rootNode.RemoteId.Value], IssueReason.UnknownProblem);
                 }
             }
 
@@ -943,7 +945,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                 try
                 {
                     // A failed mapping is logged and skipped. The other roots still get their ids.
-                    _synchronizationDatabase.UpdateTaskDatabaseID(IBardLocalPath.Wrap(syncFile.Value, _logger), syncFile.Key);
+                    _synchronizationDatabase.UpdateTaskDatabaseID(IBardLocalPath.Wrap(syncFile.Value, _logger), syncFile.Key, null);
                 }
                 catch (Exception e)
                 {
@@ -963,7 +965,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                 var scheduleId = _scheduleService.GetFileScheduleId(apiRequest.ScheduleSettings.ScheduleId!.Value);
                 await ValidateTaskNameUniqueAsync(apiRequest.Name);
                 var request = new AddNetworkLocationBackupRequest(apiRequest, scheduleId);
-                var multiFileTaskResponse = await _backupTasksClient.AddNetworkBackupTask(apiRequest);
+                var multiFileTaskResponse = await _backupTasksClient.AddNetworkBackupTask(apiRequest, CancellationToken.None);
                 if (apiRequest.Filter is not null) request.FilterId = _filtersRepository.AddFileBackupFilter(apiRequest.Filter);
 
                 int? credentialId = null;
@@ -972,7 +974,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                 if (request.UseCredentials) credentialId = _credentialsStore.SaveCredential(currentCredentials);
 
                 var filesBackupParams = new NewNetworkLocationBackupParams(
-                    request.Encryption ? EncryptionType.Key : EncryptionType.None,
+                    request.Encryption ? EncryptionType.Aes256 : EncryptionType.NoEncryption,
                     request.Compression,
                     true,
                     scheduleId,
@@ -1036,7 +1038,7 @@ namespace HighLevel.Managers.FilesBackupsServices
             var scheduleId = _scheduleService.GetFileScheduleId(apiRequest.ScheduleSettings.ScheduleId.Value);
             await ValidateTaskNameUniqueAsync(apiRequest.Name, multiFileTaskId);
             var request = new AddNetworkLocationBackupRequest(apiRequest, scheduleId);
-            var multiFileTaskResponse = await _backupTasksClient.UpdateNetworkBackupTask(multiFileTaskId, apiRequest);
+            var multiFileTaskResponse = await _backupTasksClient.UpdateNetworkBackupTask(multiFileTaskId, apiRequest, CancellationToken.None);
 
             int? credentialId = null;
             var currentCredentials = new OrdinaryCredentials(credentials.Authentication.Login, credentials.Authentication.Password);
@@ -1044,7 +1046,7 @@ namespace HighLevel.Managers.FilesBackupsServices
             if (request.UseCredentials) credentialId = _credentialsStore.SaveCredential(currentCredentials);
 
             var backupParams = new NewNetworkLocationBackupParams(
-                request.Encryption ? EncryptionType.Key : EncryptionType.None,
+                request.Encryption ? EncryptionType.Aes256 : EncryptionType.NoEncryption,
                 request.Compression,
                 true,
                 scheduleId,
@@ -1069,7 +1071,7 @@ namespace HighLevel.Managers.FilesBackupsServices
             
             await _fileBackupsDirector.UpdateNetworkLocationBackupTask(request, multiFileTask.Id, backupParams);
 
-            if (apiRequest.Scope.ScopeType != ScopeOptions.ScopeType.Partial)
+            if (apiRequest.Scope.ScopeType != Helpers.Enums.ScopeType.Paths)
                 return multiFileTaskResponse.ToApiGetModel(apiRequest);
 
             var localBackupIdsToRemove = await _multiFileTaskRepository
@@ -1092,7 +1094,7 @@ namespace HighLevel.Managers.FilesBackupsServices
 
             try
             {
-                await _backupTasksClient.UpdateMultiTaskSchedule(taskId, editMultiTaskScheduleRequest.ScheduleId.Value);
+                await _backupTasksClient.UpdateMultiTaskSchedule(taskId, editMultiTaskScheduleRequest.ScheduleId.Value, CancellationToken.None);
                 await _multiFileTaskRepository.UpdateMultiFileTaskSchedule(dbOptions, taskId, 
                     editMultiTaskScheduleRequest.ScheduleId.Value);
             }
@@ -1100,7 +1102,7 @@ namespace HighLevel.Managers.FilesBackupsServices
             {
                 var newApiId = await _scheduleService.RecreateScheduleIfDeleted(
                     editMultiTaskScheduleRequest.ScheduleId.Value,
-                    ScheduleType.File);
+                    ScheduleType.FileSchedule);
 
                 var newRequest = new EditMultiTaskScheduleRequest { ScheduleId = newApiId };
                 await EditFileTaskSchedule(newRequest, taskId);
@@ -1119,7 +1121,7 @@ namespace HighLevel.Managers.FilesBackupsServices
 
             var response = await _backupTasksClient.UpdateFileBackupTask(
                 taskId,
-                MultiFileTaskMapper.GetAddFileBackupApiModelFrom(multiFileTask));
+                MultiFileTaskMapper.GetAddFileBackupApiModelFrom(multiFileTask), CancellationToken.None);
 
             await _multiFileTaskRepository.UpdateMultiFileTaskRetention(taskId, response.Retention);
         }
@@ -1166,7 +1168,7 @@ namespace HighLevel.Managers.FilesBackupsServices
             foreach (var backupId in backupIds)
             {
                 var rootNodesForMultiFileTask = 
-                    _multiFileTaskRepository.GetRootNodesForMultiFileTaskByLocalId(dbOptions: null, backupId).Result;
+                    _multiFileTaskRepository.GetRootNodesForMultiFileTaskByLocalId(options: null, backupId).Result;
                 var multiFileTaskRootIds = rootNodesForMultiFileTask
                     .Select(root => root.DatabaseID!.Value).ToList();
                 
@@ -1186,7 +1188,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                     return;
 
                 var rootNodesForMultiFileTask = 
-                    _multiFileTaskRepository.GetRootNodesForMultiFileTaskByLocalId(dbOptions: null, localFileBackupId).Result;
+                    _multiFileTaskRepository.GetRootNodesForMultiFileTaskByLocalId(options: null, localFileBackupId).Result;
                 var multiFileTaskRootIds = rootNodesForMultiFileTask
                     .Select(root => root.DatabaseID!.Value).ToList();
                 
