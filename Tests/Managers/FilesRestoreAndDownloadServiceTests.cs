@@ -181,35 +181,36 @@ namespace Tests.Managers
             public void ReportConflict(DownloadConflict downloadConflict) => Conflicts.Add(downloadConflict);
             public void Dispose() { }
         }
+    }
 
-        private class Addressing : ILoggedServersAddressing
-        {
-            private readonly string _address;
-            public Addressing(string address) => _address = address;
-            public string GetCurrentAddress(AddressName name) => _address;
-            public void ConfigureLoggedAddresses(LoggedServiceAddresses addresses) { }
-            public event EventHandler<AddressChangeEventArgs> AddressesChanged { add { } remove { } }
-            public bool AddressesSet => true;
-        }
+    /// <summary>The signed-in user's cloud addresses, all pointing at the test's loopback server.</summary>
+    internal class Addressing : ILoggedServersAddressing
+    {
+        private readonly string _address;
+        public Addressing(string address) => _address = address;
+        public string GetCurrentAddress(AddressName name) => _address;
+        public void ConfigureLoggedAddresses(LoggedServiceAddresses addresses) { }
+        public event EventHandler<AddressChangeEventArgs> AddressesChanged { add { } remove { } }
+        public bool AddressesSet => true;
+    }
 
-        private class Clients : System.Net.Http.IHttpClientFactory
-        {
-            public HttpClient CreateClient(string name) => new HttpClient();
-        }
+    internal class Clients : System.Net.Http.IHttpClientFactory
+    {
+        public HttpClient CreateClient(string name) => new HttpClient();
+    }
 
-        private class Session : IUserSessionMaintainer
-        {
-            public string LocalSessionId => "session";
-            public Guid? RegionId => null;
-            public Task RenewLocalSession() => Task.FromResult(0);
-            public event EventHandler<SessionChangeEventArgs> SessionChanged { add { } remove { } }
-            public string EncryptAlt(string unencryptedAlt) => unencryptedAlt;
-            public Task<LoginResult> Authorize(IAuthCredentials credentials) => throw new NotSupportedException();
-            public Task<bool> VerifyAlt(string unencryptedAlt, string userHash) => throw new NotSupportedException();
-            public Task Logout() => Task.FromResult(0);
-            public Task<AboutResponse> About() => throw new NotSupportedException();
-            public Task LoginHistory() => Task.FromResult(0);
-            public Task<string> GetUserHash(IAuthCredentials credentials) => throw new NotSupportedException();
-        }
+    internal class Session : IUserSessionMaintainer
+    {
+        public string LocalSessionId => "session";
+        public Guid? RegionId => null;
+        public Task RenewLocalSession() => Task.FromResult(0);
+        public event EventHandler<SessionChangeEventArgs> SessionChanged { add { } remove { } }
+        public string EncryptAlt(string unencryptedAlt) => unencryptedAlt;
+        public Task<LoginResult> Authorize(IAuthCredentials credentials) => throw new NotSupportedException();
+        public Task<bool> VerifyAlt(string unencryptedAlt, string userHash) => throw new NotSupportedException();
+        public Task Logout() => Task.FromResult(0);
+        public Task<AboutResponse> About() => throw new NotSupportedException();
+        public Task LoginHistory() => Task.FromResult(0);
+        public Task<string> GetUserHash(IAuthCredentials credentials) => throw new NotSupportedException();
     }
 }

@@ -17,7 +17,7 @@ namespace Tests.Managers
         public string SynchronizationDatabaseFilePath => null;
         public string SQLServerBackupFilePath => null;
         public string TransferTaskListHistoryFilePath => null;
-        public string CryptingStoreKeyFilePath => null;
+        public string CryptingStoreKeyFilePath { get; set; }
         public string ProfileHash { get; set; }
         public string SSOUserHash => null;
         public string SystemLogin => null;
