@@ -22,6 +22,8 @@ namespace Tests.Managers
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "file-downloader-" + Guid.NewGuid().ToString("N"));
         private readonly HttpListener _downloader = new HttpListener();
         private readonly FileDownloader _fileDownloader;
+        private readonly CryptingProperties _keys;
+        private byte[] _encrypted;
 
         public FileDownloaderTests()
         {
@@ -36,8 +38,8 @@ namespace Tests.Managers
             Task.Run(ServeFiles);
 
             var user = new UserContextDouble { ProfileDirPath = _folder, CryptingStoreKeyFilePath = Path.Combine(_folder, "key") };
-            var keys = new CryptingProperties(user, ProfileConfiguration.Open(Path.Combine(_folder, "profile.config"), LogManager.CreateNullLogger()), LogManager.CreateNullLogger());
-            _fileDownloader = new FileDownloader(keys, new Addressing(address), new Session(), new Clients(), user, LogManager.CreateNullLogger());
+            _keys = new CryptingProperties(user, ProfileConfiguration.Open(Path.Combine(_folder, "profile.config"), LogManager.CreateNullLogger()), LogManager.CreateNullLogger());
+            _fileDownloader = new FileDownloader(_keys, new Addressing(address), new Session(), new Clients(), user, LogManager.CreateNullLogger());
         }
 
         public void Dispose()
@@ -63,6 +65,26 @@ namespace Tests.Managers
             Assert.False(File.Exists(missing));
         }
 
+        [Fact]
+        public async Task AnEncryptedFileArrivingInSmallPiecesIsDecryptedWithTheUsersKey()
+        {
+            var keyFile = Path.Combine(_folder, "user.key");
+            var keyAndIv = new byte[64];
+            new Random(9).NextBytes(keyAndIv);
+            File.WriteAllBytes(keyFile, keyAndIv);
+            _keys.ImportEncryptor(keyFile, false);
+            using (var cipher = new MemoryStream())
+            {
+                new AESRsyncCryptoDecoratorProvider("no key", _keys).DecorateUploadStream(new MemoryStream(Stored)).CopyTo(cipher);
+                _encrypted = cipher.ToArray();
+            }
+            var target = Path.Combine(_folder, "secret.doc");
+
+            await _fileDownloader.GetFileAsync(44, CancellationToken.None, target, true);
+
+            Assert.Equal(Stored, File.ReadAllBytes(target));
+        }
+
         private async Task ServeFiles()
         {
             while (_downloader.IsListening)
@@ -74,6 +96,15 @@ namespace Tests.Managers
                 {
                     context.Response.ContentLength64 = Stored.Length;
                     context.Response.OutputStream.Write(Stored, 0, Stored.Length);
+                }
+                else if (context.Request.Url.AbsolutePath.EndsWith("/files/44"))
+                {
+                    context.Response.SendChunked = true;
+                    for (var offset = 0; offset < _encrypted.Length; offset += 1000)
+                    {
+                        context.Response.OutputStream.Write(_encrypted, offset, Math.Min(1000, _encrypted.Length - offset));
+                        context.Response.OutputStream.Flush();
+                    }
                 }
                 else
                 {
