@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using CoreStructure.Configuration;
@@ -29,12 +28,7 @@ namespace Tests.Managers
         {
             new Random(3).NextBytes(Stored);
             Directory.CreateDirectory(_folder);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var address = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-            probe.Stop();
-            _downloader.Prefixes.Add(address);
-            _downloader.Start();
+            var address = Addressing.Listen(_downloader);
             Task.Run(ServeFiles);
 
             var user = new UserContextDouble { ProfileDirPath = _folder, CryptingStoreKeyFilePath = Path.Combine(_folder, "key") };

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Communication;
@@ -56,12 +55,7 @@ namespace Tests.Managers
             Directory.CreateDirectory(Path.Combine(_target, "docs"));
             File.WriteAllText(Path.Combine(_target, "docs", "a.txt"), "old");
 
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var address = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-            probe.Stop();
-            _storage.Prefixes.Add(address);
-            _storage.Start();
+            var address = Addressing.Listen(_storage);
             Task.Run(ServeTrees);
 
             var api = new PublicApiClient(new Addressing(address), new Session(), new Clients(), LogManager.CreateNullLogger());
@@ -188,6 +182,18 @@ namespace Tests.Managers
     {
         private readonly string _address;
         public Addressing(string address) => _address = address;
+
+        /// <summary>Starts the listener on a free loopback port and returns its address.</summary>
+        public static string Listen(HttpListener listener)
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var address = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
+            probe.Stop();
+            listener.Prefixes.Add(address);
+            listener.Start();
+            return address;
+        }
         public string GetCurrentAddress(AddressName name) => _address;
         public void ConfigureLoggedAddresses(LoggedServiceAddresses addresses) { }
         public event EventHandler<AddressChangeEventArgs> AddressesChanged { add { } remove { } }
