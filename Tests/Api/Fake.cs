@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading.Tasks;
+
+namespace Tests.Api
+{
+    /// <summary>
+    /// A test double of an interface: properties keep what is set on them, the methods given with
+    /// On answer as told, and every other method returns its type's empty value (a finished task).
+    /// </summary>
+    internal sealed class Fake<T> : RealProxy where T : class
+    {
+        private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
+        private readonly Dictionary<string, Func<object[], object>> _answers = new Dictionary<string, Func<object[], object>>();
+
+        public Fake() : base(typeof(T)) => Object = (T)GetTransparentProxy();
+
+        public T Object { get; }
+
+        public Fake<T> Set(string property, object value)
+        {
+            _properties[property] = value;
+            return this;
+        }
+
+        public Fake<T> On(string method, Func<object[], object> answer)
+        {
+            _answers[method] = answer;
+            return this;
+        }
+
+        public object Get(string property) => _properties.TryGetValue(property, out var value) ? value : null;
+
+        public override IMessage Invoke(IMessage message)
+        {
+            var call = (IMethodCallMessage)message;
+            var method = (MethodInfo)call.MethodBase;
+            object result;
+            if (method.DeclaringType == typeof(object))
+                result = method.Name == nameof(Equals) ? ReferenceEquals(Object, call.Args[0])
+                    : method.Name == nameof(GetHashCode) ? RuntimeHelpers.GetHashCode(this)
+                    : (object)typeof(T).Name;
+            else if (_answers.TryGetValue(method.Name, out var answer))
+                result = answer(call.Args);
+            else if (method.Name.StartsWith("set_"))
+                result = _properties[method.Name.Substring(4)] = call.Args[0];
+            else if (method.Name.StartsWith("get_") && _properties.TryGetValue(method.Name.Substring(4), out var value))
+                result = value;
+            else
+                result = Empty(method.ReturnType);
+            return new ReturnMessage(method.ReturnType == typeof(void) ? null : result, null, 0, call.LogicalCallContext, call);
+        }
+
+        private static object Empty(Type type)
+        {
+            if (type == typeof(Task))
+                return Task.CompletedTask;
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Task<>))
+            {
+                var inner = type.GetGenericArguments()[0];
+                return typeof(Task).GetMethod(nameof(Task.FromResult)).MakeGenericMethod(inner).Invoke(null, new[] { Empty(inner) });
+            }
+            return type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+        }
+    }
+}
