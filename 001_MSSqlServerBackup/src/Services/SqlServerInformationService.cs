@@ -11,6 +11,7 @@ using CoreStructure.MSSqlServerBackup;
 using CoreStructure.MultiDatabaseBacup;
 using IServerInformationProvider = CoreStructure.MultiDatabaseBackup.IServerInformationProvider;
 using NLog;
+using IServiceLevelLockManager = CoreStructure.MultiDatabaseBackup.IServiceLevelLockManager;
 
 namespace MSSqlServerBackup.Services
 {
@@ -42,7 +43,7 @@ namespace MSSqlServerBackup.Services
 		public IList<string> GetServerNames()
 		{
 			_serverInfo.LoadSMO();
-			return _serverInfo.GetServers().ToList();
+			return _databaseNamesInformationProvider.GetServers().ToList();
 		}
 
 		/// <summary>
