@@ -40,18 +40,18 @@ namespace ApiControllers
         {
             // Ids are split into database and file groups; database tasks are removed first, then
             // file backups.
-            var groupedBackupIds = _idConverter.SplitBackupIdsByProtocolType(request.Ids);
+            var groupedBackupIds = _idConverter.GetGroupedBackupIds(request.TaskIds);
 
             // Each global id is mapped to its local id lazily, one at a time, so mapping and
             // removal alternate and the first failure stops the remaining deletions.
-            foreach (var localTaskId in groupedBackupIds.DbIds.Select(globalId => _dbBackupIdMapper.GetTaskLocalId(globalId)))
+            foreach (var localTaskId in groupedBackupIds.MultiDbBackupApiIds.Select(globalId => _dbBackupIdMapper.GetTaskLocalId(globalId)))
             {
-                await _service.RemoveTask(await localTaskId);
+                await _service.DeleteMultiTask(await localTaskId, HttpContext.RequestAborted);
             }
             
-            foreach (var remoteTaskId in groupedBackupIds.FileIds)
+            foreach (var remoteTaskId in groupedBackupIds.RemoteFileBackupIds)
             {
-                await _fileBackupsManager.RemoveBackup(remoteTaskId);
+                await _fileBackupsManager.RemoveFileBackup(new System.Collections.Generic.List<System.Guid> { remoteTaskId });
             }
 
             return Ok();

@@ -50,8 +50,9 @@ namespace Tests.Api
                 .On("FindClientToken", a => _clientTokens.Contains((string)a[0]))
                 .On("RemoveUserProfile", a => _clientTokens.Remove((string)a[0]))
                 .On("GetProfileInfo", a => new UserProfileInfo { AccountId = 7, UserHash = "user-hash" });
-            container.RegisterInstance<IServiceAdministrator>(new ServiceAdministrator(NewUserFacade, container,
-                container.Resolve<IAuthorizationService>(), container.Resolve<ITokenService>(), container.Resolve<IAuthorizedUsersService>()));
+            Administrator = new ServiceAdministrator(NewUserFacade, container,
+                container.Resolve<IAuthorizationService>(), container.Resolve<ITokenService>(), container.Resolve<IAuthorizedUsersService>());
+            container.RegisterInstance<IServiceAdministrator>(Administrator);
             container.RegisterWebSocketComponents();
 
             var port = FreePort();
@@ -66,6 +67,8 @@ namespace Tests.Api
         public Dictionary<string, object> UserServices { get; }
 
         public HttpClient Client { get; }
+
+        public IServiceAdministrator Administrator { get; }
 
         public HttpResponseMessage Send(HttpMethod method, string path, object body = null, string token = null)
         {
@@ -90,6 +93,7 @@ namespace Tests.Api
         /// </summary>
         private IUserFacade NewUserFacade(IUnityContainer container)
         {
+            container.RegisterInstance(container);
             var facade = new Fake<IUserFacade>().Set("Container", container);
             var session = new Fake<IUserSessionMaintainer>()
                 .On("EncryptAlt", a => "encrypted:" + a[0])
@@ -98,6 +102,7 @@ namespace Tests.Api
                 .On("RegisterDependenciesAfterAuthorization", a =>
                 {
                     facade.Set("LoggedUserContext", a[0]);
+                    container.RegisterInstance((ILoggedUserContext)a[0]);
                     foreach (var service in UserServices)
                         facade.Set(service.Key, service.Value);
                     return null;
