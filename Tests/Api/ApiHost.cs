@@ -31,10 +31,13 @@ namespace Tests.Api
         public const string RightAlt = "right-alt";
         private readonly IWebHost _host;
         private readonly HashSet<string> _clientTokens = new HashSet<string>();
+        private readonly Action<IUnityContainer> _registerUserServices;
 
-        public ApiHost(Dictionary<string, object> userServices, params IAuthCredentials[] rememberedUsers)
+        public ApiHost(Dictionary<string, object> userServices, Action<IUnityContainer> registerUserServices = null,
+            params IAuthCredentials[] rememberedUsers)
         {
             UserServices = userServices;
+            _registerUserServices = registerUserServices ?? (c => { });
             var logger = LogManager.CreateNullLogger();
             Helpers.Logging.IbardLogManager.SetApplicationWideLogger(logger);
             var container = new UnityContainer();
@@ -103,6 +106,7 @@ namespace Tests.Api
                 {
                     facade.Set("LoggedUserContext", a[0]);
                     container.RegisterInstance((ILoggedUserContext)a[0]);
+                    _registerUserServices(container);
                     foreach (var service in UserServices)
                         facade.Set(service.Key, service.Value);
                     return null;

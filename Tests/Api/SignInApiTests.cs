@@ -61,7 +61,7 @@ namespace Tests.Api
             string ran = null;
             var schedules = new Fake<IScheduleActionsManager>().On("RunActionFromSchedule", a => ran = (string)a[0]);
             var remembered = new AutoAuthCredentials("device", "user-hash", ApiHost.RightAlt, null, "group", 7);
-            using (var api = new ApiHost(new Dictionary<string, object> { ["ScheduleActionsManager"] = schedules.Object }, remembered))
+            using (var api = new ApiHost(new Dictionary<string, object> { ["ScheduleActionsManager"] = schedules.Object }, null, remembered))
             {
                 var profileHash = new MD5HashToTextConverter().ComputeMessageHash("42");
                 var parameters = $"-agent -tId=5 -u={profileHash}";
