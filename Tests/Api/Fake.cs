@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Messaging;
@@ -45,7 +46,23 @@ namespace Tests.Api
                     : method.Name == nameof(GetHashCode) ? RuntimeHelpers.GetHashCode(this)
                     : (object)typeof(T).Name;
             else if (_answers.TryGetValue(method.Name, out var answer))
-                result = answer(call.Args);
+            {
+                try
+                {
+                    result = answer(call.Args);
+                }
+                catch (Exception exception) when (typeof(Task).IsAssignableFrom(method.ReturnType))
+                {
+                    // As an async method fails: Mono's proxy could only pass on a serializable exception.
+                    result = method.ReturnType == typeof(Task) ? Task.FromException(exception)
+                        : typeof(Task).GetMethods().First(m => m.Name == nameof(Task.FromException) && m.IsGenericMethod)
+                            .MakeGenericMethod(method.ReturnType.GetGenericArguments()[0]).Invoke(null, new object[] { exception });
+                }
+                catch (Exception exception)
+                {
+                    return new ReturnMessage(exception, call);
+                }
+            }
             else if (method.Name.StartsWith("set_"))
                 result = _properties[method.Name.Substring(4)] = call.Args[0];
             else if (method.Name.StartsWith("get_") && _properties.TryGetValue(method.Name.Substring(4), out var value))
