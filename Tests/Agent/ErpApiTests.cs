@@ -6,9 +6,13 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using ApiErp;
+using AuthServices.BackupService;
+using AuthServices.BackupService.DTO;
 using AuthServices.Services.Interfaces;
 using AuthServices.UserFacadeInterfaces;
 using CoreStructure;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.HighLevelLogic.Schedules;
 using Helpers;
 using Microsoft.Owin.Hosting;
@@ -28,6 +32,7 @@ namespace Tests.Agent
     {
         private const string Password = "secret";
         private readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
+        private readonly List<DatabaseTaskDTO> _added = new List<DatabaseTaskDTO>();
         private readonly IDisposable _server;
         private readonly HttpClient _client;
 
@@ -45,8 +50,17 @@ namespace Tests.Agent
                 .On("get_GroupHash", _ => "group-1").On("get_SSOUserHash", _ => "user-1")
                 .On("GetLogger", _ => NLog.LogManager.CreateNullLogger()).Object;
             var scheduleService = new InterfaceDouble<IScheduleService>().On("GetDbSchedules", _ => schedules).Object;
+            var tasks = new List<IDatabaseBackupTask>
+            {
+                new MSSqlServerBackup.BackupConfiguration.DatabaseBackupTask(1, "SQL01", "Sales", AuthenticationType.SqlServer, "sa", "pw", 7,
+                    GarraNia.Paths.IBardVisualRemotePath.Wrap("CYMEVEL://?udir/SQL"), System.IO.Path.GetTempPath(), null, null, false, 3, 11, true, true, null, 5)
+            };
+            var backupService = new InterfaceDouble<IDatabaseBackupTasksServiceApiErp>()
+                .On("GetBackupTasksAndSchedules", _ => new BackupTasksAndSchedulesDTO(schedules, tasks))
+                .On("AddMultiDbTaskWithSingleDatabase", a => { _added.Add((DatabaseTaskDTO)a[0]); return Task.FromResult<long?>(12); }).Object;
             var facade = new InterfaceDouble<IUserFacade>()
-                .On("get_LoggedUserContext", _ => user).On("get_ScheduleService", _ => scheduleService).Object;
+                .On("get_LoggedUserContext", _ => user).On("get_ScheduleService", _ => scheduleService)
+                .On("get_BackupService", _ => backupService).Object;
             var credentials = new InterfaceDouble<IAuthCredentials>().Object;
             var profiles = new InterfaceDouble<IIB24Profiles>()
                 .On("AddToken", a => _tokens[(string)a[2]] = (string)a[0] + "/" + a[1] + "/" + a[3])
@@ -87,6 +101,27 @@ namespace Tests.Agent
             var weekly = Assert.Single(schedules);
             Assert.Equal("weekly", (string)weekly["scheduleTag"]);
             Assert.Equal("Weekly", (string)weekly["name"]);
+        }
+
+        [Fact]
+        public async Task DatabaseTasks_AreListedByTheirIdOnTheServerWithTheirScheduleTag_AndAddedAsRequested()
+        {
+            var token = (string)JObject.Parse(await Post("token", new { username = "erp", password = Password, device = "erp-1" }))["access_token"];
+            _client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", token);
+
+            var task = Assert.Single(JArray.Parse(await (await _client.GetAsync("backups/database-tasks")).Content.ReadAsStringAsync()));
+            Assert.Equal(11, (long)task["databaseId"]);
+            Assert.Equal("Sales", (string)task["name"]);
+            Assert.Equal("SQL01", (string)task["server"]);
+            Assert.Equal("weekly", (string)task["scheduleTag"]);
+
+            var added = JObject.Parse(await Post("backups/database-tasks", new { databaseName = "Stock", serverName = "SQL01", login = "sa", password = "pw", scheduleTag = "often", encryption = true, maxBackupsOnServer = 5 }));
+            Assert.Equal(12, (long)added["backupId"]);
+            var request = Assert.Single(_added);
+            Assert.Equal("Stock", request.DatabaseName);
+            Assert.Equal("often", request.ScheduleTag);
+            Assert.True(request.Encryption);
+            Assert.Equal(5u, request.MaxBackupsOnServer);
         }
 
         [Fact]
