@@ -100,6 +100,7 @@ public class WindowsUserFacade : IUserFacade, IDisposable
     public IMultiDbRunnerProvider MultiDbRunnerProvider { get; private set; }
     public IRunTasksController RunTasksController { get; private set; }
     public IDatabaseOnlineSwitcher DatabaseOnlineSwitcher { get; private set; }
+    public IFiltersManager FiltersManager { get; private set; }
     public IUnityContainer Container => _container;
     public IUserSessionMaintainer SessionMaintaineer { get; private set; }
     public IFileUploader FileUploader { get; private set; }
@@ -207,6 +208,7 @@ public class WindowsUserFacade : IUserFacade, IDisposable
         SynchronizationDatabase = _container.Resolve<ISynchronizationDatabase>();
         RunTasksController = _container.Resolve<IRunTasksController>();
         DatabaseOnlineSwitcher = _container.Resolve<IDatabaseOnlineSwitcher>();
+        FiltersManager = _container.Resolve<IFiltersManager>();
         CredentialsStore = _container.Resolve<ICredentialsStore>();
         BackupsReadonlyRepo = _container.Resolve<IMultiDbTaskReadonlyRepository>();
         DefaultDbOptionsProvider = _container.Resolve<OneContextNoTransactionDbOptionsProvider>();

@@ -25,6 +25,7 @@ namespace DependencyInjectionConfiguration.UserContextDI.FunctionalityExtensions
             // operations share one state object.
             container.RegisterSingleton<IBackupsManager, FileBackupService>();
             container.RegisterType<ISingleDbBackupService, DatabaseBackupManager>();
+            container.RegisterType<IFiltersManager, FiltersManager>();
             // This repeats the IMultiDbTaskService registration from the database backup setup; in
             // Unity the later registration replaces the earlier one.
             container.RegisterSingleton<IMultiDbTaskService, MultiDbTaskService>();
