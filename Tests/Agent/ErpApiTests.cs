@@ -55,9 +55,18 @@ namespace Tests.Agent
                 new MSSqlServerBackup.BackupConfiguration.DatabaseBackupTask(1, "SQL01", "Sales", AuthenticationType.SqlServer, "sa", "pw", 7,
                     GarraNia.Paths.IBardVisualRemotePath.Wrap("CYMEVEL://?udir/SQL"), System.IO.Path.GetTempPath(), null, null, false, 3, 11, true, true, null, 5)
             };
+            var occurence = new InterfaceDouble<IBackupOccurence>()
+                .On("get_Status", _ => CoreStructure.TransferTasksManagement.TransferGroupStatus.Passed)
+                .On("get_Outcome", _ => CoreStructure.TransferTasksManagement.TransferGroupOutcome.Success)
+                .On("get_DetailedStatus", _ => CoreStructure.TransferTasksManagement.TransferGroupDetailedStatus.None)
+                .On("get_StartTime", _ => (DateTime?)new DateTime(2026, 1, 1, 22, 0, 0))
+                .On("get_EndTime", _ => (DateTime?)null).Object;
             var backupService = new InterfaceDouble<IDatabaseBackupTasksServiceApiErp>()
                 .On("GetBackupTasksAndSchedules", _ => new BackupTasksAndSchedulesDTO(schedules, tasks))
-                .On("AddMultiDbTaskWithSingleDatabase", a => { _added.Add((DatabaseTaskDTO)a[0]); return Task.FromResult<long?>(12); }).Object;
+                .On("AddMultiDbTaskWithSingleDatabase", a => { _added.Add((DatabaseTaskDTO)a[0]); return Task.FromResult<long?>(12); })
+                .On("GetDatabaseTaskStatus", a => a.Length == 1
+                    ? Task.FromResult(new BackupStatusDTO(occurence, new DateTime(2026, 1, 2, 22, 0, 0), (long)a[0], schedules[0]))
+                    : Task.FromException<BackupStatusDTO>(new RsyncCommunication.Exceptions.DatabaseBackupFileNotFoundException(new Exception("no task")))).Object;
             var facade = new InterfaceDouble<IUserFacade>()
                 .On("get_LoggedUserContext", _ => user).On("get_ScheduleService", _ => scheduleService)
                 .On("get_BackupService", _ => backupService).Object;
@@ -122,6 +131,26 @@ namespace Tests.Agent
             Assert.Equal("often", request.ScheduleTag);
             Assert.True(request.Encryption);
             Assert.Equal(5u, request.MaxBackupsOnServer);
+        }
+
+        [Fact]
+        public async Task Status_GivesTheNewestBackupAndTheNextRun_AndAnUnknownDatabaseIsNotFound()
+        {
+            var token = (string)JObject.Parse(await Post("token", new { username = "erp", password = Password, device = "erp-1" }))["access_token"];
+            _client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", token);
+
+            var status = JObject.Parse(await (await _client.GetAsync("backups/database-tasks/11/status")).Content.ReadAsStringAsync());
+            Assert.Equal(11, (long)status["backupId"]);
+            Assert.Equal("Passed", (string)status["status"]);
+            Assert.Equal("Success", (string)status["outcome"]);
+            Assert.Equal(new DateTime(2026, 1, 1, 22, 0, 0), (DateTime)status["startTime"]);
+            Assert.Equal(JTokenType.Null, status["endTime"].Type);
+            Assert.Equal(new DateTime(2026, 1, 2, 22, 0, 0), (DateTime)status["nextRunTime"]);
+            Assert.Equal("weekly", (string)status["scheduleTag"]);
+
+            var unknown = await _client.GetAsync("backups/database-tasks/status?server=SQL01&database=Nothing");
+            Assert.Equal(HttpStatusCode.BadRequest, unknown.StatusCode);
+            Assert.Equal((int)ExceptionCode.DatabaseBackupNotFound, (int)JObject.Parse(await unknown.Content.ReadAsStringAsync())["code"]);
         }
 
         [Fact]
