@@ -60,12 +60,12 @@ namespace ApiErp
         {
             switch (schedule?.PredefinedScheduleTag)
             {
-                case null:
-                    return schedule?.Id?.ToString();
-                case DefaultScheduleApiType.Normal:
-                    return schedule.Id?.ToString();
-                default:
+                case DefaultScheduleApiType.Often:
+                case DefaultScheduleApiType.Optimal:
+                case DefaultScheduleApiType.Weekly:
                     return schedule.PredefinedScheduleTag.ToString().ToLowerInvariant();
+                default:
+                    return schedule?.Id?.ToString();
             }
         }
     }
