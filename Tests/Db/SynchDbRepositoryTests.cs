@@ -6,6 +6,7 @@ using ApiControllers;
 using ApiControllers.Requests;
 using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
+using CoreStructure.ApiContracts.ApiResponses;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.TaskScheduler.Enums;
@@ -110,6 +111,9 @@ namespace Tests.Db
             Assert.Equal("ledger", Assert.Single(read.BackupTasks).DatabaseName);
             Assert.Equal(created.Id, readonlyTasks.GetMultiDbTaskByBackupTaskRemoteId(11, Options()).Id);
             Assert.True(readonlyTasks.IsAny(serviceModel.ApiId, Options()));
+            // The schedule's tasks tell a PostgreSQL schedule (the schedule migration reads this).
+            var scheduled = Assert.Single(_container.Resolve<ISchedulesRepositoryFacade>().GetDbTasksForSchedule(scheduleId, Options()));
+            Assert.Equal(BackupSubtypeEnum.Postgres, scheduled.SpecificType);
 
             await tasks.DeleteMultiDbTask(Options(), created.Id);
             Assert.Null(await readonlyTasks.GetTask(Options(), serviceModel.ApiId));
