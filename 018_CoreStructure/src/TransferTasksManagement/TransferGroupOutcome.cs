@@ -11,6 +11,11 @@ namespace CoreStructure.TransferTasksManagement
         Success = 'S',
         Warning = 'W',
         Error = 'E',
-        Cancelled = 'C'
+        Cancelled = 'C',
+        /// <summary>
+        /// The run was a verification of the backup; the synchronization reads it to tell a run that
+        /// found nothing to verify.
+        /// </summary>
+        Verify = 'V'
     }
 }
