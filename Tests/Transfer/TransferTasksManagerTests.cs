@@ -45,6 +45,7 @@ namespace Tests.Transfer
                 Assert.Equal(TransferStatus.Completed, Ended(upload));
                 var remoteId = ((BackupManagement.TransferTasks.BaseUploadTransferTask)upload).RemoteFileId.Value;
                 Assert.Equal(content, server.StoredFile(remoteId));
+                Assert.Contains(engine.Database.CallsOf("AddToSynchronizationAsNonRoot"), args => Equals(args[4], remoteId));
 
                 var restored = Path.Combine(folder, "restored.bin");
                 var download = engine.Download(restored, remoteId, content.Length);
@@ -132,11 +133,12 @@ namespace Tests.Transfer
             /// The remote id that the synchronization database holds for a file, once it was uploaded.
             /// </summary>
             public long? KnownRemoteId;
+            public readonly Fake<ISynchronizationDatabase> Database;
 
             public Engine(IRSyncConnector connector, RemoteActionsFactory actions, ILoggedUserContext context)
             {
-                var database = new Fake<ISynchronizationDatabase>((method, args) =>
-                    method == "GetElementData" ? new IbardFile { DatabaseId = KnownRemoteId, Parent = new IbardDirectory { DatabaseId = 1 } } : null).Object;
+                var database = (Database = new Fake<ISynchronizationDatabase>((method, args) =>
+                    method == "GetElementData" ? new IbardFile { DatabaseId = KnownRemoteId, Parent = new IbardDirectory { DatabaseId = 1 } } : null)).Object;
                 var statistics = new TransferTaskManagerStatistics(context, connector, actions, database, null, _logger, null);
                 statistics.Start();
                 Manager = new TransferTasksManager(context, new ProfileConfiguration(), connector, statistics, Tokens, new SessionCountDeterminer(1, 1), _logger);

@@ -15,8 +15,9 @@ namespace CoreStructure.TransferTasksManagement
         ExecuteLocally,
         FileUpload, FolderUpload, FilesUpdate, FolderUpdate, SynchronizedBackup,
         /// <summary>
-        /// The names that the synchronization and the database backup give a file's upload.
+        /// The synchronization's name for the tasks of a root's backup, whose uploads the local
+        /// database records, and the database backup's name for the upload of its dump.
         /// </summary>
-        New = FileUpload, Upload = FileUpload
+        New = SynchronizedBackup, Upload = FileUpload
     }
 }

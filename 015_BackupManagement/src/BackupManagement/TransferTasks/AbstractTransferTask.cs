@@ -60,12 +60,13 @@ namespace BackupManagement.TransferTasks
                         return TransferDirection.Download;
                     case TransferAction.FileUpload:
                     case TransferAction.FolderUpload:
+                    case TransferAction.SynchronizedBackup:
 
                         // An update task is a download even when its action names an upload.
                         if (this is UpdateTransferTask) return TransferDirection.Download;
                         return TransferDirection.Upload;
                     default:
-                        // Any action outside these four makes Direction throw, and so Equals,
+                        // Any action outside these five makes Direction throw, and so Equals,
                         // GetHashCode and queueing throw too.
                         throw new NotSupportedException("Unknown action!");
                 }
