@@ -90,7 +90,7 @@ namespace MSSqlServerBackup.BackupConfiguration
                     encryption: false,
                     autoAddDatabases: false,
                     updateScheduleId: DBBackupScheduleData.DefaultId,
-                    updateFilterId: new FileFilter(_entityActionsPerformer.GetAllFilters().GetDefault()).Id,
+                    updateFilterId: _entityActionsPerformer.GetAllFilters().GetDefault().ProfileId,
                     maxBackups: 1,
                     credentialsId: newCredsftpID);
 
