@@ -168,7 +168,7 @@ public static class SqlExceptionChecker
                || e.Message.Contains("112(");
     }
 
-    public static bool IsBackupPrivilegesError(SqlException sqlException)
+    public static bool IsBackupPrivilegesError(this SqlException sqlException)
     {
         return sqlException != null && sqlException.Number == 300;
     }
