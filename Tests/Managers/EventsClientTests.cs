@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -11,6 +12,7 @@ using System.Threading.Tasks;
 using Communication.PublicApi;
 using CoreStructure.HighLevelLogic.Logs;
 using CoreStructure.ProtocolndependentControllers;
+using CoreStructure.ProtocolndependentControllers.Models;
 using CoreStructure.Serialization;
 using CoreStructure.TaskScheduler;
 using InactivityTracker.Interfaces;
@@ -44,7 +46,7 @@ namespace Tests.Managers
         }
 
         [Fact]
-        public async Task TheClientAuthorizesWithItsToken_AndABackupAllNowCommandRunsEveryTaskInFull()
+        public async Task TheClientAuthorizesWithItsToken_RunsTheBackupCommands_AndRefusesABackupTypeThatMayNotBeAskedRemotely()
         {
             _events.Start();
             var eventsAddress = $"http://127.0.0.1:{((IPEndPoint)_events.LocalEndpoint).Port}";
@@ -52,11 +54,14 @@ namespace Tests.Managers
             _ = Task.Run(() => ServeApi(eventsAddress));
             _ = Task.Run(ServeEvents);
             var ran = new TaskCompletionSource<DBBackupOptions>();
+            var ranSpecified = new TaskCompletionSource<object[]>();
             var tasks = new Fake<IRunTasksController>((method, args) =>
             {
                 if (method == "RunAllTasks")
                     ran.TrySetResult((DBBackupOptions)args[0]);
-                return Task.FromResult(0);
+                if (method == "RunBackupTasks")
+                    ranSpecified.TrySetResult(args);
+                return Task.FromResult<MSSqlServerBackup.ITasksRunResults>(null);
             });
             var restarter = new UpdateConsumer.RestarterManager(LogManager.CreateNullLogger());
             var updates = new UpdateConsumer.UpdateConsumer("http://127.0.0.1:9/", false, "agent", restarter, "agent-tests",
@@ -67,8 +72,12 @@ namespace Tests.Managers
 
             await client.Connect();
 
-            Assert.True(await Task.WhenAny(ran.Task, Task.Delay(TimeSpan.FromSeconds(20))) == ran.Task, "no command ran; received: " + string.Join(" | ", _received));
+            var both = Task.WhenAll(ran.Task, ranSpecified.Task);
+            Assert.True(await Task.WhenAny(both, Task.Delay(TimeSpan.FromSeconds(20))) == both, "the commands did not run; received: " + string.Join(" | ", _received) + "; calls: " + string.Join(", ", tasks.Calls.Select(c => c.Method)));
             Assert.Equal(DBBackupOptions.DBBackupType.Full, ran.Task.Result.Type);
+            Assert.Equal(new List<string> { "task-b" }, ((AllTaskIds)ranSpecified.Task.Result[0]).TaskIds);
+            Assert.Equal(DBBackupOptions.DBBackupType.Differential, ((DBBackupOptions)ranSpecified.Task.Result[1]).Type);
+            Assert.Single(tasks.CallsOf("RunBackupTasks"));
             Assert.Contains(_received, message => message.StartsWith("42[\"authorize\"") && message.Contains("events-token"));
             client.Close();
         }
@@ -114,7 +123,11 @@ namespace Tests.Managers
                     if (message.StartsWith("40"))
                         Send(stream, "40{\"sid\":\"socket\"}");
                     else if (message.StartsWith("42[\"authorize\""))
+                    {
+                        Send(stream, "42[\"runBackupTasks\",{\"taskIds\":[\"task-a\"],\"backupType\":8}]");
+                        Send(stream, "42[\"runBackupTasks\",{\"taskIds\":[\"task-b\"],\"backupType\":2}]");
                         Send(stream, "42[\"backupAllNow\"]");
+                    }
                 }
             }
         }
