@@ -6,6 +6,7 @@ using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.Settings;
 using CoreStructure.ApiContracts.ApiResponses;
 using CoreStructure.Configuration;
+using CoreStructure.HighLevel.BGSynchronizationManagement;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.HighLevelLogic.Settings;
 using EncryptionStreams.Crypt;
@@ -41,7 +42,7 @@ namespace ApiControllers
         private readonly ITransferLimitSettings                            _transfersLimitSettings;
         private readonly CryptingProperties                                _cryptingProperties;
         private readonly ProfileConfiguration                              _profileConfiguration;
-        private readonly SynchronizationManager                            _synchronizationManager;
+        private readonly ISynchronizationManager                           _synchronizationManager;
         private readonly IProfileConfigurationService                      _profileConfigurationService;
         private readonly ISynchronizationDatabase                          _synchronizationDatabase;
         private readonly IPinService                                       _pinService;
@@ -58,7 +59,7 @@ namespace ApiControllers
             CryptingProperties cryptingProperties,
             ITransferLimitSettings transfersLimitSettings,
             ProfileConfiguration profileConfiguration,
-            SynchronizationManager synchronizationManager,
+            ISynchronizationManager synchronizationManager,
             IProfileConfigurationService profileConfigurationService,
             ISynchronizationDatabase synchronizationDatabase,
             IPinService    pinService)
