@@ -145,7 +145,7 @@ public class WindowsUserFacade : IUserFacade, IDisposable
         _logger?.Info("{message}", "Preparing objects needed for authentication");
 
         _container.RegisterSingleton<ILoggedServersAddressing, LoggedServersAddressing>();
-        _container.RegisterSingleton<CYMEVELConnector>();
+        _container.RegisterSingleton<IBARDConnector>();
         _container.RegisterSingleton<IUserSessionMaintainer, SessionMaintainer>();
 
         // The session maintainer and API clients are resolved eagerly and kept as properties for
