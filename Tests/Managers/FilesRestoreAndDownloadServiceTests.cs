@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Communication;
@@ -56,12 +55,7 @@ namespace Tests.Managers
             Directory.CreateDirectory(Path.Combine(_target, "docs"));
             File.WriteAllText(Path.Combine(_target, "docs", "a.txt"), "old");
 
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var address = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-            probe.Stop();
-            _storage.Prefixes.Add(address);
-            _storage.Start();
+            var address = Addressing.Listen(_storage);
             Task.Run(ServeTrees);
 
             var api = new PublicApiClient(new Addressing(address), new Session(), new Clients(), LogManager.CreateNullLogger());
@@ -181,35 +175,48 @@ namespace Tests.Managers
             public void ReportConflict(DownloadConflict downloadConflict) => Conflicts.Add(downloadConflict);
             public void Dispose() { }
         }
+    }
 
-        private class Addressing : ILoggedServersAddressing
-        {
-            private readonly string _address;
-            public Addressing(string address) => _address = address;
-            public string GetCurrentAddress(AddressName name) => _address;
-            public void ConfigureLoggedAddresses(LoggedServiceAddresses addresses) { }
-            public event EventHandler<AddressChangeEventArgs> AddressesChanged { add { } remove { } }
-            public bool AddressesSet => true;
-        }
+    /// <summary>The signed-in user's cloud addresses, all pointing at the test's loopback server.</summary>
+    internal class Addressing : ILoggedServersAddressing
+    {
+        private readonly string _address;
+        public Addressing(string address) => _address = address;
 
-        private class Clients : System.Net.Http.IHttpClientFactory
+        /// <summary>Starts the listener on a free loopback port and returns its address.</summary>
+        public static string Listen(HttpListener listener)
         {
-            public HttpClient CreateClient(string name) => new HttpClient();
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var address = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
+            probe.Stop();
+            listener.Prefixes.Add(address);
+            listener.Start();
+            return address;
         }
+        public string GetCurrentAddress(AddressName name) => _address;
+        public void ConfigureLoggedAddresses(LoggedServiceAddresses addresses) { }
+        public event EventHandler<AddressChangeEventArgs> AddressesChanged { add { } remove { } }
+        public bool AddressesSet => true;
+    }
 
-        private class Session : IUserSessionMaintainer
-        {
-            public string LocalSessionId => "session";
-            public Guid? RegionId => null;
-            public Task RenewLocalSession() => Task.FromResult(0);
-            public event EventHandler<SessionChangeEventArgs> SessionChanged { add { } remove { } }
-            public string EncryptAlt(string unencryptedAlt) => unencryptedAlt;
-            public Task<LoginResult> Authorize(IAuthCredentials credentials) => throw new NotSupportedException();
-            public Task<bool> VerifyAlt(string unencryptedAlt, string userHash) => throw new NotSupportedException();
-            public Task Logout() => Task.FromResult(0);
-            public Task<AboutResponse> About() => throw new NotSupportedException();
-            public Task LoginHistory() => Task.FromResult(0);
-            public Task<string> GetUserHash(IAuthCredentials credentials) => throw new NotSupportedException();
-        }
+    internal class Clients : System.Net.Http.IHttpClientFactory
+    {
+        public HttpClient CreateClient(string name) => new HttpClient();
+    }
+
+    internal class Session : IUserSessionMaintainer
+    {
+        public string LocalSessionId => "session";
+        public Guid? RegionId => null;
+        public Task RenewLocalSession() => Task.FromResult(0);
+        public event EventHandler<SessionChangeEventArgs> SessionChanged { add { } remove { } }
+        public string EncryptAlt(string unencryptedAlt) => unencryptedAlt;
+        public Task<LoginResult> Authorize(IAuthCredentials credentials) => throw new NotSupportedException();
+        public Task<bool> VerifyAlt(string unencryptedAlt, string userHash) => throw new NotSupportedException();
+        public Task Logout() => Task.FromResult(0);
+        public Task<AboutResponse> About() => throw new NotSupportedException();
+        public Task LoginHistory() => Task.FromResult(0);
+        public Task<string> GetUserHash(IAuthCredentials credentials) => throw new NotSupportedException();
     }
 }
