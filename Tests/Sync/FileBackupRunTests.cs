@@ -20,7 +20,7 @@ namespace Tests.Sync
 {
     public class FileBackupRunTests
     {
-        private static FileStateMonitor Monitor(ISynchronizationDatabase db, FileBackupMonitorProvider monitors)
+        internal static FileStateMonitor Monitor(ISynchronizationDatabase db, FileBackupMonitorProvider monitors)
         {
             var root = new Fake<ISynchronizationRoot>((m, a) => m == "get_RemoteId" ? 7L
                 : m == "get_LocalPath" ? new MountedLocalPath("/data") : null).Object;

@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using BaseStructures;
+using CoreStructure;
+using CoreStructure.Configuration;
+using CoreStructure.FunctionalSubsystems;
+using CoreStructure.FunctionalSubsystems.CredentialsStore;
+using CoreStructure.FunctionalSubsystems.Crypt;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
+using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
+using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;
+using CoreStructure.ServiceModels.FileBackup;
+using CoreStructure.TransferTasksManagement;
+using Communication.FilesMicroService;
+using GarraNia.Paths.LocalPaths;
+using Helpers.Chron;
+using NLog;
+using Synchronization;
+using Synchronization.Interfaces;
+using Synchronization.Interfaces.Creators;
+using Synchronization.Interfaces.Validators;
+using TransferGroupsComponents;
+using Xunit;
+
+namespace Tests.Sync
+{
+    public class SynchronizationManagerTests
+    {
+        private static ISynchronizationRoot Root(string dir) =>
+            new Fake<ISynchronizationRoot>((m, a) => m == "get_LocalPath" ? new MountedLocalPath(dir) : m == "get_RemoteId" ? 7L : null).Object;
+
+        [Fact]
+        public async Task ABackupRun_GoesOnWithTheNextRoot_WhenOneFails()
+        {
+            var dirs = new[] { "a", "b" }.Select(n => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), n)).FullName).ToArray();
+            var roots = dirs.Select(Root).ToList();
+            var logger = LogManager.CreateNullLogger();
+            var db = new Fake<ISynchronizationDatabase>((m, a) => m == "GetRootElements" ? roots
+                : m == "FindParentRootNode" ? roots.First(r => r.LocalPath.Equals(a[0]))
+                : m == "GetAllUSNTrackingData" ? new List<USNJournalTrackingData>() : null);
+            var monitors = new Fake<IFileStateMonitorInitializer>((m, a) =>
+                FileBackupRunTests.Monitor(new Fake<ISynchronizationDatabase>().Object, new Synchronization.Providers.FileBackupMonitorProvider(null)));
+            var group = new Fake<ITransferGroup>();
+            var preparation = new Fake<IBackupPreparationService>((m, a) =>
+                m == "InitializeTransferGroupForRoot" ? (((SynchronizationRootWithUploadTasks)a[1]).SynchronizationRoot == roots[0] ? throw new IOException() : group.Object)
+                : m == "PrepareBackupEnvironment" ? Task.CompletedTask : null);
+            var errors = new Fake<ISynchronizationErrorHandler>();
+            var tester = new Fake<IConnectionTester>();
+            var manager = new SynchronizationManager(new Fake<ISourceAccessManager>().Object, new Fake<ICredentialsStore>().Object, db.Object,
+                new Fake<ITransferTasksManager>().Object, new Fake<ITransferTasksFactory>().Object, new Fake<IUploadTasksStatistics>().Object,
+                new Fake<ISynchronizationDatabaseHandlesManager>((m, a) => new MemoryStream()).Object, new ChronMaster(logger),
+                ProfileConfiguration.Open(Path.Combine(dirs[0], "profile.config"), logger), new TransferGroupTests.UserContext(),
+                new Fake<IStreamDecoratorProviderFactory>().Object, new Fake<IFileSystemInfoCache>().Object, new Fake<IRemoteServiceClient>().Object,
+                null, null, new Fake<IFileBackupMonitorProvider>().Object, logger, new Fake<IDbOptionsProvider>().Object, tester.Object,
+                new Fake<ITransferGroupInitializer>().Object, monitors.Object, errors.Object, new Fake<ISynchronizationFlowProcessor>().Object, preparation.Object);
+            manager.Start(CancellationToken.None);
+
+            var task = new MultiFileTaskWithSynchronizationRoots(1, Guid.NewGuid(), "files", null, null, roots);
+            Assert.True(await manager.SearchBackupChanges(new List<GarraNia.Models.BackupDiffs>(), task, Guid.NewGuid(), false));
+
+            Assert.Equal(roots[0].LocalPath, errors.CallsOf("HandleSynchronizationException").Single()[2]);
+            Assert.Equal(roots[1].LocalPath, tester.CallsOf("TestConnection").Single()[0]);
+            Assert.Single(group.CallsOf("CheckGroupObsoletion"));
+            Assert.Single(preparation.CallsOf("ProcessBackupResults"));
+        }
+    }
+}
