@@ -12,6 +12,7 @@ using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using CoreStructure.FunctionalSubsystems.Crypt;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
+using CoreStructure.HighLevel.BGSynchronizationManagement;
 using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;
 using CoreStructure.ServiceModels.FileBackup;
 using CoreStructure.TransferTasksManagement;
@@ -33,15 +34,47 @@ namespace Tests.Sync
         private static ISynchronizationRoot Root(string dir) =>
             new Fake<ISynchronizationRoot>((m, a) => m == "get_LocalPath" ? new MountedLocalPath(dir) : m == "get_RemoteId" ? 7L : null).Object;
 
+        private static Fake<ISynchronizationDatabase> Database(List<ISynchronizationRoot> roots) =>
+            new Fake<ISynchronizationDatabase>((m, a) => m == "GetRootElements" ? roots
+                : m == "FindParentRootNode" ? roots.First(r => r.LocalPath.Equals(a[0]))
+                : m == "GetAllUSNTrackingData" ? new List<USNJournalTrackingData>() : null);
+
+        // The manager as the user's container makes it, started as the user's sign-in starts it.
+        private static ISynchronizationManager Manager(Fake<ISynchronizationDatabase> db, string dir, IConnectionTester tester = null,
+            IFileStateMonitorInitializer monitors = null, ISynchronizationErrorHandler errors = null, IBackupPreparationService preparation = null)
+        {
+            var logger = LogManager.CreateNullLogger();
+            var manager = new SynchronizationManager(new Fake<ISourceAccessManager>().Object, new Fake<ICredentialsStore>().Object, db.Object,
+                new Fake<ITransferTasksManager>().Object, new Fake<ITransferTasksFactory>().Object, new Fake<IUploadTasksStatistics>().Object,
+                new Fake<ISynchronizationDatabaseHandlesManager>((m, a) => new MemoryStream()).Object, new ChronMaster(logger),
+                ProfileConfiguration.Open(Path.Combine(dir, "profile.config"), logger), new TransferGroupTests.UserContext(),
+                new Fake<IStreamDecoratorProviderFactory>().Object, new Fake<IFileSystemInfoCache>().Object, new Fake<IRemoteServiceClient>().Object,
+                null, null, new Fake<IFileBackupMonitorProvider>().Object, logger, new Fake<IDbOptionsProvider>().Object, tester,
+                new Fake<ITransferGroupInitializer>().Object, monitors, errors, new Fake<ISynchronizationFlowProcessor>().Object, preparation);
+            manager.Start(CancellationToken.None);
+            return manager;
+        }
+
+        [Fact]
+        public void ANewBackupRoot_IsObservedAndQueuedForItsFirstFullSearch()
+        {
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            var roots = new List<ISynchronizationRoot>();
+            var db = Database(roots);
+            var manager = Manager(db, dir);
+            roots.Add(Root(dir));
+
+            manager.AddSynchronizationRoot(roots[0].LocalPath, true);
+
+            Assert.Equal(new object[] { roots[0].LocalPath, true }, db.CallsOf("UpdateActiveSyncFlag").Single().Take(2));
+        }
+
         [Fact]
         public async Task ABackupRun_GoesOnWithTheNextRoot_WhenOneFails()
         {
             var dirs = new[] { "a", "b" }.Select(n => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), n)).FullName).ToArray();
             var roots = dirs.Select(Root).ToList();
-            var logger = LogManager.CreateNullLogger();
-            var db = new Fake<ISynchronizationDatabase>((m, a) => m == "GetRootElements" ? roots
-                : m == "FindParentRootNode" ? roots.First(r => r.LocalPath.Equals(a[0]))
-                : m == "GetAllUSNTrackingData" ? new List<USNJournalTrackingData>() : null);
+            var db = Database(roots);
             var monitors = new Fake<IFileStateMonitorInitializer>((m, a) =>
                 FileBackupRunTests.Monitor(new Fake<ISynchronizationDatabase>().Object, new Synchronization.Providers.FileBackupMonitorProvider(null)));
             var group = new Fake<ITransferGroup>();
@@ -50,14 +83,7 @@ namespace Tests.Sync
                 : m == "PrepareBackupEnvironment" ? Task.CompletedTask : null);
             var errors = new Fake<ISynchronizationErrorHandler>();
             var tester = new Fake<IConnectionTester>();
-            var manager = new SynchronizationManager(new Fake<ISourceAccessManager>().Object, new Fake<ICredentialsStore>().Object, db.Object,
-                new Fake<ITransferTasksManager>().Object, new Fake<ITransferTasksFactory>().Object, new Fake<IUploadTasksStatistics>().Object,
-                new Fake<ISynchronizationDatabaseHandlesManager>((m, a) => new MemoryStream()).Object, new ChronMaster(logger),
-                ProfileConfiguration.Open(Path.Combine(dirs[0], "profile.config"), logger), new TransferGroupTests.UserContext(),
-                new Fake<IStreamDecoratorProviderFactory>().Object, new Fake<IFileSystemInfoCache>().Object, new Fake<IRemoteServiceClient>().Object,
-                null, null, new Fake<IFileBackupMonitorProvider>().Object, logger, new Fake<IDbOptionsProvider>().Object, tester.Object,
-                new Fake<ITransferGroupInitializer>().Object, monitors.Object, errors.Object, new Fake<ISynchronizationFlowProcessor>().Object, preparation.Object);
-            manager.Start(CancellationToken.None);
+            var manager = Manager(db, dirs[0], tester.Object, monitors.Object, errors.Object, preparation.Object);
 
             var task = new MultiFileTaskWithSynchronizationRoots(1, Guid.NewGuid(), "files", null, null, roots);
             Assert.True(await manager.SearchBackupChanges(new List<GarraNia.Models.BackupDiffs>(), task, Guid.NewGuid(), false));

@@ -102,10 +102,10 @@ namespace Synchronization.PassiveObservers
                             USNObserverHelper.GetUnslashedRoot(rootPath)
                     );
                 }
-                catch (Exception e) when (e is UsnJournalReaderException || e is TypeLoadException)
+                catch (UsnJournalReaderException)
                 {
                     // Without a journal reader this root cannot be watched, so it is reported as
-                    // failed; a system without the volume journal's native calls has none either.
+                    // failed.
                     OnTaskObservingFailed(boundedPath);
                     return ActionChainPolicy.FinishAction;
                 }
