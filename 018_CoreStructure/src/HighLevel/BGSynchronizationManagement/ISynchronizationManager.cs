@@ -53,5 +53,7 @@ namespace CoreStructure.HighLevel.BGSynchronizationManagement
         /// The token is cancelled when the user's authorisation ends.
         /// </summary>
         void Start(CancellationToken userAuthToken);
+
+        void TwoWaySyncSwitch(bool enable);
 	}
 }
