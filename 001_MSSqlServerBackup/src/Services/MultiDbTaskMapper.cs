@@ -36,7 +36,7 @@ public static class MultiDbTaskMapper
             Filter = MapFilter(multiDbTask),
             Server = MapServerInfo(multiDbTask),
             PostgresConfig = MapPostgresConfig(multiDbTask),
-            TaskSource = multiDbTask.TaskSource ?? TaskSource.File
+            TaskSource = multiDbTask.TaskSource ?? TaskSource.IBARD
         };
     }
 

@@ -30,6 +30,7 @@ namespace ApiControllers
             Success = 0,
             Warning = 1,
             Error = 2,
+            Cancelled = 3,
         }
 
         public StatusType Type { get; set; }

@@ -71,6 +71,11 @@ namespace CoreStructure.MultiTaskTransferInformation.Model
             EmptyBackupScope,
             PostgresServerVersionNotSupported,
                         DatabaseVerificationNoPermission,
+            // Restore issues
+            DuringDumpTransactionLeftError,
+            CorruptedOrNotSupportedDump,
+            ActiveUsersInReceiverSQL,
+            MissingRestorePrivilegesReceiverDb,
         }
 
         /// <summary>
