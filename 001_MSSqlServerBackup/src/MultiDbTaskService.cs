@@ -212,9 +212,9 @@ namespace MSSqlServerBackup
                 await _backupTasksClient.UpdateMultiTaskSchedule(taskId, editMultiTaskScheduleRequest.ScheduleId.Value, CancellationToken.None);
                 await _mutliDbTasksRepository.UpdateMultiDbTaskSchedule(dbOptions, taskId, editMultiTaskScheduleRequest.ScheduleId.Value);
             }
-            catch(ScheduleNotFoundException)
+            catch(CoreStructure.Communication.ScheduleNotFoundException)
             {
-                Guid? newApiId = await _scheduleService.RecreateScheduleIfDeleted(editMultiTaskScheduleRequest.ScheduleId.Value, Schedules.Enums.ScheduleType.DbMultiTask);
+                Guid? newApiId = await _scheduleService.RecreateScheduleIfDeleted(editMultiTaskScheduleRequest.ScheduleId.Value, Schedules.Enums.ScheduleType.DatabaseSchedule);
                 var newRequest = new EditMultiTaskScheduleRequest()
                 {
                     ScheduleId = newApiId
@@ -480,7 +480,7 @@ namespace MSSqlServerBackup
             Communication.BackupTasks.BackupTasksAddMultiDbTaskResponse response = await _scheduleHelper.RecreateScheduleIfDeleted(
                 () => _backupTasksClient.AddMultiDbTask(request, cancellationToken),
                 request.ScheduleSettings.ScheduleId.Value,
-                Schedules.Enums.ScheduleType.DbMultiTask,
+                Schedules.Enums.ScheduleType.DatabaseSchedule,
                 newScheduleId =>
                 {
                     request.ScheduleSettings.ScheduleId = newScheduleId;
@@ -582,7 +582,7 @@ namespace MSSqlServerBackup
                                                              ApiControllers.ServerInfo requestServerInfo,
                                                              Guid? excludeTaskId = null)
         {
-            if(requestScope.Type == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.ScopeType.AllNonSystemDatabases)
+            if(requestScope.Type == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.ScopeType.AllDatabases)
             {
                 ServerInformation databases = await _service.GetDatabases(new ApiControllers.Requests.DatabaseListRequest {
                                                                            Authentication = requestAuthentication,
@@ -629,8 +629,14 @@ namespace MSSqlServerBackup
 
                 List<long> excludedDatabaseIds = request.Scope.ExcludedFromBackupDatabaseNames.Select(databaseName => _databaseBackupManager.AddExcludedDatabase(databaseName).Value).ToList();
 
-                var model = new SynchDb.MultiDatabaseBackup.Impl.MultiDbTaskCreateModel(scheduleId, request, backupTaskIds, excludedDatabaseIds);
-                multiDbTask = await _mutliDbTasksRepository.AddMultiDbTask(options, model);
+                long? filterId = request.Filter == null ? (long?)null : _filtersRepository.AddDatabaseBackupFilter(request.Filter, options);
+                long serverInfoId = await _databaseBackupRepository.AddServerInfo(request.Server, options);
+                long? postgresConfigId = request.PostgresConfig == null ? (long?)null : await _databaseBackupRepository.AddPostgresConfig(request.PostgresConfig, options);
+                bool isPostgres = request.Server.DbmsType == DbmsType.Postgres;
+
+                var model = new SynchDb.MultiDatabaseBackup.Impl.MultiDbTaskCreateModel(request, filterId, scheduleId, backupTaskIds, request.ApiId,
+                    isPostgres ? serverInfoId : (long?)null, isPostgres ? (long?)null : serverInfoId, postgresConfigId, excludedDatabaseIds);
+                multiDbTask = await _mutliDbTasksRepository.InsertMultiDbTask(options, model);
 
                 await transaction.CommitAsync(CancellationToken.None);
             }
@@ -709,7 +715,7 @@ namespace MSSqlServerBackup
                 response = await _scheduleHelper.RecreateScheduleIfDeleted(
                     () => _backupTasksClient.UpdateMultiDbTask(task.ApiID, request, cancellationToken),
                     request.ScheduleSettings.ScheduleId.Value,
-                    Schedules.Enums.ScheduleType.DbMultiTask,
+                    Schedules.Enums.ScheduleType.DatabaseSchedule,
                     newScheduleId =>
                     {
                         request.ScheduleSettings.ScheduleId = newScheduleId;
@@ -923,7 +929,7 @@ namespace MSSqlServerBackup
                     
                     // For AllNonSystemDatabases the exclusion list is ignored here. Databases the
                     // user excluded were already removed by the server query.
-                    databasesToAdd = request.Scope.Type == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.ScopeType.AllNonSystemDatabases ? request.Scope.DatabaseNames
+                    databasesToAdd = request.Scope.Type == CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.ScopeType.AllDatabases ? request.Scope.DatabaseNames
                                                                                                                                                         : request.Scope.DatabaseNames.Where(database => !request.Scope.ExcludedFromBackupDatabaseNames.Contains(database))
                                                                                                                                                                                      .ToList();
                     
@@ -1066,7 +1072,7 @@ namespace MSSqlServerBackup
         /// </summary>
         public async Task<ITasksRunResults> RunMultiDbBackup(IList<long> multiDbBackupLocalIds, CoreStructure.TaskScheduler.DBBackupOptions backupOptions = null)
         {
-            backupOptions ??= new CoreStructure.TaskScheduler.DBBackupOptions{Type = CoreStructure.TaskScheduler.DBBackupOptions.DBBackupType.RemoteFileSystem};
+            backupOptions ??= new CoreStructure.TaskScheduler.DBBackupOptions{Type = CoreStructure.TaskScheduler.DBBackupOptions.DBBackupType.MultiDb};
 
             if(_loggedUserContext.UserAuthToken.Token.IsCancellationRequested)
             {
@@ -1220,14 +1226,14 @@ namespace MSSqlServerBackup
 
                 MultiDbTaskOccurrenceIdentity backupRunIdentity = new MultiDbTaskOccurrenceIdentity(multiDbTask.Id, startTaskInfo.BackupTaskId, startTaskInfo.BackupId);
 
-                using(IDbContextTransaction transaction = await options.GenerateTransaction())
+                using(IDbContextTransaction transaction = await options.GenerateTransaction(CancellationToken.None))
                 {
                     IList<ExtendedBackupUpdatableProcessedInfo> state = await BuildBackupState(multiDbTask.BackupTasks.Select(x => x.BackupInfoIdOnServer).ToList());
                     monitor = CreateMultiDatabaseStateMonitor(backupRunIdentity, state, multiDbTask);
 
                     IMultiDbTaskRunner multiDbTaskRunner = _runManager.CreateNewMultiDbTaskRunner(multiDbTask, monitor);
 
-                    monitor.StateChanged(new TriggerUpdateAction(UpdateType.MultiTaskChange));
+                    monitor.StateChanged(new TriggerUpdateAction(UpdateType.SendAllItemsMajor));
 
                     var cancellationToken = CreateCancellationTokenForMultiDbTask(multiDbTask);                        
 
@@ -1358,7 +1364,7 @@ namespace MSSqlServerBackup
                 monitor?.UpdateStateByRemoteId(new ExtendedBackupUpdatableProcessedInfo(backupTask.BackupInfoIdOnServer), backupTask.BackupInfoIdOnServer);
             }
 
-            monitor?.StateChanged(new TriggerUpdateAction(UpdateType.MultiTaskChange));
+            monitor?.StateChanged(new TriggerUpdateAction(UpdateType.SendAllItemsMajor));
             monitor?.SetStatusFinished();
             results.AddInfo(task.ApiID, TRunResult.TaskRunFailed);
 
@@ -1942,7 +1948,7 @@ namespace MSSqlServerBackup
             {
                 foreach(var conflict in conflicts)
                 {
-                    if(conflict.Reason == Communication.BackupTasks.StartBackupTaskResponseError.Reason.NotFound)
+                    if(conflict.Reason == Communication.BackupTasks.StartBackupTaskResponseError.Reason.ItemNotFound)
                     {
                         try
                         {
