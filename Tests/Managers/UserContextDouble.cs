@@ -14,7 +14,7 @@ namespace Tests.Managers
         public string ProfileDirPath { get; set; } = Path.GetTempPath();
         public string ProfileConfigurationFilePath => null;
         public string UserTransferLogsDir => null;
-        public string SynchronizationDatabaseFilePath { get; set; }
+        public string SynchronizationDatabaseFilePath => null;
         public string SQLServerBackupFilePath => null;
         public string TransferTaskListHistoryFilePath => null;
         public string CryptingStoreKeyFilePath { get; set; }
