@@ -9,5 +9,6 @@ namespace CoreStructure
         NetworkCancel = 1,
         Pause = 2,
         Resume = 3,
+        Repeat = 4,
     }
 }

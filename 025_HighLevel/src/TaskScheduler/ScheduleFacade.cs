@@ -24,10 +24,10 @@ namespace HighLevel.TaskScheduler
         public async Task<long> Persist(Schedule schedule)
         {
             
-            // The three SQL Server types are stored as Task schedules.
-            if( schedule.Type ==  ScheduleType.SqlServerDatabaseBackup 
-                || schedule.Type ==  ScheduleType.SqlServerSynchronization
-                || schedule.Type ==  ScheduleType.SqlServerMultiDatabaseBackup)
+            // The three SQL Server default types are stored as database schedules.
+            if( schedule.Type ==  ScheduleType.DbOftenBackupDefault 
+                || schedule.Type ==  ScheduleType.DbOptimalBackupDefault
+                || schedule.Type ==  ScheduleType.DbWeeklyBackupDefault)
             {
                 var dbSchedule = _scheduleConverter.ConvertToDatabaseSchedule(schedule);
                 return await _scheduleService.AddDbSchedule(dbSchedule, NewScheduleType.DbSchedule, schedule.Type);
@@ -35,9 +35,9 @@ namespace HighLevel.TaskScheduler
             
             // The Postgres types use the same database conversion but are stored as Template
             // schedules.
-            if(schedule.Type == ScheduleType.PostgreSqlDatabaseBackup
-                || schedule.Type == ScheduleType.PostgreSqlSynchronization
-                || schedule.Type == ScheduleType.PostgreSqlMultiDatabaseBackup)
+            if(schedule.Type == ScheduleType.PostgresOftenBackupDefault
+                || schedule.Type == ScheduleType.PostgresOptimalBackupDefault
+                || schedule.Type == ScheduleType.PostgresWeeklyBackupDefault)
             {
                 var dbSchedule = _scheduleConverter.ConvertToDatabaseSchedule(schedule);
                 return await _scheduleService.AddDbSchedule(dbSchedule, NewScheduleType.PostgresSchedule, schedule.Type);

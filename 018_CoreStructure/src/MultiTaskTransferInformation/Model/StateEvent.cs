@@ -76,6 +76,8 @@ namespace CoreStructure.MultiTaskTransferInformation.Model
             CorruptedOrNotSupportedDump,
             ActiveUsersInReceiverSQL,
             MissingRestorePrivilegesReceiverDb,
+            POSSIBLE_DEV_URLERROR,
+            POSSIBLE_DEV_WEBEXCEPTION,
         }
 
         /// <summary>

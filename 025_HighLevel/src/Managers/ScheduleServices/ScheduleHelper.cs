@@ -47,12 +47,12 @@ namespace HighLevel.Managers.ScheduleServices
         }
 
         /// <summary>
-        /// Only the MSSQL, MySQL and Oracle backup types are stored as database schedules; every
-        /// other type is stored as a file schedule.
+        /// Only the database default schedules are stored as database schedules; every other type
+        /// is stored as a file schedule.
         /// </summary>
         public void Persist(Schedule schedule)
         {
-            if (schedule.Type == ScheduleType.MSSQLBackup || schedule.Type == ScheduleType.MySQLBackup || schedule.Type == ScheduleType.OracleBackup)
+            if (schedule.Type == ScheduleType.DbOftenBackupDefault || schedule.Type == ScheduleType.DbOptimalBackupDefault || schedule.Type == ScheduleType.DbWeeklyBackupDefault)
             {
                 var databaseSchedule = _scheduleConverter.ConvertToDatabaseSchedule(schedule);
                 _scheduleService.AddDbSchedule(databaseSchedule, NewScheduleType.DbSchedule, schedule.Type);
