@@ -18,7 +18,8 @@ namespace CoreStructure.TaskScheduler
             Full = 4,
             TransactionLog = 8,
             Deactivate = 16,
-            MultiDb = 32
+            MultiDb = 32,
+            CopyOnly = 64
         }
 
         /// <summary>
