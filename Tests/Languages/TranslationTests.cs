@@ -21,6 +21,9 @@ namespace Tests.Languages
 
                 manager.CurrentLanguage = new CultureInfo("fr");
                 Assert.Equal("!AOF_Monday!", Resource.AOF_Monday);
+
+                manager.CurrentLanguage = new CultureInfo("en");
+                Assert.Equal("!AOF_Monday!", Resource.AOF_Monday);
                 Assert.Contains(new CultureInfo("es"), manager.Languages);
             }
             finally
