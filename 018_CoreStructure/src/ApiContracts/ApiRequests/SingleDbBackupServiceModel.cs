@@ -37,7 +37,7 @@ namespace CoreStructure.ApiContracts.ApiRequests
         /// </summary>
         public readonly long LocalScheduleId;
 
-        public long MultiDbTaskId { get; set; }
+        public long? MultiDbTaskId { get; set; }
 
         public bool IsSystemDatabase { get; set; }
 
