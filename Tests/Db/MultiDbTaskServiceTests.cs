@@ -7,6 +7,7 @@ using ApiControllers;
 using ApiControllers.Requests;
 using Communication.BackupTasks;
 using CoreStructure;
+using CoreStructure.Communication;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
@@ -18,6 +19,7 @@ using DependencyInjectionConfiguration.UserContextDI.FunctionalityExtensions;
 using HighLevel.Managers;
 using MSSqlServerBackup;
 using Schedules.Schedules;
+using SynchDb;
 using SynchDb.DomainReposities.DatabaseBackup;
 using SynchDb.DomainReposities.Schedules;
 using Tests.Api;
@@ -49,28 +51,37 @@ namespace Tests.Db
             _db.Dispose();
         }
 
-        [Fact]
-        public async Task AddMultiTask_StoresThePostgresTaskWithItsServerSettingsAndLogin_AndRefusesASecondOfTheSameName()
+        private readonly Guid _scheduleApiId = Guid.NewGuid();
+        private readonly Guid _taskApiId = Guid.NewGuid();
+        private readonly List<AddMultiDbTaskAPIModel> _sentToCloud = new List<AddMultiDbTaskAPIModel>();
+        private Func<object[], object> _cloudRemoval = a => Task.CompletedTask;
+
+        private IDbAccessOptions Options() => _container.Resolve<IDbOptionsProvider>().CreateOptions();
+
+        // The task service as the user's container builds it, with the cloud's answers given here.
+        private MultiDbTaskService Service()
         {
-            var scheduleApiId = Guid.NewGuid();
-            var options = _container.Resolve<IDbOptionsProvider>().CreateOptions();
-            _container.Resolve<ISchedulesRepositoryFacade>().AddDbSchedule(new DatabaseSchedule { Name = "Daily" }, scheduleApiId, CoreScheduleType.Normal, NewScheduleType.PostgresSchedule, options);
-            var taskApiId = Guid.NewGuid();
-            var sentToCloud = new List<AddMultiDbTaskAPIModel>();
+            _container.Resolve<ISchedulesRepositoryFacade>().AddDbSchedule(new DatabaseSchedule { Name = "Daily" }, _scheduleApiId, CoreScheduleType.Normal, NewScheduleType.PostgresSchedule, Options());
             _container.RegisterInstance(new Fake<IBackupTasksClient>().On("AddMultiDbTask", a =>
             {
-                sentToCloud.Add((AddMultiDbTaskAPIModel)a[0]);
-                return Task.FromResult(new BackupTasksAddMultiDbTaskResponse { Id = taskApiId, Databases = new Dictionary<long, string> { [11] = "ledger" } });
-            }).Object);
+                _sentToCloud.Add((AddMultiDbTaskAPIModel)a[0]);
+                return Task.FromResult(new BackupTasksAddMultiDbTaskResponse { Id = _taskApiId, Databases = new Dictionary<long, string> { [11] = "ledger" } });
+            }).On("RemoveBackupTasks", a => _cloudRemoval(a)).Object);
             _container.RegisterInstance(new Fake<IScheduleHelper>().On("RecreateScheduleIfDeleted", a => ((Delegate)a[0]).DynamicInvoke()).Object);
             _container.RegisterType<ISingleDbBackupService, DatabaseBackupManager>();
             _container.RegisterTaskManagementComponents();
             FakeWhatIsNotRegistered(typeof(DatabaseBackupManager), typeof(RemoteDatabaseTaskActions), typeof(MultiDbTaskService));
-            var service = _container.Resolve<MultiDbTaskService>();
+            return _container.Resolve<MultiDbTaskService>();
+        }
 
-            var localId = await service.AddMultiTask(Request(scheduleApiId), CancellationToken.None);
+        [Fact]
+        public async Task AddMultiTask_StoresThePostgresTaskWithItsServerSettingsAndLogin_AndRefusesASecondOfTheSameName()
+        {
+            var service = Service();
 
-            var stored = await _container.Resolve<IMultiDbTaskReadonlyRepository>().GetTaskWithAllRelatedData(options, taskApiId);
+            var localId = await service.AddMultiTask(Request(_scheduleApiId), CancellationToken.None);
+
+            var stored = await _container.Resolve<IMultiDbTaskReadonlyRepository>().GetTaskWithAllRelatedData(Options(), _taskApiId);
             Assert.Equal(localId, stored.Id);
             Assert.Equal("Accounting", stored.Name);
             Assert.Equal(5432, stored.ServerInfoPostgres.Port);
@@ -84,8 +95,29 @@ namespace Tests.Db
             Assert.Equal("backup", credentials.User);
             Assert.Equal("secret", credentials.Password);
 
-            await Assert.ThrowsAsync<TaskNameAlreadyExistsException>(() => service.AddMultiTask(Request(scheduleApiId), CancellationToken.None));
-            Assert.Single(sentToCloud);
+            await Assert.ThrowsAsync<TaskNameAlreadyExistsException>(() => service.AddMultiTask(Request(_scheduleApiId), CancellationToken.None));
+            Assert.Single(_sentToCloud);
+        }
+
+        [Fact]
+        public async Task DeleteMultiTask_RemovesTheTaskInTheCloudAndLocally_AndOneTheCloudNoLongerHasIsReportedAfterItsLocalRemoval()
+        {
+            var service = Service();
+            var tasks = _container.Resolve<IMultiDbTaskReadonlyRepository>();
+            var removedInCloud = new List<Guid>();
+            _cloudRemoval = a => { removedInCloud.AddRange((List<Guid>)a[0]); return Task.CompletedTask; };
+            var localId = await service.AddMultiTask(Request(_scheduleApiId), CancellationToken.None);
+
+            await service.DeleteMultiTask(localId, CancellationToken.None);
+
+            Assert.Equal(_taskApiId, Assert.Single(removedInCloud));
+            Assert.Null(await tasks.GetTask(Options(), _taskApiId));
+
+            localId = await service.AddMultiTask(Request(_scheduleApiId), CancellationToken.None);
+            _cloudRemoval = a => throw new BackendCommunicationException("uid", new Uri("http://127.0.0.1/"), System.Net.Http.HttpMethod.Delete, null, null, System.Net.HttpStatusCode.NotFound);
+
+            await Assert.ThrowsAsync<MultiDbTaskNotFoundException>(() => service.DeleteMultiTask(localId, CancellationToken.None));
+            Assert.Null(await tasks.GetTask(Options(), _taskApiId));
         }
 
         private static AddMultiDbTaskAPIModel Request(Guid scheduleApiId) => new AddMultiDbTaskAPIModel
