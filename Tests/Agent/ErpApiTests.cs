@@ -46,35 +46,35 @@ namespace Tests.Agent
                 new DbScheduleServiceGetModel(weekly, Guid.NewGuid()) { HasPredefinedName = true, PredefinedScheduleTag = DefaultScheduleApiType.Weekly },
                 new DbScheduleServiceGetModel(new DatabaseSchedule { Id = 8, Name = "Mine" }, Guid.NewGuid())
             };
-            var user = new InterfaceDouble<ILoggedUserContext>()
+            var user = new Fake<ILoggedUserContext>()
                 .On("get_GroupHash", _ => "group-1").On("get_SSOUserHash", _ => "user-1")
                 .On("GetLogger", _ => NLog.LogManager.CreateNullLogger()).Object;
-            var scheduleService = new InterfaceDouble<IScheduleService>().On("GetDbSchedules", _ => schedules).Object;
+            var scheduleService = new Fake<IScheduleService>().On("GetDbSchedules", _ => schedules).Object;
             var tasks = new List<IDatabaseBackupTask>
             {
                 new MSSqlServerBackup.BackupConfiguration.DatabaseBackupTask(1, "SQL01", "Sales", AuthenticationType.SqlServer, "sa", "pw", 7,
                     GarraNia.Paths.IBardVisualRemotePath.Wrap("CYMEVEL://?udir/SQL"), System.IO.Path.GetTempPath(), null, null, false, 3, 11, true, true, null, 5)
             };
-            var occurence = new InterfaceDouble<IBackupOccurence>()
+            var occurence = new Fake<IBackupOccurence>()
                 .On("get_Status", _ => CoreStructure.TransferTasksManagement.TransferGroupStatus.Passed)
                 .On("get_Outcome", _ => CoreStructure.TransferTasksManagement.TransferGroupOutcome.Success)
                 .On("get_DetailedStatus", _ => CoreStructure.TransferTasksManagement.TransferGroupDetailedStatus.None)
                 .On("get_StartTime", _ => (DateTime?)new DateTime(2026, 1, 1, 22, 0, 0))
                 .On("get_EndTime", _ => (DateTime?)null).Object;
-            var backupService = new InterfaceDouble<IDatabaseBackupTasksServiceApiErp>()
+            var backupService = new Fake<IDatabaseBackupTasksServiceApiErp>()
                 .On("GetBackupTasksAndSchedules", _ => new BackupTasksAndSchedulesDTO(schedules, tasks))
                 .On("AddMultiDbTaskWithSingleDatabase", a => { _added.Add((DatabaseTaskDTO)a[0]); return Task.FromResult<long?>(12); })
                 .On("GetDatabaseTaskStatus", a => a.Length == 1
                     ? Task.FromResult(new BackupStatusDTO(occurence, new DateTime(2026, 1, 2, 22, 0, 0), (long)a[0], schedules[0]))
                     : Task.FromException<BackupStatusDTO>(new RsyncCommunication.Exceptions.DatabaseBackupFileNotFoundException(new Exception("no task")))).Object;
-            var facade = new InterfaceDouble<IUserFacade>()
+            var facade = new Fake<IUserFacade>()
                 .On("get_LoggedUserContext", _ => user).On("get_ScheduleService", _ => scheduleService)
                 .On("get_BackupService", _ => backupService).Object;
-            var credentials = new InterfaceDouble<IAuthCredentials>().Object;
-            var profiles = new InterfaceDouble<IIB24Profiles>()
+            var credentials = new Fake<IAuthCredentials>().Object;
+            var profiles = new Fake<IIB24Profiles>()
                 .On("AddToken", a => _tokens[(string)a[2]] = (string)a[0] + "/" + a[1] + "/" + a[3])
                 .On("FindCredentials", a => a[0] != null && _tokens.ContainsKey((string)a[0]) ? credentials : null).Object;
-            var administrator = new InterfaceDouble<IServiceAdministrator>()
+            var administrator = new Fake<IServiceAdministrator>()
                 .On("get_Profiles", _ => profiles)
                 .On("LogIn", a => a.Length == 1 || (string)a[1] == Password
                     ? Task.FromResult(facade)

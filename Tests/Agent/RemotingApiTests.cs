@@ -33,28 +33,28 @@ namespace Tests.Agent
             {
                 if (_provider != null) return _provider;
                 Helpers.Logging.IbardLogManager.SetApplicationWideLogger(NLog.LogManager.CreateNullLogger());
-                var user = new InterfaceDouble<ILoggedUserContext>()
+                var user = new Fake<ILoggedUserContext>()
                     .On("GetLogger", _ => NLog.LogManager.CreateNullLogger()).On("get_Email", _ => "erp@example.com").Object;
                 var tasks = new List<IDatabaseBackupTask>
                 {
                     new MSSqlServerBackup.BackupConfiguration.DatabaseBackupTask(1, "SQL01", "Sales", CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServer, "sa", "pw", 7, GarraNia.Paths.IBardVisualRemotePath.Wrap("CYMEVEL://?udir/SQL"), System.IO.Path.GetTempPath(), null, null, false, 3, 11, true, true, null, 5)
                 };
-                var backups = new InterfaceDouble<ISingleDbBackupService>().On("GetBackupTasks", _ => tasks).Object;
-                var schedules = new InterfaceDouble<IScheduleService>().On("GetDbScheduleApiId", a => (long)a[0] == 7 ? ScheduleApiId : Guid.Empty).Object;
-                var multiDbTasks = new InterfaceDouble<MSSqlServerBackup.IMultiDbTaskService>()
+                var backups = new Fake<ISingleDbBackupService>().On("GetBackupTasks", _ => tasks).Object;
+                var schedules = new Fake<IScheduleService>().On("GetDbScheduleApiId", a => (long)a[0] == 7 ? ScheduleApiId : Guid.Empty).Object;
+                var multiDbTasks = new Fake<MSSqlServerBackup.IMultiDbTaskService>()
                     .On("AddMultiTask", a => { lock (Added) Added.Add((AddMultiDbTaskAPIModel)a[0]); return Task.FromResult(21L); }).Object;
                 var storage = new StorageListing();
-                var addressing = new InterfaceDouble<Communication.Communication.ILoggedServersAddressing>()
+                var addressing = new Fake<Communication.Communication.ILoggedServersAddressing>()
                     .On("GetCurrentAddress", _ => storage.Address).On("add_AddressesChanged", _ => null).Object;
-                var session = new InterfaceDouble<Communication.IUserSessionMaintainer>()
+                var session = new Fake<Communication.IUserSessionMaintainer>()
                     .On("get_LocalSessionId", _ => "session-1").On("get_RegionId", _ => (Guid?)null).On("add_SessionChanged", _ => null).Object;
                 var httpClients = new ServiceCollection().AddHttpClient().BuildServiceProvider().GetRequiredService<System.Net.Http.IHttpClientFactory>();
                 var publicApi = new Communication.PublicApi.PublicApiClient(addressing, session, httpClients, NLog.LogManager.CreateNullLogger());
-                var facade = new InterfaceDouble<IUserFacade>()
+                var facade = new Fake<IUserFacade>()
                     .On("get_LoggedUserContext", _ => user).On("get_DatabaseBackupManager", _ => backups)
                     .On("get_ScheduleService", _ => schedules).On("get_MultiDbTaskService", _ => multiDbTasks)
                     .On("get_PublicApiClient", _ => publicApi).Object;
-                var administrator = new InterfaceDouble<IServiceAdministrator>()
+                var administrator = new Fake<IServiceAdministrator>()
                     .On("LogIn", a => (string)a[1] == "secret"
                         ? Task.FromResult(facade)
                         : Task.FromException<IUserFacade>(new Dalnerix.SSO.Client.Exceptions.SSO.InvalidCredentialsException("wrong password"))).Object;

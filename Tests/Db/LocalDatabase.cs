@@ -59,35 +59,13 @@ namespace Tests.Db
         }
 
         // What the local database's classes read of the signed-in user: the file and a logger.
-        private sealed class User : ILoggedUserContext
+        private sealed class User : UserContextDouble
         {
-            public User(string dbPath) => SynchronizationDatabaseFilePath = dbPath;
-            public string SynchronizationDatabaseFilePath { get; }
-            public string LoggedUserDirectory { get; set; }
-            public string DatabaseDumpTemporaryDir => null;
-            public string LogFileName => null;
-            public string ProfileDirPath => null;
-            public string ProfileConfigurationFilePath => null;
-            public string UserTransferLogsDir => null;
-            public string SQLServerBackupFilePath => null;
-            public string TransferTaskListHistoryFilePath => null;
-            public string CryptingStoreKeyFilePath => null;
-            public string ProfileHash { get; set; }
-            public string SSOUserHash => null;
-            public string SystemLogin => null;
-            public string Email => null;
-            public string ProfileSyncPath => null;
-            public string GroupHash { get; set; }
-            public long AccountId { get; set; }
-            public long UserId { get; set; }
-            public string AccountHash { get; set; }
-            public string UserSid { get; set; }
-            public string WorkflowDatabasePath => null;
-            public string ArchivedLogFileName => null;
-            public bool IsPinChangeEnabled { get; set; }
-            public CancellationTokenSource UserAuthToken { get; } = new CancellationTokenSource();
-            public void CreateProfileDirectories(string profileDirName) { }
-            public ILogger GetLogger() => LogManager.CreateNullLogger();
+            public User(string dbPath)
+            {
+                SynchronizationDatabaseFilePath = dbPath;
+                ProfileDirPath = null;
+            }
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Tests.Db
             container.RegisterSynchDatComponents(container.Resolve<ILoggedUserContext>());
             var database = container.Resolve<ISynchronizationDatabase>();
             var options = container.Resolve<IDbOptionsProvider>().CreateOptions();
-            var directory = new Fake<IFSInfo>((m, a) => m == "get_Status" ? (object)LocalElementStatus.LocalDirectory : null).Object;
+            var directory = new Fake<IFSInfo>().On("get_Status", a => LocalElementStatus.LocalDirectory).Object;
 
             var docs = new MountedLocalPath("/data/docs");
             database.AddToSynchronizationAsRoot(docs, IBardVisualRemotePath.Wrap("CYMEVEL://docs"), directory, new RemoteFileDescription(false, true, false), false, LastTransferStatus.Initial,

@@ -30,34 +30,13 @@ namespace Tests.DbBackup
             }
         }
 
-        private class UserContext : ILoggedUserContext
+        private class UserContext : UserContextDouble
         {
-            public string LoggedUserDirectory { get; set; }
-            public string DatabaseDumpTemporaryDir => null;
-            public string LogFileName => null;
-            public string ProfileDirPath => null;
-            public string ProfileConfigurationFilePath => null;
-            public string UserTransferLogsDir => null;
-            public string SynchronizationDatabaseFilePath => null;
-            public string SQLServerBackupFilePath => null;
-            public string TransferTaskListHistoryFilePath => null;
-            public string CryptingStoreKeyFilePath => null;
-            public string ProfileHash { get; set; }
-            public string SSOUserHash => null;
-            public string SystemLogin => null;
-            public string Email => null;
-            public string ProfileSyncPath => null;
-            public string GroupHash { get; set; }
-            public long AccountId { get; set; }
-            public long UserId { get; set; } = 3;
-            public string AccountHash { get; set; }
-            public string UserSid { get; set; }
-            public string WorkflowDatabasePath => null;
-            public string ArchivedLogFileName => null;
-            public bool IsPinChangeEnabled { get; set; }
-            public System.Threading.CancellationTokenSource UserAuthToken { get; } = new System.Threading.CancellationTokenSource();
-            public void CreateProfileDirectories(string profileDirName) { }
-            public ILogger GetLogger() => LogManager.CreateNullLogger();
+            public UserContext()
+            {
+                ProfileDirPath = null;
+                UserId = 3;
+            }
         }
 
         private static List<DatabaseRestoreDefinition> PostgresRestore() => new List<DatabaseRestoreDefinition>

@@ -12,34 +12,13 @@ namespace Tests.Sync
 {
     public class TransferGroupTests
     {
-        internal class UserContext : ILoggedUserContext
+        internal class UserContext : UserContextDouble
         {
-            public string LoggedUserDirectory { get; set; }
-            public string DatabaseDumpTemporaryDir => null;
-            public string LogFileName => null;
-            public string ProfileDirPath => null;
-            public string ProfileConfigurationFilePath => null;
-            public string UserTransferLogsDir { get; } = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            public string SynchronizationDatabaseFilePath => null;
-            public string SQLServerBackupFilePath => null;
-            public string TransferTaskListHistoryFilePath => null;
-            public string CryptingStoreKeyFilePath => null;
-            public string ProfileHash { get; set; }
-            public string SSOUserHash => null;
-            public string SystemLogin => null;
-            public string Email => null;
-            public string ProfileSyncPath => null;
-            public string GroupHash { get; set; }
-            public long AccountId { get; set; }
-            public long UserId { get; set; }
-            public string AccountHash { get; set; }
-            public string UserSid { get; set; }
-            public string WorkflowDatabasePath => null;
-            public string ArchivedLogFileName => null;
-            public bool IsPinChangeEnabled { get; set; }
-            public CancellationTokenSource UserAuthToken { get; } = new CancellationTokenSource();
-            public void CreateProfileDirectories(string profileDirName) { }
-            public ILogger GetLogger() => LogManager.CreateNullLogger();
+            public UserContext()
+            {
+                ProfileDirPath = null;
+                UserTransferLogsDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            }
         }
 
         private static TransferGroup NewGroup(out TransferTaskManagerStatistics statistics, UserContext user = null)

@@ -3,7 +3,7 @@ using System.Threading;
 using Helpers;
 using NLog;
 
-namespace Tests.Managers
+namespace Tests
 {
     /// <summary>The signed-in user's context, with its profile folder under the machine's temp folder.</summary>
     internal class UserContextDouble : ILoggedUserContext
@@ -13,8 +13,8 @@ namespace Tests.Managers
         public string LogFileName => null;
         public string ProfileDirPath { get; set; } = Path.GetTempPath();
         public string ProfileConfigurationFilePath => null;
-        public string UserTransferLogsDir => null;
-        public string SynchronizationDatabaseFilePath => null;
+        public string UserTransferLogsDir { get; set; }
+        public string SynchronizationDatabaseFilePath { get; set; }
         public string SQLServerBackupFilePath => null;
         public string TransferTaskListHistoryFilePath => null;
         public string CryptingStoreKeyFilePath { get; set; }

@@ -7,10 +7,10 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading.Tasks;
 
-namespace Tests.Api
+namespace Tests
 {
     /// <summary>
-    /// A test double of an interface: properties keep what is set on them, the methods given with
+    /// A test double of an interface: it records its calls, properties keep what is set on them, the methods given with
     /// On answer as told, and every other method returns its type's empty value (a finished task).
     /// </summary>
     internal sealed class Fake<T> : RealProxy where T : class
@@ -18,7 +18,16 @@ namespace Tests.Api
         private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
         private readonly Dictionary<string, Func<object[], object>> _answers = new Dictionary<string, Func<object[], object>>();
 
+        private readonly Func<string, object[], object> _answer;
+
         public Fake() : base(typeof(T)) => Object = (T)GetTransparentProxy();
+
+        /// <summary>Every method is answered by the function (by name); a null answer gives the empty value.</summary>
+        public Fake(Func<string, object[], object> answer) : this() => _answer = answer;
+
+        public List<(string Method, object[] Args)> Calls { get; } = new List<(string, object[])>();
+
+        public IEnumerable<object[]> CallsOf(string method) => Calls.Where(c => c.Method == method).Select(c => c.Args);
 
         public T Object { get; }
 
@@ -41,15 +50,17 @@ namespace Tests.Api
             var call = (IMethodCallMessage)message;
             var method = (MethodInfo)call.MethodBase;
             object result;
+            if (method.DeclaringType != typeof(object))
+                Calls.Add((method.Name, call.Args));
             if (method.DeclaringType == typeof(object))
                 result = method.Name == nameof(Equals) ? ReferenceEquals(Object, call.Args[0])
                     : method.Name == nameof(GetHashCode) ? RuntimeHelpers.GetHashCode(this)
                     : (object)typeof(T).Name;
-            else if (_answers.TryGetValue(method.Name, out var answer))
+            else if (_answers.TryGetValue(method.Name, out var answer) || _answer != null)
             {
                 try
                 {
-                    result = answer(call.Args);
+                    result = answer != null ? answer(call.Args) : _answer(method.Name, call.Args) ?? Empty(method.ReturnType);
                 }
                 catch (Exception exception) when (typeof(Task).IsAssignableFrom(method.ReturnType))
                 {
