@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
@@ -109,79 +110,41 @@ namespace MSSqlServerBackup.Workflow.Steps
 
                 IDatabaseBackupUploadTransferTask task = null;
                 // The `as` cast yields null when the information is not an ITransferGroup.
-                // MarkTransferAsError tolerates null; the lambda body does not.
+                // MarkTransferAsError tolerates null; the upload below does not.
                 transferGroup = _transferGroupInformationProvider.GetTransferInformation(TransferGroupId) as ITransferGroup;
-                // A null MainSourceId throws here and is handled by the generic catch as a send
-                // failure.
-                await _accessManager.WithAccessToAsync(IbardBackupTask.MainSourceId.Value, async (source, sourceConnection) =>
+                IBardLocalPath fileToSend = IBardLocalPath.Wrap(FileToSendPath, _logger);
+                using (ISourceConnection sourceConnection = _accessManager.CreateConnection(fileToSend))
+                using (ITransferToken token = _tasksManager.GetUploadToken())
                 {
                     _logger.Trace("{message} {processId}", "Rsync: Sending file synchro acquired - started", ProcessId);
-                    var backupUploadTask = _tasksFactory.SpawnBackupDatabaseUploadTransferTask(
-                        source.SourceId, TransferGroupId, IbardBackupTask.DatabaseBackupTaskId, FileToSendPath);
-                    IBardLocalPath fileName = new LocalBackupDbStepBackupFileNameBuilder(IbardBackupTask.RemoteBackupFolderId.Value,
-                        _tasksManager.IdentifyCurrentMachine(),
-                        DumpFileData?.Name).Build();
-                    _tasksManager.ConfigurePathsForUploadTransferTask(backupUploadTask, fileName.FullPath);
-                    // The group's state is cleared before the task is added, so progress reflects
-                    // only this upload.
-                    transferGroup.ClearTransferState();
-                    transferGroup.AddTransferTask(backupUploadTask);
+                    // The factory adds the task to the transfer group; it is uploaded into the
+                    // remote folder that the backup run was started for.
+                    var backupUploadTask = _tasksFactory.CreateUploadDatabaseBackupTask(sourceConnection.GetInfo(fileToSend), token,
+                        RemoteFileName ?? _remoteFileNameProvider.GetRemoteFileName(DumpFileData), IbardBackupTask, DumpFileData,
+                        transferGroup, RemoteUploadFolderId, _workflowCancellation, BackupBusinessProcessKey);
                     try
                     {
-                // Item2 of the result is the synchronization file name that is logged and renamed
-                // below.
-                var synchroAndSigFileName = await BackupFileUploader.UploadFile(
-                    _rsync, _transferGroupInformationProvider, this, backupUploadTask.LocalPath,
-                    backupUploadTask.SubPath, RemoteFileName, backupUploadTask.BackupDate,
-                    ProfileTemporaryPath, sourceConnection, transferGroup, 
-                    _remoteFileNameProvider.GetSynchronizationFileName(backupUploadTask.BackupDate),
-                    BackupBusinessProcessKey);
-                
-                // Assigned only after the upload returns. The code after the lambda reads task, so
-                // it depends on the lambda completing without throwing.
+                _tasksManager.ExecuteTasksImmediately(new List<IUploadTransferTask> { backupUploadTask });
+                // A task that did not complete was stopped; its last exception tells why.
+                if (backupUploadTask.Status != TransferStatus.Completed)
+                    throw backupUploadTask.LastException ?? new RsyncCommunication.UploadCancelledByUserException();
                 task = backupUploadTask;
-                _logger.Debug("{message} {processId} {synchroFileName}", "Rsync: Renaming synchro file on remote started",
-                    ProcessId, synchroAndSigFileName.Item2);
-                // The rename runs only after the upload completed. It uses the older naming scheme
-                // for the given backup date.
-                await BackupFileUploader.RenameSignatureFile(_rsync, synchroAndSigFileName,
-                    transferGroup, _remoteFileNameProvider.GetSynchronizationFileNameOld(backupUploadTask.BackupDate),
-                    BackupBusinessProcessKey, this);
-                _logger.Debug("{message} {processId}", "Rsync: Renaming synchro file on remote finished", ProcessId);
-                ITransferInformation tinfo = _transferGroupInformationProvider.GetTransferInformation(TransferGroupId);
-                // Reports the end of sending at 100 percent before the file is registered on the
-                // task.
-                tinfo.SendTransferInfo(
-                    new CoreStructure.MultiBackupTask.State.Model.TransferInfo.ProgressInfo(TransferGroupId, ApiControllers.Status.StatusOutcome.End,
-                        CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.FileUpload
-                    , 100));
                 _logger.Debug("{message} {processId}", "Rsync: Sending file finished", ProcessId);
-                CoreStructure.FunctionalSubsystems.IFSInfo dumpFileInfo = task;
-                // Path is built from the remote folder's TempPath and AbsolutePath from its
-                // ActivePath. Both values are copied into DumpFileData after the lambda.
-                dumpFileInfo.Path = task.GetFilePath(new PathBuilder(IbardBackupTask.RemoteBackupFolder.TempPath));
-                task.AbsolutePath = task.GetFilePath(new PathBuilder(IbardBackupTask.RemoteBackupFolder.ActivePath));
-                dumpFileInfo.RemoteLocationId = IbardBackupTask.RemoteBackupFolderId;
-                this.IbardBackupTask.RegisterFileinfo(dumpFileInfo);
-                await this._backupDatabase.UpdateTaskData(this.IbardBackupTask);
             }
-            catch (RsyncCancelledByUserException )
+            catch (RsyncCommunication.UploadCancelledByUserException)
             {
                 _logger.Error("{message} {processId}", "Rsync has been stopped by user", ProcessId);                
                 RemoveTransferTaskFromTransferGroup(transferGroup, backupUploadTask.Id);
                 throw;
-            } catch(MSSqlServerBackup.RSyncException ex) {
+            } catch(RsyncCommunication.Exceptions.RSyncException) {
                 _logger.Error("{message} {processId}", "Rsync has been stopped due to an inner error", ProcessId);                
                 RemoveTransferTaskFromTransferGroup(transferGroup, backupUploadTask.Id);
-                MarkTransferAsError(transferGroup, ex.ReasonType);
                 throw;
             }
-                });
+                }
                 // Value throws if the upload left no remote file id. That exception falls to the
                 // generic catch.
                 RemoteDumpFileId = task.RemoteFileId.Value;
-                DumpFileData.Path = task.Path;
-                DumpFileData.AbsolutePath = task.AbsolutePath;
 
                 informationWriter.AddInformation(BackupEvent.BackupStepFinished_RsyncSendingStepOk);
                 return ExecutionResult.Next();
@@ -196,7 +159,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             catch (RsyncCommunication.UploadCancelledByUserException ex)
             {
                 _logger.Error("{message} {processId}", "Rsync has been stopped due to upload cancellation", ProcessId);                
-                informationWriter.AddFinalEvent(BackupEvent.UploadCancelledByTheUser);
+                informationWriter.AddGenericInformation(BackupEvent.UploadCancelledByTheUser, BackupEvent.Unknown, InformationType.ThisExecution);
                 throw new DatabaseBackupException(BackupEvent.UploadCancelledByTheUser, ex);
             }
             catch (MSSqlServerBackup.Exceptions.UploadCancelledByNetworkErrorsException  ex)
@@ -219,7 +182,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             catch (FileNotFoundException ex)
             {
-                informationWriter.AddEvent(BackupEvent.SendingFileError, ex);
+                informationWriter.AddInformation(BackupEvent.SendingFileError, BackupEvent.ERROR);
                 await ReassertFullBackupIfFullUploadFailed();
                 _logger.Error(ex, "{message} {processId}", "Rsync: File to sent not found: {message}", ProcessId);                
                 return ExecutionResult.Next();
@@ -227,7 +190,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             catch (IOException ex) when (IsFileLockException(ex))
             {
                 // can't rename source file on local backup subsystem, probably because backup is running for this database
-                informationWriter.AddFinalEvent(BackupEvent.BackupStepFinished_SourceFileAlreadyLocked, ex);
+                informationWriter.AddGenericInformation(BackupEvent.BackupStepFinished_SourceFileAlreadyLocked, BackupEvent.Unknown, InformationType.ThisExecution);
                 _logger.Error(ex,
                     "{message} {processId}", "Rsync: Path to file {path} already being used, is this backup already running", ProcessId,
                     DumpFileData);   
@@ -237,7 +200,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             catch (Exception ex)
             {
-                informationWriter.AddEvent(BackupEvent.SendingFileError, ex);
+                informationWriter.AddInformation(BackupEvent.SendingFileError, BackupEvent.ERROR);
                 _logger.Error(ex, "{message} {processId}", "Rsync: Failed to send file to remote server", ProcessId);
                 await ReassertFullBackupIfFullUploadFailed();
                 MarkTransferAsError(transferGroup, BackupExceptionHandler.DecideIssueReasonForException(ex));
