@@ -15,7 +15,7 @@ namespace GarraNia.Paths
 	{
 		public const char DirectorySeparatorChar = '/';
 
-		public static readonly string FullPrefix = "CYMEVEL://";
+		public static readonly string FullPrefix = "IBARD://";
 		public static readonly string FullOldPrefix = "galraRix://";
 		public static readonly string ShortPrefix = "//";
 

@@ -53,7 +53,7 @@ namespace Tests.Agent
             var tasks = new List<IDatabaseBackupTask>
             {
                 new MSSqlServerBackup.BackupConfiguration.DatabaseBackupTask(1, "SQL01", "Sales", AuthenticationType.SqlServer, "sa", "pw", 7,
-                    GarraNia.Paths.IBardVisualRemotePath.Wrap("CYMEVEL://?udir/SQL"), System.IO.Path.GetTempPath(), null, null, false, 3, 11, true, true, null, 5)
+                    GarraNia.Paths.IBardVisualRemotePath.Wrap("IBARD://?udir/SQL"), System.IO.Path.GetTempPath(), null, null, false, 3, 11, true, true, null, 5)
             };
             var occurence = new Fake<IBackupOccurence>()
                 .On("get_Status", _ => CoreStructure.TransferTasksManagement.TransferGroupStatus.Passed)

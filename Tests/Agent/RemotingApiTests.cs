@@ -37,7 +37,7 @@ namespace Tests.Agent
                     .On("GetLogger", _ => NLog.LogManager.CreateNullLogger()).On("get_Email", _ => "erp@example.com").Object;
                 var tasks = new List<IDatabaseBackupTask>
                 {
-                    new MSSqlServerBackup.BackupConfiguration.DatabaseBackupTask(1, "SQL01", "Sales", CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServer, "sa", "pw", 7, GarraNia.Paths.IBardVisualRemotePath.Wrap("CYMEVEL://?udir/SQL"), System.IO.Path.GetTempPath(), null, null, false, 3, 11, true, true, null, 5)
+                    new MSSqlServerBackup.BackupConfiguration.DatabaseBackupTask(1, "SQL01", "Sales", CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServer, "sa", "pw", 7, GarraNia.Paths.IBardVisualRemotePath.Wrap("IBARD://?udir/SQL"), System.IO.Path.GetTempPath(), null, null, false, 3, 11, true, true, null, 5)
                 };
                 var backups = new Fake<ISingleDbBackupService>().On("GetBackupTasks", _ => tasks).Object;
                 var schedules = new Fake<IScheduleService>().On("GetDbScheduleApiId", a => (long)a[0] == 7 ? ScheduleApiId : Guid.Empty).Object;
@@ -93,7 +93,7 @@ namespace Tests.Agent
             {
                 InstanceName = "SQL01", DatabaseName = "Stock", AuthenticationType = galraRix.Api.AuthenticationType.UserPassword,
                 User = "sa", Password = "pw".ToCharArray(), ScheduleId = 7, Encrypted = true, MaxFiles = 5,
-                TargetRemotePath = new NetFolderInfo("CYMEVEL://?udir/SQL", System.IO.FileAttributes.Directory, DateTime.Now, true, false, false)
+                TargetRemotePath = new NetFolderInfo("IBARD://?udir/SQL", System.IO.FileAttributes.Directory, DateTime.Now, true, false, false)
             });
 
             Assert.Equal(21, id);

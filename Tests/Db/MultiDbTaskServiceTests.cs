@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -10,14 +11,25 @@ using CoreStructure;
 using CoreStructure.Communication;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup.Enums;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.HighLevel.Exceptions;
 using CoreStructure.HighLevelLogic;
 using CoreStructure.HighLevelLogic.Schedules;
+using CoreStructure.FunctionalSubsystems.Crypt;
+using CoreStructure.PostgreSQLBackup.Helpers;
+using CoreStructure.RemoteCommunication.Actions;
+using CoreStructure.TransferTasksManagement;
+using TransferGroupsComponents;
+using Helpers;
+using PostgreSQLBackup.Helpers;
+using Tests.DbBackup;
 using CoreStructure.TaskScheduler.Enums;
 using DependencyInjectionConfiguration.UserContextDI.FunctionalityExtensions;
 using HighLevel.Managers;
 using MSSqlServerBackup;
+using MSSqlServerBackup.MSSqlServerDbFacade.Interfaces;
+using MSSqlServerBackup.MSSqlServerDbFacade.Providers;
 using Schedules.Schedules;
 using SynchDb;
 using SynchDb.DomainReposities.DatabaseBackup;
@@ -26,6 +38,7 @@ using Tests.Api;
 using Unity;
 using Xunit;
 using CoreScheduleType = CoreStructure.TaskScheduler.ScheduleType;
+using ProfileConfiguration = CoreStructure.Configuration.ProfileConfiguration;
 
 namespace Tests.Db
 {
@@ -34,6 +47,7 @@ namespace Tests.Db
     /// database with what the cloud answered; the cloud and the services a creation does not reach
     /// are doubles.
     /// </summary>
+    [Collection("stand-in certificate")]
     public class MultiDbTaskServiceTests : IDisposable
     {
         private readonly LocalDatabase _db = new LocalDatabase();
@@ -55,6 +69,7 @@ namespace Tests.Db
         private readonly Guid _taskApiId = Guid.NewGuid();
         private readonly List<AddMultiDbTaskAPIModel> _sentToCloud = new List<AddMultiDbTaskAPIModel>();
         private Func<object[], object> _cloudRemoval = a => Task.CompletedTask;
+        private readonly Fake<IBackupTasksClient> _cloud = new Fake<IBackupTasksClient>();
 
         private IDbAccessOptions Options() => _container.Resolve<IDbOptionsProvider>().CreateOptions();
 
@@ -62,10 +77,10 @@ namespace Tests.Db
         private MultiDbTaskService Service()
         {
             _container.Resolve<ISchedulesRepositoryFacade>().AddDbSchedule(new DatabaseSchedule { Name = "Daily" }, _scheduleApiId, CoreScheduleType.Normal, NewScheduleType.PostgresSchedule, Options());
-            _container.RegisterInstance(new Fake<IBackupTasksClient>().On("AddMultiDbTask", a =>
+            _container.RegisterInstance(_cloud.On("AddMultiDbTask", a =>
             {
                 _sentToCloud.Add((AddMultiDbTaskAPIModel)a[0]);
-                return Task.FromResult(new BackupTasksAddMultiDbTaskResponse { Id = _taskApiId, Databases = new Dictionary<long, string> { [11] = "ledger" } });
+                return Task.FromResult(new BackupTasksAddMultiDbTaskResponse { Id = _taskApiId, Databases = new Dictionary<long, string> { [11] = _sentToCloud.Last().Scope.DatabaseNames.Single() } });
             }).On("RemoveBackupTasks", a => _cloudRemoval(a)).Object);
             _container.RegisterInstance(new Fake<IScheduleHelper>().On("RecreateScheduleIfDeleted", a => ((Delegate)a[0]).DynamicInvoke()).Object);
             _container.RegisterType<ISingleDbBackupService, DatabaseBackupManager>();
@@ -120,16 +135,109 @@ namespace Tests.Db
             Assert.Null(await tasks.GetTask(Options(), _taskApiId));
         }
 
-        private static AddMultiDbTaskAPIModel Request(Guid scheduleApiId) => new AddMultiDbTaskAPIModel
+        [Fact]
+        public void RunMultiDbBackup_DumpsThePostgresDatabase_SendsTheDumpToTheFileServer_AndTellsTheCloudTheBackupSucceeded()
+        {
+            var database = LoopbackPostgres.CreateDatabase("dbbackup_run");
+            LoopbackPostgres.Execute(database, "CREATE TABLE entries (id int); INSERT INTO entries VALUES (1), (2), (3)");
+            try
+            {
+                Tests.Rsync.SessionTransferTests.Run((server, connector, actions, folder, context) =>
+                {
+                    // The user's database backup, transfer and PostgreSQL registrations, as the user facade makes them;
+                    // the file transfer server is the stand-in, and pg_dump is this machine's.
+                    if (Helpers.Logging.IbardLogManager.ApplicationWideLogger == null)
+                        Helpers.Logging.IbardLogManager.SetApplicationWideLogger(NLog.LogManager.CreateNullLogger());
+                    var user = (UserContextDouble)_container.Resolve<ILoggedUserContext>();
+                    user.CryptingStoreKeyFilePath = Path.Combine(folder, "keys");
+                    user.UserTransferLogsDir = Path.Combine(folder, "logs");
+                    _container.RegisterInstance(new ProfileConfiguration { TemporaryPath = folder });
+                    _container.RegisterDatabaseBackupStuff(user);
+                    _container.RegisterTaskGroupComponents();
+                    _container.RegisterTransferComponents();
+                    _container.RegisterFileBackupComponents();
+                    _container.RegisterPostgresComponents();
+                    _container.RegisterSingleton<IMSSQLServerProvider, MSSQLServerProvider>();
+                    _container.RegisterCommunicationComponents();
+                    // As the security components register the upload's encryption streams.
+                    _container.RegisterSingleton<EncryptionStreams.Crypt.CryptingProperties>();
+                    _container.RegisterType<IStreamDecoratorProviderFactory, MiddleLayer.Crypt.StreamDecoratorProviderFactory>(
+                        new Unity.Injection.InjectionConstructor(new Unity.Injection.ResolvedParameter<EncryptionStreams.Crypt.CryptingProperties>(), true));
+                    _container.RegisterInstance(connector);
+                    _container.RegisterInstance<IActionsAbstractFactory>(actions);
+                    _container.RegisterInstance<IPostgresPaths>(new WindowsPostgresPaths
+                    {
+                        PgDumpPath = Path.Combine(LoopbackPostgres.ToolsFolder, "pg_dump"),
+                        PgRestorePath = Path.Combine(LoopbackPostgres.ToolsFolder, "pg_restore"),
+                        PSQLPath = Path.Combine(LoopbackPostgres.ToolsFolder, "psql")
+                    });
+                    _container.AddExtension(new FakesOfWhatIsNotRegistered());
+                    var service = Service();
+                    // As the user's start begins the transfers.
+                    _container.Resolve<IUploadTasksStatistics>().Start();
+                    _container.Resolve<ITransferTasksManager>().StartTransferSessions();
+                    var completed = new TaskCompletionSource<Status>();
+                    _cloud.On("StartDatabaseBackups", a => Task.FromResult(new StartBackupTaskInfoBackupTasksResponse
+                    {
+                        Tasks = new List<StartBackupTaskInfo> { new StartBackupTaskInfo
+                        {
+                            BackupTaskId = _taskApiId, BackupId = Guid.NewGuid(), BackupDate = DateTime.Now,
+                            Target = new StartBackupTaskInfo.TargetInfo { FileId = 5 }
+                        } }
+                    })).On("CompleteDatabaseBackup", a => { completed.TrySetResult((Status)a[1]); return Task.CompletedTask; });
+
+                    var localId = service.AddMultiTask(Request(_scheduleApiId, database, LoopbackPostgres.Host, LoopbackPostgres.Port,
+                        LoopbackPostgres.User, LoopbackPostgres.Password), CancellationToken.None).GetAwaiter().GetResult();
+                    service.RunMultiDbBackup(new List<long> { localId }).GetAwaiter().GetResult();
+
+                    Assert.True(completed.Task.Wait(TimeSpan.FromSeconds(90)), "the cloud was not told that the backup ended");
+                    Assert.Equal(Status.StatusOutcome.Success, completed.Task.Result.Outcome);
+                    // The file server received the archive of the custom format dump that pg_dump wrote.
+                    using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(server.StoredFile(1))))
+                    using (var dump = new StreamReader(Assert.Single(archive.Entries).Open()))
+                        Assert.Equal("PGDMP", new string(new[] { (char)dump.Read(), (char)dump.Read(), (char)dump.Read(), (char)dump.Read(), (char)dump.Read() }));
+                    // As sign-out stops the workflow host before the user's container goes.
+                    ((IDisposable)_container.Resolve<MSSqlServerBackup.Workflow.Services.Interfaces.IDatabaseBackupStarter>()).Dispose();
+                });
+            }
+            finally
+            {
+                LoopbackPostgres.DropDatabase(database);
+            }
+        }
+
+        private static AddMultiDbTaskAPIModel Request(Guid scheduleApiId, string database = "ledger", string host = "127.0.0.1", int port = 5432,
+            string login = "backup", string password = "secret") => new AddMultiDbTaskAPIModel
         {
             Name = "Accounting",
-            Server = new ServerInfo { DbmsType = DbmsType.Postgres, Address = "127.0.0.1", Port = 5432 },
-            Authentication = new AuthAPIModel { Type = AuthenticationType.Postgres, Login = "backup", Password = "secret" },
-            Scope = new ScopeAPIModel { Type = ScopeType.SelectedDatabases, AutomaticallyAddNewDatabases = false, DatabaseNames = new List<string> { "ledger" } },
+            Server = new ServerInfo { DbmsType = DbmsType.Postgres, Address = host, Port = port },
+            Authentication = new AuthAPIModel { Type = AuthenticationType.Postgres, Login = login, Password = password },
+            Scope = new ScopeAPIModel { Type = ScopeType.SelectedDatabases, AutomaticallyAddNewDatabases = false, DatabaseNames = new List<string> { database } },
             Retention = new RetentionApiModel { Type = RetentionType.NumberOfBackups, NumberOfBackups = 7 },
             ScheduleSettings = new ScheduleAPIModel(scheduleApiId),
-            PostgresConfig = new PostgresConfigApiModel(),
+            PostgresConfig = PostgresBackupRestoreTests.Config(PostgresBackupFormat.Custom),
         };
+
+        /// <summary>
+        /// Gives an empty double for every interface of the program that nothing registered, however deep it is asked
+        /// for: the services of the agent's own container and of the sign-in that a run does not depend on.
+        /// </summary>
+        private sealed class FakesOfWhatIsNotRegistered : Unity.Extension.UnityContainerExtension
+        {
+            protected override void Initialize() => Context.Strategies.Add(new Strategy(), Unity.Builder.UnityBuildStage.PreCreation);
+
+            private sealed class Strategy : Unity.Strategies.BuilderStrategy
+            {
+                public override void PreBuildUp(ref Unity.Builder.BuilderContext context)
+                {
+                    if (context.Existing != null || !context.Type.IsInterface || context.Type.Assembly != typeof(MultiDbTaskService).Assembly
+                        || context.Container.IsRegistered(context.Type, context.Name))
+                        return;
+                    context.Existing = ((dynamic)Activator.CreateInstance(typeof(Fake<>).MakeGenericType(context.Type))).Object;
+                    context.BuildComplete = true;
+                }
+            }
+        }
 
         // The services a creation does not reach: each interface that the container cannot give
         // gets an empty double.

@@ -33,7 +33,7 @@ namespace Tests.Db
             var directory = new Fake<IFSInfo>().On("get_Status", a => LocalElementStatus.LocalDirectory).Object;
 
             var docs = new MountedLocalPath("/data/docs");
-            database.AddToSynchronizationAsRoot(docs, IBardVisualRemotePath.Wrap("CYMEVEL://docs"), directory, new RemoteFileDescription(false, true, false), false, LastTransferStatus.Initial,
+            database.AddToSynchronizationAsRoot(docs, IBardVisualRemotePath.Wrap("IBARD://docs"), directory, new RemoteFileDescription(false, true, false), false, LastTransferStatus.Initial,
                 DateTime.UtcNow, null, null, null, false, null, null, new RootNodeExtraCreationParameters(null), options);
             database.AddToSynchronizationAsNonRoot(new MountedLocalPath("/data/docs/reports"), LocalElementStatus.LocalDirectory, LastTransferStatus.Initial, DateTime.UtcNow, null, options);
             database.AddToSynchronizationAsNonRoot(new MountedLocalPath("/data/docs/reports/q1.xlsx"), LocalElementStatus.LocalFile, LastTransferStatus.ModifiedLocally, DateTime.UtcNow, null, options);

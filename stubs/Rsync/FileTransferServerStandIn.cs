@@ -1,7 +1,8 @@
 // Stand-in for the product's cloud file transfer server, a server that commands other machines and is not
 // rebuilt here. It listens on loopback over TLS, speaks the package protocol of 048_RSyncLib, keeps the files
-// sent to it in memory and sends them back: a session id, adding a file, overwriting one (a delta upload
-// against the stored version), the two-way update (delta download), and the closing OK. The rsync address of the servers addressing (AddressName.Rs) points at it.
+// sent to it in memory and sends them back: a session id, adding a file or a database backup file, overwriting
+// one (a delta upload against the stored version), the two-way update (delta download), a transfer group's
+// start and end reports, and the closing OK. The rsync address of the servers addressing (AddressName.Rs) points at it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +20,9 @@ using RSyncLib.Actions;
 using RSyncLib.Checksums;
 using RSyncLib.DataPackages;
 using RSyncLib.DataPackages.InitTaskPackages;
+using RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed;
+using RSyncLib.DataPackages.InitTaskPackages.TransferProgress;
+using RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.AddFilePackages;
 using RSyncLib.DataPackages.InitTaskPackages.UploadElementPackages.OverwriteFilePackages;
 using RSyncLib.Exceptions;
 
@@ -94,6 +98,29 @@ namespace Stubs.Rsync
                                 var fileId = Interlocked.Increment(ref _lastFileId);
                                 stream.SendPackage(new NumberValuePackage(fileId));
                                 ReceiveFile(stream, fileId, new AddFilePackageV7(package).FileSize);
+                                break;
+                            case PackageTypes.AddDatabaseBackupFilePackageV2:
+                            case PackageTypes.AddDatabaseBackupFilePackageV3:
+                                var backupFileId = Interlocked.Increment(ref _lastFileId);
+                                stream.SendPackage(new NumberValuePackage(backupFileId));
+                                ReceiveFile(stream, backupFileId, new AddDatabaseBackupFilePackage(package, (PackageTypes)package.PackageType).FileSize);
+                                break;
+                            case PackageTypes.ProgressIntervalPackage:
+                                // No periodic progress reports are asked for.
+                                stream.SendOk();
+                                stream.SendPackage(new ProgressIntervalPackage((int?)null));
+                                break;
+                            case PackageTypes.DbSSActPackageV4:
+                            case PackageTypes.DbSSNFulfillmentPackage:
+                                // A transfer group's start or end: its log comes in chunks closed by an OK, which is
+                                // answered; the request is then answered and confirmed.
+                                if (package.PackageType == (ushort)PackageTypes.DbSSNFulfillmentPackage && new DbSSNFulfillmentPackage(package).LogSize > 0)
+                                {
+                                    while (stream.ReadPackage().PackageType != (ushort)PackageTypes.OperationSuccessfulPackage) { }
+                                    stream.SendOk();
+                                }
+                                stream.SendOk();
+                                stream.SendOk();
                                 break;
                             case PackageTypes.OverwriteFilePackageV6:
                             case PackageTypes.OverwriteFilePackageV7:

@@ -66,8 +66,9 @@ namespace MSSqlServerBackup.Services
             _jsonSettings.Formatting = Formatting.Indented;
             _jsonSettings.NullValueHandling = NullValueHandling.Ignore;
             // A fixed pseudo-item under MultiTaskActionsItemId is added next to the real items.
-            // Its values are -1 and an empty name, so it can never be mistaken for a real item.
-            _stateByInternalItemId.Add(MultiTaskActionsItemId, new ExtendedBackupUpdatableProcessedInfo(-1L, string.Empty, -1));
+            // Its values are -1 and an empty name, so it can never be mistaken for a real item,
+            // and it is not seen in the items, which it would keep from ever finishing.
+            _stateByInternalItemId.Add(MultiTaskActionsItemId, new ExtendedBackupUpdatableProcessedInfo(-1L, string.Empty, -1, seenInItems: false));
             // The backup start time is looked up lazily through GetBackupStartTime. The type name
             // suggests the value is cached once a lookup succeeds.
             BackupStartTimeValueHolder = new ExecuteAndCacheIfOk<DateTime?>(GetBackupStartTime);

@@ -245,6 +245,8 @@ namespace MSSqlServerBackup.Workflow.Steps
             // The mapping is added before StateChanged, so the monitor can resolve the new group
             // to this task's remote id.
             multiTaskStateMonitor.AddMapping(transferGroup.TransferGroupId, IbardBackupTask.RemoteId.Value);
+            // The database's item leaves pending as its group starts analyzing.
+            transferGroup.DetailedStatus = TransferGroupDetailedStatus.Analyzing;
             multiTaskStateMonitor.StateChanged(new TransferInfoFromTransferGroup(transferGroup));
             await RegisterTransferGroupInRsync(transferGroup);
 

@@ -84,7 +84,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             _workflowCancellation = workflowCancellation;
             _backupInformationWriterFactory = backupInformationWriterFactory;
             _remoteFileNameProvider = remoteFileNameProvider;
-            // Starts false. This step itself never changes it.
+            // Starts false; a finished upload closes the group (see RunAsync).
             WasTransferGroupClosed = false;
             _multiDbRunnerProvider = multiDbRunnerProvider;
             _backupDatabase = backupDatabase;
@@ -109,9 +109,8 @@ namespace MSSqlServerBackup.Workflow.Steps
                 await _synchro.Acquire();
 
                 IDatabaseBackupUploadTransferTask task = null;
-                // The `as` cast yields null when the information is not an ITransferGroup.
-                // MarkTransferAsError tolerates null; the upload below does not.
-                transferGroup = _transferGroupInformationProvider.GetTransferInformation(TransferGroupId) as ITransferGroup;
+                // MarkTransferAsError tolerates a null group; the upload below does not.
+                transferGroup = _transferGroupInformationProvider.GetTransferGroup(TransferGroupId);
                 IBardLocalPath fileToSend = IBardLocalPath.Wrap(FileToSendPath, _logger);
                 using (ISourceConnection sourceConnection = _accessManager.CreateConnection(fileToSend))
                 using (ITransferToken token = _tasksManager.GetUploadToken())
@@ -129,6 +128,11 @@ namespace MSSqlServerBackup.Workflow.Steps
                 if (backupUploadTask.Status != TransferStatus.Completed)
                     throw backupUploadTask.LastException ?? new RsyncCommunication.UploadCancelledByUserException();
                 task = backupUploadTask;
+                // The finished upload leaves its group, which then closes with this run's outcome, so the
+                // close step has no group left to close.
+                transferGroup.SetTransferProcessInformationOutcomeProvider(BackupInformation);
+                RemoveTransferTaskFromTransferGroup(transferGroup, backupUploadTask.Id);
+                WasTransferGroupClosed = true;
                 _logger.Debug("{message} {processId}", "Rsync: Sending file finished", ProcessId);
             }
             catch (RsyncCommunication.UploadCancelledByUserException)
