@@ -136,7 +136,7 @@ namespace Tests.Db
         }
 
         [Fact]
-        public void RunMultiDbBackup_DumpsThePostgresDatabase_SendsTheDumpToTheFileServer_AndTellsTheCloudTheBackupSucceeded()
+        public void RunMultiDbBackup_DumpsThePostgresDatabase_SendsTheDumpToTheFileServer_AndTellsTheCloudTheBackupSucceeded_OrFailedOnceTheDatabaseIsGone()
         {
             var database = LoopbackPostgres.CreateDatabase("dbbackup_run");
             LoopbackPostgres.Execute(database, "CREATE TABLE entries (id int); INSERT INTO entries VALUES (1), (2), (3)");
@@ -196,6 +196,13 @@ namespace Tests.Db
                     using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(server.StoredFile(1))))
                     using (var dump = new StreamReader(Assert.Single(archive.Entries).Open()))
                         Assert.Equal("PGDMP", new string(new[] { (char)dump.Read(), (char)dump.Read(), (char)dump.Read(), (char)dump.Read(), (char)dump.Read() }));
+
+                    // Once its database is gone, a run fails in the dump, and the cloud is told so.
+                    LoopbackPostgres.DropDatabase(database);
+                    completed = new TaskCompletionSource<Status>();
+                    service.RunMultiDbBackup(new List<long> { localId }).GetAwaiter().GetResult();
+                    Assert.True(completed.Task.Wait(TimeSpan.FromSeconds(90)), "the cloud was not told that the second backup ended");
+                    Assert.Equal(Status.StatusOutcome.Error, completed.Task.Result.Outcome);
                     // As sign-out stops the workflow host before the user's container goes.
                     ((IDisposable)_container.Resolve<MSSqlServerBackup.Workflow.Services.Interfaces.IDatabaseBackupStarter>()).Dispose();
                 });
