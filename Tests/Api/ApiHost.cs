@@ -58,7 +58,7 @@ namespace Tests.Api
             container.RegisterInstance<IServiceAdministrator>(Administrator);
             container.RegisterWebSocketComponents();
 
-            var port = FreePort();
+            var port = Tests.Agent.ErpApiTests.FreePort();
             _host = ApiServer.CreateWebHostBuilder(container).UseUrls($"http://127.0.0.1:{port}").Build();
             _host.Start();
             Client = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}") };
@@ -126,15 +126,6 @@ namespace Tests.Api
                 .On("GetLogger", a => LogManager.CreateNullLogger());
             return System.Threading.Tasks.Task.FromResult(new LoginResult(context.Object,
                 new AuthCredentials("user@example.test", credentials.Sid, "group", credentials.AccountId)));
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         public void Dispose()

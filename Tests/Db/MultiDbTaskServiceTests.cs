@@ -85,7 +85,7 @@ namespace Tests.Db
             _container.RegisterInstance(new Fake<IScheduleHelper>().On("RecreateScheduleIfDeleted", a => ((Delegate)a[0]).DynamicInvoke()).Object);
             _container.RegisterType<ISingleDbBackupService, DatabaseBackupManager>();
             _container.RegisterTaskManagementComponents();
-            FakeWhatIsNotRegistered(typeof(DatabaseBackupManager), typeof(RemoteDatabaseTaskActions), typeof(MultiDbTaskService));
+            _container.AddExtension(new FakesOfWhatIsNotRegistered());
             return _container.Resolve<MultiDbTaskService>();
         }
 
@@ -171,7 +171,6 @@ namespace Tests.Db
                         PgRestorePath = Path.Combine(LoopbackPostgres.ToolsFolder, "pg_restore"),
                         PSQLPath = Path.Combine(LoopbackPostgres.ToolsFolder, "psql")
                     });
-                    _container.AddExtension(new FakesOfWhatIsNotRegistered());
                     var service = Service();
                     // As the user's start begins the transfers.
                     _container.Resolve<IUploadTasksStatistics>().Start();
@@ -227,7 +226,7 @@ namespace Tests.Db
 
         /// <summary>
         /// Gives an empty double for every interface of the program that nothing registered, however deep it is asked
-        /// for: the services of the agent's own container and of the sign-in that a run does not depend on.
+        /// for: the services of the agent's own container and of the sign-in that a creation or a run does not depend on.
         /// </summary>
         private sealed class FakesOfWhatIsNotRegistered : Unity.Extension.UnityContainerExtension
         {
@@ -243,18 +242,6 @@ namespace Tests.Db
                     context.Existing = ((dynamic)Activator.CreateInstance(typeof(Fake<>).MakeGenericType(context.Type))).Object;
                     context.BuildComplete = true;
                 }
-            }
-        }
-
-        // The services a creation does not reach: each interface that the container cannot give
-        // gets an empty double.
-        private void FakeWhatIsNotRegistered(params Type[] types)
-        {
-            foreach (var parameter in types.SelectMany(t => t.GetConstructors().Single().GetParameters()))
-            {
-                var type = parameter.ParameterType;
-                if (type.IsInterface && !_container.IsRegistered(type))
-                    _container.RegisterInstance(type, (object)((dynamic)Activator.CreateInstance(typeof(Fake<>).MakeGenericType(type))).Object);
             }
         }
     }

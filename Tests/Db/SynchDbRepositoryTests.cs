@@ -162,12 +162,15 @@ namespace Tests.Db
         {
             var locks = _container.Resolve<IDbAccessLockManager>();
             var schedules = locks.EnterWriteLock(new LockOptions(TableType.Schedules));
-            var secondWriter = Task.Run(() => { using (locks.EnterWriteLock(new LockOptions(TableType.MultiDbTask, TableType.Schedules))) { } });
+            var secondWriter = OwnThread(() => { using (locks.EnterWriteLock(new LockOptions(TableType.MultiDbTask, TableType.Schedules))) { } });
             Assert.False(secondWriter.Wait(300));
-            Assert.True(Task.Run(() => { using (locks.EnterWriteLock(new LockOptions(TableType.Filters))) { } }).Wait(5000));
+            Assert.True(OwnThread(() => { using (locks.EnterWriteLock(new LockOptions(TableType.Filters))) { } }).Wait(5000));
 
             schedules.Dispose();
             Assert.True(secondWriter.Wait(5000));
         }
+
+        // A writer on a thread of its own, so a busy thread pool cannot delay it past the waits.
+        private static Task OwnThread(Action writer) => Task.Factory.StartNew(writer, TaskCreationOptions.LongRunning);
     }
 }

@@ -83,9 +83,9 @@ namespace Tests.Rsync
                 {
                     var addressing = new LoggedServersAddressing(LogManager.CreateNullLogger());
                     addressing.ConfigureLoggedAddresses(Addresses(server.Address));
-                    var context = new UserContext { UserTransferLogsDir = Path.Combine(folder, "logs") };
+                    var context = new UserContextDouble { UserTransferLogsDir = Path.Combine(folder, "logs"), ProfileDirPath = null };
                     IRSyncConnector connector = null;
-                    connector = new ThrottledRSyncConnector(context, addressing, new SessionMaintainer(), new DeviceInformation(),
+                    connector = new ThrottledRSyncConnector(context, addressing, new Tests.Managers.Session(), new DeviceInformation(),
                         new Lazy<IInternetConnectionChronServant>(() => new RsyncConnectionChecker(connector)), new NoLimits(), LogManager.CreateNullLogger());
                     test(server, connector, new RemoteActionsFactory(context, new PlainStreams(), new AuthServices.PackageCompressionFeature(true)), folder, context);
                 }
@@ -148,51 +148,6 @@ namespace Tests.Rsync
         class DeviceInformation : ISystemInformation
         {
             public GetSystemInformation.SystemInformation GetInfo() => new GetSystemInformation.SystemInformation { DeviceId = "device" };
-        }
-
-        class SessionMaintainer : IUserSessionMaintainer
-        {
-            public string LocalSessionId => "session";
-            public Guid? RegionId => null;
-            public Task RenewLocalSession() => Task.FromResult(0);
-            public event EventHandler<SessionChangeEventArgs> SessionChanged { add { } remove { } }
-            public string EncryptAlt(string unencryptedAlt) => unencryptedAlt;
-            public Task<LoginResult> Authorize(IAuthCredentials credentials) => throw new NotSupportedException();
-            public Task<bool> VerifyAlt(string unencryptedAlt, string userHash) => throw new NotSupportedException();
-            public Task Logout() => Task.FromResult(0);
-            public Task<AboutResponse> About() => throw new NotSupportedException();
-            public Task LoginHistory() => Task.FromResult(0);
-            public Task<string> GetUserHash(IAuthCredentials credentials) => throw new NotSupportedException();
-        }
-
-        class UserContext : ILoggedUserContext
-        {
-            public string LoggedUserDirectory { get; set; }
-            public string DatabaseDumpTemporaryDir { get; }
-            public string LogFileName { get; }
-            public string ProfileDirPath { get; }
-            public string ProfileConfigurationFilePath { get; }
-            public string UserTransferLogsDir { get; set; }
-            public string SynchronizationDatabaseFilePath { get; }
-            public string SQLServerBackupFilePath { get; }
-            public string TransferTaskListHistoryFilePath { get; }
-            public string CryptingStoreKeyFilePath { get; }
-            public string ProfileHash { get; set; }
-            public string SSOUserHash { get; }
-            public string SystemLogin { get; }
-            public string Email { get; }
-            public string ProfileSyncPath { get; }
-            public string GroupHash { get; set; }
-            public long AccountId { get; set; }
-            public long UserId { get; set; }
-            public string AccountHash { get; set; }
-            public string UserSid { get; set; }
-            public string WorkflowDatabasePath { get; }
-            public string ArchivedLogFileName { get; }
-            public bool IsPinChangeEnabled { get; set; }
-            public CancellationTokenSource UserAuthToken { get; } = new CancellationTokenSource();
-            public void CreateProfileDirectories(string profileDirName) { }
-            public ILogger GetLogger() => LogManager.CreateNullLogger();
         }
     }
 }
