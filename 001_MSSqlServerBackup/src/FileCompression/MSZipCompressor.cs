@@ -30,7 +30,7 @@ namespace MSSqlServerBackup.FileCompression
             }
 
             using(var inputFileStream = File.OpenRead(fileToCompressPath))
-            using(var outputFileStream = File.OpenWrite(outputFilePath))
+            using(var outputFileStream = File.Create(outputFilePath))
                 using(var zipArchive = new ZipArchive(outputFileStream, ZipArchiveMode.Create))
                 {
                     ZipArchiveEntry entry = zipArchive.CreateEntry(fileNameInArchive, defaultZipStreamCompressionLevel);
