@@ -7,8 +7,8 @@ namespace MSSqlServerBackup.MSSqlServerDbFacade;
 public class TaskWithCancellationTokenRunner
 {
     /// <summary>
-    /// Only stops waiting when cancelled; the given task keeps running and its exceptions are not
-    /// observed here.
+    /// Only stops waiting when cancelled; the given task then keeps running and its later exceptions
+    /// are not observed here.
     /// </summary>
     public static async Task RunTaskWithCancellationToken(Task function, CancellationToken cancellationToken)
     {
@@ -22,5 +22,7 @@ public class TaskWithCancellationTokenRunner
         {
             throw new OperationCanceledException();
         }
+
+        await function;
     }
 }
