@@ -211,9 +211,8 @@ public class MultiDbTaskFinisher
 
                 if (ShouldInformFinished(isCancelledByUser))
                 {
-                    // isCancelledByUser is not forwarded, so the final status still comes from the
-                    // monitor.
-                    await InformMultiTaskFinished(multiDbTaskOccurrenceId);
+                    // isCancelledByUser is forwarded, so a user cancel decides the final status.
+                    await InformMultiTaskFinished(multiDbTaskOccurrenceId, isCancelledByUser);
                 }
             }
         }
