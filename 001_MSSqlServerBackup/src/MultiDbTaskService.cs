@@ -901,17 +901,19 @@ namespace MSSqlServerBackup
 
         /// <summary>
         /// Lock order is the service write lock, then the transaction, then _addEditTaskSynchro. If
-        /// WaitAsync is never reached, Release in finally still runs and increments the semaphore.
+        /// WaitAsync is never reached, Release in finally is skipped.
         /// </summary>
         private async Task<MultiDbTask> UpdateMultiTaskLocally(long localId, ApiControllers.ServiceAddModel request, CancellationToken cancellationToken)
         {
+            bool addEditTaskSynchroAcquired = false;
             _lockManager.EnterWriteLock();
             try
             {
                 IDbAccessOptions options = _dbOptionsProviderNewEachTimeNoTransaction.CreateOptions();
-                using(await options.GenerateTransaction(cancellationToken))
+                using(IDbContextTransaction transaction = await options.GenerateTransaction(cancellationToken))
                 {
                     await _addEditTaskSynchro.WaitAsync();
+                    addEditTaskSynchroAcquired = true;
                     MultiDbTask multiDbTask = await _readonlyRepo.GetTaskWithAllRelatedData(options, localId, cancellationToken);
 
                     if(request.Server.DbmsType == DbmsType.Postgres)
@@ -935,9 +937,9 @@ namespace MSSqlServerBackup
                     
                     ModifyExistingBackupsOrAddNew(localBackupTaskIds, databasesToAdd, multiDbTask, request);
                     
-                    // SystemDatabaseNames is passed without a null check, unlike the lines just
-                    // below, so this call requires a non-null list.
-                    ModifyExistingBackupsOrAddNew(localBackupTaskIds, request.Scope.SystemDatabaseNames, multiDbTask, request, true);
+                    // SystemDatabaseNames may be null, as in the lines just below.
+                    if(request.Scope.SystemDatabaseNames != null)
+                        ModifyExistingBackupsOrAddNew(localBackupTaskIds, request.Scope.SystemDatabaseNames, multiDbTask, request, true);
                     
                     List<string> allDatabaseNames = new List<string>();
                     if(request.Scope.DatabaseNames != null)
@@ -961,12 +963,15 @@ namespace MSSqlServerBackup
                         _databaseBackupRepository.RemoveDbBackup(backupTasks.Id, options);
                     }
 
+                    await transaction.CommitAsync(CancellationToken.None);
+
                     return multiDbTaskModel;
                 }
             }
             finally
             {
-                _addEditTaskSynchro.Release();
+                if(addEditTaskSynchroAcquired)
+                    _addEditTaskSynchro.Release();
                 _lockManager.ExitWriteLock();
             }
         }
@@ -1367,6 +1372,11 @@ namespace MSSqlServerBackup
             monitor?.StateChanged(new TriggerUpdateAction(UpdateType.SendAllItemsMajor));
             monitor?.SetStatusFinished();
             results.AddInfo(task.ApiID, TRunResult.TaskRunFailed);
+
+            if(multiDbTaskOccurrenceIdentity == null)
+            {
+                return;
+            }
 
             await ReportPreflightFailuresWithTimeout(backupIdsBySyntheticTransferGroupId, multiDbTaskOccurrenceIdentity);
 
