@@ -212,6 +212,30 @@ namespace Tests.Db
             }
         }
 
+        [Fact]
+        public async Task LocalRetention_OfATask_KeepsTheBackupsOfATaskWhoseNameBeginsWithItsName()
+        {
+            var root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            var own = Directory.CreateDirectory(Path.Combine(root, "Sales-2024-01-01_00-00-00")).FullName;
+            var other = Directory.CreateDirectory(Path.Combine(root, "Sales EU-2024-01-01_00-00-00")).FullName;
+            File.WriteAllText(Path.Combine(own, "ledger.bak"), "old");
+            File.WriteAllText(Path.Combine(other, "ledger.bak"), "kept");
+            var cloud = new Fake<IBackupTasksClient>().On("GetRemoteFilesFromRestorePointsAsync",
+                a => Task.FromResult(new Communication.BackupTasks.Models.LocalBackupFilesInfo { BackupFilePaths = new List<string>() }));
+            try
+            {
+                await new MSSqlServerBackup.Services.LocalBackupService(cloud.Object, NLog.LogManager.CreateNullLogger())
+                    .UpdateLocalBackupRetentionAsync(Guid.NewGuid(), root, "Sales");
+
+                Assert.False(File.Exists(Path.Combine(own, "ledger.bak")));
+                Assert.True(File.Exists(Path.Combine(other, "ledger.bak")));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
         private static AddMultiDbTaskAPIModel Request(Guid scheduleApiId, string database = "ledger", string host = "127.0.0.1", int port = 5432,
             string login = "backup", string password = "secret") => new AddMultiDbTaskAPIModel
         {

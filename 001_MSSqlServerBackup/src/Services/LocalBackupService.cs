@@ -76,8 +76,8 @@ public class LocalBackupService : ILocalBackupService
         if (!LocalBackupPathExists(path))
             return false;
         
-        // The separator stops task "A" from matching folders of task "AB"; retention, move and
-        // cleanup below match on the bare name and have no such guard.
+        // The separator stops task "A" from matching folders of task "AB"; only the empty-folder
+        // cleanup below matches on the bare name.
         var taskFolderPrefix = taskName + TASK_FOLDER_NAME_SEPARATOR;
 
         try
@@ -113,7 +113,7 @@ public class LocalBackupService : ILocalBackupService
             // listed once per match.
             var taskDirectories = Directory.GetDirectories(localBackupPath, "*", SearchOption.AllDirectories);
 
-            var localFiles = taskDirectories.Where(dir => Path.GetFileName(dir).StartsWith(taskName, StringComparison.Ordinal))
+            var localFiles = taskDirectories.Where(dir => Path.GetFileName(dir).StartsWith(taskName + TASK_FOLDER_NAME_SEPARATOR, StringComparison.Ordinal))
                 .SelectMany(dir => Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
                 .ToList();
 
@@ -174,7 +174,7 @@ public class LocalBackupService : ILocalBackupService
 
             var taskDirectories = Directory.GetDirectories(oldLocalBackupPath, "*", SearchOption.AllDirectories);
 
-            var filesToMove = taskDirectories.Where(dir => Path.GetFileName(dir).StartsWith(taskName, StringComparison.Ordinal))
+            var filesToMove = taskDirectories.Where(dir => Path.GetFileName(dir).StartsWith(taskName + TASK_FOLDER_NAME_SEPARATOR, StringComparison.Ordinal))
                 .SelectMany(dir => Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
                 .ToList();
 
@@ -271,9 +271,9 @@ public class LocalBackupService : ILocalBackupService
             foreach (var dir in taskDirectories)
             {
                 var dirName = Path.GetFileName(dir);
-                // Matches any folder starting with the old name, so "Old" also renames
-                // "Older-...".
-                if (dirName != null && dirName.StartsWith(oldTaskName, StringComparison.Ordinal))
+                // Matches folders starting with the old name and the separator, so "Old" does not
+                // rename "Older-...".
+                if (dirName != null && dirName.StartsWith(oldTaskName + TASK_FOLDER_NAME_SEPARATOR, StringComparison.Ordinal))
                 {
                     var newDirectoryName = newTaskName + dirName.Substring(oldTaskName.Length);
                     var newDirectoryPath = Path.Combine(localBackupPath, newDirectoryName);
