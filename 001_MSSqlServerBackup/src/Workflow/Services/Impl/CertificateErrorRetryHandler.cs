@@ -33,7 +33,7 @@ namespace MSSqlServerBackup.Workflow.Services.Impl
             {
                 await action(server);
             }
-            catch (Exception ex) when (SqlExceptionChecker.IsSqlConnectionTargetOrCertificateError(ex as SqlException))
+            catch (Exception ex) when (SqlExceptionChecker.IsSqlConnectionTargetOrCertificateError(ex.InnerException as SqlException))
             {
                 server = serverConnector.RetryServerConnectionForceEncryption(cymevelBackupTask);
                 await action(server);
