@@ -30,11 +30,14 @@ public class SimpleSynchronizationProvider<T> : ISynchronizationProvider<T>
     }
 
     /// <summary>
-    /// The timeout argument is never used, so the wait has no time limit.
+    /// Waits for a slot and throws TimeoutException if the timeout elapses first; without a timeout the wait has no time limit.
     /// </summary>
-    public Task Acquire(System.TimeSpan? timeout = null)
+    public async Task Acquire(System.TimeSpan? timeout = null)
     {
-        return _semaphore.WaitAsync();
+        if (!await _semaphore.WaitAsync(timeout ?? Timeout.InfiniteTimeSpan))
+        {
+            throw new System.TimeoutException("Could not acquire an execution slot within the given timeout");
+        }
     }
 
     /// <summary>
