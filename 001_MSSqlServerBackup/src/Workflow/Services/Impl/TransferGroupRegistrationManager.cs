@@ -55,7 +55,7 @@ public class TransferGroupRegistrationManager : ITranferGroupInRsyncRegistration
     /// </summary>
     public Task RegisterInRsync(Guid transferGroupId, long backupId, TransferGroupDetailedStatus detailedStatus, Guid multiDbBackupTaskOccurrenceApiId)
     {
-        var reportProgressSession = _rsyncConnector.CreateReportProgressSession();
+        using var reportProgressSession = _rsyncConnector.CreateReportProgressSession();
 
         reportProgressSession.PerformAction(_actionsFactory.CreateDbSSNActRemoteAction(transferGroupId, backupId, detailedStatus, multiDbBackupTaskOccurrenceApiId));
 
