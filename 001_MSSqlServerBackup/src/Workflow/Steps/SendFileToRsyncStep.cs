@@ -94,6 +94,7 @@ namespace MSSqlServerBackup.Workflow.Steps
         {
             IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> informationWriter = _backupInformationWriterFactory.GetWriter(BackupInformation);
             ITransferGroup transferGroup = null;
+            bool synchroAcquired = false;
             try
             {
                 _logger.Debug("{message} {processId}", "Rsync: Sending file started", ProcessId);
@@ -105,8 +106,9 @@ namespace MSSqlServerBackup.Workflow.Steps
                     throw new DatabaseBackupException(BackupEvent.UploadCancelledByTheUser);
                 }
                 _workflowCancellation.PerformBackupTaskActionIfNeeded(BackupBusinessProcessKey);
-                // Acquired inside the try, so the finally block releases it on every path.
+                // Acquired inside the try; the finally block releases it once it has been taken.
                 await _synchro.Acquire();
+                synchroAcquired = true;
 
                 IDatabaseBackupUploadTransferTask task = null;
                 // MarkTransferAsError tolerates a null group; the upload below does not.
@@ -212,8 +214,11 @@ namespace MSSqlServerBackup.Workflow.Steps
             }
             finally
             {
-                await _synchro.Release();
-                _logger.Trace("{message} {processId}", "Rsync: Sending file synchro released", ProcessId);
+                if (synchroAcquired)
+                {
+                    await _synchro.Release();
+                    _logger.Trace("{message} {processId}", "Rsync: Sending file synchro released", ProcessId);
+                }
             }
         }
 
