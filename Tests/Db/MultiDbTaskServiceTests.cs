@@ -236,6 +236,31 @@ namespace Tests.Db
             }
         }
 
+        [Fact]
+        public void CompressedDump_WithDamagedData_IsNotValid()
+        {
+            var archive = Path.GetTempFileName();
+            try
+            {
+                using (var zip = System.IO.Compression.ZipFile.Open(archive, System.IO.Compression.ZipArchiveMode.Update))
+                using (var entry = zip.CreateEntry("ledger.bak").Open())
+                {
+                    var dump = new byte[4096];
+                    new Random(7).NextBytes(dump);
+                    entry.Write(dump, 0, dump.Length);
+                }
+                var bytes = File.ReadAllBytes(archive);
+                bytes[200] ^= 0xFF;
+                File.WriteAllBytes(archive, bytes);
+
+                Assert.False(new MSSqlServerBackup.Workflow.Steps.SimpleZipValidator(NLog.LogManager.CreateNullLogger()).ValidateFile(archive, null));
+            }
+            finally
+            {
+                File.Delete(archive);
+            }
+        }
+
         private static AddMultiDbTaskAPIModel Request(Guid scheduleApiId, string database = "ledger", string host = "127.0.0.1", int port = 5432,
             string login = "backup", string password = "secret") => new AddMultiDbTaskAPIModel
         {

@@ -65,6 +65,10 @@ public class SimpleZipValidator : ICompressedZipArchiveValidator
                     _logger.Warn("{message}", "Invalid entries count");
                     return false;
                 }
+                foreach (var entry in ionicZip.Entries)
+                {
+                    entry.Extract(Stream.Null);
+                }
             }
             // A second reader is run on the same file so that an archive accepted by DotNetZip
             // must also open with System.IO.Compression. Its failures surface as
