@@ -340,8 +340,8 @@ namespace MSSqlServerBackup.Workflow.Steps
             {
                 InformWarning(BackupEvent.ErrorDbIsZeroCheck);
                 // For any reason other than a missing database the returned event is
-                // DatabaseIsZero, while the warning recorded is DbIsZeroCheckError.
-                return BackupEvent.DatabaseIsZero;
+                // ErrorDbIsZeroCheck, matching the warning recorded.
+                return BackupEvent.ErrorDbIsZeroCheck;
             }
             
         }
