@@ -79,8 +79,9 @@ namespace MSSqlServerBackup.Workflow.Steps
 					_logger.Info("{message} {processId}", "Dump verification succeeded", ProcessId);
 					return ExecutionResult.Next();
 				}
-				catch (Exception ex) 
+				catch (Exception ex) when (!(ex is UploadCancelledByUserException))
 				{ 
+					_workflowCancellation.PerformBackupTaskActionIfNeeded(BusinessProcessKey);
 					_logger.Warn(ex, "{message} {databaseName} {processId}", "Error during dump verification", IbardBackuptask?.DatabaseName, ProcessId);
 					monitor.StateChanged(new ErrorOrWarningInfo(TransferGroupId, StatusOutcome.Warning, IssueReason.UnknownProblem, ActionType.TypeName.BackupVerification));
 					informationWriter.AddWarning(BackupEvent.Unknown);
