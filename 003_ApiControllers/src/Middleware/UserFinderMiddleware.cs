@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using AuthServices.Services.Interfaces;
@@ -28,7 +29,7 @@ namespace ApiControllers.Middleware
 
         public async Task Invoke(HttpContext httpContext)
         {
-            if (httpContext.Request.Path.StartsWithSegments("/api/backup/schedules/run"))
+            if (httpContext.Request.Path.StartsWithSegments("/api/backup/schedules/run") && IsLocalRequest(httpContext))
             {
                 CheckScheduleInvocation(httpContext);
             }
@@ -43,6 +44,15 @@ namespace ApiControllers.Middleware
             }
 
             await _next(httpContext);
+        }
+
+        private static bool IsLocalRequest(HttpContext httpContext)
+        {
+            var remoteAddress = httpContext.Connection.RemoteIpAddress;
+            // Kestrel on "*" answers IPv4 callers through a dual-mode socket as ::ffff:127.0.0.1.
+            if (remoteAddress != null && remoteAddress.IsIPv4MappedToIPv6)
+                remoteAddress = remoteAddress.MapToIPv4();
+            return remoteAddress != null && IPAddress.IsLoopback(remoteAddress);
         }
 
         private IUserFacade FindUser(string clientToken)
