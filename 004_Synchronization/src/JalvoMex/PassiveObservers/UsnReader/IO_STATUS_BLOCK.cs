@@ -4,9 +4,9 @@ using System.Runtime.InteropServices;
 namespace JalvoMex.PassiveObservers.UsnReader
 {
     /// <summary>
-    /// Pack = 1 places information directly after the 4-byte status with no padding.
+    /// Default packing aligns information to its natural 8-byte boundary after the 4-byte status.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    [StructLayout(LayoutKind.Sequential)]
     internal struct IO_STATUS_BLOCK
     {
         public UInt32 status;
