@@ -205,7 +205,7 @@ namespace JalvoMex.PassiveObservers.UsnReader
         /// </summary>
         /// <param name="dest">Obszar pamięci do zerowania.</param>
         /// <param name="size">Rozmiar obszaru pamięci.</param>
-        [DllImport("Kernel32.dll")]
+        [DllImport("Kernel32.dll", EntryPoint = "RtlZeroMemory")]
         public static extern void ZeroMemory(
             [In] IntPtr dest,
             [In] IntPtr size);
