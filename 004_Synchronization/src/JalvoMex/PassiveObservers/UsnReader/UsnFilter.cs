@@ -106,7 +106,7 @@ namespace JalvoMex.PassiveObservers.UsnReader
                 if (!accepted)
                     return false;
 
-                if (ExcludedExtensions != null && path != null)
+                if (ExcludedExtensions != null)
                 {
                     foreach (String extension in ExcludedExtensions)
                     {
