@@ -63,8 +63,8 @@ namespace Synchronization.ErrorHandling
         }
 
         /// <summary>
-        /// Removing the last delegate leaves a null entry, so a later HandleError for T would call
-        /// a null delegate.
+        /// Removing the last delegate drops the entry for T, so a later HandleError for T falls back
+        /// to the default procedure.
         /// </summary>
         public void RemoveErrorHandler<T>(ErrorProcedure<T> handler) where T : BackgroundError
         {
@@ -73,7 +73,10 @@ namespace Synchronization.ErrorHandling
             {
                 var combined = (ErrorProcedure<T>)_handlers[typeof(T)];
                 combined -= handler;
-                _handlers[typeof(T)] = combined;
+                if (combined == null)
+                    _handlers.Remove(typeof(T));
+                else
+                    _handlers[typeof(T)] = combined;
             }
             else
                 throw new UnknownErrorTypeException();
