@@ -22,7 +22,7 @@ namespace Synchronization.ObserversCommon.Models
     /// One synchronized root with its database state, cached elements and queue of pending
     /// requests.
     /// </summary>
-    public class ObservedRoot : IObservedRoot
+    public class ObservedRoot : global::Synchronization.ObserversCommon.Interfaces.IObservedRoot
     {
         public IBardLocalPath LocalPath { get; set; }
         public ISynchronizationRoot RootNode { get; private set; }
