@@ -213,9 +213,9 @@ namespace Synchronization.ObserversCommon
         public HashSet<QuickTreeAction> EnumActions(IBardLocalPath localPath)
         {
             HashSet<QuickTreeAction> result = new HashSet<QuickTreeAction>();
-            // Locks the list object itself, not _requestsLock, so this does not exclude
-            // AddSynchronizationRequest or RemoveSynchronizationRequest.
-            lock (_synchronizationRequests)
+            // Locks _requestsLock, so this excludes AddSynchronizationRequest and
+            // RemoveSynchronizationRequest while iterating.
+            lock (_requestsLock)
             {
                 foreach (ISynchronizationRequest request in SynchronizationRequests)
                 {
