@@ -1358,6 +1358,7 @@ namespace Synchronization.ObserversCommon
             
             //Check file
             if (ldbCurrentPath is ISynchronizedFile) return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueAncestor);
+            if (ldbCurrentPath == null) return new IterationResult<bool>(ContinueInstruction.ContinueSiblings | ContinueInstruction.ContinueChildren | ContinueInstruction.ContinueAncestor);
 
             // delete site-only directories whose remote counterparts have been deleted
             if (ldbCurrentPath.LastTransferStatus.ContainsLTSFlag(LastTransferStatus.WaitingToVerifyForDownload) || ldbCurrentPath.LastTransferStatus.ContainsLTSFlag(LastTransferStatus.WaitingToUpload)
