@@ -137,11 +137,10 @@ namespace Synchronization.ObserversCommon.Observers
 
             foreach (FileRevisionResponse revisionResponse in response.FilesRevisions)
             {
-                // A response with no revision marks the whole observed path for deletion, not just
-                // that folder.
+                // A response with no revision marks only that folder for deletion.
                 if (!revisionResponse.Revision.HasValue)
                 {
-                    quickFsTree.AddRootedPath(localPath, QuickTreeAction.Delete);
+                    quickFsTree.AddRootedPath(folderMap[(int)revisionResponse.FileId.Value], QuickTreeAction.Delete);
                     continue;
                 }
 
