@@ -40,12 +40,12 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
                 _temporaryFile = conflicted.TmpPath;
                 if (_temporaryFile != null)
                 {
-                    _quickTree.AddRootedPath(LocalPath, QuickTreeAction.Ignore, null);
+                    _quickTree.AddRootedPath(_temporaryFile, QuickTreeAction.Ignore, null);
                 }
                 _auxiliaryFile = conflicted.NewPath;
                 if (_auxiliaryFile != null)
                 {
-                    _quickTree.AddRootedPath(LocalPath, QuickTreeAction.Ignore, null);
+                    _quickTree.AddRootedPath(_auxiliaryFile, QuickTreeAction.Ignore, null);
                 }
             }
             
