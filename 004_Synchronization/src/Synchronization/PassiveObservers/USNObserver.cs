@@ -429,13 +429,13 @@ namespace Synchronization.PassiveObservers
 
         protected override bool CanObserve(ObservedRoot observedRoot)
         {
-            // Paths are looked up here in unslashed form, while OnElementAdded stores them as
+            // Paths are looked up here in the same form OnElementAdded stores them, as
             // Path.GetPathRoot returns them.
             if
             (
                     _usnReaders.ContainsKey
                     (
-                        USNObserverHelper.GetUnslashedRoot
+                        Path.GetPathRoot
                         (
                                 observedRoot.LocalPath.FullPath
                         )
