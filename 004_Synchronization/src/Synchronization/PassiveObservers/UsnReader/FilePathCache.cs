@@ -128,9 +128,21 @@ namespace Synchronization.PassiveObservers.UsnReader
                     return;
                 }
 
+                IntPtr nameBuffer = fileNameBufferPtr;
+                IntPtr largeBuffer = IntPtr.Zero;
                 error =  NativeMethods.NtQueryInformationFile(hFile, ref ioStatus, fileNameBufferPtr, MaxPathLength, NativeMethods.FILE_NAME_INFORMATION);
+                // A name too long for the shared buffer is queried again into a buffer sized for
+                // the largest name a UNICODE_STRING can carry.
+                if (error == unchecked((int)0x80000005))
+                {
+                    const int LongNameBufferLength = 4 + ushort.MaxValue;
+                    largeBuffer = Marshal.AllocHGlobal(LongNameBufferLength);
+                    nameBuffer = largeBuffer;
+                    error = NativeMethods.NtQueryInformationFile(hFile, ref ioStatus, largeBuffer, LongNameBufferLength, NativeMethods.FILE_NAME_INFORMATION);
+                }
                 if (error != 0)
                 {
+                    Marshal.FreeHGlobal(largeBuffer);
                     Marshal.FreeHGlobal(fileNameBuffer);
                     Marshal.FreeHGlobal(objectNamePointer);
                     Marshal.FreeHGlobal(objectAttributesPointer);
@@ -143,7 +155,7 @@ namespace Synchronization.PassiveObservers.UsnReader
                     return;
                 }
 
-                var p = fileNameBufferPtr;
+                var p = nameBuffer;
                 // The first 4 bytes give the name length in bytes, so a length of 20 means 10
                 // characters. The name is the path from the volume root, starting with a
                 // separator, for example "\Users\Docs".
@@ -152,6 +164,7 @@ namespace Synchronization.PassiveObservers.UsnReader
                 NativeMethods.IncreasePointer(ref p, 4);
     
                 string returnValue = Marshal.PtrToStringUni(p, len / 2);
+                Marshal.FreeHGlobal(largeBuffer);
 
                 stringBuilder.Append(returnValue);
 
