@@ -155,7 +155,8 @@ namespace Synchronization.PassiveObservers.UsnReader.Models
                             }
                         }
                         else if (InvestigatedSubdirectories[investigatedSubdirectory] == InvestigationMode.OnlyMe &&
-                                 test.Equals(investigatedSubdirectory, StringComparison.CurrentCultureIgnoreCase))
+                                 (test.Equals(investigatedSubdirectory, StringComparison.CurrentCultureIgnoreCase) ||
+                                  string.Equals(Path.GetDirectoryName(test), investigatedSubdirectory, StringComparison.CurrentCultureIgnoreCase)))
                         {
                             result = true;
                             break;
