@@ -95,7 +95,7 @@ namespace Synchronization.PassiveObservers.UsnReader
         [DllImport("kernel32.dll", SetLastError = true, EntryPoint = "CloseHandle")]
         public static extern bool CloseHandle(IntPtr handle);
 
-        [DllImport("Kernel32.dll", EntryPoint = "ZeroMemory")]
+        [DllImport("Kernel32.dll", EntryPoint = "RtlZeroMemory")]
         public static extern void ZeroMemory(IntPtr dest, IntPtr size);
 
         #endregion
