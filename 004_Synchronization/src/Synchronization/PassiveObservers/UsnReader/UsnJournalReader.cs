@@ -88,6 +88,8 @@ namespace Synchronization.PassiveObservers.UsnReader
             }
             catch (JournalNotSupportedException)
             {
+                NativeMethods.CloseHandle(_volumeHandle);
+                _volumeHandle = IntPtr.Zero;
                 throw;
             }
             catch (UsnJournalReaderException)
@@ -207,7 +209,7 @@ namespace Synchronization.PassiveObservers.UsnReader
                         if (!isMatched)
                             continue;
 
-                        if (returnedAmount >= maxAmount || (filter.StopAt < usnEntry.Usn || filter.StopAt == null))
+                        if (returnedAmount >= maxAmount || (filter.StopAt != null && filter.StopAt < usnEntry.Usn))
                             continue;
 
                         callback(usnEntry);
