@@ -88,9 +88,10 @@ namespace Synchronization.PassiveObservers
                 {
                     lock (_queuesLock)
                     {
-                        // The dictionary indexer throws if the watcher was removed by
-                        // OnElementRemoved while an event was still being handled.
-                        _queuedChanges[sender].AddRootedPath(IBardLocalPath.Wrap(args.FullPath, _loggedUserContext.GetLogger()),
+                        // The watcher may have been removed by OnElementRemoved while an event
+                        // was still being handled; such an event is dropped.
+                        if (_queuedChanges.TryGetValue(sender, out var tree))
+                            tree.AddRootedPath(IBardLocalPath.Wrap(args.FullPath, _loggedUserContext.GetLogger()),
                                                                         QuickTreeAction.UpdateFile);
                     }
                 };
@@ -98,7 +99,8 @@ namespace Synchronization.PassiveObservers
                 {
                     lock (_queuesLock)
                     {
-                        _queuedChanges[sender].AddRootedPath(IBardLocalPath.Wrap(args.FullPath, _loggedUserContext.GetLogger()),
+                        if (_queuedChanges.TryGetValue(sender, out var tree))
+                            tree.AddRootedPath(IBardLocalPath.Wrap(args.FullPath, _loggedUserContext.GetLogger()),
                                                                         QuickTreeAction.UpdateFile);
                     }
                 };
@@ -107,7 +109,8 @@ namespace Synchronization.PassiveObservers
                 {
                     lock (_queuesLock)
                     {
-                        _queuedChanges[sender].AddRootedPath(IBardLocalPath.Wrap(args.FullPath, _loggedUserContext.GetLogger()),
+                        if (_queuedChanges.TryGetValue(sender, out var tree))
+                            tree.AddRootedPath(IBardLocalPath.Wrap(args.FullPath, _loggedUserContext.GetLogger()),
                                                                         QuickTreeAction.UpdateFile);
                     }
                 };
@@ -137,6 +140,7 @@ namespace Synchronization.PassiveObservers
                 {
                     if (_watchers[watcher] == currentPath) strategy = (FileSystemWatcher)watcher;
                 }
+                _watchers[strategy] = newRange;
             }
             // Events are turned off while Path changes, so no event is reported under a mix of the
             // old and new ranges.
@@ -310,7 +314,7 @@ namespace Synchronization.PassiveObservers
                     IBardLocalPath watcherLocation;
                     lock (_watchersLock)
                     {
-                        watcherLocation = _watchers[watcher];
+                        if (!_watchers.TryGetValue(watcher, out watcherLocation)) continue;
                     }
                     QuickFSTree changesTree = changes[watcher];
                     if (!changesTree.HasAtLeast(1)) continue;
