@@ -14,6 +14,7 @@ using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
 using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;
+using CoreStructure.MultiBackupTask.State;
 using CoreStructure.ServiceModels.FileBackup;
 using CoreStructure.TransferTasksManagement;
 using Communication.FilesMicroService;
@@ -24,6 +25,7 @@ using Synchronization;
 using Synchronization.Interfaces;
 using Synchronization.Interfaces.Creators;
 using Synchronization.Interfaces.Validators;
+using Synchronization.ObserversCommon.Models;
 using TransferGroupsComponents;
 using Xunit;
 
@@ -92,6 +94,42 @@ namespace Tests.Sync
             Assert.Equal(roots[1].LocalPath, tester.CallsOf("TestConnection").Single()[0]);
             Assert.Single(group.CallsOf("CheckGroupObsoletion"));
             Assert.Single(preparation.CallsOf("ProcessBackupResults"));
+        }
+
+        // Hands out a preparing handle with the root's group, as the service does, then fails to prepare the backup's environment.
+        private class FailingPreparation : IBackupPreparationService
+        {
+            public readonly Fake<ITransferGroupPreparingHandle> Handle = new Fake<ITransferGroupPreparingHandle>();
+
+            public ITransferGroup InitializeTransferGroupForRoot(FileStateMonitor monitor, SynchronizationRootWithUploadTasks root, out ITransferGroupPreparingHandle preparingHandle)
+            {
+                preparingHandle = Handle.Object;
+                return new Fake<ITransferGroup>().Object;
+            }
+
+            public Task PrepareBackupEnvironment(bool requireBackupVerification, Guid backupId, SynchronizationRootWithUploadTasks root) =>
+                Task.FromException(new IOException());
+
+            public bool IsCancellationRequested(IFileBackupStateMonitor monitor) => false;
+            public BackupDiffsWithUploadTasks CreateBackupDiffsWithUploadTasks(ISynchronizationRoot rootNode) => null;
+            public void ProcessBackupResults(List<GarraNia.Models.BackupDiffs> backupDiffs, SynchronizationRootWithUploadTasks root,
+                BackupDiffsWithUploadTasks backupDiffsWithUploadTasks, ITransferGroup transferGroup, FileStateMonitor monitor) { }
+        }
+
+        [Fact]
+        public async Task ARootsPreparingHandle_IsReleased_WhenItsBackupEnvironmentFailsToPrepare()
+        {
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            var roots = new List<ISynchronizationRoot> { Root(dir) };
+            var monitors = new Fake<IFileStateMonitorInitializer>((m, a) =>
+                FileBackupRunTests.Monitor(new Fake<ISynchronizationDatabase>().Object, new Synchronization.Providers.FileBackupMonitorProvider(null)));
+            var preparation = new FailingPreparation();
+            var manager = Manager(Database(roots), dir, new Fake<IConnectionTester>().Object, monitors.Object, new Fake<ISynchronizationErrorHandler>().Object, preparation);
+
+            var task = new MultiFileTaskWithSynchronizationRoots(1, Guid.NewGuid(), "files", null, null, roots);
+            await manager.SearchBackupChanges(new List<GarraNia.Models.BackupDiffs>(), task, Guid.NewGuid(), false);
+
+            Assert.Single(preparation.Handle.CallsOf("ReleaseHandle"));
         }
     }
 }

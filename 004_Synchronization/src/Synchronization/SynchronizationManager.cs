@@ -315,9 +315,8 @@ namespace Synchronization
 				var credentials = observedRoot.RootNode.CredentialsId.HasValue ? _credentialsStore.TryFindCredentials(observedRoot.RootNode.CredentialsId.Value) : null;
 
 				var connection = _accessManager.CreateConnection(localPath, credentials, pathExistenceCache);
-				// RemoteId.Value throws if the root has no remote id, even though the transfer
-				// group call below falls back to -1 in that case.
-				var monitor = _fileStateMonitorInitializer.InitialiseMonitor(observedRoot.RootNode.RemoteId.Value, observedRoot.RootNode.RemoteId.ToString(), null, new List<SynchronizationRootWithUploadTasks> { new SynchronizationRootWithUploadTasks { SynchronizationRoot = observedRoot.RootNode } }, Guid.Empty.ToString());
+				// A root with no remote id falls back to -1, as in the transfer group call below.
+				var monitor = _fileStateMonitorInitializer.InitialiseMonitor(observedRoot.RootNode.RemoteId ?? -1, observedRoot.RootNode.RemoteId.ToString(), null, new List<SynchronizationRootWithUploadTasks> { new SynchronizationRootWithUploadTasks { SynchronizationRoot = observedRoot.RootNode } }, Guid.Empty.ToString());
 				var transferGroup = _transferGroupInitializer.InitialiseTransferGroup(monitor, connection, mode, observedRoot.SynchronizationType, out var preparingHandle, observedRoot.RootNode.RemoteId ?? -1);
 				try
 				{
@@ -347,9 +346,10 @@ namespace Synchronization
 				// Each root gets its own transfer group and error handling. A failure in one root
 				// is reported to the error handler and the loop moves on to the next root.
 				ITransferGroup transferGroup = null;
+				ITransferGroupPreparingHandle preparingHandle = null;
 				try
 				{
-					var initializedTransferGroup = _backupPreparationService.InitializeTransferGroupForRoot(monitor, synchronizationRootWithUploadTask, out var preparingHandle);
+					var initializedTransferGroup = _backupPreparationService.InitializeTransferGroupForRoot(monitor, synchronizationRootWithUploadTask, out preparingHandle);
 					transferGroup = initializedTransferGroup;
 
 					monitor.StateChanged(new AnalysisStarted(transferGroup.TransferGroupId));
@@ -362,7 +362,9 @@ namespace Synchronization
 					var rootNode = synchronizationRootWithUploadTask.SynchronizationRoot;
 					var backupDiffsWithUploadTasks = _backupPreparationService.CreateBackupDiffsWithUploadTasks(rootNode);
 
-					ProcessSynchronizationRoot(rootNode, currentCredentials, transferGroup, monitor, backupDiffsWithUploadTasks, preparingHandle);
+					var handleForRoot = preparingHandle;
+					preparingHandle = null;
+					ProcessSynchronizationRoot(rootNode, currentCredentials, transferGroup, monitor, backupDiffsWithUploadTasks, handleForRoot);
 					_backupPreparationService.ProcessBackupResults(backupDiffs, synchronizationRootWithUploadTask, backupDiffsWithUploadTasks, transferGroup, monitor);
 
 					// Setting preparingHandle to null only clears the local variable;
@@ -371,6 +373,7 @@ namespace Synchronization
 				}
 				catch (Exception ex)
 				{
+					preparingHandle?.ReleaseHandle();
 					_synchronizationErrorHandler.HandleSynchronizationException(monitor, transferGroup, synchronizationRootWithUploadTask?.SynchronizationRoot?.LocalPath, ex);
 				}
 				transferGroup = null;
@@ -403,10 +406,16 @@ namespace Synchronization
 			using (var handle = InitialiseSynchronizationHandle(observedRoot))
 			{
 				if (handle == null)
+				{
+					preparingHandle?.ReleaseHandle();
 					return;
+				}
 
 				if (!observedRoot.UpdateWithCache())
+				{
+					preparingHandle?.ReleaseHandle();
 					return;
+				}
 
 				PerformSynchronization(rootNode, currentCredentials, transferGroup, monitor, backupDiffsWithUploadTasks, preparingHandle);
 			}
