@@ -127,7 +127,7 @@ namespace Synchronization
             {
                 if (!revision.Revision.HasValue)
                 {
-                    resultTree.AddRootedPath(localPath, QuickTreeAction.RemoveThisFolderRecursivelly,null);
+                    resultTree.AddRootedPath(pathById[(int)revision.FileId.Value], QuickTreeAction.RemoveThisFolderRecursivelly,null);
                     continue;
                 }
 
@@ -158,7 +158,7 @@ namespace Synchronization
                             else if (synchronizedElement.Revision != file.Revision && localSourceHelper.GetStatus(subFileLocalPath) == LocalElementStatus.File)
                             {
                                 //ревизии разные значит на сервере версия новее
-                                resultTree.AddRootedPath(subFileLocalPath, QuickTreeAction.AddFolderOrUpdateChildren, null);
+                                resultTree.AddRootedPath(subFileLocalPath, QuickTreeAction.AddFileOrUpdateLastChange, null);
                             }
                         }
                         catch (PathTooLongException)
@@ -179,7 +179,7 @@ namespace Synchronization
                             //сабдиректории нет в базе - ее нужно докачать
                             if (!observedRoot.ElementsCache.TryGetElementData(subDirLocalPath, out synchronizedElement))
                             {
-                                resultTree.AddRootedPath(subDirLocalPath, QuickTreeAction.AddFileOrUpdateLastChange, null);
+                                resultTree.AddRootedPath(subDirLocalPath, QuickTreeAction.AddFolderOrUpdateChildren, null);
                             }
                         }
                         catch (PathTooLongException)
