@@ -279,11 +279,11 @@ namespace UsnJorunalReader.Exceptions
                         break;
                 }
             }
-            // Data with no _quickAction maps the legacy _included flag. true becomes None, and
-            // false or missing becomes TakeStructureInfo.
+            // Data with no _quickAction maps the legacy _included flag. true becomes TakeStructureInfo,
+            // and false or missing becomes None.
             if (infoFlags == 1)
             {
-                _quickAction = included ? (int)QuickTreeAction.None : (int)QuickTreeAction.TakeStructureInfo;
+                _quickAction = included ? (int)QuickTreeAction.TakeStructureInfo : (int)QuickTreeAction.None;
             }
         }
 
