@@ -70,8 +70,8 @@ namespace galraRix.Synchronization.PassiveObservers
             }
 
             // file filter
-            if (fsInfo != null && synchronizationRoot.SynchronizationType == SynchronizationType.FullSynchronization)
-                synchronizationRoot.FileFilter.Allow(lpCurrentPath, fsInfo);
+            if (fsInfo != null && synchronizationRoot.SynchronizationType == SynchronizationType.FullSynchronization && !synchronizationRoot.FileFilter.Allow(lpCurrentPath, fsInfo))
+                return new IterationResult<T>(ContinueInstruction.ContinueSiblings);
 
             // Get the data
             BaseStructures.ISynchronizedElement elementData = default;
