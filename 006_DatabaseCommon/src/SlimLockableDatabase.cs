@@ -19,6 +19,7 @@ namespace DatabaseCommon
     {
       if (dbKey == null)
       {
+        if (_slimLock.IsWriteLockHeld) return method();
         using (dbKey = GetDatabaseWriteLock(true))
         {
           return method();
@@ -39,6 +40,7 @@ namespace DatabaseCommon
     {
       if (dbKey == null)
       {
+        if (_slimLock.IsWriteLockHeld) return writeToDbFunc();
         using (dbKey = GetDatabaseWriteLock(true))
         {
           return writeToDbFunc();
