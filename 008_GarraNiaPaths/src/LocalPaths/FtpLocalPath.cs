@@ -73,7 +73,7 @@ namespace GarraNia.Paths.LocalPaths
 
 		public override IBardLocalPath Combine(string childRelativePath)
 		{
-			return new FtpLocalPath(_pathRoot, _pathElements, childRelativePath);
+			return new FtpLocalPath(_pathRoot, _pathElements, childRelativePath) { _port = _port };
 		}
 
 		protected override string BuildFullPath()
