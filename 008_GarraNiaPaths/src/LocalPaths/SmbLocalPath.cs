@@ -20,6 +20,11 @@ namespace GarraNia.Paths.LocalPaths
 		        throw new ArgumentNullException("Path");
 			}
 
+			if (path.StartsWith(SmbPrefix2))
+			{
+				path = SmbPrefix + path.Substring(SmbPrefix2.Length).Replace('/', '\\');
+			}
+
 			if (!System.IO.Path.IsPathRooted(path))
 			{
 				throw new ArgumentException($"Path is not rooted!");
