@@ -44,7 +44,7 @@ namespace Helpers.Chron
 
         private void Run(CancellationToken userAuthToken)
         {
-            while (IsStarted && !userAuthToken.IsCancellationRequested)
+            while (IsStarted && _masterThread == Thread.CurrentThread && !userAuthToken.IsCancellationRequested)
             {
                 // Recomputed every pass because servant timing and the connection state may have
                 // changed while waiting.
@@ -80,16 +80,25 @@ namespace Helpers.Chron
                 {
                     lock (_monitorObject)
                     {
+                        // Rechecked under the monitor lock so a change made just before is not
+                        // missed.
+                        _queue.RecalculateNextRunTime();
+                        miliseconds = _queue.MilisecondsToNextWork;
                         // Waits until the next run time or a Pulse from registering,
                         // unregistering, a connection change or Stop.
-                        System.Threading.Monitor.Wait(_monitorObject, TimeSpan.FromMilliseconds(miliseconds));
+                        if (IsStarted && _masterThread == Thread.CurrentThread && miliseconds > 0)
+                        {
+                            System.Threading.Monitor.Wait(_monitorObject, TimeSpan.FromMilliseconds(miliseconds));
+                        }
                     }
                 }
             }
 
             // On exit every servant is told it was unregistered and the list is emptied, so a
-            // later Start has nothing queued.
-            ReleaseWorkers();
+            // later Start has nothing queued; a thread already replaced by a new Start leaves the
+            // servants to the new thread.
+            if (_masterThread == Thread.CurrentThread)
+                ReleaseWorkers();
         }
 
         #region Public and out-visible methods
