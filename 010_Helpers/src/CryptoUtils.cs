@@ -75,9 +75,9 @@ namespace Helpers
 		{
 			using (HashAlgorithm hashAlgorithm = new SHA256CryptoServiceProvider())
 			{
-				// ASCII encoding replaces characters outside ASCII with '?', so different inputs
-				// can give the same hash.
-				byte[] hashedBytes = hashAlgorithm.ComputeHash(Encoding.ASCII.GetBytes(input));
+				// UTF-8 encoding keeps characters outside ASCII distinct, so different inputs
+				// give different bytes to hash.
+				byte[] hashedBytes = hashAlgorithm.ComputeHash(Encoding.UTF8.GetBytes(input));
 				return Convert.ToBase64String(hashedBytes);
 			}
 		}
