@@ -38,9 +38,13 @@ namespace Helpers
 
 		public virtual string ComputeMessageHash(byte[] message)
 		{
-			// This overload does not take the lock, so calls concurrent with others on the same
-			// instance are not serialised.
-			var arrMessage = _usedAlgorithm.ComputeHash(message);
+			// This overload takes the same lock, so calls concurrent with others on the same
+			// instance are serialised.
+			byte[] arrMessage;
+			lock (_usedAlgorithm)
+			{
+				arrMessage = _usedAlgorithm.ComputeHash(message);
+			}
 
 			string hash = string.Empty;
 			//Convert to hexadecimal view
