@@ -190,9 +190,9 @@ namespace Helpers.Logging
             jsonLayout.Attributes.Add(new JsonAttribute("time", "${longdate}"));
             jsonLayout.Attributes.Add(new JsonAttribute("level", "${level:upperCase=true}"));
             jsonLayout.Attributes.Add(new JsonAttribute("type", "${exception:format=Type}"));
-            // The final false turns off JSON encoding, so the exception text is written raw; inner
+            // The final true turns on JSON encoding, so the exception text is escaped; inner
             // exceptions go ten levels deep.
-            jsonLayout.Attributes.Add(new JsonAttribute("exception", "${exception:maxInnerExceptionLevel=10:innerExceptionSeparator=||inner_exception-->||;:format=Type,Message,StackTrace,Data", false));
+            jsonLayout.Attributes.Add(new JsonAttribute("exception", "${exception:maxInnerExceptionLevel=10:innerExceptionSeparator=||inner_exception-->||;:format=Type,Message,StackTrace,Data", true));
             // Every event property is also written as its own JSON field.
             jsonLayout.IncludeAllProperties = true;
 
