@@ -34,7 +34,7 @@ namespace Helpers
             // Empty entries are kept here so a trailing separator produces an empty last part,
             // handled below.
             IReadOnlyList<string> pathParts = path.Split(separators);
-            IReadOnlyList<string> relativeToParts = relativeTo.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+            IReadOnlyList<string> relativeToParts = relativeTo.TrimEnd(separators).Split(separators);
 
             StringComparison strComp = StringComparison;
             int minParts = Math.Min(pathParts.Count, relativeToParts.Count);
@@ -44,7 +44,7 @@ namespace Helpers
                     break;
             
             // No shared root means no relative form exists, so the absolute path is returned.
-            if (commonIndex == 0)
+            if (commonIndex == 0 || !string.Equals(Path.GetPathRoot(path), Path.GetPathRoot(relativeTo), strComp))
                 return path;
 
             pathParts = pathParts.Skip(commonIndex).Take(pathParts.Count - commonIndex).ToList();

@@ -261,6 +261,26 @@ namespace Tests.Db
             }
         }
 
+        [Fact]
+        public void LocalBackups_MoveWithTheirTaskToItsNewFolder()
+        {
+            var root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            var run = Directory.CreateDirectory(Path.Combine(root, "old", "Sales-2024-01-01_00-00-00")).FullName;
+            File.WriteAllText(Path.Combine(run, "ledger.bak"), "dump");
+            try
+            {
+                new MSSqlServerBackup.Services.LocalBackupService(new Fake<IBackupTasksClient>().Object, NLog.LogManager.CreateNullLogger())
+                    .MoveAllLocalBackupFiles(Path.Combine(root, "old"), Path.Combine(root, "new"), "Sales");
+
+                Assert.Equal("dump", File.ReadAllText(Path.Combine(root, "new", "Sales-2024-01-01_00-00-00", "ledger.bak")));
+                Assert.False(File.Exists(Path.Combine(run, "ledger.bak")));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
         private static AddMultiDbTaskAPIModel Request(Guid scheduleApiId, string database = "ledger", string host = "127.0.0.1", int port = 5432,
             string login = "backup", string password = "secret") => new AddMultiDbTaskAPIModel
         {
