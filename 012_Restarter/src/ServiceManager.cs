@@ -96,7 +96,19 @@ namespace Restarter
                 if (sc.Status == ServiceControllerStatus.Stopped || sc.Status == ServiceControllerStatus.StopPending)
                 {
                     sc.Start();
-                    sc.WaitForStatus(ServiceControllerStatus.Running);
+                    while (true)
+                    {
+                        sc.Refresh();
+                        if (sc.Status == ServiceControllerStatus.Running)
+                        {
+                            break;
+                        }
+                        if (sc.Status == ServiceControllerStatus.Stopped)
+                        {
+                            throw new InvalidOperationException("Service " + sc.ServiceName + " stopped while starting");
+                        }
+                        Thread.Sleep(250);
+                    }
                 }
 
                 var processInfo = ProcessInfoProvider.GetProcessInfo(serviceName);
