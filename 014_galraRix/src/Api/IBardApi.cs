@@ -350,6 +350,10 @@ namespace galraRix.Api
                         {
                             wasAuthenticationStartFaulted = true;
                         }
+                        else
+                        {
+                            throw;
+                        }
                     }
                 } while (wasAuthenticationStartFaulted);
 
