@@ -254,6 +254,8 @@ namespace BackupManagement.SourceAccess.VSS
 			}
 			// Unlike the other failed checks, a bound snapshot lacking the file throws instead of
 			// falling back to another snapshot.
+			if (!snapshotProperties.OriginalVolumeName.Equals(originalFileVolumeGuid))
+				return false;
 			if (!ContainsFileInSnapshot(snapshotProperties.SnapshotDeviceObject, filePath))
 			{
 				throw new SnapshotDoesntContainFileException(filePath);
@@ -593,8 +595,8 @@ namespace BackupManagement.SourceAccess.VSS
 				}
 				finally
 				{
-					// AbortBackup runs only when the phase is exactly SnapshotSetStarted.
-					if (phase != SnapshotCreationPhase.EverythingDone && phase == SnapshotCreationPhase.SnapshotSetStarted)
+					// AbortBackup runs when the set was started but the snapshot was not completed.
+					if (phase != SnapshotCreationPhase.EverythingDone && phase >= SnapshotCreationPhase.SnapshotSetStarted && phase < SnapshotCreationPhase.SnapshotDone)
 						vss.AbortBackup();
 					
 				}
