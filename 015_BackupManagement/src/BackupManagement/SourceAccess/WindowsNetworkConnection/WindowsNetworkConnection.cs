@@ -256,9 +256,8 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 		{
 			DoWindowsNetworkTyped(a =>
 			{
-				// This calls the public GetStatus, which queues a nested task inside the running
-				// one.
-				var info = GetStatus(oldElement);
+				// The status is read directly inside the running task.
+				var info = GetStatusInternal(oldElement, _queue.configuration);
 				if (info == LocalElementStatus.LocalDirectory)
 					Directory.Move(oldElement.FullPath, newElement.FullPath);
 				else if (info == LocalElementStatus.LocalFile)
