@@ -149,7 +149,7 @@ namespace BackupManagement.TransferTaskManagement
         {
             lock(_currentTransferSessionLock)
             {
-                if(!_prevoiusSessionHasEnded)
+                if(_currentTransferSession == null)
                     throw new InvalidOperationException("CurrentTransferSession is null", e.ExceptionRaised);
                 _currentTransferSession.RemoteActionEnded -= _currentTransferSession_RemoteActionEnded;
                 _prevoiusSessionHasEnded = true;
