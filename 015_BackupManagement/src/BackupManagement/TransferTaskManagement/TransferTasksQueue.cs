@@ -42,7 +42,7 @@ namespace BackupManagement.TransferTaskManagement
 
         public void StartTasksProcessingLoop()
         {
-            while(true)
+            while(!_shouldQuit && !_userContext.UserAuthToken.Token.IsCancellationRequested)
             {
                 try
                 {
