@@ -475,9 +475,11 @@ namespace BackupManagement.TransferTasks
             }
             catch (Exception e)
             {
-                // Every unexpected error is first recorded as a failed transfer, then reported as
-                // either a connection issue or an unknown issue.
-                UpdateDatabaseInfo(_localElement, null, false);
+                // Every unexpected error is first recorded as a failed transfer, except a name
+                // clash whose local file was already renamed, then reported as either a connection
+                // issue or an unknown issue.
+                if (!(e is FileAlreadyExistsException))
+                    UpdateDatabaseInfo(_localElement, null, false);
 
                 if (!IsConnectionProblem(e, false))
                 {
