@@ -138,7 +138,10 @@ namespace BackupManagement.TransferTasks
                 // before any action is created.
                 using (var read = File.OpenRead(_localElement.LocalPath.FullPath))
                 {
-                    md5 = _md5.ComputeHash(read);
+                    lock (_md5)
+                    {
+                        md5 = _md5.ComputeHash(read);
+                    }
                 }
             }
             else
@@ -188,7 +191,7 @@ namespace BackupManagement.TransferTasks
 
         /// <summary>
         /// A single static instance is shared by all tasks; MD5 instances are not thread-safe, so
-        /// concurrent tasks hashing at once could interfere.
+        /// hashing with it is done under a lock on the instance.
         /// </summary>
         private static readonly MD5 _md5 =
             new MD5CryptoServiceProvider(); //it is not secure hash, should be used only to detect changes
