@@ -479,7 +479,7 @@ namespace BackupManagement.TransferTasks
 
                     // The status is checked again because the task may have been stopped during
                     // what can be a long wait.
-                    if (Status == TransferStatus.Stopped)
+                    if (Status == TransferStatus.Stopped || Status == TransferStatus.Hibernated)
                         return false;
                 }
 
