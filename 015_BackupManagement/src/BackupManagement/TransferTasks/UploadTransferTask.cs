@@ -126,8 +126,12 @@ namespace BackupManagement.TransferTasks
                                        ? SynchronizationDatabase.GetDirectoryRemoteParentIdByLocalPath(IBardLocalPath.Wrap(LocalPath.FullPath, _logger), null)
                                        : SynchronizationDatabase.GetRemoteParentIdByLocalPath(IBardLocalPath.Wrap(LocalPath.FullPath, _logger), null);
 
-            // Blocks on the async call. A missing remote parent id throws here instead of falling
-            // back to a plain upload.
+            // Blocks on the async call. A missing remote parent id falls back to a plain upload.
+            if (remoteParentId == null)
+            {
+                return base.CreateUploadAction(isFolder);
+            }
+
             var remoteItems = _fileInformationClient.GetTreeItems(new List<long> { remoteParentId.Value }).Result.Files;
             // The name must match exactly, case included. More than one match makes
             // SingleOrDefault throw, not pick one.
