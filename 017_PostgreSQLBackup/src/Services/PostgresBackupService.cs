@@ -65,7 +65,7 @@ public class PostgresBackupService : IPostgresBackupService
                 _fileNamesProvider.CreateTmpFileName(postgresBackupInfo.Address, taskConfiguration.DatabaseName))
         };
         if (!await _postgresInfoProvider.IsDatabaseExist(postgresBackupInfo.Address, postgresBackupInfo.Port,
-                credentials.User, credentials.Password, taskConfiguration.Name, cancellationToken))
+                credentials.User, credentials.Password, taskConfiguration.DatabaseName, cancellationToken))
             throw new DataBaseNotFoundException();
 
         backupInformationData.DbmsType = CoreStructure.ApiContracts.ApiRequests.MultiDbTask.DbmsType.Postgres;
