@@ -253,12 +253,12 @@ public class PostgresDumpToolsRepairer : IPostgresDumpToolsRepairer
         {
             try
             {
-                // File.Move on .NET Standard 2.0 cannot overwrite, so the old file is deleted
-                // first.
+                // File.Move on .NET Standard 2.0 cannot overwrite, so an existing file is
+                // swapped in place with File.Replace instead.
                 if (File.Exists(destinationFilePath))
-                    File.Delete(destinationFilePath);
-
-                File.Move(tempFilePath, destinationFilePath);
+                    File.Replace(tempFilePath, destinationFilePath, null);
+                else
+                    File.Move(tempFilePath, destinationFilePath);
             }
             catch (IOException ioException)
             {
