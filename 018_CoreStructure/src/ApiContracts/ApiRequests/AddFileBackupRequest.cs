@@ -32,8 +32,8 @@ namespace CoreStructure.ApiContracts.ApiRequests
             ScheduleId = (int)id;
             Paths = model.Scope.Paths;
             Filter = model.Filter;
-            // A null Target gives a null ParentId, but a Target whose Parent is null throws here.
-            ParentId = model.Target?.Parent.FileId;
+            // A null Target or a null Parent gives a null ParentId.
+            ParentId = model.Target?.Parent?.FileId;
             Retention = model.Retention;
         } 
     }
