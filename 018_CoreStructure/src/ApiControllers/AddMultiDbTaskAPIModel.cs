@@ -53,7 +53,7 @@ namespace ApiControllers
         public virtual void Validate()
         {
             Server.Validate();
-            Authentication.Validate();
+            Authentication.Validate(nameof(Authentication));
             Scope.Validate();
             Schedule?.Validate();
         }
