@@ -80,7 +80,7 @@ namespace Tests.Db
             _container.RegisterInstance(_cloud.On("AddMultiDbTask", a =>
             {
                 _sentToCloud.Add((AddMultiDbTaskAPIModel)a[0]);
-                return Task.FromResult(new BackupTasksAddMultiDbTaskResponse { Id = _taskApiId, Databases = new Dictionary<long, string> { [11] = _sentToCloud.Last().Scope.DatabaseNames.Single() } });
+                return Task.FromResult(new BackupTasksAddMultiDbTaskResponse { Id = _taskApiId, Databases = new Dictionary<long, string> { [11] = (_sentToCloud.Last().Scope.DatabaseNames ?? new List<string>()).Concat(_sentToCloud.Last().Scope.SystemDatabaseNames).Single() } });
             }).On("RemoveBackupTasks", a => _cloudRemoval(a)).Object);
             _container.RegisterInstance(new Fake<IScheduleHelper>().On("RecreateScheduleIfDeleted", a => ((Delegate)a[0]).DynamicInvoke()).Object);
             _container.RegisterType<ISingleDbBackupService, DatabaseBackupManager>();
@@ -112,6 +112,18 @@ namespace Tests.Db
 
             await Assert.ThrowsAsync<TaskNameAlreadyExistsException>(() => service.AddMultiTask(Request(_scheduleApiId), CancellationToken.None));
             Assert.Single(_sentToCloud);
+        }
+
+        [Fact]
+        public async Task AddMultiTask_OfSelectedSystemDatabasesOnly_StoresTheTask()
+        {
+            var request = Request(_scheduleApiId);
+            request.Scope = new ScopeAPIModel { Type = ScopeType.SelectedDatabases, AutomaticallyAddNewDatabases = false, SystemDatabaseNames = new List<string> { "postgres" } };
+
+            await Service().AddMultiTask(request, CancellationToken.None);
+
+            var stored = await _container.Resolve<IMultiDbTaskReadonlyRepository>().GetTaskWithAllRelatedData(Options(), _taskApiId);
+            Assert.Equal("postgres", Assert.Single(stored.BackupTasks).DatabaseName);
         }
 
         [Fact]

@@ -24,8 +24,8 @@ namespace ApiControllers
         public List<string> DatabaseNames { get; set; }
 
         /// <summary>
-        /// The excluded and system lists default to empty. DatabaseNames has no default, so it must
-        /// be sent whenever Type is SelectedDatabases, or the count check fails.
+        /// The excluded and system lists default to empty. DatabaseNames has no default; for
+        /// SelectedDatabases an omitted list counts as empty, so system database names alone suffice.
         /// </summary>
         public List<string> ExcludedFromBackupDatabaseNames { get; set; } = new List<string>();
 
@@ -37,6 +37,7 @@ namespace ApiControllers
             {
                 // Naming only system databases is enough; the request fails only when both lists
                 // are empty.
+                DatabaseNames = DatabaseNames ?? new List<string>();
                 if (DatabaseNames.Count == 0 && SystemDatabaseNames.Count == 0) 
                     throw new ValidationException(componentName, nameof(DatabaseNames), JsonErrorCodes.NOT_PROVIDED);
 
