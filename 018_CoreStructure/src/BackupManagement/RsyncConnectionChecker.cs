@@ -35,7 +35,7 @@ namespace BackupManagement
             SetStateAsConnected();
             // The loop never exits, so this thread lives as long as the process and needs nothing
             // else to drive it.
-            new Thread(() => { CheckPeriodicallyLoop(); }).Start();
+            new Thread(() => { CheckPeriodicallyLoop(); }) { IsBackground = true }.Start();
         }
 
 
