@@ -33,5 +33,28 @@ namespace Tests.Core
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void AProfileFileLockedWhileItIsOpened_KeepsItsSettingsWhenOneIsChangedLater()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "core-settings-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var file = Path.Combine(folder, "profile.config");
+            try
+            {
+                ProfileConfiguration.Open(file, LogManager.CreateNullLogger()).UploadLimit = 512;
+
+                ProfileConfiguration settings;
+                using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                    settings = ProfileConfiguration.Open(file, LogManager.CreateNullLogger());
+                settings.TwoWaySync = true;
+
+                Assert.Equal(512, ProfileConfiguration.Open(file, LogManager.CreateNullLogger()).UploadLimit);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

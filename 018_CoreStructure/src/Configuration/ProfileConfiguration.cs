@@ -74,10 +74,12 @@ namespace CoreStructure.Configuration
         private ThreadSafeEventWrapper<ConfigurationChangedEventArgs> _configurationChanged = new ThreadSafeEventWrapper<ConfigurationChangedEventArgs>();
         private bool _userProfileHashMigrated;
         private string _fixingNonExistingScheduleTag;
+        private bool _existingFileUnreadable;
 
         /// <summary>
         /// Loads or creates the file, then fills in defaults for unset nullable settings; each
-        /// default written here raises ConfigurationChanged and so saves the file again.
+        /// default written here raises ConfigurationChanged and so saves the file again, unless an
+        /// existing file could not be read.
         /// </summary>
         public static ProfileConfiguration Open(string profileConfigPath, ILogger logger)
         {
@@ -93,7 +95,8 @@ namespace CoreStructure.Configuration
             // the event until the path is assigned below.
             config.ConfigurationChanged += (a, e) =>
             {
-                config.Save(logger);
+                if (!config._existingFileUnreadable)
+                    config.Save(logger);
             };
 
             config._profileConfigPath = profileConfigPath;
@@ -117,7 +120,7 @@ namespace CoreStructure.Configuration
 
         /// <summary>
         /// Never throws: any read or create failure is logged and a fresh in-memory default is
-        /// returned, which the first later change then saves.
+        /// returned, which the first later change then saves unless an existing file could not be read.
         /// </summary>
         private static ProfileConfiguration Load(string profileConfigPath, ILogger logger)
         {
@@ -154,6 +157,7 @@ namespace CoreStructure.Configuration
             {
                 logger.Warn(e);
                 config = NewProfileConfig(logger);
+                config._existingFileUnreadable = File.Exists(profileConfigPath);
             }
 
             return config;
