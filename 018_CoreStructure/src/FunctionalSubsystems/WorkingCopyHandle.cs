@@ -78,7 +78,7 @@ namespace CoreStructure.FunctionalSubsystems
     }
 
     // ReSharper disable once MemberCanBePrivate.Global
-    private Guid ShadowCopyId
+    public Guid ShadowCopyId
     {
       get { return _copyId; }
       set { _copyId = value; }
