@@ -87,7 +87,7 @@ namespace CoreStructure.MultiBackupTask.State.Model.TransferInfo
             {
               ba.SetStatus( Status.CompletedStatus( Status.StatusOutcome.Success ) );
               elements.AddActionToMajor( ba );
-              hackAction = new BackupAction( TransferGroupId, GetNewActionIndex( actions ),
+              hackAction = new BackupAction( Id, GetNewActionIndex( actions ),
                                              actionCounter += 1,
                                              BackupAction.ActionType.TypeName.FileUpload, ActionParams, Status.ActiveStatus(),
                                              ActionIdentifier ) { Progress = GetActualProgress() };
@@ -129,6 +129,8 @@ namespace CoreStructure.MultiBackupTask.State.Model.TransferInfo
               // other statuses are ignored.
               case TransferStatus.Stopped:
                 BackupAction ba2 = GetLastAction( actions, BackupAction.ActionType.TypeName.FileUpload );
+                if ( ba2 == null )
+                  break;
                 ba2.SetStatus(Status.CompletedStatus(Status.StatusOutcome.Error));
                 elements.AddActionToMajor(ba2);
                 elements.UpdateType |= UpdateType.EmptyMinor;
