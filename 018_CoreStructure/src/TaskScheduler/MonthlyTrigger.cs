@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using Helpers;
 
@@ -75,12 +76,15 @@ namespace CoreStructure.TaskScheduler
         public override bool Equals(object obj)
         {
             return EqualityHelper<MonthlyTrigger>.Equals(this, obj, (dt1, dt2) =>
-                dt1.DaysOfMonth == dt2.DaysOfMonth) && base.Equals(obj);
+                dt1.DaysOfMonth == dt2.DaysOfMonth
+                || (dt1.DaysOfMonth != null && dt2.DaysOfMonth != null
+                    && dt1.DaysOfMonth.SequenceEqual(dt2.DaysOfMonth))) && base.Equals(obj);
         }
 
         public override int GetHashCode()
         {
-            return EqualityHelper<MonthlyTrigger>.GetHashCode(base.GetHashCode(), DaysOfMonth);
+            return EqualityHelper<MonthlyTrigger>.GetHashCode(base.GetHashCode(),
+                DaysOfMonth == null ? 0 : EqualityHelper<MonthlyTrigger>.GetHashCode(DaysOfMonth));
         }
     }
 }
