@@ -18,7 +18,7 @@ namespace Launcher
                 string parameters = "";
                 // Each argument gets a trailing space, so the string always contains a space and
                 // IndexOf below never returns -1.
-                parameters = args.Aggregate(parameters, (current, arg) => current + (arg + " "));
+                parameters = args.Aggregate(parameters, (current, arg) => current + ((arg.Contains(" ") ? "\"" + arg + "\"" : arg) + " "));
                
                 // The first argument chooses the target; any value other than "-client" or
                 // "-agent" starts nothing.
