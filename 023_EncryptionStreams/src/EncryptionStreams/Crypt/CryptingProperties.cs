@@ -281,6 +281,7 @@ namespace EncryptionStreams.Crypt
 			catch (EncryptionKeyNotFound)
 			{
 				_logger.Error(MessageStrings.GetText25(), MessageStrings.GetText26(), _keyFilePath);
+				throw;
 			}
 			catch (IOException ioException)
 			{
