@@ -14,11 +14,13 @@ namespace EncryptionStreams.Decryption {
         /// </summary>
         public long GetEncryptedLength() {
             long length = 0L;
+            MemoryStream firstChunk = pendingChunk;
             innerStream.Position = 0L;
             for (var chunk = (MemoryStream)CreateChunkStream(); chunk.Length > 0L; chunk = (MemoryStream)CreateChunkStream()) {
                 length += chunk.Length;
             }
             innerStream.Position = 0L;
+            pendingChunk = firstChunk;
             return length;
         }
 
