@@ -58,6 +58,23 @@ namespace Tests.Rsync
             Assert.Equal(plain, ReadAll(provider.DecorateDownloadStream(new MemoryStream(cipher))));
         }
 
+        /// <summary>Hands out at most one byte a read, as a network stream may.</summary>
+        class ShortReads : MemoryStream
+        {
+            public ShortReads(byte[] data) : base(data) { }
+            public override int Read(byte[] buffer, int offset, int count) => base.Read(buffer, offset, Math.Min(count, 1));
+        }
+
+        [Fact]
+        public void ChunkedStream_DecryptsBack_FromAStreamGivingShortReads()
+        {
+            var plain = Plain();
+            var provider = new AESRsyncCryptoDecoratorProvider("no key", new KeyProperties(1));
+            var cipher = ReadAll(provider.DecorateUploadStream(new MemoryStream(plain)));
+
+            Assert.Equal(plain, ReadAll(provider.DecorateDownloadStream(new ShortReads(cipher))));
+        }
+
         [Fact]
         public void ChunkedStream_WrongKeyOrCutDataFails()
         {

@@ -19,6 +19,16 @@ namespace EncryptionStreams.Decryption
 
 			if (totalBytesReadForBlockHeader == 0) return new MemoryStream(0);
 
+			while (totalBytesReadForBlockHeader != 4)
+			{
+				var headerBytesRead = innerStream.Read(sizeHeaderBuffer, totalBytesReadForBlockHeader, 4 - totalBytesReadForBlockHeader);
+				if (headerBytesRead == 0)
+				{
+					throw new Exception(MessageStrings.GetText29());
+				}
+				totalBytesReadForBlockHeader += headerBytesRead;
+			}
+
 			var blockLength = BitConverter.ToInt32(sizeHeaderBuffer, 0);
 			var blockBytes = new byte[blockLength];
 			totalBytesReadForBlockHeader = 0;
