@@ -20,7 +20,10 @@ namespace MiddleLayer.Crypt {
         /// </summary>
         public int BufferLength {
             get { return bufferLength; }
-            set { bufferLength = value; }
+            set {
+                bufferLength = value;
+                Ctor();
+            }
         }
 
         private int modulo = 4098;
