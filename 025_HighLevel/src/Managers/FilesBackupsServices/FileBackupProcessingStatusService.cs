@@ -107,9 +107,10 @@ namespace HighLevel.Managers.FilesBackupsServices
             {
                 lock (_lock)
                 {
-                    // Repeats the per-task removal in case a task never reached its own finally,
-                    // so a failed start cannot leave an id claimed forever.
-                    _multiFileTaskInProgress.RemoveAll(task => multiFileTasksListToProcess.Contains(task));
+                    // Removes only ids whose task was never started, so a failed start cannot
+                    // leave an id claimed forever.
+                    var multiFileTasksNotStarted = multiFileTasksListToProcess.Skip(multiFileTasksToRun.Count).ToList();
+                    _multiFileTaskInProgress.RemoveAll(task => multiFileTasksNotStarted.Contains(task));
                 }
             }
 
