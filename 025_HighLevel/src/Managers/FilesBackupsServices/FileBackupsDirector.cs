@@ -543,6 +543,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                                 var succeeded = SynchronizeToIBard(syncFile.Key, request.ParentId, multiFileTaskId, localPath, parameters, connection, true);
                                 if (!succeeded)
                                     return roots;
+                                _synchronizationManager.AddSynchronizationRoot(localPath, true);
                                 synchRoot = (ISynchronizationRoot) _synchronizationDatabase.GetRootNode(localPath,
                                     dbOptions);
                             }
@@ -564,14 +565,14 @@ namespace HighLevel.Managers.FilesBackupsServices
                                 {
                                     using (var dbLock = _synchronizationDatabase.GetDatabaseWriteLock(false))
                                     {
-                                        // Only roots that already had credentials receive the new
-                                        // id. A root without earlier credentials keeps null.
+                                        // Every root receives the new id. Earlier credentials are
+                                        // collected so they can be deleted afterwards.
                                         if (synchRoot.CredentialsId != null)
                                         {
                                             oldCredentialIds.Add(synchRoot.CredentialsId.Value);
-                                            _synchronizationDatabase.UpdateCredentialsId(synchRoot,
-                                                parameters.CredentialsId.Value, dbLock, dbOptions);
                                         }
+                                        _synchronizationDatabase.UpdateCredentialsId(synchRoot,
+                                            parameters.CredentialsId.Value, dbLock, dbOptions);
                                     }
                                 }
                             }
