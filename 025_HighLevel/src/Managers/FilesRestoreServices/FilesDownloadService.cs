@@ -220,7 +220,7 @@ public class FilesDownloadService : BaseFilesProcessingService, IFilesDownloadSe
             }
         }
 
-        foreach (long rootDirectoryId in filesDownloadConflictResolutionRequest.RemainingNodesFileIds)
+        foreach (long rootDirectoryId in filesDownloadConflictResolutionRequest.RemainingNodesFileIds ?? Enumerable.Empty<long>())
         {
             // Add throws if a remaining root id repeats the conflicted node id or another
             // remaining id.
