@@ -32,7 +32,7 @@ namespace HighLevel.Managers.Settings
             var key = $"{userSid}\\Software\\Microsoft\\Windows\\CurrentVersion\\Run";
             using (var registerKey = Registry.Users.CreateSubKey(key, true))
             {
-                registerKey.SetValue("Dalnerix IBARD", $"{BrandingValues.Branding.GetLauncherAbsolutePath()} -client -args run-minimized");
+                registerKey.SetValue("Dalnerix IBARD", $"\"{BrandingValues.Branding.GetLauncherAbsolutePath()}\" -client -args run-minimized");
                 _logger.Info("{message}, {RegisterKeyName}", "Set app in startup registry", registerKey.Name);
             }
         }
