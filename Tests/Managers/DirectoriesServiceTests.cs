@@ -47,5 +47,18 @@ namespace Tests.Managers
             Assert.Equal(false, music.IsLocked);
             Assert.Equal(true, music.HasLockedDescendants);
         }
+
+        [Fact]
+        public void DrivesThatNoBackupHoldsAreNotLocked()
+        {
+            var backups = new Fake<ISynchronizationDatabase>((method, args) => (object)false);
+            var service = new DirectoriesService(LogManager.CreateNullLogger(), new UserContextDouble(), backups.Object,
+                new Fake<IDbOptionsProvider>().Object, new Fake<ISourceAccessManager>().Object);
+
+            var drives = service.GetDirectoryChildren(new DirectoryChildrenRequest { Path = "", IncludeDetails = true });
+
+            Assert.NotEmpty(drives);
+            Assert.All(drives, drive => Assert.Equal(false, drive.IsLocked));
+        }
     }
 }

@@ -208,7 +208,7 @@ namespace HighLevel.Managers.SystemServices
                 };
                 if(directoryChildrenRequest.IncludeDetails)
                     UpdateDirectoryProperties(driveDirectory,  driveInfo.RootDirectory.FullName, 
-                        true, _dbOptionsProvider.CreateOptions());
+                        false, _dbOptionsProvider.CreateOptions());
                 directoryChildren.Add(driveDirectory);
             }
         }
