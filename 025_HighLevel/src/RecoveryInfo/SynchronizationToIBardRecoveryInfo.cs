@@ -101,7 +101,7 @@ namespace HighLevel.RecoveryInfo
 
                     TargetSubtreeHandle.Create(LocalSourcePath, connection.GetInfo(LocalSourcePath),
                                                       new RemoteFileDescription(element.Encryption, CompressPackages,
-                                                                                isDirectory: false),
+                                                                                isDirectory: true),
                                                       ForceVSS, element.DatabaseId.Value, databaseParent: null,
                                                       width: null /*width defaultable*/, textLogEnabled: true);
                 }
