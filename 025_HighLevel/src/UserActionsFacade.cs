@@ -144,6 +144,7 @@ namespace HighLevel
             _streamDecoratorProviderFactory = streamDecoratorProviderFactory;
             _logOnInfo = logOnInfo;
             _credentialsStore = credentialsStore;
+            _logger = NLog.LogManager.GetCurrentClassLogger();
         }
 
 
@@ -451,6 +452,8 @@ namespace HighLevel
                         }
 
 
+                        try
+                        {
                         // The remote rename uses the element's database id, so a handle without
                         // one throws here before anything is renamed.
                         IRemoteAction changeNameAction = _remoteActionsFactory.CreateChangeFileNameAction(currentHandle.GetElement().DatabaseId.Value, newName);
@@ -460,7 +463,9 @@ namespace HighLevel
                         // Runs only after the remote rename succeeded, so a remote failure leaves
                         // the database unchanged.
                         handle.RenameTo(handleDestination);
-
+                        }
+                        finally
+                        {
                         // Releases only the locks taken in this method. A caller-supplied source
                         // handle is left for the caller to dispose.
                         if (sourceSubtreeHandle == null)
@@ -468,6 +473,7 @@ namespace HighLevel
                         else if (handleDestination != null)
                         {
                             handleDestination.Dispose();
+                        }
                         }
                     }
 
