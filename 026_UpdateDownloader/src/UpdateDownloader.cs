@@ -168,7 +168,7 @@ namespace UpdateDownloader
                 {
                     Directory.Delete(path, true);
                 }
-                catch (InvalidOperationException ex)
+                catch (Exception ex)
                 {
                     _logger.Error("{message} {version} {exception}", "Error while trying to remove old version files", path, ex);
                 }
@@ -197,6 +197,7 @@ namespace UpdateDownloader
             catch (Exception ex)
             {
                 _logger.Error("{message} {version} {exception}", "Error while trying to download new version", checkUpdate.Update.Version, ex);
+                throw;
             }
         }
 
@@ -319,7 +320,7 @@ namespace UpdateDownloader
                 return;
             }
 
-            var str = "Config " + _windowsServiceName + " binPath=\"" + serviceExePath + "\"";
+            var str = "Config " + _windowsServiceName + " binPath= \"" + serviceExePath + "\"";
             _processManager.StartProcess("sc.exe", str);
         }
 

@@ -91,6 +91,18 @@ namespace Tests.Updates
             Assert.False(File.Exists(Path.Combine(_root, "Update.exe")));
         }
 
+        [Fact]
+        public void AFailedDownloadIsNotReportedAsDownloaded()
+        {
+            var missing = new Uri(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).AbsoluteUri;
+            var downloader = new UpdateDownloader.UpdateDownloader(new RegistryUpdater("Tests", _logger), "IBARDService", _logger);
+            EventArgument downloaded = null;
+            downloader.UpdateDownloaded += (s, e) => downloaded = e;
+
+            Assert.ThrowsAny<Exception>(() => downloader.DownloadAndPrepareUpdate(Response("1.0.2", false, missing), CancellationToken.None));
+            Assert.Null(downloaded);
+        }
+
         private static CheckUpdateResponse Response(string version, bool installer, string url) => new CheckUpdateResponse
         {
             IsSupported = true,
