@@ -418,7 +418,7 @@ namespace Profiles
     {
       lock (ProfilesEntitiesLock)
       {
-        RemoveCredentialsBy(x => x.Login == login);
+        RemoveCredentialsBy(x => x.Login == login, sid);
         DbLockedResistantSaveAction();
       }
     }
@@ -434,12 +434,18 @@ namespace Profiles
 
     void RemoveCredentialsBy(Func<Users, bool> func)
     {
+      RemoveCredentialsBy(func, null);
+    }
+
+    void RemoveCredentialsBy(Func<Users, bool> func, string sid)
+    {
       var user = ProfilesEntities.Users.Include(x => x.RememberedUsers).Include(x => x.Groups).ThenInclude(x => x.AutoLogGui).Include(x => x.Groups).ThenInclude(x => x.Tokens).FirstOrDefault(func);
 
       if (user == null)
         return;
 
-      var rememberedUser = user.RememberedUsers.FirstOrDefault(x => x.Sid == user.RememberedUsers.First(r => r.UserId == user.UserId).Sid);
+      var rememberedUser = user.RememberedUsers.FirstOrDefault(x => sid != null && x.Sid == sid)
+        ?? user.RememberedUsers.FirstOrDefault(x => x.Sid == user.RememberedUsers.First(r => r.UserId == user.UserId).Sid);
       if (rememberedUser == null)
         return;
 
@@ -508,7 +514,7 @@ namespace Profiles
           catch (Exception ex)
           {
             IbardLogManager.ApplicationWideLogger.Info(ex);
-            if (i >= 0 && ex.Message.Contains("Unable to open the physical file"))
+            if (i > 0 && ex.Message.Contains("Unable to open the physical file"))
             {
               --i;
               Thread.Sleep(3000);
