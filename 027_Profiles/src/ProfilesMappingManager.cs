@@ -104,17 +104,27 @@ namespace Profiles {
             if (!Directory.Exists(sourcePath))
                 return; // This directory does not exist yet, so no need to mess with it
             lock (_profilesService.ProfilesEntitiesLock) {
+                var oldName = correctNames.Name;
+                var oldDirName = correctNames.DirName;
+                var oldGroupDirName = correctNames.GroupDirName;
                 correctNames.Name = profileMap.ProfileHash;
                 correctNames.DirName = profileMap.ProfileDirName;
                 correctNames.GroupDirName = profileMap.GroupDirName;
-                // The row is saved before any folder moves; if a move throws afterwards, the row
-                // already names the new location.
+                // The row is saved only after the folders have moved; if a move throws, the old
+                // names are restored and the row is not saved.
+                try {
+                    // Any subfolder already under the group path is moved out first, so that path can
+                    // be removed if it ends up empty.
+                    _makeConsistentGroupDir(newProfileGroupDir, correctNames);
+                    Directory.CreateDirectory(Path.Combine(_profDirPath, correctNames.DirName));
+                    Directory.Move(sourcePath, Path.Combine(_profDirPath, correctNames.DirName, correctNames.GroupDirName));
+                } catch (Exception) {
+                    correctNames.Name = oldName;
+                    correctNames.DirName = oldDirName;
+                    correctNames.GroupDirName = oldGroupDirName;
+                    return;
+                }
                 _profilesService.DbLockedResistantSaveAction();
-                // Any subfolder already under the group path is moved out first, so that path can
-                // be removed if it ends up empty.
-                _makeConsistentGroupDir(newProfileGroupDir, correctNames);
-                Directory.CreateDirectory(Path.Combine(_profDirPath, correctNames.DirName));
-                Directory.Move(sourcePath, Path.Combine(_profDirPath, correctNames.DirName, correctNames.GroupDirName));
                 _deleteEmptyDir(oldGroupDir);
                 _deleteEmptyDir(newProfileGroupDir);
                 _deleteEmptyDir(oldProfileDir);
