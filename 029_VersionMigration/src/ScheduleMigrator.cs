@@ -359,7 +359,8 @@ namespace VersionMigration
                         var rootNode = _rootNodesRepository.GetRootNodeByRemoteId(notFoundTaskId);
                         // A task the backend reports as not found is removed from local
                         // synchronization, so it is not sent again.
-                        _fileSynchronizationService.RemoveFromSynchronization(rootNode.LocalPath);
+                        if (rootNode != null)
+                            _fileSynchronizationService.RemoveFromSynchronization(rootNode.LocalPath);
                         _logger.Info("{message} {notFoundDatabaseId}", "Root node has been removed", rootNode?.LocalPath?.FullPath);
                     }
 
