@@ -67,7 +67,7 @@ internal class ElementsCache : IElementsCache {
     private readonly ISynchronizationDatabase _database;
     private readonly bool _dontCacheElements;
     /// <summary>
-    /// Nothing in this class fills this map, so remote-path lookups with caching on always miss.
+    /// Filled in the constructor alongside the local-path maps; with caching on, a remote path not in it misses.
     /// </summary>
     private readonly IDictionary<IBardVisualRemotePath, ISynchronizedElement> _cacheByRemote =
         new Dictionary<IBardVisualRemotePath, ISynchronizedElement>(); //file, folder, shortcut elements
@@ -88,6 +88,7 @@ internal class ElementsCache : IElementsCache {
             try {
                 _cacheBylocal.Add(element.LocalPath, element.RemotePath);
                 _cacheByPath.Add(element.LocalPath, element);
+                _cacheByRemote.Add(element.RemotePath, element);
             } catch (PathTooLongException) {
                 //ignore
             } catch (ArgumentException) {
