@@ -82,6 +82,10 @@ namespace SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupServices
             using (_lockManager.EnterReadLock(new LockOptions(TableType.BackupTask)))
             {
                 var backupTask = await _backupRepository.GetTask(backupRemoteId);
+                if (backupTask == null)
+                {
+                    return null;
+                }
                 
                 return _mapper.MapToDatabaseBackupTask(backupTask);
             }
