@@ -205,7 +205,7 @@ namespace SynchDb.DomainReposities.DatabaseBackup
             IDbAccessOptions? dbOptions = null)
         {
             // Both the task and schedule tables are locked for writing, because the loop reads
-            // schedules and changes schedule rows through the tasks.
+            // schedules and changes the schedule of the tasks.
             using (_ = _lockManager!.EnterWriteLock(new LockOptions(TableType.BackupTask, TableType.Schedules)))
             {
                 var context = GetContext(dbOptions);
@@ -215,11 +215,11 @@ namespace SynchDb.DomainReposities.DatabaseBackup
                 var obsoleteSchedule = context.ScheduleNames.FirstOrDefault(s => s.ScheduleId == scheduleId);
                 // When no schedule has this ScheduleId, nothing is changed or saved.
                 if (obsoleteSchedule == null) return;
-                // Include loads each task's Schedule so it is not null here; the schedule name is
-                // copied onto it, while the ScheduleId of the task stays as it is.
+                // Include loads each task's Schedule; each task is moved to the given ScheduleId,
+                // while the schedule rows themselves stay as they are.
                 foreach (var obsoleteTask in allTasks.Include( bt=>bt.Schedule))
                 {
-                    obsoleteTask.Schedule.Name = obsoleteSchedule.Name;
+                    obsoleteTask.ScheduleId = scheduleId;
                 }
 
                 context.SaveChanges();
