@@ -106,7 +106,7 @@ namespace SynchDb.DomainReposities.DatabaseBackup
             {
                 SynchEntitiesDbContext context = GetContext(dbOptions);
                 return context.MultiDbTasks
-                    .Where(x => x.Name == serverName)
+                    .Where(x => x.ServerInfoSqlServer.Name == serverName)
                     .ToList();
             }
         }
