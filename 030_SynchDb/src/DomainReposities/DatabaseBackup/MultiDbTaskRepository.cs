@@ -142,7 +142,7 @@ namespace SynchDb.DomainReposities.DatabaseBackup
 
             var dbContext = GetContext(dbOptions);
 
-            var task = dbContext.MultiDbTasks.Single(x => x.Id == model.LocalId);
+            var task = dbContext.MultiDbTasks.Include(x => x.BackupTasks).Single(x => x.Id == model.LocalId);
 
             // The lists are replaced, not merged: ids not found are dropped silently, and
             // databases absent from the model leave the task.
@@ -170,9 +170,9 @@ namespace SynchDb.DomainReposities.DatabaseBackup
                 NumberOfFullBackups = model.Retention.NumberOfFullBackups,
                 NumberOfBackupsWithTransactionLogBackups = model.Retention.NumberOfBackupsWithTransactionLogBackups
             };
-            // Single throws when ScheduleId is null or unknown, unlike insert where the schedule
-            // is optional.
-            task.Schedules = dbContext.NewSchedules.Single(x => x.NewScheduleId == model.ScheduleId);
+            // Single throws when ScheduleId is unknown; a null ScheduleId leaves the task without
+            // a schedule, as on insert where the schedule is optional.
+            task.Schedules = model.ScheduleId == null ? null : dbContext.NewSchedules.Single(x => x.NewScheduleId == model.ScheduleId);
             task.Scope = model.Scope;
             task.Description = model.Description;
             task.BackupsNb = model.BackupsNb;
@@ -436,7 +436,7 @@ namespace SynchDb.DomainReposities.DatabaseBackup
         }
 
         /// <summary>
-        /// Same rules as the Postgres config: a null filter deletes the stored one, an existing
+        /// Same rules as the Postgres config: a null filter deletes the stored one unless other tasks use it, an existing
         /// filter is edited in place, and otherwise the given filter is attached as a new one.
         /// </summary>
         private DatabaseBackupFilter UpdateFilter(DatabaseBackupFilter filter, MultiDbTask task, SynchEntitiesDbContext dbContext)
@@ -450,8 +450,9 @@ namespace SynchDb.DomainReposities.DatabaseBackup
 
             if (filter == null && databaseBackupFilter != null)
             {
-                // Removed outright, even if other tasks point at the same filter.
-                dbContext.DatabaseBackupFilters.Remove(databaseBackupFilter);
+                // Removed only when this task is its last user.
+                if (dbContext.MultiDbTasks.Count(x => x.FilterId == databaseBackupFilter.Id) == 1)
+                    dbContext.DatabaseBackupFilters.Remove(databaseBackupFilter);
 
                 return null;
             }
