@@ -351,16 +351,16 @@ namespace SynchDb.DomainReposities.FileBackup
                 var dbContext = GetContext(dbOptions);
                 var newCredentials = dbContext.Credentials.FirstOrDefault(c => c.Id == credentialsId);
                 var rootNode = GetRootNodeByRemotePath(root.TargetRemotePath, dbContext);
-                // Throws NullReferenceException if credentialsId is null or unknown, or if no root
-                // matches the remote path.
-                rootNode.CredentialsId = newCredentials.Id;
+                // A null credentialsId clears the credentials. Throws NullReferenceException if
+                // credentialsId is unknown, or if no root matches the remote path.
+                rootNode.CredentialsId = credentialsId.HasValue ? newCredentials.Id : (int?)null;
 
                 if (multiFileTaskId.HasValue)
                 {
                     // Single throws when the multi-file task does not exist. In that case nothing
                     // is saved, including the root's new credentials.
                     var task = dbContext.MultiFileTasks.Single(x => x.Id == multiFileTaskId);
-                    task.CredentialsId = newCredentials.Id;
+                    task.CredentialsId = credentialsId.HasValue ? newCredentials.Id : (int?)null;
                 }
                 dbContext.SaveChanges();
             }
