@@ -351,7 +351,10 @@ namespace SynchDb.DomainReposities.FileSystem
                 if (directory != null)
                 {
                     RemoveFilesAndFoldersRecursively(directory.Id, dbContext);
-                    _foldersRepository.RemoveDirectory(directory, dbContext);
+                    using (_lockManager.EnterWriteLock(new LockOptions(TableType.Files, TableType.Directories)))
+                    {
+                        _foldersRepository.RemoveDirectory(directory, dbContext);
+                    }
                 }
                 else
                 {
@@ -423,14 +426,14 @@ namespace SynchDb.DomainReposities.FileSystem
         }
 
         /// <summary>
-        /// Files of each level are removed and saved under a read lock, and the subdirectories are
-        /// then recursed depth-first. The directory query is enumerated only after the lock is
-        /// released.
+        /// Files of each level are removed and saved under a write lock, and the subdirectories are
+        /// then recursed depth-first and removed. The directory query is enumerated only after the
+        /// lock is released.
         /// </summary>
         private void RemoveFilesAndFoldersRecursively(long parentId, SynchEntitiesDbContext dbContext)
         {
             IQueryable<IbardDirectory> directories;
-            using (_lockManager.EnterReadLock(new LockOptions(TableType.Files, TableType.Directories)))
+            using (_lockManager.EnterWriteLock(new LockOptions(TableType.Files, TableType.Directories)))
             {
                 var files = dbContext.Files.Where(x => x.ParentId == parentId);
                 directories = dbContext.Directories.Where(x => x.ParentId == parentId);
@@ -442,9 +445,14 @@ namespace SynchDb.DomainReposities.FileSystem
 
                 dbContext.SaveChanges();
             }
-            foreach (var dir in directories)
+            foreach (var dir in directories.ToList())
             {
                 RemoveFilesAndFoldersRecursively(dir.Id, dbContext);
+                using (_lockManager.EnterWriteLock(new LockOptions(TableType.Files, TableType.Directories)))
+                {
+                    dbContext.Directories.Remove(dir);
+                    dbContext.SaveChanges();
+                }
             }
         }
     }
