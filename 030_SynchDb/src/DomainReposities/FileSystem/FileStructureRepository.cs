@@ -119,7 +119,7 @@ namespace SynchDb.DomainReposities.FileSystem
 
         public ICollection<ISynchronizedFile> GetAllFilesBelow(IBardLocalPath localPath, IDbAccessOptions dbOptions = null)
         {
-            using (_lockManager.EnterReadLock(new LockOptions(TableType.Directories)))
+            using (_lockManager.EnterReadLock(new LockOptions(TableType.Files, TableType.Directories)))
             {
                 return GetSubtreeFiles(localPath, dbOptions).Cast<ISynchronizedFile>().ToList();
             }
@@ -207,6 +207,7 @@ namespace SynchDb.DomainReposities.FileSystem
             // by its path segment.
             if (!resultSet.Any())
                 return result;
+            var requestedName = searchName;
             foreach (var item in resultSet)
             {
                 string subDirOrFile = "";
@@ -222,7 +223,7 @@ namespace SynchDb.DomainReposities.FileSystem
                 }
                 else
                 {
-                    if (!string.IsNullOrEmpty(searchName))
+                    if (!string.IsNullOrEmpty(requestedName))
                     {
                         if (pathTypeEnum == PathTypeEnum.Local)
                         {
