@@ -12,7 +12,7 @@ namespace SynchDb.DomainReposities.Locking
 
         private readonly object _locker = new object();
         private int readCount = 0;
-        private readonly ManualResetEvent _readOperations = new ManualResetEvent(false);
+        private readonly ManualResetEvent _readOperations = new ManualResetEvent(true);
         private readonly AutoResetEvent _writeOperations = new AutoResetEvent(true);
         private int writeCount = 0;
         private int readsSinceLastWrite = 0;
@@ -41,8 +41,11 @@ namespace SynchDb.DomainReposities.Locking
         public bool EnterReadLock(int milliseconds = 0)
         {
             _readOperations.WaitOne();
-            _writeOperations.Reset();
-            readCount++;
+            lock (_locker)
+            {
+                _writeOperations.Reset();
+                readCount++;
+            }
             return true;
         }
 
