@@ -194,9 +194,9 @@ namespace SynchDb.Helpers
             using (_lockManager.EnterWriteLock(new LockOptions(TableType.Files, TableType.Directories, TableType.RootNodes)))
             {
                 var dbContext = GetContext(dbOptions);
-                // Unlike the other calls here, dbOptions is not passed to GetRootNodes. If no root
+                // Like the other calls here, dbOptions is passed to GetRootNodes. If no root
                 // encloses the path, paths is null and the next line throws.
-                var paths = Paths.GetNearestRootNodePaths(_rootNodesRepository.GetRootNodes(), path);
+                var paths = Paths.GetNearestRootNodePaths(_rootNodesRepository.GetRootNodes(dbOptions), path);
 
                 var foldersPaths = Paths.FoldersBetween(paths.LocalPath, path);
                 var rootElementData = _foldersRepository.GetFolder(paths.LocalPath, dbContext);
