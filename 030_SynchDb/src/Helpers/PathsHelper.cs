@@ -68,7 +68,7 @@ namespace SynchDb.Helpers
 
                 // A leading empty segment comes from a separator right after the prefix, so the
                 // next segment is compared instead.
-                var pathName = string.IsNullOrWhiteSpace(pathNameParts[0]) ? pathNameParts[1] : pathNameParts[0];
+                var pathName = string.IsNullOrWhiteSpace(pathNameParts[0]) && pathNameParts.Length > 1 ? pathNameParts[1] : pathNameParts[0];
 
                 if (pathName.Equals(lastDirectory))
                 {
