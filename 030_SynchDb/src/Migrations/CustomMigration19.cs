@@ -28,14 +28,15 @@ namespace SynchDb.Migrations
                     string pathOfProfiles = string.Join("\\", _pathToDatabase.Split('\\').Take(6));
                     string pathOfSynch = pathOfProfiles.Replace("Profiles", "Sync");
                     string oldSyncPath = twoWayRootNodes.LocalPath;
+                    string oldSyncPrefix = oldSyncPath.TrimEnd('\\') + "\\";
                     // Only the leading matching part is meant to move, but Replace also rewrites
                     // any later copy of oldSyncPath inside the same path.
-                    foreach (var ibardFile in synchEntitiesDbContext.Files.Where(f => f.LocalPath.StartsWith(oldSyncPath)))
+                    foreach (var ibardFile in synchEntitiesDbContext.Files.Where(f => f.LocalPath == oldSyncPath || f.LocalPath.StartsWith(oldSyncPrefix)))
                     {
                         ibardFile.LocalPath = ibardFile.LocalPath.Replace(oldSyncPath, pathOfSynch);
                     }
 
-                    foreach (var ibardFolder in synchEntitiesDbContext.Directories.Where(f => f.LocalPath.StartsWith(oldSyncPath)))
+                    foreach (var ibardFolder in synchEntitiesDbContext.Directories.Where(f => f.LocalPath == oldSyncPath || f.LocalPath.StartsWith(oldSyncPrefix)))
                     {
                         ibardFolder.LocalPath = ibardFolder.LocalPath.Replace(oldSyncPath, pathOfSynch);
                     }
