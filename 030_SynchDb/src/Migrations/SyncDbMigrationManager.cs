@@ -84,8 +84,8 @@ namespace SynchDb.Migrations
                         _logger.Info("{message}, {sqlMigrationNumber}, {customMigrationNumber}", "New database migration settings", maxSqlMigrationApplied, maxCustomMigrationApplied);
                         // The recorded version is the highest step that succeeded. For example,
                         // starting at 12, with SQL steps up to 23 and custom steps 14, 19 and 21
-                        // all succeeding, it records 23. A failed step is only logged, so a higher
-                        // successful step is still recorded past it.
+                        // all succeeding, it records 23. A failed step is logged and rethrown, so
+                        // no version is recorded past it.
                         int maxMigrationApplied =  Math.Max(maxSqlMigrationApplied ?? -1, maxCustomMigrationApplied ?? -1); 
                         _profileConfiguration.SynchronizationDatabaseVersion = maxMigrationApplied;
                     }
@@ -103,8 +103,8 @@ namespace SynchDb.Migrations
                             if (targetMigration.Equals("20191021130705_InitialCreate"))
                                 continue;
 
-                            // A failing migration is logged, and the loop goes on with the next
-                            // one.
+                            // A failing SQLite migration is logged, and the loop goes on with the
+                            // next one; any other failure is logged and rethrown.
                             try
                             {
                                 migrator.Migrate(targetMigration);
@@ -116,6 +116,7 @@ namespace SynchDb.Migrations
                             catch(Exception ex)
                             {
                                 _logger.Error(ex, $"{{message}} {{exception}}", $"migration error", ex);
+                                throw;
                             }
                         }
 
@@ -178,7 +179,8 @@ namespace SynchDb.Migrations
 
         /// <summary>
         /// Runs each step numbered at or above minimalMigrationNumber, in ascending order. It
-        /// returns the highest step that succeeded, or null when none ran or all of them failed.
+        /// returns the highest step that succeeded, or null when none ran. A failing step is
+        /// logged and rethrown.
         /// </summary>
         private async Task<int?> ApplyMigrations(IEnumerable<AbstractMigration> migrations, int minimalMigrationNumber)
         {
@@ -201,6 +203,7 @@ namespace SynchDb.Migrations
                 {
                     _logger.Error(ex,
                         "{message}, {migrationNumber}, {minimalMigrationNumber}", "Error during migration", migration.MigrationNumber, minimalMigrationNumber);
+                    throw;
                 }
             }
 
