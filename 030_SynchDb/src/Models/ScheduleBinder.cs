@@ -59,7 +59,7 @@ namespace SynchDb.Models
                 var Array2 = incommingTypeName.Split('[');
                 if (last.ToLowerInvariant() == System.Linq.Enumerable.Last(System.Linq.Enumerable.First(Array2).Split('.')).ToLowerInvariant())
                     return item;
-                if (System.Linq.Enumerable.Last(item.Item1.Split('.')).ToLowerInvariant() == System.Linq.Enumerable.Last(incommingTypeName.Split('.')).ToLowerInvariant())
+                if (Array1.Length == 1 && Array2.Length == 1 && System.Linq.Enumerable.Last(item.Item1.Split('.')).ToLowerInvariant() == System.Linq.Enumerable.Last(incommingTypeName.Split('.')).ToLowerInvariant())
                     return item;
             }
             return null;
