@@ -26,6 +26,8 @@ namespace SynchDb
             // Starting offsets are the ancestors' element counts, so the walk compares only the
             // names below each ancestor; a child is valid only if every folder name under the
             // local ancestor equals the matching name under the remote ancestor.
+            if (this.LocalPath.PathElements.Length - ancestor.LocalPath.PathElements.Length != this.RemotePath.PathElements.Length - ancestor.RemotePath.PathElements.Length)
+                return false;
             for (int i = ancestor.LocalPath.PathElements.Length, j = ancestor.RemotePath.PathElements.Length; i < this.LocalPath.PathElements.Length; i++, j++)
             {
                 if (this.LocalPath.PathElements[i] != this.RemotePath.PathElements[j])
