@@ -46,14 +46,15 @@ namespace SynchDb
         /// <summary>
         /// Builds a new inner store from the factory and swaps it in. The swap happens only after
         /// the factory returns. If the factory throws, _inner keeps the previous store and the
-        /// exception reaches the caller. This method only replaces the reference. It does nothing
-        /// else with the store being replaced.
+        /// exception reaches the caller. After the swap, the store being replaced is disposed.
         /// </summary>
         public void Refresh()
         {
+            var previous = _inner;
             // Invoke is an ordinary delegate call. Every refresh runs the factory again, so each
             // one gets whatever store the factory builds at that moment.
             _inner = _eapFactory.Invoke();
+            previous?.Dispose();
         }
         public long AddFilter(FilterData filterData)
         {
