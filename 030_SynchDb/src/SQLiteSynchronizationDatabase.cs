@@ -731,12 +731,15 @@ public class SQLiteSynchronizationDatabase : ISynchronizationDatabase
         
     /// <summary>
     /// Every write goes through this method and holds the exclusive lock for the whole delegate.
-    /// The lock is released in finally, even if the delegate throws. The handle and options
-    /// arguments are not used here.
+    /// If the current thread already holds the lock through a handle, it is not entered again.
+    /// A lock taken here is released in finally, even if the delegate throws. The handle and
+    /// options arguments are not used here.
     /// </summary>
     private void PerformDBWriteOperation(IDatabaseLock b, global::DatabaseCommon.LockableDatabase.WriteMethod method, IDbAccessOptions options = null)
     {
-        _rwLock.EnterWriteLock();
+        bool lockAlreadyHeld = _rwLock.IsWriteLockHeld;
+        if (!lockAlreadyHeld)
+            _rwLock.EnterWriteLock();
 
         try
         {
@@ -744,7 +747,8 @@ public class SQLiteSynchronizationDatabase : ISynchronizationDatabase
         }
         finally
         {
-            _rwLock.ExitWriteLock();
+            if (!lockAlreadyHeld)
+                _rwLock.ExitWriteLock();
         }
     }
 
