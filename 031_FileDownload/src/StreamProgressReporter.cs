@@ -21,7 +21,7 @@ public class StreamProgressReporter : Stream
 
     public override long Length { get; }
 
-    public override long Position { get; set; }
+    public override long Position { get => _baseStream.Position; set => _baseStream.Position = value; }
 
     public event PercentCompleteEventHandler ProgressReport;
 
