@@ -28,10 +28,10 @@ namespace DbCommonTools.CommandBuilders
         public override void BuildCommand(SQLiteCommand command)
         {
             string whereQuery = BuildWhereCondition(command);
-            var query = $"SELECT {SelectedAttributes} FROM `{_tableName}` {whereQuery}";
             // BackupTasks rows flagged IsDeleted = 1 are always hidden from selects, so the
-            // soft-delete filter is appended either as a new WHERE or joined with AND.
-            if (_tableName == "BackupTasks") query += string.IsNullOrEmpty(whereQuery) ? " WHERE ( `IsDeleted` != 1 )" : " AND ( `IsDeleted` != 1 )";
+            // soft-delete filter is applied in a subquery before the where condition.
+            var source = _tableName == "BackupTasks" ? "(SELECT * FROM `BackupTasks` WHERE ( `IsDeleted` != 1 )) AS `BackupTasks`" : $"`{_tableName}`";
+            var query = $"SELECT {SelectedAttributes} FROM {source} {whereQuery}";
             command.CommandText = query;
         }
 
