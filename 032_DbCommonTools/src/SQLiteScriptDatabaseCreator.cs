@@ -47,6 +47,7 @@ namespace DbCommonTools
 
                 RunModules(_creatingFromBeginingScripts,false);
                 _creationHandle.PredictedDatabaseVersion = MostCurrentDatabaseVersion;
+                _creationHandle.PreparedDatabaseVersion = MostCurrentDatabaseVersion;
             }
             else
             {
