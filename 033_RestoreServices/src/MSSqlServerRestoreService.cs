@@ -112,12 +112,14 @@ namespace RestoreServices
                             endStatus = RestoreEndStatus.Success;
                         }
 
-                        // Counts the database as restored whatever CheckDb returned; a failed
-                        // check only changes endStatus.
-                        succesfullResotored++;
-                        // Throwing here after counting moves this database into the cancelled
-                        // branch, so it is counted in both tallies.
+                        // Throwing here before counting moves this database into the cancelled
+                        // branch only.
                         cancellationToken.ThrowIfCancellationRequested();
+                        // Counts the database by what CheckDb returned.
+                        if (endStatus == RestoreEndStatus.Error)
+                            endWithError++;
+                        else
+                            succesfullResotored++;
                     }
                     catch (OperationCanceledException ex)
                     {
