@@ -69,6 +69,10 @@ namespace RestoreServices
                         await _postgresRestoreService.InitRestore(restoreRequestList, restoreGuid, cancellationToken);
                     }
                 }
+                catch (Exception ex)
+                {
+                    global::Helpers.Logging.IbardLogManager.ApplicationWideLogger?.Error(ex, "{message} {restoreGuid} {exception}", "Restore failed", restoreGuid, ex);
+                }
                 finally
                 {
                     _restoreProcessStateHandler.CancellationTokensDictionary.TryRemove(restoreGuid, out _);
