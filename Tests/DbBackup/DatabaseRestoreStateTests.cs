@@ -1,16 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.MultiTaskTransferInformation.Model;
+using CoreStructure.RestoreServices.RestoreState;
 using CoreStructure.RestoreServices.RestoreState.Enums;
+using CoreStructure.RestoreServices.Steps;
+using Communication.BackupTasks;
 using Helpers;
 using NLog;
 using RestoreServices;
 using RestoreServices.RestoreState;
+using RestoreServices.Services;
 using WebSocketCommunication.Dispatchers;
 using WebSocketCommunication.Messages;
 using Xunit;
@@ -94,6 +99,24 @@ namespace Tests.DbBackup
             Assert.False(states.CheckPendingDBProcesses(77));
             states.ClearCompletedProcesses();
             Assert.Empty(states.ProcessStates);
+        }
+
+        [Fact]
+        public async Task APostgresRestoreCancelledWhileItsDumpDownloads_IsCountedAsCancelledAndNotChecked()
+        {
+            var states = new RestoreProcessStateHandler(null, null);
+            var run = Guid.NewGuid();
+            var request = PostgresRestore();
+            request[0].PostgresConfig = new PostgresConfigApiModel();
+            await states.AddNewDbProcess(request, run, 78);
+            var cancel = new CancellationTokenSource();
+            var steps = new Fake<IPostgresProcessSteps>().On("DumpDownloadStep", a => { cancel.Cancel(); return Task.FromCanceled(cancel.Token); });
+            var service = new PostgresRestoreService(states, LogManager.CreateNullLogger(), new Fake<IProgressHandler>().Object, new UserContextDouble(), steps.Object, new Fake<IBackupTasksClient>().Object);
+
+            var output = await service.InitRestore(request, run, cancel.Token);
+
+            Assert.Equal((0, 1), (output.SuccessfulRestored, output.Cancelled));
+            Assert.Empty(steps.CallsOf("CheckDbStep"));
         }
     }
 }

@@ -75,9 +75,10 @@ namespace RestoreServices.Services
                 }
                 catch (OperationCanceledException)
                 {
-                    // Cancellation is reported but not rethrown, so execution continues past the
-                    // finally block into the check step and the success count.
+                    // Cancellation is reported and then rethrown, so the check step and the
+                    // success count are skipped.
                     _progressHandler.OperationCanceled();
+                    throw;
                 }
                 catch (Exception ex)
                 {
