@@ -80,8 +80,8 @@ namespace RestoreServices.Services
                     throw new ArgumentOutOfRangeException();
             }
 
-            // A restore cancelled inside a Do method returns normally, so this check and the
-            // success count still run afterwards.
+            // A differential restore cancelled inside its Do method returns normally, so this check
+            // and the success count still run afterwards.
             output.Outcome = _restoreProcessSteps.CheckDbStep(restoreRequest);
             output.SuccessfulRestored++;
             
@@ -123,9 +123,10 @@ namespace RestoreServices.Services
             }
             catch (OperationCanceledException)
             {
-                // Cancellation is reported to the progress handler and not rethrown, and the
+                // Cancellation is reported to the progress handler and rethrown, and the
                 // finally block still deletes the file.
                 _progressHandler.OperationCanceled();
+                throw;
             }
             catch (Exception e)
             {
@@ -213,7 +214,7 @@ namespace RestoreServices.Services
 
         /// <summary>
         /// Returns the last log position reached by the log restore, or null if no log was
-        /// restored, for example after cancellation.
+        /// restored.
         /// </summary>
         private async Task<decimal?> DoTransactionLogRestore(CoreStructure.MSSqlServerBackup.ServerConnectionInfo serverConnection, DumpDetails fullDumpDetails, DumpDetails diffDumpDetails, List<DumpDetails> transactionLogDumpsDetails, string dbName, long? alternativeBackupRestoreFileId, CancellationToken cancellationToken)
         {
@@ -288,6 +289,7 @@ namespace RestoreServices.Services
             catch (OperationCanceledException)
             {
                 _progressHandler.OperationCanceled();
+                throw;
             }
             catch (Exception e)
             {
