@@ -137,13 +137,13 @@ namespace RestoreServices.Steps
                 // Logs are applied in ascending Id order, and each file is read from the download
                 // folder as "<Id>.trn". The method returns the value of the last restore; it stays
                 // null when the list is empty or a connection or SQL error was swallowed.
-                foreach (var transactionLogDumpDetails in transactionLogDumpsDetails.OrderBy(x => x.Id))
+                var orderedLogDumpsDetails = transactionLogDumpsDetails.OrderBy(x => x.Id).ToList();
+                foreach (var transactionLogDumpDetails in orderedLogDumpsDetails)
                 {
-                    // Every log file except the last one in the list is restored with NORECOVERY
+                    // Every log file except the last one in Id order is restored with NORECOVERY
                     // so the next log can still be applied; only the last leaves the database
-                    // recovered. This uses list position, not the Id sort order, so it only
-                    // matches when the list already comes in Id order.
-                    var noRecovery = transactionLogDumpsDetails.IndexOf(transactionLogDumpDetails) != transactionLogDumpsDetails.Count - 1;
+                    // recovered. Position is taken in the Id-sorted order.
+                    var noRecovery = orderedLogDumpsDetails.IndexOf(transactionLogDumpDetails) != orderedLogDumpsDetails.Count - 1;
                     lastLsnTransactionLogBackup = await _smoWrapper.RestoreTransactionLogBackup(serverConnectionInfo, Path.Combine(downloadFolder, transactionLogDumpDetails.Id.ToString()) + ".trn", dbName, noRecovery, cancellationToken);
                 }
 
