@@ -54,7 +54,7 @@ namespace BackupManagement.SourceAccess.Abstract
             _attrs = info.Attributes;
             // Only file entries are cast to FileInfo for their size; any other status records zero
             // length.
-            _length = status == LocalElementStatus.TYPE_FILE ? ((System.IO.FileInfo) info).Length : 0;
+            _length = status == LocalElementStatus.File ? ((System.IO.FileInfo) info).Length : 0;
         }
 
         /// <summary>
