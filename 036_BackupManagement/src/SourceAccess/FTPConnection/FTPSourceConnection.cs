@@ -476,6 +476,8 @@ namespace BackupManagement.SourceAccess.FTPConnection
 					if (status == LocalElementStatus.File)
 						ProcessFtpRequestSafe(element, "DELE", (a, v) => true);
 				}
+				if (status != LocalElementStatus.NotFound)
+					RefreshCacheFor(element, true);
 			});
 		}
 
