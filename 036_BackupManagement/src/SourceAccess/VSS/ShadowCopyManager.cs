@@ -338,6 +338,7 @@ namespace BackupManagement.SourceAccess.VSS
             while (true)
             {
                 attemptLeft--;
+                bool finalFailure = false;
                 try
                 {
                     var result = codePassage.Invoke();
@@ -346,7 +347,10 @@ namespace BackupManagement.SourceAccess.VSS
                     // ThrowException always throws, so neither branch falls through to a later
                     // attempt.
                     if (attemptLeft == 0 || !result.Retry)
+                    {
+                        finalFailure = true;
                         result.ThrowException(fileName);
+                    }
                     else
                         WaitWithRespectToUserAborting(fileName, outsideStop, result.WaitTimeout, token);
                 }
@@ -357,7 +361,7 @@ namespace BackupManagement.SourceAccess.VSS
                 }
                 catch (Exception)
                 {
-                    if (attemptLeft == 0)
+                    if (attemptLeft == 0 || finalFailure)
                         throw;
                     else
                         continue;
