@@ -36,16 +36,16 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			// Credentials that are not OrdinaryCredentials reach the queue as null.
 			var task = queue.EnqueueTask(castedPath, a => passage(castedPath), retry, credentials as OrdinaryCredentials);
 			task.AsyncWaitHandle.WaitOne(); // should never timeout
+			if (task.Error != null)
+			{
+				throw new SourceAccessException(localPath, task.Error.Message, task.Error);
+			}
+
 			// A null result is indistinguishable from "not run", so the passage is run again
 			// directly on the caller's thread, outside the queue's connect/disconnect cycle.
 			if (task.AsyncState == null)
 			{
 				return passage(castedPath);
-			}
-
-			if (task.Error != null)
-			{
-				throw new SourceAccessException(localPath, task.Error.Message, task.Error);
 			}
 
 			return (T)task.AsyncState;
@@ -236,8 +236,8 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 		{
 			DoWindowsNetworkTyped(a =>
 			{
-				// GetStatus goes through the queue again from inside a queued passage.
-				var status = GetStatus(oldElement);
+				// Status is read directly, as this already runs inside a queued passage.
+				var status = GetStatusInternal(oldElement);
 				if (status == LocalElementStatus.Folder)
 				{
 					Directory.Move(oldElement.FullPath, newElement.FullPath);
