@@ -250,6 +250,10 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 		{
 			lock (_connectionsLock)
 			{
+				if (_workerThread == null)
+				{
+					return;
+				}
 				_workerStopEvent.Set();
 				lock (_queueLock)
 				{
@@ -283,7 +287,10 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 							task.Execute();
 						}
 
-						Monitor.Wait(_queueLock);
+						if (!_workerStopEvent.WaitOne(0))
+						{
+							Monitor.Wait(_queueLock);
+						}
 					}
 				}
 			}
@@ -310,7 +317,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 				CleanLastImpersonation();
 				return;
 			}
-			if (_lastImpresonationCredentials != null && !_lastImpresonationCredentials.Equals(creds))
+			if (_impersonationToken != IntPtr.Zero)
 			{
 				CleanLastImpersonation();
 			}
