@@ -140,9 +140,9 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
 			}
 			else if (origin == SeekOrigin.End)
 			{
-				// End is treated as the last byte: with length 100 and offset 0 the position
-				// becomes 99, not 100.
-				var newPosition = _lenght - 1L + offset;
+				// End is treated as the stream length: with length 100 and offset 0 the position
+				// becomes 100.
+				var newPosition = _lenght + offset;
 				if (newPosition < 0)
 				{
 					throw new IOException("Seeking before stream origin");
