@@ -91,17 +91,18 @@ namespace BackupManagement.TransferTaskManagement
         }
 
         /// <summary>
-        /// Enumerates the live list without the lock, so concurrent Add can break an enumeration in
-        /// progress.
+        /// Enumerates a copy of the list taken under the lock, so concurrent Add does not affect an
+        /// enumeration in progress.
         /// </summary>
         public System.Collections.Generic.IEnumerator<ITransferTask> GetEnumerator()
         {
-            return _tasksList.GetEnumerator();
+            lock (_taskListLock)
+                return new List<ITransferTask>(_tasksList).GetEnumerator();
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return _tasksList.GetEnumerator();
+            return GetEnumerator();
         }
 
         #region IDisposable
