@@ -582,6 +582,7 @@ namespace BackupManagement.TransferTasks
         private ICommitAction _commitAction;
         private bool _conflictOccured;
         private readonly CoreStructure.HighLevel.BGSynchronizationManagement.ISynchronizationManager _synchronizationManager;
+        private readonly IBardVisualRemotePath _remoteFolder;
 
 
         public CommitTransferTask(CoreStructure.FunctionalSubsystems.IFSInfo localElement, IBardVisualRemotePath remoteFolder, string remoteName, TransferAction transferAction, CoreStructure.TransferTasksManagement.IUploadOverwriteDecisionProvider uploadOverwriteDecisionProvider, IInternetConnectionChronServant retryManager, CoreStructure.HighLevel.ISimplifiedUserQueriesFacade queriesManager, ISynchronizationDatabase synchronizationDatabase, ISynchronizationDatabaseHandlesManager synchDbHandlesManager, ITransferToken token, int trialNumber, RemoteFileDescription remoteFileDescription, bool forceVSS, ITransferGroup transferGroup, IUploadTasksStatistics statistics, ILoggedUserContext context, CoreStructure.RemoteCommunication.Actions.IActionsAbstractFactory actionsFactory, CoreStructure.HighLevel.BGSynchronizationManagement.ISynchronizationManager synchronizationManager, TransferType transferType, NLog.ILogger logger) :
@@ -589,6 +590,7 @@ namespace BackupManagement.TransferTasks
         {
             _actionsFactory = actionsFactory;
             this._synchronizationManager = synchronizationManager;
+            this._remoteFolder = remoteFolder;
         }
 
         /// <summary>
@@ -729,7 +731,7 @@ namespace BackupManagement.TransferTasks
         private void HandleConflicted(object sender, EventArgs args)
         {
             this._conflictOccured = true;
-            var remotePathToConfilctFile = RemotePathToParent.Combine(_commitAction.NewPath.GetFileName());
+            var remotePathToConfilctFile = (RemotePathToParent ?? _remoteFolder).Combine(_commitAction.NewPath.GetFileName());
             var commitInformation = new CommitConflictRecoveryInfo(this, _commitAction.NewPath, _commitAction.TmpPath, remotePathToConfilctFile,
                 LastModificationTime, ForceVSS);
             this.ReplaceRecoveryInfo(commitInformation);
