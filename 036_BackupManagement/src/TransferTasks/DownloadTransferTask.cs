@@ -55,6 +55,7 @@ namespace BackupManagement.TransferTasks {
                     Directory.CreateDirectory(localPathToElement);
                     break;
                 case ApproachToLocalFileOnDownload.Download:
+                    Directory.CreateDirectory(localPathToElement);
                     break;
                 case ApproachToLocalFileOnDownload.Stop:
                     // Stop is not a valid answer for a folder download; it becomes an exception
