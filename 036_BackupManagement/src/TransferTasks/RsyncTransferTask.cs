@@ -315,7 +315,7 @@ namespace BackupManagement.TransferTasks {
 
                     // Cancellation may arrive while waiting for the connection, so the status is
                     // checked again.
-                    if (Status == TransferStatus.Cancelled)
+                    if (Status == TransferStatus.Cancelled || Status == TransferStatus.Hibernated)
                         return false;
                 }
                 return true;
