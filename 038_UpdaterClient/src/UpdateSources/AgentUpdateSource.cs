@@ -26,6 +26,7 @@ namespace UpdaterClient.UpdateSources
         /// </summary>
         private readonly SemaphoreSlim _semaphore = new SemaphoreSlim(30);
         private bool _eventConnected;
+        private CancellationToken _token;
 
         public bool IsInactive { get; private set; }
         
@@ -42,18 +43,21 @@ namespace UpdaterClient.UpdateSources
         {
             _logger.Info("{message}", "Starting inactivity monitoring - agent");
 
+            _token = token;
+
             // The handler is attached only once so restarting monitoring does not add duplicate
-            // ticks; it keeps the token from the first start, so a later token is ignored.
+            // ticks; it reads the token from the latest start on each tick.
             if (!_eventConnected)
             {
                 _timer.Elapsed += async (_, __) =>
                 {
-                    if (token.IsCancellationRequested)
+                    var currentToken = _token;
+                    if (currentToken.IsCancellationRequested)
                         return;
 
-                    // WaitAsync with a cancelled token throws inside this async void handler
-                    // rather than returning false.
-                    if (!await _semaphore.WaitAsync(0, token))
+                    // WaitAsync is called without the token so a cancellation here cannot throw
+                    // inside this async void handler.
+                    if (!await _semaphore.WaitAsync(0))
                     {
                         _logger.Warn("{message}", "Max concurrent transfer checks reached; skipping this interval");
                         return;
@@ -61,7 +65,7 @@ namespace UpdaterClient.UpdateSources
 
                     try
                     {
-                        CheckInactivitySource(token);
+                        CheckInactivitySource(currentToken);
                     }
                     catch (Exception e)
                     {
