@@ -24,6 +24,7 @@ namespace UpdaterClient.UpdateSources
         private readonly Timer _timer;
         private bool _eventConnected;
         private EventHandler<bool> _handler;
+        private CancellationToken _token;
         /// <summary>
         /// Up to 30 send cycles may overlap; ticks beyond that are skipped.
         /// </summary>
@@ -45,6 +46,8 @@ namespace UpdaterClient.UpdateSources
         public Task StartMonitoringInactivity(CancellationToken token)
         {
             _logger.Info("{message}", "Starting inactivity monitoring - client");
+
+            _token = token;
 
             if (!_eventConnected)
             {
@@ -75,13 +78,18 @@ namespace UpdaterClient.UpdateSources
                     }
                 };
 
-                // The handler is stored so Stop can detach this exact delegate; it captures the
-                // first start's token.
-                _handler = (object s, bool allInactive) => CheckInactivitySource(token, allInactive);
+                // The handler is stored so Stop can detach this exact delegate; it reads the
+                // token from the latest start.
+                _handler = (object s, bool allInactive) => CheckInactivitySource(_token, allInactive);
                 
                 _webSocketService.AllClientsInactivityDetected += _handler;
 
                 _eventConnected = true;
+            }
+            else
+            {
+                _webSocketService.AllClientsInactivityDetected -= _handler;
+                _webSocketService.AllClientsInactivityDetected += _handler;
             }
 
             _timer.Start();
@@ -98,8 +106,8 @@ namespace UpdaterClient.UpdateSources
             _logger.Info("{message}", "Stopping inactivity monitoring - client");
             _timer.Stop();
             await SendMessages("stopMonitoring");
-            // After this, _eventConnected stays true, so a later Start neither reattaches this
-            // handler nor adds a second timer handler.
+            // After this, _eventConnected stays true, so a later Start reattaches this
+            // handler but adds no second timer handler.
             _webSocketService.AllClientsInactivityDetected -= _handler;
             await Task.CompletedTask;
         }
