@@ -58,7 +58,8 @@ namespace UpdaterClient.UpdateSources
                 .TotalSeconds;
             // Lifted arithmetic gives null when no run is scheduled, so ?? falls back to 180000
             // ms. For example, a run 600 s away gives 603000 ms, re-checking 3 s after it starts.
-            this._scheduleTimer.Interval = (secondsToNextScheduleExecution * 1000) + 3000 ?? TimeInterval;
+            var interval = (secondsToNextScheduleExecution * 1000) + 3000 ?? TimeInterval;
+            this._scheduleTimer.Interval = interval <= 0 ? TimeInterval : Math.Min(interval, int.MaxValue);
 
             // Idle when nothing is scheduled or the next run is more than 300 s away.
             if (!secondsToNextScheduleExecution.HasValue || secondsToNextScheduleExecution > SecondsToNextInactivityCheck)
