@@ -43,7 +43,14 @@ namespace WebSocketCommunication.Dispatchers
                             var x = await _queue.ReceiveAsync();
                             // Sends are awaited one after another, so a slow send delays every
                             // message queued behind it.
-                            await x();
+                            try
+                            {
+                                await x();
+                            }
+                            catch (Exception)
+                            {
+                                // A failed send must not stop the loop; later messages still go out.
+                            }
                         }
                     });
                 }
