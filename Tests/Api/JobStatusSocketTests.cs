@@ -43,6 +43,28 @@ namespace Tests.Api
             }
         }
 
+        [Fact]
+        public void AUserWithTwoOpenClients_ReceivesABroadcastOnEachOfThem()
+        {
+            using (var api = new ApiHost(new Dictionary<string, object>()))
+            using (var first = Connect(api))
+            using (var second = Connect(api))
+            {
+                var token = api.SignIn(ApiHost.RightAlt);
+                foreach (var socket in new[] { first, second })
+                {
+                    Send(socket, "{\"event\":\"authorize\",\"content\":{\"token\":\"" + token + "\"}}");
+                    Assert.Contains("\"authorized\"", Receive(socket));
+                }
+
+                var dispatcher = api.Administrator.GetUserFacadeForGivenToken(token).Container.Resolve<IMessageDispatcher>();
+                dispatcher.Dispatch(new WebSocketMessage<RestartClientsContent>("restartClients", new RestartClientsContent())).Wait();
+
+                Assert.Contains("restartClients", Receive(first));
+                Assert.Contains("restartClients", Receive(second));
+            }
+        }
+
         /// <summary>
         /// Read at the frame level: the server closes with the "no status" code, which .NET's
         /// client socket refuses before handing on the message that precedes it.

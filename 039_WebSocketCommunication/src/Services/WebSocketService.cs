@@ -190,9 +190,15 @@ namespace WebSocketCommunication.Services
         /// </summary>
         public async Task SendMessage<T>(WebSocketMessage<T> message, long webSocketId) where T : IContentMessage
         {
+            await SendMessage(message, webSocketId, null);
+        }
+
+        private async Task SendMessage<T>(WebSocketMessage<T> message, long webSocketId, WebSocketWrapper target) where T : IContentMessage
+        {
             try
             {
-                if (TryGetSocketByWebSocketId(webSocketId, out var wrapper))
+                var wrapper = target;
+                if (wrapper != null || TryGetSocketByWebSocketId(webSocketId, out wrapper))
                 {
                     if (wrapper.WebSocket.State != WebSocketState.Open)
                     {
@@ -217,13 +223,14 @@ namespace WebSocketCommunication.Services
             catch (Exception e)
             {
                 _logger.Error(e,"{message}{id}", "Error sending message to socket, removing it", webSocketId);
-                if (TryGetSocketByWebSocketId(webSocketId, out var wrapper)) RemoveConnection(wrapper);
+                if (target != null) RemoveConnection(target);
+                else if (TryGetSocketByWebSocketId(webSocketId, out var wrapper)) RemoveConnection(wrapper);
             }
         }
 
         /// <summary>
         /// Sends over a snapshot so connections added or removed meanwhile do not disturb the loop.
-        /// Unauthenticated connections all share id 0 and one lookup, so id 0 gets one send only.
+        /// Unauthenticated connections all share id 0, and id 0 gets one send only.
         /// </summary>
         public async Task SendMessageToAll<T>(WebSocketMessage<T> message) where T : IContentMessage
         {
@@ -231,7 +238,7 @@ namespace WebSocketCommunication.Services
             var sentToAnonymous = false;
             foreach (var w in copy.Where(w => w.WebSocketId != 0 || !sentToAnonymous))
             {
-                await this.SendMessage(message, w.WebSocketId);
+                await this.SendMessage(message, w.WebSocketId, w);
                 if (w.WebSocketId == 0) sentToAnonymous = true;
             }
         }
