@@ -120,11 +120,11 @@ namespace RsyncCommunication.Actions
             // agree on whether packages are compressed.
             remoteFileDescription.CompressPackages = _compressionFeature.EnsureAvaliability(remoteFileDescription.CompressPackages);
             
-            return new AddRegularFileRemoteAction(_userContext,parentId,fileName,localModificationDate,attributes,folder, contentType, localFileStream, remoteFileDescription, _factory.GetProvider(remoteFileDescription.Encryption),_userContext.GetLogger());
+            return new AddRegularFileRemoteAction(_userContext,parentId,fileName,localModificationDate,attributes,folder, contentType, localFileStream, remoteFileDescription, _factory.GetProvider(remoteFileDescription),_userContext.GetLogger());
         }
 
         /// <summary>
-        /// Unlike an add, the provider here is chosen from the whole description, after compression
+        /// As with an add, the provider here is chosen from the whole description, after compression
         /// has been adjusted.
         /// </summary>
         public IUploadRemoteAction CreateOverwriteFileRemoteAction(long overwrittenFileId,DateTime newFileLocalModificationDate,byte newFileAttributes,bool newFileIsFolder,
