@@ -155,38 +155,38 @@ namespace RsyncCommunication {
         public IRemoteActionSession CreateIBardDownloadRSyncSession() {
             // The limits are passed as lambdas, not values, so later changes to the limits reach
             // sessions that already exist.
-            var val = new DownloadSingleCommandRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext.GetLogger());
+            var val = new DownloadSingleCommandRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext?.GetLogger() ?? _logger);
             val.RemoteActionEnded += session_RemoteConnectionEnded;
             return val;
         }
 
         public IRemoteActionSession CreateIBardUploadRSyncSession() {
-            var val = new UploadSingleCommandRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext.GetLogger());
+            var val = new UploadSingleCommandRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext?.GetLogger() ?? _logger);
             val.RemoteActionEnded += session_RemoteConnectionEnded;
             return val;
         }
 
         public IRemoteActionSession CreateNoTimeoutSingleActionSession() {
-            var val = new NoTimeoutSingleCommandRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext.GetLogger());
+            var val = new NoTimeoutSingleCommandRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext?.GetLogger() ?? _logger);
             val.RemoteActionEnded += session_RemoteConnectionEnded;
             return val;
         }
         public IRemoteActionSession CreateSingleActionSession() {
             // Creates the same session type as the download session.
-            var val = new DownloadSingleCommandRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond,  _userContext.GetLogger());
+            var val = new DownloadSingleCommandRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond,  _userContext?.GetLogger() ?? _logger);
             val.RemoteActionEnded += session_RemoteConnectionEnded;
             return val;
         }
 
         public IGetFileChunkRSyncSession CreateDefaultGetFileChunkRSyncSession(IFileSystemHandle transferredItemHandle, uint transferId, IStreamDecoratorProviderFactory factory) {
             var provider = factory.GetProvider(transferredItemHandle.GetElement().Encryption);
-            var val = new GetFileChunkRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, transferredItemHandle, transferId, provider, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext.GetLogger());
+            var val = new GetFileChunkRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, transferredItemHandle, transferId, provider, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext?.GetLogger() ?? _logger);
             val.RemoteActionEnded += session_RemoteConnectionEnded;
             return val;
         }
 
         public IPingRSyncSession CreatePingSession() {
-            var val = new PingRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext.GetLogger());
+            var val = new PingRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext?.GetLogger() ?? _logger);
             val.RemoteActionEnded += session_RemoteConnectionEnded;
             return val;
         }
@@ -213,7 +213,7 @@ namespace RsyncCommunication {
                 }
                 // Reports only real transitions, so repeated failures or successes do not raise
                 // repeated notifications.
-                if (!(_rsyncConnectionChecker.Value.IsRsyncConnected==e.IsRemoteHostAlive)
+                if (_rsyncConnectionChecker != null && !(_rsyncConnectionChecker.Value.IsRsyncConnected==e.IsRemoteHostAlive)
                 ) {
                     if (e.InnerException != null) {
                         _logger.Error(e.InnerException);
@@ -225,7 +225,7 @@ namespace RsyncCommunication {
 
         #endregion
         public IRemoteActionSession CreateReportProgressSession() {
-            var val = new ReportProgressRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext.GetLogger());
+            var val = new ReportProgressRSyncSession(_userContext, _sessionMaintainer, DefaultEndPointCreator, _tcpClientFactory, () => _uploadLimitInBytesPerSecond, () => _downloadLimitInBytesPerSecond, _userContext?.GetLogger() ?? _logger);
             val.RemoteActionEnded += session_RemoteConnectionEnded;
             return val;
         }
