@@ -95,10 +95,15 @@ namespace RsyncCommunication.Session
                 }
 
                 byte[] result = new byte[chunkSize];
-                int readBytesCount = _decoratedStream.Read(result, 0, (int)chunkSize);
+                int readBytesCount = 0;
+                int lastReadCount;
+                while (readBytesCount < chunkSize && (lastReadCount = _decoratedStream.Read(result, readBytesCount, (int)chunkSize - readBytesCount)) > 0)
+                {
+                    readBytesCount += lastReadCount;
+                }
 
-                // A single Read may return fewer bytes, for example at the end of the file, so the
-                // buffer is trimmed to what was read; 0 bytes gives an empty array.
+                // Reads repeat until the chunk is full or the stream ends, so at the end of the file
+                // the buffer is trimmed to what was read; 0 bytes gives an empty array.
                 if (readBytesCount != chunkSize)
                 {
                     Array.Resize(ref result, readBytesCount);
