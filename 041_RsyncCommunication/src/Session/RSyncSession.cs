@@ -213,6 +213,10 @@ namespace RsyncCommunication.Session
                         BaseStream.SendPackage(new SessionAuthenticationDataPackage(_userSessionMaintainer.LocalSessionId)); //ponawiam autoryzację za pomocą nowego identyfikatora                   
                         OperationSuccessfulPackage op = new OperationSuccessfulPackage(BaseStream.ReadPackage());
                     }
+                    else
+                    {
+                        throw;
+                    }
                 }
 
                 return true;
@@ -357,7 +361,7 @@ namespace RsyncCommunication.Session
                     // remoteHostAlive is passed in the UserDecision slot and _userStoppedSession
                     // in the host-alive slot here, the reverse of the order used in the other
                     // branches.
-                    bool remoteHostAlive = X.DeletionCauseException is SocketException || X.DeletionCauseException is RSyncLib.Exceptions.StreamEndedUnexpectedlyException || X.DeletionCauseException is ConnectionOpeningException;
+                    bool remoteHostAlive = !(X.DeletionCauseException is SocketException || X.DeletionCauseException is RSyncLib.Exceptions.StreamEndedUnexpectedlyException || X.DeletionCauseException is ConnectionOpeningException);
                     OnRemoteActionEnded(new RemoteActionEndedEventArgs(X.DeletionCauseException, _userStoppedSession, remoteHostAlive));
 
                     throw;
