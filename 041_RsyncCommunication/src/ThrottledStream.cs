@@ -52,8 +52,8 @@ namespace RsyncCommunication
     {
       int result = 0;
 
-      // A read can return fewer bytes than asked for; reading stops at the first zero-byte result,
-      // which marks end of stream.
+      // A read can return fewer bytes than asked for; reading stops after the first base read that
+      // returns data, or at a zero-byte result, which marks end of stream.
       _readThrottler.Throttle(offset, count, (int partialOffset, int partialCount, out int processedCount) =>
       {
         var partialResult = _baseStream.Read(buffer, partialOffset, partialCount);
@@ -63,7 +63,7 @@ namespace RsyncCommunication
           return false;
 
         result += partialResult;
-        return true;
+        return false;
       });
 
       return result;
