@@ -221,7 +221,7 @@ namespace galraRix.Api.Remoting
             var during = _typeDuring.Where(h => h.HandleId == _handleId).Select(h => h.HandleType);
             var after = typesAfterProcces.Where(h => h.HandleId == _handleId).Select(h => h.HandleType);
 
-            var typesToAuthenticate = during.Where(id => !before.Contains(id));
+            var typesToAuthenticate = during.Where(id => !before.Contains(id) && !after.Contains(id));
 
             if (!typesToAuthenticate.Any())
             {
