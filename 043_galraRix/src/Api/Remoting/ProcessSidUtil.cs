@@ -89,7 +89,12 @@ namespace galraRix.Api.Remoting
 
                 TOKEN_USER _Tokenuser = (TOKEN_USER)Marshal.PtrToStructure(tokenUserBuffer, typeof(TOKEN_USER));
 
-                SID = _Tokenuser.User.Sid;
+                IntPtr userSid = _Tokenuser.User.Sid;
+                int sidLength = 8 + 4 * Marshal.ReadByte(userSid, 1);
+                byte[] sidBytes = new byte[sidLength];
+                Marshal.Copy(userSid, sidBytes, 0, sidLength);
+                SID = Marshal.AllocHGlobal(sidLength);
+                Marshal.Copy(sidBytes, 0, SID, sidLength);
             }
             finally
             {
@@ -110,7 +115,14 @@ namespace galraRix.Api.Remoting
 
                 GetProcessNativeSID(processHandle, out SID);
 
-                return new SecurityIdentifier(SID).Value;
+                try
+                {
+                    return new SecurityIdentifier(SID).Value;
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(SID);
+                }
             }
             finally
             {
