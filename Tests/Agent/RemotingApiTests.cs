@@ -26,6 +26,8 @@ namespace Tests.Agent
         private static IApiProvider _provider;
         private static readonly Guid ScheduleApiId = Guid.NewGuid();
         private static readonly List<AddMultiDbTaskAPIModel> Added = new List<AddMultiDbTaskAPIModel>();
+        private static readonly Guid DefaultScheduleApiId = Guid.NewGuid();
+        private static global::Schedules.Schedules.DatabaseSchedule AddedDbSchedule;
 
         private static IApiProvider Provider()
         {
@@ -40,7 +42,10 @@ namespace Tests.Agent
                     new MSSqlServerBackup.BackupConfiguration.DatabaseBackupTask(1, "SQL01", "Sales", CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces.AuthenticationType.SqlServer, "sa", "pw", 7, GarraNia.Paths.IBardVisualRemotePath.Wrap("IBARD://?udir/SQL"), System.IO.Path.GetTempPath(), null, null, false, 3, 11, true, true, null, 5)
                 };
                 var backups = new Fake<ISingleDbBackupService>().On("GetBackupTasks", _ => tasks).Object;
-                var schedules = new Fake<IScheduleService>().On("GetDbScheduleApiId", a => (long)a[0] == 7 ? ScheduleApiId : Guid.Empty).Object;
+                var schedules = new Fake<IScheduleService>().On("GetDbScheduleApiId", a => (long)a[0] == 7 ? ScheduleApiId : Guid.Empty)
+                    .On("GetDbSchedules", _ => new List<CoreStructure.DbScheduleServiceGetModel>())
+                    .On("AddDbSchedule", a => { AddedDbSchedule = (global::Schedules.Schedules.DatabaseSchedule)a[0]; return Task.FromResult(8L); })
+                    .On("GetDbSchedule", _ => new CoreStructure.DbScheduleServiceGetModel(AddedDbSchedule, DefaultScheduleApiId)).Object;
                 var multiDbTasks = new Fake<MSSqlServerBackup.IMultiDbTaskService>()
                     .On("AddMultiTask", a => { lock (Added) Added.Add((AddMultiDbTaskAPIModel)a[0]); return Task.FromResult(21L); }).Object;
                 var storage = new StorageListing();
@@ -107,6 +112,37 @@ namespace Tests.Agent
             Assert.Equal(5u, request.Retention.NumberOfBackups);
             Assert.Equal(ScheduleApiId, request.ScheduleSettings.ScheduleId);
             Assert.Throws<ArgumentNullException>(() => api.AddDatabaseBackupTaskv2(new galraRix.Api.DatabaseBackupTask { InstanceName = "SQL01" }));
+            api.LogOff();
+        }
+
+        [Fact]
+        public void AddDatabaseBackupTask_WithNoSchedule_CreatesTheDefaultScheduleWithItsWeeklyTriggerAtSeven()
+        {
+            var api = Provider().CreateApi(null);
+            Assert.True(api.LogOnEx("erp", "secret".ToCharArray()));
+
+            api.AddDatabaseBackupTask(new galraRix.Api.DatabaseBackupTask
+            {
+                InstanceName = "SQL01", DatabaseName = "Stock", AuthenticationType = galraRix.Api.AuthenticationType.UserPassword,
+                User = "sa", Password = "pw".ToCharArray(), ScheduleId = 0, Encrypted = true, MaxFiles = 5,
+                TargetRemotePath = new NetFolderInfo("IBARD://?udir/SQL", System.IO.FileAttributes.Directory, DateTime.Now, true, false, false)
+            });
+            lock (Added) Added.RemoveAll(r => r.ScheduleSettings.ScheduleId == DefaultScheduleApiId);
+            api.LogOff();
+
+            var trigger = Assert.IsType<global::Schedules.AppTriggers.WeeklyTrigger>(Assert.Single(AddedDbSchedule.FullBackupTriggers));
+            Assert.Equal(new TimeSpan(7, 0, 0), Assert.IsType<global::Schedules.TimeSettings.BeginTimeOption>(trigger.TimeSettings).BeginTime);
+        }
+
+        [Fact]
+        public void Download_OfAFileTheStorageDoesNotHold_FailsForTheCaller()
+        {
+            var api = Provider().CreateApi(null);
+            Assert.True(api.LogOnEx("erp", "secret".ToCharArray()));
+            var localPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+
+            Assert.ThrowsAny<Exception>(() => api.Download("IBARD://Documents/missing.pdf", localPath));
+            Assert.False(System.IO.File.Exists(localPath));
             api.LogOff();
         }
 

@@ -413,6 +413,7 @@ namespace galraRix.ApiServices
             catch (Exception ex)
             {
                 Logger.Error(ex, "{message}", "Error during Download execution");
+                throw;
             }
         }
 
@@ -1163,17 +1164,17 @@ namespace galraRix.ApiServices
             {
                 var triggers = new List<Schedules.AppTriggers.Trigger>();
                 Schedules.AppTriggers.WeeklyTrigger wt0 = new Schedules.AppTriggers.WeeklyTrigger();
-                // TimeSpan(7, 0, 0, 0) is seven days, not seven o'clock.
-                wt0.TimeSettings = new Schedules.TimeSettings.BeginTimeOption() { BeginTime = new TimeSpan(7, 0, 0, 0) };
+                // TimeSpan(7, 0, 0) is seven o'clock.
+                wt0.TimeSettings = new Schedules.TimeSettings.BeginTimeOption() { BeginTime = new TimeSpan(7, 0, 0) };
                 // The index 3 flag is the only day set. Which weekday that is depends on the
                 // WeekDays convention of WeeklyTrigger.
                 wt0.WeekDays = new bool[] { false, false, false, true, false, false, false };
                 wt0.WeeksInterval = 1;
                 triggers.Add(wt0);
 
-                // The triggers built above are not attached to this database schedule, unlike the
+                // The triggers built above are attached to this database schedule, as in the
                 // file schedule in GetDefaultFileSchedule.
-                Schedules.Schedules.DatabaseSchedule weeklySchedule = new Schedules.Schedules.DatabaseSchedule { Name = "ComApiWeeklySchedule" };
+                Schedules.Schedules.DatabaseSchedule weeklySchedule = new Schedules.Schedules.DatabaseSchedule { Name = "ComApiWeeklySchedule", FullBackupTriggers = triggers };
 
                 long schedIdi = UserFacade.ScheduleService.AddDbSchedule(weeklySchedule, NewScheduleType.DbSchedule, CoreStructure.TaskScheduler.ScheduleType.Normal).Result;
                 schedule = UserFacade.ScheduleService.GetDbSchedule(schedIdi);
@@ -1190,7 +1191,7 @@ namespace galraRix.ApiServices
             {
                 var triggers = new List<Schedules.AppTriggers.Trigger>();
                 Schedules.AppTriggers.WeeklyTrigger wt0 = new Schedules.AppTriggers.WeeklyTrigger();
-                wt0.TimeSettings = new Schedules.TimeSettings.BeginTimeOption() { BeginTime = new TimeSpan(7, 0, 0, 0) };
+                wt0.TimeSettings = new Schedules.TimeSettings.BeginTimeOption() { BeginTime = new TimeSpan(7, 0, 0) };
                 wt0.WeekDays = new bool[] { false, false, false, true, false, false, false };
                 wt0.WeeksInterval = 1;
                 triggers.Add(wt0);
@@ -1373,6 +1374,7 @@ namespace galraRix.ApiServices
             catch (Exception ex)
             {
                 Logger.Error(ex, "{message}", "Error during Download2 execution");
+                throw;
             }
         }
 
@@ -1528,8 +1530,8 @@ namespace galraRix.ApiServices
             ThrowOnBadState();
             try
             {
-                // Only a single-file download is done. Download never throws for backend failures,
-                // so this catch sees only argument and state errors.
+                // Only a single-file download is done. Download rethrows backend failures, and
+                // this catch logs them again.
                 Download(iBardPath, localPath);
             }
             catch (Exception ex)
