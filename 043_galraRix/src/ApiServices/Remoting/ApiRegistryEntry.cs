@@ -54,7 +54,8 @@ namespace galraRix.ApiServices.Remoting
                     // Codebase is copied from the native-view CLSID entry; if that entry is absent
                     // the value is null.
                     string codeBase = Registry.GetValue("HKEY_CLASSES_ROOT\\CLSID\\{" + apiGuid + "}\\InprocServer32", "Codebase", null)?.ToString();
-                    apiKey.SetValue("Codebase", codeBase);
+                    if (codeBase != null)
+                        apiKey.SetValue("Codebase", codeBase);
                     apiKey.SetValue("RuntimeVersion", "v2.0.50727");
                     apiKey.SetValue("ThreadingModel", "Both");
                 }
@@ -65,7 +66,8 @@ namespace galraRix.ApiServices.Remoting
                     apiKey.SetValue("Assembly", "galraRix.Api, Version=1.0.0.0, Culture=neutral, PublicKeyToken=63b6960791111c89");
                     apiKey.SetValue("Class", "galraRix.Api." + ibardFactoryName);
                     string codeBase = Registry.GetValue("HKEY_CLASSES_ROOT\\CLSID\\{" + apiGuid + "}\\InprocServer32", "Codebase", null)?.ToString();
-                    apiKey.SetValue("Codebase", codeBase);
+                    if (codeBase != null)
+                        apiKey.SetValue("Codebase", codeBase);
                     apiKey.SetValue("RuntimeVersion", "v2.0.50727");
                 }
 
