@@ -14,7 +14,7 @@ namespace Communication.ClientVersion
             ProductCodeString = "galraRix";
             // 8-byte pointers mean a 64-bit process. The value is the process bitness, not the OS
             // bitness.
-            Architecture = IntPtr.Size == 8 ? "x64 " : "x86";
+            Architecture = IntPtr.Size == 8 ? "x64" : "x86";
             
             var os = Environment.OSVersion;
             switch (os.Platform)
