@@ -297,9 +297,9 @@ namespace Communication
         {
             var url = new Uri(BaseAddr, path);
 
-            // The cookie goes on the content headers because PostAsync and PutAsync build the
-            // request themselves.
-            form.Headers.TryAddWithoutValidation("Cookie", GetSessionCookieValue());
+            // The cookie goes on the request headers, since content headers do not accept it.
+            var request = new HttpRequestMessage(httpMethod, url) { Content = form };
+            request.Headers.TryAddWithoutValidation("Cookie", GetSessionCookieValue());
 
             try
             {
@@ -310,11 +310,11 @@ namespace Communication
                 HttpResponseMessage response;
                 if (httpMethod == HttpMethod.Post)
                 {
-                    response = await client.PostAsync(url, form, cancellationToken);
+                    response = await client.SendAsync(request, cancellationToken);
                 }
                 else if (httpMethod == HttpMethod.Put)
                 {
-                    response = await client.PutAsync(url, form, cancellationToken);
+                    response = await client.SendAsync(request, cancellationToken);
                 }
                 else
                 {
