@@ -63,9 +63,9 @@ namespace Communication
 
         private void AddressesChanged(object sender, AddressChangeEventArgs args)
         {
-            // The trigger is a WWWApi change, yet the base address is rebuilt from PublicApi; the
+            // The trigger is a PublicApi change and the base address is rebuilt from PublicApi; the
             // two are compared as given and no other address kind moves the base.
-            if (args.AddressName == AddressName.WWWApi)
+            if (args.AddressName == AddressName.PublicApi)
             {
                 _httpClient.BaseAddress = new Uri(_globalServersAddressing.GetCurrentAddress(AddressName.PublicApi));
                 _logger.Info("{message} {addressType} {newAddress}", "Changing address", args?.AddressName, _httpClient.BaseAddress);
