@@ -55,11 +55,11 @@ namespace Communication.SpringApi
 
 		private static async Task HandleError(HttpResponseMessage response)
 		{
-			// The error body is expected to carry an error object. If it has none, Error is null
-			// and the switch throws NullReferenceException.
+			// The error body is expected to carry an error object. If it has none, the type is null
+			// and the switch falls through to the default case.
 			var springApiResponse = await response.Content.ReadAsAsync<SpringApiBaseResponse>();
 
-			switch (springApiResponse.Error.Type)
+			switch (springApiResponse?.Error?.Type)
 			{
 				case "badRequest":
 					throw new ParameterNotFoundException(springApiResponse.Error.SpecificType);
