@@ -11,7 +11,7 @@ namespace Helpers
         /// The $SID$ placeholder is replaced with each key name found under HKEY_USERS.
         /// </summary>
         private const string ShellFoldersKeyName = @"HKEY_USERS\$SID$\Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders";
-        private const string LocalAppDataValueName = @"AppData";
+        private const string LocalAppDataValueName = @"Local AppData";
         private const string ClientLogsPath = @"Dalnerix IBARD\logs\client.log";
 
         public IList<string> GetClientLogs()
@@ -27,7 +27,7 @@ namespace Helpers
                 var localAppDatVal = Registry.GetValue(ShellFoldersKeyName.Replace("$SID$", sid),
                                                        LocalAppDataValueName,
                                                        null) as string;
-                // Hives without a Shell Folders AppData value, or where it is empty, are skipped
+                // Hives without a Shell Folders Local AppData value, or where it is empty, are skipped
                 // rather than yielding a bogus path.
                 if (!string.IsNullOrWhiteSpace(localAppDatVal))
                     appDataDirs.Add(localAppDatVal);
