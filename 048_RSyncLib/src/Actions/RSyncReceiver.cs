@@ -36,6 +36,11 @@ namespace RSyncLib.Actions
                 throw new ArgumentException("worker");
             }
 
+            if (!worker.IsCompleted)
+            {
+                worker.AsyncWaitHandle.WaitOne();
+            }
+
             if (worker.Error != null)
             {
                 throw worker.Error;
