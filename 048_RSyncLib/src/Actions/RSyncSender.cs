@@ -23,6 +23,11 @@ namespace RSyncLib.Actions
                 throw new ArgumentException("result");
             }
 
+            if (!worker.IsCompleted)
+            {
+                worker.AsyncWaitHandle.WaitOne();
+            }
+
             if (worker.Error != null)
             {
                 throw worker.Error;
