@@ -117,7 +117,7 @@ namespace RSyncLib.Actions
 
                         case PackageTypes.CancelUploadPackage:
                             CompleteAction();
-                            break;
+                            return;
 
                         default:
                             throw new WrongPackageTypeException(pkgRes, typeof(CopyFileChunkPackage).Name + " or " + typeof(WriteFileChunkPackage).Name + " or " + typeof(DeflatedWriteFileChunkPackage).Name + " or " + typeof(CancelUploadPackage).Name + " expected");
