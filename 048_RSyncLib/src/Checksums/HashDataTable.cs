@@ -139,9 +139,13 @@ namespace RSyncLib.Checksums
                 if (!this.blockNumberToWeakHash.TryGetValue(i, out wHash)) return;
                 // All hash entries in this point and below need to be deleted
                 this.blockNumberToWeakHash.Remove(i);
-                // This drops the whole bucket for the weak hash, including entries that belong to
-                // higher blocks sharing the same hash.
-                this.table.Remove(wHash);
+                // Only the entries of this block are dropped; the bucket goes once it is empty.
+                List<HashData> entryList;
+                if (this.table.TryGetValue(wHash, out entryList))
+                {
+                    entryList.RemoveAll(e => e.BlockNumber == i);
+                    if (entryList.Count == 0) this.table.Remove(wHash);
+                }
             }
         }
 
