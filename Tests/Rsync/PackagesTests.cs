@@ -32,6 +32,19 @@ namespace Tests.Rsync
         }
 
         [Fact]
+        public void AlterFilePrivilegesV2_CarriesTheRecursiveFlagItWasBuiltWith()
+        {
+            var wire = new MemoryStream();
+            new PackageOrientedStream(wire).SendPackage(new AlterFilePrivilegesPackageV2(42, "staff", true, false, true, false, true));
+            wire.Position = 0;
+
+            var read = new AlterFilePrivilegesPackageV2(new PackageOrientedStream(wire).ReadPackage());
+
+            Assert.Equal("staff", read.GroupName);
+            Assert.True(read.Recursive);
+        }
+
+        [Fact]
         public void ReadingPackages_RejectsBadInput()
         {
             var wire = new MemoryStream();

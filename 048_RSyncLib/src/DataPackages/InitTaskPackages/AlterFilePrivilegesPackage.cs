@@ -25,7 +25,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages {
             GroupWrite = groupWrite;
             OthersRead = othersRead;
             OthersWrite = othersWrite;
-
+            Recursive = recursive;
         }
 
         internal override RawPackage GetRawPackage() {
@@ -57,7 +57,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages {
         public bool OthersWrite { get; private set; }
 
         /// <summary>
-        /// Recursive is neither serialized nor set from the constructor argument.
+        /// Recursive is not serialized here; it is set from the constructor argument.
         /// </summary>
         public bool Recursive { get; protected set; }
     }
