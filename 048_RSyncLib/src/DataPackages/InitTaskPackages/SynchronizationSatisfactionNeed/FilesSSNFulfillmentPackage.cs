@@ -17,8 +17,8 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
         }
 
         /// <summary>
-        /// This overload and the next leave OccurrenceId null, so GetRawPackage throws on .Value
-        /// for them.
+        /// This overload and the next leave OccurrenceId null, so GetRawPackage writes an empty
+        /// GUID for them.
         /// </summary>
         public FilesSSNFulfillmentPackage(Guid ssnGuid, long fileId, SSNOutcome outcome, ulong logSize) :
             base(PackageTypes.FilesSsnFulfillmentPackage, ssnGuid, fileId, 0, null) {
@@ -53,7 +53,7 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
 
             package.WriteUInt64((long)LogSize);
             package.WriteByte((Byte)Outcome);
-            package.WriteBytesArray(OccurrenceId.Value.ToByteArray());
+            package.WriteBytesArray(OccurrenceId.GetValueOrDefault().ToByteArray());
             return package;
         }
     }
