@@ -395,6 +395,9 @@ namespace RSyncLib.DataPackages
             if (thisPtr == null)
                 throw new InvalidOperationException();
 
+            if (!asyncResult.IsCompleted)
+                System.Threading.SpinWait.SpinUntil(() => asyncResult.IsCompleted);
+
             if (thisPtr.Exception != null)
                 throw thisPtr.Exception;
 
