@@ -72,6 +72,7 @@ namespace RSyncLib
             result = new LazyAsyncResult(asyncCallback, state);
             _offset = offset;
             _bytesLeft = count;
+            _bytesRead = 0;
             _buffer = buffer;
 
             _baseStream.BeginRead(buffer, offset, count, ReadCallback, this);
@@ -92,8 +93,8 @@ namespace RSyncLib
                 int num = asyncState._baseStream.EndRead(result);
                 asyncState._bytesLeft -= num;
                 asyncState._offset += num;
-                // _bytesRead is never reset, so EndRead returns the total across every read made
-                // on this instance, not just the last request.
+                // _bytesRead is reset by BeginRead, so EndRead returns the total for the last
+                // request only.
                 asyncState._bytesRead += num;
 
                 if (asyncState._bytesLeft < 0)
