@@ -248,6 +248,12 @@ namespace CrashRecoveryLib
                             }
                             catch (Exceptions.NoFactoryException)
                             {
+                                _currentlyProcessedCR = null;
+                                DeleteAll(removalList);
+                                lock (_operationLock)
+                                {
+                                    _isRecovering = false;
+                                }
                                 throw;
                             }
                             catch (RemoteCommunication.Exceptions.ConnectionLostException)
