@@ -613,7 +613,7 @@ namespace Dalnerix.SSO.Client
             {
                 using (var certKeeper = new X509CertificateKeeper(_clientCerts))
                 {
-                    HTTPConnector.RequestHTTP(
+                    var response = HTTPConnector.RequestHTTP(
                         new HTTPInvocationSignature(
                             Method.Post,
                             new Uri(_addresses.PublicBase, "authenticate/attach-rid/"),
@@ -621,6 +621,11 @@ namespace Dalnerix.SSO.Client
                             new HTTPParameter("rid", rid),
                             new HTTPParameter("tgt", sessionParameters.Tgt)),
                         certKeeper.CertCollection);
+                    // An HTTP error status comes back as a response; it still fails the attach.
+                    if ((int) response.ResponseCode >= 400)
+                    {
+                        throw new SSOUnexpectedErrorException();
+                    }
 
                     // Returns a new parameters object carrying the attached rid; the input is left
                     // as is.

@@ -19,9 +19,9 @@ namespace Dalnerix.SSO.Client.Communication
         private static readonly ILog _connectorLog = LogManager.GetLogger(typeof(HTTPConnector));
 
         /// <summary>
-        /// Every failure leaves as an SSO exception. A TLS handshake failure becomes
-        /// UnauthorizedOperationException, an HTTP error status becomes
-        /// SSOUnexpectedErrorException, and no response at all becomes ConnectionException.
+        /// Every transport failure leaves as an SSO exception. A TLS handshake failure becomes
+        /// UnauthorizedOperationException, an HTTP error status is returned as a response with
+        /// its status and body, and no response at all becomes ConnectionException.
         /// </summary>
         public static HTTPResponse RequestHTTP(HTTPInvocationSignature invocationSignature, X509Certificate2Collection certCollection = null)
         {
@@ -130,6 +130,14 @@ namespace Dalnerix.SSO.Client.Communication
                 }
                 // The server did answer, but with an error status, so this is not treated as a
                 // connection problem.
+                if (httpException.Response is HttpWebResponse)
+                {
+                    using (var errorResponse = (HttpWebResponse) httpException.Response)
+                    using (var reader = new StreamReader(errorResponse.GetResponseStream(), Encoding.UTF8))
+                    {
+                        return new HTTPResponse(errorResponse.StatusCode, errorResponse.Headers["Location"], reader.ReadToEnd());
+                    }
+                }
                 if (httpException.Response != null)
                 {
                     throw new SSOUnexpectedErrorException();
@@ -159,7 +167,7 @@ namespace Dalnerix.SSO.Client.Communication
             // JSON. Either error escapes this method without being wrapped.
             var response = new SSOResponse(httpResponse.ResponseCode, httpResponse.RedirectUrl, httpResponse.Body);
 
-            if (response.Code == (int) StatusCode.StatusOk)
+            if (response.Code == (int) StatusCode.StatusOk && (int) response.ResponseCode < 400)
             {
                 return response;
             }
