@@ -23,9 +23,7 @@ namespace GetSystemInformation
         public SystemInformation GetInformations()
         {
             var infos = new SystemInformation();
-            // The x64 value carries a trailing space, and consumers comparing this string see "x64
-            // ".
-            infos.SystemArchitecture = Environment.Is64BitOperatingSystem ? "x64 " : "x86";
+            infos.SystemArchitecture = Environment.Is64BitOperatingSystem ? "x64" : "x86";
             infos.DeviceName = Environment.MachineName;
 
             var os = Environment.OSVersion;
