@@ -87,9 +87,11 @@ namespace Restarter
             
             using (ServiceController sc = new ServiceController(serviceName))
             {
-                if (sc.Status == ServiceControllerStatus.StartPending)
+                // A start that crashes ends in Stopped, which the start below takes up again.
+                while (sc.Status == ServiceControllerStatus.StartPending)
                 {
-                    sc.WaitForStatus(ServiceControllerStatus.Running);
+                    Thread.Sleep(250);
+                    sc.Refresh();
                 }
                 // A service stuck in StopPending is started anyway; Start throws if the state does
                 // not allow it, and the caller's retry handles that.
