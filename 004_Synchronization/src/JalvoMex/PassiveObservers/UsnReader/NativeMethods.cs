@@ -453,11 +453,23 @@ namespace JalvoMex.PassiveObservers.UsnReader
                     return;
                 }
 
+                IntPtr buffer = _fileNameBufferPtr;
+                IntPtr largeBuffer = IntPtr.Zero;
                 // Fills the shared buffer with the file's name relative to the volume root.
                 status = NativeMethods.NtQueryInformationFile(handle, ref iosb, _fileNameBufferPtr, MaxPathLength, NativeMethods.FILE_NAME_INFORMATION);      //Status to błąd z funkcji.
+                // A name too long for the shared buffer is queried again into a buffer sized for
+                // the largest name a UNICODE_STRING can carry.
+                if (status == unchecked((int)0x80000005))
+                {
+                    const int LongNameBufferLength = 4 + UInt16.MaxValue;
+                    largeBuffer = Marshal.AllocHGlobal(LongNameBufferLength);
+                    buffer = largeBuffer;
+                    status = NativeMethods.NtQueryInformationFile(handle, ref iosb, largeBuffer, LongNameBufferLength, NativeMethods.FILE_NAME_INFORMATION);
+                }
 
                 if (status != NativeMethods.ERROR_SUCCESS)
                 {
+                    Marshal.FreeHGlobal(largeBuffer);
                     Marshal.FreeHGlobal(fileReferenceNumberPtr);
                     Marshal.FreeHGlobal(usPtr);
                     Marshal.FreeHGlobal(fileAttrPtr);
@@ -470,13 +482,12 @@ namespace JalvoMex.PassiveObservers.UsnReader
                     return;
                 }
 
-                IntPtr buffer = _fileNameBufferPtr;
-
                 // Buffer layout: a 4-byte name length in bytes, then the UTF-16 characters. A
                 // length of 20 yields 10 characters.
                 Int32 length = Marshal.ReadInt32(buffer);
                 NativeMethods.IncreasePointer(ref buffer, 4);
                 string rawPath = Marshal.PtrToStringUni(buffer, length / 2);
+                Marshal.FreeHGlobal(largeBuffer);
 
                 // Appended after whatever the builder already holds, such as the root added by
                 // GetRootedFilePath.
