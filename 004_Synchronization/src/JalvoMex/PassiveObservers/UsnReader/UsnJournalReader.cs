@@ -62,6 +62,8 @@ namespace JalvoMex.PassiveObservers.UsnReader
             }
             catch (JournalNotSupportedException)
             {
+                NativeMethods.CloseHandle(_volumeHandle);
+                _volumeHandle = IntPtr.Zero;
                 throw;
             }
             catch (UsnJournalReaderException)
