@@ -292,7 +292,7 @@ namespace Synchronization.PassiveObservers
                     IBardLocalPath path;
                     lock (_watchersLock)
                     {
-                        path = _watchers[error];
+                        if (!_watchers.TryGetValue(error, out path)) continue;
                     }
                     lock (observedPathsLock)
                     {
