@@ -171,14 +171,11 @@ namespace Synchronization.PassiveObservers.UsnReader.Models
                     
                 if (ExcludedExtensions != null)
                 {
-                    if (test != null)
+                    // Checked against the file name alone, so also when the path did not resolve.
+                    if (ExcludedExtensions.Any(@extension => extended.FileName.EndsWith(extension)))
                     {
-                        // Checked only when the path resolved, and against the file name alone.
-                        if (ExcludedExtensions.Any(@extension => extended.FileName.EndsWith(extension)))
-                        {
-                            return false;
-                        }
-                     }
+                        return false;
+                    }
                 }
             }
             catch (UnableToDetermineFilePathException)
