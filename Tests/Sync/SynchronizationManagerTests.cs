@@ -14,6 +14,7 @@ using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.FunctionalSubsystems.LocalDBManagement.DataElements;
 using CoreStructure.HighLevel.BGSynchronizationManagement;
 using CoreStructure.HighLevel.SynchronizationDatabaseWrapper;
+using CoreStructure.HighLevelLogic.Schedules;
 using CoreStructure.MultiBackupTask.State;
 using CoreStructure.ServiceModels.FileBackup;
 using CoreStructure.TransferTasksManagement;
@@ -25,8 +26,10 @@ using Synchronization;
 using Synchronization.Interfaces;
 using Synchronization.Interfaces.Creators;
 using Synchronization.Interfaces.Validators;
+using Synchronization.Services.Creators;
 using Synchronization.ObserversCommon.Models;
 using TransferGroupsComponents;
+using WebSocketCommunication.Dispatchers;
 using Xunit;
 
 namespace Tests.Sync
@@ -43,7 +46,8 @@ namespace Tests.Sync
 
         // The manager as the user's container makes it, started as the user's sign-in starts it.
         private static ISynchronizationManager Manager(Fake<ISynchronizationDatabase> db, string dir, IConnectionTester tester = null,
-            IFileStateMonitorInitializer monitors = null, ISynchronizationErrorHandler errors = null, IBackupPreparationService preparation = null)
+            IFileStateMonitorInitializer monitors = null, ISynchronizationErrorHandler errors = null, IBackupPreparationService preparation = null,
+            ITransferGroupInitializer groups = null)
         {
             var logger = LogManager.CreateNullLogger();
             var manager = new SynchronizationManager(new Fake<ISourceAccessManager>().Object, new Fake<ICredentialsStore>().Object, db.Object,
@@ -52,7 +56,7 @@ namespace Tests.Sync
                 ProfileConfiguration.Open(Path.Combine(dir, "profile.config"), logger), new TransferGroupTests.UserContext(),
                 new Fake<IStreamDecoratorProviderFactory>().Object, new Fake<IFileSystemInfoCache>().Object, new Fake<IRemoteServiceClient>().Object,
                 null, null, new Fake<IFileBackupMonitorProvider>().Object, logger, new Fake<IDbOptionsProvider>().Object, tester,
-                new Fake<ITransferGroupInitializer>().Object, monitors, errors, new Fake<ISynchronizationFlowProcessor>().Object, preparation);
+                groups ?? new Fake<ITransferGroupInitializer>().Object, monitors, errors, new Fake<ISynchronizationFlowProcessor>().Object, preparation);
             manager.Start(CancellationToken.None);
             return manager;
         }
@@ -69,6 +73,24 @@ namespace Tests.Sync
             manager.AddSynchronizationRoot(roots[0].LocalPath, true);
 
             Assert.Equal(new object[] { roots[0].LocalPath, true }, db.CallsOf("UpdateActiveSyncFlag").Single().Take(2));
+        }
+
+        [Fact]
+        public void SyncNow_RunsOnARootWithNoRemoteIdYet()
+        {
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            var roots = new List<ISynchronizationRoot> { new Fake<ISynchronizationRoot>((m, a) => m == "get_LocalPath" ? new MountedLocalPath(dir) : null).Object };
+            var monitors = new FileStateMonitorInitializer(new Fake<ISynchronizationDatabase>().Object, new Fake<IDbOptionsProvider>().Object,
+                new Fake<INonBlockindMessageDispatcher>().Object, new Fake<IKafkaSender>().Object, new Fake<IScheduleService>().Object,
+                new Synchronization.Providers.FileBackupMonitorProvider(null), LogManager.CreateNullLogger());
+            var group = new Fake<ITransferGroup>();
+            var manager = Manager(Database(roots), dir, monitors: monitors,
+                groups: new Fake<ITransferGroupInitializer>((m, a) => m == "InitialiseTransferGroup" ? group.Object : null).Object);
+            manager.AddSynchronizationRoot(roots[0].LocalPath, true);
+
+            manager.SynchronizeNow(roots[0].LocalPath);
+
+            Assert.Single(group.CallsOf("OnReportSSNActConfirmed"));
         }
 
         [Fact]

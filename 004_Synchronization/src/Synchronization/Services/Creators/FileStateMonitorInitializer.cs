@@ -39,7 +39,7 @@ namespace Synchronization.Services.Creators
 
         /// <summary>
         /// Each root becomes a directory item whose index follows the list order starting at 0;
-        /// every root must have a remote id.
+        /// a root with no remote id yet gets -1, as its transfer group does.
         /// </summary>
         public FileStateMonitor InitialiseMonitor(long rootNodeRemoteId, string backupTaskId, long? scheduleId, List<SynchronizationRootWithUploadTasks> synchronizationRootWithUploadTasks, string backupId)
         {
@@ -50,7 +50,7 @@ namespace Synchronization.Services.Creators
                 int index = 0;
 
                 backupItems.AddRange(synchronizationRootWithUploadTasks.Select(
-                    (synchronizationRootWithUploadTask) => new ExtendedBackupUpdatableProcessedInfo(synchronizationRootWithUploadTask.SynchronizationRoot.RemoteId.Value,
+                    (synchronizationRootWithUploadTask) => new ExtendedBackupUpdatableProcessedInfo(synchronizationRootWithUploadTask.SynchronizationRoot.RemoteId ?? -1,
                     synchronizationRootWithUploadTask.SynchronizationRoot.LocalPath.ToString(),
                     index++, true, ItemType.File)));
             }
