@@ -80,8 +80,8 @@ namespace RestoreServices.Services
                     throw new ArgumentOutOfRangeException();
             }
 
-            // A differential restore cancelled inside its Do method returns normally, so this check
-            // and the success count still run afterwards.
+            // A restore cancelled inside a Do method is rethrown, so this check and the success
+            // count run only for a restore that was not cancelled.
             output.Outcome = _restoreProcessSteps.CheckDbStep(restoreRequest);
             output.SuccessfulRestored++;
             
@@ -195,6 +195,7 @@ namespace RestoreServices.Services
             catch (OperationCanceledException)
             {
                 _progressHandler.OperationCanceled();
+                throw;
             }
             catch (Exception e)
             {
