@@ -53,10 +53,12 @@ namespace UpdaterClient.UpdateSources
             {
                 _timer.Elapsed += async (_, __) =>
                 {
-                    if (token.IsCancellationRequested)
+                    if (_token.IsCancellationRequested)
                         return;
 
-                    if (!await _semaphore.WaitAsync(0, token))
+                    // WaitAsync is called without the token so a cancellation here cannot throw
+                    // inside this async void handler.
+                    if (!await _semaphore.WaitAsync(0))
                     {
                         _logger.Warn("{message}", "Max concurrent monitoring cycles reached; skipping this interval");
                         return;
