@@ -13,6 +13,7 @@ namespace UpdaterClient.UpdateSources
         private const int TimeInterval = 180000;
         private readonly Timer _scheduleTimer;
         private bool _eventConnected;
+        private CancellationToken _token;
         private readonly UsersScheduleAggregator _usersScheduleAggregator;
         public bool IsInactive { get; private set; }
         public Action NotifyAction { get; set; }
@@ -25,14 +26,14 @@ namespace UpdaterClient.UpdateSources
 
         public async Task StartMonitoringInactivity(CancellationToken token)
         {
+            this._token = token;
             this._scheduleTimer.Enabled = true;
-            // The handler is attached only once, so later starts reuse the token from the first
-            // start.
+            // The handler is attached only once; it reads the token from the latest start.
             if (!_eventConnected)
             {
                 this._scheduleTimer.Elapsed += (sender, args) =>
                 {
-                    this.CheckInactivitySource(token);
+                    this.CheckInactivitySource(this._token);
                 };
             }
 
