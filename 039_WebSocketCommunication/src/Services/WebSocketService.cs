@@ -138,9 +138,9 @@ namespace WebSocketCommunication.Services
                             var messageToSend =
                                 new WebSocketMessage<MonitoringInactivityContent>("startMonitoring",
                                     messageContent);
-                            // The id is the user id just assigned, so the lookup finds this
-                            // connection or another one of the same user.
-                            await this.SendMessage(messageToSend, webSocketWrapper.WebSocketId);
+                            // Sent to this connection itself, not looked up by the user id that
+                            // other connections of the same user share.
+                            await this.SendMessage(messageToSend, webSocketWrapper.WebSocketId, webSocketWrapper);
                         }
                     }
                     
