@@ -439,6 +439,7 @@ namespace BackupManagement.SourceAccess.VSS
 			{
 				
 				remains--;
+				bool finalFailure = false;
 
 				try
 				{
@@ -451,6 +452,7 @@ namespace BackupManagement.SourceAccess.VSS
 					if (remains == 0 || !result.Retry)
 					{
 						// not even not trying to make it again - programmer decision or just last chance
+						finalFailure = true;
 						result.ThrowException(fileName);
 					}
 					else
@@ -469,10 +471,10 @@ namespace BackupManagement.SourceAccess.VSS
 				catch (Exception)
 				{
 					// only throw an exception if that is not a transient or task kill case
-					if (remains == 0)
+					if (remains == 0 || finalFailure)
 					{
-						// Other exceptions, including those from ThrowException on a non-retryable
-						// result, are swallowed and retried until attempts run out.
+						// Other exceptions are swallowed and retried until attempts run out; the one
+						// from ThrowException on a final result is rethrown at once.
 						throw;
 					}
 				}
