@@ -470,6 +470,8 @@
                         ProcessFtpRequestSafe(element, WebRequestMethods.Ftp.RemoveDirectory, (ftpPath, response) => true);
                     else if (status == LocalElementStatus.LocalFile)
                         ProcessFtpRequestSafe(element, WebRequestMethods.Ftp.DeleteFile, (ftpPath, response) => true);
+                    if (status != LocalElementStatus.NotExisting)
+                        RefreshCacheFor(element, true);
                 });
             }
 
