@@ -70,12 +70,13 @@ namespace BackupManagement.TransferTaskManagement
 
         public IEnumerator<ITransferTask> GetEnumerator()
         {
-            return _tasksList.GetEnumerator();
+            lock (_taskListLock)
+                return new List<ITransferTask>(_tasksList).GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return _tasksList.GetEnumerator();
+            return GetEnumerator();
         }
 
         public void Dispose()
