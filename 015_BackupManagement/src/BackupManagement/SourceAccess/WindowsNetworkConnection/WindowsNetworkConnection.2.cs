@@ -243,6 +243,10 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
         {
             lock (_connectionsLock)
             {
+                if (_workerThread == null)
+                {
+                    return;
+                }
                 // The event is set before the pulse, so the woken worker sees the stop request at
                 // its loop check and exits.
                 _workerStopEvent.Set();
@@ -277,10 +281,9 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
                 }
                 else
                 {
-                    // Changed credentials first revert the previous impersonation and close its
-                    // token before logging on again.
-                    if (_lastImpresonationCredentials != null &&
-                        !_lastImpresonationCredentials.Equals(credentials))
+                    // The previous impersonation is reverted and its token closed before logging
+                    // on again, whether or not the credentials changed.
+                    if (_impersonationToken != IntPtr.Zero)
                     {
                         CleanLastImpersonation();
                     }
@@ -339,9 +342,12 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
                             task.Execute();
                         }
                         // Wait releases _queueLock until a pulse arrives. A pulse sent before the
-                        // worker reaches Wait is lost, but those tasks were already drained by the
-                        // loop above.
-                        Monitor.Wait(_queueLock);
+                        // worker reaches Wait is lost: its tasks were already drained by the loop
+                        // above, and a stop is seen by checking the stop event again here.
+                        if (!_workerStopEvent.WaitOne(0))
+                        {
+                            Monitor.Wait(_queueLock);
+                        }
                     }
                 }
             }
