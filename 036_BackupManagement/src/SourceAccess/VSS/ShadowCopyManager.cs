@@ -162,8 +162,9 @@ namespace BackupManagement.SourceAccess.VSS
         } 
         /// <summary>
         /// Looks at the snapshot already recorded for this transfer group. A snapshot that has
-        /// vanished or is too old for the file is removed from the cache and reported as not found.
-        /// A live snapshot that lacks the file throws instead, so no other snapshot is tried.
+        /// vanished or is too old for the file is removed from the cache and reported as not found,
+        /// and one of another volume is reported as not found. A live snapshot of the file's volume
+        /// that lacks the file throws instead, so no other snapshot is tried.
         /// </summary>
         private bool TryFindBoundedSnapshot(string filePath, out Guid foundSnapshotId, ITransferGroup transferGroup)
         {
@@ -182,6 +183,8 @@ namespace BackupManagement.SourceAccess.VSS
                 return false;
             }
 
+            if (!props.OriginalVolumeName.Equals(originalFileVolumeGuid))
+                return false;
             if (!ContainsFileInSnapshot(props.SnapshotDeviceObject, filePath))
                 throw new SnapshotDoesntContainFileException(filePath);
 
@@ -470,9 +473,9 @@ namespace BackupManagement.SourceAccess.VSS
                 {
                     if (phase != SnapshotCreationPhase.EverythingDone)
                     {
-                        // The backup is aborted only when failure happens right after the set
-                        // starts. Failures in later phases leave the components to the cache.
-                        if (phase == SnapshotCreationPhase.SnapshotSetStarted)
+                        // The backup is aborted when failure happens after the set starts and
+                        // before the snapshot is done.
+                        if (phase >= SnapshotCreationPhase.SnapshotSetStarted && phase < SnapshotCreationPhase.SnapshotDone)
                             backupComponents.AbortBackup();
                     }
                 }
