@@ -395,8 +395,7 @@ namespace RSyncLib.DataPackages
             if (thisPtr == null)
                 throw new InvalidOperationException();
 
-            if (!asyncResult.IsCompleted)
-                System.Threading.SpinWait.SpinUntil(() => asyncResult.IsCompleted);
+            System.Threading.SpinWait.SpinUntil(() => asyncResult.IsCompleted);
 
             if (thisPtr.Exception != null)
                 throw thisPtr.Exception;
