@@ -114,11 +114,11 @@ namespace Dalnerix.SSO.Client.Communication
         }
 
         /// <summary>
-        /// Emits only the string value, unescaped. A byte-valued parameter gives an empty value.
+        /// Emits only the string value, JSON-escaped. A byte-valued parameter gives an empty value.
         /// </summary>
         public string ToJson()
         {
-            return $"\"{this._name}\":\"{this._stringValue}\"";
+            return $"\"{this._name}\":\"{HttpUtility.JavaScriptStringEncode(this._stringValue)}\"";
         }
 
     }
