@@ -27,8 +27,9 @@ namespace Dalnerix.SSO.Client.Communication
         public T Execute<T>(IRestRequest request) where T : new()
         {
             LogRequest(request);
-            // The typed Execute does not set the TLS protocol itself. It relies on an earlier
-            // untyped Execute call having already set it.
+            // This changes the process-wide ServicePointManager setting, in the same way as the
+            // untyped Execute does.
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             IRestResponse<T> response = _restClient.Execute<T>(request);
             LogResponse(response);
             if (response.ErrorException != null)
