@@ -34,8 +34,8 @@ namespace Dalnerix.SSO.Client.Communication
 
             try
             {
-                // An empty or null Content deserializes to null, and the dereference below then
-                // throws NullReferenceException, not an SSO exception.
+                // An empty Content deserializes to null, which is reported below as an SSO
+                // exception.
                 errorResponse = JsonConvert.DeserializeObject<ErrorResponse>(response.Content);
             }
             catch (Exception exc)
@@ -43,9 +43,9 @@ namespace Dalnerix.SSO.Client.Communication
                 throw new SSOUnexpectedErrorException("Unable to parse response. Response code was: " + response.StatusCode, exc);
             }
 
-            // When a failed response has no "error" object, this method returns without throwing,
-            // and the caller then receives default or empty data.
-            if (errorResponse.Error != null)
+            // When a failed response has no "error" object, this method throws an unexpected
+            // error exception.
+            if (errorResponse != null && errorResponse.Error != null)
             {
                 var error = errorResponse.Error;
                 {
@@ -77,6 +77,8 @@ namespace Dalnerix.SSO.Client.Communication
                     throw new SSOUnexpectedErrorException(error.Message, error);
                 }
             }
+
+            throw new SSOUnexpectedErrorException("Unable to parse response. Response code was: " + response.StatusCode);
         }
 
         /// <summary>
