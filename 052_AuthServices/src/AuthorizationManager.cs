@@ -58,7 +58,7 @@ namespace AuthServices
                 result.Credentials.Login = aboutResponse.About.Login;
             }
 
-            AddOrUpdateProfile(result);
+            await AddOrUpdateProfile(result);
             AuthorizationCompleted?.Invoke(this, null);
         }
 
@@ -87,11 +87,11 @@ namespace AuthServices
             }
         }
 
-        private void AddOrUpdateProfile(LoginResult result)
+        private async Task AddOrUpdateProfile(LoginResult result)
         {
             LoggedUserContext = result.LoggedUserContext;
             
-            UserAccount userAccount = _springApi.GetUserAccount().Result;
+            UserAccount userAccount = await _springApi.GetUserAccount();
             LoggedUserContext.UserId = userAccount.UserId;
             LoggedUserContext.GroupHash = userAccount.AccountHash;
             LoggedUserContext.ProfileHash = (new MD5HashToTextConverter()).ComputeMessageHash(userAccount.UserId.ToString());
