@@ -121,15 +121,18 @@ namespace AuthServices
             var profiles = _container.Resolve<IIB24Profiles>();
 
             var defaultUsers = profiles.GetDefaultUsers();
+            var authorizationTasks = new List<Task>();
             foreach (var user in defaultUsers)
             {
                 _authorizeInProgressUsers.Add(user);
 
-                await Policy
+                authorizationTasks.Add(Policy
                     .Handle<Exception>()
                     .WaitAndRetryForeverAsync(_authorizationDelayFunc)
-                    .ExecuteAsync(() => AuthorizeUser(user));
+                    .ExecuteAsync(() => AuthorizeUser(user)));
             }
+
+            await Task.WhenAll(authorizationTasks);
         }
 
         private async Task AuthorizeUser(IAuthCredentials user)
@@ -191,7 +194,7 @@ namespace AuthServices
 
                 if (userInProgress is IAutoAuthCredentials ssoUser && foundUserByToken is IAutoAuthCredentials siteUser)
                 {
-                    if (ssoUser.SSOUserHash != siteUser.SSOUserHash || ssoUser.AccountHash != siteUser.AccountHash)
+                    if (ssoUser.SSOUserHash == siteUser.SSOUserHash && ssoUser.AccountHash == siteUser.AccountHash)
                     {
                         throw new AuthorizationPendingException();
                     }
