@@ -158,8 +158,8 @@ namespace AuthServices.Services
     }
 
     /// <summary>
-    /// Any sign-in failure is rethrown only after the user leaves the in-progress list, so the
-    /// retry policy sees it and adds the user again on the next pass through the loop.
+    /// Any sign-in failure is rethrown with the user still on the in-progress list, so the
+    /// retry policy sees it and the user stays pending until an attempt succeeds.
     /// </summary>
     private async Task AuthorizeRememberedUser(IAuthCredentials user)
     {
@@ -192,7 +192,7 @@ namespace AuthServices.Services
         }
       }
 
-      _authorizeInProgressUsers.Remove(user);
+      if (userFacadeException == null) _authorizeInProgressUsers.Remove(user);
       if (userFacadeException != null) throw userFacadeException;
     }
 
