@@ -40,9 +40,9 @@ namespace TransferGroupsComponents
 						zip.Flush();
 						zip.Close();
 						zip.Dispose();
-						// GetBuffer returns the whole internal array, which can be longer than the
-						// written data; the bytes after the written length are zeros.
-						byte[] buffer = ms.GetBuffer();
+						// ToArray returns only the written data, without the unused tail of the
+						// internal array.
+						byte[] buffer = ms.ToArray();
 						return buffer;
 				}
 		}
