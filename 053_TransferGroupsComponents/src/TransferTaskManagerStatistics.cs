@@ -40,10 +40,12 @@ namespace TransferGroupsComponents
         /// <summary>
         /// Returns the earliest creation minute of tasks pending under the root, or
         /// DateTime.MaxValue when the root is unknown or has no tasks. The SortedDictionary keeps
-        /// keys in ascending order, so the first key is the oldest. Reads without taking the lock.
+        /// keys in ascending order, so the first key is the oldest. Reads while holding the lock.
         /// </summary>
         public DateTime GetOldestTransferTask(string rootString)
         {
+            lock (_statisticsBaseLock)
+            {
             if (!_statisticsBase.ContainsKey(rootString))
                 return DateTime.MaxValue;
             SortedDictionary<DateTime, HashSet<ITransferTask>> statisticsValue = _statisticsBase[rootString];
@@ -55,6 +57,7 @@ namespace TransferGroupsComponents
                 minDate = keysEnumerator.Current;
             }
             return minDate;
+            }
         }
 
         readonly IRSyncConnector _rsyncConnector;
