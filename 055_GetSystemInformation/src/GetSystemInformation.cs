@@ -111,9 +111,9 @@ namespace GetSystemInformation
             }
 
             var startIndex = markerIndex + "\"IOPlatformUUID\" = \"".Length;
-            // The length runs from just after the opening quote to one character short of the last
-            // quote in the output, and the result is then trimmed.
-            var length = result.LastIndexOf('"') - startIndex - 1;
+            // The length runs from just after the opening quote up to the last quote in the output,
+            // and the result is then trimmed.
+            var length = result.LastIndexOf('"') - startIndex;
             return result.Substring(startIndex, length).Trim();
         }
 
