@@ -1,8 +1,11 @@
 using System;
+using System.Net;
 using System.Net.Http;
+using System.Text;
 using Communication.Communication;
 using Communication.SpringApi;
 using Dalnerix.SSO.Client;
+using Dalnerix.SSO.Client.Communication.Responses.SSO;
 using Dalnerix.SSO.Client.Exceptions.SSO;
 using Helpers;
 using Microsoft.Extensions.DependencyInjection;
@@ -88,6 +91,25 @@ namespace Tests.Auth
             Assert.True(_client.AuthenticateLocally(Login, Password, next));
             // The replaced token no longer signs in.
             Assert.Throws<UnauthorizedOperationException>(() => _client.PreAuthenticateFromTokenEx(_client.InitAuthentication(), Login, saved, "device-1"));
+        }
+
+        [Fact]
+        public void Addresses_AnUnavailableAnswerWithoutAnErrorObject_IsAnError_NotEmptyAddresses()
+        {
+            using (var listener = new HttpListener())
+            {
+                var address = Tests.Managers.Addressing.Listen(listener);
+                listener.GetContextAsync().ContinueWith(t =>
+                {
+                    var body = Encoding.UTF8.GetBytes("{\"message\":\"Service unavailable\"}");
+                    t.Result.Response.StatusCode = 503;
+                    t.Result.Response.ContentType = "application/json";
+                    t.Result.Response.OutputStream.Write(body, 0, body.Length);
+                    t.Result.Response.Close();
+                });
+
+                Assert.Throws<SSOUnexpectedErrorException>(() => _client.GetAddresses(new VersionInfo(), new Uri(address + "addressing")));
+            }
         }
     }
 }
