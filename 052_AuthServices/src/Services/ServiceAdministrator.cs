@@ -141,20 +141,23 @@ namespace AuthServices.Services
     }
 
     /// <summary>
-    /// Users are signed in one after another; a user who keeps failing blocks every later user,
-    /// because the policy retries forever.
+    /// Users are signed in side by side, each under its own retry policy, so a user who keeps
+    /// failing does not hold up the later users; the attempts take the shared authorization lock.
     /// </summary>
     public async Task AuthorizeRememberedUsers()
     {
       var rememberedUsersCredentials = Profiles.GetDefaultUsers();
+      var authorizationTasks = new List<Task>();
       foreach (var user in rememberedUsersCredentials)
       {
         user.UserSid = user.Sid;
         // Added before the attempt so that token lookups for this login can report a pending
         // sign-in instead of unauthorized.
         _authorizeInProgressUsers.Add(user);
-        await _authorizeRememberedUsersPolicy.ExecuteAsync(() => AuthorizeRememberedUser(user));
+        authorizationTasks.Add(_authorizeRememberedUsersPolicy.ExecuteAsync(() => AuthorizeRememberedUser(user)));
       }
+
+      await Task.WhenAll(authorizationTasks);
     }
 
     /// <summary>
@@ -163,6 +166,8 @@ namespace AuthServices.Services
     /// </summary>
     private async Task AuthorizeRememberedUser(IAuthCredentials user)
     {
+      // Every exception below is caught, so the lock is always released before the end.
+      await _tokenService.WaitForAuthorizationLockAsync();
       IUserFacade userFacade = null;
       Exception userFacadeException = null;
       try
@@ -192,6 +197,7 @@ namespace AuthServices.Services
         }
       }
 
+      _tokenService.ReleaseAuthorizationLock();
       if (userFacadeException == null) _authorizeInProgressUsers.Remove(user);
       if (userFacadeException != null) throw userFacadeException;
     }
@@ -223,14 +229,14 @@ namespace AuthServices.Services
       {
         AppLoggerWrapper.Info("Getting facade: did not found facade");
         var autoAuthCredentials = Profiles.FindCredentialsByClientToken(clientToken);
-        // Reports a pending sign-in when a remembered user with the same login but a different SSO
-        // hash or account hash is still being signed in.
+        // Reports a pending sign-in when a remembered user with the same login, SSO hash and
+        // account hash is still being signed in.
         if (autoAuthCredentials != null &&
           _authorizeInProgressUsers.Where(authorizeInProgressUser => autoAuthCredentials.Login == authorizeInProgressUser.Login)
             .Select(authorizeInProgressUser => authorizeInProgressUser as IAutoAuthCredentials)
             .Select(user => new {user, selectedUser = autoAuthCredentials as IAutoAuthCredentials})
             .Where(m => m.user != null && m.selectedUser != null)
-            .Where(m => m.user.SSOUserHash != m.selectedUser.SSOUserHash || m.user.AccountHash != m.selectedUser.AccountHash)
+            .Where(m => m.user.SSOUserHash == m.selectedUser.SSOUserHash && m.user.AccountHash == m.selectedUser.AccountHash)
             .Select(m => m.user)
             .Any())
         {
