@@ -8,6 +8,7 @@ using CoreStructure.SystemManagers;
 using CoreStructure.SystemManagers.ApiResponses;
 using Helpers;
 using Profiles.DTOs;
+using Profiles.Interfaces;
 using Xunit;
 
 namespace Tests.Api
@@ -70,6 +71,26 @@ namespace Tests.Api
 
                 Assert.Equal(HttpStatusCode.OK, response.StatusCode);
                 Assert.Equal(parameters, ran);
+            }
+        }
+
+        [Fact]
+        public void RememberedUserWhoseSignInIsRetried_IsReportedPending_AndDoesNotHoldUpTheNextUser()
+        {
+            var failing = new AutoAuthCredentials("old@example.test", "device", "old-hash", "wrong-alt", null, "old-group", 7);
+            var remembered = new AutoAuthCredentials("device", "user-hash", ApiHost.RightAlt, null, "group", 7);
+            using (var api = new ApiHost(new Dictionary<string, object>()))
+            {
+                api.Profiles.On("GetDefaultUsers", a => new IAuthCredentials[] { failing, remembered })
+                    .On("FindCredentialsByClientToken", a => new AutoAuthCredentials("old@example.test", "device", "old-hash", "wrong-alt", null, "old-group", 7));
+
+                var signingIn = api.Administrator.AuthorizeRememberedUsers();
+
+                Assert.False(signingIn.IsCompleted);
+                Assert.NotNull(api.Administrator.FindAlreadyLoggedUser(new MD5HashToTextConverter().ComputeMessageHash("42")));
+                var response = api.Send(HttpMethod.Get, "/api/system/special-directories", token: "old-token");
+                Assert.Equal(HttpStatusCode.ServiceUnavailable, response.StatusCode);
+                Assert.Contains("authorizationPending", response.Content.ReadAsStringAsync().Result);
             }
         }
 
