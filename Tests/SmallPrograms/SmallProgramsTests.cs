@@ -23,6 +23,24 @@ namespace Tests.SmallPrograms
         }
 
         [Fact]
+        public void SystemInformation_ReportsTheWholeIOPlatformUUIDAsTheMacDeviceId()
+        {
+            // A stand-in for macOS's ioreg makes the program take its macOS branch.
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            var ioreg = Path.Combine(folder, "ioreg");
+            File.WriteAllText(ioreg, "#!/bin/sh\necho '    \"IOPlatformUUID\" = \"564D8B6A-1234-5678-9ABC-DEF012345678\"'\n");
+            System.Diagnostics.Process.Start("chmod", $"+x \"{ioreg}\"").WaitForExit();
+
+            var (exitCode, output) = ProgramRunner.Run("SystemInformation.exe", "", pathPrefix: folder);
+
+            Assert.Equal(0, exitCode);
+            var json = JObject.Parse(output.Trim());
+            Assert.Equal("macOS", (string)json["system"]);
+            Assert.Equal("564D8B6A-1234-5678-9ABC-DEF012345678", (string)json["deviceId"]);
+        }
+
+        [Fact]
         public void Launcher_ReadsTheInstalledVersionFromTheInstallationFolder()
         {
             var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
