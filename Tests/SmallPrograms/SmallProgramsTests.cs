@@ -33,6 +33,7 @@ namespace Tests.SmallPrograms
             System.Diagnostics.Process.Start("chmod", $"+x \"{ioreg}\"").WaitForExit();
 
             var (exitCode, output) = ProgramRunner.Run("SystemInformation.exe", "", pathPrefix: folder);
+            Directory.Delete(folder, true);
 
             Assert.Equal(0, exitCode);
             var json = JObject.Parse(output.Trim());
