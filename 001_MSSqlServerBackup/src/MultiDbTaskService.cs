@@ -174,7 +174,7 @@ namespace MSSqlServerBackup
             }
 
             IDbAccessOptions dbOptions = _dbOptionsProviderNewEachTimeNoTransaction.CreateOptions();
-            Schedules.Schedules.Schedule s = (Schedules.Schedules.Schedule)_scheduleFacade.GetDbScheduleByGuid(scheduleId, dbOptions);
+            Schedules.Schedules.Schedule s = _scheduleFacade.GetDbScheduleByGuid(scheduleId, dbOptions);
 
             return Task.FromResult(s.Id.Value);
         }
@@ -629,13 +629,13 @@ namespace MSSqlServerBackup
 
                 List<long> excludedDatabaseIds = request.Scope.ExcludedFromBackupDatabaseNames.Select(databaseName => _databaseBackupManager.AddExcludedDatabase(databaseName).Value).ToList();
 
-                long? filterId = request.Filter == null ? (long?)null : _filtersRepository.AddDatabaseBackupFilter(request.Filter, options);
+                long? filterId = request.Filter == null ? null : _filtersRepository.AddDatabaseBackupFilter(request.Filter, options);
                 long serverInfoId = await _databaseBackupRepository.AddServerInfo(request.Server, options);
-                long? postgresConfigId = request.PostgresConfig == null ? (long?)null : await _databaseBackupRepository.AddPostgresConfig(request.PostgresConfig, options);
+                long? postgresConfigId = request.PostgresConfig == null ? null : await _databaseBackupRepository.AddPostgresConfig(request.PostgresConfig, options);
                 bool isPostgres = request.Server.DbmsType == DbmsType.Postgres;
 
                 var model = new SynchDb.MultiDatabaseBackup.Impl.MultiDbTaskCreateModel(request, filterId, scheduleId, backupTaskIds, request.ApiId,
-                    isPostgres ? serverInfoId : (long?)null, isPostgres ? (long?)null : serverInfoId, postgresConfigId, excludedDatabaseIds);
+                    isPostgres ? serverInfoId : null, isPostgres ? null : serverInfoId, postgresConfigId, excludedDatabaseIds);
                 multiDbTask = await _mutliDbTasksRepository.InsertMultiDbTask(options, model);
 
                 await transaction.CommitAsync(CancellationToken.None);

@@ -180,13 +180,13 @@ namespace MSSqlServerBackup.Services
             if (sendInformationAboutCurrentItem)
             {
                 var stateWithCurrentItem = new ProcessMajorStateWithCurrentItem(BackupIdentity, currentItem) { State = state, Actions = actionsList, Items = itemsList };
-                ((BackupTaskUpdateMessage)stateWithCurrentItem).Version = _version;
+                stateWithCurrentItem.Version = _version;
                 return stateWithCurrentItem;
             }
             else
             {
                 var majorState = new ProcessMajorState(BackupIdentity) { State = state, Actions = actionsList, Items = itemsList };
-                ((BackupTaskUpdateMessage)majorState).Version = _version;
+                majorState.Version = _version;
                 return majorState;
             }
         }

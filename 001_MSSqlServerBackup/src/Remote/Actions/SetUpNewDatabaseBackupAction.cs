@@ -46,7 +46,7 @@ namespace MSSqlServerBackup.Remote.Actions
             // The server replies with a number package, and its value is the new backup id, stored
             // as a long.
             var resultPackage = new NumberValuePackage(stream.ReadPackage());
-            DatabaseBackupId = (long)resultPackage.DataSize;
+            DatabaseBackupId = resultPackage.DataSize;
         }
     }
 }

@@ -85,7 +85,7 @@ namespace MSSqlServerBackup.Remote.Tasks
                 throw new InvalidOperationException("Missing database backup file");
             }
 
-            var localElement = new FileInfo(((IBardPath)LocalPath).FullPath);
+            var localElement = new FileInfo(LocalPath.FullPath);
             // The modification time is read before the file is opened and is recorded on the task.
             LastModificationTime = File.GetLastWriteTime(localElement.FullName);
             FileStream localFileStream = null;
@@ -105,7 +105,7 @@ namespace MSSqlServerBackup.Remote.Tasks
         /// </summary>
         protected override IUploadRemoteAction CreateOverwriteUploadAction(long remoteId, IFSInfo info, bool isFolder)
         {
-            var localElement = new FileInfo(((IBardPath)LocalPath).FullPath);
+            var localElement = new FileInfo(LocalPath.FullPath);
             var localFileStream = File.Open(localElement.FullName, FileMode.Open);
             LastModificationTime = File.GetLastWriteTime(localElement.FullName);
 
