@@ -46,9 +46,9 @@ namespace ApiControllers.SqlServerInformation
 
         public static SpecificErrorResponse FileOrDirectoryNotFound(string filePath) => new SpecificErrorResponse(ApiResponseTypes.ItemNotFound, ApiResponseSubtypes.FileOrFolderDoesNotExist, new { Path = filePath });
 
-        public static SpecificErrorResponse ScheduleNotFound(Guid scheduleApiId) => new SpecificErrorResponse(ApiResponseTypes.ItemNotFound, ApiResponseSubtypes.ScheduleNotFound, scheduleApiId == default(Guid) ? (object)new { } : new { Id = scheduleApiId });
+        public static SpecificErrorResponse ScheduleNotFound(Guid scheduleApiId) => new SpecificErrorResponse(ApiResponseTypes.ItemNotFound, ApiResponseSubtypes.ScheduleNotFound, scheduleApiId == default(Guid) ? new { } : new { Id = scheduleApiId });
 
-        public static SpecificErrorResponse MultiDbTaskNotFound(Guid apiId) => new SpecificErrorResponse(ApiResponseTypes.ItemNotFound, ApiResponseSubtypes.BackupTaskNotFound, apiId == default(Guid) ? (object)new { } : new { Id = apiId });
+        public static SpecificErrorResponse MultiDbTaskNotFound(Guid apiId) => new SpecificErrorResponse(ApiResponseTypes.ItemNotFound, ApiResponseSubtypes.BackupTaskNotFound, apiId == default(Guid) ? new { } : new { Id = apiId });
 
         public static SpecificErrorResponse DatabaseNotFound(string databaseName) => new SpecificErrorResponse(ApiResponseTypes.ItemNotFound, ApiResponseSubtypes.DatabaseNotFoundOrAccessDenied, new { Name = databaseName });
 
