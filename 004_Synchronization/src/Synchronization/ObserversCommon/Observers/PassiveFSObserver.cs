@@ -70,7 +70,7 @@ namespace Synchronization.ObserversCommon.Observers
         {
             foreach (var observedPath in observedPaths)
             {
-                OnActiveSearchRequest((IObservedRoot)observedPath);
+                OnActiveSearchRequest(observedPath);
             }
         }
 
@@ -102,7 +102,7 @@ namespace Synchronization.ObserversCommon.Observers
         {
             foreach (var observedPath in observedPaths)
             {
-                OnTaskObservingFailed((ObservedRoot)observedPath);
+                OnTaskObservingFailed(observedPath);
             }
         }
 

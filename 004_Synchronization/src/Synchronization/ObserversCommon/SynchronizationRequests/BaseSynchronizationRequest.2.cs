@@ -28,19 +28,19 @@ namespace Synchronization.ObserversCommon.SynchronizationRequests
             ICrashRecoveryManager crashManager, 
             TransferGroupsComponents.IUploadTasksStatistics statistics, ObserverHelper observerHelper)
         {
-            if ((object)crashManager == null)
+            if (crashManager == null)
             {
                 throw new ArgumentNullException(nameof(crashManager));
             }
-            if ((object)currentGlobalCollection == null)
+            if (currentGlobalCollection == null)
             {
                 throw new ArgumentNullException(nameof(currentGlobalCollection));
             }
-            if ((object)crashInfo == null)
+            if (crashInfo == null)
             {
                 throw new ArgumentNullException(nameof(crashInfo));
             }
-            if ((object)crashHandle == null)
+            if (crashHandle == null)
             {
                 throw new ArgumentNullException(nameof(crashHandle));
             }
