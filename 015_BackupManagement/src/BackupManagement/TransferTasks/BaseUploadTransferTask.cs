@@ -704,7 +704,7 @@ namespace BackupManagement.TransferTasks
                 // On success the existing status flags are kept, except
                 // OnlyMetadataUpdatedWaitingForNotAttemptedFileStatus and DirNeedsContentRefresh,
                 // which are cleared because this transfer has now handled the element.
-                SynchronizationDatabase.UpdateTransferStatus(TransferType, Size, LocalPath, (LastTransferStatus)(existingElement.LastTransferStatus & ~LastTransferStatus.OnlyMetadataUpdatedWaitingForNotAttemptedFileStatus & ~LastTransferStatus.DirNeedsContentRefresh), LastModificationTime, true, Hashsum, action?.Id, null);
+                SynchronizationDatabase.UpdateTransferStatus(TransferType, Size, LocalPath, existingElement.LastTransferStatus & ~LastTransferStatus.OnlyMetadataUpdatedWaitingForNotAttemptedFileStatus & ~LastTransferStatus.DirNeedsContentRefresh, LastModificationTime, true, Hashsum, action?.Id, null);
 
                 if (Nonce != null && localElement.Status == LocalElementStatus.LocalFile)
                     SynchronizationDatabase.UpdateEncryptionNonce(LocalPath, Nonce);
@@ -716,7 +716,7 @@ namespace BackupManagement.TransferTasks
                 SynchronizationDatabase.UpdateModificationDate(LocalPath, DateTime.MinValue, dbLock);
                 // On failure, an Unchecked status stays Unchecked. Any other status keeps only the
                 // flag with value 1 and drops every other flag.
-                LastTransferStatus lts = existingElement.LastTransferStatus == LastTransferStatus.Unchecked ? LastTransferStatus.Unchecked : (LastTransferStatus)(existingElement.LastTransferStatus & (LastTransferStatus)1);
+                LastTransferStatus lts = existingElement.LastTransferStatus == LastTransferStatus.Unchecked ? LastTransferStatus.Unchecked : existingElement.LastTransferStatus & (LastTransferStatus)1;
                 SynchronizationDatabase.UpdateTransferStatus(LocalPath, lts, dbLock);
             }
         }

@@ -151,7 +151,7 @@ namespace BackupManagement.SourceAccess.VSS
                 // FILETIME is two 32-bit halves. The low part is cast to uint so sign extension
                 // does not corrupt the high bits. For example, high 1 and low 0x80000000 give
                 // 0x180000000.
-                return DateTime.FromFileTime((((long)lastWriteTime.dwHighDateTime) << 32) | ((uint)lastWriteTime.dwLowDateTime));
+                return DateTime.FromFileTime((((long)lastWriteTime.dwHighDateTime) << 32) | lastWriteTime.dwLowDateTime);
             }
             else
                 return DateTime.MinValue;

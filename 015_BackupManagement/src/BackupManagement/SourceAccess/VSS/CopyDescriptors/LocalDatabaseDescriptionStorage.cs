@@ -61,7 +61,7 @@ namespace BackupManagement.SourceAccess.VSS.CopyDescriptors
         public void AddSnapshot( SnapshotData description )
         {
             _shadowCopies.Add( description.SnapshotGuid, description );
-            using( var lck = ( (ILockableDatabase) _synchronizationDatabase ).GetDatabaseWriteLock( false ) )
+            using( var lck = _synchronizationDatabase.GetDatabaseWriteLock( false ) )
                 _synchronizationDatabase.AddSnapshot( description, lck, null );
             _snapshotsById.Add( description.Id, description );
         }
@@ -69,7 +69,7 @@ namespace BackupManagement.SourceAccess.VSS.CopyDescriptors
         public void AddSnapshotUsage( SnapshotUsageData description )
         {
             _snapshotUsages.Add( description.TransferGroupGuid, description );
-            using( var lck = ( (ILockableDatabase) _synchronizationDatabase ).GetDatabaseWriteLock( false ) )
+            using( var lck = _synchronizationDatabase.GetDatabaseWriteLock( false ) )
                 _synchronizationDatabase.AddSnapshotUsage( description, lck, null );
         }
 
@@ -79,7 +79,7 @@ namespace BackupManagement.SourceAccess.VSS.CopyDescriptors
             {
                 var wc = _workingCopies[ workingCopyId ];
                 _workingCopies.Remove( workingCopyId );
-                using( var lck = ( (ILockableDatabase) _synchronizationDatabase ).GetDatabaseWriteLock( false ) )
+                using( var lck = _synchronizationDatabase.GetDatabaseWriteLock( false ) )
                     _synchronizationDatabase.DeleteWorkingCopy( wc, lck, null );
             }
         }
@@ -95,7 +95,7 @@ namespace BackupManagement.SourceAccess.VSS.CopyDescriptors
                 var snapshot = _shadowCopies[ guid ];
                 _shadowCopies.Remove( guid );
                 _snapshotsById.Remove( snapshot.Id );
-                using( var lck = ( (ILockableDatabase) _synchronizationDatabase ).GetDatabaseWriteLock( false ) )
+                using( var lck = _synchronizationDatabase.GetDatabaseWriteLock( false ) )
                     _synchronizationDatabase.DeleteSnapshot( snapshot, lck, null );
                 var snapshotUsages = GetSnapshotUsages();                                                             
 
@@ -120,7 +120,7 @@ namespace BackupManagement.SourceAccess.VSS.CopyDescriptors
             {
                 var snapshotUsage = _snapshotUsages[ transferGroupGuid ];
                 _snapshotUsages.Remove( transferGroupGuid );
-                using( var lck = ( (ILockableDatabase) _synchronizationDatabase ).GetDatabaseWriteLock( false ) )
+                using( var lck = _synchronizationDatabase.GetDatabaseWriteLock( false ) )
                     _synchronizationDatabase.DeleteSnapshotUsage( snapshotUsage, lck, null );
             }
         }
@@ -163,7 +163,7 @@ namespace BackupManagement.SourceAccess.VSS.CopyDescriptors
             {
                 _workingCopies.Remove( workingCopy.WorkingCopyGuid );
                 _workingCopies.Add( workingCopy.WorkingCopyGuid, workingCopy );
-                using( var lck = ( (ILockableDatabase) _synchronizationDatabase ).GetDatabaseWriteLock( false ) )
+                using( var lck = _synchronizationDatabase.GetDatabaseWriteLock( false ) )
                     _synchronizationDatabase.UpdateWorkingCopy( workingCopy, lck, null );
             }
         }
