@@ -5,25 +5,25 @@ namespace CoreStructure.TaskScheduler
 	/// </summary>
 	public enum ScheduleType : ushort
 	{
-		Normal = (int) 'N',
+		Normal = 'N',
 		//backup often - default
-		DbOftenBackupDefault = (int) 'D',
+		DbOftenBackupDefault = 'D',
 		//backup optimal - default
-		DbOptimalBackupDefault = (int) 'B',
+		DbOptimalBackupDefault = 'B',
 		//backup weekly - default
-		DbWeeklyBackupDefault = (int) 'W',
+		DbWeeklyBackupDefault = 'W',
 		//backup often - default
-		FileOftenBackupDefault = (int) 'F',
+		FileOftenBackupDefault = 'F',
 		//backup optimal - default
-		FileOptimalBackupDefault = (int) 'O',
+		FileOptimalBackupDefault = 'O',
 		//backup weekly - default
-		FileWeeklyBackupDefault = (int) 'E',
+		FileWeeklyBackupDefault = 'E',
 		//backup often - default
-		PostgresOftenBackupDefault = (int) 'P',
+		PostgresOftenBackupDefault = 'P',
 		//backup optimal - default
-		PostgresOptimalBackupDefault = (int) 'R',
+		PostgresOptimalBackupDefault = 'R',
 		//backup weekly - default
-		PostgresWeeklyBackupDefault = (int) 'S',
+		PostgresWeeklyBackupDefault = 'S',
 
         /// <summary>
         /// These use char constants directly, which convert implicitly to ushort.

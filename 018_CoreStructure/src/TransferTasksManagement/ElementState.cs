@@ -13,7 +13,7 @@ namespace CoreStructure.TransferTasksManagement
         public ElementState(ITransferTask iTransferTask, TaskStatus status)
         {
             // Throws if LocalPath is not a IBardPath.
-            Name = ((IBardPath)iTransferTask.LocalPath).GetFileName();
+            Name = iTransferTask.LocalPath.GetFileName();
 
             if (status == TaskStatus.Sending)
             {

@@ -85,7 +85,7 @@ namespace CoreStructure.HighLevel.Exceptions
     /// Uses the full path of the remote path for the message suffix.
     /// </summary>
     public FileSystemElementException(string message, IBardVisualRemotePath elementPath) : this(message,
-      ((IBardPath)elementPath).FullPath)
+      elementPath.FullPath)
     {
     }
   }

@@ -31,7 +31,7 @@ namespace MSSqlServerBackup.BackupConfiguration {
         }
 
         public bool Accept(BackupTaskVisitor visitor) {
-            return visitor.Visit((IDatabaseBackupTask)this);
+            return visitor.Visit(this);
         }
 
 
