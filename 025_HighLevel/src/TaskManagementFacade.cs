@@ -227,7 +227,7 @@ namespace HighLevel
                     {
                         // A missing FilterId is looked up as id 0. A result with null FilterData
                         // is treated as not found, and the message then shows an empty id.
-                        var filter = ((IProfilesDatabase) _synchronizationDB).GetFilter(parameters.FilterId ?? 0);
+                        var filter = _synchronizationDB.GetFilter(parameters.FilterId ?? 0);
 
                         if (filter.FilterData == null)
                             throw new NotFoundException($"Filter with id = {parameters.FilterId} doesn't exist");

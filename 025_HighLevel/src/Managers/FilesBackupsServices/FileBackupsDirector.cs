@@ -189,7 +189,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                             return total;
                         // The root is read back by path because AddToSynchronizationAsRoot does
                         // not return it.
-                        var root = (ISynchronizationRoot)_synchronizationDatabase.GetRootNode(path, dbOptions);
+                        var root = _synchronizationDatabase.GetRootNode(path, dbOptions);
                         if (root != null)
                         {
                             if(parameters.ScheduleId != null)
@@ -242,7 +242,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                 {
                     try
                     {
-                        var synchRoot = (ISynchronizationRoot)_synchronizationDatabase.GetRootNode(localPath, dbOptions);
+                        var synchRoot = _synchronizationDatabase.GetRootNode(localPath, dbOptions);
                         if (synchRoot == null)
                         {
                             // Only newly added paths are filtered. Roots that already exist are
@@ -255,7 +255,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                             if (!succeeded)
                                 return roots;
                             _synchronizationManager.AddSynchronizationRoot(localPath, true, SynchronizationType.OneWay);
-                            synchRoot = (ISynchronizationRoot) _synchronizationDatabase.GetRootNode(localPath, dbOptions);
+                            synchRoot = _synchronizationDatabase.GetRootNode(localPath, dbOptions);
 
                         }
                         if (synchRoot != null)
@@ -438,7 +438,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                                 return total;
                             // If no root is found after adding it, newRoot is null and is still
                             // passed to ConvertToFileBackupResponse.
-                            newRoot = (ISynchronizationRoot) _synchronizationDatabase.GetRootNode(path, dbOptions);
+                            newRoot = _synchronizationDatabase.GetRootNode(path, dbOptions);
                             if (newRoot != null)
                             {
                                 if (parameters.ScheduleId != null)
@@ -533,7 +533,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                             {
                                 continue;
                             }
-                            synchRoot = (ISynchronizationRoot) _synchronizationDatabase.GetRootNode(localPath, dbOptions);
+                            synchRoot = _synchronizationDatabase.GetRootNode(localPath, dbOptions);
                             if (synchRoot == null)
                             {
                                 if (filter != null && !filter.Allow(localPath, connection.GetInfo(localPath)))
@@ -544,7 +544,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                                 if (!succeeded)
                                     return roots;
                                 _synchronizationManager.AddSynchronizationRoot(localPath, true);
-                                synchRoot = (ISynchronizationRoot) _synchronizationDatabase.GetRootNode(localPath,
+                                synchRoot = _synchronizationDatabase.GetRootNode(localPath,
                                     dbOptions);
                             }
                             if (synchRoot != null)

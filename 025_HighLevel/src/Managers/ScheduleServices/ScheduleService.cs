@@ -642,14 +642,14 @@ namespace HighLevel.Managers.ScheduleServices
 			{
 				case Schedules.Enums.ScheduleType.FileSchedule:
 					var fileSchedule = _scheduleRepositoryFacade.GetFileScheduleByGuid(id, options);
-					var newFileSchedule = await _schedulesClient.AddFileSchedule((FileSchedule)fileSchedule, scheduleType != CoreStructure.TaskScheduler.ScheduleType.Normal);
+					var newFileSchedule = await _schedulesClient.AddFileSchedule(fileSchedule, scheduleType != CoreStructure.TaskScheduler.ScheduleType.Normal);
 					Guid? newId = newFileSchedule.Id;
 					_scheduleRepositoryFacade.SetScheduleNewRemoteId(fileSchedule.Id.Value, newId.Value, null);
 					return newId;
 				case Schedules.Enums.ScheduleType.DatabaseSchedule:
 				case Schedules.Enums.ScheduleType.PostgresSchedule:
 					var schedule = _scheduleRepositoryFacade.GetDbScheduleByGuid(id, options);
-					var newSchedule = await _schedulesClient.AddDatabaseSchedule((DatabaseSchedule)schedule, scheduleType != CoreStructure.TaskScheduler.ScheduleType.Normal);
+					var newSchedule = await _schedulesClient.AddDatabaseSchedule(schedule, scheduleType != CoreStructure.TaskScheduler.ScheduleType.Normal);
 					newId = newSchedule.Id;
 					_scheduleRepositoryFacade.SetScheduleNewRemoteId(schedule.Id.Value, newId.Value, null);
 					return newId;

@@ -246,8 +246,8 @@ namespace HighLevel.Managers.SystemServices
             directoryChildrenRequest.NetworkAuthentication != null ?
                 _sourceAccess.CreateConnection(iBardLocalPath, 
                     new OrdinaryCredentials(directoryChildrenRequest.NetworkAuthentication.Login,
-                        directoryChildrenRequest.NetworkAuthentication.Password), (PathExistenceCheckCache)null) :
-                _sourceAccess.CreateConnection(iBardLocalPath, (PathExistenceCheckCache)null);
+                        directoryChildrenRequest.NetworkAuthentication.Password), null) :
+                _sourceAccess.CreateConnection(iBardLocalPath, null);
 
         private void AddAnyLocalChildrenForPath(DirectoryChildrenRequest directoryChildrenRequest,
             string path,
