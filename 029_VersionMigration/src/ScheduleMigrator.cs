@@ -76,7 +76,7 @@ namespace VersionMigration
         {
             var oldSchedules = _scheduleFacade.GetSchedules(false, _optionsProvider.CreateOptions());
             var dbSchedules = _scheduleService.GetDbSchedules();
-            var allPostgres = dbSchedules.All(x => ((Schedules.Schedules.Schedule)x).Type != Schedules.Enums.ScheduleType.DatabaseSchedule);
+            var allPostgres = dbSchedules.All(x => x.Type != Schedules.Enums.ScheduleType.DatabaseSchedule);
 
             //schedules were created, go directly in the middle layers and migrate full backup settings from server to client
             if (allPostgres)

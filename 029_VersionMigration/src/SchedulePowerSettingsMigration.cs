@@ -114,7 +114,7 @@ namespace VersionMigration
                 Name                         = dbSchedule.Name,
                 Type                         = dbSchedule.Type
             };
-            await _scheduleService.EditDbSchedule(schedule, false, dbSchedule.ApiId, (string)null, sentRequest);
+            await _scheduleService.EditDbSchedule(schedule, false, dbSchedule.ApiId, null, sentRequest);
         }
 
         private async Task EditFileSchedules(FileScheduleServiceGetModel fileSchedule, bool sendRequest)
@@ -126,7 +126,7 @@ namespace VersionMigration
                 Name     = fileSchedule.Name
             };
             // Unlike the database edit, this call takes an extra false before the send flag.
-            await _scheduleService.EditFileSchedule(schedule, false, fileSchedule.ApiId, (string)null, false, sendRequest);
+            await _scheduleService.EditFileSchedule(schedule, false, fileSchedule.ApiId, null, false, sendRequest);
         }
     }
 }
