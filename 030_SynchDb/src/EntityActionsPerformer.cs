@@ -2065,7 +2065,7 @@ namespace SynchDb
             {
                 return _synchEntitiesDbContext.Credentials.Select(
                             c =>
-                                new CredentialsData((long)c.Id, c.Credentials1)).ToList();
+                                new CredentialsData(c.Id, c.Credentials1)).ToList();
             }
         }
 
@@ -2079,7 +2079,7 @@ namespace SynchDb
 
                 Save();
 
-                data.Id = (long)credentials.Id;
+                data.Id = credentials.Id;
                 return data;
             }
         }

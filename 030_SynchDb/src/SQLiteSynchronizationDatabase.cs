@@ -186,55 +186,55 @@ public class SQLiteSynchronizationDatabase : ISynchronizationDatabase
 
         if (!scheduleDbOptimalDefaultId.HasValue)
         {
-            var databasesSchedule = (Schedule)new DefaultDbSchedule().GetDefaultOptimalSchedule(ScheduleType.DbOptimalBackupDefault);
+            var databasesSchedule = new DefaultDbSchedule().GetDefaultOptimalSchedule(ScheduleType.DbOptimalBackupDefault);
             scheduleDbOptimalDefaultId = await scheduler.Persist(databasesSchedule);
         }
 
         if (!scheduleDbOftenDefaultId.HasValue)
         {
-            var databasesSchedule = (Schedule)new DefaultDbSchedule().GetDefaultOftenSchedule(ScheduleType.DbOftenBackupDefault);
+            var databasesSchedule = new DefaultDbSchedule().GetDefaultOftenSchedule(ScheduleType.DbOftenBackupDefault);
             scheduleDbOftenDefaultId = await scheduler.Persist(databasesSchedule);
         }
 
         if (!scheduleDbWeeklyDefaultId.HasValue)
         {
-            var databasesSchedule = (Schedule)new DefaultDbSchedule().GetDefaultWeeklySchedule(ScheduleType.DbWeeklyBackupDefault);
+            var databasesSchedule = new DefaultDbSchedule().GetDefaultWeeklySchedule(ScheduleType.DbWeeklyBackupDefault);
             scheduleDbWeeklyDefaultId = await scheduler.Persist(databasesSchedule);
         }
 
         if (!schedulePostgresOptimalDefaultId.HasValue)
         {
-            var databasesSchedule = (Schedule)new DefaultDbSchedule().GetDefaultOptimalSchedule(ScheduleType.PostgresOptimalBackupDefault);
+            var databasesSchedule = new DefaultDbSchedule().GetDefaultOptimalSchedule(ScheduleType.PostgresOptimalBackupDefault);
             scheduleDbOptimalDefaultId = await scheduler.Persist(databasesSchedule);
         }
 
         if (!schedulePostgresOftenDefaultId.HasValue)
         {
-            var databasesSchedule = (Schedule)new DefaultDbSchedule().GetDefaultOftenSchedule(ScheduleType.PostgresOftenBackupDefault);
+            var databasesSchedule = new DefaultDbSchedule().GetDefaultOftenSchedule(ScheduleType.PostgresOftenBackupDefault);
             scheduleDbOftenDefaultId = await scheduler.Persist(databasesSchedule);
         }
         
         if (!schedulePostgresWeeklyDefaultId.HasValue)
         {
-            var databasesSchedule = (Schedule)new DefaultDbSchedule().GetDefaultWeeklySchedule(ScheduleType.PostgresWeeklyBackupDefault);
+            var databasesSchedule = new DefaultDbSchedule().GetDefaultWeeklySchedule(ScheduleType.PostgresWeeklyBackupDefault);
             scheduleDbWeeklyDefaultId = await scheduler.Persist(databasesSchedule);
         }
 
         if (!scheduleFilesOptimalDefaultId.HasValue)
         {
-            var fileSchedule = (Schedule)new DefaultFileSchedule().GetDefaultOptimalSchedule(ScheduleType.FileOptimalBackupDefault);
+            var fileSchedule = new DefaultFileSchedule().GetDefaultOptimalSchedule(ScheduleType.FileOptimalBackupDefault);
             scheduleFilesOptimalDefaultId = await scheduler.Persist(fileSchedule);
         }
 
         if (!scheduleFilesOftenDefaultId.HasValue)
         {
-            var weeklySchedule = (Schedule)new DefaultFileSchedule().GetDefaultOftenSchedule(ScheduleType.FileOftenBackupDefault);
+            var weeklySchedule = new DefaultFileSchedule().GetDefaultOftenSchedule(ScheduleType.FileOftenBackupDefault);
             scheduleFilesOftenDefaultId = await scheduler.Persist(weeklySchedule);
         }
             
         if (!scheduleFilesWeeklyDefaultId.HasValue)
         {
-            Schedule weeklySchedule = (Schedule)new DefaultFileSchedule().GetDefaultWeeklySchedule(ScheduleType.FileWeeklyBackupDefault);
+            Schedule weeklySchedule = new DefaultFileSchedule().GetDefaultWeeklySchedule(ScheduleType.FileWeeklyBackupDefault);
             scheduleFilesWeeklyDefaultId = await scheduler.Persist(weeklySchedule);
         }
             

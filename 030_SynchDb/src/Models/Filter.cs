@@ -28,7 +28,7 @@ namespace SynchDb.Models {
     public string SqlserverExtensionFilter { get; set; }
 
     public void Update(FilterData filterData) {
-      Id = filterData.ProfileId != -1 ? filterData.ProfileId : (long?)null;
+      Id = filterData.ProfileId != -1 ? filterData.ProfileId : null;
       Name = filterData.Name;
       IsNamed = filterData.IsNamedProfile;
       IsOwn = filterData.IsOwn;

@@ -353,14 +353,14 @@ namespace SynchDb.DomainReposities.FileBackup
                 var rootNode = GetRootNodeByRemotePath(root.TargetRemotePath, dbContext);
                 // A null credentialsId clears the credentials. Throws NullReferenceException if
                 // credentialsId is unknown, or if no root matches the remote path.
-                rootNode.CredentialsId = credentialsId.HasValue ? newCredentials.Id : (int?)null;
+                rootNode.CredentialsId = credentialsId.HasValue ? newCredentials.Id : null;
 
                 if (multiFileTaskId.HasValue)
                 {
                     // Single throws when the multi-file task does not exist. In that case nothing
                     // is saved, including the root's new credentials.
                     var task = dbContext.MultiFileTasks.Single(x => x.Id == multiFileTaskId);
-                    task.CredentialsId = credentialsId.HasValue ? newCredentials.Id : (int?)null;
+                    task.CredentialsId = credentialsId.HasValue ? newCredentials.Id : null;
                 }
                 dbContext.SaveChanges();
             }

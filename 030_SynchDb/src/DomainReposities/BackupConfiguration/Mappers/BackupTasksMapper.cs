@@ -52,7 +52,7 @@ namespace SynchDb.DomainReposities.BackupConfiguration.Mappers
             var databaseBackupTask = new DatabaseBackupTask
             {
                 BackupTaskId = backupTask.Id,
-                ScheduleId = backupTask.ScheduleId != 0 ? backupTask.ScheduleId : (long?)null,
+                ScheduleId = backupTask.ScheduleId != 0 ? backupTask.ScheduleId : null,
                 Server = backupTask.Server,
                 AuthenticationType = Enum.TryParse(backupTask.LoginAuthorization, out AuthenticationType authenticationType) ? authenticationType : default(AuthenticationType),
                 Login = backupTask.Login,
@@ -62,22 +62,22 @@ namespace SynchDb.DomainReposities.BackupConfiguration.Mappers
                 TemporaryLocalPath = backupTask.TempPath,
                 ForceFullBackup = backupTask.ForceFullBackup,
                 LastBackupTime = string.IsNullOrEmpty(backupTask.LastBackupTime)
-                    ? (DateTime?)null
+                    ? null
                     : DateTime.Parse(backupTask.LastBackupTime, null, System.Globalization.DateTimeStyles.RoundtripKind),
                 IncrementalBackupsAmountSinceLastFull = (uint)backupTask.IncrementalBackups,
                 MaxIncrementalBackupsAmount = (uint)backupTask.MaxIncrementalBackups,
-                RemoteId = backupTask.BackupInfoIdOnServer != 0 ? backupTask.BackupInfoIdOnServer : (long?)null,
+                RemoteId = backupTask.BackupInfoIdOnServer != 0 ? backupTask.BackupInfoIdOnServer : null,
                 
                 Compression = backupTask.Compression == 1,
                 LastBackupStartTime = string.IsNullOrEmpty(backupTask.LastBackupStartTime)
-                    ? (DateTime?)null
+                    ? null
                     : DateTime.Parse(backupTask.LastBackupStartTime, null, System.Globalization.DateTimeStyles.RoundtripKind),
                     
                 Encrypted = backupTask.Encrypt,
-                CredentialsId = backupTask.CredentialsId != null ? (long)backupTask.CredentialsId : (long?)null,
-                LastCheckpointLSN = string.IsNullOrEmpty(backupTask.LastCheckpointLsn) ? (decimal?)null : decimal.Parse(backupTask.LastCheckpointLsn),
-                LastLsnForTransactionLogBackup = string.IsNullOrEmpty(backupTask.LastLsnForTransactionLogBackup) ? (decimal?)null : decimal.Parse(backupTask.LastLsnForTransactionLogBackup),
-                CheckpointLsnForDifferentialBackup = string.IsNullOrEmpty(backupTask.CheckpointLsnForDifferentialBackup) ? (decimal?)null : decimal.Parse(backupTask.CheckpointLsnForDifferentialBackup),
+                CredentialsId = backupTask.CredentialsId != null ? (long)backupTask.CredentialsId : null,
+                LastCheckpointLSN = string.IsNullOrEmpty(backupTask.LastCheckpointLsn) ? null : decimal.Parse(backupTask.LastCheckpointLsn),
+                LastLsnForTransactionLogBackup = string.IsNullOrEmpty(backupTask.LastLsnForTransactionLogBackup) ? null : decimal.Parse(backupTask.LastLsnForTransactionLogBackup),
+                CheckpointLsnForDifferentialBackup = string.IsNullOrEmpty(backupTask.CheckpointLsnForDifferentialBackup) ? null : decimal.Parse(backupTask.CheckpointLsnForDifferentialBackup),
                 MultiDbTaskId = backupTask.MultiDbTaskId ?? 0,
                 IsSystemDatabase = backupTask.IsSystemDatabase
             };
