@@ -39,13 +39,13 @@ namespace DbCommonTools
 
         public static int PerformDeleteByID(SQLiteCommand command, long ID)
         {
-            ((SQLiteParameter)command.Parameters["@ID"]).Value = ID;
+            command.Parameters["@ID"].Value = ID;
             return command.ExecuteNonQuery();
         }
 
         public static SQLiteDataReader PerformSelectByIDQuery(SQLiteCommand command, long ID)
         {
-            ((SQLiteParameter)command.Parameters["@ID"]).Value = ID;
+            command.Parameters["@ID"].Value = ID;
             return command.ExecuteReader();
         }
         public static SQLiteDataReader PerformSelectParameterlessQuery(SQLiteCommand command)
