@@ -184,12 +184,12 @@ namespace RsyncCommunication
           if (_controller.BytesSentInSlice >= bytesPerSecondLimit)
           {
             // Sleep until next slice.
-            int sleepTime = (int)Math.Min(Math.Max(0, _controller.LastSliceStart + _controller.TimeSliceLengthInMs - _controller.CurrentMilliseconds), (long)int.MaxValue);
+            int sleepTime = (int)Math.Min(Math.Max(0, _controller.LastSliceStart + _controller.TimeSliceLengthInMs - _controller.CurrentMilliseconds), int.MaxValue);
 
                         // If the last piece went past the slice budget, it sleeps longer in
                         // proportion. Going over by half a slice's budget adds 500 ms.
                         int delta = _controller.BytesSentInSlice - bytesPerSecondLimit;
-                        int bonus = (int) (((double) delta / (double) bytesPerSecondLimit) * 1000.0);
+                        int bonus = (int) ((delta / (double) bytesPerSecondLimit) * 1000.0);
                         if (bonus > 0)
                             sleepTime += bonus;
 
