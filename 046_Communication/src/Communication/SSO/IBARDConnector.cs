@@ -332,7 +332,7 @@ namespace Communication.SSO
         /// </summary>
         public async Task RefreshSSO()
         {
-            await RefreshSSO((IAuthCredentials)NextAuthCredentials);
+            await RefreshSSO(NextAuthCredentials);
         }
 
         /// <summary>
