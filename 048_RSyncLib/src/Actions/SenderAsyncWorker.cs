@@ -304,7 +304,7 @@ namespace RSyncLib.Actions
             int bytesRead;
             do
             {
-                bytesRead = (int)_stream.Read(buffer, numberOfBytesInBuffer, buffer.Length - numberOfBytesInBuffer);
+                bytesRead = _stream.Read(buffer, numberOfBytesInBuffer, buffer.Length - numberOfBytesInBuffer);
                 if (bytesRead == 0)
                 {
                     eof = true;

@@ -26,7 +26,7 @@ namespace RSyncLib.Checksums
 
             for (int i = offset; i < (offset + count); i++)
             {
-                s1 += (byte)(buffer[i]);
+                s1 += buffer[i];
                 // The first byte is weighted by count and the last by 1, which is what lets
                 // RollHash remove a byte.
                 s2 += (ushort)(n-- * buffer[i]);

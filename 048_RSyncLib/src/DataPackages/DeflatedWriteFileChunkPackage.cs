@@ -14,13 +14,13 @@ namespace RSyncLib.DataPackages
         /// This constructor is public; BaseFileChunkPackage is used as its base class.
         /// </summary>
         public DeflatedWriteFileChunkPackage(RawPackage package)
-			: base((PackageTypes)PackageTypes.DeflatedWriteFileChunkPackage, package)
+			: base(PackageTypes.DeflatedWriteFileChunkPackage, package)
 		{
             _originalChunkSize = package.ReadInt64();
         }
 
 		public DeflatedWriteFileChunkPackage(byte[] data, long oryginalChunkSize)
-			: base((PackageTypes)PackageTypes.DeflatedWriteFileChunkPackage, data)
+			: base(PackageTypes.DeflatedWriteFileChunkPackage, data)
 		{
             _originalChunkSize = oryginalChunkSize;
 		}

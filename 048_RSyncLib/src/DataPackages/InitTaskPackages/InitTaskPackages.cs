@@ -14,10 +14,10 @@ namespace RSyncLib.DataPackages.InitTaskPackages.SynchronizationSatisfactionNeed
 {
     public enum SSNOutcome : ushort
     {
-        Success = (ushort)'S',
-        Warning = (ushort)'W',
-        Error = (ushort)'E',
-        None = (ushort)'N'
+        Success = 'S',
+        Warning = 'W',
+        Error = 'E',
+        None = 'N'
     }
     public enum DetailedBackupState : byte
     {
