@@ -12,7 +12,7 @@ namespace Dalnerix.SSO.Client.Utils
         /// </summary>
         static public uint MakeHR(uint sev, uint code)
         {
-            return (uint)((sev << 31) | (FacilityItf << 16) | code);
+            return (sev << 31) | (FacilityItf << 16) | code;
         }
     }
 }
