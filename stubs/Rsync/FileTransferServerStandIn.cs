@@ -125,7 +125,7 @@ namespace Stubs.Rsync
                             case PackageTypes.OverwriteFilePackageV6:
                             case PackageTypes.OverwriteFilePackageV7:
                                 OverwriteFilePackage overwrite = package.PackageType == (ushort)PackageTypes.OverwriteFilePackageV6
-                                    ? (OverwriteFilePackage)new OverwriteFilePackageV6(package) : new OverwriteFilePackageV7(package);
+                                    ? new OverwriteFilePackageV6(package) : new OverwriteFilePackageV7(package);
                                 ReceiveFile(stream, overwrite.FileId, overwrite.FileSize);
                                 break;
                             case PackageTypes.UpdatePackage:
