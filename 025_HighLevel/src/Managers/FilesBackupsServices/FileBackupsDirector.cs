@@ -278,14 +278,14 @@ namespace HighLevel.Managers.FilesBackupsServices
                             roots.Add(ConvertToFileBackupResponse(synchRoot));
                         }
                     }
-                    catch (AddToSynchronizedDirectoryException atsde)
+                    catch (AddToSynchronizedDirectoryException ex)
                     {
-                        _logger.Error(atsde);
+                        _logger.Error(ex);
                         throw;
                     }
-                    catch (OverwriteSynchronizedElementsException osee)
+                    catch (OverwriteSynchronizedElementsException ex)
                     {
-                        _logger.Error(osee);
+                        _logger.Error(ex);
                         throw;
                     }
                 }
@@ -580,14 +580,14 @@ namespace HighLevel.Managers.FilesBackupsServices
                         }
                         roots.Add(ConvertToFileBackupResponse(synchRoot));
                     }
-                    catch (AddToSynchronizedDirectoryException atsde)
+                    catch (AddToSynchronizedDirectoryException ex)
                     {
-                        _logger.Error(atsde);
+                        _logger.Error(ex);
                         throw;
                     }
-                    catch (OverwriteSynchronizedElementsException osee)
+                    catch (OverwriteSynchronizedElementsException ex)
                     {
-                        _logger.Error(osee);
+                        _logger.Error(ex);
                         throw;
                     }
                     catch (Exception ex)
