@@ -57,16 +57,14 @@ namespace HighLevel.Managers.FilesBackupsServices
             // LastBackupDate stays null.
             var lastOccurence = _synchronizationDatabase.GetNewestBackupOccurenceByBackupId(fileBackup.RemoteId.GetValueOrDefault());
 
-            // Despite the variable name, this is the schedule's next run time and fills
-            // NextBackupDate.
-            var lastBackupTime = _scheduleService.GetScheduleNextRunTime(fileBackup.IdSchedule);
+            var nextBackupTime = _scheduleService.GetScheduleNextRunTime(fileBackup.IdSchedule);
             return new FileBackupResponse
             {
                 Id = fileBackup.Id,
                 BackupRemoteId = fileBackup.RemoteId,
                 FileName = fileBackup.LocalPath.GetFileName(),
                 LastBackupDate = lastOccurence?.EndTime,
-                NextBackupDate = lastBackupTime
+                NextBackupDate = nextBackupTime
             };
         }
 
@@ -86,7 +84,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                 // Makes one occurrence query and one schedule query per backup, so the cost grows
                 // with the number of backups.
                 var lastOccurence = _synchronizationDatabase.GetNewestBackupOccurenceByBackupId(fileBackup.RemoteId.GetValueOrDefault());
-                var lastBackupTime = _scheduleService.GetScheduleNextRunTime(fileBackup.IdSchedule);
+                var nextBackupTime = _scheduleService.GetScheduleNextRunTime(fileBackup.IdSchedule);
 
                 result.Backups.Add(new FileBackupResponse
                 {
@@ -94,7 +92,7 @@ namespace HighLevel.Managers.FilesBackupsServices
                     BackupRemoteId = fileBackup.RemoteId,
                     FileName = fileBackup.LocalPath.GetFileName(),
                     LastBackupDate = lastOccurence?.EndTime,
-                    NextBackupDate = lastBackupTime
+                    NextBackupDate = nextBackupTime
                 });
             }
 
