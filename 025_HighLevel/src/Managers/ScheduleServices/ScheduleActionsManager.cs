@@ -56,8 +56,7 @@ namespace HighLevel.Managers.ScheduleServices
             var trieggerParam = splittedParameters.SingleOrDefault(p => p.ToLowerInvariant().StartsWith("-tid"));
             if (trieggerParam == null) throw new Exception("Cannot find tId parameter");
             var tid = Regex.Match(trieggerParam, @"\d+").Value;
-            var tidN = long.Parse(tid);
-            return tidN;
+            return long.Parse(tid);
         }
 
         private void RunFileBackups(long scheduleId)

@@ -93,8 +93,7 @@ namespace HighLevel.Managers.ScheduleServices
 			try
 			{
 				var options = _dbOptionsProvider.CreateOptions();
-				var result = _scheduleRepositoryFacade.GetFileScheduleByGuid(id, options);
-				return result;
+				return _scheduleRepositoryFacade.GetFileScheduleByGuid(id, options);
 			}
 			finally
 			{
@@ -614,8 +613,7 @@ namespace HighLevel.Managers.ScheduleServices
 		public Guid GetDbScheduleApiId(long id)
 		{
 			var options = _dbOptionsProvider.CreateOptions();
-			var schedule = _scheduleRepositoryFacade.GetDbScheduleApiId(id, options);
-			return schedule;
+			return _scheduleRepositoryFacade.GetDbScheduleApiId(id, options);
 		}
 
 		/// <summary>
