@@ -45,7 +45,7 @@ namespace ApiControllers.PostgresServerInformation
             _logger.Info("{message} {taskId}", "Reinstalling PostgreSQL dump tools requested", taskId);
 
             // The version is resolved from the task first so the tools can be reinstalled to match
-            // it; the name suggests the result may be empty when nothing is resolved.
+            // it; the result is null when the server cannot be reached or rejects the login.
             var targetServerVersion = await _versionResolver.TryResolveTargetServerVersion(taskId, cancellationToken);
 
             // Failures such as tools in use or a copy error are mapped to status codes by
