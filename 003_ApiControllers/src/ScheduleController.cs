@@ -225,10 +225,8 @@ namespace ApiControllers
 
         [HttpPut]
         [Route("database-backup/postgres/schedules/{id}")]
-        public async Task<IActionResult> EditDbSchedule([FromBody]DatabaseScheduleRequest scheduleRequest, Guid id)
+        public async Task<IActionResult> EditPostgresSchedule([FromBody]DatabaseScheduleRequest scheduleRequest, Guid id)
         {
-            // Despite the generic name, this action edits PostgreSQL schedules only; SQL Server
-            // edits go through EditSqlServerSchedule.
             var responseSchedule = await EditDbScheduleInternal(scheduleRequest, id, NewScheduleType.PostgresSchedule);
             return new JsonResult(responseSchedule);
         }
