@@ -35,8 +35,8 @@ namespace ApiControllers.SqlServerInformation
                 case System.Data.SQLite.SQLiteException _:
                     return new ErrorResponseInformation(503, SpecificErrorResponse.SynchDatabaseError);
 
-                case DatabaseNotFoundException dnf:
-                    return new ErrorResponseInformation(404, SpecificErrorResponse.DatabaseNotFound(dnf.DatabaseName));
+                case DatabaseNotFoundException databaseNotFound:
+                    return new ErrorResponseInformation(404, SpecificErrorResponse.DatabaseNotFound(databaseNotFound.DatabaseName));
             }
             return base.ProcessException(context);
         }
