@@ -285,8 +285,7 @@ namespace ApiControllers
             var scheduleId = await _scheduleService.AddDbSchedule(schedule, newScheduleType, TaskScheduleType.Normal);
             var scheduleModel = _scheduleService.GetDbSchedule(scheduleId);
             var actionsCount = _scheduleService.GetTasksForSchedule(scheduleModel.Id.Value).Count;
-            var responseSchedule = new DatabaseScheduleResponse(scheduleModel, actionsCount);
-            return responseSchedule;
+            return new DatabaseScheduleResponse(scheduleModel, actionsCount);
         }
 
         private async Task<DatabaseScheduleResponse> EditDbScheduleInternal(DatabaseScheduleRequest scheduleRequest, Guid id, NewScheduleType newScheduleType)
@@ -322,8 +321,7 @@ namespace ApiControllers
             var scheduleId = await _scheduleService.EditDbSchedule(schedule, newDefaultName, id);
             var scheduleModel = _scheduleService.GetDbSchedule(scheduleId);
             var actionsCount = _scheduleService.GetTasksForSchedule(scheduleModel.Id.Value).Count;
-            var responseSchedule = new DatabaseScheduleResponse(scheduleModel, actionsCount);
-            return responseSchedule;
+            return new DatabaseScheduleResponse(scheduleModel, actionsCount);
         }
     }
 
