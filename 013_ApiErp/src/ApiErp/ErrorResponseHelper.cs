@@ -20,10 +20,10 @@ namespace ApiErp
         public static ErrorResponse AccountExpired { get => new ErrorResponse(ExceptionCode.AccountExpired, "Your account has expired", System.Net.HttpStatusCode.Unauthorized); }
         public static ErrorResponse AccountSuspended { get => new ErrorResponse(ExceptionCode.AccountSuspended, "Selected account has expired and has been suspended", System.Net.HttpStatusCode.Unauthorized); }
         /// <summary>
-        /// The name does not match the message; ExceptionHandlingMiddleware uses this entry for
-        /// AccountNotFoundException.
+        /// Its code, ServiceFound, does not match the message; ExceptionHandlingMiddleware uses this
+        /// entry for AccountNotFoundException.
         /// </summary>
-        public static ErrorResponse ServiceFound { get => new ErrorResponse(ExceptionCode.ServiceFound, "Account does not include service", System.Net.HttpStatusCode.Unauthorized); }
+        public static ErrorResponse NoServiceFound { get => new ErrorResponse(ExceptionCode.ServiceFound, "Account does not include service", System.Net.HttpStatusCode.Unauthorized); }
         public static ErrorResponse MissingArsRegulations { get => new ErrorResponse(ExceptionCode.MissingArsRegulations, "Missing ARS regulation", System.Net.HttpStatusCode.Unauthorized); }
         public static ErrorResponse SelectedAccountBlocked { get => new ErrorResponse(ExceptionCode.SelectedAccountBlocked, "Selected account has been blocked", System.Net.HttpStatusCode.Unauthorized); }
         /// <summary>

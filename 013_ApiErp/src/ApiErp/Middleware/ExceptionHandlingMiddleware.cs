@@ -42,7 +42,7 @@ namespace ApiErp.Middleware
                 Dalnerix.SSO.Client.Exceptions.SSO.InvalidCredentialsException r => ErrorResponseHelper.InvalidCredentials,
                 Communication.Exceptions.AccountExpiredException s => ErrorResponseHelper.AccountExpired,
                 Communication.Exceptions.AccountSuspendedException e => ErrorResponseHelper.AccountSuspended,
-                Communication.Exceptions.AccountNotFoundException a => ErrorResponseHelper.ServiceFound,
+                Communication.Exceptions.AccountNotFoundException a => ErrorResponseHelper.NoServiceFound,
                 CoreStructure.TaskScheduler.Exceptions.DbOrFileScheduleNotFoundException q => ErrorResponseHelper.ScheduleNotFound,
                 Communication.Exceptions.UserSubscriptionBlockedException d => ErrorResponseHelper.SelectedAccountBlocked,
                 Dalnerix.SSO.Client.Exceptions.SSO.AccountTemporaryBlockedException d => ErrorResponseHelper.SSOAccountLocked,
