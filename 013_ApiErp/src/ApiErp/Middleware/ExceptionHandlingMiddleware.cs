@@ -39,16 +39,16 @@ namespace ApiErp.Middleware
             // unmatched gives 500.
             var errorResponse = exception switch
             {
-                Dalnerix.SSO.Client.Exceptions.SSO.InvalidCredentialsException r => ErrorResponseHelper.InvalidCredentials,
-                Communication.Exceptions.AccountExpiredException s => ErrorResponseHelper.AccountExpired,
-                Communication.Exceptions.AccountSuspendedException e => ErrorResponseHelper.AccountSuspended,
-                Communication.Exceptions.AccountNotFoundException a => ErrorResponseHelper.NoServiceFound,
-                CoreStructure.TaskScheduler.Exceptions.DbOrFileScheduleNotFoundException q => ErrorResponseHelper.ScheduleNotFound,
-                Communication.Exceptions.UserSubscriptionBlockedException d => ErrorResponseHelper.SelectedAccountBlocked,
-                Dalnerix.SSO.Client.Exceptions.SSO.AccountTemporaryBlockedException d => ErrorResponseHelper.SSOAccountLocked,
-                CoreStructure.RemoteCommunication.Exceptions.CriticalExceptions.ClientVersionInvalidException d => ErrorResponseHelper.ClientVersionNotSupported,
-                ApiErp.Exceptions.TokenNotFoundException d => ErrorResponseHelper.TokenNotFound,
-                CoreStructure.RemoteCommunication.Exceptions.CriticalExceptions.RemoteApiAccessForbiddenException d => ErrorResponseHelper.RemoteApiAccessForbidden,
+                Dalnerix.SSO.Client.Exceptions.SSO.InvalidCredentialsException => ErrorResponseHelper.InvalidCredentials,
+                Communication.Exceptions.AccountExpiredException => ErrorResponseHelper.AccountExpired,
+                Communication.Exceptions.AccountSuspendedException => ErrorResponseHelper.AccountSuspended,
+                Communication.Exceptions.AccountNotFoundException => ErrorResponseHelper.NoServiceFound,
+                CoreStructure.TaskScheduler.Exceptions.DbOrFileScheduleNotFoundException => ErrorResponseHelper.ScheduleNotFound,
+                Communication.Exceptions.UserSubscriptionBlockedException => ErrorResponseHelper.SelectedAccountBlocked,
+                Dalnerix.SSO.Client.Exceptions.SSO.AccountTemporaryBlockedException => ErrorResponseHelper.SSOAccountLocked,
+                CoreStructure.RemoteCommunication.Exceptions.CriticalExceptions.ClientVersionInvalidException => ErrorResponseHelper.ClientVersionNotSupported,
+                ApiErp.Exceptions.TokenNotFoundException => ErrorResponseHelper.TokenNotFound,
+                CoreStructure.RemoteCommunication.Exceptions.CriticalExceptions.RemoteApiAccessForbiddenException => ErrorResponseHelper.RemoteApiAccessForbidden,
                 CoreStructure.Communication.FeatureRestrictedException => ErrorResponseHelper.SQLServerBackupDisabled,
                 _ => ErrorResponseHelper.InternalServerError
             };
