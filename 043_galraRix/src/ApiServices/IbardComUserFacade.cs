@@ -1095,8 +1095,8 @@ namespace galraRix.ApiServices
 							// A missing folder is created under the last folder found or created.
 							// folderId then carries on down the chain, so parents always exist
 							// before their children.
-							var answ = UserFacade.PublicApiClient.AddNewFolder(split[i], folderId, false, true, 0).Result;
-							folderId = answ.FileId;
+							var newFolder = UserFacade.PublicApiClient.AddNewFolder(split[i], folderId, false, true, 0).Result;
+							folderId = newFolder.FileId;
 						}
 					}
                 }
@@ -1136,13 +1136,13 @@ namespace galraRix.ApiServices
                         }
                         catch (System.IO.FileNotFoundException)
                         {
-                            var answ = UserFacade.PublicApiClient.AddNewFolder(split[i], folderId, false, true, 0).Result;
-                            folderId = answ.FileId;
+                            var newFolder = UserFacade.PublicApiClient.AddNewFolder(split[i], folderId, false, true, 0).Result;
+                            folderId = newFolder.FileId;
                         }
                         catch (Exception)
                         {
-                            var answ = UserFacade.PublicApiClient.AddNewFolder(split[i], folderId, false, true, 0).Result;
-                            folderId = answ.FileId;
+                            var newFolder = UserFacade.PublicApiClient.AddNewFolder(split[i], folderId, false, true, 0).Result;
+                            folderId = newFolder.FileId;
                         }
                     }
                 }
@@ -1163,21 +1163,21 @@ namespace galraRix.ApiServices
             if (schedule == null)
             {
                 var triggers = new List<Schedules.AppTriggers.Trigger>();
-                Schedules.AppTriggers.WeeklyTrigger wt0 = new Schedules.AppTriggers.WeeklyTrigger();
+                Schedules.AppTriggers.WeeklyTrigger weeklyTrigger = new Schedules.AppTriggers.WeeklyTrigger();
                 // TimeSpan(7, 0, 0) is seven o'clock.
-                wt0.TimeSettings = new Schedules.TimeSettings.BeginTimeOption() { BeginTime = new TimeSpan(7, 0, 0) };
+                weeklyTrigger.TimeSettings = new Schedules.TimeSettings.BeginTimeOption() { BeginTime = new TimeSpan(7, 0, 0) };
                 // The index 3 flag is the only day set. Which weekday that is depends on the
                 // WeekDays convention of WeeklyTrigger.
-                wt0.WeekDays = new bool[] { false, false, false, true, false, false, false };
-                wt0.WeeksInterval = 1;
-                triggers.Add(wt0);
+                weeklyTrigger.WeekDays = new bool[] { false, false, false, true, false, false, false };
+                weeklyTrigger.WeeksInterval = 1;
+                triggers.Add(weeklyTrigger);
 
                 // The triggers built above are attached to this database schedule, as in the
                 // file schedule in GetDefaultFileSchedule.
                 Schedules.Schedules.DatabaseSchedule weeklySchedule = new Schedules.Schedules.DatabaseSchedule { Name = "ComApiWeeklySchedule", FullBackupTriggers = triggers };
 
-                long schedIdi = UserFacade.ScheduleService.AddDbSchedule(weeklySchedule, NewScheduleType.DbSchedule, CoreStructure.TaskScheduler.ScheduleType.Normal).Result;
-                schedule = UserFacade.ScheduleService.GetDbSchedule(schedIdi);
+                long scheduleId = UserFacade.ScheduleService.AddDbSchedule(weeklySchedule, NewScheduleType.DbSchedule, CoreStructure.TaskScheduler.ScheduleType.Normal).Result;
+                schedule = UserFacade.ScheduleService.GetDbSchedule(scheduleId);
             }
 
             return new ScheduleAPIModel(schedule.ApiId);
@@ -1190,16 +1190,16 @@ namespace galraRix.ApiServices
             if (schedule == null)
             {
                 var triggers = new List<Schedules.AppTriggers.Trigger>();
-                Schedules.AppTriggers.WeeklyTrigger wt0 = new Schedules.AppTriggers.WeeklyTrigger();
-                wt0.TimeSettings = new Schedules.TimeSettings.BeginTimeOption() { BeginTime = new TimeSpan(7, 0, 0) };
-                wt0.WeekDays = new bool[] { false, false, false, true, false, false, false };
-                wt0.WeeksInterval = 1;
-                triggers.Add(wt0);
+                Schedules.AppTriggers.WeeklyTrigger weeklyTrigger = new Schedules.AppTriggers.WeeklyTrigger();
+                weeklyTrigger.TimeSettings = new Schedules.TimeSettings.BeginTimeOption() { BeginTime = new TimeSpan(7, 0, 0) };
+                weeklyTrigger.WeekDays = new bool[] { false, false, false, true, false, false, false };
+                weeklyTrigger.WeeksInterval = 1;
+                triggers.Add(weeklyTrigger);
 
                 Schedules.Schedules.FileSchedule weeklySchedule = new Schedules.Schedules.FileSchedule { Name = "ComApiWeeklySchedule", Triggers = triggers };
 
-                long schedIdi = UserFacade.ScheduleService.AddFileSchedule(weeklySchedule, CoreStructure.TaskScheduler.ScheduleType.Normal).Result;
-                schedule = UserFacade.ScheduleService.GetFileScheduleModel(schedIdi);
+                long scheduleId = UserFacade.ScheduleService.AddFileSchedule(weeklySchedule, CoreStructure.TaskScheduler.ScheduleType.Normal).Result;
+                schedule = UserFacade.ScheduleService.GetFileScheduleModel(scheduleId);
             }
 
             return new ScheduleAPIModel(schedule.ApiId);
