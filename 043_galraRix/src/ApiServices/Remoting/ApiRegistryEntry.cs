@@ -85,11 +85,11 @@ namespace galraRix.ApiServices.Remoting
             // On a 64-bit OS the 64-bit view is opened, so the Wow6432Node path in the key reaches
             // the 32-bit entries.
             RegistryKey classRoot = RegistryKey.OpenBaseKey(RegistryHive.ClassesRoot, Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
-            RegistryKey sc = classRoot.OpenSubKey(key);
-            if (sc == null)
+            RegistryKey subKey = classRoot.OpenSubKey(key);
+            if (subKey == null)
                 return false;
 
-            sc.Close();
+            subKey.Close();
             return true;
         }
     }
