@@ -28,7 +28,7 @@ namespace galraRix.Api
         [SecurityPermission(SecurityAction.Demand, Flags = SecurityPermissionFlag.Infrastructure)]
         public static void StartRemoting(IServiceAdministrator serviceAdministrator)
         {
-            IChannelConfigurator channelConfigurator = IBardChannelConfigurator.GetCurrentConfigurator(9091);
+            IChannelConfigurator channelConfigurator = IBardChannelConfigurator.GetCurrentConfigurator(galraRix.BrandingConstants.ServicePort);
 
             ChannelServices.RegisterChannel(channelConfigurator.ConfigureServerChannel(), false);
             ChannelServices.RegisterChannel(channelConfigurator.ConfigureClientChannel(), false);

@@ -47,7 +47,7 @@ namespace galraRix.Api.Remoting
             }
 
             props["priority"] = "1";
-            props["portName"] = string.Format("{0}:{1}", HostName, 9091);
+            props["portName"] = string.Format("{0}:{1}", HostName, galraRix.BrandingConstants.ServicePort);
             props["exclusiveAddressUse"] = "false";
 
             // Mono's IPC channel (a local socket) has no constructor that takes a pipe's access
