@@ -357,8 +357,7 @@ namespace galraRix.ApiServices
                 FolderCreated folder = UserFacade.PublicApiClient.AddNewFolder(name, GetFileId(parent.FullPath), false, true, 0).Result;
                 // The returned path is built by joining the parent path and name with "/". It is
                 // not read back from the backend.
-                var result = new NetFolderInfo(parent.FullPath + "/" + name, System.IO.FileAttributes.Directory, folder.Adddate, true, IsFileVersioned(folder.FileId), defaultEncrypt);
-                return result;
+                return new NetFolderInfo(parent.FullPath + "/" + name, System.IO.FileAttributes.Directory, folder.Adddate, true, IsFileVersioned(folder.FileId), defaultEncrypt);
             }
             catch (Exception ex)
             {
