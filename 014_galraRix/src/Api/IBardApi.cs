@@ -170,14 +170,14 @@ namespace galraRix.Api
             props["portName"] = HostPort;
             props["exclusiveAddressUse"] = "false";
 
-            var cds = GetCds();
+            var securityDescriptor = GetSecurityDescriptor();
             // The security descriptor restricts which accounts may open this process's IPC port.
-            var channel = new IpcServerChannel(props, ServerChannelSinkProvider, cds);
+            var channel = new IpcServerChannel(props, ServerChannelSinkProvider, securityDescriptor);
 
             return channel;
         }
 
-        private static CommonSecurityDescriptor GetCds()
+        private static CommonSecurityDescriptor GetSecurityDescriptor()
         {
             // Dostęp z sieci jest zabroniony, dostęp mają uwierzytelnieni użytkownicy lokalni.
             // Uzasadnienie: http://msdn.microsoft.com/en-us/library/ms684335(VS.85).aspx
@@ -213,7 +213,7 @@ namespace galraRix.Api
 
             // authSid is passed as owner here but is replaced right below. Group and SACL are left
             // null.
-            var cds = new CommonSecurityDescriptor(
+            var securityDescriptor = new CommonSecurityDescriptor(
                 false,
                 false,
                 ControlFlags.DiscretionaryAclPresent,
@@ -223,9 +223,9 @@ namespace galraRix.Api
                 dacl);
 
             // The current process user becomes the owner of the port's security descriptor.
-            cds.Owner = publicSid;
+            securityDescriptor.Owner = publicSid;
 
-            return cds;
+            return securityDescriptor;
         }
 
         /// <summary>
