@@ -70,11 +70,11 @@ namespace Synchronization.PassiveObservers
         private void Initialize()
         {
             ICollection<USNJournalTrackingData> usnTrackingData = _synchronizationDatabase.GetAllUSNTrackingData();
-            foreach (var tData in usnTrackingData)
+            foreach (var trackingData in usnTrackingData)
             {
                 // Dictionary.Add throws if two stored rows share a root, so the database must hold
                 // at most one row per root.
-                _usnDataForRoots.Add(tData.SynchronizationRoot, tData);
+                _usnDataForRoots.Add(trackingData.SynchronizationRoot, trackingData);
             }
         }
 

@@ -53,7 +53,7 @@ namespace Synchronization.SynchronizationErrors
                 // Only the BackupManagement SourceAccessException wrapping a WebException lands
                 // here; a protocol error means the server answered, so it counts as a missing file
                 // rather than a connection failure.
-                case BackupManagement.SourceAccess.Exceptions.SourceAccessException sae when sae.InnerException is WebException webEx:
+                case BackupManagement.SourceAccess.Exceptions.SourceAccessException sourceAccessException when sourceAccessException.InnerException is WebException webEx:
                     return webEx.Status == WebExceptionStatus.ProtocolError
                         ? StateEvent.IssueReason.FileNotFound
                         : StateEvent.IssueReason.CommunicationWithServicesProblem;

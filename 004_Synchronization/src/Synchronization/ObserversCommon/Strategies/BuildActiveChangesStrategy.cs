@@ -79,10 +79,10 @@ namespace Synchronization.ObserversCommon.Strategies
             {
                 // Reporting needs a FileStateMonitor and a root with a remote id that maps to a
                 // transfer group. Otherwise the report is skipped quietly.
-                if (!(monitor is CoreStructure.FileStateMonitor fm)) return;
+                if (!(monitor is CoreStructure.FileStateMonitor fileStateMonitor)) return;
                 if (_observedRoot == null || _observedRoot.RootNode == null || !_observedRoot.RootNode.RemoteId.HasValue) return;
                 var repositoryId = _observedRoot.RootNode.RemoteId.Value;
-                if (!fm.TryGetTransferGroupId(repositoryId, out var groupId))
+                if (!fileStateMonitor.TryGetTransferGroupId(repositoryId, out var groupId))
                 {
                     return;
                 }

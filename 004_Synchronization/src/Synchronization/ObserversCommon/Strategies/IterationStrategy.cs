@@ -96,7 +96,7 @@ namespace Synchronization.ObserversCommon.Strategies
 
             ISynchronizedElement dbCurrentElement;
             // Iterate the instructions:
-            IterationInstruction instr = IterationInstruction.VisitMe | IterationInstruction.VisitMyChildren | IterationInstruction.VisitOutsideMyFamily;
+            IterationInstruction currentInstruction = IterationInstruction.VisitMe | IterationInstruction.VisitMyChildren | IterationInstruction.VisitOutsideMyFamily;
 
             // Stays null when the local element cannot be read. Visit and PostVisit then receive a
             // null info and must handle it.
@@ -104,11 +104,11 @@ namespace Synchronization.ObserversCommon.Strategies
             try
             {
                 if ((fLocalInfo = _sourceConnection.GetInfo(lpCurrentPath)) ==null)
-                    instr &= OnProblemWithMe(IterateProblemWithMe.CannotRetrieveLocalElement, qtCurrentPath, lpCurrentPath, rpCurrentPath, null);
+                    currentInstruction &= OnProblemWithMe(IterateProblemWithMe.CannotRetrieveLocalElement, qtCurrentPath, lpCurrentPath, rpCurrentPath, null);
             }
             catch (Exception ex)
             {
-                instr &= OnProblemWithMe(IterateProblemWithMe.CannotRetrieveLocalElement, qtCurrentPath, lpCurrentPath, rpCurrentPath, ex);
+                currentInstruction &= OnProblemWithMe(IterateProblemWithMe.CannotRetrieveLocalElement, qtCurrentPath, lpCurrentPath, rpCurrentPath, ex);
             }
 
             // The filter only runs when local info exists, so a missing element is reported once
@@ -116,7 +116,7 @@ namespace Synchronization.ObserversCommon.Strategies
             if (fLocalInfo != null)
             {
                 var canContinue = _observedRoot.FileFilter.Allow(lpCurrentPath, fLocalInfo);
-                if (!canContinue) instr &= OnProblemWithMe(IterateProblemWithMe.FilterForbids, qtCurrentPath, lpCurrentPath, rpCurrentPath, null);
+                if (!canContinue) currentInstruction &= OnProblemWithMe(IterateProblemWithMe.FilterForbids, qtCurrentPath, lpCurrentPath, rpCurrentPath, null);
             }
 
             // Retrieve DB info
@@ -124,7 +124,7 @@ namespace Synchronization.ObserversCommon.Strategies
             {
                 // The out value from a failed lookup is still passed to Visit and PostVisit, so
                 // strategies must allow a missing database element.
-                instr &= OnProblemWithMe(IterateProblemWithMe.CannotRetrieveDatabaseElement, qtCurrentPath, lpCurrentPath, rpCurrentPath, null);
+                currentInstruction &= OnProblemWithMe(IterateProblemWithMe.CannotRetrieveDatabaseElement, qtCurrentPath, lpCurrentPath, rpCurrentPath, null);
             }
 
             //Transform paths:
@@ -138,7 +138,7 @@ namespace Synchronization.ObserversCommon.Strategies
             else
             {
                 // Outside the observed root the caller's remote path is kept, and it may be null.
-                instr &= OnProblemWithMe(IterateProblemWithMe.NotUnderObservedRoot, qtCurrentPath, lpCurrentPath, rpCurrentPath, null);
+                currentInstruction &= OnProblemWithMe(IterateProblemWithMe.NotUnderObservedRoot, qtCurrentPath, lpCurrentPath, rpCurrentPath, null);
             }
             IDisposable synchronizationLock = null;
             if (rpCurrentPath != null)
@@ -148,7 +148,7 @@ namespace Synchronization.ObserversCommon.Strategies
                 synchronizationLock = _observerHelper.SynchronizationHandles.AcquireSynchronizationWalkerElementLock(rpCurrentPath);
                 if (synchronizationLock == null)
                 {
-                    instr &= OnProblemWithMe(IterateProblemWithMe.CannotLock, qtCurrentPath, lpCurrentPath, rpCurrentPath, null);
+                    currentInstruction &= OnProblemWithMe(IterateProblemWithMe.CannotLock, qtCurrentPath, lpCurrentPath, rpCurrentPath, null);
                 }
             }
             
@@ -157,14 +157,14 @@ namespace Synchronization.ObserversCommon.Strategies
             using (synchronizationLock)
             {
                 // Do visit
-                if ((instr & IterationInstruction.VisitMe) == IterationInstruction.VisitMe)
+                if ((currentInstruction & IterationInstruction.VisitMe) == IterationInstruction.VisitMe)
                 {
                     // Visit runs before the children, and its result can stop the descent or the
                     // post-visit.
-                    instr &= Visit(qtCurrentPath, lpCurrentPath, rpCurrentPath, fLocalInfo, dbCurrentElement);
+                    currentInstruction &= Visit(qtCurrentPath, lpCurrentPath, rpCurrentPath, fLocalInfo, dbCurrentElement);
                 }
                 // Do children
-                if ((instr & IterationInstruction.VisitMyChildren) == IterationInstruction.VisitMyChildren)
+                if ((currentInstruction & IterationInstruction.VisitMyChildren) == IterationInstruction.VisitMyChildren)
                 {
                     try
                     {
@@ -203,19 +203,19 @@ namespace Synchronization.ObserversCommon.Strategies
                         // exception, and any other exception, including cancellation, leaves the
                         // walk.
                         _logger.Error(ex, "{message}{path}", "Error while internal iteration ", lpCurrentPath?.FullPath);
-                        instr &= OnProblemWithMyChildren(qtCurrentPath, lpCurrentPath, rpCurrentPath, ex.InnerException,
+                        currentInstruction &= OnProblemWithMyChildren(qtCurrentPath, lpCurrentPath, rpCurrentPath, ex.InnerException,
                             monitor);
                     }
                 }
 
                 // Do post-anything-processing
-                if ((instr & IterationInstruction.VisitMe) == IterationInstruction.VisitMe)
+                if ((currentInstruction & IterationInstruction.VisitMe) == IterationInstruction.VisitMe)
                 {
-                    instr &= PostVisit(qtCurrentPath, lpCurrentPath, rpCurrentPath, fLocalInfo, dbCurrentElement);
+                    currentInstruction &= PostVisit(qtCurrentPath, lpCurrentPath, rpCurrentPath, fLocalInfo, dbCurrentElement);
                 }
                 // Leave
 
-                if ((instr & IterationInstruction.VisitOutsideMyFamily) == IterationInstruction.VisitOutsideMyFamily)
+                if ((currentInstruction & IterationInstruction.VisitOutsideMyFamily) == IterationInstruction.VisitOutsideMyFamily)
                     return IterationInstruction.VisitMe | IterationInstruction.VisitMyChildren | IterationInstruction.VisitOutsideMyFamily;
                 else
                     return IterationInstruction.Abort;
