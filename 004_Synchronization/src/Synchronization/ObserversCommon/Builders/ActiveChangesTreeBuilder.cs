@@ -42,11 +42,10 @@ public class ActiveChangesTreeBuilder
         IQuickFSTree qtDiskTree, ISourceConnection connection, IFileBackupStateMonitor monitor)
     {
         IQuickFSTree toReturn = new QuickFSTree();
-        IQuickFSTree qtDiskTreeCopy = qtDiskTree;
 
         // The object array order (result tree, then connection) is what
         // BuildActiveChangesTreeRecTWS receives as its parameter, so both must stay in step.
-        QuickTreeResults.IterateChangesTree<bool>(qtDiskTreeCopy, observedRoot, diskPath, isRoot,
+        QuickTreeResults.IterateChangesTree<bool>(qtDiskTree, observedRoot, diskPath, isRoot,
             new object[] { toReturn, connection }, connection, _observerHelper, _observerHelper.BuildActiveChangesTreeRecTWS,
             _loggedUserContext.GetLogger(), monitor);
 

@@ -151,8 +151,7 @@ namespace Synchronization.PassiveObservers.UsnReader
 
                 if (!result)
                 {
-                    int error = Marshal.GetLastWin32Error();
-                    return error;
+                    return Marshal.GetLastWin32Error();
                 }
 
                 return 0;
