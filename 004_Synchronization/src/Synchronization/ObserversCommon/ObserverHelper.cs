@@ -905,7 +905,7 @@ namespace Synchronization.ObserversCommon
 
                 foreach (RemoteFile remoteFile in cloudFolder.Files)
                 {
-                    IBardLocalPath subfPath = lpCurrentPath.Combine(remoteFile.Name);
+                    IBardLocalPath subFilePath = lpCurrentPath.Combine(remoteFile.Name);
 
                     // Damaged remote files are neither added nor flagged. They still count as
                     // present in the name check below, so a local file with the same name is not
@@ -916,17 +916,17 @@ namespace Synchronization.ObserversCommon
                     }
 
                     // Check SubFiles --------------------------------------------
-                    if (SynchronizationDatabase.TryGetElementData(subfPath, out ISynchronizedElement subFileInfo))
+                    if (SynchronizationDatabase.TryGetElementData(subFilePath, out ISynchronizedElement subFileInfo))
                     {
                         // A revision that differs in either direction triggers a download.
                         if (subFileInfo.Revision != remoteFile.Revision)
-                            SynchronizationDatabase.UpdateTransferStatus(subfPath, subFileInfo.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.WaitingToDownload), null);
+                            SynchronizationDatabase.UpdateTransferStatus(subFilePath, subFileInfo.LastTransferStatus.ApplyLTSFlag(LastTransferStatus.WaitingToDownload), null);
                     }
                     else
                     {
                         // Remote files not yet in the database are added as files with the
                         // current time, waiting for verification before download.
-                        SynchronizationDatabase.AddToSynchronizationAsNonRoot(subfPath, LocalElementStatus.LocalFile, LastTransferStatus.WaitingToVerifyForDownload, DateTime.Now, remoteFile.ElementId);
+                        SynchronizationDatabase.AddToSynchronizationAsNonRoot(subFilePath, LocalElementStatus.LocalFile, LastTransferStatus.WaitingToVerifyForDownload, DateTime.Now, remoteFile.ElementId);
                     }
                 }
 

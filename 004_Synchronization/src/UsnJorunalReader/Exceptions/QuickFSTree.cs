@@ -22,7 +22,7 @@ namespace UsnJorunalReader.Exceptions
         /// <summary>
         /// Name lookup for direct children, kept in step with _tree by AddChild.
         /// </summary>
-        [NonSerialized] private readonly Dictionary<string, QuickFSTree> _treeAccel = new Dictionary<string, QuickFSTree>();
+        [NonSerialized] private readonly Dictionary<string, QuickFSTree> _childrenByName = new Dictionary<string, QuickFSTree>();
         /// <summary>
         /// Stored as int so serialized data carries a plain number rather than the enum type.
         /// </summary>
@@ -145,15 +145,15 @@ namespace UsnJorunalReader.Exceptions
         {
             var newChild = new QuickFSTree(name, this, action, extra);
             _tree.Add(newChild);
-            _treeAccel.Add(name, newChild);
+            _childrenByName.Add(name, newChild);
             return newChild;
         }
 
         public IQuickFSTree GetChild(string name)
         {
-            if (_treeAccel.ContainsKey(name))
+            if (_childrenByName.ContainsKey(name))
             {
-                return _treeAccel[name];
+                return _childrenByName[name];
             }
             return null;
         }
@@ -297,8 +297,8 @@ namespace UsnJorunalReader.Exceptions
             foreach (var child in _tree)
             {
                 child._parent = this;
-                if (!_treeAccel.ContainsKey(child.Name))
-                    _treeAccel.Add(child.Name, child);
+                if (!_childrenByName.ContainsKey(child.Name))
+                    _childrenByName.Add(child.Name, child);
             }
         }
 
