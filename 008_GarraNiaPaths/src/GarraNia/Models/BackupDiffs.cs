@@ -74,9 +74,8 @@ namespace GarraNia.Models
             }
         }
 
-        public void ChangeRootLocalAbsolutePathForFileIfNoChanges()
+        public void ChangeRootLocalAbsolutePathForFileIfChanges()
         {
-            // Despite the name, this runs only when there are changes, and only for file roots.
             if (!RootIsFolder &&
                 GetDiffsSize() > 0)
                 RootLocalAbsolutePath =

@@ -86,7 +86,7 @@ namespace Synchronization.Services.Creators
             // Without diffs nothing is recorded and no analysis-finished state is sent.
             if (backupDiffsWithUploadTasks?.BackupDiffs == null) return;
 
-            backupDiffsWithUploadTasks.BackupDiffs.ChangeRootLocalAbsolutePathForFileIfNoChanges();
+            backupDiffsWithUploadTasks.BackupDiffs.ChangeRootLocalAbsolutePathForFileIfChanges();
             backupDiffs.Add(backupDiffsWithUploadTasks.BackupDiffs);
             synchronizationRootWithUploadTask.UploadTransferTasks.AddRange(backupDiffsWithUploadTasks.UploadTransferTasks);
             var backupOutcome = ApiControllers.Status.StatusOutcome.Success;
