@@ -58,9 +58,9 @@ namespace GarraNia.Paths
 			// pass on one OS and fail on another.
 			char[] invalidChars = Path.GetInvalidFileNameChars();
 
-			foreach (var inv in invalidChars)
+			foreach (var invalidChar in invalidChars)
 			{
-				if (name.Contains(inv.ToString()))
+				if (name.Contains(invalidChar.ToString()))
 					return false;
 			}
 
@@ -135,8 +135,8 @@ namespace GarraNia.Paths
 			Init(pathElements, out _pathElements);
 			if (_pathElements.Length != 0 && !_pathElements[0].StartsWith(SpecialDirectoryPrefix.ToString()) && _pathElements[0] != SpecialAppDataDir)
 			{
-				var di = isShared ? SpecialSharedWithMeDir : SpecialUserDir;
-				_pathElements[0] = SpecialDirectoryPrefix + di;
+				var specialDirName = isShared ? SpecialSharedWithMeDir : SpecialUserDir;
+				_pathElements[0] = SpecialDirectoryPrefix + specialDirName;
 			}
 		}
 
