@@ -84,8 +84,7 @@ namespace GarraNia.Paths.LocalPaths
 
 		public override IBardLocalPath GetRoot()
 		{
-			var mlp = new MountedLocalPath(_pathRoot, new string[0], string.Empty);
-			return mlp;
+			return new MountedLocalPath(_pathRoot, new string[0], string.Empty);
 		}
 
 		public string GetDriveName()
