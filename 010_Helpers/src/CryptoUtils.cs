@@ -21,8 +21,8 @@ namespace Helpers
 
 			// The default symmetric algorithm creates a fresh random key and IV for every call.
 			SymmetricAlgorithm alg = SymmetricAlgorithm.Create();
-			ICryptoTransform tr1 = alg.CreateEncryptor();
-			byte[] result = tr1.TransformFinalBlock(msg, 0, msg.Length);
+			ICryptoTransform encryptor = alg.CreateEncryptor();
+			byte[] result = encryptor.TransformFinalBlock(msg, 0, msg.Length);
 
 			RSAPKCS1KeyExchangeFormatter rsaFormatter = new RSAPKCS1KeyExchangeFormatter(key);
 			byte[] exchange = rsaFormatter.CreateKeyExchange(alg.Key);
@@ -55,8 +55,8 @@ namespace Helpers
 			byte[] newIV = new byte[alg.IV.Length];
 			Buffer.BlockCopy(msg, encKey.Length, newIV, 0, newIV.Length);
 
-			ICryptoTransform tr1 = alg.CreateDecryptor(deKey, newIV);
-			byte[] result = tr1.TransformFinalBlock(msg, encKey.Length + newIV.Length, msg.Length - (encKey.Length + newIV.Length));
+			ICryptoTransform decryptor = alg.CreateDecryptor(deKey, newIV);
+			byte[] result = decryptor.TransformFinalBlock(msg, encKey.Length + newIV.Length, msg.Length - (encKey.Length + newIV.Length));
 			msg = result;
 
 			string s = System.Text.Encoding.UTF8.GetString(msg);
