@@ -59,8 +59,7 @@ namespace Helpers
 			byte[] result = decryptor.TransformFinalBlock(msg, encKey.Length + newIV.Length, msg.Length - (encKey.Length + newIV.Length));
 			msg = result;
 
-			string s = System.Text.Encoding.UTF8.GetString(msg);
-			return s;
+			return System.Text.Encoding.UTF8.GetString(msg);
 		}
 
 		public static string GenerateToken()
