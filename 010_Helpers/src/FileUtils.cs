@@ -112,17 +112,17 @@ namespace Helpers
 				md5.Initialize();
 				while (true)
 				{
-					int r = stream.Read(buff, 0, buff.Length);
+					int bytesRead = stream.Read(buff, 0, buff.Length);
 					// The final call on an empty read closes the hash; the data blocks were
 					// already fed in.
-					if (r == 0)
+					if (bytesRead == 0)
 					{
-						md5.TransformFinalBlock(buff, 0, r);
+						md5.TransformFinalBlock(buff, 0, bytesRead);
 						break;
 					}
 					else
 					{
-						md5.TransformBlock(buff, 0, r, tmpBuff, 0);
+						md5.TransformBlock(buff, 0, bytesRead, tmpBuff, 0);
 					}
 				}
 				return MathUtils.ConvertHashTable(md5.Hash);
