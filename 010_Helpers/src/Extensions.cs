@@ -22,9 +22,7 @@ namespace Helpers
 			int readOnly = Convert.ToInt16((attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly);
 			int system = Convert.ToInt16((attributes & FileAttributes.System) == FileAttributes.System);
 
-			sbyte result = (sbyte)(archive + (hidden << HiddenAttributeBitNumber) + (readOnly << ReadOnlyAttributeBitNumber) + (system << SystemAttributeBitNumber));
-
-			return result;
+			return (sbyte)(archive + (hidden << HiddenAttributeBitNumber) + (readOnly << ReadOnlyAttributeBitNumber) + (system << SystemAttributeBitNumber));
 		}
 
 		/// <summary>
