@@ -19,9 +19,9 @@ namespace WebSocketCommunication.Handlers
         }
 
         /// <summary>
-        /// Blocks the caller until the broadcast finishes, although the name says non-blocking.
+        /// Blocks the caller until the broadcast finishes.
         /// </summary>
-        public void DispatchNonBlocking(WebSocketMessage<T> message, long? userId)
+        public void DispatchBlocking(WebSocketMessage<T> message, long? userId)
         {
             _webSocketService.SendMessageToAll(message).Wait();
         }
