@@ -40,12 +40,12 @@ namespace WebSocketCommunication.Dispatchers
                         // does not observe the token.
                         while (!_cancellationToken.IsCancellationRequested)
                         {
-                            var x = await _queue.ReceiveAsync();
+                            var queuedSend = await _queue.ReceiveAsync();
                             // Sends are awaited one after another, so a slow send delays every
                             // message queued behind it.
                             try
                             {
-                                await x();
+                                await queuedSend();
                             }
                             catch (Exception)
                             {
