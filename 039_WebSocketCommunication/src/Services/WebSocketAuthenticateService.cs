@@ -88,7 +88,7 @@ namespace WebSocketCommunication.Services
         /// </summary>
         public async Task InitiateShutDown(WebSocket webSocket)
         {
-            await _webSocketSender.SendExceptionMessage(1, "unauthorized", webSocket);
+            await _webSocketSender.SendExceptionMessage(ExceptionNumbers.Unauthorized, ExceptionMessages.Unauthorized, webSocket);
             await webSocket.CloseAsync(WebSocketCloseStatus.Empty, string.Empty, CancellationToken.None);
         }
 
