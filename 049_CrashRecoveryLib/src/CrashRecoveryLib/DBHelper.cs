@@ -32,9 +32,9 @@ namespace CrashRecoveryLib
 
         private SQLiteCommand CreateCommandWithTransaction(SQLiteConnection connection, SQLiteTransaction transaction)
         {
-            SQLiteCommand binnacleCommand = connection.CreateCommand();
-            binnacleCommand.Transaction = transaction;
-            return binnacleCommand;
+            SQLiteCommand command = connection.CreateCommand();
+            command.Transaction = transaction;
+            return command;
         }
 
         public ICollection<Pair<ICrashRecoveryInfo, long>> GetAllInfo()
