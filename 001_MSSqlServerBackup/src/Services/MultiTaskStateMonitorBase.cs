@@ -131,9 +131,8 @@ namespace MSSqlServerBackup.Services
             var oldProcessId = _activeItemProcessId; //wykorzystywane tylko do sprawdzenia, czy zmienilismy cos w tym miejscu kodu
             // Finished uploads are checked first and clear the active item. A finished upload is
             // certain to have stopped, while a new upload may not be reported as running yet.
-            // Despite its name, this variable holds finished uploads, not running ones.
-            var currentlyRunningUploads = actions.Where(a => a.Type.Name == BackupAction.ActionType.TypeName.FileUpload && a.State.Status.Type == Status.StatusType.Completed);
-            if (currentlyRunningUploads.Any()) //sprawdzamy w taki sposob, bo napewno wiemy, co przestalo juz wysylac, w tym czasie ktos inny moze nie zdazyc wyslac pierwszy
+            var finishedUploads = actions.Where(a => a.Type.Name == BackupAction.ActionType.TypeName.FileUpload && a.State.Status.Type == Status.StatusType.Completed);
+            if (finishedUploads.Any()) //sprawdzamy w taki sposob, bo napewno wiemy, co przestalo juz wysylac, w tym czasie ktos inny moze nie zdazyc wyslac pierwszy
             {
                 _activeItemProcessId = null;
             }
