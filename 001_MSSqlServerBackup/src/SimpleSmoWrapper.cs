@@ -403,7 +403,7 @@ namespace MSSqlServerBackup
         {
             Server srv = GetServer(server);
             decimal? lastLsnTransactionLogBackup = null;
-            var bdid = new BackupDeviceItem(logBackupPath, DeviceType.File);
+            var backupDevice = new BackupDeviceItem(logBackupPath, DeviceType.File);
             var rs = new Restore();
 
             try
@@ -411,7 +411,7 @@ namespace MSSqlServerBackup
                 rs.PercentComplete += rs_PercentComplete;
                 rs.Database = databaseName;
                 rs.NoRecovery = noRecovery;
-                rs.Devices.Add(bdid);
+                rs.Devices.Add(backupDevice);
 
                 // proces połączenia z bazą i przywrócenia zrzutu dziennika transakcji
                 // liczenie LSN odbywa się zaraz po pomyślnym przywróceniu zrzutu dziennika
@@ -440,7 +440,7 @@ namespace MSSqlServerBackup
             }
             finally
             {
-                rs.Devices.Remove(bdid);
+                rs.Devices.Remove(backupDevice);
             }
 
             return lastLsnTransactionLogBackup;
@@ -458,7 +458,7 @@ namespace MSSqlServerBackup
         public async Task RestoreDifferentialBackup(ServerConnectionInfo server, string diffBackupPath, string databaseName, bool noRecovery, CancellationToken cancellationToken)
         {
             Server srv = GetServer(server);
-            var bdid = new BackupDeviceItem(diffBackupPath, DeviceType.File);
+            var backupDevice = new BackupDeviceItem(diffBackupPath, DeviceType.File);
             var rs = new Restore();
 
             try
@@ -466,7 +466,7 @@ namespace MSSqlServerBackup
                 rs.PercentComplete += rs_PercentComplete;
                 rs.Database = databaseName;
                 rs.NoRecovery = noRecovery;
-                rs.Devices.Add(bdid);
+                rs.Devices.Add(backupDevice);
 
                 // proces połączenia z bazą i przywrócenia zrzutu
                 rs.SqlRestoreAsync(srv);
@@ -487,7 +487,7 @@ namespace MSSqlServerBackup
             }
             finally
             {
-                rs.Devices.Remove(bdid);
+                rs.Devices.Remove(backupDevice);
             }
         }
 
@@ -593,21 +593,21 @@ namespace MSSqlServerBackup
             // fewer than two rows throws. New names use the database name plus the original
             // extension: for "Sales" and a physical file "x.mdf", the data file becomes
             // MasterDBPath\Sales.mdf.
-            var zdj = new RelocateFile();
+            var dataFileRelocation = new RelocateFile();
             DataRowCollection restoreFileListRows = rs.ReadFileList(srv).Rows;
             string dataLogicalName = rs.ReadFileList(srv).Rows[0][1] as string;
 
-            zdj.LogicalFileName = rs.ReadFileList(srv).Rows[0][0] as string;
-            zdj.PhysicalFileName = System.IO.Path.Combine(srv.MasterDBPath, newDatabaseName + System.IO.Path.GetExtension(dataLogicalName));
+            dataFileRelocation.LogicalFileName = rs.ReadFileList(srv).Rows[0][0] as string;
+            dataFileRelocation.PhysicalFileName = System.IO.Path.Combine(srv.MasterDBPath, newDatabaseName + System.IO.Path.GetExtension(dataLogicalName));
 
-            var dopl = new RelocateFile();
+            var logFileRelocation = new RelocateFile();
             string logLogicalName = rs.ReadFileList(srv).Rows[1][1] as string;
 
-            dopl.LogicalFileName = rs.ReadFileList(srv).Rows[1][0] as string;
-            dopl.PhysicalFileName = System.IO.Path.Combine(srv.MasterDBLogPath, newDatabaseName + System.IO.Path.GetExtension(logLogicalName));
+            logFileRelocation.LogicalFileName = rs.ReadFileList(srv).Rows[1][0] as string;
+            logFileRelocation.PhysicalFileName = System.IO.Path.Combine(srv.MasterDBLogPath, newDatabaseName + System.IO.Path.GetExtension(logLogicalName));
 
-            rs.RelocateFiles.Add(zdj);
-            rs.RelocateFiles.Add(dopl);
+            rs.RelocateFiles.Add(dataFileRelocation);
+            rs.RelocateFiles.Add(logFileRelocation);
         }
 
         public event EventHandler<CoreStructure.MSSqlServerBackup.DbFacadeInterfaces.PercentCompleteEventArgs> PercentComplete;
