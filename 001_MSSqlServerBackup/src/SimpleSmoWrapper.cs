@@ -595,16 +595,16 @@ namespace MSSqlServerBackup
             // MasterDBPath\Sales.mdf.
             var dataFileRelocation = new RelocateFile();
             DataRowCollection restoreFileListRows = rs.ReadFileList(srv).Rows;
-            string dataLogicalName = rs.ReadFileList(srv).Rows[0][1] as string;
+            string dataPhysicalName = rs.ReadFileList(srv).Rows[0][1] as string;
 
             dataFileRelocation.LogicalFileName = rs.ReadFileList(srv).Rows[0][0] as string;
-            dataFileRelocation.PhysicalFileName = System.IO.Path.Combine(srv.MasterDBPath, newDatabaseName + System.IO.Path.GetExtension(dataLogicalName));
+            dataFileRelocation.PhysicalFileName = System.IO.Path.Combine(srv.MasterDBPath, newDatabaseName + System.IO.Path.GetExtension(dataPhysicalName));
 
             var logFileRelocation = new RelocateFile();
-            string logLogicalName = rs.ReadFileList(srv).Rows[1][1] as string;
+            string logPhysicalName = rs.ReadFileList(srv).Rows[1][1] as string;
 
             logFileRelocation.LogicalFileName = rs.ReadFileList(srv).Rows[1][0] as string;
-            logFileRelocation.PhysicalFileName = System.IO.Path.Combine(srv.MasterDBLogPath, newDatabaseName + System.IO.Path.GetExtension(logLogicalName));
+            logFileRelocation.PhysicalFileName = System.IO.Path.Combine(srv.MasterDBLogPath, newDatabaseName + System.IO.Path.GetExtension(logPhysicalName));
 
             rs.RelocateFiles.Add(dataFileRelocation);
             rs.RelocateFiles.Add(logFileRelocation);
