@@ -26,10 +26,10 @@ namespace MSSqlServerBackup.Workflow.Steps
         public IBackupProcessInformationState BackupInformation { get; internal set; }
         public long DumpFileRemoteId { get; set; }
 
-        public InformFinishedStep(IMultiDbRunnerProvider workflowCancellation, 
+        public InformFinishedStep(IMultiDbRunnerProvider multiDbRunnerProvider, 
             ILogger logger, BackupInformationWriterFactory backupInformationWriterFactory)
         {
-            _multiDatabaseBackupRunnerProvider = workflowCancellation;
+            _multiDatabaseBackupRunnerProvider = multiDbRunnerProvider;
             _logger = logger;
             _backupInformationWriterFactory = backupInformationWriterFactory;
         }
@@ -42,8 +42,8 @@ namespace MSSqlServerBackup.Workflow.Steps
                 _logger.Debug("{message} {processId}", "Started informing database task runner that backup task has finished", ProcessId);
                 // RemoteId.Value throws when the task has no remote id. Such an error, like a
                 // failure in the runner call, ends up in the catch below as a warning.
-                var dbmbr = _multiDatabaseBackupRunnerProvider.GetMultiDbTaskRunnerByBackupRemoteId(IbardBackupTask.RemoteId.Value);
-                await dbmbr.InformFinished(IbardBackupTask.RemoteId.Value, this.DumpFileRemoteId);
+                var multiDbTaskRunner = _multiDatabaseBackupRunnerProvider.GetMultiDbTaskRunnerByBackupRemoteId(IbardBackupTask.RemoteId.Value);
+                await multiDbTaskRunner.InformFinished(IbardBackupTask.RemoteId.Value, this.DumpFileRemoteId);
                 return ExecutionResult.Next();
             }
             catch (Exception ex)
