@@ -107,9 +107,9 @@ public class DatabaseBackupErrorHandler : IWorkflowErrorManager
                     }
                 }
             }
-            catch (Exception bex)
+            catch (Exception informFinishedException)
             {
-                _logger.Warn(bex, "{message} {backupTaskRemoteId} {processId}",
+                _logger.Warn(informFinishedException, "{message} {backupTaskRemoteId} {processId}",
                     "Error informing multi database backup task that task had finished", data?.BackupTaskRemoteId,
                     processId);
             }
@@ -127,9 +127,9 @@ public class DatabaseBackupErrorHandler : IWorkflowErrorManager
                     data.ProfileTemporaryPath,
                     data.MultiDbBackupOccurrenceLocalId);
             }
-            catch (Exception tgex)
+            catch (Exception unregisterException)
             {
-                _logger.Error(tgex, "{message} {processId} {transferGroupId}", "Error unregistering transfer group",
+                _logger.Error(unregisterException, "{message} {processId} {transferGroupId}", "Error unregistering transfer group",
                     processId, data?.TransferGroupId);
             }
         }
