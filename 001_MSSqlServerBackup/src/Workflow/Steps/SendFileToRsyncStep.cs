@@ -271,13 +271,13 @@ namespace MSSqlServerBackup.Workflow.Steps
                 _logger.Warn("{message} {transferGroupId} {processId}", "Cannot send message about backup error - transferGroup is not set", TransferGroupId, ProcessId);
                 return;
             }
-            var trinfo = new CoreStructure.MultiBackupTask.State.Model.TransferInfo.ErrorOrWarningInfo(
+            var errorInfo = new CoreStructure.MultiBackupTask.State.Model.TransferInfo.ErrorOrWarningInfo(
             transferGroup.TransferGroupId, 
             ApiControllers.Status.StatusOutcome.Error, 
             reason,
             CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName.FileUpload);
             transferGroup.SendTransferInfo(
-                trinfo);
+                errorInfo);
         }
 
         private string GetUploadedFileSize() => $"{new FileInfo(FileToSendPath).Length}";
