@@ -21,17 +21,17 @@ public class MultiDatabaseTaskScheduleAssociationManager : IMultiDatabaseTaskSch
     private readonly IMultiDbTaskService _multiDbTaskService;
     private readonly IMultiDbTaskReadonlyRepository _readonlyRepo;
     private readonly ISchedulesRepositoryFacade _schedulesFacade;
-    private readonly IDbOptionsProvider _netNtOp;
+    private readonly IDbOptionsProvider _dbOptionsProvider;
 
     public MultiDatabaseTaskScheduleAssociationManager(IMultiDbTaskService multiDbTaskService,
         IMultiDbTaskReadonlyRepository readonlyRepo,
         ISchedulesRepositoryFacade schedulesFacade,
-        [Dependency("NewEachTimeNoTransaction")] IDbOptionsProvider netDp)
+        [Dependency("NewEachTimeNoTransaction")] IDbOptionsProvider dbOptionsProvider)
     {
         _multiDbTaskService = multiDbTaskService;
         _readonlyRepo = readonlyRepo;
         _schedulesFacade = schedulesFacade;
-        _netNtOp = netDp;
+        _dbOptionsProvider = dbOptionsProvider;
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class MultiDatabaseTaskScheduleAssociationManager : IMultiDatabaseTaskSch
     /// </summary>
     public async Task RunMultiTasksFroScheduleId(long scheduleId, long triggerId)
     {
-        var allTasks = await _readonlyRepo.GetTasks(_netNtOp.CreateOptions());
+        var allTasks = await _readonlyRepo.GetTasks(_dbOptionsProvider.CreateOptions());
         var tasksIds = allTasks.Where(m => m.SchedulesId == scheduleId).Select(m => m.Id).ToList();
         // The type is resolved before the schedule is read, so an unknown trigger throws before
         // anything starts.
@@ -63,7 +63,7 @@ public class MultiDatabaseTaskScheduleAssociationManager : IMultiDatabaseTaskSch
     /// </summary>
     private DBBackupOptions.DBBackupType GetBackupType(long triggerId)
     {
-        var triggerType = _schedulesFacade.GetTriggerTypeByLocalId(triggerId, _netNtOp.CreateOptions());
+        var triggerType = _schedulesFacade.GetTriggerTypeByLocalId(triggerId, _dbOptionsProvider.CreateOptions());
         switch (triggerType)
         {
             case TriggerType.TransactionLog:
