@@ -201,13 +201,13 @@ namespace MSSqlServerBackup.Workflow.Services.Impl
         }
 
         /// <summary>
-        /// Despite the parameter name, this checks the single-backup remote id index.
+        /// Checks the single-backup remote id index.
         /// </summary>
-        public bool IsMultiDbTaskRunningByRemoteId(long multiDbTaskRemoteId)
+        public bool IsMultiDbTaskRunningByRemoteId(long backupRemoteId)
         {
             lock (Locker)
             {
-                return _multiDbTaskBySingleBackupRemoteId.ContainsKey(multiDbTaskRemoteId);
+                return _multiDbTaskBySingleBackupRemoteId.ContainsKey(backupRemoteId);
             }
         }
 
