@@ -25,9 +25,7 @@ public static class AdditionalBackupDataFactory
         
         var remoteName = $"{multiDbTask.Name}-{backupDate:yyyy-MM-dd_HH-mm-ss}";
         
-        var taskInheritance = new MultiDbTaskAdditionalBackupData(serverInfo, postgresConfig, remoteName, multiDbTask.LocalBackupPath);
-
-        return taskInheritance;
+        return new MultiDbTaskAdditionalBackupData(serverInfo, postgresConfig, remoteName, multiDbTask.LocalBackupPath);
     }
 
     private static void PopulateSqlServerInfoIfNeeded(ApiControllers.ServerInfo serverMultiTaskModel, MultiDbTask multiDbTask)

@@ -110,8 +110,7 @@ namespace MSSqlServerBackup.MSSqlServerDbFacade.Providers
                 _logger.Error(ex);
             }
 
-            IEnumerable<string> sqlInstances = sqlInstancesFromRegistry;
-            return sqlInstances;
+            return sqlInstancesFromRegistry;
         }
 
         private string[] GetServersFromRegistry()

@@ -17,30 +17,22 @@ namespace MSSqlServerBackup.Workflow.State
 
         public CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddInformation(CoreStructure.MultiDatabaseBackup.BackupEvent message, CoreStructure.MultiDatabaseBackup.BackupEvent detailedReason)
         {
-            var information = _backupProcessInformationState.AddInformation(message, detailedReason);
-
-            return information;
+            return _backupProcessInformationState.AddInformation(message, detailedReason);
         }
 
         public CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddWarning(CoreStructure.MultiDatabaseBackup.BackupEvent message)
         {
-            var information = _backupProcessInformationState.AddWarning(message);
-
-            return information;
+            return _backupProcessInformationState.AddWarning(message);
         }
         
         public CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddTechnicalReason(CoreStructure.MultiDatabaseBackup.BackupEvent message)
         {
-            var information = _backupProcessInformationState.AddTechnicalReason(message);
-
-            return information;
+            return _backupProcessInformationState.AddTechnicalReason(message);
         }
         
         public CoreStructure.MultiDatabaseBackup.DatabaseBackupProcessInformation AddGenericInformation(CoreStructure.MultiDatabaseBackup.BackupEvent message, CoreStructure.MultiDatabaseBackup.BackupEvent detailedReason, CoreStructure.MultiDatabaseBackup.InformationType informationType)
         {
-            var information = _backupProcessInformationState.AddGenericInformation(message, detailedReason, informationType);
-
-            return information;
+            return _backupProcessInformationState.AddGenericInformation(message, detailedReason, informationType);
         }
     }
 }

@@ -227,8 +227,7 @@ namespace MSSqlServerBackup.Workflow.Steps
         private IMultiItemStateMonitor<Guid, long, ITransferInfo> GetStateMonitorForCurrentTask()
         {
             var multipleDatabaseRunnersTask = _multiDbRunnerProvider.GetMultiDbTaskRunnerByBackupRemoteId(IbardBackupTask.RemoteId.Value);
-            var multiTaskStateMonitor = multipleDatabaseRunnersTask.MultipleDatabaseStateMonitor;
-            return multiTaskStateMonitor;
+            return multipleDatabaseRunnersTask.MultipleDatabaseStateMonitor;
         }
 
         private async Task PerformRegistration(IDatabaseBackupInformationWriter<DatabaseBackupProcessInformation> infrmationWriter,

@@ -48,9 +48,7 @@ public class DatabaseOnlineSwitcher : IDatabaseOnlineSwitcher
                 {
                     command.Parameters.Add(new SqlParameter("@db", databaseName));
 
-                    var result = await command.ExecuteNonQueryAsync(cancellationToken);
-
-                    return result;
+                    return await command.ExecuteNonQueryAsync(cancellationToken);
                 },
                 cancellationToken);
         }

@@ -53,9 +53,7 @@ public static class SqlExceptionChecker
             return null;
         }
 
-        IssueReason reason = BackupExceptionHandler.DecideIssueReasonForException(determinedException);
-
-        return reason;
+        return BackupExceptionHandler.DecideIssueReasonForException(determinedException);
     }
 
     /// <summary>
