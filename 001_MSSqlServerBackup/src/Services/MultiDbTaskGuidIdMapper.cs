@@ -21,11 +21,11 @@ namespace MSSqlServerBackup.Services
         private readonly ConcurrentDictionary<Guid, long> _cache = new();
 
         public MultiDbTaskGuidIdMapper(
-            IMultiDbTaskReadonlyRepository crud,
+            IMultiDbTaskReadonlyRepository readonlyRepository,
             [Dependency("NewEachTimeNoTransaction")] IDbOptionsProvider dbOptionsProvider,
             ILogger logger)
         {
-            _databaseBackupRepositoryRO = crud;
+            _databaseBackupRepositoryRO = readonlyRepository;
             _dbOptionsProvider = dbOptionsProvider;
             _logger = logger;
         }
