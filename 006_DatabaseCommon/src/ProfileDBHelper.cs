@@ -38,8 +38,7 @@ namespace DatabaseCommon
             // is taken as the default profile.
             command.CommandText = String.Format("SELECT MIN(`ID`) FROM `{0}`", tableName?.Replace("`", "``"));
             // An empty table yields NULL from MIN, which comes back as null.
-            long? id = CommonDBHelpers.ConvertDBValue<long?>(command.ExecuteScalar());
-            return id;
+            return CommonDBHelpers.ConvertDBValue<long?>(command.ExecuteScalar());
         }
 
     }
