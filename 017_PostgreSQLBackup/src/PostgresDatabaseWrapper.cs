@@ -182,11 +182,10 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
         var scopeArgument = GetScopeArgument(postgresBackupInfo.PostgresBackupScope);
         var sslModeArgument = GetSslModeArgument(postgresBackupInfo.ForceSslConnection);
 
-        var sql = "-f " + QuoteArgument(backupFile) + " " +
+        return "-f " + QuoteArgument(backupFile) + " " +
                   encodingArgument + " -F " + formatArgument + " " +
                   scopeArgument + " " +
                   "-d " + QuoteArgument($"postgresql://{Uri.EscapeDataString(credentials.User ?? string.Empty)}:{HttpUtility.UrlEncode(credentials.Password)}@{postgresBackupInfo.Address}:{postgresBackupInfo.Port}/{Uri.EscapeDataString(dbName ?? string.Empty)}?sslmode={sslModeArgument}");
-        return sql;
     }
 
     private string CreateRestoreArgumentString(

@@ -107,8 +107,7 @@ namespace PostgreSQLBackup.Services
                 Database = databaseName
             };
 
-            string connectionString = connBuilder.ConnectionString;
-            return connectionString;
+            return connBuilder.ConnectionString;
         }
 
         // Whether the connected database contains no user tables or views — i.e. has never been
