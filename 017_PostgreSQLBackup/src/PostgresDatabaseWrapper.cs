@@ -99,7 +99,7 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
         {
             // A plain-format backup is an SQL script and is run through psql. The custom, tar and
             // directory formats need pg_restore.
-            var pgDumpFile = postgresConfig.Format == PostgresBackupFormat.Plain
+            var restoreToolPath = postgresConfig.Format == PostgresBackupFormat.Plain
                 ? _postgresPaths.PSQLPath
                 : _postgresPaths.PgRestorePath;
 
@@ -108,7 +108,7 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
             dbName = await PrepareForRestore(serverConnectionInfo, dbName, cancellationToken);
             var backupSettingString = CreateRestoreArgumentString(serverConnectionInfo, postgresConfig, backupFilePath, dbName);
 
-            RunProcess(backupSettingString, pgDumpFile, out _, out var errorOutput);
+            RunProcess(backupSettingString, restoreToolPath, out _, out var errorOutput);
             if (!string.IsNullOrWhiteSpace(errorOutput))
             {
                 // Only output starting with these error prefixes fails the restore. Other standard
