@@ -5,21 +5,18 @@ namespace DbCommonTools
 {
     public class DatabaseScriptUpgrade : IDatabaseUpgradeModule
     {
-        private readonly string _scriptPath;
+        private readonly string _script;
 
-        /// <summary>
-        /// scriptPath is passed to GetCommands as the script text itself, not read as a file.
-        /// </summary>
-        public DatabaseScriptUpgrade(string scriptPath)
+        public DatabaseScriptUpgrade(string script)
         {
-            _scriptPath = scriptPath;
+            _script = script;
         }
 
         public void RunUpgrade(SQLiteConnection connection)
         {
             using (var command = connection.CreateCommand())
             {
-                var commands = GetCommands(_scriptPath);
+                var commands = GetCommands(_script);
                 foreach (var cmd in commands)
                 {
                     command.CommandText = cmd;
