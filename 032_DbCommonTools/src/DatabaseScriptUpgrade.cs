@@ -31,8 +31,7 @@ namespace DbCommonTools
         /// </summary>
         private IEnumerable<string> GetCommands(string script)
         {
-            string[] commands = new string[] { script };
-            return commands;
+            return new string[] { script };
         }
     }
 }
