@@ -545,7 +545,7 @@ namespace RestoreServices.RestoreState
             }
 
             var processStateProgress = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State.Progress;
-            var errorCount = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State.ActionOutcomeCounts;
+            var actionOutcomeCounts = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State.ActionOutcomeCounts;
 
             var speed = (double?)null;
 
@@ -556,14 +556,14 @@ namespace RestoreServices.RestoreState
                 speed = e.Speed;
             }
 
-            var restoreMajorContent = new RestoreMinorContent
+            var restoreMinorContent = new RestoreMinorContent
             {
                 RestoreId = RestoreGuid,
                 RestorePointId = RestorePointId,
                 Actions = new List<ActionMinorContent> { actionContent },
                 State = new MinorState
                 {
-                    ActionOutcomeCounts = errorCount,
+                    ActionOutcomeCounts = actionOutcomeCounts,
                     Progress = processStateProgress,
                     Speed = speed
                 }
@@ -577,7 +577,7 @@ namespace RestoreServices.RestoreState
                 return;
             }
 
-            var restoreMessage = new WebSocketMessage<RestoreMinorContent>("restoreMinorUpdate", restoreMajorContent);
+            var restoreMessage = new WebSocketMessage<RestoreMinorContent>("restoreMinorUpdate", restoreMinorContent);
             _messageDispatcher.Dispatch(restoreMessage, _userContext.UserId);
             // Cleared only after a send, so the first callback after each timer tick is the one
             // delivered.
@@ -680,9 +680,9 @@ namespace RestoreServices.RestoreState
             var processStateProgress = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State.Progress;
             processStateProgress.Value += localValue;
 
-            var errorCount = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State.ActionOutcomeCounts;
+            var actionOutcomeCounts = _restoreProcessStateHandler.ProcessStates[RestoreGuid].State.ActionOutcomeCounts;
 
-            var restoreMajorContent = new RestoreMinorContent
+            var restoreMinorContent = new RestoreMinorContent
             {
                 RestoreId = RestoreGuid,
                 RestorePointId = RestorePointId,
@@ -690,12 +690,12 @@ namespace RestoreServices.RestoreState
                 Items = new List<ItemMinorContent> { itemContent },
                 State = new MinorState
                 {
-                    ActionOutcomeCounts = errorCount,
+                    ActionOutcomeCounts = actionOutcomeCounts,
                     Progress = processStateProgress
                 }
             };
 
-            var restoreMessage = new WebSocketMessage<RestoreMinorContent>("restoreMinorUpdate", restoreMajorContent);
+            var restoreMessage = new WebSocketMessage<RestoreMinorContent>("restoreMinorUpdate", restoreMinorContent);
             _messageDispatcher.Dispatch(restoreMessage, _userContext.UserId);
         }
 
