@@ -109,8 +109,7 @@ namespace RestoreServices.RestoreState
         {
             // Only root item ids are compared. A request for a child of a running root is not
             // detected.
-            var error = rootIds.Any(rootId => ProcessStates.Any(restoreProgress => restoreProgress.Value.Items.Any(y => y.Id == rootId) && restoreProgress.Value.State.Status.Type != RestoreStateType.Completed));
-            return error;
+            return rootIds.Any(rootId => ProcessStates.Any(restoreProgress => restoreProgress.Value.Items.Any(y => y.Id == rootId) && restoreProgress.Value.State.Status.Type != RestoreStateType.Completed));
         }
 
         /// <summary>
