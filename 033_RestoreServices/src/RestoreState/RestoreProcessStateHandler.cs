@@ -357,13 +357,13 @@ namespace RestoreServices.RestoreState
             var items = new List<Models.Item>();
             var index = 0;
 
-            foreach (var restorePoint in restoreDefinitions)
+            foreach (var restoreDefinition in restoreDefinitions)
             {
                 var newDbItem = new Models.Item
                 {
                     Index = index,
-                    Id = restorePoint.Id,
-                    Name = restorePoint.DbName,
+                    Id = restoreDefinition.Id,
+                    Name = restoreDefinition.DbName,
                 };
 
                 newDbItem.State = new ItemState
@@ -376,21 +376,21 @@ namespace RestoreServices.RestoreState
 
                 newDbItem.Type = ItemTypeEnum.Database;
 
-                newDbItem.DBBackupType = restorePoint.BackupType;
-                newDbItem.FullSize = restorePoint?.FullDumpDetails?.Size;
-                newDbItem.DiffSize = restorePoint?.DifferentialDumpDetails?.Size;
+                newDbItem.DBBackupType = restoreDefinition.BackupType;
+                newDbItem.FullSize = restoreDefinition?.FullDumpDetails?.Size;
+                newDbItem.DiffSize = restoreDefinition?.DifferentialDumpDetails?.Size;
                 // Sum over an empty log list gives 0. A missing list gives null.
-                newDbItem.LogSize = restorePoint?.TransactionLogDumpsDetails?.Sum(x => x.Size);
-                newDbItem.DiffDumpFileName = restorePoint?.DifferentialDumpDetails?.Name;
-                newDbItem.FullDumpFileName = restorePoint?.FullDumpDetails?.Name;
+                newDbItem.LogSize = restoreDefinition?.TransactionLogDumpsDetails?.Sum(x => x.Size);
+                newDbItem.DiffDumpFileName = restoreDefinition?.DifferentialDumpDetails?.Name;
+                newDbItem.FullDumpFileName = restoreDefinition?.FullDumpDetails?.Name;
 
-                newDbItem.TransactionLogDumps = restorePoint.TransactionLogDumpsDetails;
+                newDbItem.TransactionLogDumps = restoreDefinition.TransactionLogDumpsDetails;
 
                 // The item progress maximum comes from the definition's total Size. When that Size
                 // is null, the item keeps no Progress object at all.
-                if (restorePoint.Size is not null) newDbItem.State.Progress = new Progress()
+                if (restoreDefinition.Size is not null) newDbItem.State.Progress = new Progress()
                 {
-                    Max = (long)restorePoint.Size,
+                    Max = (long)restoreDefinition.Size,
                     Value = 0,
                     Unit = UnitEnum.Byte
                 };
