@@ -853,20 +853,20 @@ namespace MSSqlServerBackup
             {
                 if(multiDbTask.BackupTasks.Any(backupTask => backupTask.DatabaseName == databaseName))
                 {
-                    var request2 = request.CreateSingleDbBackupRequest(databaseName, isSystemDatabase);
+                    var singleDbBackupRequest = request.CreateSingleDbBackupRequest(databaseName, isSystemDatabase);
 
                     if(multiDbTask.ServerInfoSqlServer != null)
-                        request2.ServerName = multiDbTask.ServerInfoSqlServer.Name;
+                        singleDbBackupRequest.ServerName = multiDbTask.ServerInfoSqlServer.Name;
                     
-                    _databaseBackupManager.UpdateBackupTask(request2);
+                    _databaseBackupManager.UpdateBackupTask(singleDbBackupRequest);
                     // Single throws if the task holds two backup rows with the same database name.
                     long id = multiDbTask.BackupTasks.Single(x => x.DatabaseName == databaseName).Id;
                     backupTaskIds.Add(id);
                 }
                 else
                 {
-                    var request2 = request.CreateSingleDbBackupRequest(databaseName, isSystemDatabase);
-                    long? backupTaskId = _databaseBackupManager.AddBackupTask(request2);
+                    var singleDbBackupRequest = request.CreateSingleDbBackupRequest(databaseName, isSystemDatabase);
+                    long? backupTaskId = _databaseBackupManager.AddBackupTask(singleDbBackupRequest);
                     backupTaskIds.Add(backupTaskId.Value);
 
                     var excludedDatabase = multiDbTask.ExcludedFromBackupDatabases?.FirstOrDefault(d => d.DatabaseName == databaseName && !d.IsDeleted);
