@@ -10,13 +10,12 @@ namespace CoreStructure.ApiContracts.ApiResponses
         public readonly List<Guid> RemoteFileBackupIds;
 
         /// <summary>
-        /// Both lists are copied. The second parameter is named as local ids but fills
-        /// RemoteFileBackupIds.
+        /// Both lists are copied.
         /// </summary>
-        public GroupedBackupIds(IList<Guid> backupIds, IList<Guid> localFileBackupIds)
+        public GroupedBackupIds(IList<Guid> backupIds, IList<Guid> remoteFileBackupIds)
         {
             MultiDbBackupApiIds = backupIds.ToList();
-            RemoteFileBackupIds = localFileBackupIds.ToList();
+            RemoteFileBackupIds = remoteFileBackupIds.ToList();
         }
     }
 }
