@@ -20,7 +20,7 @@ namespace CoreStructure.HighLevel.Exceptions
     /// <summary>
     /// Wraps the lookup failure as the inner exception.
     /// </summary>
-    public TriggerNotFoundException(Exception dbtnfex) : base("The trigger was not found.", dbtnfex)
+    public TriggerNotFoundException(Exception innerException) : base("The trigger was not found.", innerException)
     {
     }
   }

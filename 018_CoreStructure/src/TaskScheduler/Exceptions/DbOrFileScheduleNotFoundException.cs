@@ -32,7 +32,7 @@ namespace CoreStructure.TaskScheduler.Exceptions
         /// <summary>
         /// Wraps the database lookup failure as the inner exception, with an empty message.
         /// </summary>
-        public DbOrFileScheduleNotFoundException(DBScheduleNotFoundException dbsnfex, long scheduleId) : base("", dbsnfex)
+        public DbOrFileScheduleNotFoundException(DBScheduleNotFoundException dbScheduleNotFoundException, long scheduleId) : base("", dbScheduleNotFoundException)
         {
             ScheduleId = scheduleId;
         }

@@ -30,7 +30,7 @@ namespace CoreStructure.TaskScheduler.Exceptions
         /// <summary>
         /// Wraps the database-level not-found error with an empty message.
         /// </summary>
-        public ScheduleNotFoundException(DBScheduleNotFoundException dbsnfex, long scheduleId) : base("",dbsnfex)
+        public ScheduleNotFoundException(DBScheduleNotFoundException dbScheduleNotFoundException, long scheduleId) : base("",dbScheduleNotFoundException)
         {
             _scheduleId = scheduleId;
         }
