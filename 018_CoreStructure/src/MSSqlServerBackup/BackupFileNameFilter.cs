@@ -93,9 +93,8 @@ namespace CoreStructure.MSSqlServerBackup
       }
       // Example: "Db.Srv.2020-01-31_13-05-09.full.bak". The date uses a 24-hour clock and has no
       // separators that are invalid in file names.
-      var name =
+      return
         $"{DatabaseName}.{ServerName}.{backupData.BackupStartDate:yyyy-MM-dd_HH-mm-ss}.{backupTypeString}.{extension}";
-      return name;
     }
   }
 }

@@ -163,8 +163,7 @@ namespace CoreStructure.ProtocolndependentControllers
         {
             try
             {
-                long localId = _fileBackupIdMapper.GetLocalId(remoteId);
-                return localId;
+                return _fileBackupIdMapper.GetLocalId(remoteId);
             }
             catch (Exception)
             {
