@@ -40,10 +40,7 @@ namespace CoreStructure.FunctionalSubsystems
         IFSInfo GetInfo(IBardLocalPath element);
         IFSInfo[] GetFiles(IBardLocalPath element);
         IFSDirectoryInfo[] GetDirectories(IBardLocalPath element);
-        /// <summary>
-        /// The parameter is named isEmpty but is the path being checked.
-        /// </summary>
-        bool IsEmpty(IBardLocalPath isEmpty);
+        bool IsEmpty(IBardLocalPath element);
         void CreateFolder(IBardLocalPath localPath);
         /// <summary>
         /// Opens a working-copy stream for transfer; vssMode decides whether a shadow copy is used.

@@ -17,8 +17,8 @@ namespace CoreStructure.TaskScheduler
         void SetScheduleForTask(ISynchronizationRoot syncRoot, Guid scheduleGuid);
 
         /// <summary>
-        /// Overload for database backup tasks, despite the parameter's name.
+        /// Overload for database backup tasks.
         /// </summary>
-        void SetScheduleForTask(IDatabaseBackupTask syncRoot, Guid scheduleGuid);
+        void SetScheduleForTask(IDatabaseBackupTask databaseBackupTask, Guid scheduleGuid);
     }
 }
