@@ -709,7 +709,7 @@ namespace SynchDb
         }
 
 
-        public void UpdateTransferStatusByRemotePath(IBardLocalPath localPath,
+        public void UpdateTransferStatusByLocalPath(IBardLocalPath localPath,
             LastTransferStatus transferStatus)
         {
             lock (_lock)
@@ -729,7 +729,7 @@ namespace SynchDb
             }
         }
 
-        public void UpdateTransferStatusByRemotePath(List<NonRootElement> elementsToUpdate)
+        public void UpdateTransferStatusByLocalPath(List<NonRootElement> elementsToUpdate)
         {
             lock (_lock)
             {

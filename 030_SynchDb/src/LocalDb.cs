@@ -407,14 +407,11 @@ namespace SynchDb
 
         void UpdateTaskDatabaseId(ISynchronizationRoot root, long? databaseID);
 
-        /// <summary>
-        /// Despite the name, this overload selects the element by its local path.
-        /// </summary>
-        void UpdateTransferStatusByRemotePath(IBardLocalPath localPath, LastTransferStatus transferStatus);
+        void UpdateTransferStatusByLocalPath(IBardLocalPath localPath, LastTransferStatus transferStatus);
 
         void UpdateTransferStatusByRemotePath(IBardVisualRemotePath remotePath, LastTransferStatus transferStatus);
 
-        void UpdateTransferStatusByRemotePath(List<NonRootElement> elementsToUpdate);
+        void UpdateTransferStatusByLocalPath(List<NonRootElement> elementsToUpdate);
 
         void UpdateUSNTrackingData(USNJournalTrackingData trackingData);
 

@@ -818,12 +818,11 @@ namespace SynchDb
         }
 
         /// <summary>
-        /// Takes a local path even though the name mentions a remote path. The value goes to the
-        /// inner overload that takes a local path, exactly as given.
+        /// The value goes to the inner overload that takes a local path, exactly as given.
         /// </summary>
-        public void UpdateTransferStatusByRemotePath(IBardLocalPath localPath, BaseStructures.LastTransferStatus transferStatus)
+        public void UpdateTransferStatusByLocalPath(IBardLocalPath localPath, BaseStructures.LastTransferStatus transferStatus)
         {
-            _inner.UpdateTransferStatusByRemotePath(localPath, transferStatus);
+            _inner.UpdateTransferStatusByLocalPath(localPath, transferStatus);
         }
 
         public void UpdateTransferStatusByRemotePath(IBardVisualRemotePath remotePath, BaseStructures.LastTransferStatus transferStatus)
@@ -834,9 +833,9 @@ namespace SynchDb
         /// <summary>
         /// The list is passed by reference, so the inner store works on the caller's own instance.
         /// </summary>
-        public void UpdateTransferStatusByRemotePath(List<NonRootElement> elementsToUpdate)
+        public void UpdateTransferStatusByLocalPath(List<NonRootElement> elementsToUpdate)
         {
-            _inner.UpdateTransferStatusByRemotePath(elementsToUpdate);
+            _inner.UpdateTransferStatusByLocalPath(elementsToUpdate);
         }
 
         public void UpdateUSNTrackingData(USNJournalTrackingData trackingData)
