@@ -34,9 +34,9 @@ namespace SynchDb.DomainReposities.FileBackup
         List<RootNode> GetRootNodeDbEntities(IDbAccessOptions dbOptions = null);
 
         /// <summary>
-        /// Only two-way sync roots whose path matches the partial path are returned.
+        /// Roots whose path matches the partial path are returned.
         /// </summary>
-        List<BaseStructures.ISynchronizationRoot> GetTwoWaySyncRootNodesByPartialPath(string partialPath,
+        List<BaseStructures.ISynchronizationRoot> GetRootNodesByPartialPath(string partialPath,
             IDbAccessOptions dbOptions = null);
 
         BaseStructures.ISynchronizationRoot GetRootNode(long rootNodeId, IDbAccessOptions context = null);

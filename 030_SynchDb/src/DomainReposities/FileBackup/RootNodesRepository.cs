@@ -144,10 +144,10 @@ namespace SynchDb.DomainReposities.FileBackup
         }
 
         /// <summary>
-        /// Matches on a plain prefix, so "C:\Data" also matches "C:\Data2". Despite the name,
+        /// Matches on a plain prefix, so "C:\Data" also matches "C:\Data2".
         /// TwoWaySync is not filtered, so backup roots are returned too.
         /// </summary>
-        public List<ISynchronizationRoot> GetTwoWaySyncRootNodesByPartialPath(string partialPath, IDbAccessOptions dbOptions = null)
+        public List<ISynchronizationRoot> GetRootNodesByPartialPath(string partialPath, IDbAccessOptions dbOptions = null)
         {
             using (_lockManager.EnterReadLock(new LockOptions(TableType.RootNodes)))
             {
