@@ -2479,7 +2479,7 @@ namespace SynchDb
 
         #endregion // !DATABASE 7 updates - csentitiesformulti task updates
 
-        #region REFACvTORING updates
+        #region REFACTORING updates
 
         public void UpdateFileTasksSchedule(IList<long> taskRemoteId, long scheduleId)
         {
