@@ -109,17 +109,14 @@ namespace SynchDb
             }
         }
 
-        /// <summary>
-        /// The id is looked up as a local id despite the parameter name.
-        /// </summary>
-        public void SetActivationState(long multiDatabaseBackupRemoteId, bool newActivationState)
+        public void SetActivationState(long multiDatabaseBackupLocalId, bool newActivationState)
         {
             // An upgradeable read lets other readers continue during the lookup; only one
             // upgradeable holder is allowed at a time, so a second caller waits here.
             _rwLock.EnterUpgradeableReadLock();
             try
             {
-                var multiDbTask = _actionsPerformer.GetMultiDbTaskByLocalId(multiDatabaseBackupRemoteId);
+                var multiDbTask = _actionsPerformer.GetMultiDbTaskByLocalId(multiDatabaseBackupLocalId);
                 multiDbTask.Active = newActivationState;
                 // The upgrade to a write lock is released before the upgradeable lock, matching
                 // the order ReaderWriterLockSlim requires.

@@ -27,7 +27,7 @@ namespace SynchDb.MultiDatabaseBackup.Impl
         /// <summary>
         /// Sets activation state for multidb task
         /// </summary>
-        void SetActivationState(long multiDatabaseBackupRemoteId, bool newActivationState);
+        void SetActivationState(long multiDatabaseBackupLocalId, bool newActivationState);
 
         /// <summary>
         /// Deletes a multi db backup task by given ID
