@@ -41,11 +41,11 @@ namespace SynchDb.Models
                     new Tuple<string,string>(typeof(DBBackupOptions.DBBackupType).ToString(), Assembly.GetAssembly(typeof(DBBackupOptions.DBBackupType)).ToString()),
                     new Tuple<string,string>(typeof(DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction).ToString(), Assembly.GetAssembly(typeof(DBBackupOptions.DBBackupDifferentialBackupNotPossibleAction)).ToString()),
                 };
-            var junk = GetTypeName(namesToIdentify, typeName);
-            if (junk == null)
+            var knownType = GetTypeName(namesToIdentify, typeName);
+            if (knownType == null)
                 return Type.GetType($"{typeName}, {assemblyName}");
             else
-                return Type.GetType($"{junk.Item1}, {junk.Item2}");
+                return Type.GetType($"{knownType.Item1}, {knownType.Item2}");
         }
         private Tuple<string, string> GetTypeName(Tuple<string, string>[] typeNames, string incommingTypeName)
         {

@@ -44,13 +44,13 @@ namespace SynchDb.Models
         public Trigger ToTrigger()
         {
             var binaryFormatter = new BinaryFormatter();
-            Trigger junk;
+            Trigger trigger;
             try
             {
                 using (MemoryStream memStream = new MemoryStream(SerializedTrigger))
                 {
                     binaryFormatter.Binder = new DefaultSerializationBinder();
-                    junk = binaryFormatter.Deserialize(memStream) as Trigger;
+                    trigger = binaryFormatter.Deserialize(memStream) as Trigger;
                 }
             }
             catch (Exception)
@@ -58,10 +58,10 @@ namespace SynchDb.Models
                 using (MemoryStream memStream = new MemoryStream(SerializedTrigger))
                 {
                     binaryFormatter.Binder = new ScheduleBinder();
-                    junk = binaryFormatter.Deserialize(memStream) as Trigger;
+                    trigger = binaryFormatter.Deserialize(memStream) as Trigger;
                 }
             }
-            if (junk == null)
+            if (trigger == null)
             {
                 IbardLogManager.ApplicationWideLogger.Warn("{message} {scheduleName} {scheduleId}",
                                                             "Did not deserialize schedule",
@@ -69,8 +69,8 @@ namespace SynchDb.Models
                                                             ScheduleId);
                 return null;
             }
-            junk.Id = TriggerId;
-            return junk;
+            trigger.Id = TriggerId;
+            return trigger;
         }
     }
 }

@@ -53,19 +53,19 @@ namespace SynchDb.DomainReposities.Schedules
 
                 foreach (var scheduleNameEntry in scheduleNames)
                 {
-                    var unityPreDefSched = scheduleNameEntry.ToSchedule();
+                    var schedule = scheduleNameEntry.ToSchedule();
 
                     // Entries that ToSchedule cannot map are skipped rather than failing the whole
                     // list, so the result may hold fewer items than the table.
-                    if (unityPreDefSched == null)
+                    if (schedule == null)
                     {
                         continue;
                     }
 
                     // The ScheduleNames key is copied onto the result so callers can use it with
                     // the ID-based methods of this repository.
-                    unityPreDefSched.Id = scheduleNameEntry.ScheduleId;
-                    list.Add(unityPreDefSched);
+                    schedule.Id = scheduleNameEntry.ScheduleId;
+                    list.Add(schedule);
                 }
 
                 return list;

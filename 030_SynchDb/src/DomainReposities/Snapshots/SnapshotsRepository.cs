@@ -60,15 +60,15 @@ namespace SynchDb.DomainReposities.Snapshots
             using (_lockManager.EnterWriteLock(new LockOptions(TableType.Snapshots)))
             {
                 var ctx = GetContext(dbOptions);
-                SynchDb.Models.Snapshots snc = ctx.Snapshots.FirstOrDefault(x => x.Id == snapshot.Id);
+                SynchDb.Models.Snapshots storedSnapshot = ctx.Snapshots.FirstOrDefault(x => x.Id == snapshot.Id);
                 // An unknown Id is logged as a warning and ignored rather than thrown, so deleting
                 // twice is harmless.
-                if(snc == null)
+                if(storedSnapshot == null)
                 {
                     _logger.Warn("{message} {snapshotId}", "Snapshot deletion - can not find snapshot", snapshot.Id);
                     return;
                 }
-                ctx.Snapshots.Remove(snc);
+                ctx.Snapshots.Remove(storedSnapshot);
                 ctx.SaveChanges();
             }
         }
