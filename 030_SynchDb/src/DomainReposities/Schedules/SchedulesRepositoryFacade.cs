@@ -85,8 +85,7 @@ namespace SynchDb.DomainReposities.Schedules
                 var schedule = _dbScheduleRepository.GetSchedule(scheduleId, context);
                 var apiId = _dbScheduleRepository.GetScheduleGuid(scheduleId, context);
 
-                var model = new DbScheduleServiceGetModel(schedule, apiId);
-                return model;
+                return new DbScheduleServiceGetModel(schedule, apiId);
             }
         }
 
@@ -96,8 +95,7 @@ namespace SynchDb.DomainReposities.Schedules
             var fileSchedule = _fileScheduleRepository.GetSchedule(scheduleId, context);
             var apiId = _fileScheduleRepository.GetScheduleGuid(scheduleId, context);
 
-            var model = new FileScheduleServiceGetModel(fileSchedule, apiId);
-            return model;
+            return new FileScheduleServiceGetModel(fileSchedule, apiId);
         }
 
         public List<FileScheduleServiceGetModel> GetFileSchedules(IDbAccessOptions dbOptions = null)
@@ -224,8 +222,7 @@ namespace SynchDb.DomainReposities.Schedules
                 var context = GetContext(dbOptions);
                 // All matching rows are loaded before counting, so the count happens in memory
                 // rather than in SQL.
-                var ret = context.MultiFileTasks.Where(x => x.SchedulesId == scheduleId).ToList().Count;
-                return ret;
+                return context.MultiFileTasks.Where(x => x.SchedulesId == scheduleId).ToList().Count;
             }
         }
 
