@@ -6,8 +6,8 @@ namespace Profiles.Interfaces
     /// </summary>
     public interface IAuthCredentialsVisitor
     {
-        void VisitPlainAuthCredentials(IPlainAuthCredentials aac);
-        void VisitAutoAuthCredentials(IAutoAuthCredentials aac);
-        void VisitAuthCredentials(IAuthCredentials aac);
+        void VisitPlainAuthCredentials(IPlainAuthCredentials credentials);
+        void VisitAutoAuthCredentials(IAutoAuthCredentials credentials);
+        void VisitAuthCredentials(IAuthCredentials credentials);
     }
 }

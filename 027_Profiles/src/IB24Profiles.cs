@@ -152,12 +152,12 @@ namespace Profiles
       lock (ProfilesEntitiesLock)
       {
         Tokens foundToken = null;
-        foreach (var tToken in ProfilesEntities.Tokens.Include(x => x.Group).Include(x => x.Group.User).Include(x => x.Group.User.RememberedUsers))
+        foreach (var storedToken in ProfilesEntities.Tokens.Include(x => x.Group).Include(x => x.Group.User).Include(x => x.Group.User.RememberedUsers))
         {
-          string decoded_token = DecodeAndDecryptTokenString(tToken.Token);
+          string decoded_token = DecodeAndDecryptTokenString(storedToken.Token);
           if (decoded_token == token)
           {
-            foundToken = tToken;
+            foundToken = storedToken;
           }
         }
 
@@ -179,11 +179,11 @@ namespace Profiles
       {
         ClientTokens foundToken = null;
         var clientTokenHash = CryptoUtils.ComputeSha256(clientToken);
-        foreach (var tToken in ProfilesEntities.ClientTokens.Include(x => x.Group).Include(x => x.Group.User).Include(x => x.Group.User.RememberedUsers))
+        foreach (var storedToken in ProfilesEntities.ClientTokens.Include(x => x.Group).Include(x => x.Group.User).Include(x => x.Group.User.RememberedUsers))
         {
-          if (clientTokenHash == tToken.Token)
+          if (clientTokenHash == storedToken.Token)
           {
-            foundToken = tToken;
+            foundToken = storedToken;
           }
         }
         if (foundToken == null)
@@ -255,10 +255,10 @@ namespace Profiles
       }
     }
     
-    void SaveRemovedUserGui(string sid, Users sid2)
+    void SaveRemovedUserGui(string sid, Users user)
     {
      
-      RememberedUsers row = new RememberedUsers() {Sid = sid, User = sid2};
+      RememberedUsers row = new RememberedUsers() {Sid = sid, User = user};
       ProfilesEntities.RememberedUsers.Add(row);
     }
 
@@ -633,19 +633,19 @@ namespace Profiles
         m_user = user;
       }
 
-      public void VisitPlainAuthCredentials(IPlainAuthCredentials aac)
+      public void VisitPlainAuthCredentials(IPlainAuthCredentials credentials)
       {
         m_user.PasswordType = (int)PasswordType.Plain;
-        m_user.Password = Encrypt(aac.Password);
+        m_user.Password = Encrypt(credentials.Password);
       }
 
-      public void VisitAutoAuthCredentials(IAutoAuthCredentials aac)
+      public void VisitAutoAuthCredentials(IAutoAuthCredentials credentials)
       {
         m_user.PasswordType = (int)PasswordType.SSO;
-        m_user.Password = new SSOSavedCredentials(aac.SSOUserHash, aac.Alt, aac.OldAlt).ToString();
+        m_user.Password = new SSOSavedCredentials(credentials.SSOUserHash, credentials.Alt, credentials.OldAlt).ToString();
       }
 
-      public void VisitAuthCredentials(IAuthCredentials aac)
+      public void VisitAuthCredentials(IAuthCredentials credentials)
       {
         m_user.PasswordType = (int)PasswordType.Dummy;
         m_user.Password = StringResources.StringTable.GetString133();
