@@ -165,8 +165,7 @@ namespace Profiles
         {
           var userSid = foundToken.Group.User.RememberedUsers.First().Sid ?? WindowsPrincipalHelper.MachineSid;
 
-          var result = MapUserModelToCredentialObj(foundToken.Group.User, userSid, foundToken.Group);
-          return result;
+          return MapUserModelToCredentialObj(foundToken.Group.User, userSid, foundToken.Group);
         }
 
         return null;
@@ -190,8 +189,7 @@ namespace Profiles
           return null;
 
         var userSid = foundToken.Group.User.RememberedUsers.First().Sid ?? WindowsPrincipalHelper.MachineSid;
-        var result = MapUserModelToCredentialObj(foundToken.Group.User, userSid, foundToken.Group);
-        return result;
+        return MapUserModelToCredentialObj(foundToken.Group.User, userSid, foundToken.Group);
       }
     }
 
