@@ -64,14 +64,13 @@ public class TaskWithNonExistingScheduleFixer
     private async Task FixDbTasks()
     {
         var backupTasks = _databaseBackupRepository.GetAllLocalTasks(_optionsProvider.CreateOptions());
-        // These are database schedules, even though the variable is named fileSchedules.
-        var fileSchedules = _scheduleService.GetDbSchedules().ToList();
+        var dbSchedules = _scheduleService.GetDbSchedules().ToList();
         var defaultScheduleId = _scheduleRepository.GetDefaultScheduleDbOptimalId(_optionsProvider.CreateOptions());
 
         foreach (var backupTask in backupTasks)
         {
             // Same rule as for file tasks: with no default database schedule, no task is moved.
-            if (fileSchedules.All(x => x.Id != backupTask.ScheduleId) && defaultScheduleId != null)
+            if (dbSchedules.All(x => x.Id != backupTask.ScheduleId) && defaultScheduleId != null)
             {
                 await _scheduleHelper.SetScheduleForBackupTask(backupTask.BackupInfoIdOnServer, backupTask.Id,
                     defaultScheduleId.Value);
