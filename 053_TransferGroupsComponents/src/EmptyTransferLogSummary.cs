@@ -42,8 +42,7 @@ namespace TransferGroupsComponents
 						zip.Dispose();
 						// ToArray returns only the written data, without the unused tail of the
 						// internal array.
-						byte[] buffer = ms.ToArray();
-						return buffer;
+						return ms.ToArray();
 				}
 		}
 }

@@ -257,8 +257,7 @@ namespace TransferGroupsComponents
             {
                 AssertStarted();
                 Guid futureGuid = GenerateNewGuid();
-                TransferGroup t = (TransferGroup)CreateTwoWaySynchronizationTransferGroup(futureGuid, backupId, connection);
-                return t;
+                return (TransferGroup)CreateTwoWaySynchronizationTransferGroup(futureGuid, backupId, connection);
             }
         }
 
