@@ -42,13 +42,13 @@ namespace Dalnerix.SSO.Client.Communication
                 // CSMUnexpectedErrorException.
                 switch (error.Code)
                 {
-                    case 3:
+                    case CSMResponseCodes.UserNotFound:
                         throw new UserNotFoundException(resp.Error.Message, resp.Error);
-                    case 15:
+                    case CSMResponseCodes.SessionExpired:
                         throw new SessionExpiredException(resp.Error.Message);
-                    case 40:
+                    case CSMResponseCodes.InvalidFormat:
                         throw new InvalidAvatarException(resp.Error.Message, resp.Error);
-                    case 500:
+                    case CSMResponseCodes.UnexpectedError:
                         throw new CSMUnexpectedErrorException(resp.Error.Message, resp.Error);
                     default:
                         throw new CSMUnexpectedErrorException(resp.Error.Message, resp.Error);
