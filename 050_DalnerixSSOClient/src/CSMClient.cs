@@ -125,9 +125,7 @@ namespace Dalnerix.SSO.Client
                 ClientLog.InfoFormat("GetProfile [ rid = {0}]", rid);
 
                 IRestRequest request = _requestsFactory.CreateGetProfileRequest(sessionParameters.Tgt, rid);
-                CommunicationCSM.Profile response = _profileRestExector.Execute<CommunicationCSM.Profile>(request);
-
-                return response;
+                return _profileRestExector.Execute<CommunicationCSM.Profile>(request);
             });
         }
 

@@ -339,10 +339,8 @@ namespace Dalnerix.SSO.Client
             
             var response = _baseRestExector.Execute(request);
 
-            var result = JsonConvert.DeserializeObject<IList<AddresingService>>(response.Content,
+            return JsonConvert.DeserializeObject<IList<AddresingService>>(response.Content,
                 new AddresingServiceConverter(serviceName));
-
-            return result;
         }
 
         public AddresingServiceses GetAddresses(VersionInfo versionInfo, Uri addressingService)
@@ -357,9 +355,7 @@ namespace Dalnerix.SSO.Client
 
             var response = addressingServiceRestExecutor.Execute(request);
             
-            var value = JsonConvert.DeserializeObject<AddresingServiceses>(response.Content);
-
-            return value;
+            return JsonConvert.DeserializeObject<AddresingServiceses>(response.Content);
         }
 
         public string PreAuthenticateFromTokenNoEncryption(string initValue, string autoLogonToken, string machineSid)

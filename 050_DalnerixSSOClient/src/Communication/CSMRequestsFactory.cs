@@ -73,11 +73,9 @@ namespace Dalnerix.SSO.Client.Communication
 
         public IRestRequest CreateDeleteAvatarRequest(string tgt, string rid)
         {
-            var request = CreateRequest("/avatar/", RestSharp.Method.DELETE)
+            return CreateRequest("/avatar/", RestSharp.Method.DELETE)
                 .AddQueryParameter("tgt", tgt)
                 .AddQueryParameter("rid", rid);
-
-            return request;
         }
     }
 }
