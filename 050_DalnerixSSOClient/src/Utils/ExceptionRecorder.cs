@@ -1,40 +1,34 @@
 using Dalnerix.SSO.Client.Exceptions;
+using Common.Logging;
 using System;
 
 namespace Dalnerix.SSO.Client.Utils
 {
+    /// <summary>
+    /// Provides common exception handling logic. Allows to cleanup exception handling code in main client class across all methods.
+    /// </summary>
     internal partial class ExceptionRecorder<GeneralClientExType, UnexpectedClientExType>
+        where UnexpectedClientExType : ClientException, new()
+        where GeneralClientExType : ClientException
     {
-        /// <summary>
-        /// Runs f; a failure is recorded (code and message, read through GetLastErrorCode and
-        /// GetLastErrorMessage) and logged, then the client's own exceptions pass on as they are and
-        /// any other becomes UnexpectedClientExType.
-        /// </summary>
-        public T ByPassExceptions<T>(Func<T> f)
+        private readonly ILog _clientLog;
+
+        public int ErrorCode { get; private set; }
+
+        public string ErrorMessage { get; private set; } = null;
+
+        public ExceptionRecorder(ILog clientLog)
         {
-            try
-            {
-                return f();
-            }
-            catch (GeneralClientExType ex)
-            {
-                Record(ex);
-                throw;
-            }
-            catch (Exception ex)
-            {
-                _clientLog.Error(ex);
-                var unexpected = new UnexpectedClientExType();
-                Record(unexpected);
-                throw unexpected;
-            }
+            this._clientLog = clientLog;
         }
 
-        private void Record(ClientException ex)
+        /// <summary>
+        /// Adapts a void action to the Func overload, so both share one handling path. The null
+        /// returned is discarded.
+        /// </summary>
+        public void ByPassExceptions(Action a)
         {
-            _clientLog.Warn(ex.Message, ex);
-            ErrorCode = ex.ErrorCode;
-            ErrorMessage = ex.Message;
+            this.ByPassExceptions(new Func<Object>(() => { a(); return null; }));
         }
     }
 }
