@@ -39,16 +39,16 @@ namespace Communication.BackupTasks
         {
             return await RequestWithReAuthorization(async () =>
             {
-                var HTTP_METHOD = "";
+                var PATH = "";
                 // Only MsSql and PostgreSql pick a route. For any other DbmsType the path stays
                 // empty, and the POST goes to the bare base address with only the timezone query
                 // appended.
                 if (request.Server.DbmsType == DbmsType.SqlServer)
-                    HTTP_METHOD = "backup/database-backup/sql-server-backup/tasks";
+                    PATH = "backup/database-backup/sql-server-backup/tasks";
                 else if (request.Server.DbmsType == DbmsType.Postgres)
-                    HTTP_METHOD = "backup/database-backup/postgre-sql-backup/tasks";
+                    PATH = "backup/database-backup/postgre-sql-backup/tasks";
 
-                var response = await SendMessage(HttpMethod.Post, AddTimezoneOffsetToQueryParam(HTTP_METHOD), new BackupTasksAddMultiDbTaskRequest(request), cancellationToken);
+                var response = await SendMessage(HttpMethod.Post, AddTimezoneOffsetToQueryParam(PATH), new BackupTasksAddMultiDbTaskRequest(request), cancellationToken);
                 return JsonConvert.DeserializeObject<BackupTasksAddMultiDbTaskResponse>(await response.Content.ReadAsStringAsync());
             });
         }
