@@ -208,8 +208,7 @@ namespace Communication.BackupTasks
                 var PATH = $"backup/database-backup/tasks/{taskId}/restore-points/{restorePointId}";
                 var response = await SendMessage(PATH);
                 var contentString = await response.Content.ReadAsStringAsync();
-                var dataList = JsonConvert.DeserializeObject<DatabasesRestorePointResponse>(contentString);
-                return dataList;
+                return JsonConvert.DeserializeObject<DatabasesRestorePointResponse>(contentString);
             });
         }
         public async Task<DatabaseRestorePoint> GetRestoreViaAlternativeBackup(Guid taskId, long restorePointId, long alternativeBackupRestoreFileId, System.Threading.CancellationToken cancellationToken)
@@ -219,8 +218,7 @@ namespace Communication.BackupTasks
                 var PATH = $"backup/database-backup/tasks/{taskId}/restore-points/{restorePointId}/restore-via/{alternativeBackupRestoreFileId}";
                 var response = await SendMessage(PATH);
                 var contentString = await response.Content.ReadAsStringAsync();
-                var dataList = JsonConvert.DeserializeObject<DatabaseRestorePoint>(contentString);
-                return dataList;
+                return JsonConvert.DeserializeObject<DatabaseRestorePoint>(contentString);
             });
         }
 

@@ -234,7 +234,7 @@ namespace Communication.Communication
         protected VersionInfo GetVersionInfo()
         {
             var productClientVersion = new ProductClientVersion();
-            var ret = new VersionInfo
+            return new VersionInfo
             {
                 Service = _actualServiceName,
                 Platform = productClientVersion.OperatingSystem,
@@ -242,7 +242,6 @@ namespace Communication.Communication
                 PlatformArch = productClientVersion.Architecture,
                 AppVersion = productClientVersion.VersionNumber.ToString()
             };
-            return ret;
         }
         #endregion
     }

@@ -60,8 +60,7 @@ namespace Communication.Communication
             lock (_lock)
             {
                 _addresses.TryGetValue(name, out var res);
-                string address = res?.LastOrDefault();
-                return address;
+                return res?.LastOrDefault();
             }
         }
 

@@ -62,7 +62,7 @@ public class RemoteElementParser
         if (!element.IsFolder)
             return null;
         
-        var result = new RemoteDirectory()
+        return new RemoteDirectory()
         {
             ElementId = element.ElementId,
             IsDamaged = element.Damaged,
@@ -75,8 +75,6 @@ public class RemoteElementParser
                             .Where(x => x.IsFolder)
                             .Select(MapToRemoteDirectory).ToList()
         };
-        
-        return result;
     }
 }
 
@@ -107,9 +105,7 @@ public class RemoteServiceClient : LoggedUserHttpClientBase, IRemoteServiceClien
         {
             var response = await SendMessage($"storage/personal/special-folders");
 
-            var results = await PublicApiResponseValidator.Validate<SpecialFoldersResponse>(response);
-
-            return results;
+            return await PublicApiResponseValidator.Validate<SpecialFoldersResponse>(response);
         }, reAuthTries: 2);
     }
 
@@ -119,9 +115,7 @@ public class RemoteServiceClient : LoggedUserHttpClientBase, IRemoteServiceClien
         {
             var response = await SendMessage($"storage/personal/files/appdata/id");
 
-            var results = await PublicApiResponseValidator.Validate<AppDataResponse>(response);
-
-            return results;
+            return await PublicApiResponseValidator.Validate<AppDataResponse>(response);
         }, reAuthTries: 2);
     }
 
@@ -132,9 +126,7 @@ public class RemoteServiceClient : LoggedUserHttpClientBase, IRemoteServiceClien
             // Sends the known revisions and receives the server's revision differences.
             var response = await SendMessage(HttpMethod.Post, $"storage/personal/get-revision-differences", request);
 
-            var results = await PublicApiResponseValidator.Validate<FilesRevisionsResponse>(response);
-
-            return results;
+            return await PublicApiResponseValidator.Validate<FilesRevisionsResponse>(response);
         }, reAuthTries: 2);
     }
 
@@ -150,9 +142,7 @@ public class RemoteServiceClient : LoggedUserHttpClientBase, IRemoteServiceClien
             {
                 return new ElementResponse(true);
             }
-            var results = await PublicApiResponseValidator.Validate<ElementResponse>(response);
-
-            return results;
+            return await PublicApiResponseValidator.Validate<ElementResponse>(response);
         }, reAuthTries: 2);
     }
 }

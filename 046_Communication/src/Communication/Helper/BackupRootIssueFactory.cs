@@ -26,12 +26,11 @@ public static class BackupRootIssueFactory
         var errors = monitor.GetBackupErrorReasons();
         // The union of both key sets gives one issue per root; a root missing from one map gets an
         // empty list for that side, never null.
-        var result = errors.Keys.Union(warnings.Keys).Select(key => new BackupRootIssue
+        return errors.Keys.Union(warnings.Keys).Select(key => new BackupRootIssue
         {
             BackupRootId = key,
             Errors = errors.TryGetValue(key, out var x) ? x : [], Warnings = warnings.TryGetValue(key, out var y) ? y : []
         }).ToList();
-        return result;
     }
 
     /// <summary>

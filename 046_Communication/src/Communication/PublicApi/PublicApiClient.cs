@@ -104,9 +104,7 @@ namespace Communication.PublicApi
 
                 HttpResponseMessage response = await SendMessage(urlPath);
                 JObject responseJson = JObject.Parse(await response.Content.ReadAsStringAsync());
-                BasicListing fileName = responseJson.ToObject<BasicListing>();
-
-                return fileName;
+                return responseJson.ToObject<BasicListing>();
             });
 
         public async Task<FilePropertiesResponse> GetFileDetails(long id) =>
