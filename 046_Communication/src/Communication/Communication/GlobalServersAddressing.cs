@@ -175,10 +175,10 @@ namespace Communication.Communication
 
                 // DNS is resolved only to log the first IP. A failed lookup is logged, and the
                 // address is still configured.
-                IPHostEntry ihe = null;
+                IPHostEntry hostEntry = null;
                 try
                 {
-                    ihe = Dns.GetHostEntry(adress.Host);
+                    hostEntry = Dns.GetHostEntry(adress.Host);
                 }
                 catch (Exception ex)
                 {
@@ -186,7 +186,7 @@ namespace Communication.Communication
                 }
                 try
                 {
-                    _logger.Info("{message} {addressName} {uri} {IP}", "Address configured", addressName, uriStr, ihe?.AddressList?.FirstOrDefault());
+                    _logger.Info("{message} {addressName} {uri} {IP}", "Address configured", addressName, uriStr, hostEntry?.AddressList?.FirstOrDefault());
                 }
                 catch (Exception ex)
                 {

@@ -118,11 +118,11 @@ namespace Communication.Communication
                                  (adress.Port != string.Empty ? ":" + adress.Port : "") +
                                  adress.Uri;
 
-                IPHostEntry ihe = null;
+                IPHostEntry hostEntry = null;
                 try
                 {
                     // The lookup is only for the log line. On failure the address is still added.
-                    ihe = Dns.GetHostEntry(adress.Host);
+                    hostEntry = Dns.GetHostEntry(adress.Host);
                 }
                 catch (Exception ex)
                 {
@@ -142,7 +142,7 @@ namespace Communication.Communication
                     if (!res.Contains(uriStr))
                     {
                         res.Add(uriStr);
-                        _logger.Info("{message} {addressName} {uri} {ip}", "Address configured after authorization", name, uriStr, ihe?.AddressList?.FirstOrDefault());
+                        _logger.Info("{message} {addressName} {uri} {ip}", "Address configured after authorization", name, uriStr, hostEntry?.AddressList?.FirstOrDefault());
                         result = true;
                     }
                 }

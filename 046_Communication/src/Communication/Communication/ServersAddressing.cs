@@ -185,7 +185,7 @@ namespace Communication.Communication
       {
         AddresingService addr = addresses[i];
 
-        string x = (addr.Proto != string.Empty ? addr.Proto + "://" : "") + addr.Host +
+        string uriStr = (addr.Proto != string.Empty ? addr.Proto + "://" : "") + addr.Host +
                    (addr.Port != string.Empty ? ":" + addr.Port : "") + addr.Uri;
 
         try
@@ -196,7 +196,7 @@ namespace Communication.Communication
         {
         }
 
-        resultTable[i] = x;
+        resultTable[i] = uriStr;
       }
 
       ConfigureAddressesInternal(addressName, resultTable);
@@ -208,10 +208,10 @@ namespace Communication.Communication
       {
         SSOClient sSOClient = new SSOClient(SsoProductionEnv);
         // Uses the first addressing service entry returned for the service name.
-        AddresingService ars =
+        AddresingService ibardService =
           sSOClient.GetAddressingService(_actualServiceName).First();
 
-        Uri adrCsmAddress = new Uri(ars.Proto + "://" + ars.Host + ars.Uri);
+        Uri adrCsmAddress = new Uri(ibardService.Proto + "://" + ibardService.Host + ibardService.Uri);
         return sSOClient.GetAddresses(GetVersionInfo(), adrCsmAddress);
       }
       catch (Exception)

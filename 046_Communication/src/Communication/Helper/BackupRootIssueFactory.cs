@@ -29,7 +29,7 @@ public static class BackupRootIssueFactory
         return errors.Keys.Union(warnings.Keys).Select(key => new BackupRootIssue
         {
             BackupRootId = key,
-            Errors = errors.TryGetValue(key, out var x) ? x : [], Warnings = warnings.TryGetValue(key, out var y) ? y : []
+            Errors = errors.TryGetValue(key, out var errorReasons) ? errorReasons : [], Warnings = warnings.TryGetValue(key, out var warningReasons) ? warningReasons : []
         }).ToList();
     }
 
