@@ -30,7 +30,7 @@ namespace Communication
 
         public const string LONG_TIMEOUT_HTTP_CLIENT_NAME = "LongTimeoutClient";
 
-        protected readonly ILogger ll;
+        protected readonly ILogger _log;
         private readonly ILoggedServersAddressing _loggedServersAddressing;
         private readonly IHttpClientFactory _clientFactory;
         private readonly object _lock = new object();
@@ -78,7 +78,7 @@ namespace Communication
             IHttpClientFactory clientFactory)
             : base(sessionMaintainer, logger)
         {
-            ll = logger;
+            _log = logger;
             _loggedServersAddressing = loggedServersAddressing;
             _clientFactory = clientFactory;
 
@@ -126,7 +126,7 @@ namespace Communication
             var settings = new SerializationConfig().Settings;
             var requestBody = JsonConvert.SerializeObject(requestData, settings);
 
-            ll.Trace("{message} {body} {requestUid}", "serialized body", requestBody, requestUid);
+            _log.Trace("{message} {body} {requestUid}", "serialized body", requestBody, requestUid);
             return new StringContent(requestBody, Encoding.UTF8, "application/json");
         }
 
@@ -188,7 +188,7 @@ namespace Communication
             var requestUid = Guid.NewGuid().ToString("D");
 
             // The logged address is always BaseAddr, even when baseAddress overrides it.
-            ll.Trace("{message} {baseAddress} {path} {method} {requestUid}", "Outcoming request - preparation", BaseAddr, path, method, requestUid);
+            _log.Trace("{message} {baseAddress} {path} {method} {requestUid}", "Outcoming request - preparation", BaseAddr, path, method, requestUid);
 
             var request = BuildMessage(data, method, path, requestUid, baseAddress);
 
@@ -201,7 +201,7 @@ namespace Communication
         {
             var requestUid = Guid.NewGuid().ToString("D");
 
-            ll.Trace("{message} {baseAddress} {path} {method} {requestUid}", "Outcoming request - preparation", BaseAddr, path, method, requestUid);
+            _log.Trace("{message} {baseAddress} {path} {method} {requestUid}", "Outcoming request - preparation", BaseAddr, path, method, requestUid);
 
             var request = BuildMessage(data, method, path, requestUid);
 
@@ -218,14 +218,14 @@ namespace Communication
 
                 // At Debug, only cookie names are logged, never their values, so the session id
                 // stays out of the logs.
-                if (ll.IsDebugEnabled)
+                if (_log.IsDebugEnabled)
                 {
                     bool hasCookies = request.Headers.TryGetValues("Cookie", out var cookies);
                     var cookiesToLog = hasCookies
                         ? cookies.SelectMany(c => c.Split(';')).Select(c => c.Split('=')[0].Trim()).JoinAsString("; ")
                         : string.Empty;
 
-                    ll.Debug("{message} {uri} {cookie} {responseStatusCode} {requestUid}", "Outcoming request - response received", request.RequestUri, cookiesToLog, response.StatusCode, requestUid);
+                    _log.Debug("{message} {uri} {cookie} {responseStatusCode} {requestUid}", "Outcoming request - response received", request.RequestUri, cookiesToLog, response.StatusCode, requestUid);
                 }
                 else
                 {
@@ -235,7 +235,7 @@ namespace Communication
                         // ones still are.
                         var skipInfoLog = request.RequestUri == null || request.RequestUri.ToString().Contains("events-tokens/create");
                         if (!skipInfoLog || !response.IsSuccessStatusCode)
-                            ll.Info("{message} {uri} {responseStatusCode} {requestUid}", "Outcoming request - response received", request.RequestUri, response.StatusCode, requestUid);
+                            _log.Info("{message} {uri} {responseStatusCode} {requestUid}", "Outcoming request - response received", request.RequestUri, response.StatusCode, requestUid);
                     }
                     catch (Exception)
                     {
@@ -258,7 +258,7 @@ namespace Communication
                     }
                     catch (Exception ex)
                     {
-                        ll.Warn(ex, "{message} {requestUid}", "Could not read response content", requestUid);
+                        _log.Warn(ex, "{message} {requestUid}", "Could not read response content", requestUid);
                         // A fixed marker text makes unreadable bodies easy to find in reports.
                         content = "COULD NOT READ CONTENT E2F9DD76-0EF2-4E19-973A-1474B47C7AF0";
                     }
@@ -341,7 +341,7 @@ namespace Communication
         {
             if (response.IsSuccessStatusCode) return;
 
-            ll.Warn("{message} {statusCode} {url}", "Error Request", response.StatusCode, path);
+            _log.Warn("{message} {statusCode} {url}", "Error Request", response.StatusCode, path);
             throw new Exception("Error status code during getting file stream from Uploader");
         }
     }

@@ -116,10 +116,10 @@ namespace Communication.BackupTasks
                 foreach (var backupInfo in dataList.Tasks)
                 {
                     if (backupInfo.Target.FileId <= 0)
-                        ll.Warn("{message} {targetFolderId} {backupTaskId}", "Improper backup file destination", backupInfo.Target.FileId,
+                        _log.Warn("{message} {targetFolderId} {backupTaskId}", "Improper backup file destination", backupInfo.Target.FileId,
                             backupInfo.BackupTaskId);
                     if (backupInfo.BackupId == Guid.Empty)
-                        ll.Warn("{message} {backupTaskId}", "Empty backup id", backupInfo.BackupTaskId);
+                        _log.Warn("{message} {backupTaskId}", "Empty backup id", backupInfo.BackupTaskId);
                 }
 
                 return dataList;
@@ -133,7 +133,7 @@ namespace Communication.BackupTasks
             // The log line is written before any request is sent, so it appears even if completion
             // later fails. Enums are serialized as names to keep the log readable. A null list
             // serializes as "null".
-            ll.Info("{message} {backupId} {state} {backupFileInfos} {backupRootIssues}", "Completing database backup process",
+            _log.Info("{message} {backupId} {state} {backupFileInfos} {backupRootIssues}", "Completing database backup process",
                 occurrenceId.MultiDbBackupTaskOccurrenceApiId, state?.Outcome, JsonConvert.SerializeObject(backupFileInfos, new JsonSerializerSettings
                 {
                     Converters = { new Newtonsoft.Json.Converters.StringEnumConverter() }
@@ -152,13 +152,13 @@ namespace Communication.BackupTasks
                 await NetworkRetryPolicy.ExecuteAsync(async () =>
                 {
                     await this.SendMessage(HttpMethod.Post, PATH, new CompleteTaskRequest(state, backupRootIssues, backupFileInfos, postgresConfig));
-                }, "CompleteDatabaseBackup", ll);
+                }, "CompleteDatabaseBackup", _log);
             });
         }
 
         public async Task CompleteFileBackup(Guid backupId, Status state, List<BackupRootIssue> backupRootIssues = null) 
         {
-            ll.Info("{message} {backupId} {state} {backupRootIssues}", "Completing file backup process",
+            _log.Info("{message} {backupId} {state} {backupRootIssues}", "Completing file backup process",
                 backupId, state?.Outcome, JsonConvert.SerializeObject(backupRootIssues, new JsonSerializerSettings
                 {
                     Converters = { new Newtonsoft.Json.Converters.StringEnumConverter() }
