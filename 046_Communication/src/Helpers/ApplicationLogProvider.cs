@@ -16,7 +16,7 @@ namespace Helpers
         private readonly LogFilenameChecker FileNameChecker = new LogFilenameChecker(
             "application.log",
             "application.{#}",
-            10,
+            BrandingValues.FileNames.GlobalLogFilesNumer,
             "prof.db"
         );
 

@@ -18,7 +18,7 @@ namespace Helpers
         private readonly LogFilenameChecker _nameChecker = new LogFilenameChecker(
             "agent.log",
             "agent.{#}",
-            10,
+            BrandingValues.FileNames.UserLogFilesNumer,
             "synch.dat"
         );
 

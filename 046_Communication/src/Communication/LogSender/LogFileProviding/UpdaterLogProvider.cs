@@ -23,12 +23,12 @@ namespace Communication.LogSender.LogFileProviding
         }
 
         /// <summary>
-        /// Accepts "updater.log" and numbered "updater.{#}" names; the meaning of 10 is set by
-        /// LogFilenameChecker.
+        /// Accepts "updater.log" and numbered "updater.{#}" names; the meaning of the number is
+        /// set by LogFilenameChecker.
         /// </summary>
         private readonly LogFilenameChecker _nameChecker = new LogFilenameChecker(
             "updater.log",
             "updater.{#}",
-            10);
+            FileNames.UpdaterLogFilesNumber);
     }
 }
