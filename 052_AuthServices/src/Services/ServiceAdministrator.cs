@@ -223,9 +223,9 @@ namespace AuthServices.Services
         throw new Exceptions.AuthorizationPendingException();
       });
 
-      var u = _authorizedUsersService.GetAuthorizedUsers().FirstOrDefault(user => _tokenService.TokenIsValidForGivenUser(clientToken, user.LoggedUserContext));
+      var userFacade = _authorizedUsersService.GetAuthorizedUsers().FirstOrDefault(user => _tokenService.TokenIsValidForGivenUser(clientToken, user.LoggedUserContext));
 
-      if (u == null)
+      if (userFacade == null)
       {
         AppLoggerWrapper.Info("Getting facade: did not found facade");
         var autoAuthCredentials = Profiles.FindCredentialsByClientToken(clientToken);
@@ -246,7 +246,7 @@ namespace AuthServices.Services
         throw new UnauthorizedAccessException();
       }
 
-      return u;
+      return userFacade;
     }
 
     public async Task<IUserFacade> LogIn(string userName, string password, bool verifyRemoteApiAccess)
