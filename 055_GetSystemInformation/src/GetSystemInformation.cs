@@ -28,10 +28,10 @@ namespace GetSystemInformation
 
             var os = Environment.OSVersion;
             var ver = Environment.OSVersion.Version;
-            var pid = os.Platform;
+            var platform = os.Platform;
 
 
-            switch (pid)
+            switch (platform)
             {
                 case PlatformID.Win32Windows: //Windows 95
                 case PlatformID.Win32S:       //Windows 3.1
@@ -224,10 +224,10 @@ namespace GetSystemInformation
             var dir = new DirectoryEntry($"WinNT://{Environment.MachineName},Computer");
             // Takes the first child of the local computer entry and reports the domain part of its
             // SID, which is the machine SID shared by every local account.
-            var localComp = dir.Children.Cast<DirectoryEntry>().First();
-            var lmachinePath = localComp.InvokeGet("objectSID");
-            var lmachine = new SecurityIdentifier((byte[])lmachinePath, 0);
-            return lmachine.AccountDomainSid.ToString();
+            var firstChild = dir.Children.Cast<DirectoryEntry>().First();
+            var objectSid = firstChild.InvokeGet("objectSID");
+            var childSid = new SecurityIdentifier((byte[])objectSid, 0);
+            return childSid.AccountDomainSid.ToString();
         }
 
         /// <summary>
