@@ -40,7 +40,7 @@ namespace UpdateDownloader
 
         private string GetComputerSid()
         {
-            var one = new SecurityIdentifier(
+            var childSid = new SecurityIdentifier(
                 (byte[])
                 new DirectoryEntry($"WinNT://{Environment.MachineName},Computer")
                     .Children
@@ -48,7 +48,7 @@ namespace UpdateDownloader
                     .First()
                     .InvokeGet("objectSID"),
                 0);
-            return one.AccountDomainSid.ToString();
+            return childSid.AccountDomainSid.ToString();
         }
     }
 }

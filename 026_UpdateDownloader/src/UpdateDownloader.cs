@@ -320,8 +320,8 @@ namespace UpdateDownloader
                 return;
             }
 
-            var str = "Config " + _windowsServiceName + " binPath= \"" + serviceExePath + "\"";
-            _processManager.StartProcess("sc.exe", str);
+            var arguments = "Config " + _windowsServiceName + " binPath= \"" + serviceExePath + "\"";
+            _processManager.StartProcess("sc.exe", arguments);
         }
 
         private void UpdateVersion(string newVersion)
