@@ -230,15 +230,15 @@ namespace BrandingValues
         public static string ToVerboseForm(Guid g)
         {
             // 8      4    4    2  2 2 2  2 2 2 2 2 2
-            string sh = g.ToString("N");  // without hyphens
+            string hexDigits = g.ToString("N");  // without hyphens
             // The 32 hex digits of format "N" are split 8-4-4 and then into eight 2-digit pairs,
             // giving the brace-style struct initializer. For example, 063378B8-B253-... becomes "{
             // 0x063378b8, 0xb253, 0x4194, { 0xab, 0x8d, ... } }". The doubled braces print as
             // literal braces.
             return String.Format(@"{{ 0x{0}, 0x{1}, 0x{2}, {{ 0x{3}, 0x{4}, 0x{5}, 0x{6}, 0x{7}, 0x{8}, 0x{9}, 0x{10} }} }}",
-                sh.Substring(0, 8), sh.Substring(8, 4), sh.Substring(12, 4),
-                sh.Substring(16, 2), sh.Substring(18, 2), sh.Substring(20, 2), sh.Substring(22, 2),
-                sh.Substring(24, 2), sh.Substring(26, 2), sh.Substring(28, 2), sh.Substring(30, 2)
+                hexDigits.Substring(0, 8), hexDigits.Substring(8, 4), hexDigits.Substring(12, 4),
+                hexDigits.Substring(16, 2), hexDigits.Substring(18, 2), hexDigits.Substring(20, 2), hexDigits.Substring(22, 2),
+                hexDigits.Substring(24, 2), hexDigits.Substring(26, 2), hexDigits.Substring(28, 2), hexDigits.Substring(30, 2)
                );
         }
     }

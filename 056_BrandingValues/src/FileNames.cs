@@ -143,24 +143,24 @@ namespace BrandingValues
 
         private static String GetAppDataFolder()
         {
-            var cda = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+            var commonAppData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
 
-            var a6Dest = Path.Combine(cda, Branding.AppName);
-            var ordinaryOldDest = Path.Combine(cda, Branding.OldAppname);
+            var newFolder = Path.Combine(commonAppData, Branding.AppName);
+            var oldFolder = Path.Combine(commonAppData, Branding.OldAppname);
             // An existing folder under the old name takes priority, and it is used as it is. The
             // new folder is then neither created nor migrated to.
-            if (Directory.Exists(ordinaryOldDest))
+            if (Directory.Exists(oldFolder))
             {
-                return ordinaryOldDest;
+                return oldFolder;
             }
 
             // CreateDirectory does nothing if the folder already exists, so this check only skips
             // a call that makes no change.
-            if (!Directory.Exists(a6Dest))
+            if (!Directory.Exists(newFolder))
             {
-                Directory.CreateDirectory(a6Dest);
+                Directory.CreateDirectory(newFolder);
             }
-            return a6Dest;
+            return newFolder;
         }
     }
 
