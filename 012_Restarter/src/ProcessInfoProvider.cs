@@ -30,11 +30,11 @@ namespace Restarter
             var escapedServiceName = serviceName?.Replace("\\", "\\\\").Replace("'", "\\'");
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(string.Format(GetProcessIdQuery, escapedServiceName)))
             {
-                foreach (ManagementObject wmi_HD in searcher.Get())
+                foreach (ManagementObject service in searcher.Get())
                 {
                     // Only the first row is read; a service that is not running reports ProcessId
                     // 0.
-                    return Convert.ToInt32(wmi_HD["ProcessId"]);
+                    return Convert.ToInt32(service["ProcessId"]);
                 }
             }
 
@@ -45,11 +45,11 @@ namespace Restarter
         {
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(string.Format(GetProcessPathQuery, processId)))
             {
-                foreach (ManagementObject wmi_HD in searcher.Get())
+                foreach (ManagementObject process in searcher.Get())
                 {
                     // ExecutablePath may be null when the process cannot be read, so it is passed
                     // on as null.
-                    return wmi_HD["ExecutablePath"]?.ToString();
+                    return process["ExecutablePath"]?.ToString();
                 }
             }
 
