@@ -16,8 +16,7 @@ namespace Versions
             // name.
             string configPath = Path.Combine(installationFolder, "version.config");
 
-            VersionConfig config = Load(configPath);
-            return config;
+            return Load(configPath);
         }
 
         public static VersionConfig Load(string configPath)
@@ -27,8 +26,7 @@ namespace Versions
             XmlSerializer serializer = new XmlSerializer(typeof(VersionConfig));
             using (var file = File.OpenRead(configPath))
             {
-                var config = (VersionConfig) serializer.Deserialize(file);
-                return config;
+                return (VersionConfig) serializer.Deserialize(file);
             }
         }
 
