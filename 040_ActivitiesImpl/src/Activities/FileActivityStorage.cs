@@ -98,8 +98,7 @@ namespace Activities
             }
 
             // Null from an empty or blank file becomes an empty list, so callers never get null.
-            var content = JsonConvert.DeserializeObject<T[]>(fileContent)?.ToList() ?? new List<T>();
-            return content;
+            return JsonConvert.DeserializeObject<T[]>(fileContent)?.ToList() ?? new List<T>();
         }
 
         /// <summary>
