@@ -25,7 +25,7 @@ namespace Api
         /// </summary>
         public static IWebHostBuilder CreateWebHostBuilder(IUnityContainer unityContainer) =>
             WebHost.CreateDefaultBuilder()
-                .UseUrls($"http://*:{8248}")
+                .UseUrls($"http://*:{BrandingValues.Branding.ServiceApiPort}")
                 .UseKestrel(config =>
                 {
                     config.AddServerHeader = false;
