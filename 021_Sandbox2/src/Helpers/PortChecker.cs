@@ -27,10 +27,10 @@ namespace Sandbox2.Helpers
 
             foreach (var endpoint in activeTcpListeners)
             {
-                if (endpoint.Port == 8248)
+                if (endpoint.Port == BrandingValues.Branding.ServiceApiPort)
                 {
                     AppLoggerWrapper.Warn($"Port error {endpoint.Address} {endpoint.Port}");
-                    throw new PortIsUsedException(8248);
+                    throw new PortIsUsedException(BrandingValues.Branding.ServiceApiPort);
                 }
             }
         }
@@ -51,7 +51,7 @@ namespace Sandbox2.Helpers
                         // is still shutting down gets some time to free the port on its own.
                         if (retryNumber >= RetriesToTryKillProcess && retryNumber % 5 == 0)
                         {
-                            ProcessKiller.KillProcess(8248);
+                            ProcessKiller.KillProcess(BrandingValues.Branding.ServiceApiPort);
                         }
                     });
 
