@@ -24,7 +24,7 @@ using Xunit;
 namespace Tests.Agent
 {
     /// <summary>
-    /// The ERP API (job 13) served through its own Startup on loopback: tokens, the connection test,
+    /// The ERP API served through its own Startup on loopback: tokens, the connection test,
     /// the schedules a task can take, and the refusals. The service administrator, profiles and the
     /// user's services stand in for the agent's, which the build does not hold yet.
     /// </summary>

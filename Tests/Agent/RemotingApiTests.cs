@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests.Agent
 {
     /// <summary>
-    /// The remoting API (job 14) as the desktop client reaches it: the agent's StartRemoting opens the
+    /// The remoting API as the desktop client reaches it: the agent's StartRemoting opens the
     /// IPC channel, and each call crosses it to ApiProvider and the API it creates. The service
     /// administrator and the user's services stand in for the agent's, which the build does not hold yet.
     /// </summary>

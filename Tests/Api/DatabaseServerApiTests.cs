@@ -18,7 +18,7 @@ using Xunit;
 namespace Tests.Api
 {
     /// <summary>
-    /// Job 5: PostgreSQL server information through the API, with 001's ServerInformationService
+    /// PostgreSQL server information through the API, with 001's ServerInformationService
     /// and 017's provider asking the loopback server; the local task store is a double that names
     /// the databases already backed up.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.Api
 {
     /// <summary>
-    /// Job 3 through MultiDbBackupCUController: the route decides the kind of server, and the
+    /// Through MultiDbBackupCUController: the route decides the kind of server, and the
     /// operations filter answers the task service's refusals.
     /// </summary>
     public class DatabaseTaskApiTests

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.Api
 {
-    /// <summary>Job 2 through AddFileBackupController: a local file task is added only when every path in its scope exists.</summary>
+    /// <summary>Through AddFileBackupController: a local file task is added only when every path in its scope exists.</summary>
     public class FileBackupApiTests
     {
         [Fact]

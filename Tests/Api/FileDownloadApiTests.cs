@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests.Api
 {
-    /// <summary>Job 7 through FileDownloadController: a download starts with the files and conflict rule asked for, and is cancelled by its id.</summary>
+    /// <summary>Through FileDownloadController: a download starts with the files and conflict rule asked for, and is cancelled by its id.</summary>
     public class FileDownloadApiTests
     {
         [Fact]

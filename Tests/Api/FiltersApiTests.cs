@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Api
 {
-    /// <summary>Job 10 through FiltersController: the user's filters manager gets the body and the ids of the routes.</summary>
+    /// <summary>Through FiltersController: the user's filters manager gets the body and the ids of the routes.</summary>
     public class FiltersApiTests
     {
         [Fact]

@@ -16,7 +16,7 @@ using StepEnum = RestoreServices.Enums.StepEnum;
 namespace Tests.Api
 {
     /// <summary>
-    /// Job 12: a client opens the web socket of the API's pipeline, signs it in with its API token,
+    /// A client opens the web socket of the API's pipeline, signs it in with its API token,
     /// and is sent the status that the user's services dispatch.
     /// </summary>
     public class JobStatusSocketTests

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests.Api
 {
-    /// <summary>Job 6 through RestoreController: an abort goes to the file restore first, then to the database restore.</summary>
+    /// <summary>Through RestoreController: an abort goes to the file restore first, then to the database restore.</summary>
     public class RestoreApiTests
     {
         [Fact]

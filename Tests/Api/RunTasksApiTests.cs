@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests.Api
 {
-    /// <summary>Job 4 through MultiDbBackupRunStopController: runs and cancels go to the run controller, and a task it cannot find is answered by its id.</summary>
+    /// <summary>Through MultiDbBackupRunStopController: runs and cancels go to the run controller, and a task it cannot find is answered by its id.</summary>
     public class RunTasksApiTests
     {
         [Fact]

@@ -13,7 +13,7 @@ using AppWeeklyTrigger = Schedules.AppTriggers.WeeklyTrigger;
 namespace Tests.Api
 {
     /// <summary>
-    /// Job 8 through ScheduleController: a file schedule's triggers are read by the trigger and
+    /// Through ScheduleController: a file schedule's triggers are read by the trigger and
     /// time-setting converters that Startup registers, added as a normal schedule, and answered
     /// with the stored schedule and its task count.
     /// </summary>

@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests.Api
 {
     /// <summary>
-    /// Job 1 (sign in and out, remembered users at start) and the requests that follow it, through
+    /// Sign-in and sign-out (remembered users at start) and the requests that follow them, through
     /// 009's web host and Startup, 003's middleware and controllers and 052's sign-in services.
     /// </summary>
     public class SignInApiTests

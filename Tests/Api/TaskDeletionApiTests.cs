@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests.Api
 {
     /// <summary>
-    /// Jobs 2 and 3, deletion, through BackupDeletionController: 018's id converter sorts the ids
+    /// Task deletion through BackupDeletionController: 018's id converter sorts the ids
     /// by the type the local database records, database tasks go to the task service by their
     /// local id and file tasks to the backups manager; a failed cleanup is answered per scope.
     /// </summary>

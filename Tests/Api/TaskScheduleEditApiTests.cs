@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.Api
 {
     /// <summary>
-    /// Jobs 2 and 3, a task's schedule, through BackupTaskEditController: the task's recorded type
+    /// A task's schedule through BackupTaskEditController: the task's recorded type
     /// sends the new schedule to the database or the file task service, and a task of no known
     /// type is not found.
     /// </summary>

@@ -43,7 +43,7 @@ using ProfileConfiguration = CoreStructure.Configuration.ProfileConfiguration;
 namespace Tests.Db
 {
     /// <summary>
-    /// Job 3: a multi-database task created through the task service is stored in the local
+    /// A multi-database task created through the task service is stored in the local
     /// database with what the cloud answered; the cloud and the services a creation does not reach
     /// are doubles.
     /// </summary>

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Tests.Db
 {
-    // The synchronization database (job 15) over the local database, as the user context registers it.
+    // The synchronization database over the local database, as the user context registers it.
     public class SynchronizationDatabaseTests : IDisposable
     {
         private readonly LocalDatabase _db = new LocalDatabase();

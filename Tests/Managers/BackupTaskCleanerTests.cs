@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Tests.Managers
 {
-    /// <summary>Job 2: the backup tasks that the backend no longer lists are removed from this computer.</summary>
+    /// <summary>The backup tasks that the backend no longer lists are removed from this computer.</summary>
     public class BackupTaskCleanerTests
     {
         private static readonly Guid KeptDb = Guid.NewGuid(), GoneDb = Guid.NewGuid(), KeptFile = Guid.NewGuid(), GoneFile = Guid.NewGuid();

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests.Managers
 {
-    /// <summary>Job 18: interrupted operations are kept in the crash recovery database and replayed after a restart.</summary>
+    /// <summary>Interrupted operations are kept in the crash recovery database and replayed after a restart.</summary>
     public class CrashRecoveryManagerTests : IDisposable
     {
         private static readonly ConcurrentQueue<string> Replayed = new ConcurrentQueue<string>();

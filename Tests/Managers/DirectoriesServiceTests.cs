@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests.Managers
 {
-    /// <summary>Job 11: the folder picker lists a folder's children and marks what is already under backup.</summary>
+    /// <summary>The folder picker lists a folder's children and marks what is already under backup.</summary>
     public class DirectoriesServiceTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "picker-" + Guid.NewGuid().ToString("N"));

@@ -25,7 +25,7 @@ using Xunit;
 namespace Tests.Managers
 {
     /// <summary>
-    /// Job 16: the agent signs in to the events server with its token and runs the commands that the
+    /// The agent signs in to the events server with its token and runs the commands that the
     /// cloud sends over the socket.
     /// </summary>
     [Collection("installation folder")]

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Tests.Managers
 {
-    /// <summary>Job 4: a file backup that is asked to run while it already runs is not started twice, and a paused one is resumed.</summary>
+    /// <summary>A file backup that is asked to run while it already runs is not started twice, and a paused one is resumed.</summary>
     public class FileBackupProcessingStatusServiceTests
     {
         [Fact]

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Tests.Managers
 {
-    /// <summary>Job 7: one stored file is fetched from the downloader service into the asked place.</summary>
+    /// <summary>One stored file is fetched from the downloader service into the asked place.</summary>
     public class FileDownloaderTests : IDisposable
     {
         private static readonly byte[] Stored = new byte[200000];

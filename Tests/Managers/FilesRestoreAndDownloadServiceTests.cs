@@ -27,7 +27,7 @@ using Xunit;
 namespace Tests.Managers
 {
     /// <summary>
-    /// Jobs 6 and 7: files are restored or downloaded from the backup into a folder; a file that is
+    /// Files are restored or downloaded from the backup into a folder; a file that is
     /// already there stops a download with a conflict, and the client's answer resumes it.
     /// </summary>
     public class FilesRestoreAndDownloadServiceTests : IDisposable

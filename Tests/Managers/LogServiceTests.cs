@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Tests.Managers
 {
-    /// <summary>Job 11: an assistance ticket goes out with the logs that the user asked for.</summary>
+    /// <summary>An assistance ticket goes out with the logs that the user asked for.</summary>
     public class LogServiceTests
     {
         private readonly LogSources _logs = new LogSources();

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Managers
 {
-    /// <summary>The path locks that transfers and user operations take on the backup tree (jobs 4, 14, 15).</summary>
+    /// <summary>The path locks that transfers and user operations take on the backup tree.</summary>
     public class PathLocksTests
     {
         private static readonly IBardVisualRemotePath Photos = IBardVisualRemotePath.Wrap(IBardVisualRemotePath.FullPrefix + "?udir/photos");

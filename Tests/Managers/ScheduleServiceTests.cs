@@ -20,7 +20,7 @@ using ScheduleType = CoreStructure.TaskScheduler.ScheduleType;
 
 namespace Tests.Managers
 {
-    /// <summary>Job 8: schedules are kept in step on the backend, in the local database and as Windows tasks.</summary>
+    /// <summary>Schedules are kept in step on the backend, in the local database and as Windows tasks.</summary>
     public class ScheduleServiceTests
     {
         private static readonly Guid BackendId = Guid.NewGuid();
