@@ -53,7 +53,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
             {
                 try
                 {
-                    DateTime tdcr = info.LastWriteTime;
+                    DateTime lastWriteTime = info.LastWriteTime;
                     return;
                 }
                 catch { }
@@ -97,7 +97,7 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
                     // lookup and still throw on this read.
                     try
                     {
-                        var tdcr = newInfo.LastWriteTime;
+                        var lastWriteTime = newInfo.LastWriteTime;
                     }
                     catch(Exception)
                     {
