@@ -12,7 +12,7 @@ namespace BackupManagement.SourceAccess.VSS
 	{
 
 		private string _workingCopyArea;
-		private long _maxWorkingAreaSizeInMegabytes;
+		private long _maxWorkingAreaSizeInPercentOfFreeSpace;
 		private LockedFilesAction _lockedFilesAction;
 		
 		private object _fieldAccessLock = new Object();
@@ -26,16 +26,12 @@ namespace BackupManagement.SourceAccess.VSS
 			}
 		}
 
-		/// <summary>
-		/// Returns the value loaded from WorkingCopyAreaInPercentOfFreeSpace despite the field's
-		/// megabyte name.
-		/// </summary>
 		public long MaxWorkingAreaSizeInPercentOfFreeSpace
 		{
 			get
 			{
 				lock (_fieldAccessLock)
-					return _maxWorkingAreaSizeInMegabytes;
+					return _maxWorkingAreaSizeInPercentOfFreeSpace;
 			}
 		}
 
@@ -70,7 +66,7 @@ namespace BackupManagement.SourceAccess.VSS
 			lock (_fieldAccessLock)
 			{
 				_workingCopyArea = profileConfiguration.TemporaryPath;
-				_maxWorkingAreaSizeInMegabytes = profileConfiguration.WorkingCopyAreaInPercentOfFreeSpace;
+				_maxWorkingAreaSizeInPercentOfFreeSpace = profileConfiguration.WorkingCopyAreaInPercentOfFreeSpace;
 				_lockedFilesAction = profileConfiguration.ActionWhenFileLocked;
 			}
 		}
