@@ -263,8 +263,7 @@ namespace BackupManagement.TransferTaskManagement
 
         public override IAvailableOperationsInfo GetAvailableOperations()
         {
-            var operationsInfo = _controller.GetAvailableOperations();
-            return operationsInfo;
+            return _controller.GetAvailableOperations();
         }
 
         public override ITransferTask CurrentTaskInfo

@@ -71,8 +71,7 @@ namespace BackupManagement.SourceAccess.VSS
 
             // The drive or UNC root is removed, so the remaining path can be combined under a
             // snapshot device path. For example, C:\data\a.txt becomes data\a.txt.
-            string result = filePath.Substring(Path.GetPathRoot(filePath).Length);
-            return result;
+            return filePath.Substring(Path.GetPathRoot(filePath).Length);
         }
 
         public static bool SnapshotExists(VssSnapshotProperties snapshotId)
@@ -101,8 +100,7 @@ namespace BackupManagement.SourceAccess.VSS
             // The buffer holds 100 characters, enough for a volume GUID path. If the call fails,
             // the empty buffer yields an empty string that matches no drive.
             NativeMethods.GetVolumeNameForVolumeMountPoint(rootDir, buffer, 100);
-            string s = buffer.ToString();
-            return s;
+            return buffer.ToString();
         }
 
         public static string GetRootDirFromVolumeUUID(string volumeUUID)
