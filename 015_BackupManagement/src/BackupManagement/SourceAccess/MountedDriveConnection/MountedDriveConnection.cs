@@ -243,9 +243,9 @@ namespace BackupManagement.SourceAccess.MountedDriveConnection
 		{
 			if (isNotEncrypted) return action.Invoke();
 			_windowsTokensService.SetSystemToken();
-            SafeAccessTokenHandle tokenHan = _windowsTokensService.GetUserWindowsSessionToken();
-            if (tokenHan != null)
-                return System.Security.Principal.WindowsIdentity.RunImpersonated(tokenHan, action);
+            SafeAccessTokenHandle tokenHandle = _windowsTokensService.GetUserWindowsSessionToken();
+            if (tokenHandle != null)
+                return System.Security.Principal.WindowsIdentity.RunImpersonated(tokenHandle, action);
             else
             {
                 _windowsTokensService.SetUserWindowsSessionToken();

@@ -241,10 +241,10 @@ namespace BackupManagement.SourceAccess.VSS
                 var directory = SCMPathsHelper.GetRootDirFromVolumeUUID( properties.OriginalVolumeName );
                 var lastUnsynchedTaskTime = _statistics.GetOldestTransferTask( directory );
                 var snapshotData = _storage.GetSnapshotByGuid( properties.SnapshotId );
-                var sofOld = SCMActionHelper.CanUseSoOldSnapshot( lastUnsynchedTaskTime, snapshotData.CreationTime );
+                var canUseSnapshot = SCMActionHelper.CanUseSoOldSnapshot( lastUnsynchedTaskTime, snapshotData.CreationTime );
                 var futureSnapshot = snapshotData.CreationTime > DateTime.Now;
                 // Non-short-circuit | evaluates both flags; the result equals ||.
-                if( _storage.GetTransferGroupsForSnapshot( snapshotData.SnapshotGuid ).Count <= 0 && ( !sofOld | futureSnapshot ) )
+                if( _storage.GetTransferGroupsForSnapshot( snapshotData.SnapshotGuid ).Count <= 0 && ( !canUseSnapshot | futureSnapshot ) )
                 {
                     deletionList.AddLast( snapshotData.SnapshotGuid );
                 }
