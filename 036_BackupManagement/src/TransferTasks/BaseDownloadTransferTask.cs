@@ -77,12 +77,12 @@ namespace BackupManagement.TransferTasks
                 FileSystemInfo localElement = this.GetElementOnLocalDrive();
                 string localPathToElement = localElement.FullName;
 
-                ApproachToLocalFileOnDownload atlf = this.CheckApproachToLocalElement(localElement);
+                ApproachToLocalFileOnDownload approach = this.CheckApproachToLocalElement(localElement);
 
                 if (this.RemoteElement.RemoteStatus == RemoteElementType.File)
                 {
                     DownloadActionFileOpenMode m;
-                    switch (atlf)
+                    switch (approach)
                     {
                         case ApproachToLocalFileOnDownload.Cancel:
                             // Cancel stops the task without completing it, so completion events
@@ -117,7 +117,7 @@ namespace BackupManagement.TransferTasks
                 }
                 else
                 {
-                    if (!DownloadFolder(localPathToElement, atlf))
+                    if (!DownloadFolder(localPathToElement, approach))
                     {
                         Stop();
                         return;
@@ -126,9 +126,9 @@ namespace BackupManagement.TransferTasks
 
                 this.OnCompletedSuccessfully();
             }
-            catch (DownloadedFileDeletionException dfde)
+            catch (DownloadedFileDeletionException deletionException)
             {
-                this._logger.Error(dfde);
+                this._logger.Error(deletionException);
                 this.OnCompletedAbnormally();
             }
             catch (Exception e)
