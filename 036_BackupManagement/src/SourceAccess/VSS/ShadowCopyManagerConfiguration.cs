@@ -10,7 +10,7 @@ namespace BackupManagement.SourceAccess.VSS
     {
         #region fields
         private string _workingCopyArea;
-        private long _maxWorkingAreaSizeInMegabytes;
+        private long _maxWorkingAreaSizeInPercentOfFreeSpace;
         private LockedFilesAction _lockedFilesAction;
         private object _fieldAccessLock = new object();
         #endregion
@@ -30,9 +30,7 @@ namespace BackupManagement.SourceAccess.VSS
             lock (_fieldAccessLock)
             {
                 _workingCopyArea = profileConfiguration.TemporaryPath;
-                // The profile value is a percentage of free space, despite the field's megabyte
-                // name, and the public property reports it as that percentage.
-                _maxWorkingAreaSizeInMegabytes = profileConfiguration.WorkingCopyAreaInPercentOfFreeSpace;
+                _maxWorkingAreaSizeInPercentOfFreeSpace = profileConfiguration.WorkingCopyAreaInPercentOfFreeSpace;
                 _lockedFilesAction = profileConfiguration.ActionWhenFileLocked;
             }
         }
@@ -51,7 +49,7 @@ namespace BackupManagement.SourceAccess.VSS
             get
             {
                 lock (_fieldAccessLock)
-                    return _maxWorkingAreaSizeInMegabytes;
+                    return _maxWorkingAreaSizeInPercentOfFreeSpace;
             }
         }
         public LockedFilesAction WhenFileLockedAction
