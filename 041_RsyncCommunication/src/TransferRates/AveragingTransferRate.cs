@@ -3,60 +3,6 @@ using System.Collections.Generic;
 namespace RsyncCommunication.TransferRates
 {
   /// <summary>
-  /// Wraps a rate calculator under one lock, so streams on many threads can update the global rate
-  /// together.
-  /// </summary>
-  class SharedTransferRate : ITransferRateCalculator
-  {
-    readonly ITransferRateCalculator _locked;
-    readonly object _thisLock = new object();
-
-    public SharedTransferRate(ITransferRateCalculator locked)
-    {
-      _locked = locked;
-    }
-
-    public float KilobytesPerSecond
-    {
-      get
-      {
-        lock (_thisLock)
-          return _locked.KilobytesPerSecond;
-      }
-    }
-
-    public int BytesSentInSlice
-    {
-      get
-      {
-        lock (_thisLock)
-          return _locked.BytesSentInSlice;
-      }
-    }
-
-    public long LastSliceStart
-    {
-      get
-      {
-        lock (_thisLock)
-          return _locked.LastSliceStart;
-      }
-    }
-
-    public void CheckSliceValidity()
-    {
-      lock (_thisLock)
-        _locked.CheckSliceValidity();
-    }
-
-    public void AddBytes(int processedCount)
-    {
-      lock (_thisLock)
-        _locked.AddBytes(processedCount);
-    }
-  }
-
-  /// <summary>
   /// Reports the mean of recent per-slice rates, keeping at most slicesCount entries.
   /// </summary>
   class AveragingTransferRate : TransferRate
@@ -139,17 +85,5 @@ namespace RsyncCommunication.TransferRates
         }
         );
     }
-  }
-
-  public class GlobalTransferRates
-  {
-    /// <summary>
-    /// Process-wide: all throttled streams add into these, averaged over 5 slices.
-    /// </summary>
-    internal static readonly ITransferRateCalculator UploadTransferRate = new SharedTransferRate(new AveragingTransferRate(5));
-    internal static readonly ITransferRateCalculator DownloadTransferRate = new SharedTransferRate(new AveragingTransferRate(5));
-
-    public static ITransferRate Upload { get => UploadTransferRate; }
-    public static ITransferRate Download { get => DownloadTransferRate; }
   }
 }
