@@ -176,20 +176,20 @@ namespace RsyncCommunication
         // Determine how many bytes should be processed in the
         // current iteration.
         int partialCount = 0;
-        var bytesPerSecondLimit = BytesPerSliceLimit;
+        var bytesPerSliceLimit = BytesPerSliceLimit;
         // The limit is read once per iteration, so a change takes effect on the next piece.
         _controller.CheckSliceValidity();
-        if (bytesPerSecondLimit != Infinite)
+        if (bytesPerSliceLimit != Infinite)
         {
-          if (_controller.BytesSentInSlice >= bytesPerSecondLimit)
+          if (_controller.BytesSentInSlice >= bytesPerSliceLimit)
           {
             // Sleep until next slice.
             int sleepTime = (int)Math.Min(Math.Max(0, _controller.LastSliceStart + _controller.TimeSliceLengthInMs - _controller.CurrentMilliseconds), int.MaxValue);
 
                         // If the last piece went past the slice budget, it sleeps longer in
                         // proportion. Going over by half a slice's budget adds 500 ms.
-                        int delta = _controller.BytesSentInSlice - bytesPerSecondLimit;
-                        int bonus = (int) ((delta / (double) bytesPerSecondLimit) * 1000.0);
+                        int delta = _controller.BytesSentInSlice - bytesPerSliceLimit;
+                        int bonus = (int) ((delta / (double) bytesPerSliceLimit) * 1000.0);
                         if (bonus > 0)
                             sleepTime += bonus;
 
@@ -199,7 +199,7 @@ namespace RsyncCommunication
           }
 
           // Never more than what is left in the current slice's budget.
-          partialCount = Math.Min(remainingCount, bytesPerSecondLimit - _controller.BytesSentInSlice);
+          partialCount = Math.Min(remainingCount, bytesPerSliceLimit - _controller.BytesSentInSlice);
         }
         else
         {
