@@ -110,9 +110,9 @@ namespace RsyncCommunication {
             lock(_addressesLock) {
                 string address = _loggedServersAddressing.GetCurrentAddress(AddressName.Rs);
                 // Expects "host:port"; a missing or non-numeric port throws here.
-                string[] adrTab = address.Split(':');
-                _sslHostName = adrTab[0];
-                _rSyncPortNumber = Int32.Parse(adrTab[1]);
+                string[] addressParts = address.Split(':');
+                _sslHostName = addressParts[0];
+                _rSyncPortNumber = Int32.Parse(addressParts[1]);
                 IPAddress ip;
                 // For a host name, the TCP connection uses the first resolved address, and the
                 // original name is kept as the SSL host. If DNS fails, the name is used as is.
