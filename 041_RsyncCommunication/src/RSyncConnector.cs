@@ -137,8 +137,7 @@ namespace RsyncCommunication {
                 // ChangeAddress.
                 return () => {
                     lock(_addressesLock) {
-                        RSyncEndPoint rsyncEndPoint = new RSyncEndPoint(_tcpHostName, _sslHostName, _rSyncPortNumber);
-                        return rsyncEndPoint;
+                        return new RSyncEndPoint(_tcpHostName, _sslHostName, _rSyncPortNumber);
                     }
                 };
             }

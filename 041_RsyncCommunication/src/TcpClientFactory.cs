@@ -7,8 +7,7 @@ namespace RsyncCommunication {
         /// throw on failure.
         /// </summary>
         public TcpClient CreateTcpClient(string destAddress, int destPort) {
-            TcpClient client = NoProxyConnection(destAddress, destPort);
-            return client;
+            return NoProxyConnection(destAddress, destPort);
         }
 
         TcpClient NoProxyConnection(string destAddress, int destPort) {

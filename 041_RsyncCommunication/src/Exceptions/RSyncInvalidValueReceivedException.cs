@@ -29,8 +29,7 @@ namespace RsyncCommunication.Exceptions
         private static string BuildMessage(string valueName,object value, string explanatoryMessage)
         {
             // A null value is written as the literal null, so ToString is never called on null.
-            string res = "RSyncProtocolInvalidValueReceived \"" + valueName + "\"=" + (value==null?"null":value.ToString()) + ". " + explanatoryMessage;
-            return res;
+            return "RSyncProtocolInvalidValueReceived \"" + valueName + "\"=" + (value==null?"null":value.ToString()) + ". " + explanatoryMessage;
         }
         #endregion
     }
