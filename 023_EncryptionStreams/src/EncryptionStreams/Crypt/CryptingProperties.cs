@@ -102,7 +102,7 @@ namespace EncryptionStreams.Crypt
 			// - try to set crypting properties using key path
 			if (_profileConfiguration.EncryptionKeyPath != string.Empty)
 			{
-				var encryptedAesKeyPath = Base64DecodeAndDecryptFromTDes(Convert.FromBase64String(_profileConfiguration.EncryptionKeyPath));
+				var encryptedAesKeyPath = DecryptWithTDes(Convert.FromBase64String(_profileConfiguration.EncryptionKeyPath));
 				try
 				{
 					ImportEncryptor(encryptedAesKeyPath, true);
@@ -122,7 +122,7 @@ namespace EncryptionStreams.Crypt
 
 		#region CryptographyOperations
 
-		private static string Base64DecodeAndDecryptFromTDes(byte[] content)
+		private static string DecryptWithTDes(byte[] content)
 		{
 			var tdes = new TripleDESCryptoServiceProvider
 			{
@@ -141,7 +141,7 @@ namespace EncryptionStreams.Crypt
 			return big;
 		}
 
-		private static byte[] Base64EncodeAndEncryptFromTDes(string path)
+		private static byte[] EncryptWithTDes(string path)
 		{
 			var tdes = new TripleDESCryptoServiceProvider
 			{
@@ -151,11 +151,11 @@ namespace EncryptionStreams.Crypt
 
 			// - Encrypt Path by TDes
 			var memoryStream = new MemoryStream();
-			var decodeStream = new CryptoStream(memoryStream, tdes.CreateEncryptor(), CryptoStreamMode.Write);
-			var writer = new StreamWriter(decodeStream);
+			var encodeStream = new CryptoStream(memoryStream, tdes.CreateEncryptor(), CryptoStreamMode.Write);
+			var writer = new StreamWriter(encodeStream);
 			writer.Write(path);
 			writer.Flush();
-			decodeStream.FlushFinalBlock();
+			encodeStream.FlushFinalBlock();
 			var b = memoryStream.ToArray();
 			writer.Close();
 			return b;
@@ -189,7 +189,7 @@ namespace EncryptionStreams.Crypt
 			{
 				if (_profileConfiguration.HasEncryptionKeyEverBeenSet)
 				{
-					var dec = Base64DecodeAndDecryptFromTDes(Convert.FromBase64String(_profileConfiguration.EncryptionKeyPath));
+					var dec = DecryptWithTDes(Convert.FromBase64String(_profileConfiguration.EncryptionKeyPath));
 					return dec;
 				}
 				throw new EncryptionKeyNotFound();
@@ -206,7 +206,7 @@ namespace EncryptionStreams.Crypt
 			{
 				if (_profileConfiguration.HasEncryptionKeyEverBeenSet)
 				{
-					var dec = Base64DecodeAndDecryptFromTDes(Convert.FromBase64String(_profileConfiguration.EncryptionKeyPath));
+					var dec = DecryptWithTDes(Convert.FromBase64String(_profileConfiguration.EncryptionKeyPath));
 					LoadKeyAndIV();
 					var data = new EncryptorConfigResponse
 					{
@@ -251,7 +251,7 @@ namespace EncryptionStreams.Crypt
 
 		private void RememberAESKeyPath(string path)
 		{
-			_profileConfiguration.EncryptionKeyPath = Convert.ToBase64String(Base64EncodeAndEncryptFromTDes(path));
+			_profileConfiguration.EncryptionKeyPath = Convert.ToBase64String(EncryptWithTDes(path));
 		}
 
 		public void LoadKeyAndIV()
