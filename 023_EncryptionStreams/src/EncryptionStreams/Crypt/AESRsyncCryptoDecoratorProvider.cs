@@ -74,8 +74,7 @@ namespace EncryptionStreams.Crypt {
                 IV = cryptingProperties.IV,
                 Key = cryptingProperties.Key
             };
-            var decStrm = new DecryptingStream(inFs, alg);
-            return decStrm;
+            return new DecryptingStream(inFs, alg);
         }
 
         /// <summary>

@@ -189,8 +189,7 @@ namespace EncryptionStreams.Crypt
 			{
 				if (_profileConfiguration.HasEncryptionKeyEverBeenSet)
 				{
-					var dec = DecryptWithTDes(Convert.FromBase64String(_profileConfiguration.EncryptionKeyPath));
-					return dec;
+					return DecryptWithTDes(Convert.FromBase64String(_profileConfiguration.EncryptionKeyPath));
 				}
 				throw new EncryptionKeyNotFound();
 			}
