@@ -136,9 +136,9 @@ namespace EncryptionStreams.Crypt
 			decodeStream.FlushFinalBlock();
 			memoryStream.Position = 0;
 			var reader = new StreamReader(memoryStream);
-			var big = reader.ReadToEnd();
+			var decrypted = reader.ReadToEnd();
 			reader.Close();
-			return big;
+			return decrypted;
 		}
 
 		private static byte[] EncryptWithTDes(string path)
@@ -156,9 +156,9 @@ namespace EncryptionStreams.Crypt
 			writer.Write(path);
 			writer.Flush();
 			encodeStream.FlushFinalBlock();
-			var b = memoryStream.ToArray();
+			var encrypted = memoryStream.ToArray();
 			writer.Close();
-			return b;
+			return encrypted;
 		}
 
 		#endregion
@@ -205,13 +205,13 @@ namespace EncryptionStreams.Crypt
 			{
 				if (_profileConfiguration.HasEncryptionKeyEverBeenSet)
 				{
-					var dec = DecryptWithTDes(Convert.FromBase64String(_profileConfiguration.EncryptionKeyPath));
+					var aesKeyPath = DecryptWithTDes(Convert.FromBase64String(_profileConfiguration.EncryptionKeyPath));
 					LoadKeyAndIV();
 					var data = new EncryptorConfigResponse
 					{
 						Key = _key.Select(t=>(int)t).ToArray(),
 						InitializationVector = _iv.Select(t=>(int)t).ToArray(),
-						Path = dec
+						Path = aesKeyPath
 					};
 					return data;
 				}
