@@ -106,9 +106,9 @@ namespace FileDownload
                                     {
                                         AESRsyncCryptoDecoratorProvider aesCryptoServiceProvider = new AESRsyncCryptoDecoratorProvider("FileDownloader Error", _cryptingProperties);
 
-                                        using (var dcrBufferStream = new DecryptBufferStream(contentStream))
+                                        using (var decryptBufferStream = new DecryptBufferStream(contentStream))
                                         {
-                                            Stream decryptedStream = aesCryptoServiceProvider.DecorateDownloadStream(dcrBufferStream);
+                                            Stream decryptedStream = aesCryptoServiceProvider.DecorateDownloadStream(decryptBufferStream);
 
                                             await decryptedStream.CopyToAsync(outputFile, 81920, cancellationToken: cancellationToken);
                                         }
