@@ -104,23 +104,23 @@ namespace FileDownload
 
                                     if (nonce == null)
                                     {
-                                        AESRsyncCryptoDecoratorProvider aesCryptoServiceProvider = new AESRsyncCryptoDecoratorProvider("FileDownloader Error", _cryptingProperties);
+                                        AESRsyncCryptoDecoratorProvider decoratorProvider = new AESRsyncCryptoDecoratorProvider("FileDownloader Error", _cryptingProperties);
 
                                         using (var decryptBufferStream = new DecryptBufferStream(contentStream))
                                         {
-                                            Stream decryptedStream = aesCryptoServiceProvider.DecorateDownloadStream(decryptBufferStream);
+                                            Stream decryptedStream = decoratorProvider.DecorateDownloadStream(decryptBufferStream);
 
                                             await decryptedStream.CopyToAsync(outputFile, 81920, cancellationToken: cancellationToken);
                                         }
                                     }
                                     else
                                     {
-                                        AesDecoratorProvider aesCryptoServiceProvider = new AesDecoratorProvider("FileDownloader Error", _cryptingProperties, nonce);
+                                        AesDecoratorProvider decoratorProvider = new AesDecoratorProvider("FileDownloader Error", _cryptingProperties, nonce);
 
                                         // Offset-based decryption lets chunks be decrypted in
                                         // parallel, because each chunk carries its own byte
                                         // offset.
-                                        await ProcessDownload(cancellationToken, aesCryptoServiceProvider, outputFile, contentStream, fileLength);
+                                        await ProcessDownload(cancellationToken, decoratorProvider, outputFile, contentStream, fileLength);
                                     }
                                 }
                                 else
@@ -154,14 +154,14 @@ namespace FileDownload
         /// </summary>
         private async Task ProcessDownload(
             CancellationToken cancellationToken,
-            AesDecoratorProvider aesCryptoServiceProvider,
+            AesDecoratorProvider decoratorProvider,
             StreamProgressReporter outputFile,
             Stream contentStream,
             long fileLength)
         {
             // Create streaming pipeline
             var buffer = new BufferBlock<FileChunk>();
-            var decryptBlock = CreateDecryptBlock(cancellationToken, aesCryptoServiceProvider);
+            var decryptBlock = CreateDecryptBlock(cancellationToken, decoratorProvider);
             var writeBlock = CreateWriteBlock(cancellationToken, outputFile);
 
             try
@@ -223,13 +223,13 @@ namespace FileDownload
         /// Decryption depends only on a chunk's data and offset, so chunks can run in any order
         /// across all processor cores.
         /// </summary>
-        private TransformBlock<FileChunk, FileChunk> CreateDecryptBlock(CancellationToken cancellationToken, AesDecoratorProvider aesCryptoServiceProvider)
+        private TransformBlock<FileChunk, FileChunk> CreateDecryptBlock(CancellationToken cancellationToken, AesDecoratorProvider decoratorProvider)
         {
             Func<FileChunk, FileChunk> body = (chunk) =>
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
-                byte[] decrypted = aesCryptoServiceProvider.DecryptAesCtrChunk(
+                byte[] decrypted = decoratorProvider.DecryptAesCtrChunk(
                     chunk.Data,
                     chunk.Offset);
 
