@@ -240,7 +240,7 @@ namespace Helpers.Chron
 
         public void RespondToConnectionChanged(bool connected)
         {
-            // Maps connected to Online and otherwise to Offline.
+            // Maps connected to Connected and otherwise to Disconnected.
             CurrentConnectionType = connected ? ChronType.Connected : ChronType.Disconnected;
         }
 
