@@ -164,8 +164,11 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
             process.StartInfo.EnvironmentVariables["LC_ALL"] = "C";
 
             process.Start();
+            // Standard output is drained alongside, so a tool that fills it cannot block while
+            // standard error is read to its end.
+            var standardOutputReading = process.StandardOutput.ReadToEndAsync();
             errorOutput = process.StandardError.ReadToEnd();
-            standardOutput = process.StandardOutput.ReadToEnd();
+            standardOutput = standardOutputReading.Result;
             process.WaitForExit();
         }
     }

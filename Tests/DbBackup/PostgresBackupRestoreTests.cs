@@ -121,6 +121,27 @@ namespace Tests.DbBackup
         }
 
         [Fact]
+        public void PlainRestore_WhosePsqlOutputFillsThePipe_Finishes()
+        {
+            var target = "dbbackup_loud_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var script = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(script, "SELECT repeat('x', 300000);\nCREATE TABLE done (id int);\n");
+                var restore = System.Threading.Tasks.Task.Run(() => Wrapper(LoopbackPostgres.ToolsFolder)
+                    .SingleDbRestore(Connection(), Config(PostgresBackupFormat.Plain), target, script, CancellationToken.None));
+
+                Assert.True(restore.Wait(TimeSpan.FromSeconds(60)));
+                Assert.Equal(0L, LoopbackPostgres.Scalar(target, "SELECT count(*) FROM done"));
+            }
+            finally
+            {
+                LoopbackPostgres.DropDatabase(target);
+                File.Delete(script);
+            }
+        }
+
+        [Fact]
         public async Task Backup_MissingDatabaseCredentialsOrTools_AreRefused()
         {
             var source = LoopbackPostgres.CreateDatabase("dbbackup_err");
