@@ -97,6 +97,15 @@ namespace MSSqlServerBackup.Workflow.Steps
                 {
                     // Whatever escapes the policy gets a single event code. This covers an
                     // exhausted retry and an exception thrown from onRetry.
+                    // The task state is written only here, once no attempt is left.
+                    if (IsUploadCancelledException(ex))
+                    {
+                        HandleUploadCancellation(ex);
+                    }
+                    else
+                    {
+                        HandleFinalRetryFailure(ex);
+                    }
                     throw new DatabaseBackupException(BackupEvent.ErrorRegisteringTransferGroup, ex);
                 }
             }
@@ -119,7 +128,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             // registration sequence can run again.
             return Policy
                 .Handle<Exception>()
-                .WaitAndRetryAsync(delays, onRetry: (exception, delay, retryNumber, context) => HandleRetry(exception, delay, retryNumber, delays));
+                .WaitAndRetryAsync(delays, onRetry: (exception, delay, retryNumber, context) => HandleRetry(exception, delay, retryNumber));
         }
 
         /// <summary>
@@ -137,26 +146,17 @@ namespace MSSqlServerBackup.Workflow.Steps
                 .ToArray();
         }
 
-        private void HandleRetry(Exception exception, TimeSpan delay, int retryNumber, TimeSpan[] delays)
+        private void HandleRetry(Exception exception, TimeSpan delay, int retryNumber)
         {
             if (IsUploadCancelledException(exception))
             {
-                HandleUploadCancellation(exception);
                 // An exception thrown from onRetry leaves ExecuteAsync at once, so cancellation
-                // ends the retries. It reaches the catch in RunAsync and is wrapped there.
+                // ends the retries. It reaches the catch in RunAsync, which records it and wraps it.
                 throw exception;
             }
             else
             {
                 LogRetryAttempt(exception, retryNumber, delay);
-
-                // Polly numbers retries from 1, so this matches the fourth and last delay. It runs
-                // before that delay, so the final state is recorded before the fifth and last
-                // attempt runs.
-                if (retryNumber == delays.Length)
-                {
-                    HandleFinalRetryFailure(exception);
-                }
             }
         }
 
