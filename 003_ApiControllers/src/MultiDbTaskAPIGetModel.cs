@@ -55,6 +55,7 @@ namespace ApiControllers
             {
                 Id = taskInfo.Task.ApiID,
                 Name = taskInfo.Task.Name,
+                Active = taskInfo.Task.Active,
                 ScheduleSettings = new ScheduleAPIModel(taskInfo.Task.ScheduleApiId),
                 Scope = GetScopeRepresentation(taskInfo.Task),
                 Databases = new ConcurrentDictionary<long, string>(taskInfo.Task.DatabaseNames

@@ -19,6 +19,7 @@ public class MultiDbTaskReadModel : IMultiDbTaskReadModel
     {
         Name = task.Name;
         ApiID = task.ApiID;
+        Active = task.Active;
         ScopeType = task.Scope.Type;
         AutomaticallyAddNewDatabases = task.Scope.AutomaticallyAddNewDatabases;
         // Keyed by the server-side backup id, so two backup tasks with the same id make
@@ -89,6 +90,8 @@ public class MultiDbTaskReadModel : IMultiDbTaskReadModel
     public string Name { get; private set; }
 
     public Guid ApiID { get; private set; }
+
+    public bool Active { get; private set; }
 
     public ServerInfo Server { get; private set; }
 

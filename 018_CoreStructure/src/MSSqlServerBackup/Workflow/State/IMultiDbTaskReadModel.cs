@@ -13,6 +13,7 @@ namespace MSSqlServerBackup.Workflow.State
     {
         string Name { get; }
         Guid ApiID { get; }
+        bool Active { get; }
         ServerInfo Server { get; }
         ScopeType ScopeType { get; }
         bool? AutomaticallyAddNewDatabases { get; }
