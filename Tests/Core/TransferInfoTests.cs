@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using ApiControllers;
 using CoreStructure;
 using CoreStructure.MultiBackupTask.State;
+using CoreStructure.MultiBackupTask.State.Model;
 using CoreStructure.MultiBackupTask.State.Model.TransferInfo;
+using CoreStructure.TransferTasksManagement;
+using GarraNia.Paths;
 using Xunit;
 using static CoreStructure.MultiTaskTransferInformation.Model.StateEvent;
 using TypeName = CoreStructure.MultiBackupTask.State.Model.BackupAction.ActionType.TypeName;
@@ -39,6 +42,23 @@ namespace Tests.Core
             Assert.Single(actions);
             Assert.Equal(counter, result.ActionCounter);
             Assert.Equal(Status.StatusOutcome.Error, item.ToItem().Status.Outcome);
+        }
+
+        [Fact]
+        public void FileUploadError_WithoutAnEvent_ClosesTheUploadAsAnUnknownUploadError()
+        {
+            var id = Guid.NewGuid();
+            var path = IBardLocalPath.Wrap(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "a.txt"), NLog.LogManager.CreateNullLogger());
+            var task = new Fake<ITransferTask>().Set("LocalPath", path).Object;
+            var group = new Fake<ITransferGroup>().Set("TransferGroupId", id).Object;
+            var storage = new Dictionary<Guid, ExtendedBackupUpdatableProcessedInfo> { [id] = new ExtendedBackupUpdatableProcessedInfo(7, "a.txt", 0, true, Item.ItemType.File) };
+            var actions = new ActionsList { new BackupAction(id, 0, 1, TypeName.FileUpload, null, Status.ActiveStatus(), new LocalFIlePathActionIdentifier(path.FullPath)) };
+
+            new FileUploadError(task, group).Process(storage, actions, 1);
+
+            var upload = Assert.Single(actions);
+            Assert.Equal(Status.StatusOutcome.Error, upload.State.Status.Outcome);
+            Assert.Equal(IssueReason.UnknownErrorWhileUploadingFile, Assert.Single(upload.Issues).Reason);
         }
     }
 }

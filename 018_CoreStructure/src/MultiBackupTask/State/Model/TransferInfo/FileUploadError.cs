@@ -16,7 +16,11 @@ namespace CoreStructure.MultiBackupTask.State.Model.TransferInfo
       _state = state;
     }
 
-    public FileUploadError( ITransferTask transferTask, ITransferGroup transferGroup ) : base( transferTask, transferGroup )
+    /// <summary>
+    /// Without a given event the upload failed for an unknown reason.
+    /// </summary>
+    public FileUploadError( ITransferTask transferTask, ITransferGroup transferGroup ) : this( transferTask, transferGroup,
+      new StateEvent( StateEvent.IssueType.Error, StateEvent.IssueReason.UnknownErrorWhileUploadingFile ) )
     {
     }
 
