@@ -3,17 +3,23 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Communication.BackupTasks;
 using CoreStructure;
+using CoreStructure.FunctionalSubsystems.DatabaseBackup;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement;
 using CoreStructure.HighLevelLogic.Schedules;
 using CoreStructure.MultiDatabaseBackup;
 using CoreStructure.TaskScheduler.Exceptions;
 using HighLevel.Managers.Exceptions;
 using HighLevel.Managers.ScheduleServices;
+using CoreStructure.TaskScheduler;
+using CoreStructure.TaskScheduler.MigrationToNewSchedules;
 using NLog;
 using Schedules.Schedules;
 using Schedules.Validation;
 using Schedules.WindowsSchedules;
+using SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupServices;
+using SynchDb.DomainReposities.DatabaseBackup;
 using SynchDb.DomainReposities.Schedules;
+using SynchDb.Models;
 using Tests.Sync;
 using Xunit;
 using ScheduleType = CoreStructure.TaskScheduler.ScheduleType;
@@ -89,6 +95,23 @@ namespace Tests.Managers
             Assert.Equal(BackendId, stored[2]);
             Assert.Equal("task-11", Assert.Single(_windows.CallsOf("DeleteWindowsSchedule"))[0]);
             Assert.Equal("task-21", Assert.Single(_windows.CallsOf("CreateWindowsSchedule"))[1]);
+        }
+
+        [Fact]
+        public async Task ADatabaseTaskGivenScheduleZeroIsLinkedToItsServerTasksSchedule_InTheRemoteStoreAndLocally()
+        {
+            var task = new Fake<IDatabaseBackupTask>().Set("Server", "sql1").Object;
+            var backups = new Fake<IDatabaseBackupService>((m, a) => m == "GetDatabaseBackupTask"
+                ? Task.FromResult(task) : (object)Task.FromResult(new BackupTasks { ScheduleId = 9 }));
+            var schedules = new Fake<IScheduleService>((m, a) => (long)a[0] == 9 ? new DbScheduleServiceGetModel(new DatabaseSchedule(), BackendId) : null);
+            var remote = new Fake<IRemoteSchedulesStore>();
+            var local = new Fake<IDatabaseBackupRepository>();
+
+            await new ScheduleHelper(backups.Object, remote.Object, null, new ScheduleConverter(null), schedules.Object, local.Object, null)
+                .SetScheduleForBackupTask(3, 4, 0);
+
+            Assert.Equal(new object[] { task, BackendId }, Assert.Single(remote.CallsOf("SetScheduleForTask")));
+            Assert.Equal(new object[] { 4L, 9L, null }, Assert.Single(local.CallsOf("SetDatabaseTaskSchedule")));
         }
     }
 }

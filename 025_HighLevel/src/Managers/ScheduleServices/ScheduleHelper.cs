@@ -74,22 +74,17 @@ namespace HighLevel.Managers.ScheduleServices
             var databaseBackupTask = await _databaseBackupService.GetDatabaseBackupTask(BackupInfoIdOnServer);
             if (databaseBackupTask == null) throw new DatabaseBackupInfoNotFoundException();
 
-            // The schedule's ApiId is read before the 0 substitution below, so the remote store
-            // receives the id of the schedule looked up with the value passed in, not the server
-            // task's schedule.
-            var scheduleGuid = _scheduleService.GetDbSchedule(scheduleId).ApiId;
-
             if (scheduleId == 0)
             {
                 var scheduleTask = await _databaseBackupService.GetServerTask(databaseBackupTask.Server);
                 scheduleId = scheduleTask.ScheduleId;
             }
 
+            var scheduleGuid = _scheduleService.GetDbSchedule(scheduleId).ApiId;
+
             databaseBackupTask.ScheduleId = scheduleId;
 
             _remoteSchedulesPersistance.SetScheduleForTask(databaseBackupTask, scheduleGuid);
-            // The local record is written with the resolved scheduleId, which differs from the
-            // looked-up one when 0 was passed.
             _dbBackupRepository.SetDatabaseTaskSchedule(backupTasksId, scheduleId,null);
         }
 
