@@ -144,9 +144,9 @@ namespace HighLevel.RecoveryInfo
                         targetHandleElement.DatabaseId.Value, ScheduleId);
                 }
 
-                // Runs after every branch above, so the source is added again as a synchronization
-                // root even when the target was missing.
-                Configuration.BackgroundSynchronizationManager.AddSynchronizationRoot(LocalSourcePath, true, SynchronizationType.NewBondLink);
+                // The source is added again as a synchronization root only when the target was found.
+                if (result)
+                    Configuration.BackgroundSynchronizationManager.AddSynchronizationRoot(LocalSourcePath, true, SynchronizationType.NewBondLink);
             }
 
             // Always asks for the record and its handle to be removed, whether or not the target

@@ -43,7 +43,7 @@ namespace HighLevel.RecoveryInfo
 
         /// <summary>
         /// Decides from the backend and local database how far root registration got, completes the
-        /// missing part, then always registers the background root.
+        /// missing part, then registers the background root when the backend target exists.
         /// </summary>
         public override BehaviourAfterRecovery Recover(ICrashRecoveryInfoHandle crashRecoveryHandle)
         {
@@ -106,9 +106,10 @@ namespace HighLevel.RecoveryInfo
                                                       width: null /*width defaultable*/, textLogEnabled: true);
                 }
 
-                // This runs in every branch, including the one where the target was never created.
-                Configuration.BackgroundSynchronizationManager.AddSynchronizationRoot(LocalSourcePath, isSave: true,
-                    synchronizationType: SynchronizationType.TargetRoot);
+                // A target never created on the backend leaves no root to register.
+                if (targetExistsInFileSystem)
+                    Configuration.BackgroundSynchronizationManager.AddSynchronizationRoot(LocalSourcePath, isSave: true,
+                        synchronizationType: SynchronizationType.TargetRoot);
 
                 return BehaviourAfterRecovery.RemoveInfoFromMemoryAndDatabase;
             }
