@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using CoreStructure.HighLevel.Exceptions;
 using GarraNia.Paths;
 using HighLevel.SynchronizationDatabaseWrapper;
@@ -27,6 +28,27 @@ namespace Tests.Managers
 
             using (var afterwards = handles.AcquireDownloadTransferLock(Photos.Combine("2020").Combine("beach.jpg")))
                 Assert.NotNull(afterwards);
+        }
+
+        [Fact]
+        public void AnUploadWaitsForARelatedWalkerOfAnotherThread_ButNotForOneOfItsOwnThread()
+        {
+            var handles = new SynchronizationDatabaseHandlesManager(null, new UserContextDouble());
+
+            var walker = handles.AcquireSynchronizationWalkerElementLock(Photos);
+            var upload = Task.Run(() => handles.AcquireUploadTransferLock(Photos.Combine("2020")));
+            Assert.False(upload.Wait(300));
+            walker.Dispose();
+            Assert.True(upload.Wait(5000));
+            upload.Result.Dispose();
+
+            var ownThread = Task.Run(() =>
+            {
+                using (handles.AcquireSynchronizationWalkerElementLock(Photos))
+                using (var own = handles.AcquireUploadTransferLock(Photos.Combine("2020")))
+                    return own != null;
+            });
+            Assert.True(ownThread.Wait(5000) && ownThread.Result);
         }
     }
 }

@@ -53,7 +53,12 @@ namespace HighLevel.SynchronizationDatabaseWrapper
 
         public IDisposable AcquireUploadTransferLock(IBardVisualRemotePath remotePath)
         {
-            return _treeLocks.TryAcquireLock(new UploadTransferLockDescriptor(remotePath, loggedUserContext.GetLogger()));
+            // A granted upload waits, outside the list lock, for the related walkers it found.
+            var lockDescriptor = new UploadTransferLockDescriptor(remotePath, loggedUserContext.GetLogger());
+            var pathLockKeeper = _treeLocks.TryAcquireLock(lockDescriptor);
+            if (pathLockKeeper != null)
+                lockDescriptor.WaitForBlockers();
+            return pathLockKeeper;
         }
 
         /// <summary>

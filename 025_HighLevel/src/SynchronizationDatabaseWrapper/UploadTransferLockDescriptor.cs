@@ -21,8 +21,11 @@ namespace HighLevel.SynchronizationDatabaseWrapper
 
         public override bool CheckBlockedBy(SynchronizationWalkerLockDescriptor synchronizationWalkerLockDescriptor)
         {
-            // A related walker does not refuse the upload; it is monitored so the upload can wait
-            // for it later.
+            // A related walker of another thread does not refuse the upload; it is monitored so
+            // the upload waits for it once granted. The upload's own thread's walkers are skipped.
+            if (CreatingThread == synchronizationWalkerLockDescriptor.CreatingThread)
+                return false;
+
             if (IsPathRelatedTo(synchronizationWalkerLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant))
             {
                 MonitorBlocker(synchronizationWalkerLockDescriptor);
