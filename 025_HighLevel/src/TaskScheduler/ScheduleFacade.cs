@@ -33,7 +33,7 @@ namespace HighLevel.TaskScheduler
                 return await _scheduleService.AddDbSchedule(dbSchedule, NewScheduleType.DbSchedule, schedule.Type);
             }
             
-            // The Postgres types use the same database conversion but are stored as Template
+            // The Postgres types use the same database conversion but are stored as Postgres
             // schedules.
             if(schedule.Type == ScheduleType.PostgresOftenBackupDefault
                 || schedule.Type == ScheduleType.PostgresOptimalBackupDefault
