@@ -66,8 +66,11 @@ namespace BackupManagement.SourceAccess.FTPConnection
 			if (localPath.GetParent() == localPath.GetRoot())
 				return new FTPRawInfo(localPath.GetFileName(), true, DateTime.Now, 0);
 
-			if (_cache.ContainsKey(localPath.GetParent()) && _cache[localPath.GetParent()].ContainsKey(localPath.GetFileName()))
-				return _cache[localPath.GetParent()][localPath.GetFileName()];
+			lock (_cacheLock)
+			{
+				if (_cache.ContainsKey(localPath.GetParent()) && _cache[localPath.GetParent()].ContainsKey(localPath.GetFileName()))
+					return _cache[localPath.GetParent()][localPath.GetFileName()];
+			}
 
 
 			// The configured source path may not appear in its parent's listing. This fallback
@@ -451,7 +454,7 @@ namespace BackupManagement.SourceAccess.FTPConnection
 			{
 				return TranslateException(element, () =>
 				{
-					lock (_cache)
+					lock (_cacheLock)
 						return GetStatusInternal(element);
 				});
 			}

@@ -66,9 +66,12 @@
             {
                 if (localPath == localPath.GetRoot()) return null;
                 else if (localPath.GetParent() == localPath.GetRoot()) return new FTPRawInfo(localPath.GetFileName(), true, DateTime.Now, 0);
-                else if (_cache.ContainsKey(localPath.GetParent()) && _cache[localPath.GetParent()].ContainsKey(localPath.GetFileName())) 
-                    return _cache[localPath.GetParent()][localPath.GetFileName()];
-                else if (localPath == _localPath && DirectoryExistsAlternative(localPath))
+                lock (_cacheLock)
+                {
+                    if (_cache.ContainsKey(localPath.GetParent()) && _cache[localPath.GetParent()].ContainsKey(localPath.GetFileName()))
+                        return _cache[localPath.GetParent()][localPath.GetFileName()];
+                }
+                if (localPath == _localPath && DirectoryExistsAlternative(localPath))
                 {
                     // The start path may sit under a parent that cannot be listed, so a successful
                     // name listing of the path itself is taken as proof that it is a folder; its
@@ -445,7 +448,7 @@
                 {
                     return TranslateException(element, () =>
                     {
-                        lock (_cache)
+                        lock (_cacheLock)
                         {
                             return GetStatusInternal(element);
                         }
