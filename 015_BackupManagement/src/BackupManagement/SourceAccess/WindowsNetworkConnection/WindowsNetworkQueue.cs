@@ -114,11 +114,12 @@ namespace BackupManagement.SourceAccess.WindowsNetworkConnection
             }
             else if (resConnect == 0x05 || resConnect == 1326) //username or password is incorrect
             {
-                // The retry runs first, but the exception below is thrown afterwards anyway. A
-                // successful retry therefore still ends in UnauthorizedAccessException.
+                // A successful retry returns here, so only a second failure reaches the throw
+                // below.
                 if (firstAttempt)
                 {
                     EstabilishConnection(false, share, credentials);
+                    return;
                 }
                 throw new UnauthorizedAccessException(String.Format("AccessDenied", share.GetShareName(), resConnect));
             }
