@@ -104,6 +104,22 @@ namespace Tests.Transfer
             });
         }
 
+        [Fact]
+        public void AnImmediateBatch_ReturnsWhenItsAcceptedTaskEnds_ThoughTheSessionRefusesItsTwin()
+        {
+            Tests.Rsync.SessionTransferTests.Run((server, connector, actions, folder, context) =>
+            {
+                var engine = new Engine(connector, actions, context);
+                var file = Path.Combine(folder, "report.bin");
+                var first = (IUploadTransferTask)engine.Upload(file, new byte[70000], engine.Manager.GetUploadToken());
+                var twin = (IUploadTransferTask)engine.Upload(file, new byte[70000], engine.Manager.GetUploadToken());
+                var batch = System.Threading.Tasks.Task.Run(() => engine.Manager.ExecuteTasksImmediately(new System.Collections.Generic.List<IUploadTransferTask> { first, twin }));
+                Assert.True(batch.Wait(TimeSpan.FromSeconds(30)));
+                Assert.Equal(TransferStatus.Completed, first.Status);
+                Assert.Equal(QueueStatus.Rejected, twin.QueueStatus);
+            });
+        }
+
         /// <summary>
         /// Waits until the task has left its session's queue, and gives the status it ended with.
         /// </summary>

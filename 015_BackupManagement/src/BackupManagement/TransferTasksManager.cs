@@ -119,13 +119,14 @@ namespace BackupManagement
         }
 
         /// <summary>
-        /// Blocks the caller, polling once a second, until every task is Completed or Failed; a
-        /// task that never reaches either state keeps it waiting forever.
+        /// Blocks the caller, polling once a second, until every task a session accepted is
+        /// Completed or Stopped; a refused task is not waited for, and keeps its Waiting status.
         /// </summary>
         public void ExecuteTasksImmediately(List<IUploadTransferTask> transferTasks)
         {
             if (transferTasks.Count == 0) return;
             
+            var addedTasks = new List<IUploadTransferTask>();
             // The lock keeps the round-robin spread of this batch from interleaving with other
             // immediate batches.
             lock(_uploadLock)
@@ -133,13 +134,14 @@ namespace BackupManagement
                 foreach (IUploadTransferTask task in transferTasks)
                 {
                     // Tasks go to backup sessions whatever their TransferType.
-                    _backupUploadSessions.GetNextSession().Add(task);
+                    if (_backupUploadSessions.GetNextSession().Add(task))
+                        addedTasks.Add(task);
                 }
             }
             while (true) //wait until all tasks have finished
             {
                 Thread.Sleep(1000);
-                if (transferTasks.All(t => t.Status == TransferStatus.Completed || t.Status == TransferStatus.Stopped))
+                if (addedTasks.All(t => t.Status == TransferStatus.Completed || t.Status == TransferStatus.Stopped))
                     break;
             }
         }
