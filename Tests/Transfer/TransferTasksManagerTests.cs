@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using BackupManagement;
 using BackupManagement.SourceAccess;
@@ -117,6 +118,25 @@ namespace Tests.Transfer
                 Assert.True(batch.Wait(TimeSpan.FromSeconds(30)));
                 Assert.Equal(TransferStatus.Completed, first.Status);
                 Assert.Equal(QueueStatus.Rejected, twin.QueueStatus);
+            });
+        }
+
+        [Fact]
+        public void ATaskPausedAndResumedDuringItsAction_ResumesTheSessionItPaused()
+        {
+            Tests.Rsync.SessionTransferTests.Run((server, connector, actions, folder, context) =>
+            {
+                var target = Path.Combine(folder, "restored.bin");
+                File.WriteAllBytes(target, new byte[10]);
+                var task = new Engine(connector, actions, context).Download(target, 1, 10);
+                var session = new Fake<IRemoteActionSession>((method, args) =>
+                {
+                    if (method == "PerformAction") { task.Pause(); task.Resume(); }
+                    return null;
+                });
+                task.Start(session.Object);
+                Assert.Equal(new[] { "Pause", "Resume" }, session.Calls.Select(c => c.Method).Where(m => m == "Pause" || m == "Resume"));
+                Assert.Equal(TransferStatus.Completed, task.Status);
             });
         }
 

@@ -167,6 +167,11 @@ namespace BackupManagement.TransferTasks {
 
         public override void Resume() {
             lock (_fullLock) {
+                // The session paused in Pause is resumed too; after a stop _paused is already
+                // false, so a stopped session stays stopped.
+                if (_paused && _rsyncSession != null)
+                    _rsyncSession.Resume();
+
                 _paused = false;
                 // Wakes threads blocked in WaitWhilePaused.
                 Monitor.PulseAll(_fullLock);

@@ -380,6 +380,11 @@ namespace BackupManagement.TransferTasks
         {
             lock (_fullLock)
             {
+                // The session paused in Pause is resumed too; after a stop _paused is already
+                // false, so a stopped session stays stopped.
+                if (_paused && _rsyncSession != null)
+                    _rsyncSession.Resume();
+
                 // PulseAll is done while holding the lock; Monitor requires that, otherwise it
                 // throws SynchronizationLockException.
                 _paused = false;
