@@ -180,7 +180,7 @@ public class SQLiteSynchronizationDatabase : ISynchronizationDatabase
         var scheduleDbOptimalDefaultId = _scheduleRepo.GetDefaultScheduleDbOptimalId(options);
         var scheduleDbOftenDefaultId = _scheduleRepo.GetDefaultScheduleDbOftenId(options);
         var scheduleDbWeeklyDefaultId = _scheduleRepo.GetDefaultScheduleDbWeeklyId(options);
-        var schedulePostgresOptimalDefaultId = _scheduleRepo.GetDefaultSchedulePostgresOftenId(options);
+        var schedulePostgresOptimalDefaultId = _scheduleRepo.GetDefaultSchedulePostgresOptimalId(options);
         var schedulePostgresOftenDefaultId = _scheduleRepo.GetDefaultSchedulePostgresOftenId(options);
         var schedulePostgresWeeklyDefaultId = _scheduleRepo.GetDefaultSchedulePostgresWeeklyId(options);
 

@@ -139,6 +139,24 @@ namespace Tests.Db
         }
 
         [Fact]
+        public async Task DefaultSchedules_MissingOnesAreCreated_WhileStoredOnesAreKept()
+        {
+            _container.Resolve<ISchedulesRepositoryFacade>().AddDbSchedule(new DatabaseSchedule { Name = "Often" }, Guid.NewGuid(), CoreScheduleType.PostgresOftenBackupDefault, NewScheduleType.PostgresSchedule, Options());
+            var scheduler = new RecordingScheduler();
+            await _container.Resolve<SynchDb.SQLiteSynchronizationDatabase>().InitializeDefaultValues(scheduler, Options());
+
+            Assert.Contains(CoreScheduleType.PostgresOptimalBackupDefault, scheduler.Persisted);
+            Assert.DoesNotContain(CoreScheduleType.PostgresOftenBackupDefault, scheduler.Persisted);
+            Assert.Equal(8, scheduler.Persisted.Count);
+        }
+
+        private sealed class RecordingScheduler : CoreStructure.TaskScheduler.IScheduler
+        {
+            public readonly List<CoreScheduleType> Persisted = new List<CoreScheduleType>();
+            public Task<long> Persist(CoreStructure.TaskScheduler.Schedule schedule) { Persisted.Add(schedule.Type); return Task.FromResult((long)Persisted.Count); }
+        }
+
+        [Fact]
         public void Credentials_AreStoredEncrypted_AndReadBackByTheNextSession()
         {
             var store = _container.Resolve<ICredentialsStore>();
