@@ -1467,20 +1467,38 @@ namespace SynchDb
                 .Where(x => x.RemotePath == remotePath.FullPath || x.RemotePath.StartsWith(remotePathLike));
         }
 
+        // Files and folders are matched as the roots are: the path itself or what starts with it and
+        // a separator, so "/a/b" does not pick up "/a/bc" nor a path that only holds "/a/b" further in.
         private IEnumerable<IbardFile> GetSubtreeFiles(IBardVisualRemotePath remotePath)
-            => _synchEntitiesDbContext.Files.Where(f => f.RemotePath.Contains(remotePath.FullPath));
+        {
+            string remotePathLike = remotePath.FullPath + "/";
+            return _synchEntitiesDbContext.Files.Where(f => f.RemotePath == remotePath.FullPath || f.RemotePath.StartsWith(remotePathLike));
+        }
 
         private IEnumerable<IbardFile> GetSubtreeFiles(IBardLocalPath localPath)
         {
-            lock (_synchEntitiesDbContext) { return _synchEntitiesDbContext.Files.Where(f => f.LocalPath.Contains(localPath.FullPath)); }
+            string localPathLike = GetSubtreeLocalPathLike(localPath);
+            lock (_synchEntitiesDbContext) { return _synchEntitiesDbContext.Files.Where(f => f.LocalPath == localPath.FullPath || f.LocalPath.StartsWith(localPathLike)); }
         }
 
         private IEnumerable<IbardDirectory> GetSubtreeDirs(IBardVisualRemotePath remotePath)
-            => _synchEntitiesDbContext.Directories.Where(d => d.RemotePath.Contains(remotePath.FullPath));
+        {
+            string remotePathLike = remotePath.FullPath + "/";
+            return _synchEntitiesDbContext.Directories.Where(d => d.RemotePath == remotePath.FullPath || d.RemotePath.StartsWith(remotePathLike));
+        }
 
         private IEnumerable<IbardDirectory> GetSubtreeDirs(IBardLocalPath localPath)
         {
-            lock (_synchEntitiesDbContext) { return _synchEntitiesDbContext.Directories.Where(d => d.LocalPath.Contains(localPath.FullPath)); }
+            string localPathLike = GetSubtreeLocalPathLike(localPath);
+            lock (_synchEntitiesDbContext) { return _synchEntitiesDbContext.Directories.Where(d => d.LocalPath == localPath.FullPath || d.LocalPath.StartsWith(localPathLike)); }
+        }
+
+        // What every local path below localPath starts with: a child's path less the child's name, so
+        // it ends in the separator of the path's own kind ("C:\a\", "ftp://host/a/", and "C:\" for a drive).
+        private static string GetSubtreeLocalPathLike(IBardLocalPath localPath)
+        {
+            string childPath = localPath.Combine("x").FullPath;
+            return childPath.Substring(0, childPath.Length - 1);
         }
 
         private IEnumerable<IbardFile> GetSubtreeModifiedFiles(IBardVisualRemotePath remotePath)

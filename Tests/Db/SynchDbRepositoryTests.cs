@@ -10,8 +10,12 @@ using CoreStructure.ApiContracts.ApiResponses;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
 using CoreStructure.TaskScheduler.Enums;
+using GarraNia.Paths;
+using GarraNia.Paths.LocalPaths;
+using Helpers;
 using Schedules.AppTriggers;
 using Schedules.Schedules;
+using SynchDb;
 using SynchDb.DomainReposities.DatabaseBackup;
 using SynchDb.DomainReposities.Locking;
 using SynchDb.DomainReposities.Schedules;
@@ -173,6 +177,23 @@ namespace Tests.Db
                 Assert.Equal(new OrdinaryCredentials("sa", "Secret#3"), read);
                 Assert.Null(nextSession.Resolve<ICredentialsStore>().TryFindCredentials(backup));
             }
+        }
+
+        [Fact]
+        public void RenamingAFolder_LeavesTheFolderWhoseNameOnlyStartsTheSame()
+        {
+            using (var context = new SynchEntitiesDbContext(_db.DbPath))
+            {
+                context.Files.Add(new IbardFile { LocalPath = "/data/docs/a.txt", RemotePath = "IBARD://?udir/docs/a.txt", Status = "S" });
+                context.Files.Add(new IbardFile { LocalPath = "/data/docs2/b.txt", RemotePath = "IBARD://?udir/docs2/b.txt", Status = "S" });
+                context.SaveChanges();
+            }
+            var performer = new EAPFactory(_container.Resolve<ILoggedUserContext>()).GetEAP();
+
+            Assert.Equal(new[] { "/data/docs/a.txt" }, performer.GetAllElementBelow(new MountedLocalPath("/data/docs")).Select(e => e.LocalPath.FullPath));
+            performer.UpdateSubtreeRemotePaths(IBardVisualRemotePath.Wrap("IBARD://?udir/docs"), IBardVisualRemotePath.Wrap("IBARD://?udir/papers"));
+            Assert.Equal(new[] { "IBARD://?udir/docs2/b.txt", "IBARD://?udir/papers/a.txt" },
+                performer.GetAllElementBelow(new MountedLocalPath("/data")).Select(e => e.RemotePath.FullPath).OrderBy(p => p));
         }
 
         [Fact]
