@@ -36,6 +36,8 @@ public class FileFilter : BackupFilterBase, IFileFilter {
 
     public FileFilter(FileBackupFilter filter) {
         _filter = filter;
+        // Carries the stored filter's id; with no stored filter it stays null, which callers read as not found.
+        FilterData = filter == null ? null : new FilterData(filter.Id, false);
     }
 
     public bool Allow(IBardLocalPath localPath, IFSInfo info) {

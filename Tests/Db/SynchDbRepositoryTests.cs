@@ -6,6 +6,7 @@ using ApiControllers;
 using ApiControllers.Requests;
 using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
+using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiResponses;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
@@ -177,6 +178,19 @@ namespace Tests.Db
                 Assert.Equal(new OrdinaryCredentials("sa", "Secret#3"), read);
                 Assert.Null(nextSession.Resolve<ICredentialsStore>().TryFindCredentials(backup));
             }
+        }
+
+        [Fact]
+        public void AStoredFileFilter_IsFoundWithItsId_AndAMissingOneIsNot()
+        {
+            var id = _container.Resolve<SynchDb.DomainReposities.Filters.IFiltersRepository>().AddFileBackupFilter(new FileFilterApiModel(BackupFilterType.Exclude, "*.tmp", false, false, false), Options());
+            var database = _container.Resolve<SynchDb.SQLiteSynchronizationDatabase>();
+
+            var filter = database.GetFilter(id, Options());
+            Assert.NotNull(filter.FilterData);
+            Assert.Equal(id, filter.Id);
+            // The task facade reads a filter without stored data as not found.
+            Assert.Null(database.GetFilter(id + 1, Options()).FilterData);
         }
 
         [Fact]
