@@ -9,6 +9,7 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using NLog;
 using SynchDb;
+using SynchDb.Models;
 using Xunit;
 
 namespace Tests.Db
@@ -84,6 +85,24 @@ namespace Tests.Db
                 AssertSchemaMatchesModel(context);
             }
             Assert.Equal(1, scheduleMigrator.Runs);
+        }
+
+        [Fact]
+        public async Task MovingTheTwoWayRootToTheSyncFolder_LeavesTheFilesOfAOneWayRootWithTheSyncNameInItsPath()
+        {
+            await Ensure(new LocalDatabase.CountingScheduleMigrator());
+            using (var context = new SynchEntitiesDbContext(DbPath))
+            {
+                context.RootNodes.Add(new RootNode { LocalPath = @"C:\Users\u\IBARD Sync", RemotePath = "IBARD://?udir/sync", TwoWaySync = true });
+                context.RootNodes.Add(new RootNode { LocalPath = @"D:\IBARD Sync old", RemotePath = "IBARD://?udir/old" });
+                context.Files.Add(new IbardFile { LocalPath = @"C:\Users\u\IBARD Sync\a.txt", RemotePath = "IBARD://?udir/sync/a.txt", Status = "S" });
+                context.Files.Add(new IbardFile { LocalPath = @"D:\IBARD Sync old\b.txt", RemotePath = "IBARD://?udir/old/b.txt", Status = "S" });
+                context.SaveChanges();
+
+                var migration = typeof(SynchEntitiesDbContext).Assembly.GetType("SynchDb.Migrations.Migration21");
+                await (Task)migration.GetMethod("Execute").Invoke(Activator.CreateInstance(migration, 21, context, @"C:\Users\u\AppData\IBARD\Profiles\p\synch.dat"), null);
+                Assert.Equal(new[] { @"C:\Users\u\AppData\IBARD\Sync\a.txt", @"D:\IBARD Sync old\b.txt" }, context.Files.Select(f => f.LocalPath).OrderBy(p => p));
+            }
         }
 
         [Fact]

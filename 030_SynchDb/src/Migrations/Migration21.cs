@@ -28,11 +28,12 @@ namespace SynchDb.Migrations
                 // For example, a\b\c\d\e\Profiles\x\db.sqlite gives the target a\b\c\d\e\Sync.
                 var pathOfProfiles = string.Join("\\", _pathToDatabase.Split('\\').Take(6));
                 var pathOfSynch = pathOfProfiles.Replace("Profiles", "Sync");
+                // As in the prefix-based rewrite, only the root itself and what lies below it are
+                // moved, so files and folders of one-way roots keep their paths.
+                string oldSyncPath = twoWayRootNodes.LocalPath;
+                string oldSyncPrefix = oldSyncPath.TrimEnd('\\') + "\\";
 
-                // Unlike the prefix-based rewrite, this loop scans every file, not only those
-                // under the root. It runs once for each two-way root, so a path rewritten on the
-                // first pass can be matched again on the next one.
-                foreach (var ibardFile in synchEntitiesDbContext.Files)
+                foreach (var ibardFile in synchEntitiesDbContext.Files.Where(f => f.LocalPath == oldSyncPath || f.LocalPath.StartsWith(oldSyncPrefix)))
                 {
                     // The second name is checked before the first. When both appear, everything up
                     // to and including the second name is cut off, and the rest is appended to the
@@ -53,7 +54,7 @@ namespace SynchDb.Migrations
                     }
                 }
 
-                foreach (var ibardFolder in synchEntitiesDbContext.Directories)
+                foreach (var ibardFolder in synchEntitiesDbContext.Directories.Where(f => f.LocalPath == oldSyncPath || f.LocalPath.StartsWith(oldSyncPrefix)))
                 {
                     if (ibardFolder.LocalPath.Contains(secondDir))
                         ibardFolder.LocalPath = pathOfSynch
