@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using CoreStructure.Configuration;
+using Microsoft.EntityFrameworkCore;
 using NLog;
+using Profiles.Migrations;
 using Xunit;
 
 namespace Tests.Core
@@ -55,6 +58,14 @@ namespace Tests.Core
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        // The profile database's model after the client tokens migration, as EF builds it from that migration.
+        [Fact]
+        public void TheModelAfterTheClientTokensMigration_MapsEachTableToOneEntityType()
+        {
+            var tables = new UserIdAndUserHashAndAccountIdColumnCientTokensTable().TargetModel.GetEntityTypes().Select(e => e.GetTableName()).ToList();
+            Assert.Equal(tables.Distinct(), tables);
         }
     }
 }

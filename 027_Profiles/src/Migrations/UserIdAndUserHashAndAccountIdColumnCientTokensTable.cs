@@ -80,8 +80,8 @@ namespace Profiles.Migrations
             modelBuilder
                 .HasAnnotation("ProductVersion", "2.1.11-servicing-32099");
 
-            // Two entities, users and user, both map to the users table, each with its own key
-            // column.
+            // The users entity keeps its own table, AutoLogGui as in the model snapshot; the users
+            // table that Up creates belongs to the user entity below.
             modelBuilder.Entity("Profiles.Models.users", b =>
                 {
                     b.Property<string>("AccountType");
@@ -92,7 +92,7 @@ namespace Profiles.Migrations
 
                     b.HasIndex("GroupId");
 
-                    b.ToTable("users");
+                    b.ToTable("AutoLogGui");
                 });
 
             modelBuilder.Entity("Profiles.Models.user", b =>
