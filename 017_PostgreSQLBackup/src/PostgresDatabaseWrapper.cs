@@ -111,9 +111,11 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
             RunProcess(backupSettingString, restoreToolPath, out _, out var errorOutput);
             if (!string.IsNullOrWhiteSpace(errorOutput))
             {
-                // Only output starting with these error prefixes fails the restore. Other standard
-                // error text, such as warnings or notices, is ignored.
-                if (errorOutput.StartsWith("pg_restore: error:") || errorOutput.StartsWith("pg_dump: error:"))
+                // Only output starting with these error prefixes, or psql's output holding an
+                // error, fails the restore. Other standard error text, such as warnings or notices,
+                // is ignored.
+                if (errorOutput.StartsWith("pg_restore: error:") || errorOutput.StartsWith("pg_dump: error:")
+                    || (errorOutput.StartsWith("psql:") && errorOutput.IndexOf("error:", StringComparison.OrdinalIgnoreCase) >= 0))
                 {
                     // All three fragments must be present: exactly one ignored error, whose
                     // failing command was SET transaction_timeout = 0. That case is logged as a

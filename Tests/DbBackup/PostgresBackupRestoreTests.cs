@@ -142,6 +142,24 @@ namespace Tests.DbBackup
         }
 
         [Fact]
+        public void PlainRestore_WhoseScriptFails_IsNotReportedAsSuccess()
+        {
+            var target = "dbbackup_bad_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var script = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(script, "CREATE TABLE done (id int);\nSELECT * FROM missing;\n");
+                Assert.ThrowsAny<Exception>(() => Wrapper(LoopbackPostgres.ToolsFolder)
+                    .SingleDbRestore(Connection(), Config(PostgresBackupFormat.Plain), target, script, CancellationToken.None).GetAwaiter().GetResult());
+            }
+            finally
+            {
+                LoopbackPostgres.DropDatabase(target);
+                File.Delete(script);
+            }
+        }
+
+        [Fact]
         public async Task Backup_MissingDatabaseCredentialsOrTools_AreRefused()
         {
             var source = LoopbackPostgres.CreateDatabase("dbbackup_err");
