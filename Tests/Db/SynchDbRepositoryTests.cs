@@ -144,6 +144,22 @@ namespace Tests.Db
         }
 
         [Fact]
+        public async Task ATaskSavedFromTheEngineModel_KeepsItsLastFullBackupFile()
+        {
+            var repository = _container.Resolve<ConfigurationTasks>();
+            var service = new SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupServices.DatabaseBackupService(repository, _container.Resolve<IDbAccessLockManager>());
+            var scheduleId = _container.Resolve<ISchedulesRepositoryFacade>().AddDbSchedule(new DatabaseSchedule { Name = "Daily" }, Guid.NewGuid(), CoreScheduleType.Normal, NewScheduleType.DbSchedule, Options());
+            await repository.AddNewTask(new BackupTasks { DatabaseName = "Sales", Server = "SQL01", IbardPath = "IBARD://?udir/Sales", TempPath = "Sales", LoginAuthorization = "W", ScheduleId = scheduleId, BackupInfoIdOnServer = 7, LastFullBackupFileId = 42, MultiDbTask = new MultiDbTask { Name = "Sales", ApiID = Guid.NewGuid() } });
+
+            var task = await service.GetDatabaseBackupTask(7);
+            task.IncrementalBackupsAmountSinceLastFull = 3;
+            await service.UpdateTaskData(task);
+            var stored = await repository.GetTask(7);
+            Assert.Equal(3, stored.IncrementalBackups);
+            Assert.Equal(42, stored.LastFullBackupFileId);
+        }
+
+        [Fact]
         public async Task DefaultSchedules_MissingOnesAreCreated_WhileStoredOnesAreKept()
         {
             _container.Resolve<ISchedulesRepositoryFacade>().AddDbSchedule(new DatabaseSchedule { Name = "Often" }, Guid.NewGuid(), CoreScheduleType.PostgresOftenBackupDefault, NewScheduleType.PostgresSchedule, Options());

@@ -124,14 +124,17 @@ namespace SynchDb.DomainReposities.BackupConfiguration.DatabaseBackupServices
         }
 
         /// <summary>
-        /// The mapper clears LastFullBackupFileId and forces UseServerSchedule to "false", so
-        /// saving through this overload overwrites those columns.
+        /// The engine model holds no LastFullBackupFileId nor UseServerSchedule, so the stored
+        /// values of those columns are kept in place of the mapper's null and "false".
         /// </summary>
         public async Task UpdateTaskData(IDatabaseBackupTask databaseBackupTask)
         {
             using (_lockManager.EnterWriteLock(new LockOptions(TableType.BackupTask)))
             {
                 BackupTasks backupTask = _mapper.MapToBackupTasks(databaseBackupTask);
+                var storedTask = (await _backupRepository.GetAllTasks()).First(t => t.Id == backupTask.Id);
+                backupTask.LastFullBackupFileId = storedTask.LastFullBackupFileId;
+                backupTask.UseServerSchedule = storedTask.UseServerSchedule;
                 await _backupRepository.UpdateTaskData(backupTask);
             }
         }
