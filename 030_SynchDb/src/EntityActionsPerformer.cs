@@ -1826,19 +1826,19 @@ namespace SynchDb
 
             foreach (var file in GetSubtreeFiles(oldRemotePath))
             {
-                // String.Replace swaps every occurrence, not just the leading one: renaming "/a"
-                // to "/z" turns "/a/b/a" into "/z/b/z".
-                file.RemotePath = file.RemotePath.Replace(fromRemotePath, toRemotePath);
+                // Only the leading old path is swapped: renaming "/a" to "/z" turns "/a/b/a" into
+                // "/z/b/a".
+                file.RemotePath = ReplaceLeadingPath(file.RemotePath, fromRemotePath, toRemotePath);
             }
 
             foreach (var dir in GetSubtreeDirs(oldRemotePath))
             {
-                dir.RemotePath = dir.RemotePath.Replace(fromRemotePath, toRemotePath);
+                dir.RemotePath = ReplaceLeadingPath(dir.RemotePath, fromRemotePath, toRemotePath);
             }
 
             foreach (var root in GetSubtreeRoots(oldRemotePath))
             {
-                root.RemotePath = root.RemotePath.Replace(fromRemotePath, toRemotePath);
+                root.RemotePath = ReplaceLeadingPath(root.RemotePath, fromRemotePath, toRemotePath);
             }
         }
 
@@ -1855,19 +1855,21 @@ namespace SynchDb
 
             foreach (var file in GetSubtreeFiles(oldRemotePath))
             {
-                file.RemotePath = file.RemotePath.Replace(fromRemotePath, toRemotePath);
-                // The local path is rewritten with the same every-occurrence Replace. Rows matched
-                // only by their remote path also get their local path changed wherever the old
-                // local text appears.
-                file.LocalPath = file.LocalPath.Replace(oldLocalPath.FullPath, newLocalPath.FullPath);
+                file.RemotePath = ReplaceLeadingPath(file.RemotePath, fromRemotePath, toRemotePath);
+                // The local path is rewritten the same way. Rows matched by their remote path get
+                // their local path changed only where it starts with the old local text.
+                file.LocalPath = ReplaceLeadingPath(file.LocalPath, oldLocalPath.FullPath, newLocalPath.FullPath);
             }
 
             foreach (var dir in GetSubtreeDirs(oldRemotePath))
             {
-                dir.RemotePath = dir.RemotePath.Replace(fromRemotePath, toRemotePath);
-                dir.LocalPath = dir.LocalPath.Replace(oldLocalPath.FullPath, newLocalPath.FullPath);
+                dir.RemotePath = ReplaceLeadingPath(dir.RemotePath, fromRemotePath, toRemotePath);
+                dir.LocalPath = ReplaceLeadingPath(dir.LocalPath, oldLocalPath.FullPath, newLocalPath.FullPath);
             }
         }
+
+        private static string ReplaceLeadingPath(string path, string fromPath, string toPath)
+            => path.StartsWith(fromPath, StringComparison.Ordinal) ? toPath + path.Substring(fromPath.Length) : path;
 
         public void TurnOnSynchronizationOnIgnoredElement(IBardLocalPath path, LastTransferStatus transferStatus,
             DateTime modificationTime)

@@ -227,6 +227,21 @@ namespace Tests.Db
         }
 
         [Fact]
+        public void RenamingAFolder_LeavesItsNameFurtherInTheChildPaths()
+        {
+            using (var context = new SynchEntitiesDbContext(_db.DbPath))
+            {
+                context.Directories.Add(new IbardDirectory { LocalPath = "/data/docs", RemotePath = "IBARD://?udir/docs", Status = "S" });
+                context.Files.Add(new IbardFile { LocalPath = "/data/docs/data/docs/a.txt", RemotePath = "IBARD://?udir/docs/data/docs/a.txt", Status = "S" });
+                context.SaveChanges();
+            }
+            var performer = new EAPFactory(_container.Resolve<ILoggedUserContext>()).GetEAP();
+
+            performer.RenameSynchronizedElement(IBardVisualRemotePath.Wrap("IBARD://?udir/docs"), IBardVisualRemotePath.Wrap("IBARD://?udir/papers"), new MountedLocalPath("/data/docs"), new MountedLocalPath("/data/papers"));
+            Assert.Contains("/data/papers/data/docs/a.txt", performer.GetAllElementBelow(new MountedLocalPath("/data")).Select(e => e.LocalPath.FullPath));
+        }
+
+        [Fact]
         public void ATableWriteLock_HoldsBackOtherWritersOfThatTableOnly()
         {
             var locks = _container.Resolve<IDbAccessLockManager>();
