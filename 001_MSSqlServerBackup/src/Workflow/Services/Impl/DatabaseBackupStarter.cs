@@ -210,8 +210,16 @@ public class DatabaseBackupStarter : IDatabaseBackupStarter, IDisposable
                     finally
                     {
                         _logger.Info("{message}", "Removing completed and terminated workflows");
-                        await _workflowPurger.PurgeWorkflows(WorkflowStatus.Complete, DateTime.Now);
-                        await _workflowPurger.PurgeWorkflows(WorkflowStatus.Terminated, DateTime.Now);
+                        // A failed purge is only logged, so the host below still starts.
+                        try
+                        {
+                            await _workflowPurger.PurgeWorkflows(WorkflowStatus.Complete, DateTime.Now);
+                            await _workflowPurger.PurgeWorkflows(WorkflowStatus.Terminated, DateTime.Now);
+                        }
+                        catch (Exception purgeException)
+                        {
+                            _logger.Warn(purgeException, "{message}", "Error removing completed and terminated workflows");
+                        }
                     }
                 }
 
