@@ -293,6 +293,32 @@ namespace Tests.Db
             }
         }
 
+        [Fact]
+        public void ErrorHandling_OfARunWhoseTaskRunnerHasEnded_StillRemovesItsTemporaryFiles()
+        {
+            var archive = Path.GetTempFileName();
+            try
+            {
+                var state = new MSSqlServerBackup.Workflow.State.DatabaseBackupState(11, Path.GetTempPath())
+                {
+                    IbardBackupTask = new MSSqlServerBackup.BackupConfiguration.DatabaseBackupTask { RemoteId = 11 },
+                    MultiDbBackupOccurrenceLocalId = new MultiDbTaskOccurrenceIdentity(1, Guid.NewGuid(), Guid.NewGuid()),
+                    CompressedFilePath = archive
+                };
+                new MSSqlServerBackup.Workflow.Services.Impl.DatabaseBackupErrorHandler(new Fake<MSSqlServerBackup.Workflow.Services.Interfaces.ITranferGroupInRsyncRegistrationManager>().Object,
+                        NLog.LogManager.CreateNullLogger(), new Fake<MSSqlServerBackup.Workflow.Services.Interfaces.IWorkflowCancellation>().Object,
+                        new MSSqlServerBackup.Workflow.Services.Impl.MultiDbRunnerProvider(NLog.LogManager.CreateNullLogger(), null),
+                        new MSSqlServerBackup.Workflow.State.BackupInformationWriterFactory())
+                    .ManageError(new WorkflowCore.Models.WorkflowInstance { Data = state }, null, new Exception("dump failed"));
+
+                Assert.False(File.Exists(archive));
+            }
+            finally
+            {
+                File.Delete(archive);
+            }
+        }
+
         private static AddMultiDbTaskAPIModel Request(Guid scheduleApiId, string database = "ledger", string host = "127.0.0.1", int port = 5432,
             string login = "backup", string password = "secret") => new AddMultiDbTaskAPIModel
         {

@@ -75,43 +75,43 @@ public class DatabaseBackupErrorHandler : IWorkflowErrorManager
                 // so it can tell a user cancel from a failure.
                 multidatabaseRunner.InformFinished(data.IbardBackupTask.RemoteId.Value, data.RemoteDumpFileId,
                     errorReason, _workflowCancellation.GetUserAuthCancellationToken().IsCancellationRequested);
-
-                // Entries may be null; they are filtered below. The last one is the dump file
-                // named by an OutOfTempSpaceException, which may never have been recorded in the
-                // state.
-                var files = new string[]
-                    {
-                        data?.DumpFileInformation?.PathToFile,
-                        data?.CompressedFilePath,
-                        data?.FileToSendPath,
-                        (exception?.InnerException as OutOfTempSpaceException)?.DumpFilePath
-                    };
-
-                foreach (var file in files)
-                {
-                    if (!string.IsNullOrWhiteSpace(file))
-                    {
-                        if (File.Exists(file))
-                        {
-                            try
-                            {
-                                _logger.Info("{message} {filePath} {processId}", "removing file", file, processId);
-                                File.Delete(file);
-                            }
-                            catch (Exception fileException)
-                            {
-                                _logger.Error(fileException, "Error {exception} while removing file {filePath}",
-                                    fileException, file);
-                            }
-                        }
-                    }
-                }
             }
             catch (Exception informFinishedException)
             {
                 _logger.Warn(informFinishedException, "{message} {backupTaskRemoteId} {processId}",
                     "Error informing multi database backup task that task had finished", data?.BackupTaskRemoteId,
                     processId);
+            }
+
+            // Entries may be null; they are filtered below. The last one is the dump file
+            // named by an OutOfTempSpaceException, which may never have been recorded in the
+            // state.
+            var files = new string[]
+                {
+                    data?.DumpFileInformation?.PathToFile,
+                    data?.CompressedFilePath,
+                    data?.FileToSendPath,
+                    (exception?.InnerException as OutOfTempSpaceException)?.DumpFilePath
+                };
+
+            foreach (var file in files)
+            {
+                if (!string.IsNullOrWhiteSpace(file))
+                {
+                    if (File.Exists(file))
+                    {
+                        try
+                        {
+                            _logger.Info("{message} {filePath} {processId}", "removing file", file, processId);
+                            File.Delete(file);
+                        }
+                        catch (Exception fileException)
+                        {
+                            _logger.Error(fileException, "Error {exception} while removing file {filePath}",
+                                fileException, file);
+                        }
+                    }
+                }
             }
 
             // Runs outside the try blocks above so the cancellation token is removed even when
