@@ -319,6 +319,33 @@ namespace Tests.Db
             }
         }
 
+        [Fact]
+        public async Task RegisteringTheTransferGroup_AfterAFailedAttempt_UnregistersTheGroupThatAttemptCreated()
+        {
+            var statistics = new TransferTaskManagerStatistics(new Tests.Sync.TransferGroupTests.UserContext(), null, null,
+                new Fake<CoreStructure.FunctionalSubsystems.DatabaseBackup.LocalDBManagement.ISynchronizationDatabase>().Object, null, NLog.LogManager.CreateNullLogger(), new Fake<IDbOptionsProvider>().Object);
+            statistics.Start();
+            var registrations = new Fake<MSSqlServerBackup.Workflow.Services.Interfaces.ITranferGroupInRsyncRegistrationManager>();
+            registrations.On("RegisterInRsync", a => registrations.CallsOf("RegisterInRsync").Count() == 1 ? throw new IOException("connection lost") : Task.CompletedTask);
+            var runner = new Fake<CoreStructure.MultiTaskTransferInformation.Interface.IMultiDbTaskRunner>().Set("MultipleDatabaseStateMonitor",
+                new Fake<CoreStructure.MultiBackupTask.State.IMultiItemStateMonitor<Guid, long, CoreStructure.MultiBackupTask.State.Model.TransferInfo.ITransferInfo>>().Object);
+            var step = new MSSqlServerBackup.Workflow.Steps.RegisterTransferGroupStep(new Fake<CoreStructure.FunctionalSubsystems.ISourceAccessManager>().Object, statistics, registrations.Object,
+                NLog.LogManager.CreateNullLogger(), new Fake<CoreStructure.MultiTaskTransferInformation.Interface.IMultiDbRunnerProvider>().On("GetMultiDbTaskRunnerByBackupRemoteId", a => runner.Object).Object,
+                new Fake<MSSqlServerBackup.Workflow.Services.Interfaces.IWorkflowCancellation>().Object, new Fake<MSSqlServerBackup.Workflow.Services.Interfaces.ITaskNameGenerator>().Object,
+                new MSSqlServerBackup.Workflow.State.BackupInformationWriterFactory())
+            {
+                BackupInformation = new MSSqlServerBackup.Workflow.State.BackupProcessInformationState(),
+                IbardBackupTask = new MSSqlServerBackup.BackupConfiguration.DatabaseBackupTask { RemoteId = 11, TemporaryLocalPath = "ledger" },
+                ProfileTemporaryPath = Path.GetTempPath(),
+                MultiDbTaskOccurrenceLocalId = new MultiDbTaskOccurrenceIdentity(1, Guid.NewGuid(), Guid.NewGuid())
+            };
+
+            await step.RunAsync(null);
+
+            var failedAttemptsGroup = registrations.CallsOf("RegisterInRsync").First()[0];
+            Assert.Equal(failedAttemptsGroup, Assert.Single(registrations.CallsOf("UnregisterFromRsync"))[0]);
+        }
+
         private static AddMultiDbTaskAPIModel Request(Guid scheduleApiId, string database = "ledger", string host = "127.0.0.1", int port = 5432,
             string login = "backup", string password = "secret") => new AddMultiDbTaskAPIModel
         {

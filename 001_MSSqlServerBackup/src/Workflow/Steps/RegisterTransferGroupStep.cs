@@ -200,8 +200,8 @@ namespace MSSqlServerBackup.Workflow.Steps
         {
             _logger.Warn(ex, "{message} {processId} {retryNumber} {delayFromPreviousTry}",
                 "Error registering transfer group, retrying", ProcessId, retryNumber, delay);
-            // From the first retry on, UnregisterTransferGroupsIfNeeded skips unregistering on
-            // every later attempt in this run.
+            // From the first retry on, UnregisterTransferGroupsIfNeeded unregisters only the group
+            // that the previous attempt of this run created.
             isConnectionProblem = true;
         }
 
@@ -272,7 +272,7 @@ namespace MSSqlServerBackup.Workflow.Steps
             {
                 // Groups are matched by database id. This removes every earlier group for the same
                 // database, not only one.
-                if (IsTransferGroupTaskRemoteIdEqualToCurrentTask(transferGroup) && !isConnectionProblem)
+                if (IsTransferGroupTaskRemoteIdEqualToCurrentTask(transferGroup) && (!isConnectionProblem || transferGroup.TransferGroupId == TransferGroupId))
                 {
                     _logger.Info("{message} {transferGroupId} {@ibardBackupTask} {processId} {databaseId}",
                      "Found already registered transfer group for database", transferGroup.TransferGroupId, IbardBackupTask, ProcessId, IbardBackupTask.RemoteId);
