@@ -123,9 +123,9 @@ namespace MSSqlServerBackup.Workflow.Steps
         private AsyncPolicy BuildRegisterTransferGroupPolicy()
         {
             TimeSpan[] delays = GenerateDelays();
-            // Every exception type is retried, including ones thrown after the rsync registration,
-            // such as a cancellation request from CheckBackupCancellation. That means the whole
-            // registration sequence can run again.
+            // Every exception type is handled. A cancellation, also one from CheckBackupCancellation
+            // after the rsync registration, is rethrown by HandleRetry and ends the retries; any
+            // other failure runs the whole registration sequence again.
             return Policy
                 .Handle<Exception>()
                 .WaitAndRetryAsync(delays, onRetry: (exception, delay, retryNumber, context) => HandleRetry(exception, delay, retryNumber));

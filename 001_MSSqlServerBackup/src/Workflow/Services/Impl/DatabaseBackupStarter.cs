@@ -62,8 +62,8 @@ public class DatabaseBackupStarter : IDatabaseBackupStarter, IDisposable
 
     /// <summary>
     /// Safe to call many times; only the first call that gets past the semaphore configures
-    /// anything. Exceptions are logged and swallowed, so a failed setup leaves the starter
-    /// unconfigured.
+    /// anything. Exceptions are logged and swallowed, so a setup that fails before the flag is
+    /// set leaves the starter unconfigured.
     /// </summary>
     public async Task EnsureConfigured()
     {
