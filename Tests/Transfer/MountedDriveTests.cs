@@ -2,8 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using BackupManagement.SourceAccess;
+using BackupManagement.SourceAccess.Exceptions;
+using BackupManagement.SourceAccess.FTPConnection;
 using BackupManagement.SourceAccess.MountedDriveConnection;
 using CoreStructure.FunctionalSubsystems;
+using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using GarraNia.Paths;
 using NLog;
 using Xunit;
@@ -39,6 +42,20 @@ namespace Tests.Transfer
                 connection.Delete(folder);
                 Assert.False(Directory.Exists(root));
             }
+        }
+
+        [Fact]
+        public void AnFtpSourceThatCannotBeReached_IsReportedAsAnErrorNotAsMissing()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var logger = LogManager.GetLogger("tests");
+            var file = IBardLocalPath.Wrap("ftp://127.0.0.1/share/a.txt", logger);
+
+            using (var connection = new FTPSourceConnection(new UserContextDouble(), file.GetParent(), new OrdinaryCredentials("user", "secret"), port, logger))
+                Assert.ThrowsAny<SourceAccessException>(() => connection.GetStatus(file));
         }
     }
 }

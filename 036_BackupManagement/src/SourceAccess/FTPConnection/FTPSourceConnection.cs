@@ -446,7 +446,8 @@ namespace BackupManagement.SourceAccess.FTPConnection
 		}
 
 		/// <summary>
-		/// Every failure, including a lost connection, is reported as NotFound.
+		/// A missing element or parent folder is reported as NotFound; any other failure, such as
+		/// a lost connection or a refused login, is thrown translated.
 		/// </summary>
 		public LocalElementStatus GetStatus(IBardLocalPath element)
 		{
@@ -458,7 +459,7 @@ namespace BackupManagement.SourceAccess.FTPConnection
 						return GetStatusInternal(element);
 				});
 			}
-			catch (Exception)
+			catch (Exceptions.Common.FileNotFoundException)
 			{
 				return LocalElementStatus.NotFound;
 			}

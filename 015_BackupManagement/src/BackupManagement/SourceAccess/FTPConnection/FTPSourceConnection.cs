@@ -440,7 +440,8 @@
             }
 
             /// <summary>
-            /// Any failure, including a lost connection, is reported as NotExisting.
+            /// A missing element or parent folder is reported as NotExisting; any other failure,
+            /// such as a lost connection or a refused login, is thrown translated.
             /// </summary>
             public LocalElementStatus GetStatus(IBardLocalPath element)
             {
@@ -454,7 +455,7 @@
                         }
                     });
                 }
-                catch (Exception)
+                catch (Exceptions.Common.FileNotFoundException)
                 {
                     return LocalElementStatus.NotExisting;
                 }
