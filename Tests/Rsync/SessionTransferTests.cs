@@ -65,6 +65,25 @@ namespace Tests.Rsync
             });
         }
 
+        [Fact]
+        public void DownloadThatMustNotOverwrite_LeavesTheFileAlreadyAtTheTarget()
+        {
+            var target = Path.GetTempFileName();
+            File.WriteAllText(target, "user data");
+            var wire = new MemoryStream();
+            new RSyncLib.PackageOrientedStream(wire).SendPackage(new RSyncLib.DataPackages.NumberValuePackage(3));
+            wire.Position = 0;
+            var type = typeof(RemoteActionsFactory).Assembly.GetType("RsyncCommunication.Actions.Download.DownloadRemoteAction");
+            var action = Activator.CreateInstance(type, new UserContextDouble(), 7L, target, DownloadActionFileOpenMode.CreateNew,
+                EncryptionType.NoEncryption, null, LogManager.CreateNullLogger());
+            var download = type.GetMethod("DownloadFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+
+            var error = Assert.Throws<System.Reflection.TargetInvocationException>(() => download.Invoke(action, new object[] { new RSyncLib.PackageOrientedStream(wire) }));
+            Assert.IsType<IOException>(error.InnerException);
+            Assert.Equal("user data", File.ReadAllText(target));
+            File.Delete(target);
+        }
+
         /// <summary>
         /// The program's own connector and actions factory, with the rsync address of the servers
         /// addressing set to the stand-in.

@@ -12,8 +12,8 @@ namespace RsyncCommunication.Actions.Download
 {
     /// <summary>
     /// Base for download actions: reads a size package, then writes the file body to a local path,
-    /// plain or through a decorated decrypting stream, and removes the local file if anything
-    /// fails.
+    /// plain or through a decorated decrypting stream, and removes the local file it opened if
+    /// anything then fails.
     /// </summary>
     internal abstract class BaseDownloadRemoteAction : RSyncRemoteAction
     {
@@ -50,11 +50,12 @@ namespace RsyncCommunication.Actions.Download
 
         /// <summary>
         /// The first package must carry the file size; every later package belongs to the file
-        /// body. On any failure the error is logged, the target file is deleted and the original
-        /// exception is rethrown.
+        /// body. On any failure the error is logged, the target file is deleted if this download
+        /// opened it, and the original exception is rethrown.
         /// </summary>
         protected void DownloadFile(PackageOrientedStream stream)
         {
+            bool fileOpened = false;
             try
             {
                 var packageFileSize = new NumberValuePackage(stream.ReadPackage());
@@ -64,6 +65,7 @@ namespace RsyncCommunication.Actions.Download
                 // partly written.
                 using (var fs = new FileStream(_targetLocalPath, _mode, FileAccess.Write, FileShare.None))
                 {
+                    fileOpened = true;
                     if (_encryptionType == EncryptionType.NoEncryption)
                         DownloadUnencryptedData(stream, fs, fileSize);
                     else
@@ -79,7 +81,8 @@ namespace RsyncCommunication.Actions.Download
                 _logger.Error(e);
                 // If deletion itself fails, DeleteFile throws its own exception, which replaces
                 // the rethrow below.
-                DeleteFile(e);
+                if (fileOpened)
+                    DeleteFile(e);
                 throw;
             }
         }
