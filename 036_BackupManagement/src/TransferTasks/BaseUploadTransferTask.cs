@@ -463,13 +463,13 @@ namespace BackupManagement.TransferTasks
         }
 
         /// <summary>
-        /// Entries are written only when Action is Download: an existing entry is updated, and
+        /// Entries are written for every action except Download: an existing entry is updated, and
         /// otherwise a new one is added. No database lock is passed to either call.
         /// </summary>
         private void UpdateDatabaseInfo(IFSInfo localElement, IUploadRemoteAction action, bool successs)
         {
 
-            if (Action == TransferAction.Download)
+            if (Action != TransferAction.Download)
             {
                 ISynchronizedElement sync;
                 if (SynchronizationDatabase.TryGetElementData(this.LocalPath, out sync))
