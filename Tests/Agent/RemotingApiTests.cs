@@ -147,6 +147,16 @@ namespace Tests.Agent
         }
 
         [Fact]
+        public void Delete_ThatTheStorageRefuses_FailsForTheCaller()
+        {
+            var api = Provider().CreateApi(null);
+            Assert.True(api.LogOnEx("erp", "secret".ToCharArray()));
+
+            Assert.ThrowsAny<Exception>(() => api.Delete("IBARD://Documents"));
+            api.LogOff();
+        }
+
+        [Fact]
         public void Browse_ListsTheFoldersAndFilesUnderAFolder_ByItsIdInTheUsersStorage()
         {
             var api = Provider().CreateApi(null);

@@ -376,7 +376,7 @@ namespace galraRix.ApiServices
             ThrowOnBadState();
             try
             {
-                UserFacade.PublicApiClient.DeleteFilesOrFolders(new[] { GetFileId(path) }, false);
+                UserFacade.PublicApiClient.DeleteFilesOrFolders(new[] { GetFileId(path) }, false).Wait();
             }
             catch (Exception ex)
             {

@@ -544,7 +544,7 @@ namespace BackupManagement.TransferTasks
 
         /// <summary>
         /// Returns true only when a remote file with exactly this name under the known parent was
-        /// found, was flagged as damaged, and a removal was requested. Every other outcome,
+        /// found, was flagged as damaged, and was removed. Every other outcome,
         /// including any exception, returns false.
         /// </summary>
         private bool TryDeleteRemoteFile()
@@ -577,7 +577,7 @@ namespace BackupManagement.TransferTasks
                     bool damaged = _publicApiClient.GetBasicFileListing(remoteFile.FileId).Result.Damaged;
                     if (damaged)
                     {
-                        _publicApiClient.RemoveElement(new List<long>(){remoteFile.FileId});
+                        _publicApiClient.RemoveElement(new List<long>(){remoteFile.FileId}).Wait();
                         return true;
                     }
                 }

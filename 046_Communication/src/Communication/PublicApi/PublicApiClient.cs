@@ -72,16 +72,14 @@ namespace Communication.PublicApi
             });
         }
 
-        /// <summary>
-        /// async void: callers cannot await this or catch its exceptions, and the response status
-        /// is never checked.
-        /// </summary>
-        public async void DeleteFilesOrFolders(long[] fileIds, bool force) =>
+        public async Task DeleteFilesOrFolders(long[] fileIds, bool force) =>
             await RequestWithReAuthorization(async () =>
             {
                 var urlPath = "files/delete";
                 var body = new { fileIds, forceDelete = force };
-                await SendMessage(HttpMethod.Post, urlPath, body);
+                HttpResponseMessage response = await SendMessage(HttpMethod.Post, urlPath, body);
+
+                PublicApiResponseValidator.Validate(response);
             });
 
         public async Task DeleteSharedLinkOutside(long fileId) =>
@@ -247,13 +245,9 @@ namespace Communication.PublicApi
                 await SendMessage(new HttpMethod("PATCH"), urlPath, body);
             });
 
-        /// <summary>
-        /// The task is not awaited, so this returns before the request ends and validation failures
-        /// go unobserved.
-        /// </summary>
-        public void RemoveElement(List<long> remoteIds)
+        public async Task RemoveElement(List<long> remoteIds)
         {
-            RequestWithReAuthorization(async () =>
+            await RequestWithReAuthorization(async () =>
             {
                 var urlPath = "files/delete";
 
@@ -298,7 +292,7 @@ namespace Communication.PublicApi
 
         /// <summary>
         /// Sent as the lowercase enum name, e.g. a value named Online is sent as "online".
-        /// Fire-and-forget like RemoveElement.
+        /// Fire-and-forget: the request is not awaited.
         /// </summary>
         public void UpdateDeviceStatus(DeviceStatus deviceStatus)
         {
