@@ -94,6 +94,14 @@ namespace Tests.Auth
         }
 
         [Fact]
+        public void TMAddressing_HoldsTheAddressesOfItsAddressingService_OnceBuilt()
+        {
+            var addressing = new TMServersAddressing(_standIn.Address + "/addressing", null);
+
+            Assert.Equal(_standIn.Address + "/sso-secured/", addressing.GetCurrentAddress(AddressName.SsoApps));
+        }
+
+        [Fact]
         public void Addresses_AnUnavailableAnswerWithoutAnErrorObject_IsAnError_NotEmptyAddresses()
         {
             using (var listener = new HttpListener())

@@ -17,6 +17,7 @@ namespace Communication.Communication
     {
       _springApi = springApiUrl;
       _springApiTst = springApiTstUlr;
+      ReloadAddresses();
     }
 
     protected override AddresingServiceses GetAddressesFromServer()
@@ -27,7 +28,8 @@ namespace Communication.Communication
         // unless a subclass changes it.
         Uri adrCsmAddress = new Uri(SsoProductionEnv ? _springApi : _springApiTst);
         // The base constructor calls this override before the constructor body runs, so both URLs
-        // are still null at that point, new Uri throws, and the first load returns null.
+        // are still null at that point, new Uri throws, and that load returns null; the
+        // constructor loads again once the URLs are set.
         return new SSOClient(SsoProductionEnv).GetAddresses(
           GetVersionInfo(),
           adrCsmAddress
