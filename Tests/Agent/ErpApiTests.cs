@@ -168,6 +168,32 @@ namespace Tests.Agent
             Assert.Empty(_tokens);
         }
 
+        [Fact]
+        public async Task ScheduleChange_OfATaskWithASystemDatabase_KeepsItASystemDatabase()
+        {
+            var task = new SynchDb.Models.MultiDbTask
+            {
+                Authentication = new SynchDb.Models.Auth { Type = AuthenticationType.WindowsNT }, Retention = new SynchDb.Models.DbRetention(),
+                Scope = new SynchDb.Models.Scope { Type = ScopeType.SelectedDatabases },
+                BackupTasks = new List<SynchDb.Models.BackupTasks>
+                {
+                    new SynchDb.Models.BackupTasks { DatabaseName = "Sales", BackupInfoIdOnServer = 11 },
+                    new SynchDb.Models.BackupTasks { DatabaseName = "master", BackupInfoIdOnServer = 12, IsSystemDatabase = true }
+                }
+            };
+            var repository = new Fake<SynchDb.DomainReposities.DatabaseBackup.IMultiDbTaskReadonlyRepository>()
+                .On("GetTasksWithAllRelatedData", _ => Task.FromResult(new List<SynchDb.Models.MultiDbTask> { task }));
+            var multiDbTasks = new Fake<MSSqlServerBackup.IMultiDbTaskService>();
+            var service = new DatabaseBackupTasksServiceApiErp(new Fake<IScheduleService>().Object, null, repository.Object,
+                new SynchDb.OneContextNoTransactionDbOptionsProvider(new Fake<SynchDb.IDbContextProvider>().Object), multiDbTasks.Object, null, null);
+
+            await service.ChangeBackupTaskSchedule(new ChangeBackupTaskScheduleDTO { BackupId = 11, ScheduleTag = "weekly" });
+
+            var scope = ((ApiControllers.UpdateMultiDbTaskAPIModel)Assert.Single(multiDbTasks.CallsOf("UpdateMultiTask"))[2]).Scope;
+            Assert.Equal(new[] { "Sales" }, scope.DatabaseNames);
+            Assert.Equal(new[] { "master" }, scope.SystemDatabaseNames);
+        }
+
         private async Task<string> Post(string path, object body)
         {
             var response = await _client.PostAsync(path, Json(body));

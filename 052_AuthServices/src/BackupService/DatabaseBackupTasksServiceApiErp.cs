@@ -209,7 +209,8 @@ namespace AuthServices.BackupService
                 {
                     AutomaticallyAddNewDatabases = multiDbTask.Scope.AutomaticallyAddNewDatabases,
                     Type = multiDbTask.Scope.Type,
-                    DatabaseNames = multiDbTask.BackupTasks.Select(singleDbBackupTask => singleDbBackupTask.DatabaseName).ToList()
+                    DatabaseNames = multiDbTask.BackupTasks.Where(singleDbBackupTask => !singleDbBackupTask.IsSystemDatabase).Select(singleDbBackupTask => singleDbBackupTask.DatabaseName).ToList(),
+                    SystemDatabaseNames = multiDbTask.BackupTasks.Where(singleDbBackupTask => singleDbBackupTask.IsSystemDatabase).Select(singleDbBackupTask => singleDbBackupTask.DatabaseName).ToList()
                 }
             };
             // Login and password are only restored for login authentication (not Windows) with stored
