@@ -113,7 +113,7 @@ namespace AuthServices
         public IUserFacade FindAlreadyLoggedUser(string profileHash)
         {
             IUserFacade result = AuthorizedUsers.SingleOrDefault(loggedUser => loggedUser.LoggedUserContext.ProfileHash == profileHash);
-            return result ?? throw new Exception("User not found");
+            return result;
         }
 
         public async Task AuthorizeRememberedUsers()

@@ -75,6 +75,13 @@ namespace Tests.Api
         }
 
         [Fact]
+        public void AProfileHashThatNoSignedInUserHas_FindsNoUser()
+        {
+            using (var api = new ApiHost(new Dictionary<string, object>()))
+                Assert.Null(api.Administrator.FindAlreadyLoggedUser("not-signed-in"));
+        }
+
+        [Fact]
         public void RememberedUserWhoseSignInIsRetried_IsReportedPending_AndDoesNotHoldUpTheNextUser()
         {
             var failing = new AutoAuthCredentials("old@example.test", "device", "old-hash", "wrong-alt", null, "old-group", 7);

@@ -41,13 +41,13 @@ namespace AuthServices.Services
         }
 
         /// <summary>
-        /// Throws when no user matches; SingleOrDefault also throws when more than one user shares
+        /// Returns null when no user matches; SingleOrDefault throws when more than one user shares
         /// the profile hash.
         /// </summary>
         public IUserFacade GetUserByProfileHash(string profileHash)
         {
             var user = AuthorizedUsers.SingleOrDefault(loggedUser => loggedUser.LoggedUserContext.ProfileHash == profileHash);
-            return user ?? throw new Exception("User not found");
+            return user;
         }
         
         /// <summary>
