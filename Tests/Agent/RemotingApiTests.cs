@@ -157,6 +157,16 @@ namespace Tests.Agent
         }
 
         [Fact]
+        public void VersionControl_ThatTheStorageRefuses_FailsForTheCaller()
+        {
+            var api = Provider().CreateApi(null);
+            Assert.True(api.LogOnEx("erp", "secret".ToCharArray()));
+
+            Assert.ThrowsAny<Exception>(() => api.SetVersionControl("IBARD://Documents", true));
+            api.LogOff();
+        }
+
+        [Fact]
         public void Browse_ListsTheFoldersAndFilesUnderAFolder_ByItsIdInTheUsersStorage()
         {
             var api = Provider().CreateApi(null);

@@ -797,7 +797,7 @@ namespace galraRix.ApiServices
             try
             {
                 long fileId = GetFileId(remotePath);
-                UserFacade.PublicApiClient.ChangeVersionControl(new[] { fileId }, enabled);
+                UserFacade.PublicApiClient.ChangeVersionControl(new[] { fileId }, enabled).Wait();
             }
             catch (Exception ex)
             {
