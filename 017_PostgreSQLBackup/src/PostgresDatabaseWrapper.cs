@@ -111,10 +111,10 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
             RunProcess(backupSettingString, restoreToolPath, out _, out var errorOutput);
             if (!string.IsNullOrWhiteSpace(errorOutput))
             {
-                // Only output starting with these error prefixes, or psql's output holding an
-                // error, fails the restore. Other standard error text, such as warnings or notices,
-                // is ignored.
-                if (errorOutput.StartsWith("pg_restore: error:") || errorOutput.StartsWith("pg_dump: error:")
+                // Only output holding a pg_restore error, even after other lines, output starting
+                // with the pg_dump error prefix, or psql's output holding an error, fails the
+                // restore. Other standard error text, such as warnings or notices, is ignored.
+                if (errorOutput.Contains("pg_restore: error:") || errorOutput.StartsWith("pg_dump: error:")
                     || (errorOutput.StartsWith("psql:") && errorOutput.IndexOf("error:", StringComparison.OrdinalIgnoreCase) >= 0))
                 {
                     // All three fragments must be present: exactly one ignored error, whose
