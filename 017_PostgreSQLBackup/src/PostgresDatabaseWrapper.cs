@@ -118,11 +118,14 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
                     || (errorOutput.StartsWith("psql:") && errorOutput.IndexOf("error:", StringComparison.OrdinalIgnoreCase) >= 0))
                 {
                     // All three fragments must be present: exactly one ignored error, whose
-                    // failing command was SET transaction_timeout = 0. That case is logged as a
-                    // warning instead of failing the restore.
+                    // failing command was SET transaction_timeout = 0. From psql, its one error
+                    // must name that parameter. That case is logged as a warning instead of
+                    // failing the restore.
                     var transactionTimeoutCompatibilityError = errorOutput.Contains("pg_restore: warning: errors ignored on restore: 1") &&
                                                               errorOutput.Contains("Command was: SET transaction_timeout = 0;") &&
-                                                              errorOutput.Contains("could not execute query");
+                                                              errorOutput.Contains("could not execute query")
+                                                              || errorOutput.StartsWith("psql:") && errorOutput.Contains("\"transaction_timeout\"") &&
+                                                              errorOutput.IndexOf("error:", StringComparison.OrdinalIgnoreCase) == errorOutput.LastIndexOf("error:", StringComparison.OrdinalIgnoreCase);
                     if (transactionTimeoutCompatibilityError)
                         _logger.Warn("{message} {error}", "Skipped error while restoring database", errorOutput);
                     else

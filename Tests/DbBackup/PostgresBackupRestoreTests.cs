@@ -160,6 +160,24 @@ namespace Tests.DbBackup
         }
 
         [Fact]
+        public async Task PlainRestore_WhoseOnlyErrorIsTheNewerToolsTransactionTimeout_Succeeds()
+        {
+            var target = "dbbackup_newer_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var script = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(script, "SET transaction_timeout = 0;\nCREATE TABLE done (id int);\n");
+                await Wrapper(LoopbackPostgres.ToolsFolder).SingleDbRestore(Connection(), Config(PostgresBackupFormat.Plain), target, script, CancellationToken.None);
+                Assert.Equal(0L, LoopbackPostgres.Scalar(target, "SELECT count(*) FROM done"));
+            }
+            finally
+            {
+                LoopbackPostgres.DropDatabase(target);
+                File.Delete(script);
+            }
+        }
+
+        [Fact]
         public async Task Backup_MissingDatabaseCredentialsOrTools_AreRefused()
         {
             var source = LoopbackPostgres.CreateDatabase("dbbackup_err");
