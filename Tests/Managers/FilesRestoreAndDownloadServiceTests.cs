@@ -47,6 +47,7 @@ namespace Tests.Managers
         private readonly string _target = Path.Combine(Path.GetTempPath(), "files-download-" + Guid.NewGuid().ToString("N"));
         private readonly HttpListener _storage = new HttpListener();
         private readonly ProgressDouble _progress = new ProgressDouble();
+        private readonly StoredFiles _files = new StoredFiles();
         private readonly FilesDownloadService _service;
         private readonly FilesRestoreService _restore;
 
@@ -60,7 +61,7 @@ namespace Tests.Managers
 
             var api = new PublicApiClient(new Addressing(address), new Session(), new Clients(), LogManager.CreateNullLogger());
             _service = new FilesDownloadService(new StoredFiles(), api, LogManager.CreateNullLogger(), _progress);
-            _restore = new FilesRestoreService(new StoredFiles(), api, LogManager.CreateNullLogger(), _progress);
+            _restore = new FilesRestoreService(_files, api, LogManager.CreateNullLogger(), _progress);
         }
 
         public void Dispose()
@@ -121,6 +122,19 @@ namespace Tests.Managers
             Assert.Equal("file 11", Read("docs", "a.txt"));
         }
 
+        [Fact]
+        public async Task ARestoreCancelledDuringItsLastFile_IsReportedCancelled()
+        {
+            var cancel = new CancellationTokenSource();
+            _files.Downloading = () => { cancel.Cancel(); cancel.Token.ThrowIfCancellationRequested(); };
+
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => _restore.RestoreFiles(new FilesRestoreRequest
+            {
+                FileIds = new List<long> { 20 }, Target = new Target { Path = _target }, ConflictResolution = ConflictResolutionEnum.Replace
+            }, Guid.NewGuid(), cancel.Token));
+            Assert.Equal(new long[] { 20 }, _progress.Cancelled);
+        }
+
         private string Read(params string[] parts) => File.ReadAllText(Path.Combine(new[] { _target }.Concat(parts).ToArray()));
 
         /// <summary>The storage's tree of one backed-up item, as the public API returns it.</summary>
@@ -146,9 +160,11 @@ namespace Tests.Managers
         {
             public string Url { get; set; }
             public event PercentCompleteEventHandler ProgressComplete { add { } remove { } }
+            public Action Downloading = () => { };
 
             public Task<string> GetFileAsync(long fileId, CancellationToken cancellationToken, string downloadPath, bool isEncrypted)
             {
+                Downloading();
                 File.WriteAllText(downloadPath, "file " + fileId);
                 return Task.FromResult(downloadPath);
             }
@@ -157,6 +173,7 @@ namespace Tests.Managers
         private class ProgressDouble : IFilesRestoreProgressHandler
         {
             public readonly List<DownloadConflict> Conflicts = new List<DownloadConflict>();
+            public readonly List<long> Cancelled = new List<long>();
             public Guid RestoreGuid { get; set; }
             public int ItemIndex { get; set; }
             public int ItemMax { get; set; }
@@ -170,7 +187,7 @@ namespace Tests.Managers
             public void ErrorCompletedStep(ActionTypeEnum actionType) { }
             public void SuccessfulCompletedRootItem() { }
             public void ErrorCompletedRootItem() { }
-            public void CancelledRestoringProcess(long backupTaskId) { }
+            public void CancelledRestoringProcess(long backupTaskId) => Cancelled.Add(backupTaskId);
             public void DownloadFileProgressChanged(object sender, ProgressCompleteEventArgs e) { }
             public void ReportConflict(DownloadConflict downloadConflict) => Conflicts.Add(downloadConflict);
             public void Dispose() { }

@@ -176,6 +176,9 @@ namespace HighLevel.Managers.FilesRestoreServices
                             }
                         }
 
+                        // A cancel during the root's last file ends above as that file's error; it
+                        // is reported here as a cancel, not as a completed root.
+                        cancellationToken.ThrowIfCancellationRequested();
                         progressHandler.SuccessfulCompletedRootItem();
                     }
                     catch (OperationCanceledException)
