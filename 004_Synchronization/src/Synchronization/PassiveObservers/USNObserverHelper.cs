@@ -150,7 +150,7 @@ namespace Synchronization.PassiveObservers
             where T : RootProcessedUSN
         {
             UsnJournalData journalData = journalReader.QueryJournal();
-            var createdRequests = new HashSet<ChangesTreeAdditionalRequest>();
+            var createdRequests = new HashSet<ISynchronizationRequest>();
             var finalProcessingRoots = new Dictionary<IBardLocalPath, T>();
             Dictionary<string, UsnFilter.InvestigationMode> paths = new Dictionary<string, UsnFilter.InvestigationMode>();
             // Reading starts at the oldest position among the valid roots, so a single pass covers
@@ -277,8 +277,10 @@ namespace Synchronization.PassiveObservers
                     {
                         root.WorkingTree.AddUnrootedPath(usnRecord.FullPath, root.SynchronizationType == SynchronizationType.Local ?
                                                                             QuickTreeAction.AddFile : QuickTreeAction.UpdateFile);
-                        root.AddSynchronizationRequest(_globalFactory.CreateActiveSynchronizationRequest(
-                            IBardLocalPath.Wrap(usnRecord.FullRootedPath, _loggedUserContext.GetLogger())));
+                        var activeRequest = _globalFactory.CreateActiveSynchronizationRequest(
+                            IBardLocalPath.Wrap(usnRecord.FullRootedPath, _loggedUserContext.GetLogger()));
+                        createdRequests.Add(activeRequest);
+                        root.AddSynchronizationRequest(activeRequest);
                     }
                 }, journalFilter);
                 // One timestamp is shared by every changes tree made in this pass.
@@ -298,7 +300,9 @@ namespace Synchronization.PassiveObservers
                     // Roots with no recorded changes get no request, but their position still
                     // moves forward below.
                     if (!root.WorkingTree.HasAtLeast(1)) continue;
-                    root.AddSynchronizationRequest(_globalFactory.CreateChangesTreeRequest(root.LocalPath, root.WorkingTree, now));
+                    var changesRequest = _globalFactory.CreateChangesTreeRequest(root.LocalPath, root.WorkingTree, now);
+                    createdRequests.Add(changesRequest);
+                    root.AddSynchronizationRequest(changesRequest);
                 }
                 // Roots move forward to the position captured before reading, not to the end of
                 // the journal, so later records are read again next time.
