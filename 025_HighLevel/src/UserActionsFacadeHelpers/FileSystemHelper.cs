@@ -102,13 +102,13 @@ namespace HighLevel.UserActionsFacadeHelpers
 
         /// <summary>
         /// Finds the child by internal id among the parent's contents and returns that child's
-        /// synchronized flag.
+        /// synchronized flag, or false when the parent holds no such child.
         /// </summary>
         public bool IsInSynchronizationTree(IFileSystemHandle parentDirectoryHandle, ulong checkedChildInternalId)
         {
             IFileSystemDirectory parentDirectoryContents = parentDirectoryHandle.GetContents();
             IFileSystemElement checkedElementContents = parentDirectoryContents.GetChildIfExists(checkedChildInternalId);
-            return checkedElementContents.IsSynchronized;
+            return checkedElementContents != null && checkedElementContents.IsSynchronized;
         }
 
         public bool IsInSynchronizationTree(IFileSystemHandle checkedDirectoryHandle)
