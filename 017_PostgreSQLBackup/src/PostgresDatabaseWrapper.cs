@@ -193,7 +193,7 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
         return "-f " + QuoteArgument(backupFile) + " " +
                   encodingArgument + " -F " + formatArgument + " " +
                   scopeArgument + " " +
-                  "-d " + QuoteArgument($"postgresql://{Uri.EscapeDataString(credentials.User ?? string.Empty)}:{HttpUtility.UrlEncode(credentials.Password)}@{postgresBackupInfo.Address}:{postgresBackupInfo.Port}/{Uri.EscapeDataString(dbName ?? string.Empty)}?sslmode={sslModeArgument}");
+                  "-d " + QuoteArgument($"postgresql://{Uri.EscapeDataString(credentials.User ?? string.Empty)}:{Uri.EscapeDataString(credentials.Password ?? string.Empty)}@{postgresBackupInfo.Address}:{postgresBackupInfo.Port}/{Uri.EscapeDataString(dbName ?? string.Empty)}?sslmode={sslModeArgument}");
     }
 
     private string CreateRestoreArgumentString(
@@ -210,7 +210,7 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
         // space.
         var backupSettingString = "-F " + formatArgument + " " + scopeArgument + " " +
                                   "-d " + QuoteArgument($"postgresql://{Uri.EscapeDataString(serverConnectionInfo.Login ?? string.Empty)}:"
-                                  + $"{HttpUtility.UrlEncode(serverConnectionInfo.Password)}@{serverConnectionInfo.Address}:{serverConnectionInfo.Port}/{dbName}"
+                                  + $"{Uri.EscapeDataString(serverConnectionInfo.Password ?? string.Empty)}@{serverConnectionInfo.Address}:{serverConnectionInfo.Port}/{dbName}"
                                   + $"?sslmode={sslModeArgument}") + " ";
 
         // psql reads its script from -f, while pg_restore takes the archive as a positional
