@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
