@@ -18,7 +18,7 @@ namespace Helpers
 		[Obsolete]
 		public static void WriteException(ILoggedUserContext loggedUserContext, Exception ex)
 		{
-			var logger = IbardLogManager.GetLoggerForUser(loggedUserContext);
+			var logger = IbardLogManager.GetLoggerForUser(loggedUserContext) ?? IbardLogManager.ApplicationWideLogger;
 			logger.Error(ex);
 		}
 	}
