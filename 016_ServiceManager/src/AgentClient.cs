@@ -38,11 +38,12 @@ namespace ServiceManager
             // The string is serialized as a JSON string literal, so its content arrives quoted and
             // escaped.
             var parametersJson = JsonConvert.SerializeObject(parameters);
-            var bodyContent = new StringContent(parametersJson, Encoding.UTF8, "application/json");
             
             var requestUri = "http://localhost:8248/api/backup/schedules/run";
             var response = await retryPolicy.ExecuteAsync(() =>
             {
+                // Each attempt sends new content, as the framework disposes the content it has sent.
+                var bodyContent = new StringContent(parametersJson, Encoding.UTF8, "application/json");
                 _logger.Info("{message} {requestUri} {bodyContent}", "Sending parameters", requestUri, bodyContent);
                 return _httpClient.PostAsync(requestUri, bodyContent);
             });
