@@ -50,5 +50,14 @@ namespace Tests.Managers
             });
             Assert.True(ownThread.Wait(5000) && ownThread.Result);
         }
+
+        [Fact]
+        public void AWalkerIsRefusedOnThePathAUserOperationHolds()
+        {
+            var handles = new SynchronizationDatabaseHandlesManager(null, new UserContextDouble());
+
+            using (handles.AcquireSubtreeOperationLock(Photos))
+                Assert.Null(Task.Run(() => handles.AcquireSynchronizationWalkerElementLock(Photos)).Result);
+        }
     }
 }

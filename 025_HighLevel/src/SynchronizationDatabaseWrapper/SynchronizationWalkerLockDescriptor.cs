@@ -46,7 +46,7 @@ namespace HighLevel.SynchronizationDatabaseWrapper
 
         public override bool CheckBlockedBy(UserOperationLockDescriptor operationLockDescriptor)
         {
-            return IsPathRelatedTo(operationLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant);
+            return IsPathRelatedTo(operationLockDescriptor, Ancestry.Ancestor | Ancestry.Descendant | Ancestry.Equal);
         }
 
         public override bool CheckBlockedBy(DownloadTransferLockDescriptor downloadTransferLockDescriptor)
