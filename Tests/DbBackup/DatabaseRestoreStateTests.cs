@@ -118,5 +118,33 @@ namespace Tests.DbBackup
             Assert.Equal((0, 1), (output.SuccessfulRestored, output.Cancelled));
             Assert.Empty(steps.CallsOf("CheckDbStep"));
         }
+
+        [Fact]
+        public async Task ASqlServerLogRestoreRetriedOnAnAlternativeWithoutLogFiles_IsCountedAsAnErrorAndNotChecked()
+        {
+            var states = new RestoreProcessStateHandler(null, new Fake<MSSqlServerBackup.IServerConnector>().Object);
+            var run = Guid.NewGuid();
+            var request = new List<DatabaseRestoreDefinition>
+            {
+                new DatabaseRestoreDefinition
+                {
+                    Id = 6, DbName = "sales", BackupType = DBBackupType.TransactionLog, Size = 100, AlternativeBackupRestoreFileId = 30,
+                    FullDumpDetails = new DumpDetails { Id = 11, Size = 90 },
+                    TransactionLogDumpsDetails = new List<DumpDetails> { new DumpDetails { Id = 21, Size = 10 } },
+                    ServerConnectionInfo = new CoreStructure.MSSqlServerBackup.ServerConnectionInfo { SelectedServer = "sql" }
+                }
+            };
+            await states.AddNewDbProcess(request, run, 79);
+            var steps = new Fake<ISqlServerProcessSteps>().On("RestoreLogDumpStep", a => throw new MSSqlServerBackup.Exceptions.TransactionLogRestoreException(new Exception("broken chain")));
+            // The alternative chain the server offers has a differential file and no log files.
+            var client = new Fake<IBackupTasksClient>().On("GetRestoreViaAlternativeBackup", a => Task.FromResult(new DatabaseRestorePoint { DifferentialBackupFile = new BasicFile { FileId = 31 } }));
+            var service = new SqlServerRestoreService(states, LogManager.CreateNullLogger(), new Fake<IProgressHandler>().Object, new UserContextDouble(), steps.Object, client.Object,
+                new Fake<SynchDb.DomainReposities.DatabaseBackup.IMultiDbTaskRepository>().Object);
+
+            var output = await service.InitRestore(request, run, CancellationToken.None);
+
+            Assert.Equal((0, 2), (output.SuccessfulRestored, output.EndWithError));
+            Assert.Empty(steps.CallsOf("CheckDbStep"));
+        }
     }
 }

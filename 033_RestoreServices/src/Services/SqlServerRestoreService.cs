@@ -42,8 +42,10 @@ namespace RestoreServices.Services
         }
 
         /// <summary>
-        /// A request whose required backup details are null restores nothing, yet the database
-        /// check still runs and the success count still rises.
+        /// A full or differential request whose backup details are null (the mapper builds none)
+        /// restores nothing, yet the database check still runs and the success count still rises.
+        /// A log request without log details, as after an alternative chain sent without log files,
+        /// fails as one with an empty log list.
         /// </summary>
         protected override async Task StartRestoreSingleDb(Guid restoreGuid, DatabaseRestoreDefinition restoreRequest, int itemIndex, SingleDbOutput output, CancellationToken cancellationToken)
         {
@@ -70,10 +72,10 @@ namespace RestoreServices.Services
                     }
                     break;
                 case DBBackupType.TransactionLog:
-                    if (restoreRequest.FullDumpDetails != null && restoreRequest.TransactionLogDumpsDetails != null)
+                    if (restoreRequest.FullDumpDetails != null)
                     {
                         _logger.Info("{message} {dbName}", "Transaction log restore MsSql Db process started", restoreRequest.DbName);
-                        lastLsnTransactionLogBackup = await DoTransactionLogRestore(restoreRequest.ServerConnectionInfo, restoreRequest.FullDumpDetails, restoreRequest.DifferentialDumpDetails, restoreRequest.TransactionLogDumpsDetails, restoreRequest.DbName, restoreRequest.AlternativeBackupRestoreFileId, cancellationToken);
+                        lastLsnTransactionLogBackup = await DoTransactionLogRestore(restoreRequest.ServerConnectionInfo, restoreRequest.FullDumpDetails, restoreRequest.DifferentialDumpDetails, restoreRequest.TransactionLogDumpsDetails ?? new List<DumpDetails>(), restoreRequest.DbName, restoreRequest.AlternativeBackupRestoreFileId, cancellationToken);
                     }
                     break;
                 default:
