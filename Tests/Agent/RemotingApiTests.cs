@@ -61,7 +61,7 @@ namespace Tests.Agent
                     .On("get_PublicApiClient", _ => publicApi).Object;
                 var administrator = new Fake<IServiceAdministrator>()
                     .On("LogIn", a => (string)a[1] == "secret"
-                        ? Task.FromResult(facade)
+                        ? Task.FromResult((string)a[0] == "other" ? new Fake<IUserFacade>().Object : facade)
                         : Task.FromException<IUserFacade>(new Dalnerix.SSO.Client.Exceptions.SSO.InvalidCredentialsException("wrong password"))).Object;
                 galraRix.Api.MainLogicV2.StartRemoting(administrator);
                 _provider = (IApiProvider)Activator.GetObject(typeof(IApiProvider), "ipc://localhost:9091/ApiProvider");
@@ -216,6 +216,18 @@ namespace Tests.Agent
                     context.Response.Close();
                 }
             }
+        }
+
+        [Fact]
+        public void LogOn_AsAnotherUserWhileOneIsLoggedOn_IsRefusedAndTheFirstSessionStays()
+        {
+            var api = Provider().CreateApi(null);
+            Assert.True(api.LogOnEx("erp", "secret".ToCharArray()));
+
+            Assert.False(api.LogOnEx("other", "secret".ToCharArray()));
+            Assert.True(api.LogOnEx("erp", "secret".ToCharArray()));
+            Assert.Equal("SQL01", Assert.Single(api.ListDatabaseBackupTask()).InstanceName);
+            api.LogOff();
         }
 
         [Fact]

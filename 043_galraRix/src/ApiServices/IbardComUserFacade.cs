@@ -117,9 +117,9 @@ namespace galraRix.ApiServices
         }
 
         /// <summary>
-        /// The setter is write-once. A second logon throws UserAlreadyLoggedInException, which
-        /// LogOnEx treats as success. LogOff clears the backing field directly, which gets around
-        /// this guard.
+        /// The setter is write-once. Setting the facade already held again is allowed; another user's
+        /// facade throws UserAlreadyLoggedInException, which LogOnEx reports as a failed logon.
+        /// LogOff clears the backing field directly, which gets around this guard.
         /// </summary>
         private IUserFacade UserFacade
         {
@@ -128,7 +128,7 @@ namespace galraRix.ApiServices
             {
                 lock (_userFacadeLock)
                 {
-                    if (_userFacade != null)
+                    if (_userFacade != null && _userFacade != value)
                     {
                         throw new UserAlreadyLoggedInException();
                     }
@@ -761,11 +761,11 @@ namespace galraRix.ApiServices
             }
             catch (Exception ex)
             {
-                // Logging on again while already logged on counts as success, and the earlier
-                // session is kept.
+                // Logging on as another user while one is logged on is refused, and the earlier
+                // session is kept. Logging on again as the same user succeeds above.
                 if (ex is UserAlreadyLoggedInException)
                 {
-                    return true;
+                    return false;
                 }
                 Logger.Error(ex, "{message} {user}", "COM API: error during logging user in", user);
                 return false;
