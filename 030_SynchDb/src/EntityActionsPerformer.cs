@@ -2491,7 +2491,7 @@ namespace SynchDb
                 var schedule = _synchEntitiesDbContext.ScheduleNames.FirstOrDefault(s => s.ScheduleId == scheduleId);
                 if (forUpdate == null || schedule == null) { return; }
 
-                foreach (var task in forUpdate) { task.Schedule.Name = schedule.Name; }
+                foreach (var task in forUpdate) { task.ScheduleId = scheduleId; }
 
                 Save();
             }

@@ -242,6 +242,28 @@ namespace Tests.Db
         }
 
         [Fact]
+        public async Task DatabaseTasksGivenAnotherSchedule_MoveToIt_AndTheOldScheduleKeepsItsName()
+        {
+            var facade = _container.Resolve<ISchedulesRepositoryFacade>();
+            var daily = facade.AddDbSchedule(new DatabaseSchedule { Name = "Daily" }, Guid.NewGuid(), CoreScheduleType.Normal, NewScheduleType.DbSchedule, Options());
+            var weekly = facade.AddDbSchedule(new DatabaseSchedule { Name = "Weekly" }, Guid.NewGuid(), CoreScheduleType.Normal, NewScheduleType.DbSchedule, Options());
+            await _container.Resolve<ConfigurationTasks>().AddNewTask(new BackupTasks { DatabaseName = "Sales", Server = "SQL01", IbardPath = "/Sales", TempPath = "Sales", LoginAuthorization = "W", ScheduleId = daily, BackupInfoIdOnServer = 11 });
+            using (var context = new SynchEntitiesDbContext(_db.DbPath))
+            {
+                // The performer looks the new schedule up among the stored schedule names.
+                context.ScheduleNames.Add(new ScheduleName { ScheduleId = weekly, Name = "Weekly", Default = "N", SerializedSchedule = new byte[1] });
+                context.SaveChanges();
+            }
+
+            new EAPFactory(_container.Resolve<ILoggedUserContext>()).GetEAP().UpdateDatabaseTaskSchedule(new List<long> { 11 }, weekly);
+            using (var context = new SynchEntitiesDbContext(_db.DbPath))
+            {
+                Assert.Equal(weekly, context.BackupTasks.Single().ScheduleId);
+                Assert.Equal("Daily", context.NewSchedules.Single(s => s.NewScheduleId == daily).Name);
+            }
+        }
+
+        [Fact]
         public void ATableWriteLock_HoldsBackOtherWritersOfThatTableOnly()
         {
             var locks = _container.Resolve<IDbAccessLockManager>();
