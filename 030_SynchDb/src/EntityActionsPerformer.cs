@@ -70,6 +70,7 @@ namespace SynchDb
             _synchEntitiesDbContext = synchEntitiesDbContext;
             _logger = logger;
             _userContext = userContext;
+            _userSid = userContext.UserSid;
             _fileScheduleRepository = fileScheduleRepository;
             _dbScheduleRepository = dbScheduleRepository;
         }

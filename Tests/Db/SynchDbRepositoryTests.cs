@@ -4,12 +4,15 @@ using System.Linq;
 using System.Threading.Tasks;
 using ApiControllers;
 using ApiControllers.Requests;
+using BaseStructures;
 using CoreStructure;
 using CoreStructure.ApiContracts.ApiRequests.MultiDbTask;
 using CoreStructure.ApiContracts.ApiRequests;
 using CoreStructure.ApiContracts.ApiResponses;
+using CoreStructure.FunctionalSubsystems;
 using CoreStructure.FunctionalSubsystems.CredentialsStore;
 using CoreStructure.FunctionalSubsystems.DatabaseBackup.Interfaces;
+using CoreStructure.RemoteCommunication;
 using CoreStructure.TaskScheduler.Enums;
 using GarraNia.Paths;
 using GarraNia.Paths.LocalPaths;
@@ -261,6 +264,17 @@ namespace Tests.Db
                 Assert.Equal(weekly, context.BackupTasks.Single().ScheduleId);
                 Assert.Equal("Daily", context.NewSchedules.Single(s => s.NewScheduleId == daily).Name);
             }
+        }
+
+        [Fact]
+        public void AnAddedRoot_IsStoredWithTheSignedInUsersSid()
+        {
+            _container.Resolve<ILoggedUserContext>().UserSid = "S-1-5-21-1000";
+            new EAPFactory(_container.Resolve<ILoggedUserContext>()).GetEAP().AddToSynchronizationAsRoot(new MountedLocalPath("/data/docs"), IBardVisualRemotePath.Wrap("IBARD://docs"),
+                LocalElementStatus.LocalDirectory, new RemoteFileDescription(false, true, false), false, LastTransferStatus.Initial, DateTime.UtcNow, null, null, null, false);
+
+            using (var context = new SynchEntitiesDbContext(_db.DbPath))
+                Assert.Equal("S-1-5-21-1000", context.RootNodes.Single().UserSid);
         }
 
         [Fact]
