@@ -1365,18 +1365,17 @@ namespace SynchDb
                 var sch = _synchEntitiesDbContext.ScheduleNames.FirstOrDefault(s => s.ScheduleId == scheduleId);
                 if (sch == null) { return; }
 
-                var file = _synchEntitiesDbContext.ScheduleNames.FirstOrDefault(s => s.Default == "F");
+                var file = _synchEntitiesDbContext.ScheduleNames.FirstOrDefault(s => s.Default == "F" && s.ScheduleId != scheduleId);
 
                 var database = _synchEntitiesDbContext.ScheduleNames.FirstOrDefault(s => s.Default == "D");
 
-                // Roots that used the deleted schedule are moved to the default file schedule.
-                // This needs a row with Default "F"; otherwise file is null and the reassignment
-                // throws.
+                // Roots that used the deleted schedule are moved to the default file schedule, or
+                // left without a schedule when no other row has Default "F".
                 foreach (var rootNode in _synchEntitiesDbContext.RootNodes)
                 {
                     if (rootNode.IdSchedule == scheduleId)
                     {
-                        rootNode.IdSchedule = file.ScheduleId;
+                        rootNode.IdSchedule = file?.ScheduleId;
                     }
                 }
 

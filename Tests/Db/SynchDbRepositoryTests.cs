@@ -278,6 +278,27 @@ namespace Tests.Db
         }
 
         [Fact]
+        public void DeletingTheDefaultFileSchedule_LeavesItsRootsWithoutASchedule()
+        {
+            long filesDefault;
+            using (var context = new SynchEntitiesDbContext(_db.DbPath))
+            {
+                var schedule = new ScheduleName { Name = "Files", Default = "F", SerializedSchedule = new byte[1] };
+                context.ScheduleNames.Add(schedule);
+                context.SaveChanges();
+                filesDefault = schedule.ScheduleId;
+            }
+            var performer = new EAPFactory(_container.Resolve<ILoggedUserContext>()).GetEAP();
+            performer.AddToSynchronizationAsRoot(new MountedLocalPath("/data/docs"), IBardVisualRemotePath.Wrap("IBARD://docs"), LocalElementStatus.LocalDirectory,
+                new RemoteFileDescription(false, true, false), false, LastTransferStatus.Initial, DateTime.UtcNow, null, filesDefault, null, false);
+
+            // No other file schedule is there to take the root over.
+            performer.DeleteSchedule(filesDefault);
+            using (var context = new SynchEntitiesDbContext(_db.DbPath))
+                Assert.Null(context.RootNodes.Single().IdSchedule);
+        }
+
+        [Fact]
         public void ATableWriteLock_HoldsBackOtherWritersOfThatTableOnly()
         {
             var locks = _container.Resolve<IDbAccessLockManager>();
