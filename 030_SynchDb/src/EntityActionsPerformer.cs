@@ -99,9 +99,7 @@ namespace SynchDb
 
         public List<long> GetDatabaseBackupsIds(long scheduleId)
         {
-            // Some methods lock the context instead of _lock, so they do not exclude methods that
-            // take _lock.
-            lock (_synchEntitiesDbContext)
+            lock (_lock)
             {
                 return _synchEntitiesDbContext.BackupTasks.Where(x => x.ScheduleId == scheduleId).Select(x => x.Id).ToList();
             }
@@ -165,21 +163,21 @@ namespace SynchDb
         public ISynchronizationRoot GetRootNode(long rootNodeId)
         {
 
-            lock (_synchEntitiesDbContext)
+            lock (_lock)
             {
                 return _synchEntitiesDbContext.RootNodes.SingleOrDefault(x => x.Id == rootNodeId);
             }
         }
         public ISynchronizationRoot GetFilesBackup(long backupId)
         {
-            lock (_synchEntitiesDbContext)
+            lock (_lock)
             {
                 return _synchEntitiesDbContext.RootNodes.SingleOrDefault(x => x.Id == backupId && x.TwoWaySync == false);
             }
         }
         public ISynchronizationRoot GetRootNode(string localPath)
         {
-            lock (_synchEntitiesDbContext)
+            lock (_lock)
             {
                 return _synchEntitiesDbContext.RootNodes.SingleOrDefault(x => x.LocalPath == localPath);
             }
@@ -213,7 +211,7 @@ namespace SynchDb
 
         public List<long> GetRootNodeIdsByScheduleId(long scheduleId)
         {
-            lock (_synchEntitiesDbContext)
+            lock (_lock)
             {
                 return _synchEntitiesDbContext.RootNodes.
                     Where(x => x.IdSchedule == scheduleId).
@@ -1079,7 +1077,7 @@ namespace SynchDb
         /// and set it to normal</summary>
         public void FindAndFixSpecialSchedulesAmongNormal()
         {
-            lock (_synchEntitiesDbContext)
+            lock (_lock)
             {
                 var query = from sc in _synchEntitiesDbContext.ScheduleNames
                             where sc.Default == "N"
@@ -1202,7 +1200,7 @@ namespace SynchDb
 
         public bool CheckIfScheduleExists(string scheduleName)
         {
-            lock (_synchEntitiesDbContext) { return _synchEntitiesDbContext.ScheduleNames.Any(s => s.Name == scheduleName); }
+            lock (_lock) { return _synchEntitiesDbContext.ScheduleNames.Any(s => s.Name == scheduleName); }
         }
 
         private byte[] SerializeToByteArray(object item)
@@ -1478,7 +1476,7 @@ namespace SynchDb
         private IEnumerable<IbardFile> GetSubtreeFiles(IBardLocalPath localPath)
         {
             string localPathLike = GetSubtreeLocalPathLike(localPath);
-            lock (_synchEntitiesDbContext) { return _synchEntitiesDbContext.Files.Where(f => f.LocalPath == localPath.FullPath || f.LocalPath.StartsWith(localPathLike)); }
+            lock (_lock) { return _synchEntitiesDbContext.Files.Where(f => f.LocalPath == localPath.FullPath || f.LocalPath.StartsWith(localPathLike)); }
         }
 
         private IEnumerable<IbardDirectory> GetSubtreeDirs(IBardVisualRemotePath remotePath)
@@ -1490,7 +1488,7 @@ namespace SynchDb
         private IEnumerable<IbardDirectory> GetSubtreeDirs(IBardLocalPath localPath)
         {
             string localPathLike = GetSubtreeLocalPathLike(localPath);
-            lock (_synchEntitiesDbContext) { return _synchEntitiesDbContext.Directories.Where(d => d.LocalPath == localPath.FullPath || d.LocalPath.StartsWith(localPathLike)); }
+            lock (_lock) { return _synchEntitiesDbContext.Directories.Where(d => d.LocalPath == localPath.FullPath || d.LocalPath.StartsWith(localPathLike)); }
         }
 
         // What every local path below localPath starts with: a child's path less the child's name, so
@@ -2503,7 +2501,7 @@ namespace SynchDb
 
         public void UpdateFileTasksSchedule(IList<long> taskRemoteId, long scheduleId)
         {
-            lock (_synchEntitiesDbContext)
+            lock (_lock)
             {
                 // The cast to long throws for roots with a null DatabaseID when the filter runs.
                 var forUpdate = _synchEntitiesDbContext.RootNodes.Where(t => taskRemoteId.Contains((long)t.DatabaseID));
@@ -2642,15 +2640,17 @@ namespace SynchDb
 
         public MultiDbTaskOccurrenceIdentity AddMultiDbTaskOcurrence(MultiDbTask multiDbTask)
         {
-            // This is not under _lock, unlike the other writers.
-            var entity = _synchEntitiesDbContext.MultiDbTaskOccurrences.Add(new MultiDbTaskOccurrence
+            lock (_lock)
             {
-                MultiDbTask = multiDbTask,
-                StartTime = DateTime.Now
-            });
-            Save();
+                var entity = _synchEntitiesDbContext.MultiDbTaskOccurrences.Add(new MultiDbTaskOccurrence
+                {
+                    MultiDbTask = multiDbTask,
+                    StartTime = DateTime.Now
+                });
+                Save();
 
-            return new MultiDbTaskOccurrenceIdentity(entity.Entity.Id, entity.Entity.MultiDbTask.ApiID, entity.Entity.ApiId);
+                return new MultiDbTaskOccurrenceIdentity(entity.Entity.Id, entity.Entity.MultiDbTask.ApiID, entity.Entity.ApiId);
+            }
         }
 
         public long GetLocalIdByApiId(Guid apiId)
