@@ -206,8 +206,9 @@ public class PostgresDatabaseWrapper : IPostgresDatabaseWrapper
         var sslModeArgument = GetSslModeArgument(serverConnectionInfo.ForceSslConnection);
 
         // The connection goes in a single quoted URI. The input file follows after a trailing
-        // space.
-        var backupSettingString = "-F " + formatArgument + " " + scopeArgument + " " +
+        // space. psql gets no format or scope: a plain script holds only the scope it was dumped
+        // with, and psql reads -F, -a and -s as field separator, echo and single step.
+        var backupSettingString = (configApiModel.Format == PostgresBackupFormat.Plain ? "" : "-F " + formatArgument + " " + scopeArgument + " ") +
                                   "-d " + QuoteArgument($"postgresql://{Uri.EscapeDataString(serverConnectionInfo.Login ?? string.Empty)}:"
                                   + $"{Uri.EscapeDataString(serverConnectionInfo.Password ?? string.Empty)}@{serverConnectionInfo.Address}:{serverConnectionInfo.Port}/{dbName}"
                                   + $"?sslmode={sslModeArgument}") + " ";
