@@ -2503,7 +2503,7 @@ namespace SynchDb
         {
             lock (_lock)
             {
-                // The cast to long throws for roots with a null DatabaseID when the filter runs.
+                // The filter runs in the database, where a root with a null DatabaseID matches no id.
                 var forUpdate = _synchEntitiesDbContext.RootNodes.Where(t => taskRemoteId.Contains((long)t.DatabaseID));
                 foreach (var rootNode in forUpdate) { rootNode.IdSchedule = scheduleId; }
                 Save();
